@@ -1,0 +1,706 @@
+using UnityEngine;
+using System;
+using System.Data;
+using Mono.Data.Sqlite;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+public partial class CDataBaseLocal
+{
+
+    private void fnAddSqlParameter(string name, object value)
+    {
+        IDbDataParameter parameter = dbCmd.CreateParameter();
+        parameter.ParameterName = name;
+        parameter.Value = value;
+        dbCmd.Parameters.Add(parameter);
+    }
+
+    public List<Products> fnGetProductReleaseDataByProductIDs(List<string> productIDs)
+    {
+        List<Products> productsList = new List<Products>();
+        List<int> categoryNameIDs = new List<int>();
+        string cateIDs;
+        // Builds "(@productID0,@productID1,...)" with one placeholder per ID. For example, 2 IDs
+        // give "(@productID0,@productID1)". The values are bound separately below, so the IDs
+        // themselves never enter the SQL text.
+        cateIDs = "(";
+        for (int i = 0; i < productIDs.Count; i++)
+        {
+            if (i == productIDs.Count - 1)
+            {
+                cateIDs = cateIDs + "@productID" + i + ")";
+            }
+            else
+            {
+                cateIDs = cateIDs + "@productID" + i + ",";
+            }
+        }
+        // The left join keeps products that have no DownloadManagerList row; DownloadStatus is
+        // then null. Rows with a null CategoryID are excluded because CategoryID is read below
+        // without a null check.
+        string sql = "select Products.*,DownloadManagerList.DownloadStatus from Products left join DownloadManagerList on Products.ID = DownloadManagerList.ID where Products.CategoryID is not null and Products.ID in " + cateIDs;
+        if (dbCmd == null)
+            dbCmd = dbConn.CreateCommand();
+
+        dbCmd.Parameters.Clear();
+        for (int i = 0; i < productIDs.Count; i++)
+            fnAddSqlParameter("@productID" + i, productIDs[i] ?? string.Empty);
+
+        dbCmd.CommandText = sql;
+        reader = dbCmd.ExecuteReader();
+
+        while (reader.Read())
+        {
+            Products p = new Products();
+            // The integer ID is stored as a string, and later joins compare it with string IDs
+            // from other tables through string equality.
+            p.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+
+            // DefaultFinallyPrice is read only when DefaultPriceID is non-null. A null
+            // DefaultPriceID zeroes both fields, whatever the price column holds.
+            if (reader.IsDBNull(reader.GetOrdinal("DefaultPriceID")))
+            {
+                p.DefaultPriceID = 0;
+                p.DefaultFinallyPrice = 0;
+            }
+            else
+            {
+                p.DefaultPriceID = reader.GetInt32(reader.GetOrdinal("DefaultPriceID"));
+                p.DefaultFinallyPrice = reader.GetDouble(reader.GetOrdinal("DefaultFinallyPrice"));
+            }
+
+
+            p.CategoryID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
+
+            if (!categoryNameIDs.Contains(p.CategoryID))
+                categoryNameIDs.Add(p.CategoryID);
+            // A value whose declared type is not "text" is treated as empty rather than converted,
+            // so a numeric or blob in this column yields an empty Name.
+            if (reader.IsDBNull(reader.GetOrdinal("Name")) == true || reader.GetDataTypeName(reader.GetOrdinal("Name")).ToLower() != "text")
+                p.Name = string.Empty;
+            else
+                p.Name = reader.GetString(reader.GetOrdinal("Name"));
+
+            if (reader.IsDBNull(reader.GetOrdinal("Unit")) == true || reader.GetDataTypeName(reader.GetOrdinal("Unit")).ToLower() != "text")
+                p.Unit = string.Empty;
+            else
+                p.Unit = reader.GetString(reader.GetOrdinal("Unit"));
+
+            if (reader.IsDBNull(reader.GetOrdinal("IsMaterial")) == true)
+                p.IsMaterial = false;
+            else
+                p.IsMaterial = reader.GetBoolean(reader.GetOrdinal("IsMaterial"));
+
+            if (reader.IsDBNull(reader.GetOrdinal("ImageURL")) == true || reader.GetDataTypeName(reader.GetOrdinal("ImageURL")).ToLower() != "text")
+                p.ImageURL = string.Empty;
+            else
+                p.ImageURL = reader.GetString(reader.GetOrdinal("ImageURL"));
+
+            if (reader.IsDBNull(reader.GetOrdinal("SmallImageURL")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallImageURL")).ToLower() != "text")
+                p.SmallImageURL = string.Empty;
+            else
+                p.SmallImageURL = reader.GetString(reader.GetOrdinal("SmallImageURL"));
+
+            if (!reader.IsDBNull(reader.GetOrdinal("ButtonImageUrl")))
+            {
+                p.ButtonImageUrl = reader.GetString(reader.GetOrdinal("ButtonImageUrl"));
+            }
+
+            if (!reader.IsDBNull(reader.GetOrdinal("CanUseIn3D")))
+            {
+                p.CanUseIn3D = reader.GetInt32(reader.GetOrdinal("CanUseIn3D"));
+            }
+
+            // GetBoolean can throw when the column holds text such as "True". On Android and iOS
+            // the text is parsed instead. bool.Parse throws on anything other than true or false,
+            // and that exception is not caught here.
+            try
+            {
+                p.CanSell = reader.GetBoolean(reader.GetOrdinal("CanSell"));
+            }
+            catch (Exception)
+            {
+
+                if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+                {
+                    p.CanSell = bool.Parse(reader.GetString(reader.GetOrdinal("CanSell")).ToLower());
+                }
+                else
+                {
+                    p.CanSell = false;
+                }
+
+            }
+            // Tries boolean first, then integer, where any non-zero value means true, and falls
+            // back to false. A null column leaves isMiniVersion at its default.
+            if (!reader.IsDBNull(reader.GetOrdinal("IsMiniVersion")))
+            {
+                try
+                {
+                    p.isMiniVersion = reader.GetBoolean(reader.GetOrdinal("IsMiniVersion"));
+                }
+                catch
+                {
+                    try
+                    {
+                        int temp = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
+                        if (temp == 0)
+                        {
+                            p.isMiniVersion = false;
+                        }
+                        else
+                        {
+                            p.isMiniVersion = true;
+                        }
+                    }
+                    catch
+                    {
+                        p.isMiniVersion = false;
+                    }
+                }
+
+            }
+            productsList.Add(p);
+        }
+        reader.Close();
+        List<int> modelSizeIDs = new List<int>();
+
+        // Reuses the @productID parameters bound for the product query, so they must not be
+        // cleared before this point. With an empty productIDs list cateIDs is just "(", and both
+        // this query and the product query fail to parse.
+        string modelSql = "select * from ProductModels where ProductModels.ProductID in " + cateIDs;
+        dbCmd.CommandText = modelSql;
+        reader = dbCmd.ExecuteReader();
+
+        while (reader.Read())
+        {
+            ProductModels m = new ProductModels();
+            m.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+            if (!modelSizeIDs.Contains(reader.GetInt32(reader.GetOrdinal("ID"))))
+                modelSizeIDs.Add(reader.GetInt32(reader.GetOrdinal("ID")));
+            m.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+            if (reader.IsDBNull(reader.GetOrdinal("U3DFileUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("U3DFileUrl")).ToLower() != "text")
+                m.U3DFileUrl = string.Empty;
+            else
+                m.U3DFileUrl = reader.GetString(reader.GetOrdinal("U3DFileUrl"));
+
+            if (reader.IsDBNull(reader.GetOrdinal("PlanformUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("PlanformUrl")).ToLower() != "text")
+                m.PlanformUrl = string.Empty;
+            else
+                m.PlanformUrl = reader.GetString(reader.GetOrdinal("PlanformUrl"));
+
+            if (reader.IsDBNull(reader.GetOrdinal("U3DFileResourceSize")))
+                m.U3DFileResourceSize = 0;
+            else
+                m.U3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("U3DFileResourceSize"));
+
+            // The base Length, Width and Height columns are read without null checks, so a null
+            // there throws. The Product* fields start as copies of these values and are overridden
+            // only by non-null ProductLength, ProductWidth or ProductHeight.
+            m.Length = reader.GetInt32(reader.GetOrdinal("Length"));
+            // Width is stored in the field named Weight, and the same applies to ProductWeight
+            // below.
+            m.Weight = reader.GetInt32(reader.GetOrdinal("Width"));
+            m.Height = reader.GetInt32(reader.GetOrdinal("Height"));
+
+
+            m.ProductLength = reader.GetInt32(reader.GetOrdinal("Length"));
+            m.ProductWeight = reader.GetInt32(reader.GetOrdinal("Width"));
+            m.ProductHeight = reader.GetInt32(reader.GetOrdinal("Height"));
+
+            if (!reader.IsDBNull(reader.GetOrdinal("ProductLength")))
+            {
+                m.ProductLength = reader.GetInt32(reader.GetOrdinal("ProductLength"));
+            }
+
+            if (!reader.IsDBNull(reader.GetOrdinal("ProductWidth")))
+            {
+                m.ProductWeight = reader.GetInt32(reader.GetOrdinal("ProductWidth"));
+            }
+
+            if (!reader.IsDBNull(reader.GetOrdinal("ProductHeight")))
+            {
+                m.ProductHeight = reader.GetInt32(reader.GetOrdinal("ProductHeight"));
+            }
+
+            // Attaches the model to the first product with a matching ID. Models whose product is
+            // not in the list are dropped.
+            foreach (var item in productsList)
+            {
+                if (item.ID == m.ProductID)
+                {
+                    if (item.ModelList == null)
+                        item.ModelList = new List<ProductModels>();
+                    item.ModelList.Add(m);
+                    break;
+                }
+            }
+        }
+
+        reader.Close();
+        // Parameters are cleared only after every query that uses cateIDs has run. The later
+        // queries embed integer IDs read from the database straight into the SQL text.
+        dbCmd.Parameters.Clear();
+        string modelIDsStr = "(";
+        for (int j = 0; j < modelSizeIDs.Count; j++)
+        {
+            if (j == modelSizeIDs.Count - 1)
+                modelIDsStr += modelSizeIDs[j] + ")";
+            else
+                modelIDsStr += modelSizeIDs[j] + ",";
+        }
+        // Skips the texture, material and sub-group queries when no model rows came back, because
+        // "in (" with nothing after it is not valid SQL.
+        if (modelSizeIDs.Count > 0)
+        {
+            string modelMakeUpSql = "select * from ProductModelTextures where ProductModelTextures.ModelID in " + modelIDsStr;
+            dbCmd.CommandText = modelMakeUpSql;
+            reader = dbCmd.ExecuteReader();
+
+            while (reader.Read())
+            {
+                ProductModelTextures mm = new ProductModelTextures();
+                mm.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+                if (reader.IsDBNull(reader.GetOrdinal("ImageU3DUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("ImageU3DUrl")).ToLower() != "text")
+                    mm.ImageU3DUrl = string.Empty;
+                else
+                    mm.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("ImageU3DFileResourceSize")))
+                    mm.ImageU3DFileResourceSize = 0;
+                else
+                    mm.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallImageU3DUrl")).ToLower() != "text")
+                    mm.smallImageU3DUrl = string.Empty;
+                else
+                    mm.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DFileRescourceSize")))
+                    mm.smallImageU3DUrlResourceSize = 0;
+                else
+                    mm.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("NormalU3DUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("NormalU3DUrl")).ToLower() != "text")
+                    mm.NormalU3DUrl = string.Empty;
+                else
+                    mm.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("NormalU3DFileSizeByte")))
+                    mm.NormalU3DFileSizeByte = 0;
+                else
+                    mm.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("ImageTexureUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("ImageTexureUrl")).ToLower() != "text")
+                    mm.ImageTextureUrl = string.Empty;
+                else
+                    mm.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("ImageTextureFileResourceSize")))
+                    mm.ImageTextureFileSizeByte = 0;
+                else
+                    mm.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
+
+
+                if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallImageTexureUrl")).ToLower() != "text")
+                    mm.SmallImageTextureUrl = string.Empty;
+                else
+                    mm.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureFileRescourceSize")))
+                    mm.SmallImageTextureFileSizeByte = 0;
+                else
+                    mm.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("WrapperUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("WrapperUrl")).ToLower() != "text")
+                    mm.WrapperUrl = string.Empty;
+                else
+                    mm.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("WrapperFileResourceSize")))
+                    mm.WrapperFileSizeByte = 0;
+                else
+                    mm.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
+
+
+
+                if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallWrapperUrl")).ToLower() != "text")
+                    mm.SmallWrapperUrl = string.Empty;
+                else
+                    mm.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperFileResourceSize")))
+                    mm.SmallWrapperFileSizeByte = 0;
+                else
+                    mm.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
+
+
+
+                if (reader.IsDBNull(reader.GetOrdinal("Width")))
+                    mm.Width = 0;
+                else
+                    mm.Width = reader.GetInt32(reader.GetOrdinal("Width"));
+
+                if (reader.IsDBNull(reader.GetOrdinal("Height")))
+                    mm.Height = 0;
+                else
+                    mm.Height = reader.GetInt32(reader.GetOrdinal("Height"));
+
+                mm.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+                string modelID = reader.GetInt32(reader.GetOrdinal("ModelID")).ToString();
+                foreach (var item in productsList)
+                {
+                    if (item.ID == mm.ProductID)
+                    {
+                        if (item.ModelList != null && item.ModelList.Count > 0)
+                        {
+                            foreach (var item2 in item.ModelList)
+                            {
+                                // There is no break here, so a texture row is attached to every
+                                // model sharing the ModelID. The outer break stops after the first
+                                // product with a matching ID.
+                                if (item2.ID == modelID)
+                                {
+                                    if (item2.ModelMakeUPList == null)
+                                        item2.ModelMakeUPList = new List<ProductModelTextures>();
+                                    item2.ModelMakeUPList.Add(mm);
+                                }
+                            }
+                        }
+                        // Stops at the first product whose ID matches. A product with no models
+                        // silently drops its texture rows.
+                        break;
+                    }
+                }
+            }
+            reader.Close();
+
+            string materialSql = "select * from ProductModelMaterials where ModelID in " + modelIDsStr;
+            dbCmd.CommandText = materialSql;
+            reader = dbCmd.ExecuteReader();
+            while (reader.Read())
+            {
+                ProductMaterial m = new ProductMaterial();
+                m.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+                m.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID"));
+                m.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
+                m.Name = reader.GetString(reader.GetOrdinal("Name"));
+                // A null or non-integer ModelTextureID becomes 0 instead of aborting the read.
+                // Name and RGBAColor have no such fallback, so a null in either throws.
+                try
+                {
+                    m.ModelTextureID = reader.GetInt32(reader.GetOrdinal("ModelTextureID"));
+                }
+                catch
+                {
+                    m.ModelTextureID = 0;
+                }
+                m.RGBAColor = reader.GetString(reader.GetOrdinal("RGBAColor"));
+                string modelMaterialModelID = m.ModelID.ToString();
+                foreach (Products item in productsList)
+                {
+                    if (item.ID == m.ProductID.ToString())
+                    {
+                        if (item.ModelList != null && item.ModelList.Count > 0)
+                        {
+                            foreach (ProductModels item1 in item.ModelList)
+                            {
+                                if (item1.ID == modelMaterialModelID)
+                                {
+                                    if (item1.ModelMaterialList == null)
+                                        item1.ModelMaterialList = new List<ProductMaterial>();
+                                    item1.ModelMaterialList.Add(m);
+                                }
+                            }
+                        }
+                        break;
+                    }
+                }
+
+            }
+            reader.Close();
+
+            string textureSql = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in " + modelIDsStr;
+
+            dbCmd.CommandText = textureSql;
+            reader = dbCmd.ExecuteReader();
+
+            while (reader.Read())
+            {
+                ProductModelSubGroups m = new ProductModelSubGroups();
+                // Code is tested only for its type name and not for null first.
+                if (reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
+                    m.Code = reader.GetString(reader.GetOrdinal("Code"));
+                else
+                    m.Code = string.Empty;
+                if (reader.IsDBNull(reader.GetOrdinal("ShaderUrl")) || reader.GetDataTypeName(reader.GetOrdinal("ShaderUrl")).ToLower() != "text")
+                    m.ShaderUrl = string.Empty;
+                else
+                    m.ShaderUrl = reader.GetString(reader.GetOrdinal("ShaderUrl"));
+
+
+                if (reader.IsDBNull(reader.GetOrdinal("ShaderFileResourceSize")))
+                    m.ShaderFileResourceSize = 0;
+                else
+                    m.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
+
+                string productID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+
+                foreach (Products item in productsList)
+                {
+                    if (item.ID == productID)
+                    {
+                        if (item.ModelList != null && item.ModelList.Count > 0)
+                        {
+                            foreach (ProductModels item2 in item.ModelList)
+                            {
+                                // Each sub-group row is keyed only by ProductID and never by
+                                // ModelID. It is added to every texture list of every model of
+                                // that product, and the same instance is shared by all those
+                                // lists.
+                                if (item2.ModelMakeUPList != null && item2.ModelMakeUPList.Count > 0)
+                                {
+                                    foreach (ProductModelTextures makeUp in item2.ModelMakeUPList)
+                                    {
+                                        if (makeUp.TextureList == null)
+                                            makeUp.TextureList = new List<ProductModelSubGroups>();
+                                        makeUp.TextureList.Add(m);
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                    }
+                }
+            }
+            reader.Close();
+        }
+
+        #region 获取产品分类
+
+        // If no product rows were read, categoryNameIDs is empty and this string stays "(". The
+        // category query below is not guarded the way the model queries are, so it fails to parse.
+        string cateNameIDStr = "(";
+        for (int j = 0; j < categoryNameIDs.Count; j++)
+        {
+            if (j == categoryNameIDs.Count - 1)
+                cateNameIDStr += categoryNameIDs[j] + ")";
+            else
+                cateNameIDStr += categoryNameIDs[j] + ",";
+        }
+
+        string sqlCategory = "select * from D3ProductCategory where id in " + cateNameIDStr;
+        dbCmd.CommandText = sqlCategory;
+        reader = dbCmd.ExecuteReader();
+        while (reader.Read())
+        {
+            int categoryID = reader.GetInt32(reader.GetOrdinal("id"));
+            foreach (Products item in productsList)
+            {
+                if (item.CategoryID == categoryID)
+                {
+                    if (!reader.IsDBNull(reader.GetOrdinal("mValue")) && reader.GetDataTypeName(reader.GetOrdinal("mValue")).ToLower() == "text")
+                        item.categoryName = reader.GetString(reader.GetOrdinal("mValue"));
+                    else
+                        item.categoryName = string.Empty;
+                    // This check runs after the mValue check and always overwrites categoryName. A
+                    // non-text or null "value" column therefore blanks the name even when mValue
+                    // held text.
+                    if (!reader.IsDBNull(reader.GetOrdinal("value")) && reader.GetDataTypeName(reader.GetOrdinal("value")).ToLower() == "text")
+                        item.categoryName = reader.GetString(reader.GetOrdinal("value"));
+                    else
+                        item.categoryName = string.Empty;
+                }
+            }
+        }
+        reader.Close();
+        #endregion
+
+        foreach (var item in productsList)
+        {
+            // Runs one extra lookup per product after all readers are closed. Callers with large
+            // ID lists pay for this per item.
+            item.proSort = fnGetProductSort(item.ID);
+            string downloadURL, zuoYeMianResource;
+            int fileResourceSize, zuoYeMianFileSize;
+            // These out parameters carry the floor texture and surround resources, which are
+            // stored under the AroundCorner fields.
+            fnGetFloorTextureDownLoadUrl(item.ID, out downloadURL, out fileResourceSize, out zuoYeMianResource, out zuoYeMianFileSize);
+            item.FloorTexturedownloadURL = downloadURL;
+            item.FloorTextureResourceSize = fileResourceSize;
+            item.AroundCornerURL = zuoYeMianResource;
+            item.AroundCornerResourceSize = zuoYeMianFileSize;
+        }
+        return productsList;
+    }
+
+
+    public TextureChangeColorData fnGetTextureChangeColorDataByGUID(string guid)
+    {
+        string sql = "select * from TexureChangeColorList where GUID = @guid";
+        if (dbCmd == null)
+            dbCmd = dbConn.CreateCommand();
+
+        dbCmd.Parameters.Clear();
+        fnAddSqlParameter("@guid", guid ?? string.Empty);
+        dbCmd.CommandText = sql;
+        reader = dbCmd.ExecuteReader();
+        TextureChangeColorData data = new TextureChangeColorData();
+
+        // Only the first matching row is used. When nothing matches, a default
+        // TextureChangeColorData is returned rather than null.
+        if (reader.Read())
+        {
+            data.guid = reader.GetString(reader.GetOrdinal("GUID"));
+            data.SolutionGUID = reader.GetString(reader.GetOrdinal("SolutionGUID"));
+            data.RoomGUID = reader.GetString(reader.GetOrdinal("RoomGUID"));
+            data.TextureID = reader.GetInt32(reader.GetOrdinal("TexureID"));
+            data.TextureChangedUrl = reader.GetString(reader.GetOrdinal("TexureChangedUrl"));
+            data.TargetGUID = reader.GetString(reader.GetOrdinal("TargetGUID"));
+        }
+        reader.Close();
+        dbCmd.Parameters.Clear();
+        return data;
+    }
+
+
+    //获取硅藻泥厚度是 否显示（1-不显示，2-显示）
+    public int fnGetGuiZaoNiSuCaiDisplayTypeByProID(string strProductID)
+    {
+        // Always returns 1, which the comment above defines as not displayed. strProductID is
+        // ignored.
+        int type = 1;
+        return type;
+    }
+
+    public string fnGetD3ProductPriceOptionDetailByTextureID(string textureID)
+    {
+        string strtitle = null;
+        if (dbCmd == null)
+            dbCmd = dbConn.CreateCommand();
+
+        string sql = "SELECT Title FROM ProductPriceOptionDetails WHERE TextureID = @textureID";
+        dbCmd.Parameters.Clear();
+        fnAddSqlParameter("@textureID", textureID ?? string.Empty);
+        dbCmd.CommandText = sql;
+        reader = dbCmd.ExecuteReader();
+
+        // When several option details share the TextureID, the last non-null Title read wins. The
+        // method returns null when nothing matches.
+        while (reader.Read())
+        {
+            if (!reader.IsDBNull(reader.GetOrdinal("Title")))
+            {
+                strtitle = reader.GetString(reader.GetOrdinal("Title"));
+            }
+        }
+        reader.Close();
+        dbCmd.Parameters.Clear();
+        return strtitle;
+    }
+
+    public List<ProductPriceDto> fnGetProductPriceAndDetailsByProductIDs(string proIDs)
+    {
+        List<ProductPriceDto> result = new List<ProductPriceDto>();
+
+        if (dbCmd == null)
+            dbCmd = dbConn.CreateCommand();
+
+        dbCmd.Parameters.Clear();
+        // Accepts a comma list in which each part may be wrapped in quotes, for example "'12',
+        // \"15\"". That becomes @proID0 = 12 and @proID1 = 15. Empty parts are skipped.
+        string[] proIDParts = (proIDs ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        List<string> proIDNames = new List<string>();
+        foreach (string part in proIDParts)
+        {
+            string proID = part.Trim().Trim('\'', '"').Trim();
+            if (proID.Length == 0)
+                continue;
+            string paramName = "@proID" + proIDNames.Count;
+            proIDNames.Add(paramName);
+            fnAddSqlParameter(paramName, proID);
+        }
+        // If every part is empty, proIDList is "" and the query's "in ()" fails to parse.
+        string proIDList = string.Join(",", proIDNames.ToArray());
+
+        string sql = @"select ProductPriceDetails.*,ProductPriceOptionDetails.BindType,ProductPriceOptionDetails.TextureID,ProductPriceOptionDetails.TextureID,ProductPrices.FinallyPrice from (ProductPriceDetails  left join ProductPriceOptionDetails on ProductPriceDetails.PriceOptionDetailID = ProductPriceOptionDetails.ID) inner join ProductPrices on ProductPriceDetails.PriceID = ProductPrices.ID WHERE ProductPriceDetails.PriceID in (SELECT ID FROM ProductPrices WHERE ProductID in (" + proIDList + "))";
+
+        dbCmd.CommandText = sql;
+        reader = dbCmd.ExecuteReader();
+
+        List<int> priceIDs = new List<int>();
+
+        while (reader.Read())
+        {
+            // Rows are grouped by PriceID into one ProductPriceDto each. The first row for a price
+            // supplies its ProductID and FinallyPrice, and later rows only add details.
+            int priceID = reader.GetInt32(reader.GetOrdinal("PriceID"));
+            ProductPriceDto pp = null;
+            // The priceIDs list mirrors the IDs in result, so the search below always finds the
+            // entry. Both lookups are linear, so grouping costs O(rows × prices).
+            if (priceIDs.Contains(priceID))
+            {
+                foreach (var item in result)
+                {
+                    if (priceID == item.ID)
+                    {
+                        pp = item;
+                        break;
+                    }
+                }
+            }
+            else
+            {
+                pp = new ProductPriceDto();
+                pp.details = new List<ProductPriceDetailDto>();
+                pp.ID = priceID;
+                pp.productID = reader.GetInt32(reader.GetOrdinal("ProductID"));
+                pp.FinallyPrice = reader.GetDouble(reader.GetOrdinal("FinallyPrice"));
+                result.Add(pp);
+                priceIDs.Add(priceID);
+            }
+            ProductPriceDetailDto ppd = new ProductPriceDetailDto();
+            ppd.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+            // A null title column throws here. The column name is read exactly as it is spelled.
+            ppd.title = reader.GetString(reader.GetOrdinal("PriceOptoinDetailTitle"));
+            ppd.BindType = 0;
+            // The left join leaves BindType null when no option detail matches; that case and
+            // non-integer values both become 0.
+            if (!reader.IsDBNull(reader.GetOrdinal("BindType")))
+            {
+                try
+                {
+                    ppd.BindType = reader.GetInt32(reader.GetOrdinal("BindType"));
+                }
+                catch
+                {
+                    ppd.BindType = 0;
+                }
+            }
+            pp.details.Add(ppd);
+        }
+        reader.Close();
+        dbCmd.Parameters.Clear();
+
+        foreach (var item in result)
+        {
+            if (item != null && item.details != null && item.details.Count > 0)
+            {
+                List<string> titleStr = new List<string>();
+                foreach (var item2 in item.details)
+                {
+                    if (item2 != null && !string.IsNullOrEmpty(item2.title))
+                    {
+                        titleStr.Add(item2.title);
+                    }
+                }
+                // Joins the non-empty detail titles in read order, for example "Oak_Large". Prices
+                // with no details keep the default detailsTitleStr.
+                item.detailsTitleStr = string.Join("_", titleStr.ToArray());
+            }
+        }
+
+        return result;
+    }
+}

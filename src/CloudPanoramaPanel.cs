@@ -1,0 +1,66 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows a cloud panorama and can turn it into a shareable QR code.
+/// </summary>
+public class CloudPanoramaPanel : UIBase
+{
+    public Button closeBtn, shareBtn;
+
+    RenderHousePanoramaRequestData data;
+
+    public override void Init()
+    {
+        closeBtn.onClick.AddListener(() => 
+        {
+            // The "0_{id}_0" string is the command the scene controller expects for checking a
+            // panorama.
+            string str = string.Format("0_{0}_0", UIBaseManger.GetWindow<PictureLibraryPanel>().CloudPanorama);
+            CSencesController.Instance.fnCheckCloudPanorama(str);
+            Close();
+            // Closing brings back the picture library and camera scale windows hidden while this
+            // panel is open.
+            UIBaseManger.GetWindow<PictureLibraryPanel>().gameObject.SetActive(true);
+            UIBaseManger.GetWindow<SetCameraScalePanel>().gameObject.SetActive(true);
+            UIBaseManger.Instance.Open();
+        });
+
+        shareBtn.onClick.AddListener(() => 
+        {
+            // The loading panel opens even when no image URL is set, and then nothing closes it.
+            ZFTools.OpenLoadingPanel("正在生成二维码，请稍后...");
+            if (data != null && !string.IsNullOrEmpty(data.ImageURL))
+            {
+                PCController.pcController.personRenderHousePanorama(data, (n, tempData) =>
+                {
+                    ZFTools.CloseLoadingPanel();
+                    if (n && tempData.IsOperationSuccess)
+                    {
+                        QrCodeManger.Instance.InitializeQC(tempData.Result);
+                }
+                else
+                {
+                   
+                    CSencesController.Instance.fnNewAlertCommonToast3DToIOS(tempData.ErrorMessage, 0);
+                }
+                });
+            }
+        });
+    }
+
+    static PCController.PersonRenderHousePanoramaCallBack vj;
+    /// <summary>
+    /// Must be called before sharing; without it the share button does nothing.
+    /// </summary>
+    public void InitializeUrl(string imageUrl, string roomGuid, string solutionGuid, string imageGuid)
+    {
+        data = new RenderHousePanoramaRequestData()
+        {
+            ImageURL = imageUrl,
+            RoomGUID = roomGuid,
+            SolutionGUID = solutionGuid,
+            ImageGUID = imageGuid,
+        };
+    }
+}

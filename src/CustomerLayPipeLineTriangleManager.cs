@@ -1,0 +1,12 @@
+using UnityEngine;
+using Dest.Math;
+using LantaviaUnityShare.Parse.Models;
+using LantaviaUnityShare;
+public class CustomerLayPipeLineTriangleManager : MonoBehaviour
+{
+    public TriangularXian triangularXian;
+    /// <summary>
+    /// The field name equals its type name. Both references are null until assigned.
+    /// </summary>
+    public TriangularXianMes TriangularXianMes;
+}

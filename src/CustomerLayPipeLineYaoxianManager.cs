@@ -1,0 +1,12 @@
+using UnityEngine;
+using Dest.Math;
+using LantaviaUnityShare.Parse.Models;
+using LantaviaUnityShare;
+public class CustomerLayPipeLineYaoxianManager : MonoBehaviour
+{
+    public YaoXian YaoXian;
+    /// <summary>
+    /// The field name equals its type name. Both references are null until assigned.
+    /// </summary>
+    public YaoXianMes YaoXianMes;
+}

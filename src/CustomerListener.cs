@@ -1,0 +1,20 @@
+using UnityEngine;
+
+
+using LantaviaUnityShare;
+using Fendevex.Plugins.Loom.Models;
+using Fendevex.Plugins.Loom.Services;
+using Fendevex.Plugins.Loom;
+using LantaviaUnityShare.Parse.Models;
+using LantaviaUnityShare.Parse;
+
+//自定义模块的监听器
+public class CustomerListener : MonoBehaviour
+{
+    /// <summary>
+    /// Three references, each null until assigned.
+    /// </summary>
+    public GameObject C3F0JiaJuCeliang_WallSprite;
+    public GameObject C11F1IntoForShape;
+    public GameObject C3F0JiaJuCeliang_LineSprite;
+}

@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+
+namespace DORBERIX
+{
+    /// <summary>
+    /// Static helpers for walls and rooms: shared endpoints, room lookup and merging of overlapping
+    /// walls.
+    /// </summary>
+    public class FromWallAndRoomToDo
+    {
+        #region 判断两条墙是否吸附到一起
+        /// <summary>
+        /// 判断两条墙是否有公共端点
+        /// </summary>
+        /// <param name="OneWall">墙体1</param>
+        /// <param name="TwoWall">墙体2</param>
+        /// <returns>如果有公共端点返回真，否则返回假</returns>
+        /// 
+        public static bool IfTwoWallOnSameLine(AthenaWall OneWall, AthenaWall TwoWall)
+        {
+            bool JudgeSameLine = false;
+
+            if (OneWall.StartingPointData.GUID.Equals(TwoWall.StartingPointData.GUID))
+            {
+                JudgeSameLine = true;
+            }
+
+            if (OneWall.StartingPointData.GUID.Equals(TwoWall.EndingPointData.GUID))
+            {
+                JudgeSameLine = true;
+            }
+
+            if (OneWall.EndingPointData.GUID.Equals(TwoWall.StartingPointData.GUID))
+            {
+                JudgeSameLine = true;
+            }
+
+
+            if (OneWall.EndingPointData.GUID.Equals(TwoWall.EndingPointData.GUID))
+            {
+                JudgeSameLine = true;
+            }
+
+            return JudgeSameLine;
+        }
+        public static RoomDto roomDto = null;
+        /// <summary>
+        /// Stores the first room that lists both wall GUIDs in the static roomDto, or null when
+        /// there is none.
+        /// </summary>
+        public static void GetTheRoomFromWall(AthenaWall _thisWall , AthenaWall linkWall)
+        {
+            roomDto = null;
+            foreach (var item in ShareMethods.currentProgramData.RoomList)
+            {
+                if(item.WallGUIDList.Contains(_thisWall.GUID)&&item.WallGUIDList.Contains(linkWall.GUID))
+                {
+                    roomDto = item;
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 取得下一个点列表
+        /// </summary>
+        /// <param name="StartRelatedWalls">起点关联墙体</param>
+        /// <param name="EndRelatedWalls">终点关联墙体</param>
+        /// <param name="AnotherPoints">返回Dto列表</param>
+        /// 
+        /// 
+        public static void GetWallsOtherPoints(List<AthenaWall> StartRelatedWalls,List<AthenaWall> EndRelatedWalls, ref List<AthenaPoint> AnotherPoints)
+        {
+            AnotherPoints = new List<AthenaPoint>();
+            if (StartRelatedWalls != null)
+            {
+                foreach (var item in StartRelatedWalls)
+                {
+                    AnotherPoints.Add(item.StartingPointData);
+                }
+            }
+            if (EndRelatedWalls != null)
+            {
+                foreach (var item in EndRelatedWalls)
+                {
+                    AnotherPoints.Add(item.EndingPointData);
+                }
+            }
+        }
+		#endregion
+
+		/// <summary>
+		/// Tries to merge the given wall with one other wall, always passing the shorter wall
+		/// first, and stops after the first merge.
+		/// </summary>
+		public static void TestFuseWalls(AthenaWall _tempFuseWall) {
+			if (_tempFuseWall == null)
+				return;
+			for (int i = 0; i < DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Count; i++) {
+				var item = DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i];
+				if (item == _tempFuseWall)
+					continue;
+    
+				if (item.GetWallDis() > _tempFuseWall.GetWallDis()) {
+					if (fuseWalls(_tempFuseWall, item))
+					{
+						break;
+					}  
+				} else
+				{
+					if (fuseWalls(item, _tempFuseWall))
+					{
+						break;
+					} 
+				}
+			}
+		}
+
+		/// <summary>
+		/// Merges wall1 into wall2 when both ends of wall1 are within 10 units of wall2's line and
+		/// their two distances differ by less than 10.
+		/// </summary>
+		public static bool fuseWalls(AthenaWall wall1, AthenaWall wall2) {
+		if (wall1.GUID == wall2.GUID)
+			return false;
+
+		float dis1 = 0f;
+		float dis2 = 0f;
+
+		getMinDis(wall1, wall2, out dis1, out dis2);
+		
+
+		// Example: distances 3 and 4 merge; distances 3 and 14 do not, because 14 - 3 is not less
+		// than 10.
+		if ((Math.Abs(dis1 - dis2) < 10.0) && (Math.Min(dis1, dis2) < 10.0) ) {
+			// Both originals are removed before the replacement pieces are added; pieces shorter
+			// than 10 units are never created.
+			DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(wall1);
+			DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(wall2);
+				// Orientation test: if wall1's start is nearer to wall2's start, the walls run the
+				// same way and the chain becomes wall2.start to wall1.start to wall1.end to
+				// wall2.end.
+				if (Vector2.Distance(wall1.StartingPointData.toVector2(), wall2.StartingPointData.toVector2()) < Vector2.Distance(wall1.EndingPointData.toVector2(), wall2.StartingPointData.toVector2())) {
+					AthenaWall wall3 = FromPointToDo.addAthenaWalls(wall2.StartingPointData, wall1.StartingPointData);
+					AthenaWall wall4 = FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall1.EndingPointData);
+					AthenaWall wall5 = FromPointToDo.addAthenaWalls(wall1.EndingPointData, wall2.EndingPointData);
+					if (wall4 == null && wall5 == null) {
+						wall3.setStartAndEndPoint(wall2.StartingPointData, wall1.EndingPointData);
+					}
+
+					return true;
+				}
+			
+			AthenaWall wall6 = FromPointToDo.addAthenaWalls(wall2.StartingPointData, wall1.EndingPointData);
+			AthenaWall wall7 = FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall1.EndingPointData);
+			AthenaWall wall8 = FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall2.EndingPointData);
+			return true;
+			
+		}
+		return false;
+	}
+	/// <summary>
+	/// Signed or unsigned distance from each end of wall1 to the line through wall2, as shareMathD
+	/// defines it.
+	/// </summary>
+	public static void getMinDis(AthenaWall wall1, AthenaWall wall2, out float dis_1, out float dis_2) {
+		float point_1 = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.StartingPointData.toVector2());
+		float point_2 = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.EndingPointData.toVector2());
+		dis_1 = point_1;
+		dis_2 = point_2;
+	}
+	}
+}

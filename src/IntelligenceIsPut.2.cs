@@ -1,0 +1,1005 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LantaviaUnityShare;
+using DestMath;
+using Mono.Data.Sqlite;
+using Newtonsoft.Json;
+using LitJson;
+
+public partial class IntelligenceIsPut : MonoBehaviour
+{
+    /// <summary>
+    /// 长方形卧室
+    /// </summary>
+    public void rectangularBedroom()
+    {
+        clearWallName();
+        Vector2 doorStartPoint = Vector2.zero, doorEndPoint = Vector2.zero;
+        double start = 0;
+        double end = 0;
+        float lenght = 0;
+
+            // Reloads the room from the current click GUID. Every later step reads weldeFenRoomDto,
+            // and when it is null the method only reaches the wall-count checks below, which
+            // dereference it.
+            weldeFenRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+            if (weldeFenRoomDto != null)
+            {
+                foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
+                {
+                    
+                    RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
+                    // WallDoorList can be null on walls with no openings, so the count check must
+                    // stay behind the null test.
+                    if (wallDto.WallDoorList != null && wallDto.WallDoorList.Count > 0)
+                    {
+                        foreach (RoomWallDoorDto wallDoorDto in wallDto.WallDoorList)
+                        {
+                            if (wallDoorDto.DeleteStatus == 0)
+                            {
+                                // The door's own wallGUID is used rather than the loop's wall, so
+                                // the geometry comes from the wall the door records itself on.
+                                menqiang = wallDoorDto.wallGUID;
+                                RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
+
+                                RoomPointDto point1;
+                                RoomPointDto point2;
+                                ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+                                start = wallDoorDto.distanceFromStart;
+                                if (point1 != null && point2 != null)
+                                {
+                                    doorStartPoint = new Vector2((float)point1.x, (float)point1.y);
+                                    doorEndPoint = new Vector2((float)point2.x, (float)point2.y);
+                                    lenght = Vector2.Distance(doorStartPoint, doorEndPoint);
+                                    // end is the distance from the door's offset to the wall's far
+                                    // end. For a 400 wall with the door at 300, start 300 > end
+                                    // 100, so isQuQidian is true, meaning the door sits nearer the
+                                    // end point.
+                                    end = lenght - start;
+                                    if (start > end)
+                                    {
+                                        isQuQidian = true;
+                                    }
+                                    else
+                                    {
+                                        isQuQidian = false;
+                                    }
+                                }
+                                // Only the first live door on each wall is taken; a later wall
+                                // with a live door still overwrites menqiang, so the last such
+                                // wall wins.
+                                break;
+                            }
+                        }
+                    }
+                }
+
+                bool isJinQiang = false;//判断挨窗墙是否被拆分
+                foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
+                {
+                    RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
+                    if (wallDto.WallWindowList != null && wallDto.WallWindowList.Count > 0)
+                    {
+                        foreach (RoomWallWindowDto wallWindowDto in wallDto.WallWindowList)
+                        {
+                            if (wallWindowDto.DeleteStatus == 0)
+                            {
+                                chuangqiang = wallWindowDto.wallGUID;
+                                string[] origin = wallWindowDto.originalSize.Split('_');//标准宽度
+                                // originalSize has the form "width_height"; the width is divided
+                                // by 10, so "1500_1200" gives chuanghuL 150.
+                                chuanghuL = float.Parse(origin[0]) / 10;
+                                isJinQiang = true;
+                                // Like the door loop, this leaves only the inner loop, so the last
+                                // wall holding a live window becomes chuangqiang.
+                                break;
+                            }
+                        }
+                    }
+                }
+
+                //挨窗墙被拆分的处理
+                if (!isJinQiang && menqiang != null)
+                {
+                    RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(menqiang);
+                    RoomPointDto point1;
+                    RoomPointDto point2;
+                    ShareMethods.GetWallBeginAndEndPoint(wallDto, out point1, out point2);
+                    // No null check here, unlike the other point lookups; the door wall is taken
+                    // to always have both end points.
+                    Vector2 startPoint1 = new Vector2((float)point1.x, (float)point1.y);
+                    Vector2 endPoint1 = new Vector2((float)point2.x, (float)point2.y);
+
+                    List<string> wallList = new List<string>();
+                    foreach (string wallGUIDa in weldeFenRoomDto.WallGUIDList)
+                    {
+                        if (wallGUIDa != menqiang)
+                        {
+                            RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(wallGUIDa);
+                            RoomPointDto point3;
+                            RoomPointDto point4;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point3, out point4);
+                            if (point3 != null && point4 != null)
+                            {
+                                Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
+                                Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+                                Vector2 point5 = Vector2.zero;
+                                int result = DrawRoomScript.drawRoomScript.shareMathD.GetIntersection(startPoint1, endPoint1, startPoint2, endPoint2, out point5);
+                                //0交点为墙体起点或终点
+                                if (result == 0)
+                                {
+                                    wallList.Add(wallGUIDa);
+                                }
+                            }
+                        }
+                    }
+
+                    if (wallList != null && wallList.Count > 0)
+                    {
+                        Dictionary<string, float> dic = new Dictionary<string, float>();
+                        foreach (string wallGUIDb in wallList)
+                        {
+                            if (wallGUIDb != menqiang && wallGUIDb != chuangqiang && wallGUIDb != linmenqiang && wallGUIDb != linmenqiang2)
+                            {
+                                RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(wallGUIDb);
+                                if (wallDto2 == null || wallDto2.DeleteStatus == 1) continue;
+                                RoomPointDto point6;
+                                RoomPointDto point7;
+                                ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point6, out point7);
+                                if (point6 != null && point7 != null)
+                                {
+                                    Vector2 startPoint = new Vector2((float)point6.x, (float)point6.y);
+                                    Vector2 endPoint = new Vector2((float)point7.x, (float)point7.y);
+                                    float wallLenght = Vector2.Distance(startPoint, endPoint);
+                                    // A duplicate GUID in WallGUIDList would make Add throw, since
+                                    // the wall would be added twice.
+                                    dic.Add(wallGUIDb, wallLenght);//墙的GUID  墙长
+                                }
+
+                            }
+                        }
+
+                        if (dic.Keys.Count > 0)
+                        {
+                            //根据字典中的长度排序
+                            Dictionary<string, float> sortedTestDic = (from p in dic orderby p.Value descending select p).ToDictionary(p => p.Key, o => o.Value);
+                            // Sorting by descending length makes the first key the longest wall;
+                            // ties keep whichever OrderBy's stable ordering puts first.
+                            string maxLenKey = sortedTestDic.Keys.FirstOrDefault();
+
+                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(maxLenKey);
+                            chuangqiang = wallDto3.gUID;
+                        }
+
+
+                    }
+                }
+
+
+                //获取与门墙和窗墙与绘制两条起始端都一致的墙墙GUID
+                foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
+                {
+                    // This runs only once both door and window walls are known; otherwise neither
+                    // linmenqiang nor linmenqiang2 is set.
+                    if (menqiang != null && chuangqiang != null && wallGUID != menqiang)
+                    {
+                        RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
+                        RoomPointDto point1;
+                        RoomPointDto point2;
+                        ShareMethods.GetWallBeginAndEndPoint(wallDto, out point1, out point2);
+                        // point1 and point2 are used without a null check, so a wall without both
+                        // end points throws here.
+                        Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                        Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+                        if (weldeFenRoomDto.WallGUIDList.Count == 4)
+                        {
+                            RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
+                            RoomPointDto point3;
+                            RoomPointDto point4;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point3, out point4);
+                            if (point3 != null && point4 != null)
+                            {
+                                Vector2 startPoint3 = new Vector2((float)point3.x, (float)point3.y);
+                                Vector2 endPoint3 = new Vector2((float)point4.x, (float)point4.y);
+                                if (isQuQidian == false)
+                                {
+                                    // In a four-wall room, the neighbour is matched at the door
+                                    // wall's start when the door is nearer the start (isQuQidian
+                                    // false), and at its end otherwise. So linmenqiang is the wall
+                                    // at the corner nearest the door.
+                                    if (startPoint3 == startPoint || startPoint3 == endPoint)
+                                    {
+                                        linmenqiang = wallDto.gUID;
+                                    }
+                                }
+                                else
+                                {
+                                    if (endPoint3 == startPoint || endPoint3 == endPoint)
+                                    {
+                                        linmenqiang = wallDto.gUID;
+                                    }
+                                }
+                                
+                            }
+                           
+                        }
+
+                        // With more than four walls, neighbours are matched by shared corners with
+                        // the door wall's start and end. linmenqiang2 touches the end, linmenqiang
+                        // touches the start.
+                        if (weldeFenRoomDto.WallGUIDList.Count > 4)
+                        {
+
+                            //开头挨门墙
+                            if (startPoint == doorEndPoint || endPoint == doorEndPoint)
+                            {
+                                linmenqiang2 = wallGUID;
+                            }
+
+                            //末尾挨门墙墙
+                            
+                            if (endPoint == doorStartPoint || startPoint == doorStartPoint)
+                            {
+                                linmenqiang = wallGUID;
+                            }
+                        }
+
+                       
+                    }
+                }
+
+                //找出离门墙最近的墙GUID  墙长
+                Dictionary<string, float> dic2 = new Dictionary<string, float>();
+                foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
+                {
+                    // The remaining candidates leave out the door wall, the window wall and both
+                    // door neighbours; chuangtouqiang is chosen from the longest of these.
+                    if (wallGUID != menqiang && wallGUID != chuangqiang && wallGUID != linmenqiang && wallGUID != linmenqiang2)
+                    {
+                        RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
+                        if (wallDto == null || wallDto.DeleteStatus == 1) continue;
+                        RoomPointDto point1;
+                        RoomPointDto point2;
+                        ShareMethods.GetWallBeginAndEndPoint(wallDto, out point1, out point2);
+                        if (point1 != null && point2 != null)
+                        {
+                            Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                            Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+                            float wallLenght = Vector2.Distance(startPoint, endPoint);
+                            dic2.Add(wallGUID, wallLenght);//墙的GUID  墙长
+                        }
+
+                    }
+                }
+                if (dic2.Keys.Count > 0)
+                {
+                    float northLenght = 0;
+                    float myLenght = 0;
+                    //根据字典中的长度排序
+                    Dictionary<string, float> sortedTestDic = (from p in dic2 orderby p.Value descending select p).ToDictionary(p => p.Key, o => o.Value);
+                    string maxLenKey = sortedTestDic.Keys.FirstOrDefault();
+
+                    RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(maxLenKey);
+                    // northLenght is the longest remaining length. Below, another wall is
+                    // considered only when its length equals this exactly, as float equality.
+                    northLenght = dic2[maxLenKey];
+                    //找出离门墙最近的墙的挨墙墙GUID
+                    foreach (string wallGUID in sortedTestDic.Keys)
+                    {
+                        if (wallGUID != maxLenKey)
+                        {
+                            //与开头挨墙一致
+                            myLenght = dic2[wallGUID];
+
+                            RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(wallGUID);
+                            RoomPointDto point1;
+                            RoomPointDto point2;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point1, out point2);
+
+                            if (point1 != null && point2 != null)
+                            {
+                                Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                                Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+                                // When two walls tie for the longest, the tie is settled by
+                                // adjacency: to the window wall in rooms with more than four
+                                // walls, and to the door wall's near corner in four-wall rooms.
+                                if (northLenght == myLenght)
+                                {
+                                    RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                                    RoomPointDto point3;
+                                    RoomPointDto point4;
+                                    ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point3, out point4);
+
+                                    if (point3 != null && point4 != null)
+                                    {
+                                        Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
+                                        Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+                                        if (weldeFenRoomDto.WallGUIDList.Count > 4)
+                                        {
+                                            //挨开头挨门墙   比如有六条边的情况下,第二根挨门的墙就是挨着开头挨门的墙
+                                            if (startPoint2 == endPoint)
+                                            {
+                                                chuangtouqiang = wallDto1.gUID;
+                                            }
+                                            if (endPoint2 == startPoint)
+                                            {
+                                                chuangtouqiang = wallDto1.gUID;
+                                            }
+                                        }
+                                        if (weldeFenRoomDto.WallGUIDList.Count == 4)
+                                        {
+                                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(menqiang);
+                                            RoomPointDto point5;
+                                            RoomPointDto point6;
+                                            ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point5, out point6);
+                                            if (point5 != null && point6 != null)
+                                            {
+                                                Vector2 startPoint3 = new Vector2((float)point5.x, (float)point5.y);
+                                                Vector2 endPoint3 = new Vector2((float)point6.x, (float)point6.y);
+
+
+
+                                                // This uses the opposite door corner from the
+                                                // linmenqiang match above, so in a rectangle
+                                                // chuangtouqiang is the wall at the far corner from
+                                                // the door.
+                                                if (isQuQidian == false)
+                                                {
+                                                    if (endPoint3 == endPoint || endPoint3 == startPoint)
+                                                    {
+                                                        chuangtouqiang = wallDto1.gUID;
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    if (startPoint3 == endPoint || startPoint3 == startPoint)
+                                                    {
+                                                        chuangtouqiang = wallDto1.gUID;
+                                                    }
+                                                }
+                                            }
+                                            
+                                        }
+                                    }
+                                }
+
+                            }
+                        }
+                        else
+                        {
+                            // Reached when the loop visits the longest key itself. Since that key
+                            // comes first in sorted order, chuangtouqiang starts out as the
+                            // longest wall, and a tie match later can replace it.
+                            chuangtouqiang = maxLenKey;
+                        }
+                    }
+                }
+            }
+
+            // This block runs whether or not weldeFenRoomDto was null above, so a null room throws
+            // here.
+            if (weldeFenRoomDto.WallGUIDList.Count > 4)
+            {
+                isRectangle = false;
+                foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
+                {
+                    // Among the walls not yet given a role, yiguiqiang is the one sharing a corner
+                    // with chuangtouqiang. isQuQidian is then re-set by which end they share,
+                    // replacing the door-based value.
+                    if (wallGUID != menqiang && wallGUID != chuangqiang && wallGUID != linmenqiang && wallGUID != linmenqiang2 && wallGUID != chuangtouqiang)
+                    {
+                        RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
+                        RoomPointDto point1;
+                        RoomPointDto point2;
+                        ShareMethods.GetWallBeginAndEndPoint(wallDto, out point1, out point2);
+                        if (point1 != null && point2 != null)
+                        {
+                            Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                            Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+
+
+                            RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(chuangtouqiang);
+                            RoomPointDto point3;
+                            RoomPointDto point4;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point3, out point4);
+                            if (point3 != null && point4 != null)
+                            {
+                                Vector2 startPoint3 = new Vector2((float)point3.x, (float)point3.y);
+                                Vector2 endPoint3 = new Vector2((float)point4.x, (float)point4.y);
+
+                                if (startPoint == endPoint3)
+                                {
+                                    yiguiqiang = wallGUID;
+                                    isQuQidian = true;
+                                }
+
+                                if (endPoint == startPoint3)
+                                {
+                                    yiguiqiang = wallGUID;
+                                    isQuQidian = false;
+                                }
+                                // yiguiqiang is only cleared by clearWallName, so this fallback
+                                // runs only while no earlier wall in the loop has matched.
+                                if (yiguiqiang == null)
+                                {
+                                    RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(linmenqiang);
+                                    RoomPointDto point5;
+                                    RoomPointDto point6;
+                                    ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point5, out point6);
+                                    if (point5 != null && point6 != null)
+                                    {
+                                        Vector2 startPoint5 = new Vector2((float)point5.x, (float)point5.y);
+                                        Vector2 endPoint6 = new Vector2((float)point6.x, (float)point6.y);
+
+
+                                        // The fallback tries the door neighbours when none of the
+                                        // remaining walls touches chuangtouqiang.
+                                        if (startPoint5 == endPoint3)
+                                        {
+                                            yiguiqiang = linmenqiang;
+                                        }
+                                        if (endPoint6 == startPoint3)
+                                        {
+                                            yiguiqiang = linmenqiang;
+                                        }
+
+                                        if (yiguiqiang == null)
+                                        {
+                                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(linmenqiang2);
+                                            RoomPointDto point7;
+                                            RoomPointDto point8;
+                                            ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point7, out point8);
+                                            if (point7 != null && point8 != null)
+                                            {
+                                                Vector2 startPoint7 = new Vector2((float)point7.x, (float)point7.y);
+                                                Vector2 endPoint8 = new Vector2((float)point8.x, (float)point8.y);
+
+
+                                                // This branch tests linmenqiang2's corners but
+                                                // assigns linmenqiang.
+                                                if (startPoint7 == endPoint3)
+                                                {
+                                                    yiguiqiang = linmenqiang;
+                                                }
+
+                                                if (endPoint8 == startPoint3)
+                                                {
+                                                    yiguiqiang = linmenqiang;
+                                                }
+                                            }
+                                            
+                                        }
+
+
+                                    }
+                                }
+
+                            }
+
+                        }
+                    }
+
+                }
+            }
+
+            // For a four-wall room, the result depends on whether the window wall and door wall
+            // share a corner.
+            if (weldeFenRoomDto.WallGUIDList.Count == 4)
+            {
+                isRectangle = true;
+
+                //如果是长方形
+
+                RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                RoomPointDto point3;
+                RoomPointDto point4;
+                ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point3, out point4);
+                if (point3 != null && point4 != null)
+                {
+                    Vector2 startPoint3 = new Vector2((float)point3.x, (float)point3.y);
+                    Vector2 endPoint3 = new Vector2((float)point4.x, (float)point4.y);
+
+                    RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
+                    RoomPointDto point5;
+                    RoomPointDto point6;
+                    ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point5, out point6);
+                    if (point5 != null && point6 != null)
+                    {
+                        Vector2 startPoint5 = new Vector2((float)point5.x, (float)point5.y);
+                        Vector2 endPoint6 = new Vector2((float)point6.x, (float)point6.y);
+
+
+
+                        // When the window and door walls meet at a corner, the room is not treated
+                        // as a plain rectangle, and yiguiqiang becomes the door neighbour.
+                        if (startPoint3 == endPoint6 || startPoint5 == endPoint3)
+                        {
+                            isRectangle = false;
+                            yiguiqiang = linmenqiang;
+                            // If that neighbour is the window wall itself, the last wall in the
+                            // list that is not door, window or chuangtouqiang is used.
+                            if (yiguiqiang == chuangqiang)
+                            {
+                                foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
+                                {
+                                    if (wallGUID != menqiang && wallGUID != chuangqiang && wallGUID != chuangtouqiang)
+                                    {
+                                        yiguiqiang = wallGUID;
+                                    }
+                                }
+                            }
+                        }
+                        else
+                        {
+                            // When the door wall faces the window wall, yiguiqiang is the door
+                            // wall.
+                            yiguiqiang = menqiang;
+                        }
+                    } 
+                    
+                }
+
+            }
+        
+
+    }
+
+
+
+
+
+
+    /// <summary>
+    /// 客厅
+    /// </summary>
+    public void aLivingRoom()
+    {
+        clearWallName();
+        RoomDto roomDto = weldeFenRoomDto;
+        if (roomDto != null)
+        {
+            foreach (string wallGUID in roomDto.WallGUIDList)
+            {
+                RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
+                if (wallDto == null || wallDto.DeleteStatus == 1) continue;
+                if (wallDto.WallDoorList != null && wallDto.WallDoorList.Count > 0)
+                {
+                    foreach (RoomWallDoorDto wallDoorDto in wallDto.WallDoorList)
+                    {
+                        if (wallDoorDto.DeleteStatus == 0)
+                        {
+                            // Only the first live door found in the room is kept. After that, each
+                            // wall's door loop exits at once.
+                            if (menqiang != null)
+                            {
+                                break;
+                            }
+                            else
+                            {
+                                menqiang = wallDoorDto.wallGUID;
+                                RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
+
+                                RoomPointDto point1;
+                                RoomPointDto point2;
+                                ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+
+                                double start = wallDoorDto.distanceFromStart;
+                                if (point1 != null && point2 != null)
+                                {
+                                    Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                                    Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+                                    float lenght = Vector2.Distance(startPoint, endPoint);
+                                    float end = lenght - (float)start;
+                                    if (start > end)
+                                    {
+                                        isQuQidian = true;
+                                    }
+                                    else
+                                    {
+                                        isQuQidian = false;
+                                    }
+                                    // The break sits inside the point check, so a door wall
+                                    // without end points does not stop the loop, though menqiang
+                                    // stays set.
+                                    break;
+                                }
+                            }
+
+                        }
+                    }
+                }
+
+
+
+
+                // A later live window overwrites chuangqiang, so the last one wins. Its neighbours
+                // are recomputed each time.
+                if (wallDto.WallWindowList != null && wallDto.WallWindowList.Count > 0)
+                {
+                    foreach (RoomWallWindowDto wallWindowDto in wallDto.WallWindowList)
+                    {
+                        if (wallWindowDto != null && wallWindowDto.DeleteStatus == 0)
+                        {
+                            chuangqiang = wallWindowDto.wallGUID;
+                            string[] origin = wallWindowDto.originalSize.Split('_');
+                            chuanghuL = float.Parse(origin[0]) / 10;
+
+
+                            RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                            RoomPointDto point1;
+                            RoomPointDto point2;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+
+                            if (point1 != null && point2 != null)
+                            {
+                                Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                                Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+                                chuangWallLength = Vector2.Distance(startPoint, endPoint);
+                                //获取窗墙的挨墙 找到其相邻的墙墙
+                                foreach (string gUID in roomDto.WallGUIDList)
+                                {
+                                    if (gUID != chuangqiang)
+                                    {
+                                        RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(gUID);
+                                        RoomPointDto point3;
+                                        RoomPointDto point4;
+                                        ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point3, out point4);
+                                        if (point3 != null && point4 != null)
+                                        {
+                                            Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
+                                            Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+
+                                            //与开头挨墙一致
+                                            if (startPoint2 == startPoint || endPoint2 == startPoint)
+                                            {
+                                                linchuangqiangLength = Vector2.Distance(startPoint2, endPoint2);//挨窗墙的长度
+
+                                                linchuangqiang = wallDto3.gUID;
+                                            }
+                                            else if (endPoint2 == endPoint || startPoint2 == endPoint)
+                                            {
+                                                linchuangqiang2Length = Vector2.Distance(startPoint2, endPoint2);//开头挨窗墙的长度
+
+                                                linchuangqiang2 = wallDto3.gUID;
+                                            }
+                                        }
+                                    }
+
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            // This assumes the window wall has a neighbour at its start. If none was found, the
+            // GUID lookup result is dereferenced directly.
+            RoomWallDto wallDto4 = ShareMethods.GetWallDataByGUID(linchuangqiang);
+            if (wallDto4.WallDoorList != null && wallDto4.WallDoorList.Count > 0)
+            {
+                foreach (RoomWallDoorDto wallDoorDto in wallDto4.WallDoorList)
+                {
+                    if (wallDoorDto != null && wallDoorDto.DeleteStatus == 0)
+                    {
+                        RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                        RoomPointDto point1;
+                        RoomPointDto point2;
+                        ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+
+                        if (point1 != null && point2 != null)
+                        {
+                            Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                            Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+
+
+                            RoomWallDto wallDto5 = ShareMethods.GetWallDataByGUID(linchuangqiang);
+                            RoomPointDto point3;
+                            RoomPointDto point4;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto5, out point3, out point4);
+
+                            if (point3 != null && point4 != null)
+                            {
+                                Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
+                                Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+
+
+
+                                // When the neighbour starts at the window wall's end, the usable
+                                // length is the door offset minus the door width. For example, an
+                                // offset of 300 and origin "90_210" gives 300 - 210 = 90. The
+                                // second field of originalSize is used here, whereas the window
+                                // code above uses the first.
+                                if (startPoint2 == endPoint)
+                                {
+                                    string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
+                                    linchuangqiangLength = (float)wallDoorDto.distanceFromStart - float.Parse(origin[1]);
+                                }
+                                else if (endPoint2 == startPoint)
+                                {
+                                    string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
+                                    // When the neighbour ends at the window wall's start, the
+                                    // usable length is the wall length minus the door offset minus
+                                    // the second size field.
+                                    linchuangqiangLength = linchuangqiangLength - (float)wallDoorDto.distanceFromStart;
+                                    linchuangqiangLength = linchuangqiangLength - float.Parse(origin[1]);
+                                }
+                                // A door on the start-side neighbour makes the other neighbour the
+                                // sofa wall and this one the TV wall.
+                                shafaqiang = linchuangqiang2;
+                                dianshiqiang = linchuangqiang;
+                            } 
+                        }
+                    }
+                }
+            }
+
+
+            // Same as above for the end-side neighbour; if it also has a door, it overwrites
+            // dianshiqiang and sets shafaqiang2.
+            RoomWallDto wallDto6 = ShareMethods.GetWallDataByGUID(linchuangqiang2);
+            if (wallDto6.WallDoorList != null && wallDto6.WallDoorList.Count > 0)
+            {
+                foreach (RoomWallDoorDto wallDoorDto in wallDto6.WallDoorList)
+                {
+                    if (wallDoorDto != null && wallDoorDto.DeleteStatus == 0)
+                    {
+                        RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                        RoomPointDto point1;
+                        RoomPointDto point2;
+                        ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+
+                        if (point1 != null && point2 != null)
+                        {
+                            Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                            Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+
+
+                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(linchuangqiang2);
+                            RoomPointDto point3;
+                            RoomPointDto point4;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point3, out point4);
+                            if (point3 != null && point4 != null)
+                            {
+                                Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
+                                Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+
+                                //与开头挨墙一致
+                                if (startPoint2 == endPoint)
+                                {
+
+                                    string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
+                                    linchuangqiang2Length = (float)wallDoorDto.distanceFromStart - float.Parse(origin[1]);
+                                }
+                                else if (endPoint2 == startPoint)
+                                {
+                                    string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
+                                    linchuangqiang2Length = linchuangqiang2Length - (float)wallDoorDto.distanceFromStart;
+                                    linchuangqiang2Length = linchuangqiang2Length - float.Parse(origin[1]);
+                                }
+                                shafaqiang2 = linchuangqiang;
+                                dianshiqiang = linchuangqiang2;
+                            }
+
+                        }
+                    }
+                }
+            }
+
+            // shafaqiang2 is only set when the end-side neighbour has a door, so the length
+            // comparison runs in every other case, even after a door on the start side.
+            if (shafaqiang2 == null || (shafaqiang == null && dianshiqiang == null))
+            {
+                // The sofa goes on the longer neighbour of the window wall and the TV on the
+                // shorter one.
+                if (linchuangqiang2Length > linchuangqiangLength)
+                {
+                    //用沙发靠近长墙
+                    shafaqiang = linchuangqiang2;
+                    dianshiqiang = linchuangqiang;
+                }
+                else if (linchuangqiang2Length < linchuangqiangLength)
+                {
+                    shafaqiang = linchuangqiang;
+                    dianshiqiang = linchuangqiang2;
+                }
+                else if (linchuangqiang2Length == linchuangqiangLength)
+                {
+
+                    //用沙发靠近入户门的墙
+
+                    double start = 0;
+
+                    RoomWallDto wallDto7 = ShareMethods.GetWallDataByGUID(menqiang);
+                    // WallDoorList is iterated without a null check; menqiang is expected to come
+                    // from a wall that has doors.
+                    foreach (RoomWallDoorDto wallDoorDto in wallDto7.WallDoorList)
+                    {
+                        if (wallDoorDto.DeleteStatus == 0)
+                        {
+                            menqiang = wallDoorDto.wallGUID;
+
+                            RoomPointDto point1;
+                            RoomPointDto point2;
+                            ShareMethods.GetWallBeginAndEndPoint(wallDto7, out point1, out point2);
+                            start = wallDoorDto.distanceFromStart;
+                            if (point1 != null && point2 != null)
+                            {
+                                Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
+                                Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
+                                float lenght = Vector2.Distance(startPoint, endPoint);
+                                float end = lenght - (float)start;
+                                // A door nearer the door wall's end puts the sofa on
+                                // linchuangqiang2, otherwise on linchuangqiang.
+                                if (start > end)
+                                {
+                                    isQuQidian = true;
+                                    shafaqiang = linchuangqiang2;
+                                    dianshiqiang = linchuangqiang;
+                                }
+                                else
+                                {
+                                    isQuQidian = false;
+                                    shafaqiang = linchuangqiang;
+                                    dianshiqiang = linchuangqiang2;
+                                }
+
+                                
+                            }
+
+
+
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+
+
+    
+    /// <summary>
+    /// Returns the first product in list order with the given category name that has at least one
+    /// model, or null when none does. Matching is exact and case-sensitive.
+    /// </summary>
+    Products getProductsByCategoryNameFromProList(string cagegoryName, List<Products> pros) {
+        Products  wantPro = null;
+        foreach (var p in pros)
+        {
+            if(p.categoryName == cagegoryName)
+            { 
+                if (p.ModelList.Count > 0)
+                {
+                    wantPro = p;
+                    break;
+                }
+                
+            }
+        }
+        return wantPro;
+    }
+
+
+
+    /// <summary>
+    /// "1" continues by showing the loading overlay and loading AIRoomID's products. Any other
+    /// value, including null, only hides the overlay.
+    /// </summary>
+    public void AiRoomIsContinue(string num)
+    {
+        if (num == "1")
+        {
+            CUserInterface.fnSetLoading("1");
+            loadProduct(AIRoomID);
+        }
+        else { CUserInterface.fnSetLoading("0"); }
+        
+    }
+
+    /// <summary>
+    /// Undoes a furnishing run. The order matters: the room's products are cleared and pending
+    /// downloads and coroutines are stopped before the saved layout JSON is parsed back, so nothing
+    /// in flight writes into the restored data.
+    /// </summary>
+    public void CancelMatch()
+    {
+        CSencesController.Instance.fnreturnAiRoomComplete();
+        FastLoadShowRoom.current.ClearChooseRoomAllProduct(weldeFenRoomDto);
+        DownloadManage.downloadManage.clearSceneDeleteWaitingLoad();
+        StopAllCoroutines();
+        ShareMethods.shareMethods.cancelURL();
+        ShareMethods.currentProgramData = null;
+        // oldHouseJson must hold the layout saved before matching began; currentProgramData is
+        // fully replaced by it.
+        ShareMethods.currentProgramData = JsonMapper.ToObject<HouseLayoutSolutionDto>(oldHouseJson);
+        // The room is looked up again because the old object belongs to the discarded layout.
+        weldeFenRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+
+        RestoreRoomClearFrontProduct(weldeFenRoomDto);
+    }
+
+    /// <summary>
+    /// Recreates the 2D loading boxes for the room's live products from the restored layout, then
+    /// removes the RoomOcclusionCulling object.
+    /// </summary>
+    public void RestoreRoomClearFrontProduct(RoomDto room)
+    {
+        // The restored floor textures are applied by a coroutine, so they finish after this method
+        // returns.
+        StartCoroutine(DrawRoomScript.drawRoomScript.SetAll2DFloorTexture());
+
+        if (ShareMethods.currentProgramData.RoomProductDtoList.Count > 0)
+        {
+            foreach (RoomProductDto wallProduct in ShareMethods.currentProgramData.RoomProductDtoList)
+            {
+                // Products are filtered by a substring match of their room GUID against
+                // weldeFenRoomDto, not the room parameter; products with no room GUID are skipped.
+                if (wallProduct.RoomDtoGuid == null || !weldeFenRoomDto.gUID.Contains(wallProduct.RoomDtoGuid)) { continue; }
+                if (wallProduct.DeleteStatus == 1) { continue; }
+
+                if (wallProduct.wallGUID!=null && wallProduct.wallGUID.Length > 5) {
+                    // A wallGUID naming a floor or ceiling is cleared to empty, so the product is
+                    // not attached to a wall. The length check skips short IDs before the
+                    // substring test.
+                    if (wallProduct.wallGUID.Contains("Floor") || wallProduct.wallGUID.Contains("Ceil")) {
+                        wallProduct.wallGUID =string.Empty;
+                    }
+                }
+               
+
+                GameObject inObject = ShareMethods.GetProductGObj(wallProduct.gUID);
+                Products pro = CSencesController.Instance.fnGetProducts(wallProduct.productID);
+                if (pro != null)
+                {
+                    DownloadManage.downloadManage.downloadButtonImageUrl(pro.ButtonImageUrl, pro);
+                    // Products meant to exist only in 3D get no 2D loading box, but they still
+                    // have their button image downloaded and their room link set.
+                    if (!ShareMethods.shareMethods.isOnlyCreateIn3D(wallProduct.categoryID))
+                    {
+                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateProLoadingBoxIn2D(wallProduct, pro, false);
+                    }
+
+                    if (wallProduct.RoomDtoGuid != null && wallProduct.RoomDtoGuid != string.Empty)
+                    {
+                        RoomDto rd = ShareMethods.GetRoomDtoDataByGUID(wallProduct.RoomDtoGuid);
+                        if (rd != null)
+                        {
+                            CHouse2D.cHouse2D.SetProductInRoomByGUID(wallProduct.gUID, rd.gUID);
+                        }
+                    }
+                }
+
+            }
+        }
+
+        GameObject go = ShareMethods.GetSubGameObjectBySubName(GlobalObject.houseAnchor, "RoomOcclusionCulling");
+        if (go != null)
+        {
+            Destroy(go);
+        }
+        
+    }
+
+    /// <summary>
+    /// 匹配成功的商品能否写进AIRoom
+    /// </summary>
+    public void TestingWhetherPut(string AIRoomGUID) {
+        // AIRoomID is cleared during the check and set only afterward, so the check cannot see a
+        // previous room's ID.
+        AIRoomID = null;
+        MyDBAIRoomData aRoomData = CSencesController.Instance.fnGetAIRoomData(AIRoomGUID);
+        weldeFenRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+
+
+        bool isContinue = returniOSAiRoomHaveDataIsContinue(AIRoomGUID);
+
+        AIRoomID = AIRoomGUID;
+        if (isContinue)
+        {
+            loadProduct(AIRoomGUID);
+        }
+    }
+}

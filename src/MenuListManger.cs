@@ -1,0 +1,245 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using Kernys.Bson;
+using System.Collections.Generic;
+using System;
+using System.IO;
+
+/// <summary>
+/// Product menu with level menus, filters and paging; products load through PCController.
+/// </summary>
+public class MenuListManger : UIBase {
+
+    /// <summary>
+    /// Holds client menu data.
+    /// </summary>
+    private System.Collections.Generic.List<ClientMeunData> myClientMenuData
+    {
+        get;set;
+    }
+    public GameObject twoMenuPanel;//二级菜单
+    public GameObject  threeMenuPanel;//三级菜单
+    public GameObject displayPanel;//排序,样式菜单
+    public Transform previousParent;//一二级菜单父级对象
+    public Transform twoMenuParent;//二级菜单父级对象
+    public Transform threeMenuParent;//三级菜单父级对象
+    public Transform productParent;//产品列表父级对象
+    LeftMenuCtor curLeftMenuLevel1;//当前一级菜单
+    LeftMenuCtor curLeftMenuLevel2;//当前二级菜单
+    LeftMenuCtor currentLeftMenu;//当前节点
+    LeftMenuCtor tempMenuCtor;
+
+    public GameObject filterPanel;
+    public Button filterSureBtn;
+    public Button filterResetBtn;
+    public Text filterTitleText;
+    string filterMaterail = string.Empty;
+    string filterStyle = string.Empty;
+    List<ExtraValue> filterExtra = new List<ExtraValue>();
+    public GameObject pageNumPanel;
+    public GameObject jumpMenuPanel;
+    public Button sureJumpBtn;
+    public InputField sureJumpInput;
+    public Button nextBtn;
+    public Button previousBtn;
+    public Text pageNumText;
+
+    public GameObject searchPanel;
+    public Button searchBtn;
+    public InputField searchInput;
+
+    const string previouseMenuMixPrefab = "";
+    const string previousMenuTextPrefab = "";
+    const string subMenuPrefab = "";
+    const string threeMenuPrefab = "";
+    const string filterContentPanelPrefab = "";
+    const string filterContentPrefab = "";
+    const string displayPrefab = "";
+
+    public Button backBtn;
+    public Text reocrText;
+    #region 数据结构
+    class FirstMenuNode
+    {
+        public GameObject item;
+        public Image image;
+        public Image maskImage;
+        public Text text;
+    }
+    class MenuNode
+    {
+        public GameObject item;
+        public Text text;
+    }
+    class MaterialButtonNode
+    {
+        public GameObject item;
+        public string value;//显示名称　默认为＂全部＂
+    }
+    class StyleButtonNode
+    {
+        public GameObject item;
+        public Text text;
+        public string value;//显示名称　默认为＂全部＂
+    }
+    public class ExtraButtonNode
+    {
+        public GameObject item;
+        public Text text;
+        public string value;//显示名称　默认为＂全部＂
+        public int id;
+    }
+    List<MaterialButtonNode> materialNodeList = new List<MaterialButtonNode>();
+    List<StyleButtonNode> styleNodeList = new List<StyleButtonNode>();
+    List<ExtraButtonNode> extraNodeList = new List<ExtraButtonNode>();
+
+    /// <summary>
+    /// Creates count pooled menu buttons under previousParent with mask and text hidden, named by
+    /// their index.
+    /// </summary>
+    void CrateButtonPool(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            // Resources.Load returns null for a missing path, and Instantiate then throws.
+            GameObject go = GameObject.Instantiate(LoadPrefab(previouseMenuMixPrefab)) as GameObject;
+            go.transform.SetParent(previousParent);
+            go.transform.localEulerAngles = Vector3.zero;
+            go.transform.localScale = Vector3.one;
+            go.name = i.ToString();
+            go.transform.Find("mask").gameObject.SetActive(false);
+            go.transform.Find("Text").gameObject.SetActive(false);
+            go.SetActive(true);
+
+        }
+    }
+    #endregion
+    public override void Open(string str)
+    {
+        base.Open(str);
+
+    }
+
+    public override void Init()
+    {
+        base.Init();
+        CrateButtonPool(5);
+        // The end-of-edit listener is attached but its body is empty.
+        searchInput.onEndEdit.AddListener(delegate(string value) {
+
+        });
+
+    }
+
+    void backBtnAction()
+    {
+        PCController.backExitDesign = true;
+        CUserInterface.userInterface.fnClickHomepageLeave3D();
+    }
+
+    public void LoadScene()
+    {
+        string strPath = PCController.pcController.pcTemporaryPath;
+        FileInfo file = new FileInfo(strPath);
+        if (file.Exists)
+        {
+            file.Delete();
+        }
+        ZFTools.CloseLoadingPanel();
+    }
+    public override void Close()
+    {
+        base.Close();
+    }
+
+    private void LoadProduct(int productID, int pageIndex)
+    {
+        // With no filter set, the first-level menu ID and page 1 are used instead of productID and
+        // pageIndex.
+        if (filterMaterail.Equals(string.Empty) && filterStyle.Equals(string.Empty) && filterExtra.Count == 0)
+        {
+            PCController.pcController.personGetProducts(RequestData(curLeftMenuLevel1.data.ID, string.Empty, 1), LoadProductBack);
+        }
+        else
+        {
+            // "全部" means all, so it is sent as an empty filter.
+            filterMaterail = filterMaterail.Equals("全部") ? string.Empty : filterMaterail;
+            filterStyle = filterStyle.Equals("全部") ? string.Empty : filterStyle;
+            if (filterExtra.Count > 0)
+            {
+                // Only the first value of the first extra filter is checked; if it is "全部", all
+                // extra filters become null and the list is gone for later calls.
+                filterExtra = filterExtra[0].Values[0].Equals("全部") ? null : filterExtra;
+            }
+            PCController.pcController.personGetProducts(RequestData(productID, string.Empty, pageIndex, false, filterMaterail, filterStyle, filterExtra), LoadProductBack);
+        }
+        // The loading panel is opened after the request is sent, so the callback must close it.
+        ZFTools.OpenLoadingPanel("正在加载，请稍后...");
+    }
+    #region 回调方法
+    void LoadProductBack(bool state, GetProductDetailsResponseData data)
+    {
+    }
+    #endregion
+    /// <summary>
+    /// 关闭弹窗
+    /// </summary>
+    public void CloseActivityPanel()
+    {
+    }
+    void OnDestroy()
+    {
+        StopAllCoroutines();
+    }
+
+    #region 初始数据
+    //获取列表数据
+    GetProductsRequestData RequestData(int? searchId, string key, int pageIndex)
+    {
+        return RequestData(searchId, key, pageIndex, false);
+    }
+    GetProductsRequestData RequestData(int? serachId, string key, int pageIndex, bool isFavriout)
+    {
+        return RequestData(serachId, key, pageIndex, isFavriout, string.Empty, string.Empty, null);
+    }
+    /// <summary>
+    /// Fixed request values: price 0 to 999999, 10 items per page, descending order, 3D-visible
+    /// products only.
+    /// </summary>
+    GetProductsRequestData RequestData(int? searchId, string key, int pageIndex, bool isFavriout, string material, string style, List<ExtraValue> value)
+    {
+        return new GetProductsRequestData()
+        {
+            CustomerID = ZFTools.GetCustomerID(),
+            IsProductPortal = false,
+            PurposeType = 0,
+            FromPrice = 0,
+            ToPrice = 999999,
+            SearchKey = key,
+            Meterial = material,
+            Style = style,
+            ProdutExtraValues = value,
+            PageIndex = pageIndex,
+            PageSize = 10,
+            OrderByType = 0,
+            isShowIn3D = true,
+            IsOlnyCustomerFavorite = isFavriout,
+            ClientMenuID = searchId,
+            IsDescending = true
+        };
+    }
+    #endregion
+    /// <summary>
+    /// 从指定位置加载指定物体
+    /// </summary>
+    /// <param name="path"></param>
+    /// <returns></returns>
+    GameObject LoadPrefab(string path)
+    {
+        GameObject obj = null;
+        obj = Resources.Load(path, typeof(GameObject)) as GameObject;
+        return obj;
+    }
+
+}

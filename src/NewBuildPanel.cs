@@ -1,0 +1,69 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Asks whether to save before clearing the current design; backExitDesign turns the clear into a
+/// quit.
+/// </summary>
+public class NewBuildPanel : UIBase
+{
+    public Button closeBtn, dontSaveBtn, saveBtn;
+    public Text text;
+    public override void Init()
+    {
+        closeBtn.onClick.AddListener(() =>
+        {
+            PCController.isNewBuildBtnClick = false;
+            Close();
+        });
+        dontSaveBtn.onClick.AddListener(() =>
+        {
+            var str = "ClearView";
+            // Both paths set saveStatus to 0 before the clear call.
+            PCController.saveStatus = 0;
+            if(PCController.backExitDesign)
+            {
+                str = "QuitUnity";
+            }
+            CUserInterface.userInterface.fnClearCurrentProgramData(str);
+            Close();
+            // Without the save, a quit reloads the scene only when fascimlie is off.
+            if(PCController.backExitDesign && !UIBaseManger.GetWindow<TopOpratePanel>().fascimlie)
+            {
+                UIBaseManger.GetWindow<LeftMenuManger>().LoadScene();
+            }
+            UIBaseManger.GetWindow<StartRenderPanel>().CloseRender();
+        });
+        saveBtn.onClick.AddListener(() =>
+        {
+            var str = "ClearView";
+            // With the save, fascimlie decides only the command text; the scene reloads on
+            // backExitDesign alone.
+            if (PCController.backExitDesign && !UIBaseManger.GetWindow<TopOpratePanel>().fascimlie)
+            {
+                str = "QuitUnity";
+            }
+            PCController.saveStatus = 0;
+            // The save request goes out before the clear call, so it carries the design that is
+            // about to be cleared.
+            SaveDataBaseDto s = new SaveDataBaseDto(0, 1);
+            CUserInterface.userInterface.fnModifySaveDataBase(s.toJsonStr());
+            CUserInterface.userInterface.fnClearCurrentProgramData(str);
+            if (PCController.backExitDesign)
+            {
+                UIBaseManger.GetWindow<LeftMenuManger>().LoadScene();
+            }
+            Close();
+            UIBaseManger.GetWindow<StartRenderPanel>().CloseRender();
+        });
+    }
+
+    /// <summary>
+    /// Opens with empty data; the caller supplies the message.
+    /// </summary>
+    public void SetContent(string content)
+    {
+        base.Open(string.Empty);
+        text.text = content;
+    }
+}
