@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 
 public abstract class AIRoomBuilderBase
 {

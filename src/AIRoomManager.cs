@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
 using System.Linq;
-using LantaviaUnityShare;
 public class AIRoomManager : MonoBehaviour
 {
     public static AIRoomManager current;

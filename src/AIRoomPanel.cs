@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using AutoSQLiteDbAccess;
-using Ookii.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using ZenFulcrum.EmbeddedBrowser;
-using Message;
 
 public class AbortUsPanel : UIView
 {

@@ -1,19 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GaiaDrawingEnginee;
-using Ookii.Dialogs;
 using System.Security.Cryptography;
 using System.Timers;
-using Lantavia.Network;
 using System;
-using DestMath;
 using GaiaDrawingEnginee.ActionResults;
 using GaiaDrawingEnginee.Attachment;
-using Cyriza.Common;
 using UnityEngine.UI;
-using VarData;
 using ZXing.QrCode;
-using LantaviaUnityShare;
 
 public partial class AccurateDrawCreateGObj : MonoBehaviour
 {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using uMyGUI;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 
 
 public partial class AccurateDrawCreateGObj:MonoBehaviour

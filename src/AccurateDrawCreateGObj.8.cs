@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using GaiaDrawingEnginee;
-using CyviTor;
 using System.Collections.Generic;
 using GaiaDrawingEnginee.Attachment;
 

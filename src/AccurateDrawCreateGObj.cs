@@ -3,7 +3,6 @@ using System.IO;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using VRTK;
 using System.Linq;
 using UnityEngine.UI;
 using GaiaDrawingEnginee;
@@ -303,9 +302,6 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
     //本次删除标记
     [HideInInspector]
     public string cur3DDisplayRoom;
-    //声明单例
-	[HideInInspector]
-	public static AccurateDrawCreateGObj current;
     //变量号墙标记预制物
     private GameObject drawWallMarkTempGObj;
     //被拖拽的3D墙高度标签

@@ -8,7 +8,6 @@ using GaiaDrawingEnginee.Enums;
 using GaiaDrawingEnginee.SpecialRequirements;
 using GaiaDrawingEnginee.Attachment;
 using LitJson;
-using Artifacts.Api.Platform;
 
 
 public class AccurateDrawRoom : MonoBehaviour

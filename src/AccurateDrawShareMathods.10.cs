@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 using GaiaDrawingEnginee.Attachment;
 using UnityEngine;
 using UnityEngine.SceneManagement;

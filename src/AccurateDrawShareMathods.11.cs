@@ -1,11 +1,9 @@
 using Dest.Math;
-using DrawingElementsDefSpec;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
 using GaiaDrawingEnginee.DataTransferObjects;
 using LitJson;
 using Newtonsoft.Json;
-using pumpkin.newdata;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,15 +1,9 @@
 using UnityEngine;
-using LantaviaUnityShare;
 using System.Collections.Generic;
-using LantaviaUnityShareMethod;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.ActionResults;
 using LitJson;
-using NaCl;
 using System;
-using Math2d;
-using DestMath;
-using TileSystem;
 using System.Linq;
 
 public partial class AccurateDrawShareMathods : MonoBehaviour {
@@ -91,7 +85,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 		float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine (lpoint, rpoint);
 		winG.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, angle+180));
 		//假设，过到达碰撞点时需要放置的距离b，
-		GameObject winGClosingPalpoint = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName(winG, "closingfalngpoint");
+		GameObject winGClosingPalpoint = ShareMethods.GetSubGameObjectBySubName(winG, "closingfalngpoint");
 		Vector2 WinGClosingPalPointWorldSpc = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(winGClosingPalpoint.transform.position);
 		Vector3 WinGClosingPalPointV3 = new Vector3 (WinGClosingPalPointWorldSpc.x, 0, WinGClosingPalPointWorldSpc.y);
 		// distance cliss pal point distance
@@ -131,7 +125,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 				// Each replaced wall mark is removed from the 2D parent by name. Its 3D
 				// counterpart is found by the "_3DWallMark" suffix.
 				foreach (string deleteMarkName in manager.deleteWallMarkGUIDs) {
-					GameObject WallMarkObj = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
+					GameObject WallMarkObj = ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
 					if (WallMarkObj != null) {
 						DestroyImmediate (WallMarkObj);
 					}
@@ -165,7 +159,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 					}
 				}
 				foreach (string deleteMarkName in manager.deleteWallMarkGUIDs) {
-					GameObject WallMarkObj = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
+					GameObject WallMarkObj = ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
 					if (WallMarkObj != null) {
 						DestroyImmediate (WallMarkObj);
 					}
@@ -192,8 +186,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 	/// </summary>
 	public void destoryWallGObj(GameObject wallGObj){
 		if (wallGObj != null) {
-			if (LantaviaUnityShare.ShareMethods.GetWall3DGObjByWallGUID (wallGObj.name) != null) {
-				DestroyImmediate (LantaviaUnityShare.ShareMethods.GetWall3DGObjByWallGUID (wallGObj.name));
+			if (ShareMethods.GetWall3DGObjByWallGUID (wallGObj.name) != null) {
+				DestroyImmediate (ShareMethods.GetWall3DGObjByWallGUID (wallGObj.name));
 			}
 			DestroyImmediate (wallGObj);
 		}
@@ -274,7 +268,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 		float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine (lpoint, rpoint);
 		winG.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, angle+180));
 		//假设，过到达碰撞点时需要放置的距离b，
-		GameObject winGClosingPalpoint = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName(winG, "closingfalngpoint");
+		GameObject winGClosingPalpoint = ShareMethods.GetSubGameObjectBySubName(winG, "closingfalngpoint");
 		Vector2 WinGClosingPalPointWorldSpc = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(winGClosingPalpoint.transform.position);
 		Vector3 WinGClosingPalPointV3 = new Vector3 (WinGClosingPalPointWorldSpc.x, 0, WinGClosingPalPointWorldSpc.y);
 		// distance cliss pal point distance
@@ -316,7 +310,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 					}
 				}
 				foreach (string deleteMarkName in manager.deleteWallMarkGUIDs) {
-					GameObject WallMarkObj = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
+					GameObject WallMarkObj = ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
 					if (WallMarkObj != null) {
 						DestroyImmediate (WallMarkObj);
 					}
@@ -377,7 +371,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 					}
 				}
 				foreach (string deleteMarkName in manager.deleteWallMarkGUIDs) {
-					GameObject WallMarkObj = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
+					GameObject WallMarkObj = ShareMethods.GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.accurateDraw2DParent, deleteMarkName);
 					if (WallMarkObj != null) {
 						DestroyImmediate (WallMarkObj);
 					}
@@ -405,33 +399,33 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 	/// </summary>
 	public void tempEditLWin(GameObject winGobj,Specification3 ASP3,Specification3 BSP3){
 		if (winGobj != null) {
-			GameObject lLWinLeftObj = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (winGobj, "L1");
+			GameObject lLWinLeftObj = ShareMethods.GetSubGameObjectBySubName (winGobj, "L1");
 			// All three legs are retagged so they share the L-window tag.
 			lLWinLeftObj.tag = "2DDefaultWinLTag";
-			GameObject lLWinRightObj = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (winGobj, "L2");
+			GameObject lLWinRightObj = ShareMethods.GetSubGameObjectBySubName (winGobj, "L2");
 			lLWinRightObj.tag = "2DDefaultWinLTag";
-			GameObject lLWinCenterObj = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (winGobj, "L3");
+			GameObject lLWinCenterObj = ShareMethods.GetSubGameObjectBySubName (winGobj, "L3");
 			lLWinCenterObj.tag = "2DDefaultWinLTag";
 			//L1
 			lLWinLeftObj.GetComponent<UISprite> ().GetComponent<UIWidget> ().height = BSP3.Length;
 			lLWinLeftObj.GetComponent<UISprite> ().GetComponent<UIWidget> ().width =  BSP3.Width;
-			GameObject llwinLeftWindPos1 = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (lLWinLeftObj, "pos1");
+			GameObject llwinLeftWindPos1 = ShareMethods.GetSubGameObjectBySubName (lLWinLeftObj, "pos1");
 			llwinLeftWindPos1.transform.localPosition = new Vector3 (BSP3.Width, -(BSP3.Length), 0);
-			GameObject llwinLeftWindPos2 = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (lLWinLeftObj, "pos2");
+			GameObject llwinLeftWindPos2 = ShareMethods.GetSubGameObjectBySubName (lLWinLeftObj, "pos2");
 			llwinLeftWindPos2.transform.localPosition = new Vector3 (0, -(BSP3.Length), 0);
 			//L2
 			lLWinRightObj.GetComponent<UISprite> ().GetComponent<UIWidget> ().height =  ASP3.Width;
 			lLWinRightObj.GetComponent<UISprite> ().GetComponent<UIWidget> ().width =   BSP3.Width;
-			GameObject llwinRightWindPos1 = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (lLWinRightObj, "pos1");
+			GameObject llwinRightWindPos1 = ShareMethods.GetSubGameObjectBySubName (lLWinRightObj, "pos1");
 			llwinRightWindPos1.transform.localPosition = new Vector3 (0,0, 0);
-			GameObject llwinRightWindPos2 = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (lLWinRightObj, "pos2");
+			GameObject llwinRightWindPos2 = ShareMethods.GetSubGameObjectBySubName (lLWinRightObj, "pos2");
 			llwinRightWindPos2.transform.localPosition = new Vector3 (BSP3.Width,  ASP3.Width, 0);
 			//L3
 			lLWinCenterObj.GetComponent<UISprite> ().GetComponent<UIWidget> ().height = ASP3.Width;
 			lLWinCenterObj.GetComponent<UISprite> ().GetComponent<UIWidget> ().width = ASP3.Length;
-			GameObject llwinCenterWindPos1 = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (lLWinCenterObj, "pos1");
+			GameObject llwinCenterWindPos1 = ShareMethods.GetSubGameObjectBySubName (lLWinCenterObj, "pos1");
 			llwinCenterWindPos1.transform.localPosition = new Vector3 (- (ASP3.Length),  ASP3.Width, 0);
-			GameObject llwinCenterWindPos2 = LantaviaUnityShare.ShareMethods.GetSubGameObjectBySubName (lLWinCenterObj, "pos2");
+			GameObject llwinCenterWindPos2 = ShareMethods.GetSubGameObjectBySubName (lLWinCenterObj, "pos2");
 			llwinCenterWindPos2.transform.localPosition = new Vector3 (- (ASP3.Length), 0, 0);
 
 			// The applied specs are kept so the edit can be read back afterwards.

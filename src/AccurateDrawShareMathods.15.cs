@@ -10,31 +10,7 @@ using LitJson;
 /// opening in the edit view. Sizes are in plan units, and positions divide them by
 /// ShareMethods.exceptNum.
 /// </summary>
-public class AccurateDrawShareMathods : MonoBehaviour {
-    public GameObject EditViewDoorGObj;
-    public GameObject EditViewLwinGObj;
-    public GameObject EditViewPingKaiGObj;
-    public GameObject EditViewPiaoGObj;
-    public GameObject EditViewTuiLaGObj;
-    public GameObject EditViewHoleGObj;
-
-    public GameObject EditViewLengthLine;
-    public GameObject EditViewLength2Line;
-    public GameObject EditViewLengthTxT;
-
-
-    public GameObject EditViewWidthLine;
-    public GameObject EditViewWidth2Line;
-    public GameObject EditViewWidthTxT;
-
-    public GameObject EditViewHeightLine;
-    public GameObject EditViewHeightTxT;
-
-    public GameObject EditViewMarginLine;
-    public GameObject EditViewMarginTxT;
-
-    public GameObject EditViewFloor;
-
+public partial class AccurateDrawShareMathods : MonoBehaviour {
     private void setDoubleFaceAttachment(DoubleFaceAttachment attachment)
     {
         var _dingLeiSpeicationX = 1f;

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 using System;
-using LantaviaUnityShare;
-using LantaviaPolygonDrawing;
-using DestMath;
 /// <summary>
 /// 3D精确绘制中 鼠标拖动位置的计算和记录
 /// </summary>

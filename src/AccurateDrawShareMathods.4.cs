@@ -1,14 +1,11 @@
 using UnityEngine;
 using Newtonsoft.Json;
-using DestMath;
 using Mono.Data.Sqlite;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
 using GaiaDrawingEnginee.Entity;
 using GaiaDrawingEnginee.ActionResults;
 using WINDIMP = System.Windows.Forms.DialogResult;
-using Ookii.Dialogs;
-using Vectrosity;
 
 
 public partial class AccurateDrawShareMathods : MonoBehaviour {

@@ -1,8 +1,7 @@
-using DestMath;
-using GaiaArch;
 using System;
 using UnityEngine;
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 
 public partial class AccurateDrawShareMathods : MonoBehaviour
 {

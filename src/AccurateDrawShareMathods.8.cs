@@ -3,16 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using GaiaDrawingEnginee.Attachment;
 
-public class AccurateDrawShareMathods : MonoBehaviour
+public partial class AccurateDrawShareMathods : MonoBehaviour
 {
-    public GameObject EditView;
-    public GameObject EditViewDoorGObj, EditViewLwinGObj, EditViewPingKaiGObj, EditViewPiaoGObj, EditViewTuiLaGObj, EditViewHoleGObj;
-    public GameObject EditViewLengthLine, EditViewLength2Line, EditViewLengthTxT, EditViewWidthLine, EditViewWidth2Line, EditViewWidthTxT, EditViewKuanTxT, EditViewHeightLine, EditViewHeightTxT, EditViewMarginLine, EditViewMarginTxT, EditViewFloor;
-    public bool showEditDoorWinHole3D;
-    public bool showEditWallMark3D;
-    [HideInInspector]
-    bool returnJingZHunDrawSecondDoor;
-
     public void setDoorWinHole3DSize(DoubleFaceAttachment attachment)
     {
         float DoorLength = 1;
@@ -360,8 +352,6 @@ public class AccurateDrawShareMathods : MonoBehaviour
         GlobalObject.camera3D.GetComponent<TBOrbit>().enabled = false;
         GlobalObject.camera3D.gameObject.GetComponent<TBOrbit>().isrotate = false;
     }
-
-    public static AccurateDrawShareMathods current;
 
     /// <summary>
     /// Highlights the single dimension being edited. Everything is hidden first, and then only the

@@ -1,16 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LantaviaUnityShare.Pojo.Base;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
 using LitJson;
 using UnityEngine;
-using BB2Unity.Drawing;
 using GaiaDrawingEnginee.Share.UnitConverter;
 using GaiaDrawingEnginee.Share.Math;
-using LantaviaUnityShare;
-using Ookii.Dialogs;
 
 #region AccurateDraw
 

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LantaviaUnity;
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 using GaiaDrawingEnginee.Attachment;
-using DestMath;
 
 public partial class AccurateDrawShareMathods : MonoBehaviour
 {

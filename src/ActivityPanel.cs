@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using ZenFulcrum.EmbeddedBrowser;
-using Message;
 
 public class ActivityPanel : UIView
 {

@@ -1662,6 +1662,15 @@ public partial class Athena2DFingerScript : MonoBehaviour
         }
     }
     /// <summary>
+    /// The line through a and b as N·p + c = 0, N its unit normal (a and b as for VectorN and d).
+    /// </summary>
+    private void GetLineABC(Vector2 a, Vector2 b, out Vector2 N, out float c)
+    {
+        N = new Vector2(a.y - b.y, b.x - a.x);
+        N.Normalize();
+        c = -(a.x * N.x + a.y * N.y);
+    }
+    /// <summary>
     /// 计算直线的交点
     /// </summary>
     /// <param name="N1"></param>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using DORBERIX;
-using DestMath;
 
 /// <summary>
 /// corner of the wall, used for changing the wall's size

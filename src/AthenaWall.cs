@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Functions.Basic;
 using Newtonsoft.Json;
 using UnityEngine;
 

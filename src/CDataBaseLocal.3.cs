@@ -1,4 +1,3 @@
-using SYRITOR.BIM.GaiaDrawingEngine;
 using Mono.Data.Sqlite;
 using System;
 using System.Collections.Generic;

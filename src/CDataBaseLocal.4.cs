@@ -12,49 +12,6 @@ using System.Linq;
 public partial class CDataBaseLocal
 {
     /// <summary>
-    /// 设置命令的单个参数（清除原有参数）
-    /// </summary>
-    private void fnSetParameter(string name, object value)
-    {
-        // Only one parameter is kept: any parameter left on the shared command by an earlier query
-        // is cleared first, so the next ExecuteReader binds just this value. A null value is
-        // stored as DBNull, since a null Value is not sent as SQL NULL.
-        dbCmd.Parameters.Clear();
-        IDbDataParameter param = dbCmd.CreateParameter();
-        param.ParameterName = name;
-        param.Value = value ?? System.DBNull.Value;
-        dbCmd.Parameters.Add(param);
-    }
-
-    /// <summary>
-    /// 把“，”分割的多个ID设置为命令参数（清除原有参数），返回 in 列表中的参数名
-    /// </summary>
-    private string fnSetInParameters(string strIDs)
-    {
-        // Each comma-separated ID gets its own parameter, named @id0, @id1 and so on, and the
-        // caller joins those names into an IN list. For example "12, '34'" gives @id0=12 and
-        // @id1=34 and returns "@id0,@id1". A null or empty input still yields one parameter
-        // holding an empty string.
-        dbCmd.Parameters.Clear();
-        string[] ids = (strIDs ?? string.Empty).Split(',');
-        List<string> names = new List<string>();
-        for (int i = 0; i < ids.Length; i++)
-        {
-            IDbDataParameter param = dbCmd.CreateParameter();
-            param.ParameterName = "@id" + i;
-            // Spaces and single or double quotes are trimmed from both ends, so quoted IDs such as
-            // '12' match the same rows as 12. The value is bound as a string.
-            param.Value = ids[i].Trim(' ', '\'', '"');
-            dbCmd.Parameters.Add(param);
-            names.Add(param.ParameterName);
-        }
-        // The returned text holds only parameter names and never the IDs themselves. It is safe to
-        // paste into the SQL only while the parameters set here stay on dbCmd until the query
-        // runs.
-        return string.Join(",", names.ToArray());
-    }
-
-    /// <summary>
     /// 根据商品的ID 返回商品种类
     /// </summary>
     ProduceSortList fnGetProductSortOnID(string strProductID)

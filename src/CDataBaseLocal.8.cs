@@ -3,7 +3,6 @@ using System.Data;
 using Mono.Data.Sqlite;
 using System;
 using System.Collections.Generic;
-using HouseFindDesigner;
 using System.Linq;
 
 public partial class CDataBaseLocal

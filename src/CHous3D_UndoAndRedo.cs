@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LantaviaUnity.Common;
 /// <summary>
 /// 3D撤销和重复操作
 /// </summary>
 
-using DG.Tweening;
 
 public class CHous3D_UndoAndRedo : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using LitJson;
 using System.Collections.Generic;
 using System;
-using lantavia;
 
 public class CHouse2D : MonoBehaviour {
 

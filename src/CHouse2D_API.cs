@@ -1,4 +1,3 @@
-using HOMEPLANLib;
 using System.Windows.Forms;
 using UnityEngine;
 

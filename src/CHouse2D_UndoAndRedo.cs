@@ -1,13 +1,7 @@
 using UnityEngine;
-using DistanceExtensions;
-using DictionaryExtensions;
-using DownloadBoxExtensions;
 using System.Linq;
 using System.Collections.Generic;
 using System;
-using pb;
-using xy;
-using Dorrefen;
 using GaiaDrawingEnginee.Attachment;
 using GaiaDrawingEnginee.Door;
 

@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using LantaviaUnityShare;
-using DestMath;
 using System.Linq;
 
 public partial class CHouse3D : MonoBehaviour {

@@ -8,7 +8,7 @@ using System;
 /// materials each become a ProductDtos row. Rows are merged by product ID, so a product used
 /// several times in the room is one row with a higher count or a larger area.
 /// </summary>
-public class CHouse3D : MonoBehaviour {
+public partial class CHouse3D : MonoBehaviour {
     /// <summary>
     /// _room may be null, and then pros comes back as an empty list. Otherwise the list holds
     /// furniture rows (isWucai 0) and finish-material rows (isWucai 1). Areas are summed in square

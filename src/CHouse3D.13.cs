@@ -1,5 +1,4 @@
 using Assets.Script.UI.EX3D;
-using LantaviaUnityShare;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using GaiaDrawingEnginee;
-using LantaviaModelling;
-using LantaviaUnityShare;
 using Newtonsoft.Json;
 
 public partial class CHouse3D : MonoBehaviour

@@ -1,7 +1,5 @@
 using UnityEngine;
-using garmenix;
 using LitJson;
-using Gaia3D;
 using GaiaDrawingEnginee.Attachment;
 
 public partial class CHouse3D : MonoBehaviour

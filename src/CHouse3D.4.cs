@@ -9,7 +9,6 @@ using UnityEngine.UI;
 using GaiaDrawingEnginee.Attachment;
 using System.Net.NetworkInformation;
 
-using LantaviaUnityShare;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using Debug = UnityEngine.Debug;

@@ -4,7 +4,6 @@ using System;
 using LitJson;
 using Mono.Data.Sqlite;
 using System.Linq;
-using LantaviaUnityShare;
 
 /// <summary>
 /// 3D的相关操作

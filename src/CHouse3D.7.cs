@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
 using GaiaDrawingEnginee;
-using DestMath;
 using System.Linq;
 
 /*

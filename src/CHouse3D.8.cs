@@ -1,15 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using SimpleJSON;
 using System.Collections.Generic;
 
-using PanelClassLibrary;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
-using LantaviaUnityShare;
-using ProgramFileClass;
-using AccurateDrawClass;
 using System.Linq;
 
 public partial class CHouse3D : MonoBehaviour

@@ -2,12 +2,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using System;
-using LantaviaUnityShare;
 using GaiaDrawingEnginee;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using UnityEngine.UI;
-using DestMath;
 using UnityVector2 = UnityEngine.Vector2;
 
 

@@ -4,13 +4,9 @@ using LitJson;
 using System.Collections.Generic;
 using System;
 using GaiaDrawingEnginee.CustomClass;
-using LantaviaUnity.Inspector;
 using GaiaDrawingEnginee.WallPointTools;
 using GaiaDrawingEnginee.Pool;
 using UnityEngine.SceneManagement;
-using LantaviaUnity.Share.Model;
-using DestMath;
-using LantaviaUnity.Share;
 using GaiaDrawingEnginee.LoadModelConfigurationFile;
 
 public partial class CHouse3D : MonoBehaviour {

@@ -4,11 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Linq;
-using DestMath;
 using LitJson;
 using GaiaDrawingEnginee;
-using VALBEVO.JinZhun;
-using LantaviaUnityShare;
 
 /// <summary>
 /// Receives string commands from the native shell and passes them to the 2D and 3D scene objects,
@@ -2674,7 +2671,7 @@ public class CSencesController : MonoBehaviour
                         room.RoomTypeDescription = roomDto.roomStyleID;
                     }
                     solution.Rooms.Add(room);
-                    Image image = new Image();
+                    PanoramaImage image = new PanoramaImage();
                     image.GUID = screenshotRelationship.gUID;
                     // The short URL is used when it contains "http:". Otherwise the full URL is
                     // used if it does. If neither does, the image goes out without a URL. Both

@@ -708,19 +708,19 @@ public class Room
     public int RoomType { get; set; }
     public int RoomTypeDescription { get; set; }
     public string Name { get; set; }
-    public List<Image> Images = new List<Image>();
+    public List<PanoramaImage> Images = new List<PanoramaImage>();
     public Room()
     {
         GUID = string.Empty;
         Name = string.Empty;
     }
 }
-public class Image
+public class PanoramaImage
 {
     public string GUID { get; set; }
     public string SmallImageUrl { get; set; }
     public string ImageUrl { get; set; }
-    public Image()
+    public PanoramaImage()
     {
         GUID = string.Empty;
         SmallImageUrl = string.Empty;
@@ -864,14 +864,4 @@ public class DetailedListCeilData {
     public int ProductID { get; set; }
     public string Specification { get; set; }
     public int Count { get; set; }
-}
-/// <summary>
-/// Ordinal values run from 0 for None to 3 for ElasticTile; values that are stored or serialised
-/// depend on this order.
-/// </summary>
-public enum CustomImageType {
-    None,//无状态
-    Tile,//平铺
-    CenterUsing,//中心使用
-    ElasticTile//联合使用
 }

@@ -1,5 +1,4 @@
 using LitJson;
-using Pomelo.DestMath;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

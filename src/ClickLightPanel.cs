@@ -1,6 +1,4 @@
-using dd3dxEngine;
 using LitJson;
-using Pomelo.DestMath;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Pomelo.DestMath;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-using LantaviaUnityShare;
 
-using LantaviaUnityShare.Parse;
 
 public class CustomerBedViewController : MonoBehaviour
 {

@@ -1,13 +1,5 @@
 using UnityEngine;
-using ZenFulcrum.EmbeddedBrowser.OffScreen;
-using Parse;
 using ZenFulcrum.EmbeddedBrowser;
-using LantaviaUnityShare;
-using Fendevex.Plugins.Loom;
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare.Parse;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 public class CustomerCANUnityLauncherManager : MonoBehaviour

@@ -1,13 +1,5 @@
 using UnityEngine;
 
-using PathologicalGames;
-using LantaviaUnityShare;
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using Fendevex.Plugins.Loom;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare.Parse;
-using Parse;
 //自定义
 public class CustomerCeiLingModeManager : MonoBehaviour
 {

@@ -2,17 +2,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-using LantaviaUnityShare;
 
-using LantaviaUnityShare.Parse;
 
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using Fendevex.Plugins.Loom;
 
 //新框架
-using LantaviaUnityShare.Parse.Models;
-using PathologicalGames;
 using ZenFulcrum.EmbeddedBrowser;
 /// <summary>
 /// 用于定制窗帘【布艺】

@@ -1,12 +1,6 @@
 using UnityEngine;
 
 using Dest.Math;
-using LantaviaUnityShare;
-using LantaviaUnityShare.Parse;
-using LantaviaUnityShare.Parse.Models;
-using Fendevex.Plugins.Loom;
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
 
 //第二界面-画平行L镜像角度的墙体
 public class CustomerDrawParallelLMirrorManager : MonoBehaviour

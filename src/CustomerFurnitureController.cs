@@ -2,16 +2,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-using LantaviaUnityShare;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare.Parse;
-
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using Fendevex.Plugins.Loom;
 
 
-using PathologicalGames;
+
 using ZenFulcrum.EmbeddedBrowser;
 //新方法添加--家具定制
 public class CustomerFurnitureController : MonoBehaviour

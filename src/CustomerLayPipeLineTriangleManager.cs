@@ -1,7 +1,5 @@
 using UnityEngine;
 using Dest.Math;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare;
 public class CustomerLayPipeLineTriangleManager : MonoBehaviour
 {
     public TriangularXian triangularXian;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Dest.Math;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare;
 public class CustomerLayPipeLineYaoxianManager : MonoBehaviour
 {
     public YaoXian YaoXian;

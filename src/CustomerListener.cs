@@ -1,12 +1,6 @@
 using UnityEngine;
 
 
-using LantaviaUnityShare;
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using Fendevex.Plugins.Loom;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare.Parse;
 
 //自定义模块的监听器
 public class CustomerListener : MonoBehaviour

@@ -1,14 +1,6 @@
 using UnityEngine;
 
-using ZenFulcrum.EmbeddedBrowser.OffScreen;
-using Parse;
 using ZenFulcrum.EmbeddedBrowser;
-using LantaviaUnityShare;
-using Fendevex.Plugins.Loom;
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare.Parse;
 
 //2D设计界面的Manager
 public class CustomerUnityLauncherManager : MonoBehaviour

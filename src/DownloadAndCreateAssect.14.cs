@@ -1,10 +1,7 @@
 using UnityEngine;
-using LantaviaUnitySkv.Framework;
-using LantaviaUnitySkv.AssetBundleData;
 using System;
 using System.Collections.Generic;
 using GaiaDrawingEngine;
-using Serialized;
 
 public partial class DownloadAndCreateAssect : MonoBehaviour {
 

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
-using LantaviaUnityShare;
 using System.Collections.Generic;
-using DestMath;
 using System;
 
-public class DownloadAndCreateAssect : MonoBehaviour
+public partial class DownloadAndCreateAssect : MonoBehaviour
 {
 	//权值墙摆放的物体
     public IEnumerator RefuleshWallProduct(Products proDto,RoomProductDto _roomProDto)

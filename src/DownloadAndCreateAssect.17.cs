@@ -4,9 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Dm;
 
-using architecture.data;
 
 public partial class DownloadAndCreateAssect : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using GaiaDrawingEnginee.Attachment;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AModelingPlan2D.HouseParent;
 
 public partial class DownloadAndCreateAssect : MonoBehaviour
 {

@@ -4,9 +4,6 @@ using System;
 using UnityEngine.UI;
 using Newtonsoft.Json;
 using GaiaDrawingEnginee;
-using LantaviaUnityShare;
-using gaiashare;
-using Lightmap;
 
 //下载以及生成产品脚本
 public partial class DownloadAndCreateAssect : MonoBehaviour

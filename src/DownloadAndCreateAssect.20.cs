@@ -8,7 +8,6 @@ using ZXing;
 using UnityEngine.SceneManagement;
 
 using GaiaDrawingEnginee;
-using DrawingEnginee;
 using LitJson;
 
 public partial class DownloadAndCreateAssect : MonoBehaviour {

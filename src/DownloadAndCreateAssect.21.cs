@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
-using LantaviaUnityShare;
 
 //下载创建门窗物件
 public partial class DownloadAndCreateAssect : MonoBehaviour

@@ -1,9 +1,7 @@
-using LantaviaUnityShare;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using System;
-using DrawingRoom;
 
 public partial class DownloadAndCreateAssect : MonoBehaviour
 {

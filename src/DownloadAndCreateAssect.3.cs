@@ -4,8 +4,6 @@ using System.Linq;
 using UnityEngine;
 public partial class DownloadAndCreateAssect : MonoBehaviour {
 
-    public static  DownloadAndCreateAssect downloadAndCreateAssect;
-    public Products boDaXianProductDto = null;
     public void CreateBoDaXianObj(BoDaXianDto boDto, bool is3D)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateBoDaXianObj start");

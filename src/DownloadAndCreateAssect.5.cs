@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using GaiaDrawingEnginee;
 using System.Linq;
-using SimpleJSON;
-using LantaviaUnityShare;
-using DestMath;
 using Newtonsoft.Json;
 using Object = UnityEngine.Object;
 

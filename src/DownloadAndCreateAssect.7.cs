@@ -5,11 +5,7 @@
 #define APP_LINUX_MAC
 #endif
 
-#if APP_WINDOWS
-using Ookii.Dialogs;
-#endif
 
-using Aliyun.OpenServices.OpenStorageService;
 
 using System;
 using System.Collections.Generic;
@@ -19,12 +15,11 @@ using System.Linq;
 using System.Xml.XPath;
 
 
-using SpeechLib;
 
 using UnityEngine;
+using Color = UnityEngine.Color;
 using UnityEngine.UI;
 
-using ys;
 
 
 using ZXing;

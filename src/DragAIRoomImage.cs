@@ -1,4 +1,3 @@
-using Gaia.GaiaUnity.IxtaVioModel.MyScene;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XD2House.Components;
 //拖动玻打线
 public class DragBodaxian : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XD2House.Components;
 
 //户型图中模型拖动
 public class DragCameraIn2D : MonoBehaviour

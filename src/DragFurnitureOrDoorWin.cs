@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Lantavia.PdStandard.DB.Data.House;
 using UnityEngine;
 
 public class DragFurnitureOrDoorWin : MonoBehaviour {

@@ -1,8 +1,4 @@
 using System;
-using Ctrl;
-using DataModel;
-using DestructiveTest3Space;
-using Lantavia.Math;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
 using GaiaDrawingEnginee.Data;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XD2House.Components;
 using System;
 public class DrawCircle : MonoBehaviour
 {

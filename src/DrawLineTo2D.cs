@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Dto;
 using UnityEngine;
 using LitJson;
 using System.Linq;
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 using GaiaDrawingEnginee.Attachment;
 using UnityEngine.EventSystems;
 

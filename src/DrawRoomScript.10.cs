@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using LantaviaUnityShare;
 
 public partial class DrawRoomScript : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using LantaviaUnityShare;
 using GaiaDrawingEnginee;
 using LitJson;
 using System.Xml.Serialization;

@@ -1,13 +1,11 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DestMath;
 using System.Xml.Serialization;
 using System;
 using LitJson;
 using System.Runtime.InteropServices;
 using GaiaDrawingEnginee;
-using LantaviaUnityShare;
 public partial class DrawRoomScript : MonoBehaviour {
 
 	/// <summary>

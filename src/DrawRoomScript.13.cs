@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.IO;
 using LitJson;
-using LantaviaUnityShare;
 
 public partial class DrawRoomScript : MonoBehaviour
 {

@@ -3,9 +3,6 @@ using Mono.Data.Sqlite;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using LantaviaUnityShare;
-using QuadTreeCollision;
-using LantaviaNetSql;
 using LitJson;
 
 public partial class DrawRoomScript : MonoBehaviour {

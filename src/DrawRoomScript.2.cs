@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LantaviaUnityShare;
 using GaiaDrawingEnginee;
 using LitJson;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DestMath;
-using LantaviaUnityShare;
 using System.Xml.Linq;
 using System.Linq;
 using UnityEngine;

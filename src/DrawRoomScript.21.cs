@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LantaviaUnityShare;
-using DestMath;
 using LitJson;
-using DrawHouse;
 using System.Linq;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using LantaviaUnityShare;
 using GaiaDrawingEnginee;
 
 public partial class DrawRoomScript : MonoBehaviour

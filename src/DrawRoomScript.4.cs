@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LantaviaUnityShare;
 using System.Linq;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
-using DestMath;
 
 public partial class DrawRoomScript : MonoBehaviour {
 

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using GaiaDrawingEnginee;
-using LantaviaUnityShare;
-using DestMath;
 using GaiaDrawingEnginee.Attachment;
 using UnityEngine.EventSystems;
 using System.Linq;

@@ -93,8 +93,6 @@ public partial class DrawRoomScript : MonoBehaviour {
     [HideInInspector]
     public AppMode AppCurrentMode;
     [HideInInspector]
-    public string HouseOwnerRequestID;
-    [HideInInspector]
     public List<string> wallCategorys = new List<string>();
     public CHouse3D cHouse3D;
     [HideInInspector]

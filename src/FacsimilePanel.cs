@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
-using LantaviaUnityShare;
 
 public class FacsimilePanel : UIBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LantaviaIGKit;
 
 //  命名约定：
 //  _  public可以在游戏编辑器中 拖动赋值

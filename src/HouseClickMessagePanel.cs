@@ -1,4 +1,3 @@
-using VALLEZA.Common.Dto;
 using LitJson;
 using System;
 using UnityEngine;

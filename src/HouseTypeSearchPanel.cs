@@ -32,7 +32,7 @@ public class HouseTypeSearchPanel : MonoBehaviour, UIInterface
     /// </summary>
     private string selectName = "aaaaaaa";
 
-    private ReponseResultIPData ipData;
+    private DataResult ipData;
     public string LocationValue
     {
         get { return localInput.text; }

@@ -1,5 +1,4 @@
 using System.Collections;
-using PDollarGestureRecognizer;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LantaviaUnityShare;
-using DestMath;
 using Mono.Data.Sqlite;
 using Newtonsoft.Json;
 using LitJson;

@@ -2,7 +2,6 @@ using System;
 using Assets.Script;
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleJSON;
 using System.Linq;
 using Newtonsoft.Json;
 using Mono.Data.Sqlite;

@@ -5,74 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 定位具体产品在模型的位置
 /// </summary>
-public class IntelligenceIsPut : MonoBehaviour {
-
-    /// <summary>
-    /// 床头墙
-    /// </summary>
-    string chuangtouqiang;
-    /// <summary>
-    /// 餐厅背景墙
-    /// </summary>
-    string cantingbeijingqiang;
-    /// <summary>
-    /// 酒柜墙
-    /// </summary>
-    string jiuguiqiang;
-    /// <summary>
-    /// 窗墙
-    /// </summary>
-    string chuangqiang;
-    /// <summary>
-    /// 沙发墙
-    /// </summary>
-    string shafaqiang;
-    string shafaqiang2;
-    /// <summary>
-    /// 电视墙
-    /// </summary>
-    string dianshiqiang;
-
-    /// <summary>
-    /// 点击选中的空间
-    /// </summary>
-    [HideInInspector]
-    public RoomDto weldeFenRoomDto;
-    /// <summary>
-    /// 壁挂高度
-    /// </summary>
-    float chuangW;
-    /// <summary>
-    /// 台灯高度
-    /// </summary>
-    float chuangtouguiL;
-    float chuangtouguiH;
-
-    float dianshizaoxingqiangW;
-    float shafazaoxingqiangW;
-    float cantingzaoxingqiangW;
-
-    float shafaW;
-    float bianzhuoW;
-
-    float chajiW;
-
-    /// <summary>
-    /// 沙发靠枕 可摆放位置
-    /// 1，背后 2，左侧边 3，右侧边 4，前面
-    /// </summary>
-    int creataShaFaTapy;
-
-    /// <summary>
-    /// 生成了餐椅的个数
-    /// </summary>
-    [HideInInspector]
-    public int createCanYiNum = 0;
-    /// <summary>
-    /// 放置餐椅的时候的位置数组
-    /// </summary>
-    [HideInInspector]
-    public List<CanYiPostionAndAngel> canYiV3AndAngelList;
+public partial class IntelligenceIsPut : MonoBehaviour {
 
     /// <summary>
     /// 以墙的方式获得3D端点击的物品的位置

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using PDollarGestureRecognizer;
 public class IntenetTipPanel : MonoBehaviour
 {
     public Text internetTipMsg;

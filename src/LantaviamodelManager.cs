@@ -3,17 +3,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 
-using LantaviaUnityShare;
-using LantaviaUnityShare.Parse.Models;
 
 
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using Fendevex.Plugins.Loom;
 
-using PathologicalGames;
 using ZenFulcrum.EmbeddedBrowser;
-using LantaviaUnityShare.Parse;
 
 //新方法添加//可以使得墙体移动
 public class LantaviamodelManager : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Kernys.Bson;
 using System.Collections.Generic;
 using System;
 using System.IO;

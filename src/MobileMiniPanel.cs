@@ -4,9 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using zFrame.UI;
-using zFrame;
-using BeltaVan;
 /// <summary>
 /// mobile mini material 手机版 替换 摆件材质
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Message;
 using ZenFulcrum.EmbeddedBrowser;
 
 /// <summary>

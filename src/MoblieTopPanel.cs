@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Message;
-using Ookii.Dialogs;
 using Newtonsoft.Json;
 using ZenFulcrum.EmbeddedBrowser;
 using ZXing;

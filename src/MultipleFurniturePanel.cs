@@ -112,12 +112,6 @@ public class MultipleFurniturePanel : UIBase
     }
 }
 
-public class DoubleClickRoomProData
-{
-   public string RoomProGUID;
-   public Productlibary proData;
-}
-
 public class Productlibary
 {
     public int id;

@@ -1,5 +1,4 @@
 using System;
-using TriLibCore.Ply;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,12 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using Fendevex.Plugins.Loom;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare;
 
-using LantaviaUnityShare.Parse;
 //自定义
 public class Product_AnimationPlayController : MonoBehaviour
 {

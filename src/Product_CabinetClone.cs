@@ -1,13 +1,7 @@
 using UnityEngine;
 using LitJson;
-using LantaviaUnityShare;
 
 
-using Fendevex.Plugins.Loom.Models;
-using Fendevex.Plugins.Loom.Services;
-using Fendevex.Plugins.Loom;
-using LantaviaUnityShare.Parse.Models;
-using LantaviaUnityShare.Parse;
 //OBJMESH格式的柜体替换/衣柜层板动态调整
 public class Product_CabinetClone : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Ease;
 
 /// <summary>
 /// Phone sign-up screen: sends an SMS code with a 60 second cooldown, registers, then logs in

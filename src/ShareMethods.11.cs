@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DestMath;
 using System.IO;
 
 using GaiaDrawingEnginee;

@@ -7,10 +7,8 @@ using ZXing;
 using ZXing.QrCode;
 using ZXing.QrCode.Internal;
 using Dest.Math;
-using DestMath;
-using LantaviaUnityShare;
-using Ookii.Dialogs;
 using GaiaDrawingEnginee;
+using Attachment = GaiaDrawingEnginee.Attachment;
 
 public partial class ShareMethods : MonoBehaviour
 {

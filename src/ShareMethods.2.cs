@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Lantavia.MAS.Model.Enum;
-using Lantavia.MAS.Model.Dto;
 using UnityEngine.SceneManagement;
 
 #endregion

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using SqlFactory;
-using GaiaGDEngine;
 using Newtonsoft.Json;
-using LantaviaUnityShare;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 public partial class ShareMethods : MonoBehaviour {

@@ -9,13 +9,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.IO;
 
 
-#if UNITY_EDITOR
-using UnityEditor;
-#endif
 
-#if UNITY_IPHONE || UNITY_ANDROID
-using Discover;
-#endif
 
 public partial class ShareMethods : MonoBehaviour {
 

@@ -2,14 +2,7 @@ using UnityEngine;
 using System;
 using LitJson;
 using System.Collections.Generic;
-using Lantavia;
-using LantaviaUnityShare;
-using HOTUpdaterClient;
-using HOTUpdaterClient.Util;
 using System.Management;
-using netserver;
-using destmath;
-using HOTUpdaterClient.ScriptUpdater;
 using System.Security.Cryptography;
 using System.Security;
 

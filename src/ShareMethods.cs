@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using DG.Tweening;
 using System.Linq;
 using Mono.Data.Sqlite;
 using UnityEngine.UI;

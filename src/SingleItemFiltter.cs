@@ -24,7 +24,7 @@ public class SingleItemFiltter : UIView
     List<string> materialList = new List<string>();
     List<string> categoryList = new List<string>();
     List<string> priceList = new List<string>();
-    List<PriceRangesChildData> priceData = new List<PriceRangesChildData>();
+    List<ClientMeunFilterPriceRangesData> priceData = new List<ClientMeunFilterPriceRangesData>();
 
     List<ProductExtraDatasData> extraData = new List<ProductExtraDatasData>();
 

@@ -10,7 +10,6 @@ using LantaVia.Utility;
 
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using rectCalc;
 
 using UnityEngine;
 

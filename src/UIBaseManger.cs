@@ -1,4 +1,3 @@
-using Alvitra.AdjustBuddyUnity;
 using System;
 using System.Collections;
 using System.Collections.Generic;

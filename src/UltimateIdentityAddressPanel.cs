@@ -1,4 +1,3 @@
-using DestMath;
 using LitJson;
 using System;
 using System.Collections;

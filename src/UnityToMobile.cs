@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message;
 
 /// <summary>
 /// unity向app发信号

@@ -1,4 +1,3 @@
-using HightlightingSystem;
 using System;
 using System.Collections;
 using System.Collections.Generic;

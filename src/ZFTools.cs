@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System;
 using System.IO;
-using DG.Tweening;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Net;
 using System.Net.NetworkInformation;
-using LantaviaUnityShare;
 
 public class ZFTools
 {

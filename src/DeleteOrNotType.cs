@@ -1,0 +1,8 @@
+/// <summary>
+/// DeleteStatus values written for new points, walls and rooms.
+/// </summary>
+public enum DeleteOrNotType
+{
+    DeleteNot = 0,
+    DeleteYes = 1
+}
