@@ -37,7 +37,7 @@ public class ClickCreateBoDaXianPanel : UIBase
 			CSencesController.Instance.CreateBoDaXianByStrToU3D("Hand");
 			Close();
 			UIBaseManger.GetWindow<TopOpratePanel>().Close();
-			UIBaseManger.GetWindow<LeftMenuManger>().Close();
+			UIBaseManger.GetWindow<MenuListManger>().Close();
 			UIBaseManger.GetWindow<ClickShowBoDaXianPanel>().Open(string.Empty);
 		});
 

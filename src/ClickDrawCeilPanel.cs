@@ -74,7 +74,7 @@ public class ClickDrawCeilPanel : UIBase
 
     private void BackToPanel()
     {
-        UIBaseManger.GetWindow<LeftMenuManger>().Open(string.Empty);
+        UIBaseManger.GetWindow<MenuListManger>().Open(string.Empty);
         UIBaseManger.GetWindow<TopOpratePanel>().Open(string.Empty);
         // Menus are reopened before this panel closes so the editor never shows without them.
         UIBaseManger.ClosePopPanel();

@@ -27,7 +27,7 @@ public class ClickShowBoDaXianPanel : UIBase {
         if(state) {
             CSencesController.Instance.fnCancelHandBoDaXian();
             // Restores the left menu and top bar before this panel closes.
-            UIBaseManger.GetWindow<LeftMenuManger>().Open(string.Empty);
+            UIBaseManger.GetWindow<MenuListManger>().Open(string.Empty);
             UIBaseManger.GetWindow<TopOpratePanel>().Open(string.Empty);
             Close();
         }

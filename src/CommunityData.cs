@@ -39,6 +39,10 @@ public class GetCommunityReponseResultData : defaultData
 public class CommunityReponseData
 {
     public string CommunityName { get; set; }
+
+    public string ProvienceName { get; set; }
+
+    public string CityName { get; set; }
 }
 
 /// <summary>

@@ -15,7 +15,8 @@ public class DragRotationProduct : MonoBehaviour, IBeginDragHandler, IDragHandle
 
     float PointerAngle(PointerEventData eventData)
     {
-        Vector2 centre = RectTransformUtility.WorldToScreenPoint(eventData.pressEventCamera, transform.position);
+        Camera cam = eventData.pressEventCamera;
+        Vector2 centre = cam != null ? (Vector2)cam.WorldToScreenPoint(transform.position) : (Vector2)transform.position;
         Vector2 d = eventData.position - centre;
         return Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg;
     }

@@ -151,6 +151,66 @@ public class MenuListManger : UIBase {
     {
         base.Close();
     }
+    /// <summary>
+    /// The menu file (PCController.clientMenuPath) has been written: its first-level entries go
+    /// onto the pooled buttons under previousParent, and clicking one loads its products.
+    /// </summary>
+    public void ReadSuccess()
+    {
+        string path = PCController.clientMenuPath;
+        if (!File.Exists(path)) return;
+        GetClientMeunMateResponseData data = LitJson.JsonMapper.ToObject<GetClientMeunMateResponseData>(File.ReadAllText(path));
+        myClientMenuData = data.Result ?? new List<ClientMeunData>();
+        if (previousParent.childCount < myClientMenuData.Count)
+        {
+            CrateButtonPool(myClientMenuData.Count - previousParent.childCount);
+        }
+        for (int i = 0; i < previousParent.childCount; i++)
+        {
+            GameObject go = previousParent.GetChild(i).gameObject;
+            go.SetActive(i < myClientMenuData.Count);
+            if (i >= myClientMenuData.Count) continue;
+            LeftMenuCtor ctor = go.GetComponent<LeftMenuCtor>();
+            if (ctor == null) ctor = go.AddComponent<LeftMenuCtor>();
+            ctor.data = myClientMenuData[i];
+            Transform text = go.transform.Find("Text");
+            text.gameObject.SetActive(true);
+            text.GetComponent<Text>().text = ctor.data.Title;
+            EventTriggerListener.Get(go).onClick = (g) =>
+            {
+                curLeftMenuLevel1 = g.GetComponent<LeftMenuCtor>();
+                LoadProduct(curLeftMenuLevel1.data.ID, 1);
+            };
+        }
+        if (myClientMenuData.Count > 0)
+        {
+            curLeftMenuLevel1 = previousParent.GetChild(0).GetComponent<LeftMenuCtor>();
+        }
+    }
+
+    /// <summary>
+    /// Shows the left panel of type T under this menu, hides the other left panels, and returns it.
+    /// </summary>
+    public T OpenSinglePanel<T>() where T : LeftSingleBase
+    {
+        T found = null;
+        foreach (LeftSingleBase panel in GetComponentsInChildren<LeftSingleBase>(true))
+        {
+            if (panel is T)
+            {
+                found = (T)panel;
+            }
+            else
+            {
+                panel.Close();
+            }
+        }
+        if (found != null)
+        {
+            found.Open();
+        }
+        return found;
+    }
 
     private void LoadProduct(int productID, int pageIndex)
     {

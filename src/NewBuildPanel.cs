@@ -30,7 +30,7 @@ public class NewBuildPanel : UIBase
             // Without the save, a quit reloads the scene only when fascimlie is off.
             if(PCController.backExitDesign && !UIBaseManger.GetWindow<TopOpratePanel>().fascimlie)
             {
-                UIBaseManger.GetWindow<LeftMenuManger>().LoadScene();
+                UIBaseManger.GetWindow<MenuListManger>().LoadScene();
             }
             UIBaseManger.GetWindow<StartRenderPanel>().CloseRender();
         });
@@ -51,7 +51,7 @@ public class NewBuildPanel : UIBase
             CUserInterface.userInterface.fnClearCurrentProgramData(str);
             if (PCController.backExitDesign)
             {
-                UIBaseManger.GetWindow<LeftMenuManger>().LoadScene();
+                UIBaseManger.GetWindow<MenuListManger>().LoadScene();
             }
             Close();
             UIBaseManger.GetWindow<StartRenderPanel>().CloseRender();

@@ -70,7 +70,7 @@ public class PageContentManger : MonoBehaviour
 
     void Select(int index)
     {
-        currentIndex = Mathf.Clamp(index, 1, Mathf.Max(1, maxPageIndex));
+        currentIndex = System.Math.Max(1, System.Math.Min(index, maxPageIndex));
         Refresh();
         if (OnUpdateIndex != null) OnUpdateIndex(currentIndex);
     }
@@ -79,7 +79,7 @@ public class PageContentManger : MonoBehaviour
     {
         int slots = pages.Length;
         int run = maxPageIndex <= slots ? maxPageIndex : slots - 2;
-        int start = maxPageIndex <= slots ? 1 : Mathf.Clamp(currentIndex - run / 2, 1, maxPageIndex - run);
+        int start = maxPageIndex <= slots ? 1 : System.Math.Max(1, System.Math.Min(currentIndex - run / 2, maxPageIndex - run));
         for (int i = 0; i < slots; i++)
         {
             string label = null;

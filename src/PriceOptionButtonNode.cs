@@ -38,8 +38,8 @@ public class PriceOptionButtonNode : MonoBehaviour
 
     public string ContextTitle
     {
-        get { return GetComponentInChildren<Text>(true).text; }
-        set { GetComponentInChildren<Text>(true).text = value; }
+        get { return GetComponentInChildren<Text>().text; }
+        set { GetComponentInChildren<Text>().text = value; }
     }
 
     public Image ContentImage

@@ -173,9 +173,9 @@ public class GetQuotationOrdere2sRequestData
 }
 
 /// <summary>
-/// 获取报价单列表返回数据; also the answer of the Excel export.
+/// 获取报价单列表返回数据; also the answer of the Excel export, which callers read as defaultAddData.
 /// </summary>
-public class GetQuotationOrderReponseData : defaultData
+public class GetQuotationOrderReponseData : defaultAddData
 {
     public GetQuotationOrderReponseResultData Result { get; set; }
 }

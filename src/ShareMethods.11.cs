@@ -581,7 +581,7 @@ public partial class ShareMethods : MonoBehaviour
         int re = 1;
         // The result is 0 (cannot delete) only for beams, columns, doors, windows and wall holes,
         // and only under this provider combination. In every other case the result is 1.
-        if (currentProgramData.basicsProviderType == (int)HouseIndexDto.BasicsProviderType.欧派_0元 && currentProgramData.ProviderType == (int)ProductsDto.ProducerType.customer)
+        if (currentProgramData.basicsProviderType == (int)BasicsProviderType.欧派_0元 && currentProgramData.ProviderType == (int)ProviderType.customer)
         {
             if (sortList == ProduceSortList.defaultLiang || sortList == ProduceSortList.defaultZhuZi || sortList == ProduceSortList.defaultMenID || sortList == ProduceSortList.defaultChuangID || sortList == ProduceSortList.defaultWallHole)
             {

@@ -63,12 +63,12 @@ public class UIBaseManger : MonoBehaviour {
 
     public void Open() {
         GetWindow<SetCameraScalePanel>().Open(string.Empty);
-        GetWindow<LeftMenuManger>().Open(string.Empty);
+        GetWindow<MenuListManger>().Open(string.Empty);
         GetWindow<TopOpratePanel>().Open(string.Empty);
         GetWindow<RightBottomPanel>().Open(string.Empty);
     }
     public static void CloseOpenPane() {
-        GetWindow<LeftMenuManger>().Close();
+        GetWindow<MenuListManger>().Close();
         GetWindow<TopOpratePanel>().Close();
         GetWindow<RightBottomPanel>().Close();
     }

@@ -50,7 +50,7 @@ public class UnityToPC : MonoBehaviour
                     {
                         UIBaseManger.GetWindow<StartRenderPanel>().CloseRender();
                     }
-                    UIBaseManger.GetWindow<LeftMenuManger>().LoadScene();
+                    UIBaseManger.GetWindow<MenuListManger>().LoadScene();
                     return;
                 }
                 else
@@ -533,7 +533,7 @@ public class UnityToPC : MonoBehaviour
         // panels close. Other values leave the panels as they are.
         if (str.Equals("1"))
         {
-            UIBaseManger.GetWindow<LeftMenuManger>().Open(string.Empty);
+            UIBaseManger.GetWindow<MenuListManger>().Open(string.Empty);
             UIBaseManger.GetWindow<ClickShowBoDaXianPanel>().Close();
             UIBaseManger.GetWindow<ClickBoDaXianPointPanel>().Close();
             UIBaseManger.GetWindow<TopOpratePanel>().Open(string.Empty);
@@ -547,7 +547,7 @@ public class UnityToPC : MonoBehaviour
     {
 	    // The top and left menus are closed before the ceiling drawing panel opens.
 	    UIBaseManger.GetWindow<TopOpratePanel>().Close();
-	    UIBaseManger.GetWindow<LeftMenuManger>().Close();
+	    UIBaseManger.GetWindow<MenuListManger>().Close();
 	    UIBaseManger.GetWindow<ClickDrawCeilPanel>().Open(string.Empty);
     }
 
@@ -600,7 +600,7 @@ public class UnityToPC : MonoBehaviour
 		returnUnuserdProducts dto = JsonMapper.ToObject<returnUnuserdProducts>(str);
 		ReturnData = dto;
 		// ReturnData is assigned before ShowUsedPanel runs.
-		UIBaseManger.GetWindow<LeftMenuManger>().OpenSinglePanel<AIRoomPanel>().ShowUsedPanel();
+		UIBaseManger.GetWindow<MenuListManger>().OpenSinglePanel<AIRoomPanel>().ShowUsedPanel();
 		AiRoomCancelPanel.Instance.Close();
 	}
 

@@ -494,7 +494,7 @@ public class ZFTools
             //是否场景1
             if (IsCurrentScene(1))
             {
-                UIBaseManger.GetWindow<LeftMenuManger>().ReadSuccess();
+                UIBaseManger.GetWindow<MenuListManger>().ReadSuccess();
             }
         }
         else

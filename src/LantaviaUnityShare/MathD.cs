@@ -84,6 +84,15 @@ namespace LantaviaUnityShare
         }
 
         /// <summary>
+        /// For points of the 3D floor (x and z): the turn about y, as a Transform's euler y, that
+        /// points +x from a towards b, from 0 up to 360.
+        /// </summary>
+        public float anglefromLine(Vector3 a, Vector3 b)
+        {
+            return anglefromLine(new Vector2(a.x, -a.z), new Vector2(b.x, -b.z));
+        }
+
+        /// <summary>
         /// Angle at vertex between the rays to a and b, 0 to 180. NaN when a or b lies on vertex.
         /// </summary>
         public float Angle(Vector2 vertex, Vector2 a, Vector2 b)

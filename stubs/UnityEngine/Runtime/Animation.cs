@@ -30,6 +30,5 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
     }
 }

@@ -19,14 +19,12 @@ namespace UnityEngine
         static string Dir(string path) { Directory.CreateDirectory(path); return path.Replace('\\', '/'); }
 
         static readonly string data = Dir(Path.Combine(root, "Assets")), persistent = Dir(Path.Combine(root, "Persistent")),
-            streaming = Dir(Path.Combine(root, "Assets", "StreamingAssets")), temporary = Dir(Path.Combine(root, "Temp"));
+            streaming = Dir(Path.Combine(root, "Assets", "StreamingAssets"));
         public static string dataPath { get { return data; } }
         public static string persistentDataPath { get { return persistent; } }
         public static string streamingAssetsPath { get { return streaming; } }
-        public static string temporaryCachePath { get { return temporary; } }
 
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
-        public static bool isPlaying { get { return true; } }
         public static string identifier = Environment.GetEnvironmentVariable("UNITY_APP_IDENTIFIER") ?? "com.standin.player";
         public static string version = Environment.GetEnvironmentVariable("UNITY_APP_VERSION") ?? "1.0.0";
         public static int targetFrameRate = -1;
@@ -36,17 +34,17 @@ namespace UnityEngine
         }
 
         public static event LogCallback logMessageReceived;
-        public static event LogCallback logMessageReceivedThreaded;
         static LogCallback registered, registeredThreaded;
         public static void RegisterLogCallback(LogCallback handler) { registered = handler; }
         public static void RegisterLogCallbackThreaded(LogCallback handler) { registeredThreaded = handler; }
 
-        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        internal static void RaiseLog(string condition, LogType type)
         {
+            if (registered == null && registeredThreaded == null && logMessageReceived == null) return;
+            string stackTrace = Environment.StackTrace;
             registered?.Invoke(condition, stackTrace, type);
             logMessageReceived?.Invoke(condition, stackTrace, type);
             registeredThreaded?.Invoke(condition, stackTrace, type);
-            logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
         }
 
         // Quit only asks: the player loop ends the frame, sends OnApplicationQuit, and quits if no script

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         static readonly List<Camera> cameras = new List<Camera>();
@@ -20,10 +18,8 @@ namespace UnityEngine
             }
         }
 
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f;
         public bool orthographic;
-        public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
@@ -63,12 +59,6 @@ namespace UnityEngine
             return transform.position + transform.rotation * v;
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            Rect r = pixelRect;
-            return ScreenToWorldPoint(new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z));
-        }
-
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
@@ -76,12 +66,9 @@ namespace UnityEngine
         }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
-
     public class Light : Behaviour
     {
-        public LightType type = LightType.Point;
         public Color color = Color.white;
-        public float intensity = 1f, range = 10f, spotAngle = 30f;
+        public float intensity = 1f, range = 10f;
     }
 }

@@ -7,21 +7,17 @@ namespace UnityEngine
 
     public static class Debug
     {
-        static void Write(LogType type, object message, Object context)
+        static void Write(LogType type, object message)
         {
             string text = message == null ? "Null" : message.ToString();
-            string trace = Environment.StackTrace;
             Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
-            Application.RaiseLog(text, trace, type);
+            Application.RaiseLog(text, type);
         }
 
-        public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, context); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, context); }
-        public static void LogError(object message) { Write(LogType.Error, message, null); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message, context); }
-        public static void LogException(Exception exception) { Write(LogType.Exception, exception, null); }
+        public static void Log(object message) { Write(LogType.Log, message); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message); }
+        public static void LogError(object message) { Write(LogType.Error, message); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
 
         // Nothing is drawn.
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }

@@ -11,7 +11,6 @@ namespace UnityEngine
         int[] tris = new int[0];
 
         public Bounds bounds { get; set; }
-        public int vertexCount { get { return verts.Length; } }
         public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); RecalculateBounds(); } }
         public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = (Vector3[])value.Clone(); } }
         public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }

@@ -5,7 +5,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
@@ -18,7 +17,6 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh;
-        public bool convex;
         public override Bounds bounds { get { return sharedMesh == null ? base.bounds : Renderer.WorldBounds(transform, sharedMesh.bounds); } }
     }
 

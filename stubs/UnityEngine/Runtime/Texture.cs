@@ -10,22 +10,16 @@ namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
     public enum TextureWrapMode { Repeat, Clamp }
-    public enum FilterMode { Point, Bilinear, Trilinear }
 
     public class Texture : Object
     {
         public int width { get; protected set; }
         public int height { get; protected set; }
         public TextureWrapMode wrapMode;
-        public FilterMode filterMode = FilterMode.Bilinear;
     }
 
-    // No renderer: a render texture only keeps its size.
-    public class RenderTexture : Texture
-    {
-        public static RenderTexture active;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-    }
+    // No renderer: a render texture is only a target that cameras name.
+    public class RenderTexture : Texture { }
 
     public class Texture2D : Texture
     {
@@ -83,7 +77,6 @@ namespace UnityEngine
         public void SetPixels32(Color32[] colors, int miplevel = 0) { Array.Copy(colors, pixels, pixels.Length); }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
         public bool Resize(int w, int h) { Init(w, h); return true; }
 
         // Packs the textures in rows into this texture (scaled down when they don't fit in
@@ -126,7 +119,7 @@ namespace UnityEngine
             }
         }
 
-        // Reads the screen (or RenderTexture.active); nothing is rendered, so the source is black.
+        // Reads the screen; nothing is rendered, so the source is black.
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
         {
             for (int j = 0; j < (int)source.height; j++)
@@ -203,12 +196,7 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
-        }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
     }
 }
