@@ -161,7 +161,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
     /// cheap and adds no duplicates. A null room falls back to getCurRoom(); floor marks and
     /// comments are still drawn even if no room is found.
     /// </summary>
-    public void RenderCurrentRoom(GaiaRoom curRoom)
+    public void RenderCurrentRoom(GaiaRoom curRoom = null)
     {
         if (curRoom == null)
         {

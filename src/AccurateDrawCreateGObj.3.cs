@@ -1,6 +1,7 @@
 using Dest.Math;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
+using ActionResults = GaiaDrawingEnginee.ActionResults;
 using System.Collections.Generic;
 using UnityEngine;
 

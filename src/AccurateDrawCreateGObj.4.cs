@@ -378,7 +378,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
             curBeam.Position.z);
 
 
-            ManagerWallMManagerBeamResultarkResult mcBeamResult = drawingEnginee.UpdateBeam(curBeam, sp3, beamPosition);
+            ManagerBeamResult mcBeamResult = drawingEnginee.UpdateBeam(curBeam, sp3, beamPosition);
             if (!mcBeamResult.IsSuccess)
             {
                 return;
@@ -619,7 +619,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
     {
         if (curBeam != null)
         {
-            ManagerWallMManagerBeamResultarkResult mcBeamResult = drawingEnginee.DeleteBeam(curBeam);
+            ManagerBeamResult mcBeamResult = drawingEnginee.DeleteBeam(curBeam);
             if (!mcBeamResult.IsSuccess)
             {
                 return;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.ActionResults;
-using GaiaDrawingEnginee.Enums;
-using GaiaDrawingEnginee.SpecialRequirements;
 using GaiaDrawingEnginee.Attachment;
 using LitJson;
 

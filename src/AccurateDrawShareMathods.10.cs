@@ -453,7 +453,7 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
 	/// With null it works out the rooms from the current selection and, if none are found, resets
 	/// every room.
 	/// </summary>
-	public void clearRoomSelectedStatus(List<GaiaRoom> rooms)
+	public void clearRoomSelectedStatus(List<GaiaRoom> rooms = null)
 	{
 		doubleClickRoom = null;
 		ShareMethods.currentClickRoomGUID = string.Empty;

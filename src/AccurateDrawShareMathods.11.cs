@@ -1,7 +1,6 @@
 using Dest.Math;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
-using GaiaDrawingEnginee.DataTransferObjects;
 using LitJson;
 using Newtonsoft.Json;
 using System;

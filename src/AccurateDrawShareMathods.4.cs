@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Mono.Data.Sqlite;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
-using GaiaDrawingEnginee.Entity;
 using GaiaDrawingEnginee.ActionResults;
 using WINDIMP = System.Windows.Forms.DialogResult;
 

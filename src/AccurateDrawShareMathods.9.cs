@@ -5,8 +5,6 @@ using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
 using LitJson;
 using UnityEngine;
-using GaiaDrawingEnginee.Share.UnitConverter;
-using GaiaDrawingEnginee.Share.Math;
 
 #region AccurateDraw
 

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The program-wide toast: a tip that shows a message for some seconds and then hides. The
-/// component sits on an object of its own that stays active and outlives scene loads; only the tip
-/// under it is shown and hidden.
+/// component sits on an object of its own that stays active; only the tip under it is shown and
+/// hidden. Each scene's copy takes over Instance when it wakes.
 /// </summary>
 public class AlertGlobalTipPanel : MonoBehaviour
 {
@@ -19,7 +19,6 @@ public class AlertGlobalTipPanel : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        DontDestroyOnLoad(gameObject);
         tip.SetActive(false);
     }
 

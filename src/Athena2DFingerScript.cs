@@ -768,7 +768,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
                             AthenaWall tmp_wall = AthenaWall.GetAthenaWallByGUID(q);
                             if ((_thisWall.EndingPoint == tmp_wall.StartingPoint) || (_thisWall.EndingPoint == tmp_wall.EndingPoint))
                             {
-                                float _pAngel = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(_thisWall.StartingPointData.toVector2(), tmp_wall.StartingPointData.toVector2(), tmp_wall.EndingPointData.toVector2());
+                                _pAngel = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(_thisWall.StartingPointData.toVector2(), tmp_wall.StartingPointData.toVector2(), tmp_wall.EndingPointData.toVector2());
                                 if ((_pAngel % 180f) <= minAngle || (180f - _pAngel % 180f) <= minAngle)
                                 {
                                     continue;
@@ -795,7 +795,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
                             }
                             if ((_thisWall.EndingPoint == q.StartingPoint) || (_thisWall.EndingPoint == q.EndingPoint))
                             {
-                                float _pAngel = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(_thisWall.StartingPointData.toVector2(), q.StartingPointData.toVector2(), q.EndingPointData.toVector2());
+                                _pAngel = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(_thisWall.StartingPointData.toVector2(), q.StartingPointData.toVector2(), q.EndingPointData.toVector2());
                                 if ((_pAngel % 180f) <= minAngle || (180f - _pAngel % 180f) <= minAngle)
                                 {
                                     continue;

@@ -97,7 +97,7 @@ public class AthenaWall : AthenaBasicData<AthenaWall>
     /// 创建一个墙
     /// </summary>
     /// <returns></returns>
-    internal static AthenaWall CreateWall(AthenaPoint sp, AthenaPoint ep, string meshAInRoom, string meshBInRoom)
+    internal static AthenaWall CreateWall(AthenaPoint sp, AthenaPoint ep, string meshAInRoom = null, string meshBInRoom = null)
     {
 
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System;
 using GaiaDrawingEnginee.Attachment;
-using GaiaDrawingEnginee.Door;
 
 public class CHouse2D_UndoAndRedo : MonoBehaviour
 {

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Linq;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
-using GaiaDrawingEnginee.GhostWindows;
 using System.Xml.Linq;
 
 public partial class CHouse3D : MonoBehaviour {

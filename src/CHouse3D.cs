@@ -3,11 +3,7 @@ using System.Collections;
 using LitJson;
 using System.Collections.Generic;
 using System;
-using GaiaDrawingEnginee.CustomClass;
-using GaiaDrawingEnginee.WallPointTools;
-using GaiaDrawingEnginee.Pool;
 using UnityEngine.SceneManagement;
-using GaiaDrawingEnginee.LoadModelConfigurationFile;
 
 public partial class CHouse3D : MonoBehaviour {
     public GameObject houseParent;

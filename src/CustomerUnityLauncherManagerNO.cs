@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using ZenFulcrum.EmbeddedBrowser;
 using Newtonsoft.Json;
 

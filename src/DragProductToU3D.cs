@@ -1,7 +1,6 @@
 using System;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
-using GaiaDrawingEnginee.Data;
 using UnityEngine;
 
 /// <summary>

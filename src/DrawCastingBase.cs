@@ -4,6 +4,7 @@ using System.Linq;
 using System;
 
 using LitJson;
+using GaiaDrawingEnginee;
 
 /// <summary>
 /// 异形墙工具类，辅助生成异形墙

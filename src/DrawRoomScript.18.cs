@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using GaiaDrawingEnginee;
 using GaiaDrawingEnginee.Attachment;
-using GaiaDrawingEnginee.Space;
-using GaiaDrawingEnginee.Data;
 using LitJson;
 using System;
 

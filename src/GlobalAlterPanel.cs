@@ -5,7 +5,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The program-wide question box: a message with a cancel and a confirm button, or with one
 /// confirm button, whose answer goes to a callback (true for confirm). It sits on a canvas of its
-/// own that outlives scene loads; only the box under it is shown and hidden.
+/// own that stays active; only the box under it is shown and hidden. Each scene's copy takes over
+/// Instance when it wakes.
 /// </summary>
 public class GlobalAlterPanel : MonoBehaviour
 {
@@ -25,7 +26,6 @@ public class GlobalAlterPanel : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        DontDestroyOnLoad(gameObject);
         cancleBtn.onClick.AddListener(() => Answer(false));
         sureBtn.onClick.AddListener(() => Answer(true));
         sureBtn2.onClick.AddListener(() => Answer(true));

@@ -4,7 +4,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System;
-using GaiaDrawingEngine;
 
 public partial class ShareMethods : MonoBehaviour
 {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
-using GaiaDrawing;
-using GaiaDrawingEngine;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;

@@ -825,6 +825,16 @@ public class ZFTools
 
     #region 收藏
 
+    /// <summary>
+    /// The states that GetProductFavrioutState hands its callback.
+    /// </summary>
+    public static class FavroutType
+    {
+        public const int isFavorite = 0;
+        public const int isNotFavorite = 1;
+        public const int Error = 2;
+    }
+
     public static void GetProductFavrioutState(string idsValue, Action<int> callback)
     {
         List<string> products = new List<string>();

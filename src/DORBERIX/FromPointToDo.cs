@@ -294,6 +294,15 @@ namespace DORBERIX
         }
 
         /// <summary>
+        /// The far end of the wall moved so that its start lies at newStartPoint, keeping its
+        /// length and direction.
+        /// </summary>
+        public static void getNewEndPoint(out Vector2 newEndPoint, AthenaWall wall, Vector2 newStartPoint)
+        {
+            newEndPoint = newStartPoint + (wall.EndingPointData.toVector2() - wall.StartingPointData.toVector2());
+        }
+
+        /// <summary>
         /// Matches a wall in either direction; wall stays null when none joins the two points.
         /// </summary>
         public static void GetWallBeginAndEndPointByWall(out AthenaWall wall, AthenaPoint beginPoint, AthenaPoint endPoint)

@@ -1,6 +1,4 @@
 using GaiaDrawingEnginee.Attachment;
-using GaiaDrawingEnginee.Core;
-using GaiaDrawingEnginee.Core.DrawingMode.DrawingCommand;
 using GaiaDrawingEnginee.House;
 using LitJson;
 using System;

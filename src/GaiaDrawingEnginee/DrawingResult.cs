@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Xml.Serialization;
 using GaiaDrawingEnginee.House;
 using GaiaDrawingEnginee.Serialization;
 
@@ -15,7 +14,6 @@ namespace GaiaDrawingEnginee
 
         public GaiaRoom CurrentRoom { get; set; }
 
-        [XmlIgnore]
         public List<GaiaRoom> Rooms
         {
             get { return DataContext.GetRooms(); }

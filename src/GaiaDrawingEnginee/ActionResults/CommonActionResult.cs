@@ -84,12 +84,10 @@ namespace GaiaDrawingEnginee.ActionResults
 
     public class ManagerBeamResult : CommonActionResult
     {
-        public Beam AffactedBeam { get; set; }
     }
 
     public class ManagerCommentResult : CommonActionResult
     {
-        public Comment AffactedComment { get; set; }
     }
 
     public class IsPointInRoomResult : CommonActionResult
