@@ -624,7 +624,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         foreach (GaiaRoom gaiaroom in AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms)
         {
             RoomDto roomdto = ShareMethods.GetRoomDtoDataByGUID(gaiaroom.GUID);
-            ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(roomdto));
+            ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(roomdto), roomdto);
         }
         // Saving must finish before the engine data is changed and serialised.
         yield return StartCoroutine(DrawRoomScript.drawRoomScript.SaveProgramDataToJson(true));

@@ -37,7 +37,7 @@ public partial class AccurateDrawShareMathods :MonoBehaviour {
 			// Other rooms' objects are cleared only when a room is given. With a null room the
 			// rest of the scene stays as it is.
 			RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(gaiaRoom.GUID);
-			DrawRoomScript.drawRoomScript.ClearOtherRoomObj(roomDto);
+			DrawRoomScript.drawRoomScript.ClearOtherRoomObj(roomDto, null, false);
 		}
 
 

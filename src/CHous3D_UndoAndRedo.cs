@@ -45,7 +45,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
     /// </summary>
     public void fnSertPosAndRotData(UndoOrRedoType enSort
     , RoomWallDto wallDto, RoomDto roomDto, RoomProductDto productDto, RoomWallDoorDto doorDto
-    , RoomWallWindowDto winDto, RoomWallHoleDto holeDto, List<RoomProductDto> delProducts, RoomProductDto beddingDto)
+    , RoomWallWindowDto winDto, RoomWallHoleDto holeDto, List<RoomProductDto> delProducts = null, RoomProductDto beddingDto = null)
     {
         // Recording only saves the current layout and sets the flag; nothing is added to calvovik3DList
         // here.

@@ -197,7 +197,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
         ShareMethods.CheckZuHeBtnShowOrHidden();
     }
     //内部调用
-    public void InsertFreeDrawUndoAndRedo(UndoOrRedoType type, Vector3 firstPoint, Vector3 secondPoint, RoomWallDto wallDto)
+    public void InsertFreeDrawUndoAndRedo(UndoOrRedoType type, Vector3 firstPoint, Vector3 secondPoint, RoomWallDto wallDto = null)
     {
         ShareMethods.shareMethods.AddLogStrMessage("InsertFreeDrawUndoAndRedo type = " + type);
         ShareMethods.shareMethods.writeCurHouseLayoutData();
@@ -323,8 +323,8 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
     /// <param name="lastPointDto">上一个删除的点 可以为null</param>
     /// <param name="wallDto">删除的线 可以位null</param>
     /// <param name="roomDto">被删除的房间 可以位null</param>
-    public void InsertUndoAndRedo(UndoOrRedoType type, RoomPointDto lastPointDto, RoomWallDto wallDto, RoomDto roomDto, RoomProductDto productDto, RoomWallDoorDto doorDto, RoomWallWindowDto winDto, RoomWallHoleDto holeDto, List<RoomPointDto> addPoints, List<RoomPointDto> delPoints, List<RoomWallDto> addWalls, List<RoomWallDto> delWalls,
-        List<RoomProductDto> delProducts, RoomPointDto currentPointDto, RoomWallDto currentWallDto, List<RoomProductDto> onCurrentProducts, List<RoomDto> currentRooms, List<GameObject> delPointGObjs, List<GameObject> delWallGObjs, RoomProductDto beddingProDto , HouseGroupProduct cGroupPro, HouseProAround cAroundPro, List<HouseGroupProduct> cGroupList)
+    public void InsertUndoAndRedo(UndoOrRedoType type, RoomPointDto lastPointDto, RoomWallDto wallDto, RoomDto roomDto, RoomProductDto productDto, RoomWallDoorDto doorDto, RoomWallWindowDto winDto, RoomWallHoleDto holeDto = null, List<RoomPointDto> addPoints = null, List<RoomPointDto> delPoints = null, List<RoomWallDto> addWalls = null, List<RoomWallDto> delWalls = null,
+        List<RoomProductDto> delProducts = null, RoomPointDto currentPointDto = null, RoomWallDto currentWallDto = null, List<RoomProductDto> onCurrentProducts = null, List<RoomDto> currentRooms = null, List<GameObject> delPointGObjs = null, List<GameObject> delWallGObjs = null, RoomProductDto beddingProDto = null, HouseGroupProduct cGroupPro = null, HouseProAround cAroundPro = null, List<HouseGroupProduct> cGroupList = null)
     {
         ShareMethods.shareMethods.AddLogStrMessage("InsertUndoAndRedo type = " + type);
 

@@ -275,7 +275,7 @@ public partial class CHouse3D : MonoBehaviour {
                 // with the waist line's WallMeshName.
                 if (meshName.Split('_')[1].ToLower() == yaoXian.WallMeshName.ToLower() && yaoXian.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale < highNum)
                 {
-                    highNum = yaoXian.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale;
+                    highNum = (float)yaoXian.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale;
                 }
             }
                 //处理贴图缩放

@@ -491,7 +491,7 @@ public partial class CHouse3D : MonoBehaviour {
 
                             if (!hasuponheigui)
                             {
-                                Atihuaqiang = yaoxian.MarginFloor;
+                                Atihuaqiang = (float)yaoxian.MarginFloor;
                                 Ayixianid = yaoxian.GUID;
                                 hasuponheigui = true;
                             }
@@ -503,13 +503,13 @@ public partial class CHouse3D : MonoBehaviour {
                                 if (Atihuaqiang > yaoxian.MarginFloor)
                                 {
                                     Ahuajiaqiang = Atihuaqiang;
-                                    Atihuaqiang = yaoxian.MarginFloor;
+                                    Atihuaqiang = (float)yaoxian.MarginFloor;
                                     Aerxianid = Ayixianid;
                                     Ayixianid = yaoxian.GUID;
                                 }
                                 else
                                 {
-                                    Ahuajiaqiang = yaoxian.MarginFloor;
+                                    Ahuajiaqiang = (float)yaoxian.MarginFloor;
                                     Aerxianid = yaoxian.GUID;
                                 }
                             }
@@ -534,7 +534,7 @@ public partial class CHouse3D : MonoBehaviour {
 
                             if (!hasuponheigui)
                             {
-                                Atihuaqiang = yaoxian.MarginFloor;
+                                Atihuaqiang = (float)yaoxian.MarginFloor;
                                 Ayixianid = yaoxian.GUID;
                                 hasuponheigui = true;
                             }
@@ -543,13 +543,13 @@ public partial class CHouse3D : MonoBehaviour {
                                 if (Atihuaqiang > yaoxian.MarginFloor)
                                 {
                                     Ahuajiaqiang = Atihuaqiang;
-                                    Atihuaqiang = yaoxian.MarginFloor;
+                                    Atihuaqiang = (float)yaoxian.MarginFloor;
                                     Aerxianid = Ayixianid;
                                     Ayixianid = yaoxian.GUID;
                                 }
                                 else
                                 {
-                                    Ahuajiaqiang = yaoxian.MarginFloor;
+                                    Ahuajiaqiang = (float)yaoxian.MarginFloor;
                                     Aerxianid = yaoxian.GUID;
                                 }
                             }
@@ -564,8 +564,8 @@ public partial class CHouse3D : MonoBehaviour {
                 // and marginFloor.
                 Vector2 center1 = new Vector2(first.x,first.y);
                 Vector2 center2 = new Vector2(second.x , second.y );
-                float awidth = Vector2.Distance(center1, center2)* ShareMethods.currentProgramData.Scale;
-                float aheight = ShareMethods.returnRoomHeight(_room) * ShareMethods.exceptNum * ShareMethods.currentProgramData.Scale;
+                float awidth = Vector2.Distance(center1, center2)* (float)ShareMethods.currentProgramData.Scale;
+                float aheight = ShareMethods.returnRoomHeight(_room) * ShareMethods.exceptNum * (float)ShareMethods.currentProgramData.Scale;
                 // Gross area of one face, before any openings are removed.
                 double zimianji = awidth * aheight;
 
@@ -623,7 +623,7 @@ public partial class CHouse3D : MonoBehaviour {
                                 // the same result.
                                 if (Ahuajiaqiang > 0 && item.marginFloor + heightrtmp > Ahuajiaqiang)
                                 {
-                                    huajia = item.marginFloor + heightrtmp - Ahuajiaqiang;
+                                    huajia = (float)item.marginFloor + heightrtmp - Ahuajiaqiang;
                                     if (huajia > 0)//超过
                                     {
                                         ahuajiamuban += lengthtmp * huajia;
@@ -637,7 +637,7 @@ public partial class CHouse3D : MonoBehaviour {
                                 {
                                     // The part above the higher line is subtracted first so it is
                                     // not counted twice in the middle band.
-                                    tihua = item.marginFloor + heightrtmp - Atihuaqiang - huajia;
+                                    tihua = (float)item.marginFloor + heightrtmp - Atihuaqiang - huajia;
                                     if (tihua > 0)//超过
                                     {
                                         atihuaanmuban += lengthtmp * tihua;
@@ -707,7 +707,7 @@ public partial class CHouse3D : MonoBehaviour {
                                 float huajiatihua = 0;
                                 if (Ahuajiaqiang > 0 && item.marginFloor + heightrtmp > Ahuajiaqiang)
                                 {
-                                    huajia = item.marginFloor + heightrtmp - Ahuajiaqiang;
+                                    huajia = (float)item.marginFloor + heightrtmp - Ahuajiaqiang;
                                     if (huajia > 0)//超过
                                     {
                                         ahuajiamuban += lengthtmp * huajia;
@@ -719,7 +719,7 @@ public partial class CHouse3D : MonoBehaviour {
                                 }
                                 if (Atihuaqiang > 0 && item.marginFloor + heightrtmp > Atihuaqiang)
                                 {
-                                    tihua = item.marginFloor + heightrtmp - Atihuaqiang - huajia;
+                                    tihua = (float)item.marginFloor + heightrtmp - Atihuaqiang - huajia;
                                     if (tihua > 0)//超过
                                     {
                                         atihuaanmuban += lengthtmp * tihua;
@@ -787,7 +787,7 @@ public partial class CHouse3D : MonoBehaviour {
                                 float huajiatihua = 0;
                                 if (Ahuajiaqiang > 0 && item.marginFloor + heightrtmp > Ahuajiaqiang)
                                 {
-                                    huajia = item.marginFloor + heightrtmp - Ahuajiaqiang;
+                                    huajia = (float)item.marginFloor + heightrtmp - Ahuajiaqiang;
                                     if (huajia > 0)//超过
                                     {
                                         ahuajiamuban += lengthtmp * huajia;
@@ -799,7 +799,7 @@ public partial class CHouse3D : MonoBehaviour {
                                 }
                                 if (Atihuaqiang > 0 && item.marginFloor + heightrtmp > Atihuaqiang)
                                 {
-                                    tihua = item.marginFloor + heightrtmp - Atihuaqiang - huajia;
+                                    tihua = (float)item.marginFloor + heightrtmp - Atihuaqiang - huajia;
                                     if (tihua > 0)//超过
                                     {
                                         atihuaanmuban += lengthtmp * tihua;

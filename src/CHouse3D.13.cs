@@ -1,4 +1,3 @@
-using Assets.Script.UI.EX3D;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -503,21 +503,21 @@ public partial class CHouse3D : MonoBehaviour
                     // height, and it must have at least three parts.
                     string[] reArr0 = mdWall._myDoor.realSize.Split('_');
 
-                    mFloor = mdWall._myDoor.marginFloor / ShareMethods.exceptNum;
+                    mFloor = (float)mdWall._myDoor.marginFloor / ShareMethods.exceptNum;
                     mHigh = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(reArr0[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
                 }
                 else if (mdWall._myWin != null)
                 {
                     string[] reArr0 = mdWall._myWin.realSize.Split('_');
 
-                    mFloor = mdWall._myWin.marginFloor / ShareMethods.exceptNum;
+                    mFloor = (float)mdWall._myWin.marginFloor / ShareMethods.exceptNum;
                     mHigh = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(reArr0[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
                 }
                 else if (mdWall._myHole != null)
                 {
                     string[] reArr0 = mdWall._myHole.realSize.Split('_');
 
-                    mFloor = mdWall._myHole.marginFloor / ShareMethods.exceptNum;
+                    mFloor = (float)mdWall._myHole.marginFloor / ShareMethods.exceptNum;
                     mHigh = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(reArr0[2]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
                 }
 
@@ -563,8 +563,8 @@ public partial class CHouse3D : MonoBehaviour
                 // marginLeft is the centre of the opening, so its edges sit half the width on
                 // either side. For example, a centre of 2.0 and a width of 0.8 give edges at 1.6
                 // and 2.4.
-                float mLeft1 = mdWall.marginLeft / ShareMethods.exceptNum - mWidth / 2;
-                float mLeft2 = mdWall.marginLeft / ShareMethods.exceptNum + mWidth / 2;
+                float mLeft1 = (float)mdWall.marginLeft / ShareMethods.exceptNum - mWidth / 2;
+                float mLeft2 = (float)mdWall.marginLeft / ShareMethods.exceptNum + mWidth / 2;
 
                 Vector3 ver0 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vers[0], vers[1], mLeft1);
 
@@ -782,15 +782,15 @@ public partial class CHouse3D : MonoBehaviour
 
                 if (mdWall._myDoor != null)
                 {
-                    mFloor = mdWall._myDoor.marginFloor / ShareMethods.exceptNum;
+                    mFloor = (float)mdWall._myDoor.marginFloor / ShareMethods.exceptNum;
                 }
                 else if (mdWall._myWin != null)
                 {
-                    mFloor = mdWall._myWin.marginFloor / ShareMethods.exceptNum;
+                    mFloor = (float)mdWall._myWin.marginFloor / ShareMethods.exceptNum;
                 }
                 else if (mdWall._myHole != null)
                 {
-                    mFloor = mdWall._myHole.marginFloor / ShareMethods.exceptNum;
+                    mFloor = (float)mdWall._myHole.marginFloor / ShareMethods.exceptNum;
                 }
 
                 // Openings whose floor margin is above the skirting height are dropped. Openings
@@ -832,8 +832,8 @@ public partial class CHouse3D : MonoBehaviour
                     mWidth = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(reArr0[0]) / ShareMethods.furnitureScale / ShareMethods.exceptNum;
                 }
 
-                float mLeft1 = mdWall.marginLeft / ShareMethods.exceptNum - mWidth / 2;
-                float mLeft2 = mdWall.marginLeft / ShareMethods.exceptNum + mWidth / 2;
+                float mLeft1 = (float)mdWall.marginLeft / ShareMethods.exceptNum - mWidth / 2;
+                float mLeft2 = (float)mdWall.marginLeft / ShareMethods.exceptNum + mWidth / 2;
 
                 Vector3 ver0 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vers[0], vers[1], mLeft1);
 

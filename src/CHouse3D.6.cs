@@ -46,15 +46,15 @@ public partial class CHouse3D : MonoBehaviour
                     break;
                 case LantaviaHouseData.Enum.BelongCategoryCustom.floor:
                     CHouse3D_DragObject.current.CreateCustomImageMeshUV_FloorCenter(currentChooseCustomObj, image, image.Width, image.Height, true);//居中地面
-                    ShareMethods.Refresh3DFloorMesh(currentChooseCustomObj, image.Width, image.Height);
+                    ShareMethods.Refresh3DFloorMesh(currentChooseCustomObj, image.Width, image.Height, false);
                     break;
                 case LantaviaHouseData.Enum.BelongCategoryCustom.celling:
                     CHouse3D_DragObject.current.CreateCustomImageMeshUV_FloorCenter(currentChooseCustomObj, image, image.Width, image.Height, false);//居中顶部
-                    ShareMethods.Refresh3DFloorMesh(currentChooseCustomObj, image.Width, image.Height);
+                    ShareMethods.Refresh3DFloorMesh(currentChooseCustomObj, image.Width, image.Height, false);
                     break;
                 case LantaviaHouseData.Enum.BelongCategoryCustom.bodaxianfenqu:
                     CHouse3D_DragObject.current.CreateCustomImageMeshUV_FloorCenter(currentChooseCustomObj, image, image.Width, image.Height, true);//居中地面
-                    ShareMethods.Refresh3DFloorMesh(currentChooseCustomObj, image.Width, image.Height);
+                    ShareMethods.Refresh3DFloorMesh(currentChooseCustomObj, image.Width, image.Height, false);
                     break;
                 case LantaviaHouseData.Enum.BelongCategoryCustom.yaoxianfenqu:
                     // A strip area without FurnitureInfo3D ends the method early, before ShowType
@@ -124,7 +124,7 @@ public partial class CHouse3D : MonoBehaviour
                             // can lower the height.
                             if (wallYaoXian.WallMeshName.Contains(wallName) && height > wallYaoXian.MarginFloor)
                             {
-                                height = wallYaoXian.MarginFloor;
+                                height = (float)wallYaoXian.MarginFloor;
                             }
                         }
                     }
@@ -198,7 +198,7 @@ public partial class CHouse3D : MonoBehaviour
                     // catalogue product.
                     roomDto1.FloorTex.ProductID = "0";
                     parentObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                    ShareMethods.Refresh3DFloorMesh(parentObj, image.Width, image.Height);
+                    ShareMethods.Refresh3DFloorMesh(parentObj, image.Width, image.Height, false);
                     GameObject floor_2d = ShareMethods.GetFloorGObj(roomDto1.gUID);
                     ShareMethods.Refresh2DFloorMesh(floor_2d, image.Width, image.Height);
 
@@ -237,7 +237,7 @@ public partial class CHouse3D : MonoBehaviour
                     roomDto2.CeilingTex.ProductID = "0";
                     roomDto2.CeilingTex.TexSize = ((int)image.Width).ToString() + "_" + ((int)image.Height).ToString();
                     parentObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                    ShareMethods.Refresh3DFloorMesh(parentObj, image.Width, image.Height);
+                    ShareMethods.Refresh3DFloorMesh(parentObj, image.Width, image.Height, false);
                     break;
                 case LantaviaHouseData.Enum.BelongCategoryCustom.bodaxianfenqu:
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ModificationCustomImageData 6");
@@ -278,7 +278,7 @@ public partial class CHouse3D : MonoBehaviour
                     BoDaXianDto boDao = parentObj.GetComponent<FurnitureInfo3D>().boDaXianDto;
                     boDao.FloorTex.TexSize = ((int)image.Width).ToString() + "_" + ((int)image.Height).ToString();
                     parentObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                    ShareMethods.Refresh3DFloorMesh(parentObj, image.Width, image.Height);
+                    ShareMethods.Refresh3DFloorMesh(parentObj, image.Width, image.Height, false);
                     // The 2D skirting object is found by the strip's GUID under the 2D parent. It
                     // gets the same material and mesh size as the 3D one.
                     GameObject boDao_2d = ShareMethods.GetSubGameObjectBySubName(GlobalObject.BoDaXianParent_2D, boDao.GUID);
@@ -296,7 +296,7 @@ public partial class CHouse3D : MonoBehaviour
                     // Available height for the strip area starts as room height minus the strip's
                     // own MarginFloor. The loop below shrinks it to the gap up to a higher strip
                     // on the same side.
-                    float areaHeight = ShareMethods.returnRoomHeight(roomDtos) * ShareMethods.exceptNum * ShareMethods.furnitureScale - yaoXian.MarginFloor;
+                    float areaHeight = ShareMethods.returnRoomHeight(roomDtos) * ShareMethods.exceptNum * ShareMethods.furnitureScale - (float)yaoXian.MarginFloor;
                     RoomWallDto wallDtos = ShareMethods.GetWallDataByGUID(yaoXian.WallGUID);
                     foreach (YaoXianDto yaoXIan in wallDtos.YaoXianList)
                     {
@@ -309,7 +309,7 @@ public partial class CHouse3D : MonoBehaviour
                         // result depends on list order, not on which higher strip is nearest.
                         if (yaoXian.WallMeshName.ToLower() == yaoXIan.WallMeshName.ToLower() && yaoXIan.GUID != yaoXian.GUID && yaoXIan.MarginFloor > yaoXian.MarginFloor)
                         {
-                            areaHeight = yaoXIan.MarginFloor - yaoXian.MarginFloor;
+                            areaHeight = (float)(yaoXIan.MarginFloor - yaoXian.MarginFloor);
                         }
                     }
                     if (paramsArr.isZhengPu == 1)//如果是整铺分割 则按墙面的宽高赋值
@@ -586,9 +586,9 @@ public partial class CHouse3D : MonoBehaviour
 
         // Each axis scale is real size over model size. A product length of 1200 on a 1000 model
         // gives x = 1.2. A zero model dimension gives an infinite or NaN scale.
-        float xScale = modelData.ProductLength / (float)modelData.Length;
-        float yScale = modelData.ProductHeight / (float)modelData.Height;
-        float zScale = modelData.ProductWeight / (float)modelData.Weight;
+        float xScale = (float)modelData.ProductLength / (float)modelData.Length;
+        float yScale = (float)modelData.ProductHeight / (float)modelData.Height;
+        float zScale = (float)modelData.ProductWeight / (float)modelData.Weight;
         currentChooseProduct.transform.GetChild(0).localScale = new Vector3(xScale, yScale, zScale);
 
         ShareMethods.shareMethods.AddLogStrMessage("DownLoadModelCallBackTo 2  ");
@@ -606,7 +606,7 @@ public partial class CHouse3D : MonoBehaviour
 
         }
 
-        ChangeProduct.Instance.FurnitureMirrorImage(proDto1.FlipStatus, currentChooseProduct, true);
+        ChangeProduct.Instance.FurnitureMirrorImage(proDto1.FlipStatus, currentChooseProduct, true, false);
         ShareMethods.shareMethods.AddLogStrMessage("DownLoadModelCallBackTo 3  ");
         //图片
         GameObject imgObj = ShareMethods.GetProductGObj(proDto1.gUID);

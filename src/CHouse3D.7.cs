@@ -344,14 +344,14 @@ public partial class CHouse3D : MonoBehaviour
                 // The opening spans marginLeft ± width/2 measured from vertex 0, shifted by the
                 // corner offset. For example, with marginLeft 1500, exceptNum 1000, width 0.8 and
                 // no offset, the cut runs from 1.1 to 1.9 along the face.
-                startMarginDistance = (item.marginLeft / ShareMethods.exceptNum) - (width / 2) + CornerOffset;
-                endMarginDistance = (item.marginLeft / ShareMethods.exceptNum) + (width / 2) + CornerOffset;
+                startMarginDistance = ((float)item.marginLeft / ShareMethods.exceptNum) - (width / 2) + CornerOffset;
+                endMarginDistance = ((float)item.marginLeft / ShareMethods.exceptNum) + (width / 2) + CornerOffset;
                 // Windows on an L-shaped pair use the plain margin with no corner offset, because
                 // their position is measured differently from ordinary openings.
                 if (item.doubleFaceAttachment != null && RoomWall.GetLWinBDoubleFaceAttachments() != null)
                 {
-                    startMarginDistance = item.marginLeft / ShareMethods.exceptNum - width / 2;
-                    endMarginDistance = item.marginLeft / ShareMethods.exceptNum + width / 2;
+                    startMarginDistance = (float)item.marginLeft / ShareMethods.exceptNum - width / 2;
+                    endMarginDistance = (float)item.marginLeft / ShareMethods.exceptNum + width / 2;
                 }
                 // A negative start is clamped to the face start so the cut never reaches before
                 // vertex 0.

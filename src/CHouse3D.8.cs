@@ -46,7 +46,7 @@ public partial class CHouse3D : MonoBehaviour
                 // lowest one wins.
                 if (meshObj.name.Split(new char[] { '_' })[1].ToLower() == yx.WallMeshName.ToLower() && roomheight > yx.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale)
                 {
-                    roomheight = yx.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale;
+                    roomheight = (float)yx.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale;
                 }
             }
         }

@@ -6,6 +6,15 @@ using System;
 using UnityEngine.SceneManagement;
 
 public partial class CHouse3D : MonoBehaviour {
+    /// <summary>
+    /// Layers of the 3D scene that hits are filtered by: 15 is the guide layer that hidden walls
+    /// are put on, which picking skips.
+    /// </summary>
+    public enum currSceneLayer
+    {
+        productWallZhuiJiaXian = 15
+    }
+
     public GameObject houseParent;
     public UIScrollView scrollView;
     public UIGrid uigrid;

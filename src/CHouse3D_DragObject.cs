@@ -911,8 +911,8 @@ public class CHouse3D_DragObject : MonoBehaviour
                                   ShareMethods.exceptNum;
                     wallhigh = (float)_tmpWallDW._myHole.marginFloor / ShareMethods.exceptNum;
                 }
-                float leftFront = _tmpWallDW.marginLeft / ShareMethods.exceptNum - doorwide / 2f;
-                float leftBack = _tmpWallDW.marginLeft / ShareMethods.exceptNum + doorwide / 2f;
+                float leftFront = (float)_tmpWallDW.marginLeft / ShareMethods.exceptNum - doorwide / 2f;
+                float leftBack = (float)_tmpWallDW.marginLeft / ShareMethods.exceptNum + doorwide / 2f;
 
 
                 Vector3 _leftTop =
@@ -1887,21 +1887,21 @@ public class CHouse3D_DragObject : MonoBehaviour
                     // scene units.
                     doorwide = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(_tmpD2D[2]) /ShareMethods.furnitureScale/
                                ShareMethods.exceptNum;
-                    realDoorhigh = _tmpWallDW._myDoor.marginFloor / ShareMethods.exceptNum;
+                    realDoorhigh = (float)_tmpWallDW._myDoor.marginFloor / ShareMethods.exceptNum;
                 }
                 else if (_tmpWallDW._myWin != null)
                 {
                     string[] _tmpD2D = _tmpWallDW._myWin.realSize.Split('_');
                     doorwide = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(_tmpD2D[2]) /ShareMethods.furnitureScale/
                                ShareMethods.exceptNum;
-                    realDoorhigh = _tmpWallDW._myWin.marginFloor / ShareMethods.exceptNum;
+                    realDoorhigh = (float)_tmpWallDW._myWin.marginFloor / ShareMethods.exceptNum;
                 }
                 else if (_tmpWallDW._myHole != null)
                 {
                     string[] _tmpD2D = _tmpWallDW._myHole.realSize.Split('_');
                     doorwide = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(_tmpD2D[2]) /ShareMethods.furnitureScale/
                                ShareMethods.exceptNum;
-                    realDoorhigh = _tmpWallDW._myHole.marginFloor / ShareMethods.exceptNum;
+                    realDoorhigh = (float)_tmpWallDW._myHole.marginFloor / ShareMethods.exceptNum;
                 }
                 //如果是踢角线且门窗的marginwallfloor 比踢角线的高度高的话 那么就把当前这个数据忽略
                 //如果是顶线且门窗的marginwallfloor和门窗高度加起来没有当前顶线的高度高的话 那么就把当前这个数据忽略
@@ -1943,8 +1943,8 @@ public class CHouse3D_DragObject : MonoBehaviour
                 // Both hole edges are pushed 0.05 along the trim toward the segment end. The
                 // trim's local X runs from -_two_w/2, but marginLeft is measured from the wall
                 // start, and the extra 0.02 added to _two_w shifts the two origins apart.
-                float leftFront = _tmpWallDW.marginLeft / ShareMethods.exceptNum - doorwide / 2f + 0.05f;
-				float leftBack = _tmpWallDW.marginLeft / ShareMethods.exceptNum + doorwide / 2f + 0.05f;
+                float leftFront = (float)_tmpWallDW.marginLeft / ShareMethods.exceptNum - doorwide / 2f + 0.05f;
+				float leftBack = (float)_tmpWallDW.marginLeft / ShareMethods.exceptNum + doorwide / 2f + 0.05f;
                 Vector3 _leftTop = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(_tmpVertics[0], _tmpVertics[1], leftFront);
                 Vector3 _leftBottom = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(_tmpVertics[3], _tmpVertics[2], leftFront);
                 _tmpVertics.Add(_leftTop);

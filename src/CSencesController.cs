@@ -3590,7 +3590,15 @@ public class CSencesController : MonoBehaviour
         }
     }
 
-    public void fnNewAlertCommonToast3DToIOS(string Message, int Status)
+    /// <summary>
+    /// Status values of fnNewAlertCommonToast3DToIOS.
+    /// </summary>
+    public static class CommonToast
+    {
+        public const int Normal = 0;
+    }
+
+    public void fnNewAlertCommonToast3DToIOS(string Message, int Status = 0)
     {
         PromptData newPrompt = new PromptData();
         newPrompt.message = Message;

@@ -4,6 +4,13 @@ using System.Collections.Generic;
 using GaiaDrawingEnginee.Attachment;
 
 public class RoomWallDto {//房间墙体数据
+    /// <summary>
+    /// DeleteStatus values.
+    /// </summary>
+    public static class DeleteStatusConst {
+        public const int NonDelete = 0;
+        public const int Deleted = 1;
+    }
     public string id { get; set; }
     public string gUID { get; set; }
     public double thickness { get; set; }
@@ -263,6 +270,18 @@ public class MyTextureDto {//构件墙，地面的贴图数据
 }
 
 public class BoDaXianDto {
+    /// <summary>
+    /// DeleteStatus values.
+    /// </summary>
+    public static class DeleteStatusConst {
+        public const int NonDelete = 0;
+    }
+    /// <summary>
+    /// MyType values: what the band belongs to.
+    /// </summary>
+    public static class ParentType {
+        public const int BoDaXian = 0;
+    }
     public string GUID { get; set; }
     public string RoomGUID { get; set; }
     public double Width { get; set; }
@@ -292,6 +311,12 @@ public class BoDaXianDto {
     }
 }
 public class BoDaXianWallDto {
+    /// <summary>
+    /// DeleteStatus values.
+    /// </summary>
+    public static class DeleteStatusConst {
+        public const int NonDelete = 0;
+    }
     public string GUID { get; set; }
     public string BeginPointGUID { get; set; }
     public string EndPointGUID { get; set; }
@@ -469,6 +494,12 @@ public class RoomWallUserCustomImage { //墙面自定义图数据类
 }
 
 public class HouseUsedCustomImage { //墙面自定义图数据类
+    /// <summary>
+    /// State values.
+    /// </summary>
+    public static class StateConst {
+        public const int Deleted = 1;
+    }
     public string HouseLayoutGUID { get; set; }
     public string id { get; set; }
     public string gUID { get; set; }

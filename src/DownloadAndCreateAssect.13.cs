@@ -68,7 +68,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
       }
       productDto.productID = proDto.ID;
       productDto.isUserCreate = proDto.CanUseIn3D;// 是否可以使用3d操作
-      productDto.productPriceID = string.IsNullOrEmpty(proDto.DefaultPriceID)?string.Empty:proDto.DefaultPriceID;
+      productDto.productPriceID = string.IsNullOrEmpty(proDto.DefaultPriceID + "")?string.Empty:proDto.DefaultPriceID + "";
       productDto.categoryID = proDto.CategoryID;
       productDto.price = proDto.DefaultFinallyPrice;
       if (proDto.proSort == ProduceSortList.defaultShiPinID)

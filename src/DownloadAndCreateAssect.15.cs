@@ -341,7 +341,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                             if (_roomProDto.ProductFloor.ProductID != null && _roomProDto.ProductFloor.ProductID != "0" && _roomProDto.ProductFloor.ProductID.Length > 0)
                                             {
                                                 Products _floorProDto = CSencesController.Instance.fnGetProducts(_roomProDto.ProductFloor.ProductID);
-                                                ModificationWallPaperData(_floorProDto, _floor);
+                                                ModificationWallPaperData(_floorProDto, _floor, Vector3.zero);
                                             }
                                         }
 

@@ -117,7 +117,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			else _3DGObj.transform.GetChild(0).localScale = new Vector3(scaleX, scaleY, scaleZ);
 
 			//对位置 角度赋值 
-			Set3DGObjPointAndRotation(proDto, _roomProDto, _3DGObj);
+			Set3DGObjPointAndRotation(proDto, _roomProDto, _3DGObj, true);
 
 			if(proDto.isMiniVersion)
             {
@@ -131,7 +131,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             }
 
 			//产品镜像 no263 
-			ChangeProduct.Instance.FurnitureMirrorImage(_roomProDto.FlipStatus, _3DGObj, true);
+			ChangeProduct.Instance.FurnitureMirrorImage(_roomProDto.FlipStatus, _3DGObj, true, false);
 
 			// 设置其面向方向值角度  
 			if (cMeshARoom != null && cMeshARoom.gUID == _roomProDto.RoomDtoGuid && wallMeshA != null)

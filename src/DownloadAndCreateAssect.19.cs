@@ -526,7 +526,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         if (Is2DYes)
         {
             Vector2 bothPont = new Vector2(gaBox2D.transform.localPosition.x, gaBox2D.transform.localPosition.y);
-            CHouse2D.cHouse2D.fnStartLoadBoxIn3D(proDto, bothPont, gaBox2D, out gaBox3D, gaBox2D.name);
+            CHouse2D.cHouse2D.fnStartLoadBoxIn3D(proDto, bothPont, gaBox2D, out gaBox3D, gaBox2D.name, (float)_doorData.marginFloor);
             BoxCollider gaBox3DBox = gaBox3D.AddComponent<BoxCollider>();
             gaBox3DBox.size = new Vector3(1, 1, 1);
             if (!_2DLoadingBoxDic.ContainsKey(_doorData.gUID))

@@ -147,7 +147,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 {
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateWinGobj 5");
                     //创建3D
-                    GameObject tempWinObj = Instantiate<GameObject>(ShareMethods.shareMethods.loaderObjectDic[downloand3DStr]);
+                    GameObject tempWinObj = Instantiate<GameObject>((GameObject)ShareMethods.shareMethods.loaderObjectDic[downloand3DStr]);
                     
                     ShareMethods.ModificationObjCollider(tempWinObj, proDto.isMiniVersion);
 

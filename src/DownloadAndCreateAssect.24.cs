@@ -32,12 +32,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             if (_holeData.wallGUID != null && _holeData.wallGUID.Length > 5)
             {
                 _wall = ShareMethods.GetWallDataByGUID(_holeData.wallGUID);
-                distanceFromStart = _holeData.distanceFromStart;
+                distanceFromStart = (float)_holeData.distanceFromStart;
             }
             else if (_holeData.backWallGUID != null && _holeData.backWallGUID.Length > 5)
             {
                 _wall = ShareMethods.GetWallDataByGUID(_holeData.backWallGUID);
-                distanceFromStart = _holeData.backWallDistanceFromStart;
+                distanceFromStart = (float)_holeData.backWallDistanceFromStart;
             }
 
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateHoleLoadingBoxIn3D 2");
@@ -67,9 +67,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     // the box up.
                     if (CHouse2D.cHouse2D.ga2DBox && proDto.ModelList.Count > 0)
                     {
-                        float widthFor2DBox = proDto.ModelList[0].Length/ 1000f;
-                        float la2sFor2DBox = proDto.ModelList[0].Weight/ 1000f;
-                        float heightFor2DBox = proDto.ModelList[0].Height/ 1000f;
+                        float widthFor2DBox = (float)proDto.ModelList[0].Length/ 1000f;
+                        float la2sFor2DBox = (float)proDto.ModelList[0].Weight/ 1000f;
+                        float heightFor2DBox = (float)proDto.ModelList[0].Height/ 1000f;
                         Vector3 proBoxScale = new Vector3(widthFor2DBox, la2sFor2DBox, heightFor2DBox);
                         // Plan X and Y become 3D X and Z, and marginFloor becomes height. All
                         // three are divided by exceptNum so plan units map to scene units.
@@ -247,7 +247,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             // only Y is replaced with the height above the floor.
                             proGO.transform.parent = parentObj.transform;  
 
-                            float yValue = holeDto.marginFloor;
+                            float yValue = (float)holeDto.marginFloor;
                             
 
                             proGO.transform.localPosition = new Vector3(proGO.transform.localPosition.x, yValue/ ShareMethods.exceptNum, proGO.transform.localPosition.z);
@@ -322,7 +322,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                             float x3D = newPoint.x;
                             float y3D = newPoint.y;
-                            float z3D = holeDto.marginFloor / ShareMethods.exceptNum;
+                            float z3D = (float)holeDto.marginFloor / ShareMethods.exceptNum;
                             Vector3 pos3D = new Vector3(x3D / ShareMethods.exceptNum, z3D, y3D / ShareMethods.exceptNum);
                             proGO.transform.localPosition = pos3D;
 
@@ -347,20 +347,20 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                         if (_wall.gUID == holeDto.wallGUID)
                         {
-                            float offset = float.Parse(holeSizeStrArr[1]) / ShareMethods.exceptNum / ShareMethods.currentProgramData.Scale;
+                            float offset = float.Parse(holeSizeStrArr[1]) / ShareMethods.exceptNum / (float)ShareMethods.currentProgramData.Scale;
                             offset = 0.5f * offset;
                             proGO.transform.position += proGO.transform.TransformDirection(Vector3.forward * -offset);
                         }
                         else if (holeDto.wallGUID != null && holeDto.wallGUID.Length > 5)
                         {
-                            float offset = float.Parse(holeSizeStrArr[1]) / ShareMethods.exceptNum / ShareMethods.currentProgramData.Scale;
+                            float offset = float.Parse(holeSizeStrArr[1]) / ShareMethods.exceptNum / (float)ShareMethods.currentProgramData.Scale;
                             offset = 0.5f * offset;
 
                             proGO.transform.position += proGO.transform.TransformDirection(Vector3.forward * offset);
                         }
                         else
                         {
-                            float offset = float.Parse(holeSizeStrArr[1]) / ShareMethods.exceptNum / ShareMethods.currentProgramData.Scale;
+                            float offset = float.Parse(holeSizeStrArr[1]) / ShareMethods.exceptNum / (float)ShareMethods.currentProgramData.Scale;
                             offset = 0.5f * offset;
                             proGO.transform.position += proGO.transform.TransformDirection(Vector3.forward * -offset);
                         }
@@ -436,12 +436,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         if (_holeData.wallGUID != null && _holeData.wallGUID.Length > 5)
         {
             wallGUID = _holeData.wallGUID;
-            distanceFromStart = _holeData.distanceFromStart;
+            distanceFromStart = (float)_holeData.distanceFromStart;
         }
         else if (_holeData.backWallGUID != null && _holeData.backWallGUID.Length > 5)
         {
             wallGUID = _holeData.backWallGUID;
-            distanceFromStart = _holeData.backWallDistanceFromStart;
+            distanceFromStart = (float)_holeData.backWallDistanceFromStart;
         }
 
 

@@ -647,7 +647,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         {
                             _furInfo3D.myType = 0;
                             _furInfo3D.myProGUID = _roomProDto.gUID;
-                            _furInfo3D.myProSort = (int)proDto.proSort;
+                            _furInfo3D.myProSort = proDto.proSort;
                             _furInfo3D.furniture = _3DGObj;
                             _furInfo3D.dtoParms = proDto;
                             var proDataModel = _furInfo3D.GetMyProductDto();

@@ -266,11 +266,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         // "a" picks WallMesh_A, and any other name picks WallMesh_B.
         if (curHitObj.CompareTag("yaoxianfenqu") && curHitObj.GetComponent<FurnitureInfo3D>() != null && curHitObj.GetComponent<FurnitureInfo3D>().yaoXianDto != null)
         {
-            YaoXianDto yaoXianDto = curHitObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
-            cWall = ShareMethods.GetWallDataByGUID(yaoXianDto.WallGUID);
+            YaoXianDto yaoXianDto1 = curHitObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
+            cWall = ShareMethods.GetWallDataByGUID(yaoXianDto1.WallGUID);
 
             GameObject wallGO = ShareMethods.GetWall3DGObj(cWall);
-            if (yaoXianDto.WallMeshName.Contains("a"))
+            if (yaoXianDto1.WallMeshName.Contains("a"))
             {
                 go = ShareMethods.GetSubGameObjectBySubName(wallGO, "WallMesh_A");
             }

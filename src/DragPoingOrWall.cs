@@ -334,7 +334,7 @@ public class DragPoingOrWall : MonoBehaviour {
             SetMagnifyCamera();
             currentObj.transform.localPosition = new Vector3(
                worldPoint.x, worldPoint.y, currentObj.transform.localPosition.z);
-            DrawRoomScript.drawRoomScript.MovePoint(currentObj, false);
+            DrawRoomScript.drawRoomScript.MovePoint(currentObj, false, true);
             athena2DPointEdit.MarkDragV3(currentObj.transform.localPosition.x, currentObj.transform.localPosition.y);//添加点
             GlobalObject.point_choosestate.transform.localPosition = new Vector3(currentObj.transform.localPosition.x, currentObj.transform.localPosition.y, -8);
             GlobalObject.pointChooseState.transform.localPosition = new Vector3(currentObj.transform.localPosition.x, currentObj.transform.localPosition.y, -10);
@@ -792,7 +792,7 @@ public class DragPoingOrWall : MonoBehaviour {
         WallCenterLineDrawScript.current.clearRealtionAthenaWalls();
         // Relation walls are cleared first, then refreshed in a coroutine, so they update over the
         // following frames rather than now.
-        StartCoroutine(WallCenterLineDrawScript.current.refreshRelationAthenaWalls());
+        StartCoroutine(WallCenterLineDrawScript.current.refreshRelationAthenaWalls(null, null, null));
         #endregion
         dragEndClearTempWall();
     }
@@ -942,10 +942,10 @@ public class DragPoingOrWall : MonoBehaviour {
         // Both endpoints are shifted by the same step, so the wall keeps its length and direction.
         // For example, begin (0, 0) and end (0, 300) shifted by (10, 0) become (10, 0) and (10,
         // 300), with the centre at (10, 150).
-        float currentx1 = currentwalldto_beginPoint.x + tempmouse.x;
-        float currenty1 = currentwalldto_beginPoint.y + tempmouse.y;
-        float currentx2 = currentwalldto_endPoint.x + tempmouse.x;
-        float currenty2 = currentwalldto_endPoint.y + tempmouse.y;
+        float currentx1 = (float)currentwalldto_beginPoint.x + tempmouse.x;
+        float currenty1 = (float)currentwalldto_beginPoint.y + tempmouse.y;
+        float currentx2 = (float)currentwalldto_endPoint.x + tempmouse.x;
+        float currenty2 = (float)currentwalldto_endPoint.y + tempmouse.y;
 
         Vector2 centerV2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(currentx1, currenty1), new Vector2(currentx2, currenty2));
         DrawRoomScript.drawRoomScript.followMouseGObj.transform.localPosition = centerV2;

@@ -64,7 +64,7 @@ public class DragProductToU3D : MonoBehaviour
 
 	private void fingerDownEvent()
 	{
-		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isCanEnabled: false);
+		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isTrue: false);
 	}
 
 	/// <summary>
@@ -76,7 +76,7 @@ public class DragProductToU3D : MonoBehaviour
 		ShareMethods.shareMethods.isPauseUnity = true;
 		if (ShareMethods.CheckPlatformIsiOS())
 		{
-			pos = pos.to3DPoint();
+			pos = ShareMethods.to3DPoint(pos);
 		}
 		if (is3D)
 		{
@@ -122,10 +122,10 @@ public class DragProductToU3D : MonoBehaviour
 		lastover = null;
 		if (ShareMethods.CheckPlatformIsiOS())
 		{
-			vec = vec.to3DPoint();
+			vec = ShareMethods.to3DPoint(vec);
 		}
 		DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragZuHe(zuheGUID, is3D, curHitObj, curHitPoint);
-		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isCanEnabled: true);
+		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isTrue: true);
 	}
 
 	/// <summary>
@@ -166,10 +166,10 @@ public class DragProductToU3D : MonoBehaviour
 		lastover = null;
 		if (ShareMethods.CheckPlatformIsiOS())
 		{
-			vec = vec.to3DPoint();
+			vec = ShareMethods.to3DPoint(vec);
 		}
 		AccurateDrawShareMathods.current.addMarkByData(markData, curHitPoint, curHitObj);
-		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isCanEnabled: true);
+		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isTrue: true);
 	}
 
 	/// <summary>
@@ -210,7 +210,7 @@ public class DragProductToU3D : MonoBehaviour
 		lastover = null;
 		if (ShareMethods.CheckPlatformIsiOS())
 		{
-			vec = vec.to3DPoint();
+			vec = ShareMethods.to3DPoint(vec);
 		}
 		bool isModelValid = true;
 		// A product is placed only if its first model has an ID. Otherwise the error callback runs
@@ -240,7 +240,7 @@ public class DragProductToU3D : MonoBehaviour
 		{
 			CSencesController.Instance.fnDragProDataError();
 		}
-		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isCanEnabled: true);
+		ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(isTrue: true);
 	}
 
 	/// <summary>
@@ -510,7 +510,7 @@ public class DragProductToU3D : MonoBehaviour
 					// otherwise side B.
 					if (yaoXianDto.WallMeshName.Contains("a"))
 					{
-						curHitObj = product3DGObj.transform.GetChild(0).gameObject.GetSubGameObjectBySubName("Furniture_XNT");
+						curHitObj = ShareMethods.GetSubGameObjectBySubName(product3DGObj.transform.GetChild(0).gameObject, "Furniture_XNT");
 					}
 				}
 			}
@@ -838,7 +838,7 @@ public class DragProductToU3D : MonoBehaviour
 				// In the editor only, wallpaper can also be dropped on floors.
 				if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
 				{
-					if (curDragProSort.Equals(ProduceSortList.defaultWallPaperID) && targetTag == "floor")
+					if (curDragProSort.Equals(ProduceSortList.defaultQiangZhiID) && targetTag == "floor")
 					{
 						oldColor = new Color(target.GetComponent<Renderer>().material.color.r, target.GetComponent<Renderer>().material.color.g, target.GetComponent<Renderer>().material.color.b, target.GetComponent<Renderer>().material.color.a);
 						CHouse3D_Drag.setObjectColor(target, CHouse3D_Drag.overColor);
@@ -950,7 +950,7 @@ public class DragProductToU3D : MonoBehaviour
 			}
 			if (ShareMethods.currentProgramData.ProviderVersion == 2)
 			{
-				GameObject wallMesh = wallObjectByGUID.GetSubGameObjectBySubName("WallMesh_A");
+				GameObject wallMesh = ShareMethods.GetSubGameObjectBySubName(wallObjectByGUID, "WallMesh_A");
 				Color color = new Color(wallMesh.GetComponent<Renderer>().material.color.r, wallMesh.GetComponent<Renderer>().material.color.g, wallMesh.GetComponent<Renderer>().material.color.b, wallMesh.GetComponent<Renderer>().material.color.a);
 				CHouse3D_Drag.setObjectColor(wallMesh, CHouse3D_Drag.overColor);
 				lastoverList.Add(wallMesh);
@@ -960,8 +960,8 @@ public class DragProductToU3D : MonoBehaviour
 				}
 				continue;
 			}
-			GameObject wallMeshA = wallObjectByGUID.GetSubGameObjectBySubName("WallMesh_A");
-			GameObject wallMeshB = wallObjectByGUID.GetSubGameObjectBySubName("WallMesh_B");
+			GameObject wallMeshA = ShareMethods.GetSubGameObjectBySubName(wallObjectByGUID, "WallMesh_A");
+			GameObject wallMeshB = ShareMethods.GetSubGameObjectBySubName(wallObjectByGUID, "WallMesh_B");
 			RoomDto roomOfMeshA = ShareMethods.GetWallMeshInRoom(wallDataByGUID, wallMeshA);
 			RoomDto roomOfMeshB = ShareMethods.GetWallMeshInRoom(wallDataByGUID, wallMeshB);
 			if (roomOfMeshA != null && roomOfMeshA.gUID == room.gUID && wallMeshA != null)

@@ -26,6 +26,15 @@ using System.Linq;
 
 public class DrawCeilingPartition :MonoBehaviour{
 
+	/// <summary>
+	/// Layers of the 3D scene that ray casts mask: the one tested alone while ceilings are drawn
+	/// (layer 22 in WeldeFen3DSelectGameObject).
+	/// </summary>
+	public enum LayerList
+	{
+		productMorenceZhuoMianGaiWu = 22
+	}
+
 	public static DrawCeilingPartition current = null;
 
 	void Awake() {

@@ -622,7 +622,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 				}
 			}
 
-			if (ShareMethods.curDeviceType == MyDeviceType.Android || ShareMethods.curDeviceType == MyDeviceType.iOS) {
+			if (ShareMethods.curDeviceType == MyDeviceType.Android || ShareMethods.curDeviceType == MyDeviceType.iPhone) {
 				CUserInterface.fnSetLoading("0");
 			}
 		}

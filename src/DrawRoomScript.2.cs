@@ -499,7 +499,7 @@ public partial class DrawRoomScript : MonoBehaviour
         GlobalObject.houseAnchor.transform.localPosition = Vector3.zero;
         // Marks that the 2D undo history has content.
         CHouse2D_UndoAndRedo.isRecordHave2D = true;
-        if (roomType == CreateRoomType.RoomTypeAccurate)
+        if (roomType == CreateRoomType.RoomTypeDraw)
         {
             BeginDrawRoom();
             CUserInterface.fnSetLoading("0");
@@ -625,8 +625,8 @@ public partial class DrawRoomScript : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateDefaultRoomByRoomType" + roomType);
         GlobalObject.houseAnchor.transform.localPosition = Vector3.zero;
         CHouse2D_UndoAndRedo.isRecordHave2D = true;
-        // "RoomTypeAccurate" only switches to free drawing mode; the user places the points.
-        if (roomType == CreateRoomType.RoomTypeAccurate)
+        // "RoomTypeDraw" only switches to free drawing mode; the user places the points.
+        if (roomType == CreateRoomType.RoomTypeDraw)
         {
             isAccurateDrawRoom = false;
             isDrawRoom = true;

@@ -9,7 +9,7 @@ public partial class DrawRoomScript: MonoBehaviour
     void Clear3DHome()
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Clear3DHome");
-        ShareMethods.shareMethods.clearDontUsedProByIDs(null);
+        ShareMethods.shareMethods.clearDontUsedProByIDs(null, null);
     }
 
     /// <summary>

@@ -384,7 +384,7 @@ public partial class DrawRoomScript : MonoBehaviour {
         if (isCreate) {
             //滚轮中键按下
             if (Input.GetMouseButton(2)) {
-                DragProductToU3D.dragProductToU3D.moveDrag(Input.mousePosition);
+                DragProductToU3D.dragProductToU3D.moveDrag(Input.mousePosition, false);
             }
             //鼠标右键点击
             if (Input.GetMouseButton(1)) {

@@ -69,7 +69,7 @@ public class GeneratingPdf {
         SetTitleIcon();
 
         //添加标题
-        Paragraph title = new Paragraph("报价单信息 \n", new Font(bf, 100, 0, iTextSharp.text.BaseColor.BLACK));
+        Paragraph title = new Paragraph("报价单信息 \n", new Font(bf, 100, 0, iTextSharp.text.BaseColor.Black));
         title.Alignment = 1;
         document.Add(title);
         //添加基本信息
@@ -81,18 +81,18 @@ public class GeneratingPdf {
         baseTable.SetWidthPercentage(widths, pagesize);
 
         cell = new PdfPCell(new Paragraph("业务员信息", cellFont));
-        cell.BorderColor = iTextSharp.text.BaseColor.WHITE;
+        cell.BorderColor = iTextSharp.text.BaseColor.White;
         baseTable.AddCell(cell);
         cell = new PdfPCell(new Paragraph("客户信息", cellFont));
-        cell.BorderColor = iTextSharp.text.BaseColor.WHITE;
+        cell.BorderColor = iTextSharp.text.BaseColor.White;
         baseTable.AddCell(cell);
         var user = string.Format("公司名称:{0}\n联系人:{1}   联系方式:{2}", ExprotDataSource.companyName, ExprotDataSource.userName, ExprotDataSource.userPhone);
         var client = string.Format("客户:{0}\n联系人:{1}   联系方式:{2}", ExprotDataSource.clientName, ExprotDataSource.clientContanctName, ExprotDataSource.clientPhone);
         cell = new PdfPCell(new Paragraph(user, cellFont));
-        cell.BorderColor = iTextSharp.text.BaseColor.WHITE;
+        cell.BorderColor = iTextSharp.text.BaseColor.White;
         baseTable.AddCell(cell);
         cell = new PdfPCell(new Paragraph(client, cellFont));
-        cell.BorderColor = iTextSharp.text.BaseColor.WHITE;
+        cell.BorderColor = iTextSharp.text.BaseColor.White;
         baseTable.AddCell(cell);
         document.Add(baseTable); Paragraph line = new Paragraph("\n");
         document.Add(line);
@@ -100,7 +100,7 @@ public class GeneratingPdf {
         // The column count comes from the 9 titles. It must match the 9 widths below and every
         // Colspan of 9.
         PdfPTable table = new PdfPTable(list.Count);
-        table.PaddingTop = 10;
+        table.SpacingBefore = 10;
         // These also sum to 2050, so the product table lines up with the info table.
         float[] withss = new float[] { 100f, 250f, 250f, 250f, 100f, 100f, 250f, 250f, 500 };
         table.SetWidthPercentage(withss, pagesize);
@@ -113,7 +113,7 @@ public class GeneratingPdf {
                 cell = new PdfPCell();
                 cell.Colspan = 9;
                 cell.SetLeading(1, 0);
-                cell.BorderColor = iTextSharp.text.BaseColor.WHITE;
+                cell.BorderColor = iTextSharp.text.BaseColor.White;
                 // The key's last character is dropped for the group heading. An empty key makes
                 // Remove(-1) throw.
                 Paragraph contains = new Paragraph(keys[j].Remove((keys[j].Length) - 1), cellCeneerFont);

@@ -673,7 +673,7 @@ public class HouseChick3DEventPanel : UIBase
                 PCController.pcController.showAlertMessage("数据异常",3);
         }
         //布艺
-        else if (ProducProductPriceOptionDetailtPrice.BindType != ProductPriceOptionDetailDtoBindType.ProductPriceOptionDetailDtoNone)
+        else if (ProducProductPriceOptionDetailtPrice.BindType != ProductPriceOptionDetailDtoBindType.ProductPriceOptionDetailDtoNONE)
         {
 
             int PriceID = mchoosedPrice.ID;

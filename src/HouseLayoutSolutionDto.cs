@@ -1532,6 +1532,13 @@ public class CeilingPartitionPointDto
 public class RoomPointDto
 {
     /// <summary>
+    /// DeleteStatus values.
+    /// </summary>
+    public static class DeleteStatusConst
+    {
+        public const int NonDelete = 0;
+    }
+    /// <summary>
     /// Parameterless, so it can be created by deserialization.
     /// </summary>
     public RoomPointDto()

@@ -65,14 +65,22 @@ public class QrCodeManger : MonoBehaviour {
     }
 
     private Color32[] Encode(string textForEncoding, int width, int height) {
-        var writer = new BarcodeWriter {
+        var writer = new BarcodeWriterPixelData {
             Format = BarcodeFormat.QR_CODE,
             Options = new ZXing.QrCode.QrCodeEncodingOptions {
                 Height = height,
                 Width = width
             }
         };
-        return writer.Write(textForEncoding);
+        // The package's writer gives BGRA bytes with the top row first; the texture wants its
+        // bottom row first.
+        var data = writer.Write(textForEncoding);
+        Color32[] pixels = new Color32[data.Width * data.Height];
+        for (int i = 0; i < pixels.Length; i++) {
+            int p = ((data.Height - 1 - i / data.Width) * data.Width + i % data.Width) * 4;
+            pixels[i] = new Color32(data.Pixels[p + 2], data.Pixels[p + 1], data.Pixels[p], data.Pixels[p + 3]);
+        }
+        return pixels;
     }
 
     /// <summary>

@@ -144,7 +144,7 @@ public partial class ShareMethods : MonoBehaviour
             this.AddDiagnosisLogStrMessage(
                 CallingFileName,
                 CallingFuncName,
-                this.GetCurOSName(),
+                GetCurOSName(),
                 DateTime.Now,
                 CallingJson,
                 CallingParams,
@@ -202,7 +202,7 @@ public partial class ShareMethods : MonoBehaviour
             this.AddDiagnosisLogStrMessage(
                 CallingFileName,
                 CallingFuncName,
-                this.GetCurOSName(),
+                GetCurOSName(),
                 DateTime.MinValue,
                 CallingJson,
                 CallingParams,

@@ -159,7 +159,7 @@ public partial class ShareMethods : MonoBehaviour
 
             if (humanUsePuMan && isPuManGuiZaoNi)
             {
-                float mHouseHeight = currentProgramData.houseHeight;
+                float mHouseHeight = (float)currentProgramData.houseHeight;
                 List<MyDoorWinInWall> dwList = null;
                 RoomDto LLLRoom = null;
                 RoomDto RRRRoom = null;
@@ -200,20 +200,20 @@ public partial class ShareMethods : MonoBehaviour
                         string[] doorWinSize = m._myDoor.realSize.Split('_');
                         doorWinWidth = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[0]) / furnitureScale / exceptNum;
                         doorWinHeight = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[2]) / furnitureScale / exceptNum;
-                        doorWinMarginBottom = m._myDoor.marginFloor / exceptNum;
+                        doorWinMarginBottom = (float)m._myDoor.marginFloor / exceptNum;
                     }
                     else if (m._myWin != null)
                     {
                         string[] doorWinSize = m._myWin.realSize.Split('_');
                         doorWinWidth = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[0]) / furnitureScale / exceptNum;
                         doorWinHeight = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[2]) / furnitureScale / exceptNum;
-                        doorWinMarginBottom = m._myWin.marginFloor / exceptNum;
+                        doorWinMarginBottom = (float)m._myWin.marginFloor / exceptNum;
                     }
 					else if ( m._myHole != null ) {
 						string[] doorWinSize = m._myHole.realSize.Split('_');
 						doorWinWidth = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat( doorWinSize[ 0 ] ) / furnitureScale / exceptNum;
 						doorWinHeight = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat( doorWinSize[ 2 ] ) / furnitureScale / exceptNum;
-						doorWinMarginBottom = m._myHole.marginFloor / exceptNum;
+						doorWinMarginBottom = (float)m._myHole.marginFloor / exceptNum;
 					}
                     float margin1 = 0;
                     float margin2 = 0;
@@ -248,8 +248,8 @@ public partial class ShareMethods : MonoBehaviour
                     // The opening is centred on marginLeft, so the cut points sit half a width on
                     // either side. For example, a marginLeft of 1.5 and a width of 0.9 give cuts
                     // at 1.05 and 1.95 along the wall, plus extendw.
-                    margin1 = m.marginLeft / exceptNum - doorWinWidth / 2f + extendw;
-                    margin2 = m.marginLeft / exceptNum + doorWinWidth / 2f + extendw;
+                    margin1 = (float)m.marginLeft / exceptNum - doorWinWidth / 2f + extendw;
+                    margin2 = (float)m.marginLeft / exceptNum + doorWinWidth / 2f + extendw;
 
                     Vector3 w_1 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[0], vlist2[1], margin1);
                     // Each opening cuts the panel with two new points at margin1, one on the top

@@ -92,7 +92,7 @@ public partial class ShareMethods : MonoBehaviour {
 		shareMethods.AddLogStrMessage("EndRefreshDoorAndWinTo3D end!");
 	}
 
-	public static  float  GetWallAngle(RoomWallDto _wall,string GUID)
+	public static  float  GetWallAngle(RoomWallDto _wall,string GUID = null)
 	{
         shareMethods.AddDiagnosisLogStrMessage("GetWallAngle");
 

@@ -171,7 +171,7 @@ public partial class ShareMethods : MonoBehaviour {
 		if (f.Exists)
 			f.Delete();
 	}
-    public static void CreateU3dLogFile(string path, string info, int length)
+    public static void CreateU3dLogFile(string path, string info, int length = 0)
     {
 		ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateU3dLogFile path="+path);
         // A null or empty path does nothing.

@@ -36,7 +36,7 @@ public partial class ShareMethods : MonoBehaviour
 				//铺砖
 				if (yaoxian.WallTex.TexSize == "699_699")
 				{
-					Products c_Products = CSencesController.Instance.fnGetProducts((int)yaoxian.WallTex.ProductID);
+					Products c_Products = CSencesController.Instance.fnGetProducts(yaoxian.WallTex.ProductID);
 					if (c_Products.proSort == ProduceSortList.defaultQiangZhuanID)
 					{ 
 						yaoxian.WallTex.TexSize = "600_300";
@@ -1041,6 +1041,36 @@ public partial class ShareMethods : MonoBehaviour
 
 		shareMethods.AddDiagnosisLogStrMessage("addGroup end");
 		return newGroup;
+	}
+
+	/// <summary>
+	/// World-space bounding box of a group's 2D objects, given as objects or as product GUIDs: its
+	/// lowest corner, its highest corner and its centre. An object with a collider counts with the
+	/// collider's bounds, one without with its position.
+	/// </summary>
+	public void getMinAndMaxPointInGroup(List<GameObject> objs, List<string> proGUIDs, out Vector2 minPoint, out Vector2 maxPoint, out Vector2 centerPoint)
+	{
+		List<GameObject> all = new List<GameObject>();
+		if (objs != null)
+			all.AddRange(objs);
+		if (proGUIDs != null)
+			foreach (string guid in proGUIDs)
+				all.Add(GetProductGObj(guid));
+		bool isFirst = true;
+		minPoint = Vector2.zero;
+		maxPoint = Vector2.zero;
+		foreach (GameObject obj in all)
+		{
+			if (obj == null)
+				continue;
+			Collider box = obj.GetComponent<Collider>();
+			Vector3 min = box != null ? box.bounds.min : obj.transform.position;
+			Vector3 max = box != null ? box.bounds.max : obj.transform.position;
+			minPoint = isFirst ? (Vector2)min : new Vector2(Mathf.Min(minPoint.x, min.x), Mathf.Min(minPoint.y, min.y));
+			maxPoint = isFirst ? (Vector2)max : new Vector2(Mathf.Max(maxPoint.x, max.x), Mathf.Max(maxPoint.y, max.y));
+			isFirst = false;
+		}
+		centerPoint = (minPoint + maxPoint) / 2f;
 	}
 
 	/// <summary>

@@ -12,6 +12,15 @@ using Dest.Math;
 /// </summary>
 public partial class ShareMethods : MonoBehaviour
 {
+    /// <summary>
+    /// DeleteStatus values of the plan's records.
+    /// </summary>
+    public enum StatusEnum
+    {
+        NormalData = 0,
+        HadDelete = 1
+    }
+
     #region 变量定义
 
     #region 自定义变量
@@ -407,6 +416,17 @@ public partial class ShareMethods : MonoBehaviour
     }
 
     /// <summary>
+    /// 掉试过程中打印Log, as EvnoRenDebugLog
+    /// </summary>
+    public void DiLiDebugLog(string alertLog)
+    {
+        if (shareMethods.isDebugModel)
+        {
+            UnityEngine.Debug.Log(alertLog);
+        }
+    }
+
+    /// <summary>
     /// 
     /// 获取当前时间
     /// </summary>
@@ -741,7 +761,7 @@ public partial class ShareMethods : MonoBehaviour
                         }
                         else
                         {
-                            Refresh3DFloorMesh(myFloorObj, defFloorUVScale, defFloorUVScale);
+                            Refresh3DFloorMesh(myFloorObj, defFloorUVScale, defFloorUVScale, true);
                         }
                     }
                 }

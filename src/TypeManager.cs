@@ -12,7 +12,7 @@ public class TypeManager
     /// <param name="tag"></param>
     /// <param name="tag2"></param>
     /// <returns></returns>
-    public static bool checkType(ProduceSortList typeParms, string tag, string tag2)
+    public static bool checkType(ProduceSortList typeParms, string tag, string tag2 = "")
     {
         // Both tags are lowercased, so the comparisons below ignore case; a null tag or tag2
         // throws here.

@@ -26,10 +26,12 @@ public class UnityToService : MonoBehaviour
     public static UnityToService unityToService;//单例
     public delegate void RequestSuccessCallback(string callBackStr);//成功的回调方法
     public delegate void RequestFailCallback(string callBackStr);//失败的回调方法
-    private string APIUrl = "https://api.example/api";//ApiService的服务器地址
-    private string ZhiFuUrl = "https://api.example/license/notify";//ApiService的支付回调接口
-    private string OrderUrl = "https://api.example/";//支付宝的支付接口(ip转发接口)
-    private string XuanRanBiURL = "https://api.example/MobileAliPay/Notify";//支付宝渲染币的支付回调
+    // The server's address: the setting API_HOST (environment) when given, else the one named here.
+    static readonly string apiHost = Environment.GetEnvironmentVariable("API_HOST") ?? "https://api.example";
+    private string APIUrl = apiHost + "/api";//ApiService的服务器地址
+    private string ZhiFuUrl = apiHost + "/license/notify";//ApiService的支付回调接口
+    private string OrderUrl = apiHost + "/";//支付宝的支付接口(ip转发接口)
+    private string XuanRanBiURL = apiHost + "/MobileAliPay/Notify";//支付宝渲染币的支付回调
 
     int myClientOSType;//客户端类型，android,ios,windows,..
     int myDeviceType;//终端设备类型，终端app,手机app,pc....

@@ -1148,7 +1148,7 @@ public class ZFTools
             }
             else
             {
-                AlertGlobalTipPanel.Instance.ShowTipsMessgae(data.ErrorMessage);
+                AlertGlobalTipPanel.Instance.ShowTipsMessgae(data.ErrorMessage, 5f);
                 callback(false);
             }
         });

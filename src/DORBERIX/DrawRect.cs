@@ -96,7 +96,7 @@ namespace DORBERIX
                         break;
                     }
                 }
-                for (int j = i + 1; cut == null && j < solution.Walls.Count; j++)
+                for (int j = 0; cut == null && j < solution.Walls.Count; j++)
                 {
                     AthenaWall other = solution.Walls[j];
                     AthenaPoint os = other == null ? null : other.StartingPointData;
@@ -105,8 +105,8 @@ namespace DORBERIX
                     if (os == null || oe == null || os == s || os == e || oe == s || oe == e
                         || math.GetIntersections(a, b, os.toVector2(), oe.toVector2(), out cross) == 0)
                         continue;
-                    if (Mathf.Min(Vector2.Distance(cross, a), Vector2.Distance(cross, b),
-                        Vector2.Distance(cross, os.toVector2()), Vector2.Distance(cross, oe.toVector2())) <= 1f)
+                    if (Mathf.Min(Vector2.Distance(cross, a), Vector2.Distance(cross, b)) <= 1f
+                        || Mathf.Min(Vector2.Distance(cross, os.toVector2()), Vector2.Distance(cross, oe.toVector2())) <= 1f)
                         continue;
                     cut = AthenaPoint.CreatePoint(new Vector3(cross.x, 0, cross.y));
                     solution.Points.Add(cut);
@@ -114,9 +114,9 @@ namespace DORBERIX
                 }
                 if (cut != null)
                 {
-                    // The wall at i is replaced by two pieces at the end of the list: look at i again.
+                    // Splitting moves walls in the list: start over until nothing is split.
                     wall.SplitWallByPoint(cut);
-                    i--;
+                    i = -1;
                 }
             }
         }

@@ -43,19 +43,15 @@ namespace UnityEngine
         public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) { return CloneOf(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return CloneOf(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return CloneOf(original, parent, instantiateInWorldSpace, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return CloneOf(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return CloneOf(original, parent, true, position, rotation); }
+        public static Object Instantiate(Object original) { return CloneOf(original, null, null, null); }
+        public static Object Instantiate(Object original, Transform parent) { return CloneOf(original, parent, null, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return CloneOf(original, null, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         // The clone is placed (parent, position, rotation) before its scripts get Awake and OnEnable.
-        static Object CloneOf(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        static Object CloneOf(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject;
@@ -66,10 +62,11 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject clone = CloneHierarchy(srcGo, map);
             clone.name = srcGo.name + "(Clone)";
+            var copies = new Dictionary<object, object>(new SameObject());
             foreach (var pair in map)
             {
                 Component dst = pair.Value as Component;
-                if (dst != null) CopyFields(pair.Key, dst, map, 0);
+                if (dst != null) CopyFields(pair.Key, dst, map, copies);
             }
             foreach (var pair in map)
             {
@@ -77,7 +74,7 @@ namespace UnityEngine
                 if (dt != null) dt.CopyState((Transform)pair.Key);
             }
             clone.m_IsAsset = false;
-            if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
+            if (parent != null) clone.transform.SetParent(parent, false);
             if (position.HasValue) { clone.transform.position = position.Value; clone.transform.rotation = rotation.Value; }
             PlayerLoop.Activate(clone, true);
             return srcComp != null ? map[srcComp] : clone;
@@ -113,8 +110,9 @@ namespace UnityEngine
 
         // Copies the fields of a component as the engine's serializer would: all fields of engine types, the
         // public and [SerializeField] fields of serializable types of the scripts; serializable classes, lists
-        // and arrays are copied deep; references into the cloned hierarchy point at the clones.
-        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
+        // and arrays are copied deep (each one once per Instantiate); references into the cloned hierarchy
+        // point at the clones.
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, Dictionary<object, object> copies)
         {
             for (Type t = src.GetType(); t != null && t != typeof(object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform); t = t.BaseType)
             {
@@ -123,7 +121,7 @@ namespace UnityEngine
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
                     if (!engineType && (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false) || !IsSerializable(f.FieldType))) continue;
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
+                    f.SetValue(dst, CopyValue(f.GetValue(src), map, copies));
                 }
             }
         }
@@ -136,31 +134,42 @@ namespace UnityEngine
             return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        static object CopyValue(object v, Dictionary<Object, Object> map, Dictionary<object, object> copies)
         {
             if (v == null) return null;
             Object o = v as Object;
-            if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+            if ((object)o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
             Type t = v.GetType();
-            if (t.IsValueType || v is string || depth > 10) return v;
+            if (t.IsValueType || v is string) return v;
+            object copy;
+            if (copies.TryGetValue(v, out copy)) return copy;
             Array arr = v as Array;
             if (arr != null)
             {
+                if (t.GetElementType().IsPrimitive) return copies[v] = arr.Clone();
                 Array a = Array.CreateInstance(t.GetElementType(), arr.Length);
-                for (int i = 0; i < arr.Length; i++) a.SetValue(CopyValue(arr.GetValue(i), map, depth + 1), i);
+                copies[v] = a;
+                for (int i = 0; i < arr.Length; i++) a.SetValue(CopyValue(arr.GetValue(i), map, copies), i);
                 return a;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList list = (IList)Activator.CreateInstance(t);
-                foreach (object e in (IList)v) list.Add(CopyValue(e, map, depth + 1));
+                copies[v] = list;
+                foreach (object e in (IList)v) list.Add(CopyValue(e, map, copies));
                 return list;
             }
             if (!IsSerializable(t)) return v;
-            object copy;
             try { copy = Activator.CreateInstance(t, true); } catch (MissingMethodException) { return v; }
-            CopyFields(v, copy, map, depth + 1);
+            copies[v] = copy;
+            CopyFields(v, copy, map, copies);
             return copy;
+        }
+
+        sealed class SameObject : IEqualityComparer<object>
+        {
+            public new bool Equals(object x, object y) { return ReferenceEquals(x, y); }
+            public int GetHashCode(object o) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o); }
         }
 
         // Assets (textures, materials ...) are copied member for member.

@@ -2,7 +2,7 @@
 // scripts' messages by name, as the engine does (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate,
 // OnGUI, OnDisable, OnDestroy, OnApplicationQuit), steps coroutines, runs InvokeRepeating and
 // deferred Destroy. The host (the start program, tests) drives it:
-//   PlayerLoop.RunFrames(n), PlayerLoop.RunUntilIdle(maxFrames), PlayerLoop.Quit(), PlayerLoop.Reset().
+//   PlayerLoop.RunFrames(n), RunUntilIdle(maxFrames), Quit(), Reset().
 // Hooks for the rest of the engine stand-in: SceneObjects() (live scene GameObjects in creation order),
 // RootObjects(), activeScene (the name of the loaded scene, kept for the scene manager),
 // Object.IsDontDestroyOnLoad(go), s_BuildingAsset (> 0: new GameObjects are assets, outside the scene).

@@ -59,7 +59,6 @@ namespace UnityEngine
             Vector3 p = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
             return Vector3.Scale(Reciprocal(m_LocalScale), Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
         public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
