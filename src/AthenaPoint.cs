@@ -64,6 +64,7 @@ public class AthenaPoint : AthenaBasicData<AthenaPoint>
     [JsonIgnore]
     public List<AthenaWall> endPointWall { get; private set; }
 
+    public void SetPointByXY(double x, double y) { SetPointByXY((float)x, (float)y); }
     public void SetPointByXY(float x, float y) { X = x; Y = 0; Z = y; }
 
     /// <summary>

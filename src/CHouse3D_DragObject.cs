@@ -519,6 +519,7 @@ public class CHouse3D_DragObject : MonoBehaviour
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateCustomImageTo3D download end");
     }
+    public void CreateCustomImageMeshUV_Center(GameObject meshObj, RoomWallDto _wall, HouseUsedCustomImage userCustomDto, double _width, double _height) { CreateCustomImageMeshUV_Center(meshObj, _wall, userCustomDto, (float)_width, (float)_height); }
     public void CreateCustomImageMeshUV_Center(GameObject meshObj, RoomWallDto _wall, HouseUsedCustomImage userCustomDto,
         float _width, float _height)
     {
@@ -683,6 +684,7 @@ public class CHouse3D_DragObject : MonoBehaviour
     }
 
 
+    public void CreateCustomImageMeshUV_FloorCenter(GameObject meshObj, HouseUsedCustomImage userCustomDto, double _width, double _height, bool isFloor) { CreateCustomImageMeshUV_FloorCenter(meshObj, userCustomDto, (float)_width, (float)_height, isFloor); }
     public void CreateCustomImageMeshUV_FloorCenter(GameObject meshObj, HouseUsedCustomImage userCustomDto,
         float _width, float _height, bool isFloor)
     {

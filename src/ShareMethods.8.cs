@@ -21,6 +21,7 @@ public partial class ShareMethods : MonoBehaviour
 	/// <param name="width">壁纸的真实宽度</param>
 	/// <param name="height">壁纸的真实高度</param>
 	/// <param name="houseHeight">房屋高度</param>
+	public static void AccordingLengWidthRefreshMesh(GameObject meshGObj, double width, double height, double houseHeight) { AccordingLengWidthRefreshMesh(meshGObj, (float)width, (float)height, (float)houseHeight); }
 	public static void AccordingLengWidthRefreshMesh(GameObject meshGObj, float width, float height, float houseHeight)
 	{
 		shareMethods.AddDiagnosisLogStrMessage("AccordingLengWidthRefreshMesh");
@@ -160,6 +161,7 @@ public partial class ShareMethods : MonoBehaviour
 	/// <param name="width">地板的真实宽度</param>
 	/// <param name="height">地板的真实高度</param>
 	/// <param name="isOld">是否使用旧的尺寸，用于恢复默认</param>
+	public static void Refresh3DFloorMesh(GameObject meshGObj, double width, double height, bool isOld) { Refresh3DFloorMesh(meshGObj, (float)width, (float)height, isOld); }
 	public static void Refresh3DFloorMesh(GameObject meshGObj, float width, float height, bool isOld)
 	{
 		shareMethods.AddDiagnosisLogStrMessage("Refresh3DFloorMesh start");
@@ -284,6 +286,7 @@ public partial class ShareMethods : MonoBehaviour
 	/// <param name="meshGObj">选中的地板物体</param>
 	/// <param name="width">地板的真实宽度</param>
 	/// <param name="height">地板的真实高度</param>
+	public static void Refresh2DFloorMesh(GameObject meshGObj, double width, double height) { Refresh2DFloorMesh(meshGObj, (float)width, (float)height); }
 	public static void Refresh2DFloorMesh(GameObject meshGObj, float width, float height)
 	{
 		shareMethods.AddDiagnosisLogStrMessage("Refresh2DFloorMesh start");

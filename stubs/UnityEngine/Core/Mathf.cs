@@ -19,6 +19,7 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Abs(float f) { return Math.Abs(f); }
+        public static double Abs(double f) { return Math.Abs(f); } // the scripts pass the plan's doubles
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }

@@ -35,6 +35,7 @@ namespace UnityEngine
         {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
+        public static Quaternion Euler(double x, double y, double z) { return Euler((float)x, (float)y, (float)z); } // the scripts pass the plan's doubles
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
         static Vector3 ToEuler(Quaternion q)

@@ -11,6 +11,7 @@ namespace UnityEngine
         public float y;
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
+        public Vector2(double x, double y) { this.x = (float)x; this.y = (float)y; } // the scripts pass the plan's doubles
 
         public float this[int index]
         {
@@ -33,6 +34,7 @@ namespace UnityEngine
 
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
         public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
+        public static Vector2 MoveTowards(Vector2 current, Vector2 target, double maxDistanceDelta) { return MoveTowards(current, target, (float)maxDistanceDelta); }
         public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
         {
             Vector2 d = target - current;
@@ -75,6 +77,7 @@ namespace UnityEngine
         public float z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(double x, double y, double z) { this.x = (float)x; this.y = (float)y; this.z = (float)z; } // the scripts pass the plan's doubles
         public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
         public float this[int index]

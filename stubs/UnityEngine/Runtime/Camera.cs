@@ -31,6 +31,11 @@ namespace UnityEngine
                 float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height;
                 return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
             }
+            set
+            {
+                float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height;
+                rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
+            }
         }
         public float aspect { get { Rect r = pixelRect; return r.height == 0f ? 1f : r.width / r.height; } }
 
