@@ -10,18 +10,15 @@ namespace UnityEngine
     public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class PropertyAttribute : Attribute { }
-
-    public class TooltipAttribute : PropertyAttribute
+    public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
-    public class HeaderAttribute : PropertyAttribute
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -34,7 +31,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-        public ContextMenu(string itemName) { menuItem = itemName; }
+        public ContextMenu(string itemName) { }
     }
 }

@@ -30,13 +30,16 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-        public static bool operator ==(Color x, Color y) { return (Vector4)x == (Vector4)y; }
+        public static bool operator ==(Color x, Color y)
+        {
+            float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
+            return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
+        }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
-        public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
 
         public bool Equals(Color other) { return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a); }
         public override bool Equals(object other) { return other is Color && Equals((Color)other); }
-        public override int GetHashCode() { return ((Vector4)this).GetHashCode(); }
+        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
         public override string ToString()
         {
             var c = CultureInfo.InvariantCulture;

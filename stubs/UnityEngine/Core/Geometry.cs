@@ -15,14 +15,10 @@ namespace UnityEngine
         public float y { get { return m_YMin; } set { m_YMin = value; } }
         public float width { get { return m_Width; } set { m_Width = value; } }
         public float height { get { return m_Height; } set { m_Height = value; } }
-        public float xMin { get { return m_XMin; } set { float old = xMax; m_XMin = value; m_Width = old - m_XMin; } }
-        public float yMin { get { return m_YMin; } set { float old = yMax; m_YMin = value; m_Height = old - m_YMin; } }
-        public float xMax { get { return m_Width + m_XMin; } set { m_Width = value - m_XMin; } }
-        public float yMax { get { return m_Height + m_YMin; } set { m_Height = value - m_YMin; } }
 
         public bool Contains(Vector2 point)
         {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+            return point.x >= m_XMin && point.x < m_XMin + m_Width && point.y >= m_YMin && point.y < m_YMin + m_Height;
         }
 
         public bool Equals(Rect o) { return x.Equals(o.x) && y.Equals(o.y) && width.Equals(o.width) && height.Equals(o.height); }

@@ -182,13 +182,11 @@ namespace UnityEngine
         }
 
         // ---- Destroy ----
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj)) return;
-            PlayerLoop.QueueDestroy(obj, t);
+            if (!IsNull(obj)) PlayerLoop.QueueDestroy(obj);
         }
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+        public static void DestroyObject(Object obj) { Destroy(obj); }
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {

@@ -3,9 +3,10 @@
 // OnGUI, OnDisable, OnDestroy, OnApplicationQuit), steps coroutines, runs InvokeRepeating and
 // deferred Destroy. The host (the start program, tests) drives it:
 //   PlayerLoop.RunFrames(n), RunUntilIdle(maxFrames), Quit(), Reset().
-// Hooks for the rest of the engine stand-in: SceneObjects() (live scene GameObjects in creation order),
-// RootObjects(), activeScene (the name of the loaded scene, kept for the scene manager),
-// Object.IsDontDestroyOnLoad(go), s_BuildingAsset (> 0: new GameObjects are assets, outside the scene).
+// Hooks for the rest of the engine stand-in: RootObjects() (root GameObjects of the scene, in creation order),
+// activeScene (the name of the loaded scene, kept for the scene manager),
+// Object.IsDontDestroyOnLoad(go), s_BuildingAsset (> 0: new GameObjects are assets, outside the scene),
+// s_PendingLoad (a scene load asked for in this frame: it completes at the end of the frame).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,16 +17,17 @@ namespace UnityEngine
     public static class PlayerLoop
     {
         // Simulated seconds per frame.
-        public static float frameStep = 1f / 30f;
+        internal const float frameStep = 1f / 30f;
         public static string activeScene = "";
         const float FixedStep = 0.02f;
         static float s_FixedTime;
         internal static int s_BuildingAsset;
+        internal static Action s_PendingLoad;
 
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-        static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> s_DestroyQueue = new List<Object>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
         sealed class InvokeEntry
@@ -56,12 +58,12 @@ namespace UnityEngine
             return n;
         }
 
-        public static bool IsIdle
+        static bool IsIdle
         {
             get
             {
                 s_Coroutines.RemoveAll(c => c.m_Done);
-                return s_Coroutines.Count == 0 && s_DestroyQueue.Count == 0;
+                return s_Coroutines.Count == 0 && s_DestroyQueue.Count == 0 && s_PendingLoad == null;
             }
         }
 
@@ -81,14 +83,14 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_DestroyQueue.Clear();
+            s_PendingLoad = null;
             Time.s_Time = Time.s_UnscaledTime = Time.s_DeltaTime = 0f;
             Time.s_FrameCount = 0;
             s_FixedTime = 0f;
-            Time.timeScale = 1f;
             activeScene = "";
         }
 
-        public static IEnumerable<GameObject> SceneObjects()
+        internal static IEnumerable<GameObject> SceneObjects()
         {
             for (int i = 0; i < s_Objects.Count; i++)
                 if (!s_Objects[i].m_Destroyed && !s_Objects[i].m_IsAsset) yield return s_Objects[i];
@@ -112,7 +114,7 @@ namespace UnityEngine
         static void Frame()
         {
             Time.s_FrameCount++;
-            Time.s_DeltaTime = frameStep * Time.timeScale;
+            Time.s_DeltaTime = frameStep;
             Time.s_UnscaledTime += frameStep;
             Time.s_Time += Time.s_DeltaTime;
 
@@ -128,8 +130,7 @@ namespace UnityEngine
             {
                 Time.s_DeltaTime = FixedStep;
                 RunMessage(scripts, "FixedUpdate");
-                StepCoroutines(c => c.m_Wait is WaitForFixedUpdate);
-                Time.s_DeltaTime = frameStep * Time.timeScale;
+                Time.s_DeltaTime = frameStep;
             }
             RunMessage(scripts, "Update");
             RunInvokes();
@@ -138,6 +139,9 @@ namespace UnityEngine
             RunMessage(scripts, "OnGUI");
             StepCoroutines(c => c.m_Wait is WaitForEndOfFrame);
             RunDestroyQueue();
+            Action load = s_PendingLoad;
+            s_PendingLoad = null;
+            if (load != null) load();
         }
 
         static List<MonoBehaviour> Behaviours(bool activeOnly)
@@ -321,20 +325,17 @@ namespace UnityEngine
             s_Invokes.RemoveAll(e => e.owner == mb);
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
-        {
-            s_DestroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-        }
+        internal static void QueueDestroy(Object obj) { s_DestroyQueue.Add(obj); }
 
         static void RunDestroyQueue()
         {
-            for (int guard = 0; guard < 100; guard++)
+            // OnDestroy may ask for more.
+            while (s_DestroyQueue.Count > 0)
             {
-                var due = s_DestroyQueue.FindAll(e => e.Value <= Time.time);
-                if (due.Count == 0) return;
-                s_DestroyQueue.RemoveAll(e => e.Value <= Time.time);
-                foreach (var e in due)
-                    if (!e.Key.m_Destroyed) e.Key.DestroyNow();
+                Object[] due = s_DestroyQueue.ToArray();
+                s_DestroyQueue.Clear();
+                foreach (Object o in due)
+                    if (!o.m_Destroyed) o.DestroyNow();
             }
         }
 
@@ -357,8 +358,8 @@ namespace UnityEngine
         static bool Ready(Coroutine c)
         {
             object w = c.m_Wait;
-            if (w is WaitForFixedUpdate || w is WaitForEndOfFrame) return false;
-            if (c.m_YieldFrame >= Time.frameCount) return false;
+            if (w is WaitForEndOfFrame) return false;
+            if (c.m_YieldFrame >= Time.s_FrameCount) return false;
             if (w is WaitForSeconds) return Time.time >= c.m_ResumeTime;
             if (w is Coroutine) return ((Coroutine)w).m_Done;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
@@ -410,7 +411,7 @@ namespace UnityEngine
                     continue;
                 }
                 c.m_Wait = y;
-                c.m_YieldFrame = Time.frameCount;
+                c.m_YieldFrame = Time.s_FrameCount;
                 if (y is WaitForSeconds) c.m_ResumeTime = Time.time + ((WaitForSeconds)y).m_Seconds;
                 return;
             }
@@ -427,7 +428,7 @@ namespace UnityEngine
             foreach (InvokeEntry e in s_Invokes.ToArray())
             {
                 if (e.time > Time.time || !s_Invokes.Contains(e)) continue;
-                e.time += Math.Max(e.rate, frameStep * Time.timeScale);
+                e.time += Math.Max(e.rate, frameStep);
                 MethodInfo m = FindMethod(e.owner.GetType(), e.method, null, false);
                 if (m == null) LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
                 else Call(e.owner, m, null);

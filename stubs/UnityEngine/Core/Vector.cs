@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: vectors (Vector2, Vector3, Vector4).
+// Part of the stand-in for the Unity engine: vectors (Vector2, Vector3).
 using System;
 using System.Globalization;
 
@@ -61,17 +61,15 @@ namespace UnityEngine
         public bool Equals(Vector2 other) { return x.Equals(other.x) && y.Equals(other.y); }
         public override bool Equals(object other) { return other is Vector2 && Equals((Vector2)other); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-        public override string ToString() { return ToString("F1"); }
-        public string ToString(string format)
+        public override string ToString()
         {
-            return string.Format("({0}, {1})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture));
+            return string.Format("({0}, {1})", x.ToString("F1", CultureInfo.InvariantCulture), y.ToString("F1", CultureInfo.InvariantCulture));
         }
     }
 
     [Serializable]
     public struct Vector3 : IEquatable<Vector3>
     {
-        public const float kEpsilon = 1E-05f;
         public float x;
         public float y;
         public float z;
@@ -104,7 +102,7 @@ namespace UnityEngine
         public static Vector3 Normalize(Vector3 value)
         {
             float m = value.magnitude;
-            return m > kEpsilon ? value / m : zero;
+            return m > 1E-05f ? value / m : zero;
         }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -113,8 +111,11 @@ namespace UnityEngine
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
         public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
         public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
@@ -137,36 +138,10 @@ namespace UnityEngine
         public bool Equals(Vector3 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z); }
         public override bool Equals(object other) { return other is Vector3 && Equals((Vector3)other); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-        public override string ToString() { return ToString("F1"); }
-        public string ToString(string format)
-        {
-            return string.Format("({0}, {1}, {2})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
-        }
-    }
-
-    [Serializable]
-    public struct Vector4 : IEquatable<Vector4>
-    {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
-
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-        public float sqrMagnitude { get { return x * x + y * y + z * z + w * w; } }
-
-        public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
-        public static bool operator ==(Vector4 a, Vector4 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-        public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
-
-        public bool Equals(Vector4 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
-        public override bool Equals(object other) { return other is Vector4 && Equals((Vector4)other); }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
         public override string ToString()
         {
             var c = CultureInfo.InvariantCulture;
-            return string.Format("({0}, {1}, {2}, {3})", x.ToString("F1", c), y.ToString("F1", c), z.ToString("F1", c), w.ToString("F1", c));
+            return string.Format("({0}, {1}, {2})", x.ToString("F1", c), y.ToString("F1", c), z.ToString("F1", c));
         }
     }
 }

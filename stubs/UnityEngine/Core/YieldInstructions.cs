@@ -1,5 +1,5 @@
 // Part of the stand-in for the Unity engine: Time and the things a coroutine can yield
-// (Coroutine, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction, AsyncOperation ...).
+// (Coroutine, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction, AsyncOperation).
 using System;
 using System.Collections;
 
@@ -12,16 +12,13 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static float s_Time, s_UnscaledTime, s_DeltaTime, s_LevelLoadTime;
+        internal static float s_Time, s_UnscaledTime, s_DeltaTime, s_LevelLoadTime; // s_LevelLoadTime: set by the scene manager
         internal static int s_FrameCount;
-        static float s_TimeScale = 1f;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
-        // The engine's clock is simulated: each frame advances it by PlayerLoop.frameStep, however long the frame took.
+        // The engine's clock is simulated: each frame advances it by 1/30 s, however long the frame took.
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
-        public static int frameCount { get { return s_FrameCount; } }
-        public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Math.Max(0f, value); } }
     }
 
     public class YieldInstruction { }
@@ -45,8 +42,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     // A yield that keeps its coroutine waiting while keepWaiting is true (checked once a frame).
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -56,17 +51,13 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-
-
-
-    // Base of the engine's background operations (WWW, web requests, scene and asset loads). It is done from
-    // the start unless a derived class clears m_IsDone and calls SetDone() (from any thread) when the work ends,
-    // or overrides isDone. A coroutine that yields it resumes on the first frame that sees isDone.
+    // Base of the engine's background operations (web requests, asset loads). It is done from the start
+    // unless a derived class clears m_IsDone and sets it again (from any thread) when the work ends.
+    // A coroutine that yields it resumes on the first frame that sees isDone.
     public class AsyncOperation : YieldInstruction
     {
         protected internal volatile bool m_IsDone = true;
 
         public virtual bool isDone { get { return m_IsDone; } }
-
     }
 }

@@ -44,6 +44,7 @@ namespace UnityEngine
 
         static Object FromFile(string path, Type type)
         {
+            if (path.Length == 0) return null;
             string dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
             if (!Directory.Exists(dir)) return null;
             foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))

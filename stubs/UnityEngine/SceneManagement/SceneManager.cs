@@ -1,10 +1,11 @@
 // Part of the stand-in for the Unity engine: UnityEngine.SceneManagement (SceneManager, Scene).
 // Scenes are not files here. The host (the start program, a test) registers, in build order, a builder for
 // each scene name with SceneManager.RegisterScene(name, build); the n-th registered scene has build index n.
-// LoadScene does at the point of call what the engine does at the start of the next frame: it destroys
-// the root objects of the scene (all but those given to DontDestroyOnLoad), makes the new scene active
-// (new GameObjects belong to it), runs its builder, then sends OnLevelWasLoaded(buildIndex) to the scripts
-// of every active object; Start runs on the next frame.
+// LoadScene asks for the load; as in the engine, it completes at the end of the frame (the scripts' Start
+// and Update of this frame run first; the last request wins): it destroys the root objects of the scene
+// (all but those given to DontDestroyOnLoad), makes the new scene active (new GameObjects belong to it),
+// runs its builder, then sends OnLevelWasLoaded(buildIndex) to the scripts of every active object; Start
+// runs on the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -38,13 +39,13 @@ namespace UnityEngine.SceneManagement
         {
             int i = IndexOf(sceneName);
             if (i < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
-            else Load(i);
+            else PlayerLoop.s_PendingLoad = () => Load(i);
         }
 
         public static void LoadScene(int sceneBuildIndex)
         {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= s_Scenes.Count) Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it has not been added to the build settings.");
-            else Load(sceneBuildIndex);
+            else PlayerLoop.s_PendingLoad = () => Load(sceneBuildIndex);
         }
 
         static void Load(int index)
