@@ -98,7 +98,13 @@ public class TopOpratePanel : UIBase
             }
             else
             {
-                goto3DReloadView();
+                CUserInterface.userInterface.fnGoto3DIsHaveWall();
+                if (!isCanGoTo3D)
+                {
+                    AlertGlobalTipPanel.Instance.ShowTipsMessgae("请先绘制墙体", 2f);
+                    return;
+                }
+                CUserInterface.userInterface.fnGo3D();
             }
         });
         CanUnDo = false;
@@ -122,18 +128,12 @@ public class TopOpratePanel : UIBase
     }
 
     /// <summary>
-    /// Goes to the 3D view when the house has a wall; otherwise tells the user to draw one.
+    /// The engine reports that it is switching to the 3D view (UnityToPC._ClickMapGoto3D); the go-3D
+    /// button (with a wall drawn) asks for the switch.
     /// </summary>
     public void goto3DReloadView()
     {
-        CUserInterface.userInterface.fnGoto3DIsHaveWall();
-        if (!isCanGoTo3D)
-        {
-            AlertGlobalTipPanel.Instance.ShowTipsMessgae("请先绘制墙体", 2f);
-            return;
-        }
         GoandReturnState = true;
-        CUserInterface.userInterface.fnGo3D();
     }
 
     /// <summary>

@@ -121,9 +121,11 @@ namespace UnityEngine
             CollectInto(found, type, children, includeInactive, all);
             return found;
         }
-        void CollectInto(List<Component> found, Type type, bool children, bool includeInactive, bool all)
+        // The object searched from is searched even while inactive (the scripts read a widget of a point they
+        // have just hidden); below it, inactive objects are skipped unless includeInactive.
+        void CollectInto(List<Component> found, Type type, bool children, bool includeInactive, bool all, bool start = true)
         {
-            if (!includeInactive && !activeInHierarchy) return;
+            if (!includeInactive && !start && !m_ActiveSelf) return;
             foreach (Component c in m_Components)
             {
                 if (!type.IsInstanceOfType(c) || c.m_Destroyed) continue;
@@ -133,7 +135,7 @@ namespace UnityEngine
             if (!children) return;
             foreach (Transform child in m_Transform.m_Children.ToArray())
             {
-                child.m_GameObject.CollectInto(found, type, true, includeInactive, all);
+                child.m_GameObject.CollectInto(found, type, true, includeInactive, all, false);
                 if (!all && found.Count > 0) return;
             }
         }
