@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The engine stand-in is one process-wide player: the tests share it and run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the program as its shell does: the start (player/) loads Scene1 and the design scene once; each
+/// Send hands a line "Object Method argument" to the program and returns what it answered to the shell
+/// (the calls to UnityToPC's handlers, "> UnityToPC Method argument") and its log lines.
+/// </summary>
+public static class Shell
+{
+    static bool started;
+
+    public static List<string> Send(params string[] lines)
+    {
+        var output = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            if (!started) { started = true; Program.Start(); }
+            foreach (string line in lines) Program.Send(line);
+        }
+        finally { Console.SetOut(old); }
+        return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
+    }
+
+    /// <summary>The argument of the last answer that called handler, or null.</summary>
+    public static string Answer(List<string> output, string handler)
+    {
+        string head = "> UnityToPC " + handler;
+        string line = output.LastOrDefault(l => l == head || l.StartsWith(head + " "));
+        return line == null ? null : line.Length > head.Length ? line.Substring(head.Length + 1) : "";
+    }
+
+    /// <summary>A new, empty plan, as the shell's "clear" gives it.</summary>
+    public static void NewPlan()
+    {
+        Send("CUserInterface fnClearCurrentProgramData");
+    }
+}
