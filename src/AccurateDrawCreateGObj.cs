@@ -457,7 +457,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         }
     }public void printLogStr(string str)
     {
-        ShareMethods.shareMethods.DiLiDebugLog("printLogStr=" + str);
+        ShareMethods.shareMethods.EvnoRenDebugLog("printLogStr=" + str);
     }
     /// <summary>
     /// This is false until the engine has reported a status for the first time.

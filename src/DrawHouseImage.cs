@@ -1384,6 +1384,8 @@ public class DrawHouseImage : MonoBehaviour
 					
 					//触发UI
 					DrawRoomScript.drawRoomScript.EndDrawRectRoomMessage();
+					// The message ends the rectangle mode, whose EndRectRoom (no rectangle left) clears _lastRoomGuid.
+					_lastRoomGuid = r.gUID;
 					
 					DrawRoomScript.drawRoomScript.drawRoomFourPointList.Clear();
 					

@@ -175,8 +175,8 @@ public class DrawHouseV2SenseController : MonoBehaviour
     /// <param name="isCreatePoint"></param>
     public void CreateRoomDtoByAthenaRoom(bool isCreatePoint = true)
     {
-        // Layouts of the Hourse provider type are left unchanged.
-        if (ShareMethods.currentProgramData.basicsProviderType == (int)BasicsProviderType.Hourse)//auto room
+        // Layouts of the Hourse provider type, and plans the drawing engine holds (version 2), are left unchanged.
+        if (ShareMethods.currentProgramData.basicsProviderType == (int)BasicsProviderType.Hourse || ShareMethods.currentProgramData.ProviderVersion == 2)//auto room
         {
             return;
         }

@@ -28,11 +28,13 @@ public class FreeDrawRoom : MonoBehaviour
     }
 
     /// <summary>
-    /// A tap at point while drawing freely.
+    /// A tap at point while drawing freely: a corner of the open room (one reopened by undo too),
+    /// else the first or second point of a new room.
     /// </summary>
     public void weldeFenPoint(Vector3 point)
     {
-        if (haveFirstPoint && haveSecondPoint)
+        var room = AccurateDrawCreateGObj.current.getCurRoom();
+        if (room != null && !room.IsClosed)
         {
             AccurateDrawShareMathods.current.addPoint(point, true);
             return;
@@ -42,7 +44,7 @@ public class FreeDrawRoom : MonoBehaviour
             CSencesController.Instance.fnFreeDrawHelpType(AccurateDrawRoom.current.helpCurTap + "");
             AccurateDrawRoom.current.helpCurTap += 1;
         }
-        createFiretOrSecondPoint(point, !haveFirstPoint, true);
+        createFiretOrSecondPoint(point, !haveFirstPoint || haveSecondPoint, true);
     }
 
     /// <summary>
@@ -83,20 +85,21 @@ public class FreeDrawRoom : MonoBehaviour
     /// <summary>
     /// Draws a whole room through points (at least two) and closes it at the engine's first
     /// suggested closing corner, so the last corner of a right-angled outline may be left out.
+    /// Each step goes to the 2D undo list as a tap would: on these plans undo runs through that list only.
     /// </summary>
     public void CreateRoomByPoints(List<Vector2> points)
     {
         if (points == null || points.Count < 2) return;
-        createFiretOrSecondPoint(points[0], true, false);
-        createFiretOrSecondPoint(points[1], false, false);
+        createFiretOrSecondPoint(points[0], true, true);
+        createFiretOrSecondPoint(points[1], false, true);
         if (!haveSecondPoint) return;
         for (int i = 2; i < points.Count; i++)
         {
-            AccurateDrawShareMathods.current.addPoint(points[i], false);
+            AccurateDrawShareMathods.current.addPoint(points[i], true);
         }
         AccurateDrawCreateGObj.current.createSuggestionClisingPoints(
             AccurateDrawCreateGObj.current.drawingEnginee.GetSuggestionClosingPoints(AccurateDrawCreateGObj.current.getCurRoom()).SuggestionClosingPoints);
-        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, false);
+        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
         haveFirstPoint = false;
         haveSecondPoint = false;
     }

@@ -188,8 +188,11 @@ public class MenuListManger : UIBase {
         }
     }
 
+    readonly HashSet<LeftSingleBase> initedPanels = new HashSet<LeftSingleBase>();
+
     /// <summary>
-    /// Shows the left panel of type T under this menu, hides the other left panels, and returns it.
+    /// Shows the left panel of type T under this menu (set up by its Init the first time), hides
+    /// the other left panels, and returns it.
     /// </summary>
     public T OpenSinglePanel<T>() where T : LeftSingleBase
     {
@@ -207,6 +210,7 @@ public class MenuListManger : UIBase {
         }
         if (found != null)
         {
+            if (initedPanels.Add(found)) found.Init();
             found.Open();
         }
         return found;

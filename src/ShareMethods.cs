@@ -416,17 +416,6 @@ public partial class ShareMethods : MonoBehaviour
     }
 
     /// <summary>
-    /// 掉试过程中打印Log, as EvnoRenDebugLog
-    /// </summary>
-    public void DiLiDebugLog(string alertLog)
-    {
-        if (shareMethods.isDebugModel)
-        {
-            UnityEngine.Debug.Log(alertLog);
-        }
-    }
-
-    /// <summary>
     /// 
     /// 获取当前时间
     /// </summary>

@@ -1,8 +1,38 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using GaiaDrawingEnginee;
+using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// The 2D plan. Taps, drags and drops reach the program through the engine's input (which the stand-in does
+/// not simulate): the tests call the handlers' own callees with what the input would give them.
+/// </summary>
 public class PlanTests
 {
+    const string Undo = "CUserInterface fnUndoOrRedoOperation_Undo", Redo = "CUserInterface fnUndoOrRedoOperation_Redo";
+
+    static DrawingEnginee Engine { get { return AccurateDrawCreateGObj.current.drawingEnginee; } }
+
+    static GaiaRoom Room { get { return Engine.Result.CurrentRoom; } }
+
+    static string Corners(GaiaRoom room)
+    {
+        return string.Join(" ", room.Points.Select(p => Mathf.Round(p.X) + "," + Mathf.Round(p.Z)));
+    }
+
+    static void Tap(float x, float y)
+    {
+        FreeDrawRoom.current.weldeFenPoint(new Vector3(x, y));
+    }
+
+    static List<string> SetWallLength(GaiaWall wall, int length)
+    {
+        DrawRoomScript.drawRoomScript.weldefenGObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, wall.GUID);
+        return Shell.Send("CUserInterface fnModify2dWall {\"methodType\":\"sure_WallAndPoint\",\"paramsAry\":{\"length\":" + length + "}}");
+    }
+
     [Fact]
     public void RoomByTypeIsDrawnAndSaved()
     {
@@ -13,5 +43,160 @@ public class PlanTests
         Assert.NotNull(saved);
         Assert.Equal(1, ShareMethods.currentProgramData.RoomList.Count(r => r != null && r.DeleteStatus == 0));
         Assert.Contains("IsClosed=\\\"True\\\"", saved);
+    }
+
+    [Fact]
+    public void RoomByTypeClosesAtTheSquareCornerTheShellLeavesOut()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 2");
+        Assert.True(Room.IsClosed);
+        Assert.Equal("250,-250 -250,-250 -250,250 0,250 0,0 250,0", Corners(Room));
+    }
+
+    [Fact]
+    public void RoomByTypeIsUndoneStepByStepAndRedone()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
+        string closed = Corners(Room);
+        var output = Shell.Send(Undo);
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":true}", Shell.Answer(output, "_UserUndoRedoDisplayStatus"));
+        Assert.False(Room.IsClosed);
+        output = Shell.Send(Redo);
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":false}", Shell.Answer(output, "_UserUndoRedoDisplayStatus"));
+        Assert.True(Room.IsClosed);
+        Assert.Equal(closed, Corners(Room));
+        Shell.Send(Undo);
+        Tap(250, 0);
+        Assert.Equal("250,-250 -250,-250 -250,250 250,0", Corners(Room));
+        Shell.Send(Undo, Undo, Undo, Undo);
+        Assert.Empty(Engine.Result.Rooms);
+        Assert.Equal(0, ShareMethods.currentProgramData.RoomList.Count(r => r.DeleteStatus == 0));
+    }
+
+    [Fact]
+    public void FreeDrawnRoomsFollowOneAnother()
+    {
+        Shell.NewPlan();
+        foreach (int y in new[] { 0, 300 })
+        {
+            Shell.Send("CUserInterface fnCreateOneRoomByType 0");
+            Tap(0, y);
+            Tap(400, y);
+            Tap(400, y + 300);
+            AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
+        }
+        Assert.Equal(2, Engine.Result.Rooms.Count(r => r.IsClosed));
+        Assert.Equal("0,300 400,300 400,600 0,600", Corners(Engine.Result.Rooms[1]));
+        Assert.Equal(2, ShareMethods.currentProgramData.RoomList.Count(r => r.DeleteStatus == 0));
+    }
+
+    [Fact]
+    public void WallLengthMovesItsEndUpToTheNextParallelWall()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 2");
+        string before = Corners(Room);
+        SetWallLength(Room.Walls[0], 6000);
+        string after = "250,-250 -350,-250 -350,250 0,250 0,0 250,0";
+        Assert.Equal(after, Corners(Room));
+        Assert.True(Room.IsClosed);
+        // 200 would turn the stretched wall back on itself: refused with a message, the plan stays.
+        Assert.NotNull(Shell.Answer(SetWallLength(Room.Walls[0], 2000), "_newAlertCommonToast"));
+        Assert.Equal(after, Corners(Room));
+        Shell.Send(Undo);
+        Assert.Equal(before, Corners(Room));
+    }
+
+    /// <summary>A rectangle dragged from the origin to (x, y) in the point-to-point plan; the live rooms after it.</summary>
+    static List<RoomDto> Drag(float x, float y)
+    {
+        DrawHouseImage.current.CreateRectRoom(Vector2.zero);
+        DrawRoomScript.drawRoomScript.followMouseGObj.transform.position = GlobalObject.points.transform.TransformPoint(new Vector3(x, y));
+        DrawHouseImage.current.UpDateRectRoom();
+        DrawHouseImage.current.EndRectRoom();
+        return ShareMethods.currentProgramData.RoomList.Where(r => r.DeleteStatus == 0).ToList();
+    }
+
+    [Fact]
+    public void DraggedRectangleIsARoomAndTakesTheTypedSize()
+    {
+        Shell.NewPlan();
+        Assert.Empty(Drag(5, 3));
+        var room = Drag(300, 200).Single();
+        Shell.Send("CUserInterface fnUserDrawRectRoomEndComfirm {\"paramsAry\":{\"width\":4000,\"height\":3000}}");
+        var corners = room.PointGUIDList.Select(ShareMethods.GetPointDataByGUID).Select(p => p.x + "," + p.y).OrderBy(s => s, StringComparer.Ordinal);
+        Assert.Equal("-50,-50 -50,250 350,-50 350,250", string.Join(" ", corners));
+    }
+
+    [Fact]
+    public void DraggedRoomIsChosenAndRenamed()
+    {
+        Shell.NewPlan();
+        var room = Drag(300, 200).Single();
+        var output = Shell.Send("CUserInterface fnModify2dWall {\"methodType\":\"sure_ChangeRoom\",\"paramsAry\":{\"RoomName\":\"Bedroom\",\"roomStyleID\":3,\"romeTypeCode\":200,\"height\":2800}}");
+        Assert.Equal("{\"AIRoomID\":null,\"StyleID\":\"3\",\"RoomType\":\"200\"}", Shell.Answer(output, "_UserReturnRoomStyleAndTypeID"));
+        Assert.Equal("Bedroom", room.name);
+    }
+
+    [Fact]
+    public void DeletedWallOpensItsRoomUntilUndone()
+    {
+        Shell.NewPlan();
+        Drag(300, 200);
+        var walls = ShareMethods.currentProgramData.WallList;
+        DrawRoomScript.drawRoomScript.currentChooseWall = ShareMethods.GetWallGObj(walls.First(w => w.DeleteStatus == 0));
+        Shell.Send("CUserInterface fnModify2dWall {\"methodType\":\"delete_WallAndPoint\"}");
+        Assert.Equal(3, walls.Count(w => w.DeleteStatus == 0));
+        Assert.DoesNotContain(ShareMethods.currentProgramData.RoomList, r => r.DeleteStatus == 0);
+        Shell.Send(Undo);
+        Assert.Equal(4, ShareMethods.currentProgramData.WallList.Count(w => w.DeleteStatus == 0));
+        Assert.Single(ShareMethods.currentProgramData.RoomList, r => r.DeleteStatus == 0);
+    }
+
+    [Fact]
+    public void AccurateRoomStartsAtTheEntranceDoorWhichFitsItsWall()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0");
+        AccurateDrawRoom.current.createEntranceDoor();
+        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"门\",\"length\":1000,\"width\":200,\"height\":2300}",
+            "CUserInterface fnChangeEntranceDoorAngle 90");
+        AccurateDrawRoom.current.beginDrawRoomByEntranceDoor();
+        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -350), false);
+        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -250), false);
+        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, false);
+        Assert.True(Room.IsClosed);
+        Assert.Equal("0,-250 0,-350 -300,-350 -300,-250", Corners(Room));
+        var door = Engine.Result.DataContext.DoubleFaceAttachments.Single();
+        Assert.Equal(Room.Walls[0].GUID, door.AttachedWallFaceGUID);
+        Assert.Equal(100, door.Specification.Length);
+        AccurateDrawCreateGObj.current.curDoubleFaceAttachment = door;
+        Shell.Send("CUserInterface fnChangeEntranceDoorSize {\"length\":800,\"width\":200,\"height\":2300}");
+        Assert.Equal(80, door.Specification.Length);
+        Shell.Send("CUserInterface fnChangeEntranceDoorSize {\"length\":1200,\"width\":200,\"height\":2300}");
+        Assert.Equal(80, door.Specification.Length);
+        Shell.Send(Undo);
+        Assert.Equal(100, Engine.Result.DataContext.DoubleFaceAttachments.Single().Specification.Length);
+    }
+
+    [Fact]
+    public void FloorMarkIsResizedAndDeleted()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
+        var floor = ShareMethods.GetFloorGObj(Room.GUID);
+        AccurateDrawShareMathods.current.addRoomFloorMark(new AddMarkData { Name = "地漏位", Length = 10, Width = 10, Height = 1, MarkType = 1 }, floor.transform.position, floor);
+        var mark = Engine.Result.DataContext.GetRoomFloorMarks().Single();
+        AccurateDrawShareMathods.current.clearRoomSelectedStatus();   // a tap on the mark: the selection cleared first
+        AccurateDrawCreateGObj.current.curfloorMark = mark;
+        AccurateDrawCreateGObj.current.curTapObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, mark.GUID);
+        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"地漏位\",\"length\":200,\"width\":300,\"height\":10}");
+        mark = Engine.Result.DataContext.GetRoomFloorMarks().Single();
+        Assert.Equal(20, mark.Specification.Length);
+        Assert.Equal(30, mark.Specification.Width);
+        Shell.Send("CUserInterface fnDeleteFloorOrWallMark");
+        Assert.Empty(Engine.Result.DataContext.GetRoomFloorMarks());
     }
 }

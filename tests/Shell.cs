@@ -16,6 +16,20 @@ public static class Shell
 {
     static bool started;
 
+    // Each run starts from the data that ships: the output's UnityData/Assets copied afresh to UnityData.run, the root
+    // of the player's folders (the engine stand-in reads UNITY_DATA_ROOT once, on its first use).
+    static Shell()
+    {
+        string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData"), to = from + ".run";
+        if (Directory.Exists(to)) Directory.Delete(to, true);
+        foreach (string file in Directory.GetFiles(Path.Combine(from, "Assets"), "*", SearchOption.AllDirectories))
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(to + file.Substring(from.Length)));
+            File.Copy(file, to + file.Substring(from.Length));
+        }
+        Environment.SetEnvironmentVariable("UNITY_DATA_ROOT", to);
+    }
+
     public static List<string> Send(params string[] lines)
     {
         var output = new StringWriter();

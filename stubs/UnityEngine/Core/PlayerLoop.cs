@@ -44,16 +44,17 @@ namespace UnityEngine
         }
 
         // Runs frames until no coroutine or deferred Destroy is waiting (an InvokeRepeating never ends, so it
-        // doesn't count); returns the frames run. While every coroutine waits on background work (a download),
-        // each frame also gives that work a few milliseconds of real time.
+        // doesn't count), then one frame more, as the engine goes on running frames (the scripts' Update and
+        // FixedUpdate that poll for finished work see it there); returns the frames run. While every coroutine
+        // waits on background work (a download), each frame also gives that work a few milliseconds of real time.
         public static int RunUntilIdle(int maxFrames)
         {
             int n = 0;
-            while (n < maxFrames && !IsIdle)
+            for (bool idle = false; n < maxFrames && !(idle && IsIdle); n++)
             {
-                if (s_Coroutines.TrueForAll(WaitsOnBackground)) System.Threading.Thread.Sleep(5);
+                idle = IsIdle;
+                if (!idle && s_Coroutines.TrueForAll(WaitsOnBackground)) System.Threading.Thread.Sleep(5);
                 Frame();
-                n++;
             }
             return n;
         }

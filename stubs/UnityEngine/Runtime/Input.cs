@@ -1,4 +1,5 @@
-// Part of the stand-in for the Unity engine: Input with no device attached (nothing is pressed).
+// Part of the stand-in for the Unity engine: Input with no device attached (nothing is pressed). The pointer
+// stays where whoever plays the device (a test) puts it.
 namespace UnityEngine
 {
     public enum KeyCode
@@ -23,7 +24,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get; set; }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
         public static bool GetKey(KeyCode key) { return false; }

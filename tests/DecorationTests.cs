@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Ceilings, skirting, waist and border lines, lights: in one room drawn in 2D and seen in 3D.</summary>
+public class DecorationTests : IDisposable
+{
+    // The lights and the ceiling drawing that a test opened are closed after it.
+    public void Dispose()
+    {
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Close", "CUserInterface fnCompleteDrawCeilingPartition");
+    }
+
+    const string Save = "CUserInterface fnModifySaveDataBase {\"DisplayType\":0,\"IsShowSaveSucMsg\":1}";
+
+    static RoomDto Room()
+    {
+        return ShareMethods.currentProgramData.RoomList.First(r => r != null && r.DeleteStatus == 0);
+    }
+
+    static void RoomIn3D()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 1", "CUserInterface fnGo3D");
+    }
+
+    // A finger on the 3D view at a point of the house: the pointer goes there and CHouse3D's recognizer hands on the gesture.
+    static List<string> Touch(string handler, Vector3 world, ContinuousGesturePhase phase = ContinuousGesturePhase.None)
+    {
+        Vector2 at = GlobalObject.camera3D.WorldToScreenPoint(world);
+        Input.mousePosition = at;
+        object gesture = phase == ContinuousGesturePhase.None ? new TapGesture { Position = at } : (object)new DragGesture { Position = at, Phase = phase };
+        var output = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            GameObject.Find("CHouse3D").SendMessage(handler, gesture);
+            PlayerLoop.RunUntilIdle(600);
+        }
+        finally { Console.SetOut(old); }
+        return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
+    }
+
+    static List<string> Drag(Vector3 from, Vector3 to)
+    {
+        var output = Touch("OnDrag", from, ContinuousGesturePhase.Started);
+        output.AddRange(Touch("OnDrag", to, ContinuousGesturePhase.Updated));
+        output.AddRange(Touch("OnDrag", to, ContinuousGesturePhase.Ended));
+        return output;
+    }
+
+    // A point of the room's floor plan (0..1 across its bounds) at ceiling height, in the 3D view's units.
+    static Vector3 InRoom(float u, float v)
+    {
+        var points = Room().PointGUIDList.Select(ShareMethods.GetPointDataByGUID).ToList();
+        double x0 = points.Min(p => p.x), x1 = points.Max(p => p.x), y0 = points.Min(p => p.y), y1 = points.Max(p => p.y);
+        return new Vector3((float)(x0 + (x1 - x0) * u) / ShareMethods.exceptNum, 2.8f, (float)(y0 + (y1 - y0) * v) / ShareMethods.exceptNum);
+    }
+
+    [Fact]
+    public void CeilingPartitionDrawnIsKept()
+    {
+        RoomIn3D();
+        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        var output = Drag(InRoom(0.25f, 0.25f), InRoom(0.75f, 0.5f));
+        Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
+        Assert.NotNull(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
+        CeilingPartitionDto drawn = Assert.Single(Room().CeilingPartitionList);
+        Assert.Equal(InRoom(0.75f, 0.5f).x, (float)drawn.CeilingPartitionPointList[2].x, 2);
+        Assert.Equal("1", Shell.Answer(Shell.Send("CUserInterface fnExitCeilingDrawRequest"), "_UserExitCeilingDrawFeedbackInformation"));
+        Shell.Send("CUserInterface fnCompleteDrawCeilingPartition");
+        Assert.Single(Room().CeilingPartitionList);
+        Assert.Contains(drawn.GUID, Shell.Answer(Shell.Send(Save), "_UserHouseSaveToDataBase"));
+    }
+
+    [Fact]
+    public void LightAddedIsInTheSceneAndThePlan()
+    {
+        RoomIn3D();
+        var output = Shell.Send("CUserInterface fnOpenOrCloseAddLight Open",
+            "CUserInterface fnAddLight {\"LightType\":\"101\",\"pos\":\"400_300\",\"brightness\":80,\"color\":\"255_200_100\"}");
+        Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
+        LightDto light = Room().addLightList.Last();
+        Assert.Equal("101", light.lightType);
+        Assert.Equal("255_200_100", light.color);
+        Assert.NotNull(GlobalObject.lightsParent.transform.Find(light.GUID));
+        Assert.Contains(light.GUID, Shell.Answer(Shell.Send(Save), "_UserHouseSaveToDataBase"));
+    }
+
+    [Fact]
+    public void LightTappedTwiceIsAnsweredAndItsChangesKept()
+    {
+        RoomIn3D();
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
+        LightDto light = Assert.Single(Room().addLightList);
+        Transform model = GlobalObject.lightsParent.transform.Find(light.GUID).GetChild(0);
+        Assert.Contains(light.GUID, Shell.Answer(Touch("OnDoubleTap", model.position), "_UserClickLight"));
+        Shell.Send("CUserInterface fnChangeLight {\"ChangeType\":\"Save\",\"size\":\"600_400\",\"marginFloor\":2000,\"brightness\":30,\"color\":\"1_2_3\"}");
+        Assert.Equal(new object[] { "600_400", 2000.0, 30, "1_2_3" }, new object[] { light.size, light.marginFloor, light.brightness, light.color });
+        Assert.Equal(0.6f, model.localScale.x, 3);
+        Shell.Send("CUserInterface fnWeiTiaoLight {\"GUID\":\"" + light.GUID + "\",\"type\":2,\"num\":15,\"zhouXiang\":\"y\",\"action\":\"add\"}");
+        Assert.Equal(15.0, light.angle);
+        Shell.Send("CUserInterface fnChangeLight {\"ChangeType\":\"Copy\"}");
+        Assert.Equal(2, Room().addLightList.Count(l => l.size == "600_400" && l.angle == 15.0));
+        Shell.Send("CUserInterface fnChangeLight {\"ChangeType\":\"Delete\"}");
+        Assert.DoesNotContain(light, Room().addLightList);
+        Assert.Null(GlobalObject.lightsParent.transform.Find(light.GUID));
+    }
+
+    [Fact]
+    public void LightsQuitGoBackAndResetRebuildsTheDefaults()
+    {
+        RoomIn3D();
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
+        var defaults = Room().addLightList.Select(l => l.GUID).ToList();
+        Shell.Send("CUserInterface fnAddLight {\"LightType\":\"103\",\"pos\":\"400_300\",\"brightness\":80,\"color\":\"1_1_1\"}");
+        Assert.Equal(defaults.Count + 1, Room().addLightList.Count);
+        Shell.Send("CUserInterface fnQuitAddLight");
+        Assert.Equal(defaults, Room().addLightList.Select(l => l.GUID));
+        Assert.Equal(0, GlobalObject.lightsParent.transform.childCount);
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Open", "CUserInterface fnResetAddLight");
+        Assert.Equal(defaults.Count, Room().addLightList.Count);
+        Assert.Empty(Room().addLightList.Select(l => l.GUID).Intersect(defaults));
+    }
+
+    [Fact]
+    public void SunTappedTwiceIsAnsweredAndItsChangesKept()
+    {
+        RoomIn3D();
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
+        var output = Touch("OnDoubleTap", GlobalObject.taiYang.transform.GetChild(0).position);
+        Assert.NotNull(Shell.Answer(output, "_UserClickSun"));
+        Shell.Send("CUserInterface fnChangeSun {\"isOpen\":false,\"status\":2,\"waiJing\":3,\"marginFloor\":1500}");
+        Assert.Equal(new object[] { false, 2, 3, 1500.0 }, new object[] { Room().sunDto.isOpen, Room().sunDto.status, Room().sunDto.waiJing, Room().sunDto.marginFloor });
+        Assert.Equal(1500f / ShareMethods.exceptNum / ShareMethods.furnitureScale, GlobalObject.taiYang.transform.localPosition.y, 3);
+    }
+
+    [Fact]
+    public void CeilingPartitionOutsideTheRoomOrWithoutSizeIsNotKept()
+    {
+        RoomIn3D();
+        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        var output = Drag(InRoom(-0.5f, 0.5f), InRoom(0.5f, 0.5f));
+        Assert.Null(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
+        Shell.Send("CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        output = Drag(InRoom(0.5f, 0.5f), InRoom(0.5f, 0.5f));
+        Assert.NotNull(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
+        Assert.Empty(Room().CeilingPartitionList);
+        Assert.Equal(0, GlobalObject.CeilingPartitionParent.transform.childCount);
+        Assert.Equal("0", Shell.Answer(Shell.Send("CUserInterface fnExitCeilingDrawRequest"), "_UserExitCeilingDrawFeedbackInformation"));
+    }
+
+    [Fact]
+    public void CeilingPartitionTappedTwiceIsMovedAndDeleted()
+    {
+        RoomIn3D();
+        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        Drag(InRoom(0.25f, 0.25f), InRoom(0.5f, 0.5f));
+        CeilingPartitionDto drawn = Assert.Single(Room().CeilingPartitionList);
+        double[] ys = drawn.CeilingPartitionPointList.Select(p => p.y).ToArray();
+        var output = Touch("OnDoubleTap", InRoom(0.4f, 0.4f));
+        Assert.Contains("floor", Shell.Answer(output, "_UserDoubleCeilingPartitionModify"));
+        Shell.Send("CUserInterface fnFineTuningDrawCeilingPartition up");
+        Assert.Equal(ys.Select(y => y + 0.01), drawn.CeilingPartitionPointList.Select(p => p.y), new Near());
+        Shell.Send("CUserInterface fnDeleteDrawCeilingPartition");
+        Assert.Empty(Room().CeilingPartitionList);
+        Assert.Null(GlobalObject.CeilingPartitionParent.transform.Find(drawn.GUID));
+    }
+
+    [Fact]
+    public void CeilingPartitionsDrawnAreDroppedWhenTheDesignIsLeft()
+    {
+        RoomIn3D();
+        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        Drag(InRoom(0.1f, 0.1f), InRoom(0.3f, 0.3f));
+        Shell.Send("CUserInterface fnCompleteDrawCeilingPartition", "CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        Drag(InRoom(0.6f, 0.6f), InRoom(0.9f, 0.9f));
+        Assert.Equal(2, Room().CeilingPartitionList.Count);
+        Shell.Send("CUserInterface fnExitCeilingPartitionDelete");
+        Assert.Equal(InRoom(0.3f, 0.3f).x, (float)Assert.Single(Room().CeilingPartitionList).CeilingPartitionPointList[2].x, 2);
+    }
+
+    class Near : IEqualityComparer<double>
+    {
+        public bool Equals(double a, double b) { return Math.Abs(a - b) < 1e-4; }
+        public int GetHashCode(double d) { return 0; }
+    }
+
+    // A waist-line product of the catalogue (category 7392) with its model, stored in the local database as the
+    // server's product data is; dragged from the menu and let go over the middle of side A of the room's far wall.
+    static List<string> DropWaistLine(RoomWallDto wall)
+    {
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
+            ID = 900001, CategoryID = 7392, Name = "waist line", ImageURL = "none.png", SmallImageURL = "none.png", CanUseIn3D = true,
+            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 900002, Length = 100, Width = 10, Height = 100 } } } }, false);
+        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>().bounds.center);
+        string xy = at.x + "_" + at.y;
+        return Shell.Send("CUserInterface fnDragProduce3DStart 900001", "CUserInterface fnMoveingProduce3D " + xy, "CUserInterface fnDragProduce3DEnd 900001_" + xy);
+    }
+
+    static RoomWallDto FarWall()
+    {
+        return Room().WallGUIDList.Select(ShareMethods.GetWallDataByGUID).OrderBy(w => ShareMethods.GetPointDataByGUID(w.BeginPointGUID).y + ShareMethods.GetPointDataByGUID(w.EndPointGUID).y).Last();
+    }
+
+    [Fact]
+    public void WaistLineDroppedOnAWallIsKept()
+    {
+        RoomIn3D();
+        RoomWallDto wall = FarWall();
+        Assert.DoesNotContain(DropWaistLine(wall), l => l.StartsWith("Exception"));
+        YaoXianDto line = Assert.Single(wall.YaoXianList);
+        Assert.Equal(new object[] { Room().gUID, "a", 1000.0, "900001" }, new object[] { line.RoomGUID, line.WallMeshName, line.MarginFloor, line.YaoXianTex.ProductID });
+        Assert.Contains(line.GUID, Shell.Answer(Shell.Send(Save), "_UserHouseSaveToDataBase"));
+    }
+
+    [Fact]
+    public void ThirdWaistLineOnOneWallIsRefused()
+    {
+        RoomIn3D();
+        RoomWallDto wall = FarWall();
+        DropWaistLine(wall);
+        DropWaistLine(wall);
+        Assert.Equal(2, wall.YaoXianList.Count);
+        var output = DropWaistLine(wall);
+        Assert.Contains("MoreYaoXian", Shell.Answer(output, "_newAlertCommonToast"));
+        Assert.Equal("一面墙不允许放置超过两条腰线", AlertGlobalTipPanel.Instance.text.text);
+        Assert.Equal(2, wall.YaoXianList.Count);
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The same house in 3D (walls, floor and ceiling built from the plan), going there and back, and the
+// products placed in it in 2D and 3D (with the 2D undo steps). The product comes from the local database
+// (a row written by the program's own writer, as the server's answer would be); its model download
+// fails here (bundles are encrypted), so only its data is checked.
+public class HouseTests
+{
+    const string Chair = "900001";
+    static bool stored;
+
+    static RoomDto Room()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
+        return ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
+    }
+
+    static void StoreChair()
+    {
+        if (stored) return;
+        var model = new ServiceResponseProductModelData { ID = 900101, Length = 1000, Width = 500, Height = 800, U3DFileUrl = "chair.assetbundle",
+            Textures = new List<ServiceResponseProductModelTextureData> { new ServiceResponseProductModelTextureData { ID = 900201, ImageU3DUrl = "chair.png" } } };
+        stored = PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
+            ID = int.Parse(Chair), CategoryID = 1, Name = "Chair", ImageURL = "chair.png", Models = new List<ServiceResponseProductModelData> { model } } }, false);
+        Assert.True(stored);
+    }
+
+    // Where the shell reports a finger over plan point (x, y) of the 2D view.
+    static string At2D(float x, float y)
+    {
+        Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.houseAnchor.transform.TransformPoint(new Vector3(x, y, 0)));
+        return s.x + "_" + s.y;
+    }
+
+    static List<RoomProductDto> Products(int deleteStatus)
+    {
+        return ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p != null && p.DeleteStatus == deleteStatus).ToList();
+    }
+
+    [Fact]
+    public void Go3DBuildsTheWallsFloorAndCeilingFromThePlan()
+    {
+        RoomDto room = Room();
+        var output = Shell.Send("CUserInterface fnGo3D");
+        Assert.Contains("> UnityToPC _ClickMapGoto3D", output);
+        Assert.Equal("0", Shell.Answer(output, "_UserSetLoadingView"));
+        Assert.True(ShareMethods.is3D);
+        Assert.Equal(4, room.WallGUIDList.Count);
+        foreach (string guid in room.WallGUIDList)
+        {
+            RoomWallDto wall = ShareMethods.GetWallDataByGUID(guid);
+            RoomPointDto a, b;
+            ShareMethods.GetWallBeginAndEndPoint(wall, out a, out b);
+            Bounds mesh = CHouse3D.all3DWallParent.Single(w => w.name == guid).transform.Find("WallMesh_A").GetComponent<MeshFilter>().mesh.bounds;
+            Assert.Equal(2.8f, mesh.size.y, 3);
+            Assert.Equal(Math.Sqrt(Math.Pow(a.x - b.x, 2) + Math.Pow(a.y - b.y, 2)) / 100, Math.Sqrt(mesh.size.x * mesh.size.x + mesh.size.z * mesh.size.z), 3);
+        }
+        Assert.Equal(2.8f, GameObject.Find(room.gUID + "_3DCeil").transform.position.y, 3);
+        Assert.NotNull(GameObject.Find(room.gUID + "_3DFloor"));
+    }
+
+    [Fact]
+    public void ReturnFrom3DGoesBackTo2DAndComingBackReusesTheWalls()
+    {
+        Room();
+        Shell.Send("CUserInterface fnGo3D");
+        var output = Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
+        Assert.False(ShareMethods.is3D);
+        Assert.True(GlobalObject.camera2D.enabled);
+        Assert.Equal("{\"canUndo\":false,\"canRedo\":false}", Shell.Answer(output, "_UserUndoRedoDisplayStatus"));
+        Assert.NotNull(Shell.Answer(Shell.Send("CSencesController fnUserClickMapGoto2D"), "_ClickMapGoto2D"));
+
+        Shell.Send("CUserInterface fnGo3D");
+        Assert.True(ShareMethods.is3D);
+        Assert.Equal(4, CHouse3D.all3DWallParent.Count(w => w != null && ShareMethods.GetWallDataByGUID(w.name) != null));
+    }
+
+    [Fact]
+    public void EnterHomeShowsTheHouseAndReturnLeavesIt()
+    {
+        RoomDto room = Room();
+        Shell.Send("CUserInterface fnChangeFrom2DTo3DEnterHome");
+        Assert.Equal(AppMode.HomeMode, DrawRoomScript.drawRoomScript.AppCurrentMode);
+        Assert.True(ShareMethods.is3D);
+        Assert.All(room.WallGUIDList, g => Assert.Contains(CHouse3D.all3DWallParent, w => w != null && w.name == g));
+        Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
+        Assert.Equal(AppMode.NormalMode, DrawRoomScript.drawRoomScript.AppCurrentMode);
+        Assert.False(ShareMethods.is3D);
+    }
+
+    [Fact]
+    public void EnterDecorationNeedsARoomAndGivesTheHouseANewIdentity()
+    {
+        Shell.NewPlan();
+        Assert.Equal("请先画房间", LitJson.JsonMapper.ToObject<PromptData>(Shell.Answer(Shell.Send("CUserInterface fnCanEnterDeco"), "_newAlertCommonToast")).message);
+        Room();
+        Assert.Null(Shell.Answer(Shell.Send("CUserInterface fnCanEnterDeco"), "_newAlertCommonToast"));
+        string guid = ShareMethods.currentProgramData.gUID;
+        Shell.Send("CUserInterface fnEnterDeco 42");
+        Assert.Equal(42, ShareMethods.currentProgramData.id);
+        Assert.NotEqual(guid, ShareMethods.currentProgramData.gUID);
+        Assert.Single(AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms);
+    }
+
+    static List<string> Drop2D(float x, float y)
+    {
+        string at = Chair + "_" + At2D(x, y);
+        return Shell.Send("CUserInterface fnDragProduce2DStart " + Chair, "CUserInterface fnMoveingProduce2D " + at, "CUserInterface fnDragProduce2DEnd " + at);
+    }
+
+    [Fact]
+    public void ProductDroppedIn2DIsRefusedOutsideEveryRoomAndLandsInTheRoomAndUndoes()
+    {
+        RoomDto room = Room();
+        StoreChair();
+        Assert.Equal("true", Shell.Answer(Drop2D(400, 400), "_UserDragProDontAddLocal"));
+        Assert.Empty(Products(0));
+        Assert.Equal("false", Shell.Answer(Drop2D(100, 50), "_UserDragProDontAddLocal"));
+        RoomProductDto chair = Products(0).Single();
+        Assert.Equal(Chair, chair.productID);
+        Assert.Equal(new[] { 100f, 50f }, chair.coordinate.Split('_').Select(v => (float)Math.Round(float.Parse(v))));
+        Assert.Equal(room.gUID, chair.RoomDtoGuid);
+        Assert.Contains(chair.gUID, room.RoomProductDtoGUIDList);
+
+        Shell.Send("CUserInterface fnUndoOrRedoOperation_Undo");
+        Assert.Equal(1, chair.DeleteStatus);
+        Shell.Send("CUserInterface fnUndoOrRedoOperation_Redo");
+        Assert.Equal(0, chair.DeleteStatus);
+    }
+
+    // In this version a step in 3D is not kept for undo: it only marks the plan for writing, and the
+    // 3D undo and redo leave the plan as it is.
+    [Fact]
+    public void ProductDroppedIn3DJoinsTheRoomAndStaysThrough3DUndo()
+    {
+        RoomDto room = Room();
+        StoreChair();
+        Shell.Send("CUserInterface fnGo3D");
+        ShareMethods.shareMethods.isWriteData = false;
+        Vector3 s = GlobalObject.camera3D.WorldToScreenPoint(new Vector3(1f, 0f, -1f));
+        var output = Shell.Send("CUserInterface fnDragProduce3DStart " + Chair, "CUserInterface fnMoveingProduce3D " + s.x + "_" + s.y,
+            "CUserInterface fnDragProduce3DEnd " + Chair + "_" + s.x + "_" + s.y);
+        Assert.Equal("false", Shell.Answer(output, "_UserDragProDontAddLocal"));
+        RoomProductDto chair = Products(0).Single();
+        Assert.Equal(new[] { 100f, -100f }, chair.coordinate.Split('_').Select(v => (float)Math.Round(float.Parse(v))));
+        Assert.Equal(room.gUID, chair.RoomDtoGuid);
+        Assert.Contains(chair.gUID, room.RoomProductDtoGUIDList);
+        Assert.True(ShareMethods.shareMethods.isWriteData);
+
+        Shell.Send("CUserInterface fnUndoOrRedoOperation_Undo3D", "CUserInterface fnUndoOrRedoOperation_Redo3D");
+        Assert.Equal(0, chair.DeleteStatus);
+    }
+
+    // The traced picture under the plan shows only once one is set: a new plan has none.
+    [Fact]
+    public void AreaLabelsShowAndHideAndThereIsNoTracedPictureToShow()
+    {
+        Room();
+        Shell.Send("CUserInterface fnShowHideAreaLabel show");
+        Assert.True(DrawRoomScript.drawRoomScript.IsAreaShow);
+        Shell.Send("CUserInterface fnShowHideAreaLabel hide");
+        Assert.False(DrawRoomScript.drawRoomScript.IsAreaShow);
+        Shell.Send("CUserInterface fnShowHideFloor show");
+        Assert.False(DrawRoomScript.drawRoomScript.facsimileState);
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using iTextSharp.text.pdf;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// AI room layouts (a layout dropped on a room is furnished by its room type's builder) and quotations (the bill
+/// of a plan's products, its total, the PDF). The layouts and products the server would send are put in the
+/// local database by the program's own writer (PCDatabase).
+/// </summary>
+public class LayoutAndQuoteTests
+{
+    static readonly string Dir = Path.Combine(Path.GetTempPath(), "layout-quote-tests");
+
+    // A new plan with one 5 m square room (walls at ±250); with a door and an opening as the plan's data keeps them.
+    static RoomDto SquareRoom(bool doorAndWindow)
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
+        RoomDto room = ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
+        if (doorAndWindow)
+        {
+            RoomWallDto door = ShareMethods.GetWallDataByGUID(room.WallGUIDList[0]), hole = ShareMethods.GetWallDataByGUID(room.WallGUIDList[2]);
+            door.WallDoorList.Add(new RoomWallDoorDto { gUID = Guid.NewGuid().ToString(), wallGUID = door.gUID, isGaiaDefault = true });
+            hole.WallHoleList.Add(new RoomWallHoleDto { gUID = Guid.NewGuid().ToString(), wallGUID = hole.gUID });
+        }
+        return room;
+    }
+
+    static RoomProductDto Item(string room, string id, int category, string size)
+    {
+        return new RoomProductDto { gUID = Guid.NewGuid().ToString(), productID = id, categoryID = category, realSize = size, originalSize = size, coordinate = "0_0", RoomDtoGuid = room, MakeupID = "0", ModelID = "0" };
+    }
+
+    // A bedroom layout as the server sends it (a bed and a wardrobe, its plan as a JSON file); its GUID.
+    static string AiRoom(int roomType, string url = null)
+    {
+        string guid = Guid.NewGuid().ToString(), json = Path.Combine(Dir, guid + ".json");
+        var layout = new HouseLayoutSolutionDto();
+        layout.RoomList.Add(new RoomDto { gUID = guid, romeTypeCode = roomType.ToString() });
+        layout.RoomProductDtoList.Add(Item(guid, "910001", 1010, "1800_2000_500"));
+        layout.RoomProductDtoList.Add(Item(guid, "910002", 1170, "1200_600_2200"));
+        Directory.CreateDirectory(Dir);
+        File.WriteAllText(json, LitJson.JsonMapper.ToJson(layout));
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData>
+        {
+            new ServiceResponseProductData { ID = 910001, CategoryID = 1010, Name = "Bed" },
+            new ServiceResponseProductData { ID = 910002, CategoryID = 1170, Name = "Wardrobe" }
+        }, false);
+        PCDatabase.pcDatabase.insertAIRooms(new List<AIRoomsData> { new AIRoomsData { GUID = guid, RoomType = roomType, StyleID = 1,
+            ProductIDs = new List<string> { "910001", "910002" }, SolutionJsonUrl = url ?? "file://" + json } });
+        return guid;
+    }
+
+    // The shell drags a layout over the plan to (x, y) and drops it there.
+    static List<string> Drop(string aiRoom, float x, float y)
+    {
+        Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.flools.transform.TransformPoint(new Vector3(x, y, 0)));
+        return Shell.Send("CUserInterface fnAIRoomDragUpDate " + s.x.ToString(CultureInfo.InvariantCulture) + "_" + s.y.ToString(CultureInfo.InvariantCulture),
+            "CUserInterface fnAIRoomDragEnd " + aiRoom);
+    }
+
+    static List<RoomProductDto> ProductsIn(RoomDto room)
+    {
+        return ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p.DeleteStatus == 0 && p.RoomDtoGuid == room.gUID).ToList();
+    }
+
+    [Fact]
+    public void AiRoomIsFurnishedInsideTheRoomAgainstItsWalls()
+    {
+        RoomDto room = SquareRoom(true);
+        string aiRoom = AiRoom(100);
+        Assert.Equal("2", Shell.Answer(Drop(aiRoom, 0, 0), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        var output = Shell.Send("CUserInterface fnAiRoomIsContinue 1");
+        Assert.NotNull(Shell.Answer(output, "_UserReturnAiRoomComplete"));
+        Assert.Contains("\"Load\":[\"910001\",\"910002\"]", Shell.Answer(output, "_UserReturnUnuserdProducts"));
+        Assert.Equal("100", room.romeTypeCode);
+        Assert.Equal(aiRoom, room.AIRoomID);
+        var placed = ProductsIn(room);
+        Assert.Equal(new[] { "910001", "910002" }, placed.Select(p => p.productID).OrderBy(i => i));
+        foreach (RoomProductDto p in placed)
+        {
+            float x = float.Parse(p.coordinate.Split('_')[0], CultureInfo.InvariantCulture), y = float.Parse(p.coordinate.Split('_')[1], CultureInfo.InvariantCulture);
+            float length = int.Parse(p.realSize.Split('_')[0]) / 20f, depth = int.Parse(p.realSize.Split('_')[1]) / 20f, a = (float)p.angle * Mathf.Deg2Rad;
+            // Its footprint lies in the room, its back against the nearest wall.
+            foreach (int i in new[] { -1, 1 })
+                foreach (int j in new[] { -1, 1 })
+                {
+                    float cx = x + i * length * Mathf.Cos(a) - j * depth * Mathf.Sin(a), cy = y + i * length * Mathf.Sin(a) + j * depth * Mathf.Cos(a);
+                    Assert.InRange(Math.Max(Math.Abs(cx), Math.Abs(cy)), 0f, 250.5f);
+                }
+            Assert.InRange(250 - Math.Max(Math.Abs(x), Math.Abs(y)), depth - 0.5f, depth + 0.5f);
+        }
+    }
+
+    [Theory]
+    [InlineData("off the room", "_UserReturnIsApplyNoopsuchePut", "2")]
+    [InlineData("no plan file", "_UserReturnIsApplyNoopsuchePut", "3")]
+    [InlineData("no door", "_UserReturnIsApplyNoopsuchePut", "0")]
+    [InlineData("other type", "_UserReturniOSAiRoomHaveDataIsContinue", "2")]
+    public void AiRoomDropIsAnswered(string drop, string handler, string answer)
+    {
+        RoomDto room = SquareRoom(drop != "no door");
+        string aiRoom = AiRoom(100, drop == "no plan file" ? "x" : null);
+        Assert.Equal(answer, Shell.Answer(Drop(aiRoom, drop == "off the room" ? 400 : 0, 0), handler));
+        Assert.Empty(ProductsIn(room));
+    }
+
+    [Fact]
+    public void UnknownRoomTypeIsNotFurnished()
+    {
+        RoomDto room = SquareRoom(true);
+        Drop(AiRoom(999), 0, 0);
+        var output = Shell.Send("CUserInterface fnAiRoomIsContinue 1");
+        Assert.StartsWith("该类型的智能房间稍后开放", LitJson.JsonMapper.ToObject(Shell.Answer(output, "_newAlertCommonToast"))["message"].ToString());
+        Assert.NotNull(Shell.Answer(output, "_UserReturnAiRoomComplete"));
+        Assert.Empty(ProductsIn(room));
+    }
+
+    // The bill of the plan as the shell asks for it (PC: the quotation panel opens with it).
+    static returnPrintData Bill(out List<string> output)
+    {
+        output = Shell.Send("CUserInterface fnGetPrintData");
+        return LitJson.JsonMapper.ToObject<returnPrintData>(Shell.Answer(output, "_UserFnGetPrintData"));
+    }
+
+    [Fact]
+    public void BillListsEachProductOnceWithItsPriceAndCount()
+    {
+        RoomDto room = SquareRoom(false);
+        List<string> output;
+        Assert.Empty(Bill(out output).ProductList);
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData>
+        {
+            new ServiceResponseProductData { ID = 920001, CategoryID = 1065, Name = "Sofa", CanSell = true, Unit = "pc",
+                Prices = new List<ServiceResponseProductPriceData> { new ServiceResponseProductPriceData { ID = 92001, ProductID = 920001, FinallyPrice = 1200.5 } } },
+            new ServiceResponseProductData { ID = 920002, CategoryID = 1070, Name = "Table", CanSell = true, Unit = "pc",
+                Prices = new List<ServiceResponseProductPriceData> { new ServiceResponseProductPriceData { ID = 92002, ProductID = 920002, FinallyPrice = 300 } } }
+        }, false);
+        foreach (string id in new[] { "920001", "920002", "920001" })
+        {
+            RoomProductDto p = Item(room.gUID, id, 1065, "2000_900_800");
+            p.productPriceID = id == "920001" ? "92001" : "92002";
+            ShareMethods.currentProgramData.RoomProductDtoList.Add(p);
+        }
+        var bill = Bill(out output).ProductList.OrderBy(p => p.ID).ToList();
+        Assert.Equal(new[] { "920001:Sofa:2:1200.5", "920002:Table:1:300" }, bill.Select(p => p.ID + ":" + p.Name + ":" + p.count + ":" + p.price));
+        Assert.All(bill, p => Assert.Equal(room.gUID, p.RoomGUID));
+    }
+
+    [Fact]
+    public void PdfHasARowPerProduct()
+    {
+        Shell.NewPlan();
+        // The program reads its font at a fixed Windows path, relative to the working folder here.
+        string font = Path.GetFullPath("C:/Windows/Fonts/simhei.ttf"), pdf = Path.Combine(Dir, Guid.NewGuid() + ".pdf");
+        Directory.CreateDirectory(Path.GetDirectoryName(font));
+        Directory.CreateDirectory(Dir);
+        if (!File.Exists(font)) File.Copy(Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories).First(), font);
+        var data = new ExportData { clientName = "Client", totalCount = "2701", remindCount = "1890.70", disCount = "810.30", dis = "" };
+        data.dicProducts["Bedroom0"] = new List<TempNode>
+        {
+            new TempNode { ID = "1", Name = "Sofa", Size = "2000*900*800", Unit = "pc", Number = "2", Price = "1200.5", Count = "2401", Description = "", texture = new Texture2D(2, 2) },
+            new TempNode { ID = "2", Name = "Table", Size = "600*600*450", Unit = "pc", Number = "1", Price = "300", Count = "300", Description = "", texture = new Texture2D(2, 2) }
+        };
+        GeneratingPdf.Instance.Open(data, pdf);
+        Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(pdf), 0, 4));
+        var reader = new PdfReader(pdf);
+        Assert.True(reader.NumberOfPages >= 1);
+        // The pictures drawn, each once (one with transparency by its mask): the logo, then each product row's.
+        int images = 0;
+        for (int n = 1; n <= reader.NumberOfPages; n++)
+        {
+            var xobjects = (PdfDictionary)PdfReader.GetPdfObject(reader.GetPageN(n).GetAsDict(PdfName.Resources).Get(PdfName.Xobject));
+            foreach (PdfName key in xobjects.Keys)
+                images += ((PdfDictionary)PdfReader.GetPdfObject(xobjects.Get(key))).Get(PdfName.Smask) == null ? 1 : 0;
+        }
+        Assert.Equal(1 + data.dicProducts["Bedroom0"].Count, images);
+    }
+}
