@@ -138,8 +138,8 @@ public class AIRoomBedroom : AIRoomBuilderBase
         Vector2 to = startsAtHead ? side.MyBPV2() : side.MyEPV2();
         Vector2 at = Vector2.MoveTowards(from, to, yiGuiLength / 10 / 2);
         at = GetStartPointExtendPointInRoom(at, side.MyBPV2(), yiGuiWidth / 10 / 2);
-        // The neighbour wall turns the other way from the headboard wall, as in AIRoomChildren.
-        float angel = ShareMethods.GetWallAngle(side, null) + (isclockwise ? 0f : 180f);
+        // The neighbour wall turns as the headboard wall does, as in AIRoomChildren.
+        float angel = ShareMethods.GetWallAngle(side, null) + (isclockwise ? 180f : 0f);
         RoomProductDto yiGui = createMainProDto(at, defYiGui, angel);
         createProductsOnTheMainProduct(defYiGui, yiGui);
     }

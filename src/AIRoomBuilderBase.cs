@@ -279,9 +279,8 @@ public abstract class AIRoomBuilderBase
                 L -= yiziLength;
             }
 
-            // Rounds to the nearest chair count and rebuilds L as the exact span of that many
-            // chairs and gaps. For example, 3 chairs of length 50 with gap 10 give 3·60−10 = 170.
-            yiziTotalNum = (int)Mathf.Round(L / (yispace + yiziLength)) + 1;
+            // Rebuilds L as the exact span of the chairs made and their gaps. For example, 3
+            // chairs of length 50 with gap 10 give 3·60−10 = 170.
             L = yiziTotalNum * (yispace + yiziLength) - yispace;
             //允许误差
             if (createAroundLocation == 1 || createAroundLocation == 2)

@@ -450,14 +450,11 @@ public class AIRoomChildren : AIRoomBuilderBase
             float chuangTouQiangAngel = ShareMethods.GetWallAngle(chuangTouQiang, null);
             float chuangShenQiangAngel = ShareMethods.GetWallAngle(chuangShenQiang, null);
             
-            // The winding of the room decides which wall's angle is flipped by 180 degrees, so
-            // that the products face into the room.
+            // The winding of the room decides whether both walls' angles are flipped by 180
+            // degrees, so that the products face into the room.
             if (isclockwise)
             {
                 chuangTouQiangAngel += 180f;
-            }
-            else
-            {
                 chuangShenQiangAngel += 180f;
             }
             

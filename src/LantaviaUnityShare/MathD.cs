@@ -75,17 +75,18 @@ namespace LantaviaUnityShare
         }
 
         /// <summary>
-        /// Direction of the line from a to b, from 0 up to 360, counter-clockwise from +x.
+        /// Direction of the line from b back to a, from 0 up to 360, counter-clockwise from +x: the
+        /// callers turn a thing that starts at a by this angle + 180 to lay it along a to b.
         /// </summary>
         public float anglefromLine(Vector2 a, Vector2 b)
         {
-            float angle = (float)(Math.Atan2(b.y - a.y, b.x - a.x) * 180.0 / Math.PI);
+            float angle = (float)(Math.Atan2(a.y - b.y, a.x - b.x) * 180.0 / Math.PI);
             return angle < 0 ? angle + 360f : angle;
         }
 
         /// <summary>
         /// For points of the 3D floor (x and z): the turn about y, as a Transform's euler y, that
-        /// points +x from a towards b, from 0 up to 360.
+        /// points +x from b towards a, from 0 up to 360.
         /// </summary>
         public float anglefromLine(Vector3 a, Vector3 b)
         {

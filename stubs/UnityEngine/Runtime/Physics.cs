@@ -59,7 +59,8 @@ namespace UnityEngine
         }
         public override Bounds bounds { get { return sharedMesh == null ? base.bounds : Renderer.WorldBounds(transform, sharedMesh.bounds); } }
 
-        // The nearest front face (wound clockwise as seen by the ray) that the ray crosses.
+        // The nearest front face (wound clockwise as seen by the ray) that the ray crosses; a mirroring scale
+        // (an odd number of negative axes) turns the faces round, as the engine's does.
         internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
         {
             hit = new RaycastHit();
@@ -68,10 +69,12 @@ namespace UnityEngine
             Vector3[] v = mesh.vertices;
             int[] tri = mesh.triangles;
             for (int i = 0; i < v.Length; i++) v[i] = transform.TransformPoint(v[i]);
+            Vector3 scale = transform.lossyScale;
+            float side = scale.x * scale.y * scale.z < 0f ? -1f : 1f;
             bool found = false;
             for (int i = 0; i + 2 < tri.Length; i += 3)
             {
-                Vector3 a = v[tri[i]], e1 = v[tri[i + 1]] - a, e2 = v[tri[i + 2]] - a, n = Vector3.Cross(e1, e2);
+                Vector3 a = v[tri[i]], e1 = v[tri[i + 1]] - a, e2 = v[tri[i + 2]] - a, n = Vector3.Cross(e1, e2) * side;
                 Vector3 p = Vector3.Cross(ray.direction, e2), s = ray.origin - a, q = Vector3.Cross(s, e1);
                 float det = Vector3.Dot(e1, p);
                 if (Vector3.Dot(ray.direction, n) >= 0f || Mathf.Abs(det) < 1e-12f) continue;

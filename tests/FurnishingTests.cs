@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The AI room builders other than the bedroom's, each on its own path: a 6 x 4 m room measured in the plan
+/// (walls split in line: the door in the bottom wall at x -95..-5, an opening in the top wall at x 5..95),
+/// decoration entered, then a layout of the room type dropped on it. Positions are plan units (cm).
+/// </summary>
+public class FurnishingTests
+{
+    static readonly string Dir = Path.Combine(Path.GetTempPath(), "furnishing-tests");
+
+    static RoomDto Room()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 0");
+        foreach (var p in new[] { new Vector3(-300, -200), new Vector3(-100, -200), new Vector3(0, -200), new Vector3(300, -200),
+            new Vector3(300, 200), new Vector3(100, 200), new Vector3(0, 200), new Vector3(-300, 200) })
+            FreeDrawRoom.current.weldeFenPoint(p);
+        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
+        // The door and the opening as the mark dragged from the menu is dropped on its wall.
+        var walls = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms[0].GetWalls();
+        Transform plan = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform;
+        AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 4, Name = "门", Length = 90, Width = 24, Height = 210 },
+            plan.TransformPoint(new Vector3(-50, -200)), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[1].GUID));
+        AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 6, Name = "洞", Length = 90, Width = 24, Height = 150 },
+            plan.TransformPoint(new Vector3(50, 200)), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[5].GUID));
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        return ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
+    }
+
+    // A layout of the type (products given as id, category, size) dropped on the room: what each product became (x, y, angle).
+    static Dictionary<int, List<Vector3>> Furnish(int type, params object[] items)
+    {
+        RoomDto room = Room();
+        string guid = Guid.NewGuid().ToString(), json = Path.Combine(Dir, guid + ".json");
+        var layout = new HouseLayoutSolutionDto();
+        layout.RoomList.Add(new RoomDto { gUID = guid, romeTypeCode = type.ToString() });
+        var data = new List<ServiceResponseProductData>();
+        for (int i = 0; i < items.Length; i += 3)
+        {
+            layout.RoomProductDtoList.Add(new RoomProductDto { gUID = Guid.NewGuid().ToString(), productID = items[i].ToString(), categoryID = (int)items[i + 1],
+                realSize = (string)items[i + 2], originalSize = (string)items[i + 2], coordinate = "0_0", RoomDtoGuid = guid, MakeupID = "0", ModelID = "0" });
+            data.Add(new ServiceResponseProductData { ID = (int)items[i], CategoryID = (int)items[i + 1], Name = "P" + items[i] });
+        }
+        Directory.CreateDirectory(Dir);
+        File.WriteAllText(json, LitJson.JsonMapper.ToJson(layout));
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(data, false);
+        PCDatabase.pcDatabase.insertAIRooms(new List<AIRoomsData> { new AIRoomsData { GUID = guid, RoomType = type, StyleID = 1,
+            ProductIDs = data.Select(d => d.ID.ToString()).ToList(), SolutionJsonUrl = "file://" + json } });
+        Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.flools.transform.position);
+        Assert.Equal("2", Shell.Answer(Shell.Send("CUserInterface fnAIRoomDragUpDate " + s.x.ToString(CultureInfo.InvariantCulture) + "_" + s.y.ToString(CultureInfo.InvariantCulture),
+            "CUserInterface fnAIRoomDragEnd " + guid), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Assert.NotNull(Shell.Answer(Shell.Send("CUserInterface fnAiRoomIsContinue 1"), "_UserReturnAiRoomComplete"));
+        return ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p.DeleteStatus == 0 && p.RoomDtoGuid == room.gUID).GroupBy(p => int.Parse(p.productID))
+            .ToDictionary(g => g.Key, g => g.Select(p => new Vector3(float.Parse(p.coordinate.Split('_')[0], CultureInfo.InvariantCulture),
+                float.Parse(p.coordinate.Split('_')[1], CultureInfo.InvariantCulture), Mathf.Repeat((float)p.angle, 360))).OrderBy(v => v.x).ThenBy(v => v.y).ToList());
+    }
+
+    static void At(Vector3 placed, float x, float y) { Assert.Equal(x, placed.x, 0); Assert.Equal(y, placed.y, 0); }
+
+    static float Turn(Vector3 a, Vector3 b) { return Mathf.Repeat(b.z - a.z, 360); }
+
+    [Fact]
+    public void LivingRoomSofaAndTvCabinetFaceEachOtherAcrossTheRoom()
+    {
+        var p = Furnish(101, 930001, 1065, "2100_900_800", 930002, 1075, "1800_400_500", 930003, 1070, "1200_600_450", 930004, 1070, "500_500_550");
+        Vector3 sofa = p[930001].Single(), tv = p[930002].Single(), table = p[930003].Single();
+        // The sofa on the longer wall beside the window's (right), backed against it; the cabinet on the wall across.
+        At(sofa, 255, 0);
+        At(tv, -280, 0);
+        Assert.Equal(180, Turn(sofa, tv), 1);
+        // The coffee table 30 in front of the sofa, the side tables at its two ends.
+        At(table, 150, 0);
+        Assert.Equal(0, Turn(sofa, table), 1);
+        Assert.Equal(new[] { -130f, 130f }, p[930004].Select(v => v.y));
+        Assert.All(p[930004], v => Assert.Equal(255, v.x, 0));
+    }
+
+    [Fact]
+    public void RestaurantTableStandsOutFromTheLongestWallWithChairsOnBothSides()
+    {
+        var p = Furnish(102, 930011, 1110, "1400_800_750", 930012, 1115, "450_500_900", 930013, 1120, "1200_450_900");
+        Vector3 table = p[930011].Single();
+        // Its end against the right wall, its length across the room; the sideboard in the corner, on the neighbour wall.
+        At(table, 230, 40);
+        Assert.Equal(0, table.z % 180, 1);
+        At(p[930013].Single(), 240, -178);
+        // Three chairs along each long side, centred on the table, the rows turned to each other.
+        var rows = p[930012].GroupBy(c => Mathf.Round(c.y)).OrderBy(g => g.Key).ToList();
+        Assert.Equal(new[] { -35f, 115f }, rows.Select(r => r.Key));
+        Assert.All(rows, r => { Assert.Equal(3, r.Count()); Assert.Equal(table.x, r.Average(c => c.x), 1); });
+        Assert.Equal(180, Turn(rows[0].ElementAt(1), rows[1].ElementAt(1)), 1);
+    }
+
+    [Fact]
+    public void ChildrensBedDeskAndWardrobeStandAgainstWallsAwayFromTheDoor()
+    {
+        var p = Furnish(115, 930021, 1160, "1000_2000_450", 930022, 1175, "1200_600_750", 930023, 1180, "450_450_900", 930024, 1170, "1200_600_2200");
+        Vector3 bed = p[930021].Single(), desk = p[930022].Single(), chair = p[930023].Single(), wardrobe = p[930024].Single();
+        // The bed's head against the top wall (not the door's), its side along the right wall.
+        At(bed, 250, 100);
+        // The desk along the right wall just past the foot of the bed, its chair in front of it, turned to it.
+        At(desk, 270, -60);
+        At(chair, 195, -60);
+        Assert.Equal(180, Turn(desk, chair), 1);
+        // The wardrobe on the door's wall, at its far end from the door.
+        At(wardrobe, 240, -170);
+        // Each stands the same way round to the wall it is against (top wall 180°, right 90°, bottom 0°).
+        Assert.Equal(new[] { 0f, 0f }, new[] { Mathf.Repeat(desk.z - 90 - bed.z + 180, 360), Mathf.Repeat(wardrobe.z - bed.z + 180, 360) });
+    }
+
+    [Fact]
+    public void BossDeskStandsBetweenHisChairAndTheVisitorsChair()
+    {
+        var p = Furnish(700, 930031, 1156, "700_700_1200", 930032, 9025, "2000_900_760", 930033, 9038, "600_600_900", 930034, 9027, "1000_400_2000");
+        Vector3 boss = p[930031].Single(), desk = p[930032].Single(), visitor = p[930033].Last(), cabinet = p[930034].Single();
+        // Off the longest wall (right) in a row: chair, desk, visitor's chair turned back to them; moved aside for the cabinet.
+        At(boss, 265, 20);
+        At(desk, 185, 20);
+        At(visitor, 110, 20);
+        Assert.Equal(0, Turn(boss, desk), 1);
+        Assert.Equal(180, Turn(boss, visitor), 1);
+        // The filing cabinet in the corner, 5 off the neighbour wall it stands along.
+        At(cabinet, 250, -175);
+    }
+
+    [Fact]
+    public void MeetingTableIsCentredWithItsChairsSpreadEvenly()
+    {
+        var p = Furnish(704, 930041, -101, "3000_1200_750", 930042, -103, "500_500_900", 930043, -104, "2000_100_1500");
+        Vector3 table = p[930041].Single();
+        // Midway between the two end walls, its length towards the projection wall on the right one.
+        At(table, 0, 0);
+        Assert.Equal(0, table.z % 180, 1);
+        At(p[930043].Single(), 300, 0);
+        // A row on each long side, 10 off it, each as long as the other and centred on the table.
+        Assert.All(p[930042], c => Assert.InRange(Math.Abs(c.y), 93, 95.5));
+        var rows = p[930042].GroupBy(c => Math.Sign(c.y)).ToList();
+        Assert.Equal(2, rows.Count);
+        Assert.All(rows, r => { Assert.Equal(r.Count(), rows[0].Count()); Assert.Equal(table.x, r.Average(c => c.x), 1); });
+    }
+}

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GaiaDrawingEnginee;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Skirting, waist and border lines on a room seen in 3D (their products are rows of the local database, as
+/// the server's answer and the sign-in's category list leave them); windows and wall marks (columns) dragged
+/// onto the walls of a measured plan.
+/// </summary>
+public class LinesAndOpeningsTests : IDisposable
+{
+    // A hand-drawn border line left unfinished is dropped (as the panel's close button does), its panels closed.
+    public void Dispose()
+    {
+        Shell.Send("CSencesController fnCancelHandBoDaXian");
+        UIBaseManger.GetWindow<ClickCreateBoDaXianPanel>().Close();
+        UIBaseManger.GetWindow<ClickBoDaXianPointPanel>().Close();
+        UIBaseManger.GetWindow<ClickShowBoDaXianPanel>().Close();
+    }
+
+    static RoomDto Room() { return ShareMethods.currentProgramData.RoomList.First(r => r != null && r.DeleteStatus == 0); }
+
+    static RoomWallDto Wall(int i) { return ShareMethods.GetWallDataByGUID(Room().WallGUIDList[i]); }
+
+    static Vector3 FaceA(RoomWallDto wall)
+    {
+        return ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>().bounds.center;
+    }
+
+    // A product of the catalogue with its model; category names the kind of line (踢脚线, 波打线 ...).
+    static void Store(int id, int category, string kind)
+    {
+        PCDatabase.pcDatabase.insertCategoryProperties(new List<CategoryConfigResponseDataCategoryConfig> {
+            new CategoryConfigResponseDataCategoryConfig { ID = category, Mark = kind, CategoryIDText = category.ToString() } });
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
+            ID = id, CategoryID = category, Name = kind, ImageURL = "none.png", SmallImageURL = "none.png", CanUseIn3D = true,
+            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = id + 1, Length = 100, Width = 10, Height = 100 } } } }, false);
+    }
+
+    // The product dragged from the menu and let go over a point of the 3D house.
+    static List<string> Drop(int id, Vector3 world)
+    {
+        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(world);
+        string xy = at.x + "_" + at.y;
+        return Shell.Send("CUserInterface fnDragProduce3DStart " + id, "CUserInterface fnMoveingProduce3D " + xy, "CUserInterface fnDragProduce3DEnd " + id + "_" + xy);
+    }
+
+    // A finger on the 3D view at a point of the house, handed on as CHouse3D's recognizer does.
+    static List<string> Tap(string handler, Vector3 world)
+    {
+        Vector2 at = GlobalObject.camera3D.WorldToScreenPoint(world);
+        Input.mousePosition = at;
+        var output = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            GameObject.Find("CHouse3D").SendMessage(handler, new TapGesture { Position = at });
+            PlayerLoop.RunUntilIdle(600);
+        }
+        finally { Console.SetOut(old); }
+        return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+    }
+
+    static void RoomIn3D()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 1", "CUserInterface fnGo3D");
+    }
+
+    [Fact]
+    public void SkirtingOnAWallIsAnsweredWhenTappedAndItsHeightChangedAndDeleted()
+    {
+        RoomIn3D();
+        Store(930001, 7339, "踢脚线");
+        RoomWallDto wall = Wall(2);
+        Assert.Equal("false", Shell.Answer(Drop(930001, FaceA(wall)), "_UserDragProDontAddLocal"));
+        Assert.Equal(new object[] { "930001", 10, 10 }, new object[] { wall.WallMeshATiJiaoXianID, wall.WallMeshATiJiaoXianHeight, Room().tiJiaoXianHeight });
+        Transform line = GlobalObject.tijiaoxianParent.transform.Find(wall.gUID + "_a_TiJiaoXian");
+        Assert.Equal("930001_100_tijiaoxian", Shell.Answer(Tap("OnDoubleTap", line.position), "_UserHouseChickTiJiaoXianAndDingXian"));
+        Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian 125");
+        Assert.Equal(new[] { 12, 12 }, new[] { wall.WallMeshATiJiaoXianHeight, Room().tiJiaoXianHeight });
+        Assert.Equal(0.12f, line.localScale.y, 3);
+        Tap("OnDoubleTap", line.position);
+        Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian Delete");
+        Assert.True(string.IsNullOrEmpty(wall.WallMeshATiJiaoXianID));
+    }
+
+    [Fact]
+    public void WaistLinePlacedTakesTheWidthAndHeightSet()
+    {
+        RoomIn3D();
+        Store(930021, 7392, "腰线");
+        RoomWallDto wall = Wall(2);
+        Drop(930021, FaceA(wall));
+        YaoXianDto line = Assert.Single(wall.YaoXianList);
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.GUID);
+        Assert.DoesNotContain(Shell.Send("CUserInterface fnSetYaoXianType 200_1500_0"), l => l.StartsWith("Exception"));
+        Assert.Equal(new[] { 200.0, 1500.0 }, new[] { (double)line.Width, (double)line.MarginFloor });
+    }
+
+    // The border line product let go on the floor: the shell is asked how to lay it, and its panel opens.
+    static ClickCreateBoDaXianPanel DropBorderLine()
+    {
+        Store(930011, 7391, "波打线");
+        Assert.NotNull(Shell.Answer(Drop(930011, new Vector3(0.5f, 0, 0.5f)), "_UserCreateBoDaXianMessageToiOS"));
+        return UIBaseManger.GetWindow<ClickCreateBoDaXianPanel>();
+    }
+
+    // Laid automatically (the panel gives the width 100 and the distance typed): the line runs round the room,
+    // further in the further it is set; a distance past the middle of the room is refused.
+    [Fact]
+    public void BorderLineFollowsTheRoomInsetByTheDistanceSet()
+    {
+        RoomIn3D();
+        foreach (string distance in new[] { "0", "300" })
+        {
+            ClickCreateBoDaXianPanel panel = DropBorderLine();
+            panel.autoBtn.onClick.Invoke();
+            panel.disInput.text = distance;
+            panel.enterSureBtn.onClick.Invoke();
+        }
+        var insets = Room().BoDaXianList.Select(b =>
+        {
+            Assert.Equal(100, b.Width);
+            Assert.Equal(b.BoDaXianPoints.Count, b.BoDaXianWalls.Count);
+            double inset = 250 - Math.Abs(b.BoDaXianPoints[0].X);
+            Assert.All(b.BoDaXianPoints, p => Assert.Equal(new[] { 250 - inset, 250 - inset }, new[] { Math.Abs(p.X), Math.Abs(p.Y) }));
+            return inset;
+        }).ToList();
+        Assert.Equal(2, insets.Count);
+        Assert.InRange(insets[0], 1, 20);
+        Assert.True(insets[1] > insets[0]);
+        Assert.Contains("MaxWall_2500", Shell.Answer(Shell.Send("CUserInterface AutoCreateBoDaXian 100_3000"), "_newAlertCommonToast"));
+        Assert.Equal(2, Room().BoDaXianList.Count);
+    }
+
+    // Drawn by hand: each tap on the floor adds a corner, and the shell is told the last side's length, which it
+    // may set; a tap back at the first corner closes the line.
+    [Fact]
+    public void BorderLineDrawnByHandTakesTheSideLengthSetAndClosesAtItsStart()
+    {
+        RoomIn3D();
+        DropBorderLine().handBtn.onClick.Invoke();
+        Assert.Equal("0", Shell.Answer(Tap("WeldeFen", new Vector3(-1.5f, 0, -1.5f)), "_UserHandBoDaXianComplete"));
+        Assert.Equal("2500", Shell.Answer(Tap("WeldeFen", new Vector3(1f, 0, -1.5f)), "_UserBoDaXianMessageToiOS"));
+        ClickBoDaXianPointPanel side = UIBaseManger.GetWindow<ClickBoDaXianPointPanel>();
+        Assert.Equal("2500", side.lengthInput.text);
+        side.lengthInput.text = "2000";
+        side.saveBtn.onClick.Invoke();
+        foreach (var corner in new[] { new Vector3(0.5f, 0, 1.5f), new Vector3(-1.5f, 0, 1.5f) })
+        {
+            Tap("WeldeFen", corner);
+            side.closeBtn.onClick.Invoke();
+        }
+        Assert.Equal("1", Shell.Answer(Tap("WeldeFen", new Vector3(-1.3f, 0, -1.3f)), "_UserHandBoDaXianComplete"));
+        BoDaXianDto border = Assert.Single(Room().BoDaXianList);
+        Assert.Equal("-150,-150 50,-150 50,150 -150,150", string.Join(" ", border.BoDaXianPoints.Select(p => Math.Round(p.X) + "," + Math.Round(p.Y))));
+    }
+
+    static DrawingEnginee Engine { get { return AccurateDrawCreateGObj.current.drawingEnginee; } }
+
+    // A measured room (as PlanTests draws it): the entrance door on its east wall (x 0), 300 by 100 plan units.
+    static GaiaRoom MeasuredRoom()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0");
+        AccurateDrawRoom.current.createEntranceDoor();
+        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"门\",\"length\":1000,\"width\":200,\"height\":2300}",
+            "CUserInterface fnChangeEntranceDoorAngle 90");
+        AccurateDrawRoom.current.beginDrawRoomByEntranceDoor();
+        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -350), false);
+        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -250), false);
+        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, false);
+        return Engine.Result.CurrentRoom;
+    }
+
+    // The shell drags a mark (column, window ...) from its menu and lets it go over plan point (x, y).
+    static List<string> DropMark(string mark, float x, float y)
+    {
+        Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(x, y, 0)));
+        string at = s.x + "_" + s.y;
+        return Shell.Send("CUserInterface fnMarkDragBegin " + mark, "CUserInterface fnMarkDragUpDate " + at, "CUserInterface fnMarkDragEnd " + at);
+    }
+
+    const string Column = "{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2}";
+
+    static string Corners(GaiaRoom room)
+    {
+        return string.Join(" ", room.Points.Select(p => Mathf.Round(p.X) + "," + Mathf.Round(p.Z)));
+    }
+
+    // A column stands on the wall it is let go on, the room's height; dropped off the walls or on the wall that
+    // holds the door it is refused. Entering decoration, the room's outline steps in round it.
+    [Fact]
+    public void ColumnOnAWallIsKeptAndTheRoomStepsRoundItInDecoration()
+    {
+        GaiaRoom room = MeasuredRoom();
+        Assert.DoesNotContain(DropMark(Column, -150, -350), l => l.StartsWith("Exception"));
+        var column = Assert.Single(Engine.Result.DataContext.GetWallMarks());
+        Assert.Equal(new Vector3(-150, 140, -350), column.Position);
+        Assert.Equal(room.Walls[1], column.Wall);
+        DropMark(Column, -150, -300);
+        DropMark(Column, 0, -300);
+        Assert.Single(Engine.Result.DataContext.GetWallMarks());
+        Shell.Send("CUserInterface fnEnterDeco 42");
+        Assert.Equal("0,-250 0,-350 -130,-350 -130,-320 -170,-320 -170,-350 -300,-350 -300,-250", Corners(Engine.Result.CurrentRoom));
+    }
+
+    // A window let go on a wall of the measured room opens where it was let go, at its sill height.
+    [Fact]
+    public void WindowDroppedOnAWallOpensWhereLetGo()
+    {
+        MeasuredRoom();
+        Assert.DoesNotContain(DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -150, -250), l => l.StartsWith("Exception"));
+        var window = Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Window);
+        GaiaWall wall = Engine.Result.DataContext.GetWall(window.AttachedWallFaceGUID);
+        Assert.Equal(new object[] { 150.0, 120, 150, 90.0 }, new object[] { (double)window.OffsetOfFaceWallLineStartingPoint, window.Specification.Length, window.Specification.Height, (double)window.HeightFromGround });
+        Assert.Equal(new Vector3(-300, 0, -250), wall.StartingPoint.ToVector3());
+    }
+}
