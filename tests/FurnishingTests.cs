@@ -69,8 +69,8 @@ public class FurnishingTests
     [Fact]
     public void LivingRoomSofaAndTvCabinetFaceEachOtherAcrossTheRoom()
     {
-        var p = Furnish(101, 930001, 1065, "2100_900_800", 930002, 1075, "1800_400_500", 930003, 1070, "1200_600_450", 930004, 1070, "500_500_550");
-        Vector3 sofa = p[930001].Single(), tv = p[930002].Single(), table = p[930003].Single();
+        var p = Furnish(101, 940001, 1065, "2100_900_800", 940002, 1075, "1800_400_500", 940003, 1070, "1200_600_450", 940004, 1070, "500_500_550");
+        Vector3 sofa = p[940001].Single(), tv = p[940002].Single(), table = p[940003].Single();
         // The sofa on the longer wall beside the window's (right), backed against it; the cabinet on the wall across.
         At(sofa, 255, 0);
         At(tv, -280, 0);
@@ -78,21 +78,21 @@ public class FurnishingTests
         // The coffee table 30 in front of the sofa, the side tables at its two ends.
         At(table, 150, 0);
         Assert.Equal(0, Turn(sofa, table), 1);
-        Assert.Equal(new[] { -130f, 130f }, p[930004].Select(v => v.y));
-        Assert.All(p[930004], v => Assert.Equal(255, v.x, 0));
+        Assert.Equal(new[] { -130f, 130f }, p[940004].Select(v => v.y));
+        Assert.All(p[940004], v => Assert.Equal(255, v.x, 0));
     }
 
     [Fact]
     public void RestaurantTableStandsOutFromTheLongestWallWithChairsOnBothSides()
     {
-        var p = Furnish(102, 930011, 1110, "1400_800_750", 930012, 1115, "450_500_900", 930013, 1120, "1200_450_900");
-        Vector3 table = p[930011].Single();
+        var p = Furnish(102, 940011, 1110, "1400_800_750", 940012, 1115, "450_500_900", 940013, 1120, "1200_450_900");
+        Vector3 table = p[940011].Single();
         // Its end against the right wall, its length across the room; the sideboard in the corner, on the neighbour wall.
         At(table, 230, 40);
         Assert.Equal(0, table.z % 180, 1);
-        At(p[930013].Single(), 240, -178);
+        At(p[940013].Single(), 240, -178);
         // Three chairs along each long side, centred on the table, the rows turned to each other.
-        var rows = p[930012].GroupBy(c => Mathf.Round(c.y)).OrderBy(g => g.Key).ToList();
+        var rows = p[940012].GroupBy(c => Mathf.Round(c.y)).OrderBy(g => g.Key).ToList();
         Assert.Equal(new[] { -35f, 115f }, rows.Select(r => r.Key));
         Assert.All(rows, r => { Assert.Equal(3, r.Count()); Assert.Equal(table.x, r.Average(c => c.x), 1); });
         Assert.Equal(180, Turn(rows[0].ElementAt(1), rows[1].ElementAt(1)), 1);
@@ -101,8 +101,8 @@ public class FurnishingTests
     [Fact]
     public void ChildrensBedDeskAndWardrobeStandAgainstWallsAwayFromTheDoor()
     {
-        var p = Furnish(115, 930021, 1160, "1000_2000_450", 930022, 1175, "1200_600_750", 930023, 1180, "450_450_900", 930024, 1170, "1200_600_2200");
-        Vector3 bed = p[930021].Single(), desk = p[930022].Single(), chair = p[930023].Single(), wardrobe = p[930024].Single();
+        var p = Furnish(115, 940021, 1160, "1000_2000_450", 940022, 1175, "1200_600_750", 940023, 1180, "450_450_900", 940024, 1170, "1200_600_2200");
+        Vector3 bed = p[940021].Single(), desk = p[940022].Single(), chair = p[940023].Single(), wardrobe = p[940024].Single();
         // The bed's head against the top wall (not the door's), its side along the right wall.
         At(bed, 250, 100);
         // The desk along the right wall just past the foot of the bed, its chair in front of it, turned to it.
@@ -118,8 +118,8 @@ public class FurnishingTests
     [Fact]
     public void BossDeskStandsBetweenHisChairAndTheVisitorsChair()
     {
-        var p = Furnish(700, 930031, 1156, "700_700_1200", 930032, 9025, "2000_900_760", 930033, 9038, "600_600_900", 930034, 9027, "1000_400_2000");
-        Vector3 boss = p[930031].Single(), desk = p[930032].Single(), visitor = p[930033].Last(), cabinet = p[930034].Single();
+        var p = Furnish(700, 940031, 1156, "700_700_1200", 940032, 9025, "2000_900_760", 940033, 9038, "600_600_900", 940034, 9027, "1000_400_2000");
+        Vector3 boss = p[940031].Single(), desk = p[940032].Single(), visitor = p[940033].Last(), cabinet = p[940034].Single();
         // Off the longest wall (right) in a row: chair, desk, visitor's chair turned back to them; moved aside for the cabinet.
         At(boss, 265, 20);
         At(desk, 185, 20);
@@ -133,15 +133,15 @@ public class FurnishingTests
     [Fact]
     public void MeetingTableIsCentredWithItsChairsSpreadEvenly()
     {
-        var p = Furnish(704, 930041, -101, "3000_1200_750", 930042, -103, "500_500_900", 930043, -104, "2000_100_1500");
-        Vector3 table = p[930041].Single();
+        var p = Furnish(704, 940041, -101, "3000_1200_750", 940042, -103, "500_500_900", 940043, -104, "2000_100_1500");
+        Vector3 table = p[940041].Single();
         // Midway between the two end walls, its length towards the projection wall on the right one.
         At(table, 0, 0);
         Assert.Equal(0, table.z % 180, 1);
-        At(p[930043].Single(), 300, 0);
+        At(p[940043].Single(), 300, 0);
         // A row on each long side, 10 off it, each as long as the other and centred on the table.
-        Assert.All(p[930042], c => Assert.InRange(Math.Abs(c.y), 93, 95.5));
-        var rows = p[930042].GroupBy(c => Math.Sign(c.y)).ToList();
+        Assert.All(p[940042], c => Assert.InRange(Math.Abs(c.y), 93, 95.5));
+        var rows = p[940042].GroupBy(c => Math.Sign(c.y)).ToList();
         Assert.Equal(2, rows.Count);
         Assert.All(rows, r => { Assert.Equal(r.Count(), rows[0].Count()); Assert.Equal(table.x, r.Average(c => c.x), 1); });
     }

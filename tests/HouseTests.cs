@@ -10,7 +10,7 @@ using Xunit;
 // fails here (bundles are encrypted), so only its data is checked.
 public class HouseTests
 {
-    const string Chair = "900001";
+    const string Chair = "950001";
     static bool stored;
 
     static RoomDto Room()
@@ -23,8 +23,8 @@ public class HouseTests
     static void StoreChair()
     {
         if (stored) return;
-        var model = new ServiceResponseProductModelData { ID = 900101, Length = 1000, Width = 500, Height = 800, U3DFileUrl = "chair.assetbundle",
-            Textures = new List<ServiceResponseProductModelTextureData> { new ServiceResponseProductModelTextureData { ID = 900201, ImageU3DUrl = "chair.png" } } };
+        var model = new ServiceResponseProductModelData { ID = 950101, Length = 1000, Width = 500, Height = 800, U3DFileUrl = "chair.assetbundle",
+            Textures = new List<ServiceResponseProductModelTextureData> { new ServiceResponseProductModelTextureData { ID = 950201, ImageU3DUrl = "chair.png" } } };
         stored = PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
             ID = int.Parse(Chair), CategoryID = 1, Name = "Chair", ImageURL = "chair.png", Models = new List<ServiceResponseProductModelData> { model } } }, false);
         Assert.True(stored);

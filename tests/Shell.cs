@@ -17,8 +17,10 @@ public static class Shell
     static bool started;
 
     // Each run starts from the data that ships: the output's UnityData/Assets copied afresh to UnityData.run, the root
-    // of the player's folders (the engine stand-in reads UNITY_DATA_ROOT once, on its first use).
-    static Shell()
+    // of the player's folders (the engine stand-in reads UNITY_DATA_ROOT once, on its first use). As the assembly loads:
+    // Mono sets up a class's statics (PCDatabase's path, thus the root) when it compiles a test that names it.
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void FreshData()
     {
         string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData"), to = from + ".run";
         if (Directory.Exists(to)) Directory.Delete(to, true);
@@ -58,3 +60,6 @@ public static class Shell
         Send("CUserInterface fnClearCurrentProgramData");
     }
 }
+
+// net48 lacks the attribute; the compiler takes this one.
+namespace System.Runtime.CompilerServices { sealed class ModuleInitializerAttribute : Attribute { } }

@@ -60,7 +60,8 @@ namespace UnityEngine
         public override Bounds bounds { get { return sharedMesh == null ? base.bounds : Renderer.WorldBounds(transform, sharedMesh.bounds); } }
 
         // The nearest front face (wound clockwise as seen by the ray) that the ray crosses; a mirroring scale
-        // (an odd number of negative axes) turns the faces round, as the engine's does.
+        // (an odd number of negative axes) turns the faces round, as the engine's does; a ray on the edge two faces
+        // share hits them (rounding may not leave it outside both).
         internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
         {
             hit = new RaycastHit();
@@ -80,7 +81,7 @@ namespace UnityEngine
                 if (Vector3.Dot(ray.direction, n) >= 0f || Mathf.Abs(det) < 1e-12f) continue;
                 float u = Vector3.Dot(s, p) / det, w = Vector3.Dot(ray.direction, q) / det, t = Vector3.Dot(e2, q) / det;
                 RaycastHit h;
-                if (u >= 0f && w >= 0f && u + w <= 1f && t >= 0f && (!found || t < hit.distance) && RaycastHit.Make(ray, ray.GetPoint(t), n, maxDistance, this, out h))
+                if (u >= -1e-5f && w >= -1e-5f && u + w <= 1.00001f && t >= 0f && (!found || t < hit.distance) && RaycastHit.Make(ray, ray.GetPoint(t), n, maxDistance, this, out h))
                 {
                     hit = h;
                     found = true;
