@@ -104,9 +104,9 @@ public class AIRoomLivingroom : AIRoomBuilderBase
             {
                 dic.Add("电视背景墙", _roomProduct);
             }
-            if (_roomProduct.categoryID == 7115 && !dic.ContainsKey("沙发墙"))
+            if (_roomProduct.categoryID == 7115 && !dic.ContainsKey("沙发背景墙"))
             {
-                dic.Add("沙发墙", _roomProduct);
+                dic.Add("沙发背景墙", _roomProduct);
             }
             if (_roomProduct.categoryID == 7110 && !dic.ContainsKey("餐厅背景墙"))
             {
@@ -318,8 +318,6 @@ public class AIRoomLivingroom : AIRoomBuilderBase
             diaoshi_bg = mainPro["电视背景墙"];
             int.TryParse(diaoshi_bg.realSize.Split('_')[1], out dianshiqiangwidth);
         }
-        // GetMainPro stores feature walls under "沙发墙", never "沙发背景墙", so this lookup never matches
-        // and the sofa feature wall stays null.
         if (mainPro.ContainsKey("沙发背景墙"))
         {
             shafa_bg = mainPro["沙发背景墙"];
