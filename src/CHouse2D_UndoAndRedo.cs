@@ -1738,11 +1738,10 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
         ShareMethods.shareMethods.AddLogStrMessage("RedoDeleteRoom begin");
         if (delPoints != null && delPoints.Count > 0)
         {
-            // delPointGUIDs is never filled in this loop, so the status pass below marks nothing.
-            // Only the point objects are hidden.
             List<string> delPointGUIDs = new List<string>();
             foreach (RoomPointDto _dto in delPoints)
             {
+                delPointGUIDs.Add(_dto.gUID);
                 GameObject pointObj = ShareMethods.GetPointGObj(_dto);
                 if (pointObj != null)
                 {

@@ -434,10 +434,12 @@ public partial class CHouse3D : MonoBehaviour
                                 pro.RotateAngle.Z = gameObject3D.transform.localRotation.eulerAngles.z;
                                 
                                 pro.TextureID = CSencesController.Instance.fnGetTextureIDByProductID(wall_window.doorProductID);
-                                // The parent is never restored in this loop, so the "_3D1" object
-                                // stays detached once its data has been read.
                                 wallWindowList.Add(pro);
                             }
+                        }
+                        if (gameObject3DParent != null)
+                        {
+                            gameObject3D.transform.parent = gameObject3DParent.transform;
                         }
                     }
                    

@@ -180,10 +180,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                 ShareMethods.my2DProductTheCurrentLoad++;
                 CSencesController.Instance.fnreutrnDownLoadNum2D(ShareMethods.my2DProductTheCurrentLoad);
                 _2DLoadingBoxDic.Remove(_proGUID);
-                // _2DLoadingBoxDic was already emptied of this key just above, so this second
-                // removal has no effect.
                 if (loadingBoxs.ContainsKey(_proGUID)) {
-                    _2DLoadingBoxDic.Remove(_proGUID);
+                    loadingBoxs.Remove(_proGUID);
                 }
             }
         }

@@ -218,8 +218,7 @@ public class RegisterPanel : UIView
     }
     void ShowMeesgage(string msg, float timer = 3)
     {
-        // The duration argument is ignored; every message shows for 5 seconds.
-        AlertGlobalTipPanel.Instance.ShowTipsMessgae(msg, 5f);
+        AlertGlobalTipPanel.Instance.ShowTipsMessgae(msg, timer);
     }
     /// <summary>
     /// Counts down one second per step, for example 60 shows "60S" and after sixty steps the

@@ -133,6 +133,25 @@ public class HouseTests
         Assert.Equal(0, chair.DeleteStatus);
     }
 
+    // Its top view (the model's plan image, here a file) replaces the loading box, and nothing is left loading.
+    [Fact]
+    public void ProductTopViewIn2DEndsItsLoading()
+    {
+        Room();
+        string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "house-tests-top.png");
+        System.IO.File.WriteAllBytes(png, new byte[] { 0 });
+        Assert.True(PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData { ID = 950002, CategoryID = 1,
+            Name = "Table", ImageURL = "table.png", Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 950102, Length = 1000,
+            Width = 500, Height = 800, PlanformUrl = "file://" + png } } } }, false));
+        string at = "950002_" + At2D(100, 50);
+        Shell.Send("CUserInterface fnDragProduce2DStart 950002", "CUserInterface fnMoveingProduce2D " + at, "CUserInterface fnDragProduce2DEnd " + at);
+        string guid = Products(0).Single().gUID;
+        var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
+        for (int i = 0; i < 300 && loads._2DLoadingBoxDic.ContainsKey(guid); i++) { System.Threading.Thread.Sleep(10); PlayerLoop.RunUntilIdle(1); }
+        Assert.Equal("Furniture", ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.houseParent, guid).tag);
+        Assert.False(loads._2DLoadingBoxDic.ContainsKey(guid) || loads.loadingBoxs.ContainsKey(guid));
+    }
+
     // In this version a step in 3D is not kept for undo: it only marks the plan for writing, and the
     // 3D undo and redo leave the plan as it is.
     [Fact]

@@ -156,6 +156,21 @@ public class PlanTests
     }
 
     [Fact]
+    public void DeletedRoomIsUndoneAndRedoneWithItsPoints()
+    {
+        Shell.NewPlan();
+        var room = Drag(300, 200).Single();
+        var points = room.PointGUIDList.Select(ShareMethods.GetPointDataByGUID).ToList();
+        DrawRoomScript.drawRoomScript.currentChooseRoom = ShareMethods.GetFloorGObj(room.gUID);
+        Shell.Send("CUserInterface fnModify2dWall {\"methodType\":\"delete_Room\"}");
+        Assert.Equal(new[] { 1, 1, 1, 1 }, points.Select(p => p.DeleteStatus));
+        Shell.Send(Undo);
+        Assert.Equal(new[] { 0, 0, 0, 0 }, points.Select(p => p.DeleteStatus));
+        Shell.Send(Redo);
+        Assert.Equal(new[] { 1, 1, 1, 1 }, points.Select(p => p.DeleteStatus));
+    }
+
+    [Fact]
     public void AccurateRoomStartsAtTheEntranceDoorWhichFitsItsWall()
     {
         Shell.NewPlan();

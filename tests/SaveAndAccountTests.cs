@@ -229,8 +229,14 @@ public class SaveAndAccountTests
             Do(() => { factory.Open(); factory.loginBtn.onClick.Invoke(); });
             Assert.Equal("refused", Alert);
             Do(() => { button("LoginPanel/Top/CloseBtn").onClick.Invoke(); button("HomePanel/Bttom/RegisterBtn").onClick.Invoke(); });
-            Do(() => button("RegisterPanel/Bottom/RegisterBtn").onClick.Invoke());
+            // The failure shows for the 3 seconds the panel asks for (90 frames of 1/30 s), then hides.
+            GameObject tip = AlertGlobalTipPanel.Instance.tip;
+            button("RegisterPanel/Bottom/RegisterBtn").onClick.Invoke();
+            for (int i = 0; i < 600 && !tip.activeSelf; i++) { System.Threading.Thread.Sleep(5); PlayerLoop.RunFrames(1); }
             Assert.Equal("refused注册失败", Alert);
+            PlayerLoop.RunFrames(100);
+            Assert.False(tip.activeSelf);
+            Do(() => { });
             Assert.False(LoadingPanel.loadingPanel.transform.GetChild(0).gameObject.activeSelf);
             Assert.Equal(0, ZFTools.GetCustomerID());
             Assert.Equal(string.Empty, ZFTools.GetLoginD3UserDataJsonStr());
