@@ -368,13 +368,13 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                         float tmp = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(before, p, after);
                         // An angle within 2 degrees of 0 or 180 (mod 180) means the corner is
-                        // almost straight, so the middle point adds no shape. Its index i+1 is
-                        // recorded, not i, because the angle is measured at p between the next two
-                        // points.
+                        // almost straight, so the middle point adds no shape. Its index i+1 (0 after
+                        // the last point) is recorded, not i, because the angle is measured at p
+                        // between the next two points.
                         if (tmp % 180f < 2 || Mathf.Abs(180 - tmp % 180f) < 2)
                         {
                             //过于接近平角，需要移除点
-                            removeIndex.Add(i + 1);
+                            removeIndex.Add((i + 1) % kzs.Count);
 
                         }
 
@@ -384,8 +384,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     {
                         ShareMethods.shareMethods.AddLogStrMessage("autoCreateBoDaXianData 8");
                         // Removal runs from the highest recorded index down so earlier removals do
-                        // not shift the indices still waiting. When i is the last point, i+1
-                        // equals kzs.Count, which is past the end of the list.
+                        // not shift the indices still waiting.
+                        removeIndex.Sort();
                         for (int i = removeIndex.Count - 1; i >= 0; i--)
                         {
                             int idx = removeIndex[i];

@@ -377,12 +377,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateHoleGobjIn3D 7");
                 yield return 0;
-                // The load counter is raised twice per finished hole, with a report after each
-                // increase.
                 ShareMethods.my3DProductTheCurrentLoad++;
-                CSencesController.Instance.fnreutrnDownLoadNum3D(ShareMethods.my3DProductTheCurrentLoad);
-                ShareMethods.my3DProductTheCurrentLoad++;
-
                 CSencesController.Instance.fnreutrnDownLoadNum3D(ShareMethods.my3DProductTheCurrentLoad);
 
                 ShareMethods.shareMethods.AddLogStrMessage("CreateHoleGobjIn3D Destroy key = " + key);

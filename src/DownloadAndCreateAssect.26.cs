@@ -119,7 +119,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         RoomWallDto _setBWall = ShareMethods.GetWallDataByGUID(gUID);
                         if (_setBWall != null)
                         {
-                            _setBWall.WallmeshATextureID = string.Empty;
+                            _setBWall.WallmeshBTextureID = string.Empty;
                         }
                         break;
                     case "yaoxian":

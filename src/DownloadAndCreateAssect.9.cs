@@ -444,9 +444,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         _2DLoadingBoxDic.Destroy(waitingGUID);
                         _3DLoadingBoxDic.Destroy(waitingGUID);
 
-                        // Unlike the other three dictionaries, loadingBoxs is cleared using
-                        // waitingGUID plus "_Floor".
-                        loadingBoxs.Destroy(waitingGUID + "_Floor");
+                        loadingBoxs.Destroy(waitingGUID);
 
                         waitingLoadDic.Destroy(waitingGUID);
                         if (ShareMethods.is3D && proDto != null)
@@ -469,7 +467,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 _2DLoadingBoxDic.Destroy(waitingGUID);
                 _3DLoadingBoxDic.Destroy(waitingGUID);
 
-                loadingBoxs.Destroy(waitingGUID + "_Floor");
+                loadingBoxs.Destroy(waitingGUID);
 
                 waitingLoadDic.Destroy(waitingGUID);
             }

@@ -455,16 +455,14 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                                 Vector2 endPoint8 = new Vector2((float)point8.x, (float)point8.y);
 
 
-                                                // This branch tests linmenqiang2's corners but
-                                                // assigns linmenqiang.
                                                 if (startPoint7 == endPoint3)
                                                 {
-                                                    yiguiqiang = linmenqiang;
+                                                    yiguiqiang = linmenqiang2;
                                                 }
 
                                                 if (endPoint8 == startPoint3)
                                                 {
-                                                    yiguiqiang = linmenqiang;
+                                                    yiguiqiang = linmenqiang2;
                                                 }
                                             }
                                             

@@ -140,9 +140,8 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                 canbianguiW = ((float)prom.Weight) / 10;
                 canbianguiL = ((float)prom.Length) / 10;
             }
-            // Reads the TV feature-wall category but stores the value in the dining feature-wall
-            // width; with several models, the last one wins.
-            if (pro.categoryName == "电视背景墙") {
+            // With several models, the last one wins.
+            if (pro.categoryName == "餐厅背景墙") {
                 if (pro.ModelList.Count > 0)
                 {
                     foreach (ProductModels prom in pro.ModelList)

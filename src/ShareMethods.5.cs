@@ -678,12 +678,11 @@ public partial class ShareMethods : MonoBehaviour {
 	{
 		shareMethods.AddDiagnosisLogStrMessage("getLeftDownAndRightUpPoint");
 		// Corners are chosen by x + y: the largest sum becomes right-up and the smallest becomes
-		// left-down. If points[0] is itself the extreme, that out value stays (0, 0) because only
-		// strict improvements are assigned. An empty list throws.
+		// left-down. An empty list throws.
 		float XY=points[0].x+points[0].y;
 		float maxXY=points[0].x+points[0].y;
-		leftDownP=new Vector2();
-		rightUpP=new Vector2();
+		leftDownP=points[0];
+		rightUpP=points[0];
 		for(int i=0;i<points.Count;i++){
 			float myXY=points[i].x+points[i].y;
 			if(XY<myXY){

@@ -231,4 +231,26 @@ public class DecorationTests : IDisposable
         Assert.Equal("一面墙不允许放置超过两条腰线", AlertGlobalTipPanel.Instance.text.text);
         Assert.Equal(2, wall.YaoXianList.Count);
     }
+
+    // A floor product (its category marked 地板) let go on the room's floor in 3D: the room takes it, and once its
+    // texture is in, nothing of it is left loading.
+    [Fact]
+    public void FloorDroppedInTheRoomIsTakenAndLeftLoadingNowhere()
+    {
+        RoomIn3D();
+        string png = Path.Combine(Path.GetTempPath(), "decoration-floor.png");
+        File.WriteAllBytes(png, new byte[] { 0 });
+        PCDatabase.pcDatabase.insertCategoryProperties(new List<CategoryConfigResponseDataCategoryConfig> { new CategoryConfigResponseDataCategoryConfig { ID = 900100, Mark = "地板", CategoryIDText = "900100" } });
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
+            ID = 900101, CategoryID = 900100, Name = "floor", ImageURL = "none.png", SmallImageURL = "none.png", CanUseIn3D = true,
+            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 900102, Length = 600, Width = 600, Height = 10,
+                Textures = new List<ServiceResponseProductModelTextureData> { new ServiceResponseProductModelTextureData { ID = 900103, ImageU3DUrl = "file://" + png } } } } } }, false);
+        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(InRoom(0.5f, 0.5f) - new Vector3(0, 2.8f, 0));
+        string xy = at.x + "_" + at.y, key = Room().gUID + "_Floor";
+        Shell.Send("CUserInterface fnDragProduce3DStart 900101", "CUserInterface fnMoveingProduce3D " + xy, "CUserInterface fnDragProduce3DEnd 900101_" + xy);
+        var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
+        for (int i = 0; i < 300 && loads.waitingLoadDic.ContainsKey(key); i++) { System.Threading.Thread.Sleep(10); PlayerLoop.RunUntilIdle(1); }
+        Assert.Equal("900101", Room().floorTextureID);
+        Assert.False(loads.waitingLoadDic.ContainsKey(key) || loads._2DLoadingBoxDic.ContainsKey(key) || loads.loadingBoxs.ContainsKey(key));
+    }
 }

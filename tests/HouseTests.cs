@@ -152,6 +152,35 @@ public class HouseTests
         Assert.False(loads._2DLoadingBoxDic.ContainsKey(guid) || loads.loadingBoxs.ContainsKey(guid));
     }
 
+    // An opening (a product of the 墙洞 category, its model here already loaded) on a wall of the room chosen is
+    // counted once among the products to load in 3D, and once among those loaded.
+    [Fact]
+    public void OpeningOnAWallCountsOnceAsLoadedIn3D()
+    {
+        RoomDto room = Room();
+        var model = new GameObject("opening");
+        model.transform.position = new Vector3(0, -10000, 0);
+        var part = new GameObject("part");
+        part.transform.parent = model.transform;
+        part.AddComponent<FurnitureInfo3D>();
+        new GameObject("Furniture_XNT").transform.parent = part.transform;
+        ShareMethods.shareMethods.loaderObjectDic["opening.assetbundle"] = model;
+        PCDatabase.pcDatabase.insertCategoryProperties(new List<CategoryConfigResponseDataCategoryConfig> { new CategoryConfigResponseDataCategoryConfig { ID = 950300, Mark = "墙洞", CategoryIDText = "950300" } });
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData { ID = 950003, CategoryID = 950300,
+            Name = "Opening", ImageURL = "none.png", Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 950103, Length = 900,
+            Width = 240, Height = 2000, U3DFileUrl = "opening.assetbundle" } } } }, false);
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(room.WallGUIDList[2]);
+        var hole = new RoomWallHoleDto { gUID = Guid.NewGuid().ToString(), wallGUID = wall.gUID, doorProductID = "950003", realSize = "900_240_2000", originalSize = "900_240_2000", distanceFromStart = 100 };
+        wall.WallHoleList.Add(hole);
+        ShareMethods.currentClickRoomGUID = room.gUID;
+        Shell.Send("CUserInterface fnGo3D");
+        var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
+        for (int i = 0; i < 300 && loads.waitingLoadDic.ContainsKey(hole.gUID + "_3D"); i++) { System.Threading.Thread.Sleep(10); PlayerLoop.RunUntilIdle(1); }
+        Assert.False(loads.waitingLoadDic.ContainsKey(hole.gUID + "_3D"));
+        PlayerLoop.RunUntilIdle(10);
+        Assert.Equal(new[] { 1, 1 }, new[] { ShareMethods.my3DProductAmount, ShareMethods.my3DProductTheCurrentLoad });
+    }
+
     // In this version a step in 3D is not kept for undo: it only marks the plan for writing, and the
     // 3D undo and redo leave the plan as it is.
     [Fact]

@@ -104,10 +104,10 @@ public class LinesAndOpeningsTests : IDisposable
     }
 
     // The border line product let go on the floor: the shell is asked how to lay it, and its panel opens.
-    static ClickCreateBoDaXianPanel DropBorderLine()
+    static ClickCreateBoDaXianPanel DropBorderLine(float x = 0.5f, float z = 0.5f)
     {
         Store(930011, 7391, "波打线");
-        Assert.NotNull(Shell.Answer(Drop(930011, new Vector3(0.5f, 0, 0.5f)), "_UserCreateBoDaXianMessageToiOS"));
+        Assert.NotNull(Shell.Answer(Drop(930011, new Vector3(x, 0, z)), "_UserCreateBoDaXianMessageToiOS"));
         return UIBaseManger.GetWindow<ClickCreateBoDaXianPanel>();
     }
 
@@ -139,6 +139,18 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(2, Room().BoDaXianList.Count);
     }
 
+    // Round a measured room whose outline closes in the middle of its east side, the line laid automatically
+    // leaves that point out: four corners.
+    [Fact]
+    public void BorderLineLeavesOutAPointInTheMiddleOfASide()
+    {
+        MeasuredRoom(-150);
+        Shell.Send("CUserInterface fnGo3D");
+        DropBorderLine(-1.5f, -2.5f);
+        Assert.DoesNotContain(Shell.Send("CUserInterface AutoCreateBoDaXian 100_0"), l => l.StartsWith("Exception"));
+        Assert.Equal(4, Assert.Single(Room().BoDaXianList).BoDaXianPoints.Count);
+    }
+
     // Drawn by hand: each tap on the floor adds a corner, and the shell is told the last side's length, which it
     // may set; a tap back at the first corner closes the line.
     [Fact]
@@ -164,8 +176,9 @@ public class LinesAndOpeningsTests : IDisposable
 
     static DrawingEnginee Engine { get { return AccurateDrawCreateGObj.current.drawingEnginee; } }
 
-    // A measured room (as PlanTests draws it): the entrance door on its east wall (x 0), 300 by 100 plan units.
-    static GaiaRoom MeasuredRoom()
+    // A measured room (as PlanTests draws it): the entrance door on its east wall (x 0), 300 by 100 plan units
+    // (by 200 with north -150: its outline then closes in the middle of the east side).
+    static GaiaRoom MeasuredRoom(float north = -250)
     {
         Shell.NewPlan();
         Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0");
@@ -174,7 +187,8 @@ public class LinesAndOpeningsTests : IDisposable
             "CUserInterface fnChangeEntranceDoorAngle 90");
         AccurateDrawRoom.current.beginDrawRoomByEntranceDoor();
         AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -350), false);
-        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -250), false);
+        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, north), false);
+        if (north != -250) AccurateDrawShareMathods.current.addPoint(new Vector3(0, north), false);
         AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, false);
         return Engine.Result.CurrentRoom;
     }
