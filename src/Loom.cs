@@ -11,7 +11,7 @@ using UnityEngine;
 public class Loom : MonoBehaviour
 {
     /// <summary>
-    /// Whether the dispatcher's GameObject exists. Cleared before a scene load destroys it, so the
+    /// Whether the dispatcher's GameObject exists. Cleared when a scene load destroys it, so the
     /// next RunAsync makes a new one.
     /// </summary>
     public static bool initialized;
@@ -42,6 +42,11 @@ public class Loom : MonoBehaviour
             new GameObject("Loom").AddComponent<Loom>();
         }
         ThreadPool.QueueUserWorkItem(state => action());
+    }
+
+    void OnDestroy()
+    {
+        initialized = false;
     }
 
     void Update()
