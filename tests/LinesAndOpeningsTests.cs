@@ -176,9 +176,9 @@ public class LinesAndOpeningsTests : IDisposable
 
     static DrawingEnginee Engine { get { return AccurateDrawCreateGObj.current.drawingEnginee; } }
 
-    // A measured room (as PlanTests draws it): the entrance door on its east wall (x 0), 300 by 100 plan units
+    // A measured room: the entrance door on its east wall (x 0), 300 by 100 plan units
     // (by 200 with north -150: its outline then closes in the middle of the east side).
-    static GaiaRoom MeasuredRoom(float north = -250)
+    internal static GaiaRoom MeasuredRoom(float north = -250)
     {
         Shell.NewPlan();
         Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0");

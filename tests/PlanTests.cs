@@ -173,15 +173,7 @@ public class PlanTests
     [Fact]
     public void AccurateRoomStartsAtTheEntranceDoorWhichFitsItsWall()
     {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0");
-        AccurateDrawRoom.current.createEntranceDoor();
-        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"门\",\"length\":1000,\"width\":200,\"height\":2300}",
-            "CUserInterface fnChangeEntranceDoorAngle 90");
-        AccurateDrawRoom.current.beginDrawRoomByEntranceDoor();
-        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -350), false);
-        AccurateDrawShareMathods.current.addPoint(new Vector3(-300, -250), false);
-        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, false);
+        LinesAndOpeningsTests.MeasuredRoom();
         Assert.True(Room.IsClosed);
         Assert.Equal("0,-250 0,-350 -300,-350 -300,-250", Corners(Room));
         var door = Engine.Result.DataContext.DoubleFaceAttachments.Single();
