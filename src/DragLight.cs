@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -24,8 +23,7 @@ public class DragLight : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     public void OnEndDrag(PointerEventData eventData)
     {
         ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(true);
-        var hits = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(eventData, hits);
+        var hits = ZFTools.GetRaycastHitCout(eventData);
         if (hits.Count > 0 || lightData == null) return;
         AddLightDto dto = new AddLightDto();
         dto.LightType = lightData.LightType;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -50,8 +49,7 @@ public class DragProductItem : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     {
         if (!dragging) return;
         dragging = false;
-        var hits = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(eventData, hits);
+        var hits = ZFTools.GetRaycastHitCout(eventData);
         bool dropped = hits.Count == 0;
         if (canShow && DragImage.Instance != null) DragImage.Instance.End(ID, dropped);
         if (!dropped)

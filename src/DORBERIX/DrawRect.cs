@@ -30,12 +30,7 @@ namespace DORBERIX
         /// </summary>
         public static void ConfirmStartPointPosition(Vector2 screenPoint, out Vector2 confirmPoint)
         {
-            AthenaPoint closePoint;
-            AthenaWall wall;
-            if (DrawRoom.JudgePointToPoint(screenPoint, null, 20f, out closePoint))
-                confirmPoint = closePoint.toVector2();
-            else
-                FromPointToDo.JudgePointToWall(screenPoint, out confirmPoint, out wall);
+            DrawRoom.Snap(screenPoint, out confirmPoint);
         }
 
         /// <summary>

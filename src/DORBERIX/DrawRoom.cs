@@ -51,19 +51,28 @@ namespace DORBERIX
         }
 
         /// <summary>
+        /// Snaps p to a point within AdsorbRange, else onto a wall within AdsorbRange; whether either
+        /// caught it. When neither did, c is what FromPointToDo.JudgePointToWall leaves in it.
+        /// </summary>
+        internal static bool Snap(Vector2 p, out Vector2 c)
+        {
+            AthenaPoint closePoint;
+            AthenaWall wall;
+            if (JudgePointToPoint(p, null, AdsorbRange, out closePoint))
+            {
+                c = closePoint.toVector2();
+                return true;
+            }
+            return FromPointToDo.JudgePointToWall(p, out c, out wall);
+        }
+
+        /// <summary>
         /// Snaps a tap to a point within AdsorbRange, else onto a wall within AdsorbRange, else lines
         /// it up horizontally or vertically with the last point.
         /// </summary>
         public static void ConfirmPointPosition(Vector2 screenPoint, out Vector2 confirmPoint)
         {
-            AthenaPoint closePoint;
-            AthenaWall wall;
-            if (JudgePointToPoint(screenPoint, null, AdsorbRange, out closePoint))
-            {
-                confirmPoint = closePoint.toVector2();
-                return;
-            }
-            if (FromPointToDo.JudgePointToWall(screenPoint, out confirmPoint, out wall) || lastPoint == null)
+            if (Snap(screenPoint, out confirmPoint) || lastPoint == null)
                 return;
             bool horizontal, vertical;
             DrawRoomScript.drawRoomScript.shareMathD.CheckPointHorizontalAndVertical(screenPoint, lastPoint.toVector2(), out horizontal, out vertical);

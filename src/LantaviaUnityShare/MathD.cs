@@ -385,21 +385,7 @@ namespace LantaviaUnityShare
         /// </summary>
         public bool TriangleInPolygonOuterOther(List<Vector2> points, Vector2 point)
         {
-            int crossings = 0;
-            for (int i = 0; i < points.Count; i++)
-            {
-                Vector2 a = points[i], b = points[(i + 1) % points.Count];
-                int result = IsPointInLine(point.x, point.y, a.x, a.y, b.x, b.y);
-                if (result == 2)
-                {
-                    return false;
-                }
-                if (result == 0)
-                {
-                    crossings++;
-                }
-            }
-            return crossings % 2 == 0;
+            return ShareMethods.isInPolygonOuterByVecs(points, point);
         }
 
         /// <summary>
