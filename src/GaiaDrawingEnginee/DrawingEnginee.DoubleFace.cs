@@ -73,7 +73,7 @@ namespace GaiaDrawingEnginee
             attachment.LWinBSpecification = specificationB.Copy();
             attachment.AttachedWallFaceGUID = wall.GUID;
             attachment.LWinBWallGUID = wallB.GUID;
-            attachment.OffsetOfFaceWallLineStartingPoint = (int)Math.Round(wall.GetWallRealDistance() - specification.Length / 2f);
+            attachment.OffsetOfFaceWallLineStartingPoint = (int)Math.Round(FirstLegMiddle(wall, specification.Length));
             string error = Check(wall, attachment.OffsetOfFaceWallLineStartingPoint, specification.Length, null)
                 ?? Check(wallB, specificationB.Length / 2f, specificationB.Length, null);
             return error != null ? Fail(result, "当前墙壁长度不能添加飘窗") : Place(attachment, result, wall, wallB);
@@ -95,7 +95,7 @@ namespace GaiaDrawingEnginee
             attachment.HeightFromGround = heightFromGround;
             attachment.mirrorX = mirrorX;
             attachment.mirrorZ = mirrorZ;
-            attachment.displaySpecification = displaySpecification == null ? null : displaySpecification.Copy();
+            attachment.displaySpecification = displaySpecification?.Copy();
             attachment.isSetted = true;
             return Changed(attachment, result);
         }
@@ -113,10 +113,10 @@ namespace GaiaDrawingEnginee
             Record();
             attachment.Specification = specification.Copy();
             attachment.LWinBSpecification = specificationB.Copy();
-            attachment.OffsetOfFaceWallLineStartingPoint = (int)Math.Round(attachment.faceWall.GetWallRealDistance() - specification.Length / 2f);
+            attachment.OffsetOfFaceWallLineStartingPoint = (int)Math.Round(FirstLegMiddle(attachment.faceWall, specification.Length));
             attachment.HeightFromGround = heightFromGround;
-            attachment.displaySpecification = displaySpecification == null ? null : displaySpecification.Copy();
-            attachment.LWinBDisplaySpecification = displaySpecificationB == null ? null : displaySpecificationB.Copy();
+            attachment.displaySpecification = displaySpecification?.Copy();
+            attachment.LWinBDisplaySpecification = displaySpecificationB?.Copy();
             attachment.isSetted = true;
             return Changed(attachment, result);
         }
@@ -142,7 +142,7 @@ namespace GaiaDrawingEnginee
             }
             Record();
             attachment.Specification = specification.Copy();
-            attachment.displaySpecification = displaySpecification == null ? null : displaySpecification.Copy();
+            attachment.displaySpecification = displaySpecification?.Copy();
             attachment.OffsetOfFaceWallLineStartingPoint = face;
             attachment.OffsetOfBackWallLineStartingPoint = back;
             return Changed(attachment, result);
@@ -160,7 +160,7 @@ namespace GaiaDrawingEnginee
                 return Fail(result, error);
             }
             Record();
-            var copy = displaySpecification == null ? null : displaySpecification.Copy();
+            var copy = displaySpecification?.Copy();
             if (isLegB)
             {
                 attachment.LWinBSpecification = specification.Copy();
@@ -170,7 +170,7 @@ namespace GaiaDrawingEnginee
             {
                 attachment.Specification = specification.Copy();
                 attachment.displaySpecification = copy;
-                attachment.OffsetOfFaceWallLineStartingPoint = (int)Math.Round(attachment.faceWall.GetWallRealDistance() - specification.Length / 2f);
+                attachment.OffsetOfFaceWallLineStartingPoint = (int)Math.Round(FirstLegMiddle(attachment.faceWall, specification.Length));
             }
             return Changed(attachment, result);
         }
@@ -251,8 +251,7 @@ namespace GaiaDrawingEnginee
                 return Fail(result, "已经有房间,不能删除");
             }
             Record();
-            result.AffactedWalls = Walls(attachment);
-            result.refreshRoomGUIDs = result.AffactedWalls.Select(w => w.Room.GUID).Distinct().ToList();
+            Affected(attachment, result);
             House.DoubleFaceAttachments.Remove(attachment);
             return Done(result);
         }
@@ -315,11 +314,17 @@ namespace GaiaDrawingEnginee
             {
                 return "门窗超出了墙体的范围";
             }
-            if (Spans(wall).Any(s => s.Owner != self && s.From < to - PlanMath.Tolerance && from < s.To - PlanMath.Tolerance))
+            if (Overlaps(wall, from, to, self))
             {
                 return "与墙上已有的门窗重叠";
             }
             return null;
+        }
+
+        /// <summary>True when the stretch from..to along a wall overlaps, by more than the tolerance, an opening on it other than self.</summary>
+        bool Overlaps(GaiaWall wall, float from, float to, DoubleFaceAttachment self)
+        {
+            return Spans(wall).Any(s => s.Owner != self && s.From < to - PlanMath.Tolerance && from < s.To - PlanMath.Tolerance);
         }
 
         string Moving(DoubleFaceAttachment attachment, int length, int face, int back)
@@ -338,8 +343,14 @@ namespace GaiaDrawingEnginee
                 return "门窗不存在";
             }
             GaiaWall wall = attachment.faceWall;
-            return Check(wall, wall.GetWallRealDistance() - length / 2f, length, attachment)
+            return Check(wall, FirstLegMiddle(wall, length), length, attachment)
                 ?? Check(House.GetWall(attachment.LWinBWallGUID), lengthB / 2f, lengthB, attachment);
+        }
+
+        /// <summary>Where the middle of an L window's first leg of this length sits: the leg ends at the wall's end, the corner.</summary>
+        static float FirstLegMiddle(GaiaWall wall, int length)
+        {
+            return wall.GetWallRealDistance() - length / 2f;
         }
 
         List<GaiaWall> Walls(DoubleFaceAttachment attachment)
@@ -387,9 +398,15 @@ namespace GaiaDrawingEnginee
         ManagerDoubleFaceAttachment Changed(DoubleFaceAttachment attachment, ManagerDoubleFaceAttachment result)
         {
             Uncover(attachment, result.deleteWallMarkGUIDs);
+            Affected(attachment, result);
+            return Done(result);
+        }
+
+        /// <summary>Reports the walls an opening lies on as affected, and their rooms as to be drawn again.</summary>
+        void Affected(DoubleFaceAttachment attachment, ManagerDoubleFaceAttachment result)
+        {
             result.AffactedWalls = Walls(attachment);
             result.refreshRoomGUIDs = result.AffactedWalls.Select(w => w.Room.GUID).Distinct().ToList();
-            return Done(result);
         }
 
         /// <summary>Gives a wall a new GUID, keeping everything placed on it; returns the old GUID.</summary>

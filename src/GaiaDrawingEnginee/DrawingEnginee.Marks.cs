@@ -246,7 +246,7 @@ namespace GaiaDrawingEnginee
             {
                 return "超出了墙体的范围";
             }
-            return Spans(wall).Any(s => s.From < along + half - PlanMath.Tolerance && along - half < s.To - PlanMath.Tolerance) ? "与墙上的门窗重叠" : null;
+            return Overlaps(wall, along - half, along + half, null) ? "与墙上的门窗重叠" : null;
         }
     }
 }

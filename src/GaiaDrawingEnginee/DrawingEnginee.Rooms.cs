@@ -32,7 +32,7 @@ namespace GaiaDrawingEnginee
                 Type = AttachmentType.Door,
                 IsEntrance = true,
                 Specification = specification.Copy(),
-                displaySpecification = displaySpecification == null ? null : displaySpecification.Copy(),
+                displaySpecification = displaySpecification?.Copy(),
                 mirrorX = mirrorX,
                 mirrorZ = mirrorZ,
                 HeightFromGround = 0,
@@ -380,7 +380,7 @@ namespace GaiaDrawingEnginee
                 foreach (var piece in pieces.Where(w => PlanMath.DistanceToSegment((w.Start + w.End) / 2, start, end) > PlanMath.Tolerance))
                 {
                     piece.widthRelationWallColumnGUID = column.GUID;
-                    if (Math.Abs(PlanMath.Cross(piece.Direction, (end - start).normalized)) < 0.01f)
+                    if (PlanMath.Parallel(piece.Direction, (end - start).normalized))
                     {
                         column.Wall = piece;
                     }
@@ -430,7 +430,6 @@ namespace GaiaDrawingEnginee
             room.Points.Add(GaiaPoint.At(b));
             room.Walls.Add(new GaiaWall { StartingPoint = room.Points[0], EndingPoint = room.Points[1] });
             House.Rooms.Add(room);
-            House.Link();
             Result.CurrentRoom = room;
             return room;
         }
@@ -583,7 +582,6 @@ namespace GaiaDrawingEnginee
             }
             room.Walls.RemoveRange(i, run.Count);
             room.Walls.InsertRange(i, pieces);
-            House.Link();
             Func<Vector2, GaiaWall> nearest = p => pieces.OrderBy(w => PlanMath.DistanceToSegment(p, w.Start, w.End)).First();
             foreach (var mark in House.WallMarks.Where(m => run.Contains(m.Wall)))
             {

@@ -33,7 +33,7 @@ namespace GaiaDrawingEnginee.Serialization
             if (!mObjectPropertyInfos.TryGetValue(type, out propertyInfos))
             {
                 propertyInfos = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                    .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && !p.IsDefined(typeof(XmlIgnoreAttribute), true)).ToList();
+                    .Where(p => p.CanRead && p.GetSetMethod() != null && !p.IsDefined(typeof(XmlIgnoreAttribute), true)).ToList();
                 mObjectPropertyInfos[type] = propertyInfos;
             }
             return propertyInfos;
