@@ -133,7 +133,7 @@ namespace UnityEngine
                 if (!all) return;
             }
             if (!children) return;
-            foreach (Transform child in m_Transform.m_Children.ToArray())
+            foreach (Transform child in m_Transform.m_Children)
             {
                 child.m_GameObject.CollectInto(found, type, true, includeInactive, all, false);
                 if (!all && found.Count > 0) return;

@@ -68,11 +68,6 @@ namespace UnityEngine
                 Component dst = pair.Value as Component;
                 if (dst != null) CopyFields(pair.Key, dst, map, copies);
             }
-            foreach (var pair in map)
-            {
-                Transform dt = pair.Value as Transform;
-                if (dt != null) dt.CopyState((Transform)pair.Key);
-            }
             clone.m_IsAsset = false;
             if (parent != null) clone.transform.SetParent(parent, false);
             if (position.HasValue) { clone.transform.position = position.Value; clone.transform.rotation = rotation.Value; }
@@ -94,6 +89,7 @@ namespace UnityEngine
                 {
                     if (c.GetType() != typeof(Transform)) go.ReplaceTransform(c.GetType());
                     dst = go.transform;
+                    go.transform.CopyState((Transform)c);
                 }
                 else dst = go.CreateComponent(c.GetType());
                 map[c] = dst;

@@ -85,7 +85,7 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_DestroyQueue.Clear();
             s_PendingLoad = null;
-            Time.s_Time = Time.s_UnscaledTime = Time.s_DeltaTime = 0f;
+            Time.s_Time = Time.s_DeltaTime = 0f;
             Time.s_FrameCount = 0;
             s_FixedTime = 0f;
             activeScene = "";
@@ -116,7 +116,6 @@ namespace UnityEngine
         {
             Time.s_FrameCount++;
             Time.s_DeltaTime = frameStep;
-            Time.s_UnscaledTime += frameStep;
             Time.s_Time += Time.s_DeltaTime;
 
             List<MonoBehaviour> scripts = Behaviours(true);

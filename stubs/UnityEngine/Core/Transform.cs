@@ -103,8 +103,14 @@ namespace UnityEngine
             for (Transform t = p; t != null; t = t.m_Parent)
                 if (t == this) return;
             bool wasActive = gameObject.activeInHierarchy;
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
+            Vector3 pos = Vector3.zero, scale = Vector3.zero;
+            Quaternion rot = Quaternion.identity;
+            if (worldPositionStays)
+            {
+                pos = position;
+                scale = lossyScale;
+                rot = rotation;
+            }
             if (m_Parent != null) m_Parent.m_Children.Remove(this);
             m_Parent = null;
             if (p != null) AttachTo(p);

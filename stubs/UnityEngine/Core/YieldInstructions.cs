@@ -12,13 +12,13 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static float s_Time, s_UnscaledTime, s_DeltaTime, s_LevelLoadTime; // s_LevelLoadTime: set by the scene manager
+        internal static float s_Time, s_DeltaTime;
         internal static int s_FrameCount;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
         // The engine's clock is simulated: each frame advances it by 1/30 s, however long the frame took.
-        public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
+        public static float realtimeSinceStartup { get { return s_Time; } }
     }
 
     public class YieldInstruction { }

@@ -108,11 +108,7 @@ namespace UnityEngine.Networking
             var req = (HttpWebRequest)WebRequest.Create(url);
             req.Method = method;
             if (timeout > 0) req.Timeout = req.ReadWriteTimeout = timeout * 1000;
-            foreach (var h in m_Headers)
-            {
-                if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase)) req.ContentType = h.Value;
-                else req.Headers[h.Key] = h.Value;
-            }
+            ApplyRequestHeaders(req, m_Headers);
             byte[] body = uploadHandler != null ? uploadHandler.data : null;
             if (body != null && req.ContentType == null) req.ContentType = uploadHandler.contentType;
             HttpWebResponse resp;
@@ -140,10 +136,27 @@ namespace UnityEngine.Networking
             {
                 responseCode = (long)resp.StatusCode;
                 if (responseCode >= 400) error = "HTTP/1.1 " + responseCode + " " + resp.StatusDescription;
-                var buffer = new MemoryStream();
-                using (Stream s = resp.GetResponseStream()) s.CopyTo(buffer);
-                if (downloadHandler != null) downloadHandler.m_Data = buffer.ToArray();
+                byte[] received = ReadResponseBody(resp);
+                if (downloadHandler != null) downloadHandler.m_Data = received;
             }
+        }
+
+        // Sets the headers on the request, Content-Type through its own property. Used by WWW too.
+        internal static void ApplyRequestHeaders(HttpWebRequest request, Dictionary<string, string> headers)
+        {
+            foreach (var h in headers)
+            {
+                if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase)) request.ContentType = h.Value;
+                else request.Headers[h.Key] = h.Value;
+            }
+        }
+
+        // The whole body of the response. Used by WWW too.
+        internal static byte[] ReadResponseBody(HttpWebResponse response)
+        {
+            var buffer = new MemoryStream();
+            using (Stream s = response.GetResponseStream()) s.CopyTo(buffer);
+            return buffer.ToArray();
         }
 
         public void Dispose() { }
@@ -166,16 +179,22 @@ namespace UnityEngine.Networking
             string b = Encoding.UTF8.GetString(boundary);
             foreach (IMultipartFormSection s in multipartFormSections)
             {
-                var head = new StringBuilder("\r\n--").Append(b).Append("\r\nContent-Disposition: form-data; name=\"").Append(s.sectionName).Append('"');
-                if (s.fileName != null) head.Append("; filename=\"").Append(s.fileName).Append('"');
-                head.Append("\r\n");
-                if (s.contentType != null) head.Append("Content-Type: ").Append(s.contentType).Append("\r\n");
-                head.Append("\r\n");
-                byte[] h = Encoding.UTF8.GetBytes(head.ToString());
+                byte[] h = Encoding.UTF8.GetBytes("\r\n" + SectionHeader(b, s.sectionName, s.fileName, s.contentType));
                 ms.Write(h, 0, h.Length);
                 if (s.sectionData != null) ms.Write(s.sectionData, 0, s.sectionData.Length);
             }
             return ms.ToArray();
+        }
+
+        // The head of a multipart form section: "--boundary", its Content-Disposition line, its Content-Type
+        // line (when it has a type) and a blank line. Used by WWWForm too.
+        internal static string SectionHeader(string boundary, string name, string fileName, string contentType)
+        {
+            var head = new StringBuilder("--").Append(boundary).Append("\r\nContent-Disposition: form-data; name=\"").Append(name).Append('"');
+            if (fileName != null) head.Append("; filename=\"").Append(fileName).Append('"');
+            head.Append("\r\n");
+            if (contentType != null) head.Append("Content-Type: ").Append(contentType).Append("\r\n");
+            return head.Append("\r\n").ToString();
         }
     }
 }

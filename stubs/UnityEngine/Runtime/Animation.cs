@@ -1,5 +1,5 @@
-// Part of the stand-in for the Unity engine: Animation and Animator keep their states and parameters;
-// no clip is played (the clips were scene art, which is absent).
+// Part of the stand-in for the Unity engine: Animation keeps its states; Animator keeps no parameters, as
+// nothing reads them back; no clip is played (the clips were scene art, which is absent).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,7 +28,6 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void SetBool(string name, bool value) { }
     }
 }

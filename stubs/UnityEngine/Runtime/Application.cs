@@ -47,11 +47,10 @@ namespace UnityEngine
             registeredThreaded?.Invoke(condition, stackTrace, type);
         }
 
-        // Quit only asks: the player loop ends the frame, sends OnApplicationQuit, and quits if no script
-        // called CancelQuit meanwhile (quitRequested is still true).
-        public static bool quitRequested { get; private set; }
-        public static void Quit() { quitRequested = true; }
-        public static void CancelQuit() { quitRequested = false; }
+        // Quit and CancelQuit do nothing: the player runs until its host ends it (PlayerLoop.Quit, which
+        // sends OnApplicationQuit).
+        public static void Quit() { }
+        public static void CancelQuit() { }
 
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
     }
@@ -117,8 +116,7 @@ namespace UnityEngine
     {
         public static int antiAliasing, masterTextureLimit;
         public static string[] names = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
-        static int level = 3;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
     }
 
     public static class RenderSettings

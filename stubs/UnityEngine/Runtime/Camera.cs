@@ -28,14 +28,22 @@ namespace UnityEngine
         {
             get
             {
-                float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height;
+                float w, h;
+                TargetSize(out w, out h);
                 return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
             }
             set
             {
-                float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height;
+                float w, h;
+                TargetSize(out w, out h);
                 rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
             }
+        }
+        // The size in pixels of what the camera renders to: its target texture, else the screen.
+        void TargetSize(out float w, out float h)
+        {
+            w = targetTexture != null ? targetTexture.width : Screen.width;
+            h = targetTexture != null ? targetTexture.height : Screen.height;
         }
         public float aspect { get { Rect r = pixelRect; return r.height == 0f ? 1f : r.width / r.height; } }
 
@@ -50,7 +58,7 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            Vector3 v = transform.InverseTransformDirection(position - transform.position);
             Vector2 half = HalfSize(v.z);
             Rect r = pixelRect;
             return new Vector3(r.x + (v.x / half.x + 1f) * 0.5f * r.width, r.y + (v.y / half.y + 1f) * 0.5f * r.height, v.z);
@@ -61,7 +69,7 @@ namespace UnityEngine
             Rect r = pixelRect;
             Vector2 half = HalfSize(position.z);
             var v = new Vector3(((position.x - r.x) / r.width * 2f - 1f) * half.x, ((position.y - r.y) / r.height * 2f - 1f) * half.y, position.z);
-            return transform.position + transform.rotation * v;
+            return transform.position + transform.TransformDirection(v);
         }
 
         public Ray ScreenPointToRay(Vector3 position)

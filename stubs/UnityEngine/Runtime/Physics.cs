@@ -134,7 +134,7 @@ namespace UnityEngine
             var hits = new List<RaycastHit>();
             foreach (GameObject go in PlayerLoop.SceneObjects())
                 if (go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0)
-                    foreach (Component c in go.m_Components.ToArray())
+                    foreach (Component c in go.m_Components)
                     {
                         Collider col = c as Collider;
                         RaycastHit h;

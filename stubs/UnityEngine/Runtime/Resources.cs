@@ -13,15 +13,15 @@ namespace UnityEngine
         readonly byte[] data;
         public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
-        public string text
-        {
-            get
-            {
-                int start = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
-                return System.Text.Encoding.UTF8.GetString(data, start, data.Length - start);
-            }
-        }
+        public string text { get { return TextOf(data); } }
         public byte[] bytes { get { return data; } }
+
+        // The bytes read as UTF-8, a leading byte order mark skipped. Used by WWW.text too.
+        internal static string TextOf(byte[] data)
+        {
+            int start = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+            return System.Text.Encoding.UTF8.GetString(data, start, data.Length - start);
+        }
     }
 
     public static class Resources

@@ -21,18 +21,9 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone { get { return done; } }
         public override bool keepWaiting { get { return !done; } }
-        public float progress { get { return done ? 1f : 0f; } }
         public string error { get { return err; } }
         public byte[] bytes { get { return data; } }
-        public Dictionary<string, string> responseHeaders { get; private set; }
-        public string text
-        {
-            get
-            {
-                int start = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(data, start, data.Length - start);
-            }
-        }
+        public string text { get { return TextAsset.TextOf(data); } }
         // A download that is no image gives the engine's small placeholder texture.
         public Texture2D texture
         {
@@ -53,7 +44,6 @@ namespace UnityEngine
         WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            responseHeaders = new Dictionary<string, string>();
             ThreadPool.QueueUserWorkItem(_ => Fetch(postData, headers));
         }
 
@@ -65,12 +55,7 @@ namespace UnityEngine
                 if (uri.IsFile) { data = File.ReadAllBytes(uri.LocalPath); return; }
                 request = (HttpWebRequest)WebRequest.Create(uri);
                 request.Method = postData == null ? "GET" : "POST";
-                if (headers != null)
-                    foreach (var h in headers)
-                    {
-                        if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) request.ContentType = h.Value;
-                        else request.Headers[h.Key] = h.Value;
-                    }
+                if (headers != null) Networking.UnityWebRequest.ApplyRequestHeaders(request, headers);
                 if (postData != null)
                     using (var s = request.GetRequestStream()) s.Write(postData, 0, postData.Length);
                 HttpWebResponse response;
@@ -80,14 +65,7 @@ namespace UnityEngine
                     response = (HttpWebResponse)e.Response;
                     err = (int)response.StatusCode + " " + response.StatusDescription;
                 }
-                using (response)
-                using (var ms = new MemoryStream())
-                {
-                    foreach (string key in response.Headers.AllKeys) responseHeaders[key.ToUpperInvariant()] = response.Headers[key];
-                    responseHeaders["STATUS"] = "HTTP/" + response.ProtocolVersion + " " + (int)response.StatusCode + " " + response.StatusDescription;
-                    response.GetResponseStream().CopyTo(ms);
-                    data = ms.ToArray();
-                }
+                using (response) data = Networking.UnityWebRequest.ReadResponseBody(response);
             }
             catch (Exception e)
             {
@@ -143,8 +121,7 @@ namespace UnityEngine
                         Write(ms, pair);
                         continue;
                     }
-                    Write(ms, "--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + names[i] + "\""
-                        + (fileNames[i] != null ? "; filename=\"" + fileNames[i] + "\"" : "") + "\r\nContent-Type: " + types[i] + "\r\n\r\n");
+                    Write(ms, Networking.UnityWebRequest.SectionHeader(boundary, names[i], fileNames[i], types[i]));
                     ms.Write(values[i], 0, values[i].Length);
                     Write(ms, "\r\n");
                 }

@@ -53,7 +53,6 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject root in PlayerLoop.RootObjects())
                 if (!Object.IsDontDestroyOnLoad(root)) Object.DestroyImmediate(root);
             PlayerLoop.activeScene = s_Scenes[index].Key;
-            Time.s_LevelLoadTime = Time.s_Time;
             if (s_Scenes[index].Value != null) s_Scenes[index].Value();
             foreach (GameObject root in PlayerLoop.RootObjects())
                 if (!root.m_Destroyed) root.BroadcastMessage("OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver);

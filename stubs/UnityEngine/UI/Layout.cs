@@ -176,9 +176,8 @@ namespace UnityEngine.UI
 
         public static float GetPreferredSize(RectTransform rect, int axis)
         {
-            float size = GetMinSize(rect, axis);
             LayoutGroup group = rect.GetComponent<LayoutGroup>();
-            if (group != null) size = Mathf.Max(size, group.PreferredSize(axis));
+            float size = group != null ? Mathf.Max(group.MinSize(axis), group.PreferredSize(axis)) : 0f;
             foreach (Graphic g in rect.GetComponents<Graphic>()) size = Mathf.Max(size, g.PreferredSize(axis));
             return size;
         }
