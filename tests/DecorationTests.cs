@@ -14,49 +14,18 @@ public class DecorationTests : IDisposable
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Close", "CUserInterface fnCompleteDrawCeilingPartition");
     }
 
-    const string Save = "CUserInterface fnModifySaveDataBase {\"DisplayType\":0,\"IsShowSaveSucMsg\":1}";
-
-    static RoomDto Room()
-    {
-        return ShareMethods.currentProgramData.RoomList.First(r => r != null && r.DeleteStatus == 0);
-    }
-
-    static void RoomIn3D()
-    {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateOneRoomByType 1", "CUserInterface fnGo3D");
-    }
-
-    // A finger on the 3D view at a point of the house: the pointer goes there and CHouse3D's recognizer hands on the gesture.
-    static List<string> Touch(string handler, Vector3 world, ContinuousGesturePhase phase = ContinuousGesturePhase.None)
-    {
-        Vector2 at = GlobalObject.camera3D.WorldToScreenPoint(world);
-        Input.mousePosition = at;
-        object gesture = phase == ContinuousGesturePhase.None ? new TapGesture { Position = at } : (object)new DragGesture { Position = at, Phase = phase };
-        var output = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            GameObject.Find("CHouse3D").SendMessage(handler, gesture);
-            PlayerLoop.RunUntilIdle(600);
-        }
-        finally { Console.SetOut(old); }
-        return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
-    }
-
     static List<string> Drag(Vector3 from, Vector3 to)
     {
-        var output = Touch("OnDrag", from, ContinuousGesturePhase.Started);
-        output.AddRange(Touch("OnDrag", to, ContinuousGesturePhase.Updated));
-        output.AddRange(Touch("OnDrag", to, ContinuousGesturePhase.Ended));
+        var output = Shell.Touch("OnDrag", from, ContinuousGesturePhase.Started);
+        output.AddRange(Shell.Touch("OnDrag", to, ContinuousGesturePhase.Updated));
+        output.AddRange(Shell.Touch("OnDrag", to, ContinuousGesturePhase.Ended));
         return output;
     }
 
     // A point of the room's floor plan (0..1 across its bounds) at ceiling height, in the 3D view's units.
     static Vector3 InRoom(float u, float v)
     {
-        var points = Room().PointGUIDList.Select(ShareMethods.GetPointDataByGUID).ToList();
+        var points = Shell.LiveRoom().PointGUIDList.Select(ShareMethods.GetPointDataByGUID).ToList();
         double x0 = points.Min(p => p.x), x1 = points.Max(p => p.x), y0 = points.Min(p => p.y), y1 = points.Max(p => p.y);
         return new Vector3((float)(x0 + (x1 - x0) * u) / ShareMethods.exceptNum, 2.8f, (float)(y0 + (y1 - y0) * v) / ShareMethods.exceptNum);
     }
@@ -64,92 +33,92 @@ public class DecorationTests : IDisposable
     [Fact]
     public void CeilingPartitionDrawnIsKept()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
         var output = Drag(InRoom(0.25f, 0.25f), InRoom(0.75f, 0.5f));
         Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
         Assert.NotNull(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
-        CeilingPartitionDto drawn = Assert.Single(Room().CeilingPartitionList);
+        CeilingPartitionDto drawn = Assert.Single(Shell.LiveRoom().CeilingPartitionList);
         Assert.Equal(InRoom(0.75f, 0.5f).x, (float)drawn.CeilingPartitionPointList[2].x, 2);
         Assert.Equal("1", Shell.Answer(Shell.Send("CUserInterface fnExitCeilingDrawRequest"), "_UserExitCeilingDrawFeedbackInformation"));
         Shell.Send("CUserInterface fnCompleteDrawCeilingPartition");
-        Assert.Single(Room().CeilingPartitionList);
-        Assert.Contains(drawn.GUID, Shell.Answer(Shell.Send(Save), "_UserHouseSaveToDataBase"));
+        Assert.Single(Shell.LiveRoom().CeilingPartitionList);
+        Assert.Contains(drawn.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
     }
 
     [Fact]
     public void LightAddedIsInTheSceneAndThePlan()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         var output = Shell.Send("CUserInterface fnOpenOrCloseAddLight Open",
             "CUserInterface fnAddLight {\"LightType\":\"101\",\"pos\":\"400_300\",\"brightness\":80,\"color\":\"255_200_100\"}");
         Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
-        LightDto light = Room().addLightList.Last();
+        LightDto light = Shell.LiveRoom().addLightList.Last();
         Assert.Equal("101", light.lightType);
         Assert.Equal("255_200_100", light.color);
         Assert.NotNull(GlobalObject.lightsParent.transform.Find(light.GUID));
-        Assert.Contains(light.GUID, Shell.Answer(Shell.Send(Save), "_UserHouseSaveToDataBase"));
+        Assert.Contains(light.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
     }
 
     [Fact]
     public void LightTappedTwiceIsAnsweredAndItsChangesKept()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
-        LightDto light = Assert.Single(Room().addLightList);
+        LightDto light = Assert.Single(Shell.LiveRoom().addLightList);
         Transform model = GlobalObject.lightsParent.transform.Find(light.GUID).GetChild(0);
-        Assert.Contains(light.GUID, Shell.Answer(Touch("OnDoubleTap", model.position), "_UserClickLight"));
+        Assert.Contains(light.GUID, Shell.Answer(Shell.Touch("OnDoubleTap", model.position), "_UserClickLight"));
         Shell.Send("CUserInterface fnChangeLight {\"ChangeType\":\"Save\",\"size\":\"600_400\",\"marginFloor\":2000,\"brightness\":30,\"color\":\"1_2_3\"}");
         Assert.Equal(new object[] { "600_400", 2000.0, 30, "1_2_3" }, new object[] { light.size, light.marginFloor, light.brightness, light.color });
         Assert.Equal(0.6f, model.localScale.x, 3);
         Shell.Send("CUserInterface fnWeiTiaoLight {\"GUID\":\"" + light.GUID + "\",\"type\":2,\"num\":15,\"zhouXiang\":\"y\",\"action\":\"add\"}");
         Assert.Equal(15.0, light.angle);
         Shell.Send("CUserInterface fnChangeLight {\"ChangeType\":\"Copy\"}");
-        Assert.Equal(2, Room().addLightList.Count(l => l.size == "600_400" && l.angle == 15.0));
+        Assert.Equal(2, Shell.LiveRoom().addLightList.Count(l => l.size == "600_400" && l.angle == 15.0));
         Shell.Send("CUserInterface fnChangeLight {\"ChangeType\":\"Delete\"}");
-        Assert.DoesNotContain(light, Room().addLightList);
+        Assert.DoesNotContain(light, Shell.LiveRoom().addLightList);
         Assert.Null(GlobalObject.lightsParent.transform.Find(light.GUID));
     }
 
     [Fact]
     public void LightsQuitGoBackAndResetRebuildsTheDefaults()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
-        var defaults = Room().addLightList.Select(l => l.GUID).ToList();
+        var defaults = Shell.LiveRoom().addLightList.Select(l => l.GUID).ToList();
         Shell.Send("CUserInterface fnAddLight {\"LightType\":\"103\",\"pos\":\"400_300\",\"brightness\":80,\"color\":\"1_1_1\"}");
-        Assert.Equal(defaults.Count + 1, Room().addLightList.Count);
+        Assert.Equal(defaults.Count + 1, Shell.LiveRoom().addLightList.Count);
         Shell.Send("CUserInterface fnQuitAddLight");
-        Assert.Equal(defaults, Room().addLightList.Select(l => l.GUID));
+        Assert.Equal(defaults, Shell.LiveRoom().addLightList.Select(l => l.GUID));
         Assert.Equal(0, GlobalObject.lightsParent.transform.childCount);
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Open", "CUserInterface fnResetAddLight");
-        Assert.Equal(defaults.Count, Room().addLightList.Count);
-        Assert.Empty(Room().addLightList.Select(l => l.GUID).Intersect(defaults));
+        Assert.Equal(defaults.Count, Shell.LiveRoom().addLightList.Count);
+        Assert.Empty(Shell.LiveRoom().addLightList.Select(l => l.GUID).Intersect(defaults));
     }
 
     [Fact]
     public void SunTappedTwiceIsAnsweredAndItsChangesKept()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
-        var output = Touch("OnDoubleTap", GlobalObject.taiYang.transform.GetChild(0).position);
+        var output = Shell.Touch("OnDoubleTap", GlobalObject.taiYang.transform.GetChild(0).position);
         Assert.NotNull(Shell.Answer(output, "_UserClickSun"));
         Shell.Send("CUserInterface fnChangeSun {\"isOpen\":false,\"status\":2,\"waiJing\":3,\"marginFloor\":1500}");
-        Assert.Equal(new object[] { false, 2, 3, 1500.0 }, new object[] { Room().sunDto.isOpen, Room().sunDto.status, Room().sunDto.waiJing, Room().sunDto.marginFloor });
+        Assert.Equal(new object[] { false, 2, 3, 1500.0 }, new object[] { Shell.LiveRoom().sunDto.isOpen, Shell.LiveRoom().sunDto.status, Shell.LiveRoom().sunDto.waiJing, Shell.LiveRoom().sunDto.marginFloor });
         Assert.Equal(1500f / ShareMethods.exceptNum / ShareMethods.furnitureScale, GlobalObject.taiYang.transform.localPosition.y, 3);
     }
 
     [Fact]
     public void CeilingPartitionOutsideTheRoomOrWithoutSizeIsNotKept()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
         var output = Drag(InRoom(-0.5f, 0.5f), InRoom(0.5f, 0.5f));
         Assert.Null(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
         Shell.Send("CUserInterface fnBeginOrEndDrawCeilingPartition true");
         output = Drag(InRoom(0.5f, 0.5f), InRoom(0.5f, 0.5f));
         Assert.NotNull(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
-        Assert.Empty(Room().CeilingPartitionList);
+        Assert.Empty(Shell.LiveRoom().CeilingPartitionList);
         Assert.Equal(0, GlobalObject.CeilingPartitionParent.transform.childCount);
         Assert.Equal("0", Shell.Answer(Shell.Send("CUserInterface fnExitCeilingDrawRequest"), "_UserExitCeilingDrawFeedbackInformation"));
     }
@@ -157,31 +126,31 @@ public class DecorationTests : IDisposable
     [Fact]
     public void CeilingPartitionTappedTwiceIsMovedAndDeleted()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
         Drag(InRoom(0.25f, 0.25f), InRoom(0.5f, 0.5f));
-        CeilingPartitionDto drawn = Assert.Single(Room().CeilingPartitionList);
+        CeilingPartitionDto drawn = Assert.Single(Shell.LiveRoom().CeilingPartitionList);
         double[] ys = drawn.CeilingPartitionPointList.Select(p => p.y).ToArray();
-        var output = Touch("OnDoubleTap", InRoom(0.4f, 0.4f));
+        var output = Shell.Touch("OnDoubleTap", InRoom(0.4f, 0.4f));
         Assert.Contains("floor", Shell.Answer(output, "_UserDoubleCeilingPartitionModify"));
         Shell.Send("CUserInterface fnFineTuningDrawCeilingPartition up");
         Assert.Equal(ys.Select(y => y + 0.01), drawn.CeilingPartitionPointList.Select(p => p.y), new Near());
         Shell.Send("CUserInterface fnDeleteDrawCeilingPartition");
-        Assert.Empty(Room().CeilingPartitionList);
+        Assert.Empty(Shell.LiveRoom().CeilingPartitionList);
         Assert.Null(GlobalObject.CeilingPartitionParent.transform.Find(drawn.GUID));
     }
 
     [Fact]
     public void CeilingPartitionsDrawnAreDroppedWhenTheDesignIsLeft()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
         Drag(InRoom(0.1f, 0.1f), InRoom(0.3f, 0.3f));
         Shell.Send("CUserInterface fnCompleteDrawCeilingPartition", "CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
         Drag(InRoom(0.6f, 0.6f), InRoom(0.9f, 0.9f));
-        Assert.Equal(2, Room().CeilingPartitionList.Count);
+        Assert.Equal(2, Shell.LiveRoom().CeilingPartitionList.Count);
         Shell.Send("CUserInterface fnExitCeilingPartitionDelete");
-        Assert.Equal(InRoom(0.3f, 0.3f).x, (float)Assert.Single(Room().CeilingPartitionList).CeilingPartitionPointList[2].x, 2);
+        Assert.Equal(InRoom(0.3f, 0.3f).x, (float)Assert.Single(Shell.LiveRoom().CeilingPartitionList).CeilingPartitionPointList[2].x, 2);
     }
 
     class Near : IEqualityComparer<double>
@@ -197,31 +166,29 @@ public class DecorationTests : IDisposable
         PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
             ID = 900001, CategoryID = 7392, Name = "waist line", ImageURL = "none.png", SmallImageURL = "none.png", CanUseIn3D = true,
             Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 900002, Length = 100, Width = 10, Height = 100 } } } }, false);
-        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>().bounds.center);
-        string xy = at.x + "_" + at.y;
-        return Shell.Send("CUserInterface fnDragProduce3DStart 900001", "CUserInterface fnMoveingProduce3D " + xy, "CUserInterface fnDragProduce3DEnd 900001_" + xy);
+        return Shell.Drop(900001, Shell.FaceA(wall));
     }
 
     static RoomWallDto FarWall()
     {
-        return Room().WallGUIDList.Select(ShareMethods.GetWallDataByGUID).OrderBy(w => ShareMethods.GetPointDataByGUID(w.BeginPointGUID).y + ShareMethods.GetPointDataByGUID(w.EndPointGUID).y).Last();
+        return Shell.LiveRoom().WallGUIDList.Select(ShareMethods.GetWallDataByGUID).OrderBy(w => ShareMethods.GetPointDataByGUID(w.BeginPointGUID).y + ShareMethods.GetPointDataByGUID(w.EndPointGUID).y).Last();
     }
 
     [Fact]
     public void WaistLineDroppedOnAWallIsKept()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         RoomWallDto wall = FarWall();
         Assert.DoesNotContain(DropWaistLine(wall), l => l.StartsWith("Exception"));
         YaoXianDto line = Assert.Single(wall.YaoXianList);
-        Assert.Equal(new object[] { Room().gUID, "a", 1000.0, "900001" }, new object[] { line.RoomGUID, line.WallMeshName, line.MarginFloor, line.YaoXianTex.ProductID });
-        Assert.Contains(line.GUID, Shell.Answer(Shell.Send(Save), "_UserHouseSaveToDataBase"));
+        Assert.Equal(new object[] { Shell.LiveRoom().gUID, "a", 1000.0, "900001" }, new object[] { line.RoomGUID, line.WallMeshName, line.MarginFloor, line.YaoXianTex.ProductID });
+        Assert.Contains(line.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
     }
 
     [Fact]
     public void ThirdWaistLineOnOneWallIsRefused()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         RoomWallDto wall = FarWall();
         DropWaistLine(wall);
         DropWaistLine(wall);
@@ -237,7 +204,7 @@ public class DecorationTests : IDisposable
     [Fact]
     public void FloorDroppedInTheRoomIsTakenAndLeftLoadingNowhere()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         string png = Path.Combine(Path.GetTempPath(), "decoration-floor.png");
         File.WriteAllBytes(png, new byte[] { 0 });
         PCDatabase.pcDatabase.insertCategoryProperties(new List<CategoryConfigResponseDataCategoryConfig> { new CategoryConfigResponseDataCategoryConfig { ID = 900100, Mark = "地板", CategoryIDText = "900100" } });
@@ -245,12 +212,11 @@ public class DecorationTests : IDisposable
             ID = 900101, CategoryID = 900100, Name = "floor", ImageURL = "none.png", SmallImageURL = "none.png", CanUseIn3D = true,
             Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 900102, Length = 600, Width = 600, Height = 10,
                 Textures = new List<ServiceResponseProductModelTextureData> { new ServiceResponseProductModelTextureData { ID = 900103, ImageU3DUrl = "file://" + png } } } } } }, false);
-        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(InRoom(0.5f, 0.5f) - new Vector3(0, 2.8f, 0));
-        string xy = at.x + "_" + at.y, key = Room().gUID + "_Floor";
-        Shell.Send("CUserInterface fnDragProduce3DStart 900101", "CUserInterface fnMoveingProduce3D " + xy, "CUserInterface fnDragProduce3DEnd 900101_" + xy);
+        string key = Shell.LiveRoom().gUID + "_Floor";
+        Shell.Drop(900101, InRoom(0.5f, 0.5f) - new Vector3(0, 2.8f, 0));
         var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
-        for (int i = 0; i < 300 && loads.waitingLoadDic.ContainsKey(key); i++) { System.Threading.Thread.Sleep(10); PlayerLoop.RunUntilIdle(1); }
-        Assert.Equal("900101", Room().floorTextureID);
+        Shell.WaitWhile(() => loads.waitingLoadDic.ContainsKey(key));
+        Assert.Equal("900101", Shell.LiveRoom().floorTextureID);
         Assert.False(loads.waitingLoadDic.ContainsKey(key) || loads._2DLoadingBoxDic.ContainsKey(key) || loads.loadingBoxs.ContainsKey(key));
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,8 +12,6 @@ using Xunit;
 /// </summary>
 public class FurnishingTests
 {
-    static readonly string Dir = Path.Combine(Path.GetTempPath(), "furnishing-tests");
-
     static RoomDto Room()
     {
         Shell.NewPlan();
@@ -38,24 +35,9 @@ public class FurnishingTests
     static Dictionary<int, List<Vector3>> Furnish(int type, params object[] items)
     {
         RoomDto room = Room();
-        string guid = Guid.NewGuid().ToString(), json = Path.Combine(Dir, guid + ".json");
-        var layout = new HouseLayoutSolutionDto();
-        layout.RoomList.Add(new RoomDto { gUID = guid, romeTypeCode = type.ToString() });
-        var data = new List<ServiceResponseProductData>();
-        for (int i = 0; i < items.Length; i += 3)
-        {
-            layout.RoomProductDtoList.Add(new RoomProductDto { gUID = Guid.NewGuid().ToString(), productID = items[i].ToString(), categoryID = (int)items[i + 1],
-                realSize = (string)items[i + 2], originalSize = (string)items[i + 2], coordinate = "0_0", RoomDtoGuid = guid, MakeupID = "0", ModelID = "0" });
-            data.Add(new ServiceResponseProductData { ID = (int)items[i], CategoryID = (int)items[i + 1], Name = "P" + items[i] });
-        }
-        Directory.CreateDirectory(Dir);
-        File.WriteAllText(json, LitJson.JsonMapper.ToJson(layout));
-        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(data, false);
-        PCDatabase.pcDatabase.insertAIRooms(new List<AIRoomsData> { new AIRoomsData { GUID = guid, RoomType = type, StyleID = 1,
-            ProductIDs = data.Select(d => d.ID.ToString()).ToList(), SolutionJsonUrl = "file://" + json } });
-        Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.flools.transform.position);
-        Assert.Equal("2", Shell.Answer(Shell.Send("CUserInterface fnAIRoomDragUpDate " + s.x.ToString(CultureInfo.InvariantCulture) + "_" + s.y.ToString(CultureInfo.InvariantCulture),
-            "CUserInterface fnAIRoomDragEnd " + guid), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        var products = Enumerable.Range(0, items.Length / 3).Select(i => ((int)items[3 * i], (int)items[3 * i + 1], (string)items[3 * i + 2], "P" + items[3 * i])).ToArray();
+        string guid = LayoutAndQuoteTests.AiRoom(type, null, products);
+        Assert.Equal("2", Shell.Answer(LayoutAndQuoteTests.Drop(guid, 0, 0), "_UserReturniOSAiRoomHaveDataIsContinue"));
         Assert.NotNull(Shell.Answer(Shell.Send("CUserInterface fnAiRoomIsContinue 1"), "_UserReturnAiRoomComplete"));
         return ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p.DeleteStatus == 0 && p.RoomDtoGuid == room.gUID).GroupBy(p => int.Parse(p.productID))
             .ToDictionary(g => g.Key, g => g.Select(p => new Vector3(float.Parse(p.coordinate.Split('_')[0], CultureInfo.InvariantCulture),

@@ -13,13 +13,6 @@ public class HouseTests
     const string Chair = "950001";
     static bool stored;
 
-    static RoomDto Room()
-    {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
-        return ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
-    }
-
     static void StoreChair()
     {
         if (stored) return;
@@ -45,7 +38,7 @@ public class HouseTests
     [Fact]
     public void Go3DBuildsTheWallsFloorAndCeilingFromThePlan()
     {
-        RoomDto room = Room();
+        RoomDto room = Shell.NewRoom();
         var output = Shell.Send("CUserInterface fnGo3D");
         Assert.Contains("> UnityToPC _ClickMapGoto3D", output);
         Assert.Equal("0", Shell.Answer(output, "_UserSetLoadingView"));
@@ -67,7 +60,7 @@ public class HouseTests
     [Fact]
     public void ReturnFrom3DGoesBackTo2DAndComingBackReusesTheWalls()
     {
-        Room();
+        Shell.NewRoom();
         Shell.Send("CUserInterface fnGo3D");
         var output = Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
         Assert.False(ShareMethods.is3D);
@@ -83,7 +76,7 @@ public class HouseTests
     [Fact]
     public void EnterHomeShowsTheHouseAndReturnLeavesIt()
     {
-        RoomDto room = Room();
+        RoomDto room = Shell.NewRoom();
         Shell.Send("CUserInterface fnChangeFrom2DTo3DEnterHome");
         Assert.Equal(AppMode.HomeMode, DrawRoomScript.drawRoomScript.AppCurrentMode);
         Assert.True(ShareMethods.is3D);
@@ -98,7 +91,7 @@ public class HouseTests
     {
         Shell.NewPlan();
         Assert.Equal("请先画房间", LitJson.JsonMapper.ToObject<PromptData>(Shell.Answer(Shell.Send("CUserInterface fnCanEnterDeco"), "_newAlertCommonToast")).message);
-        Room();
+        Shell.NewRoom();
         Assert.Null(Shell.Answer(Shell.Send("CUserInterface fnCanEnterDeco"), "_newAlertCommonToast"));
         string guid = ShareMethods.currentProgramData.gUID;
         Shell.Send("CUserInterface fnEnterDeco 42");
@@ -107,16 +100,17 @@ public class HouseTests
         Assert.Single(AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms);
     }
 
-    static List<string> Drop2D(float x, float y)
+    // The product (the chair unless said) dragged from the menu and let go over plan point (x, y) of the 2D view.
+    static List<string> Drop2D(float x, float y, string id = Chair)
     {
-        string at = Chair + "_" + At2D(x, y);
-        return Shell.Send("CUserInterface fnDragProduce2DStart " + Chair, "CUserInterface fnMoveingProduce2D " + at, "CUserInterface fnDragProduce2DEnd " + at);
+        string at = id + "_" + At2D(x, y);
+        return Shell.Send("CUserInterface fnDragProduce2DStart " + id, "CUserInterface fnMoveingProduce2D " + at, "CUserInterface fnDragProduce2DEnd " + at);
     }
 
     [Fact]
     public void ProductDroppedIn2DIsRefusedOutsideEveryRoomAndLandsInTheRoomAndUndoes()
     {
-        RoomDto room = Room();
+        RoomDto room = Shell.NewRoom();
         StoreChair();
         Assert.Equal("true", Shell.Answer(Drop2D(400, 400), "_UserDragProDontAddLocal"));
         Assert.Empty(Products(0));
@@ -137,17 +131,16 @@ public class HouseTests
     [Fact]
     public void ProductTopViewIn2DEndsItsLoading()
     {
-        Room();
+        Shell.NewRoom();
         string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "house-tests-top.png");
         System.IO.File.WriteAllBytes(png, new byte[] { 0 });
         Assert.True(PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData { ID = 950002, CategoryID = 1,
             Name = "Table", ImageURL = "table.png", Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 950102, Length = 1000,
             Width = 500, Height = 800, PlanformUrl = "file://" + png } } } }, false));
-        string at = "950002_" + At2D(100, 50);
-        Shell.Send("CUserInterface fnDragProduce2DStart 950002", "CUserInterface fnMoveingProduce2D " + at, "CUserInterface fnDragProduce2DEnd " + at);
+        Drop2D(100, 50, "950002");
         string guid = Products(0).Single().gUID;
         var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
-        for (int i = 0; i < 300 && loads._2DLoadingBoxDic.ContainsKey(guid); i++) { System.Threading.Thread.Sleep(10); PlayerLoop.RunUntilIdle(1); }
+        Shell.WaitWhile(() => loads._2DLoadingBoxDic.ContainsKey(guid));
         Assert.Equal("Furniture", ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.houseParent, guid).tag);
         Assert.False(loads._2DLoadingBoxDic.ContainsKey(guid) || loads.loadingBoxs.ContainsKey(guid));
     }
@@ -157,7 +150,7 @@ public class HouseTests
     [Fact]
     public void OpeningOnAWallCountsOnceAsLoadedIn3D()
     {
-        RoomDto room = Room();
+        RoomDto room = Shell.NewRoom();
         var model = new GameObject("opening");
         model.transform.position = new Vector3(0, -10000, 0);
         var part = new GameObject("part");
@@ -175,7 +168,7 @@ public class HouseTests
         ShareMethods.currentClickRoomGUID = room.gUID;
         Shell.Send("CUserInterface fnGo3D");
         var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
-        for (int i = 0; i < 300 && loads.waitingLoadDic.ContainsKey(hole.gUID + "_3D"); i++) { System.Threading.Thread.Sleep(10); PlayerLoop.RunUntilIdle(1); }
+        Shell.WaitWhile(() => loads.waitingLoadDic.ContainsKey(hole.gUID + "_3D"));
         Assert.False(loads.waitingLoadDic.ContainsKey(hole.gUID + "_3D"));
         PlayerLoop.RunUntilIdle(10);
         Assert.Equal(new[] { 1, 1 }, new[] { ShareMethods.my3DProductAmount, ShareMethods.my3DProductTheCurrentLoad });
@@ -186,13 +179,11 @@ public class HouseTests
     [Fact]
     public void ProductDroppedIn3DJoinsTheRoomAndStaysThrough3DUndo()
     {
-        RoomDto room = Room();
+        RoomDto room = Shell.NewRoom();
         StoreChair();
         Shell.Send("CUserInterface fnGo3D");
         ShareMethods.shareMethods.isWriteData = false;
-        Vector3 s = GlobalObject.camera3D.WorldToScreenPoint(new Vector3(1f, 0f, -1f));
-        var output = Shell.Send("CUserInterface fnDragProduce3DStart " + Chair, "CUserInterface fnMoveingProduce3D " + s.x + "_" + s.y,
-            "CUserInterface fnDragProduce3DEnd " + Chair + "_" + s.x + "_" + s.y);
+        var output = Shell.Drop(int.Parse(Chair), new Vector3(1f, 0f, -1f));
         Assert.Equal("false", Shell.Answer(output, "_UserDragProDontAddLocal"));
         RoomProductDto chair = Products(0).Single();
         Assert.Equal(new[] { 100f, -100f }, chair.coordinate.Split('_').Select(v => (float)Math.Round(float.Parse(v))));
@@ -208,7 +199,7 @@ public class HouseTests
     [Fact]
     public void AreaLabelsShowAndHideAndThereIsNoTracedPictureToShow()
     {
-        Room();
+        Shell.NewRoom();
         Shell.Send("CUserInterface fnShowHideAreaLabel show");
         Assert.True(DrawRoomScript.drawRoomScript.IsAreaShow);
         Shell.Send("CUserInterface fnShowHideAreaLabel hide");

@@ -19,9 +19,7 @@ public class LayoutAndQuoteTests
     // A new plan with one 5 m square room (walls at ±250); with a door and an opening as the plan's data keeps them.
     static RoomDto SquareRoom(bool doorAndWindow)
     {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
-        RoomDto room = ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
+        RoomDto room = Shell.NewRoom();
         if (doorAndWindow)
         {
             RoomWallDto door = ShareMethods.GetWallDataByGUID(room.WallGUIDList[0]), hole = ShareMethods.GetWallDataByGUID(room.WallGUIDList[2]);
@@ -31,33 +29,29 @@ public class LayoutAndQuoteTests
         return room;
     }
 
-    static RoomProductDto Item(string room, string id, int category, string size)
+    internal static RoomProductDto Item(string room, string id, int category, string size)
     {
         return new RoomProductDto { gUID = Guid.NewGuid().ToString(), productID = id, categoryID = category, realSize = size, originalSize = size, coordinate = "0_0", RoomDtoGuid = room, MakeupID = "0", ModelID = "0" };
     }
 
-    // A bedroom layout as the server sends it (a bed and a wardrobe, its plan as a JSON file); its GUID.
-    static string AiRoom(int roomType, string url = null)
+    // A layout as the server sends it (its products, by default a bed and a wardrobe; its plan as a JSON file); its GUID.
+    internal static string AiRoom(int roomType, string url = null, params (int id, int category, string size, string name)[] products)
     {
+        if (products.Length == 0) products = new[] { (910001, 1010, "1800_2000_500", "Bed"), (910002, 1170, "1200_600_2200", "Wardrobe") };
         string guid = Guid.NewGuid().ToString(), json = Path.Combine(Dir, guid + ".json");
         var layout = new HouseLayoutSolutionDto();
         layout.RoomList.Add(new RoomDto { gUID = guid, romeTypeCode = roomType.ToString() });
-        layout.RoomProductDtoList.Add(Item(guid, "910001", 1010, "1800_2000_500"));
-        layout.RoomProductDtoList.Add(Item(guid, "910002", 1170, "1200_600_2200"));
+        foreach (var p in products) layout.RoomProductDtoList.Add(Item(guid, p.id.ToString(), p.category, p.size));
         Directory.CreateDirectory(Dir);
         File.WriteAllText(json, LitJson.JsonMapper.ToJson(layout));
-        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData>
-        {
-            new ServiceResponseProductData { ID = 910001, CategoryID = 1010, Name = "Bed" },
-            new ServiceResponseProductData { ID = 910002, CategoryID = 1170, Name = "Wardrobe" }
-        }, false);
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(products.Select(p => new ServiceResponseProductData { ID = p.id, CategoryID = p.category, Name = p.name }).ToList(), false);
         PCDatabase.pcDatabase.insertAIRooms(new List<AIRoomsData> { new AIRoomsData { GUID = guid, RoomType = roomType, StyleID = 1,
-            ProductIDs = new List<string> { "910001", "910002" }, SolutionJsonUrl = url ?? "file://" + json } });
+            ProductIDs = products.Select(p => p.id.ToString()).ToList(), SolutionJsonUrl = url ?? "file://" + json } });
         return guid;
     }
 
     // The shell drags a layout over the plan to (x, y) and drops it there.
-    static List<string> Drop(string aiRoom, float x, float y)
+    internal static List<string> Drop(string aiRoom, float x, float y)
     {
         Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.flools.transform.TransformPoint(new Vector3(x, y, 0)));
         return Shell.Send("CUserInterface fnAIRoomDragUpDate " + s.x.ToString(CultureInfo.InvariantCulture) + "_" + s.y.ToString(CultureInfo.InvariantCulture),
@@ -122,18 +116,16 @@ public class LayoutAndQuoteTests
     }
 
     // The bill of the plan as the shell asks for it (PC: the quotation panel opens with it).
-    static returnPrintData Bill(out List<string> output)
+    static returnPrintData Bill()
     {
-        output = Shell.Send("CUserInterface fnGetPrintData");
-        return LitJson.JsonMapper.ToObject<returnPrintData>(Shell.Answer(output, "_UserFnGetPrintData"));
+        return LitJson.JsonMapper.ToObject<returnPrintData>(Shell.Answer(Shell.Send("CUserInterface fnGetPrintData"), "_UserFnGetPrintData"));
     }
 
     [Fact]
     public void BillListsEachProductOnceWithItsPriceAndCount()
     {
         RoomDto room = SquareRoom(false);
-        List<string> output;
-        Assert.Empty(Bill(out output).ProductList);
+        Assert.Empty(Bill().ProductList);
         PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData>
         {
             new ServiceResponseProductData { ID = 920001, CategoryID = 1065, Name = "Sofa", CanSell = true, Unit = "pc",
@@ -147,7 +139,7 @@ public class LayoutAndQuoteTests
             p.productPriceID = id == "920001" ? "92001" : "92002";
             ShareMethods.currentProgramData.RoomProductDtoList.Add(p);
         }
-        var bill = Bill(out output).ProductList.OrderBy(p => p.ID).ToList();
+        var bill = Bill().ProductList.OrderBy(p => p.ID).ToList();
         Assert.Equal(new[] { "920001:Sofa:2:1200.5", "920002:Table:1:300" }, bill.Select(p => p.ID + ":" + p.Name + ":" + p.count + ":" + p.price));
         Assert.All(bill, p => Assert.Equal(room.gUID, p.RoomGUID));
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GaiaDrawingEnginee;
 using UnityEngine;
@@ -22,14 +21,7 @@ public class LinesAndOpeningsTests : IDisposable
         UIBaseManger.GetWindow<ClickShowBoDaXianPanel>().Close();
     }
 
-    static RoomDto Room() { return ShareMethods.currentProgramData.RoomList.First(r => r != null && r.DeleteStatus == 0); }
-
-    static RoomWallDto Wall(int i) { return ShareMethods.GetWallDataByGUID(Room().WallGUIDList[i]); }
-
-    static Vector3 FaceA(RoomWallDto wall)
-    {
-        return ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>().bounds.center;
-    }
+    static RoomWallDto Wall(int i) { return ShareMethods.GetWallDataByGUID(Shell.LiveRoom().WallGUIDList[i]); }
 
     // A product of the catalogue with its model; category names the kind of line (踢脚线, 波打线 ...).
     static void Store(int id, int category, string kind)
@@ -41,51 +33,20 @@ public class LinesAndOpeningsTests : IDisposable
             Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = id + 1, Length = 100, Width = 10, Height = 100 } } } }, false);
     }
 
-    // The product dragged from the menu and let go over a point of the 3D house.
-    static List<string> Drop(int id, Vector3 world)
-    {
-        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(world);
-        string xy = at.x + "_" + at.y;
-        return Shell.Send("CUserInterface fnDragProduce3DStart " + id, "CUserInterface fnMoveingProduce3D " + xy, "CUserInterface fnDragProduce3DEnd " + id + "_" + xy);
-    }
-
-    // A finger on the 3D view at a point of the house, handed on as CHouse3D's recognizer does.
-    static List<string> Tap(string handler, Vector3 world)
-    {
-        Vector2 at = GlobalObject.camera3D.WorldToScreenPoint(world);
-        Input.mousePosition = at;
-        var output = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            GameObject.Find("CHouse3D").SendMessage(handler, new TapGesture { Position = at });
-            PlayerLoop.RunUntilIdle(600);
-        }
-        finally { Console.SetOut(old); }
-        return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
-    }
-
-    static void RoomIn3D()
-    {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateOneRoomByType 1", "CUserInterface fnGo3D");
-    }
-
     [Fact]
     public void SkirtingOnAWallIsAnsweredWhenTappedAndItsHeightChangedAndDeleted()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Store(930001, 7339, "踢脚线");
         RoomWallDto wall = Wall(2);
-        Assert.Equal("false", Shell.Answer(Drop(930001, FaceA(wall)), "_UserDragProDontAddLocal"));
-        Assert.Equal(new object[] { "930001", 10, 10 }, new object[] { wall.WallMeshATiJiaoXianID, wall.WallMeshATiJiaoXianHeight, Room().tiJiaoXianHeight });
+        Assert.Equal("false", Shell.Answer(Shell.Drop(930001, Shell.FaceA(wall)), "_UserDragProDontAddLocal"));
+        Assert.Equal(new object[] { "930001", 10, 10 }, new object[] { wall.WallMeshATiJiaoXianID, wall.WallMeshATiJiaoXianHeight, Shell.LiveRoom().tiJiaoXianHeight });
         Transform line = GlobalObject.tijiaoxianParent.transform.Find(wall.gUID + "_a_TiJiaoXian");
-        Assert.Equal("930001_100_tijiaoxian", Shell.Answer(Tap("OnDoubleTap", line.position), "_UserHouseChickTiJiaoXianAndDingXian"));
+        Assert.Equal("930001_100_tijiaoxian", Shell.Answer(Shell.Touch("OnDoubleTap", line.position), "_UserHouseChickTiJiaoXianAndDingXian"));
         Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian 125");
-        Assert.Equal(new[] { 12, 12 }, new[] { wall.WallMeshATiJiaoXianHeight, Room().tiJiaoXianHeight });
+        Assert.Equal(new[] { 12, 12 }, new[] { wall.WallMeshATiJiaoXianHeight, Shell.LiveRoom().tiJiaoXianHeight });
         Assert.Equal(0.12f, line.localScale.y, 3);
-        Tap("OnDoubleTap", line.position);
+        Shell.Touch("OnDoubleTap", line.position);
         Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian Delete");
         Assert.True(string.IsNullOrEmpty(wall.WallMeshATiJiaoXianID));
     }
@@ -93,10 +54,10 @@ public class LinesAndOpeningsTests : IDisposable
     [Fact]
     public void WaistLinePlacedTakesTheWidthAndHeightSet()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         Store(930021, 7392, "腰线");
         RoomWallDto wall = Wall(2);
-        Drop(930021, FaceA(wall));
+        Shell.Drop(930021, Shell.FaceA(wall));
         YaoXianDto line = Assert.Single(wall.YaoXianList);
         CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.GUID);
         Assert.DoesNotContain(Shell.Send("CUserInterface fnSetYaoXianType 200_1500_0"), l => l.StartsWith("Exception"));
@@ -107,7 +68,7 @@ public class LinesAndOpeningsTests : IDisposable
     static ClickCreateBoDaXianPanel DropBorderLine(float x = 0.5f, float z = 0.5f)
     {
         Store(930011, 7391, "波打线");
-        Assert.NotNull(Shell.Answer(Drop(930011, new Vector3(x, 0, z)), "_UserCreateBoDaXianMessageToiOS"));
+        Assert.NotNull(Shell.Answer(Shell.Drop(930011, new Vector3(x, 0, z)), "_UserCreateBoDaXianMessageToiOS"));
         return UIBaseManger.GetWindow<ClickCreateBoDaXianPanel>();
     }
 
@@ -116,7 +77,7 @@ public class LinesAndOpeningsTests : IDisposable
     [Fact]
     public void BorderLineFollowsTheRoomInsetByTheDistanceSet()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         foreach (string distance in new[] { "0", "300" })
         {
             ClickCreateBoDaXianPanel panel = DropBorderLine();
@@ -124,7 +85,7 @@ public class LinesAndOpeningsTests : IDisposable
             panel.disInput.text = distance;
             panel.enterSureBtn.onClick.Invoke();
         }
-        var insets = Room().BoDaXianList.Select(b =>
+        var insets = Shell.LiveRoom().BoDaXianList.Select(b =>
         {
             Assert.Equal(100, b.Width);
             Assert.Equal(b.BoDaXianPoints.Count, b.BoDaXianWalls.Count);
@@ -136,7 +97,7 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.InRange(insets[0], 1, 20);
         Assert.True(insets[1] > insets[0]);
         Assert.Contains("MaxWall_2500", Shell.Answer(Shell.Send("CUserInterface AutoCreateBoDaXian 100_3000"), "_newAlertCommonToast"));
-        Assert.Equal(2, Room().BoDaXianList.Count);
+        Assert.Equal(2, Shell.LiveRoom().BoDaXianList.Count);
     }
 
     // Round a measured room whose outline closes in the middle of its east side, the line laid automatically
@@ -148,7 +109,7 @@ public class LinesAndOpeningsTests : IDisposable
         Shell.Send("CUserInterface fnGo3D");
         DropBorderLine(-1.5f, -2.5f);
         Assert.DoesNotContain(Shell.Send("CUserInterface AutoCreateBoDaXian 100_0"), l => l.StartsWith("Exception"));
-        Assert.Equal(4, Assert.Single(Room().BoDaXianList).BoDaXianPoints.Count);
+        Assert.Equal(4, Assert.Single(Shell.LiveRoom().BoDaXianList).BoDaXianPoints.Count);
     }
 
     // Drawn by hand: each tap on the floor adds a corner, and the shell is told the last side's length, which it
@@ -156,25 +117,23 @@ public class LinesAndOpeningsTests : IDisposable
     [Fact]
     public void BorderLineDrawnByHandTakesTheSideLengthSetAndClosesAtItsStart()
     {
-        RoomIn3D();
+        Shell.RoomIn3D();
         DropBorderLine().handBtn.onClick.Invoke();
-        Assert.Equal("0", Shell.Answer(Tap("WeldeFen", new Vector3(-1.5f, 0, -1.5f)), "_UserHandBoDaXianComplete"));
-        Assert.Equal("2500", Shell.Answer(Tap("WeldeFen", new Vector3(1f, 0, -1.5f)), "_UserBoDaXianMessageToiOS"));
+        Assert.Equal("0", Shell.Answer(Shell.Touch("WeldeFen", new Vector3(-1.5f, 0, -1.5f)), "_UserHandBoDaXianComplete"));
+        Assert.Equal("2500", Shell.Answer(Shell.Touch("WeldeFen", new Vector3(1f, 0, -1.5f)), "_UserBoDaXianMessageToiOS"));
         ClickBoDaXianPointPanel side = UIBaseManger.GetWindow<ClickBoDaXianPointPanel>();
         Assert.Equal("2500", side.lengthInput.text);
         side.lengthInput.text = "2000";
         side.saveBtn.onClick.Invoke();
         foreach (var corner in new[] { new Vector3(0.5f, 0, 1.5f), new Vector3(-1.5f, 0, 1.5f) })
         {
-            Tap("WeldeFen", corner);
+            Shell.Touch("WeldeFen", corner);
             side.closeBtn.onClick.Invoke();
         }
-        Assert.Equal("1", Shell.Answer(Tap("WeldeFen", new Vector3(-1.3f, 0, -1.3f)), "_UserHandBoDaXianComplete"));
-        BoDaXianDto border = Assert.Single(Room().BoDaXianList);
+        Assert.Equal("1", Shell.Answer(Shell.Touch("WeldeFen", new Vector3(-1.3f, 0, -1.3f)), "_UserHandBoDaXianComplete"));
+        BoDaXianDto border = Assert.Single(Shell.LiveRoom().BoDaXianList);
         Assert.Equal("-150,-150 50,-150 50,150 -150,150", string.Join(" ", border.BoDaXianPoints.Select(p => Math.Round(p.X) + "," + Math.Round(p.Y))));
     }
-
-    static DrawingEnginee Engine { get { return AccurateDrawCreateGObj.current.drawingEnginee; } }
 
     // A measured room: the entrance door on its east wall (x 0), 300 by 100 plan units
     // (by 200 with north -150: its outline then closes in the middle of the east side).
@@ -190,7 +149,7 @@ public class LinesAndOpeningsTests : IDisposable
         AccurateDrawShareMathods.current.addPoint(new Vector3(-300, north), false);
         if (north != -250) AccurateDrawShareMathods.current.addPoint(new Vector3(0, north), false);
         AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, false);
-        return Engine.Result.CurrentRoom;
+        return Shell.Engine.Result.CurrentRoom;
     }
 
     // The shell drags a mark (column, window ...) from its menu and lets it go over plan point (x, y).
@@ -203,11 +162,6 @@ public class LinesAndOpeningsTests : IDisposable
 
     const string Column = "{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2}";
 
-    static string Corners(GaiaRoom room)
-    {
-        return string.Join(" ", room.Points.Select(p => Mathf.Round(p.X) + "," + Mathf.Round(p.Z)));
-    }
-
     // A column stands on the wall it is let go on, the room's height; dropped off the walls or on the wall that
     // holds the door it is refused. Entering decoration, the room's outline steps in round it.
     [Fact]
@@ -215,14 +169,14 @@ public class LinesAndOpeningsTests : IDisposable
     {
         GaiaRoom room = MeasuredRoom();
         Assert.DoesNotContain(DropMark(Column, -150, -350), l => l.StartsWith("Exception"));
-        var column = Assert.Single(Engine.Result.DataContext.GetWallMarks());
+        var column = Assert.Single(Shell.Engine.Result.DataContext.GetWallMarks());
         Assert.Equal(new Vector3(-150, 140, -350), column.Position);
         Assert.Equal(room.Walls[1], column.Wall);
         DropMark(Column, -150, -300);
         DropMark(Column, 0, -300);
-        Assert.Single(Engine.Result.DataContext.GetWallMarks());
+        Assert.Single(Shell.Engine.Result.DataContext.GetWallMarks());
         Shell.Send("CUserInterface fnEnterDeco 42");
-        Assert.Equal("0,-250 0,-350 -130,-350 -130,-320 -170,-320 -170,-350 -300,-350 -300,-250", Corners(Engine.Result.CurrentRoom));
+        Assert.Equal("0,-250 0,-350 -130,-350 -130,-320 -170,-320 -170,-350 -300,-350 -300,-250", Shell.Corners(Shell.Engine.Result.CurrentRoom));
     }
 
     // A window let go on a wall of the measured room opens where it was let go, at its sill height.
@@ -231,8 +185,8 @@ public class LinesAndOpeningsTests : IDisposable
     {
         MeasuredRoom();
         Assert.DoesNotContain(DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -150, -250), l => l.StartsWith("Exception"));
-        var window = Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Window);
-        GaiaWall wall = Engine.Result.DataContext.GetWall(window.AttachedWallFaceGUID);
+        var window = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Window);
+        GaiaWall wall = Shell.Engine.Result.DataContext.GetWall(window.AttachedWallFaceGUID);
         Assert.Equal(new object[] { 150.0, 120, 150, 90.0 }, new object[] { (double)window.OffsetOfFaceWallLineStartingPoint, window.Specification.Length, window.Specification.Height, (double)window.HeightFromGround });
         Assert.Equal(new Vector3(-300, 0, -250), wall.StartingPoint.ToVector3());
     }

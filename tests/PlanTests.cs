@@ -13,14 +13,7 @@ public class PlanTests
 {
     const string Undo = "CUserInterface fnUndoOrRedoOperation_Undo", Redo = "CUserInterface fnUndoOrRedoOperation_Redo";
 
-    static DrawingEnginee Engine { get { return AccurateDrawCreateGObj.current.drawingEnginee; } }
-
-    static GaiaRoom Room { get { return Engine.Result.CurrentRoom; } }
-
-    static string Corners(GaiaRoom room)
-    {
-        return string.Join(" ", room.Points.Select(p => Mathf.Round(p.X) + "," + Mathf.Round(p.Z)));
-    }
+    static GaiaRoom Room { get { return Shell.Engine.Result.CurrentRoom; } }
 
     static void Tap(float x, float y)
     {
@@ -37,8 +30,7 @@ public class PlanTests
     public void RoomByTypeIsDrawnAndSaved()
     {
         Shell.NewPlan();
-        var output = Shell.Send("CUserInterface fnCreateOneRoomByType 1",
-            "CUserInterface fnModifySaveDataBase {\"DisplayType\":0,\"IsShowSaveSucMsg\":1}");
+        var output = Shell.Send("CUserInterface fnCreateOneRoomByType 1", Shell.Save);
         string saved = Shell.Answer(output, "_UserHouseSaveToDataBase");
         Assert.NotNull(saved);
         Assert.Equal(1, ShareMethods.currentProgramData.RoomList.Count(r => r != null && r.DeleteStatus == 0));
@@ -51,27 +43,26 @@ public class PlanTests
         Shell.NewPlan();
         Shell.Send("CUserInterface fnCreateOneRoomByType 2");
         Assert.True(Room.IsClosed);
-        Assert.Equal("250,-250 -250,-250 -250,250 0,250 0,0 250,0", Corners(Room));
+        Assert.Equal("250,-250 -250,-250 -250,250 0,250 0,0 250,0", Shell.Corners(Room));
     }
 
     [Fact]
     public void RoomByTypeIsUndoneStepByStepAndRedone()
     {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
-        string closed = Corners(Room);
+        Shell.NewRoom();
+        string closed = Shell.Corners(Room);
         var output = Shell.Send(Undo);
         Assert.Equal("{\"canUndo\":true,\"canRedo\":true}", Shell.Answer(output, "_UserUndoRedoDisplayStatus"));
         Assert.False(Room.IsClosed);
         output = Shell.Send(Redo);
         Assert.Equal("{\"canUndo\":true,\"canRedo\":false}", Shell.Answer(output, "_UserUndoRedoDisplayStatus"));
         Assert.True(Room.IsClosed);
-        Assert.Equal(closed, Corners(Room));
+        Assert.Equal(closed, Shell.Corners(Room));
         Shell.Send(Undo);
         Tap(250, 0);
-        Assert.Equal("250,-250 -250,-250 -250,250 250,0", Corners(Room));
+        Assert.Equal("250,-250 -250,-250 -250,250 250,0", Shell.Corners(Room));
         Shell.Send(Undo, Undo, Undo, Undo);
-        Assert.Empty(Engine.Result.Rooms);
+        Assert.Empty(Shell.Engine.Result.Rooms);
         Assert.Equal(0, ShareMethods.currentProgramData.RoomList.Count(r => r.DeleteStatus == 0));
     }
 
@@ -87,8 +78,8 @@ public class PlanTests
             Tap(400, y + 300);
             AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
         }
-        Assert.Equal(2, Engine.Result.Rooms.Count(r => r.IsClosed));
-        Assert.Equal("0,300 400,300 400,600 0,600", Corners(Engine.Result.Rooms[1]));
+        Assert.Equal(2, Shell.Engine.Result.Rooms.Count(r => r.IsClosed));
+        Assert.Equal("0,300 400,300 400,600 0,600", Shell.Corners(Shell.Engine.Result.Rooms[1]));
         Assert.Equal(2, ShareMethods.currentProgramData.RoomList.Count(r => r.DeleteStatus == 0));
     }
 
@@ -97,16 +88,16 @@ public class PlanTests
     {
         Shell.NewPlan();
         Shell.Send("CUserInterface fnCreateOneRoomByType 2");
-        string before = Corners(Room);
+        string before = Shell.Corners(Room);
         SetWallLength(Room.Walls[0], 6000);
         string after = "250,-250 -350,-250 -350,250 0,250 0,0 250,0";
-        Assert.Equal(after, Corners(Room));
+        Assert.Equal(after, Shell.Corners(Room));
         Assert.True(Room.IsClosed);
         // 200 would turn the stretched wall back on itself: refused with a message, the plan stays.
         Assert.NotNull(Shell.Answer(SetWallLength(Room.Walls[0], 2000), "_newAlertCommonToast"));
-        Assert.Equal(after, Corners(Room));
+        Assert.Equal(after, Shell.Corners(Room));
         Shell.Send(Undo);
-        Assert.Equal(before, Corners(Room));
+        Assert.Equal(before, Shell.Corners(Room));
     }
 
     /// <summary>A rectangle dragged from the origin to (x, y) in the point-to-point plan; the live rooms after it.</summary>
@@ -175,8 +166,8 @@ public class PlanTests
     {
         LinesAndOpeningsTests.MeasuredRoom();
         Assert.True(Room.IsClosed);
-        Assert.Equal("0,-250 0,-350 -300,-350 -300,-250", Corners(Room));
-        var door = Engine.Result.DataContext.DoubleFaceAttachments.Single();
+        Assert.Equal("0,-250 0,-350 -300,-350 -300,-250", Shell.Corners(Room));
+        var door = Shell.Engine.Result.DataContext.DoubleFaceAttachments.Single();
         Assert.Equal(Room.Walls[0].GUID, door.AttachedWallFaceGUID);
         Assert.Equal(100, door.Specification.Length);
         AccurateDrawCreateGObj.current.curDoubleFaceAttachment = door;
@@ -185,25 +176,24 @@ public class PlanTests
         Shell.Send("CUserInterface fnChangeEntranceDoorSize {\"length\":1200,\"width\":200,\"height\":2300}");
         Assert.Equal(80, door.Specification.Length);
         Shell.Send(Undo);
-        Assert.Equal(100, Engine.Result.DataContext.DoubleFaceAttachments.Single().Specification.Length);
+        Assert.Equal(100, Shell.Engine.Result.DataContext.DoubleFaceAttachments.Single().Specification.Length);
     }
 
     [Fact]
     public void FloorMarkIsResizedAndDeleted()
     {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateOneRoomByType 1");
+        Shell.NewRoom();
         var floor = ShareMethods.GetFloorGObj(Room.GUID);
         AccurateDrawShareMathods.current.addRoomFloorMark(new AddMarkData { Name = "地漏位", Length = 10, Width = 10, Height = 1, MarkType = 1 }, floor.transform.position, floor);
-        var mark = Engine.Result.DataContext.GetRoomFloorMarks().Single();
+        var mark = Shell.Engine.Result.DataContext.GetRoomFloorMarks().Single();
         AccurateDrawShareMathods.current.clearRoomSelectedStatus();   // a tap on the mark: the selection cleared first
         AccurateDrawCreateGObj.current.curfloorMark = mark;
         AccurateDrawCreateGObj.current.curTapObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, mark.GUID);
         Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"地漏位\",\"length\":200,\"width\":300,\"height\":10}");
-        mark = Engine.Result.DataContext.GetRoomFloorMarks().Single();
+        mark = Shell.Engine.Result.DataContext.GetRoomFloorMarks().Single();
         Assert.Equal(20, mark.Specification.Length);
         Assert.Equal(30, mark.Specification.Width);
         Shell.Send("CUserInterface fnDeleteFloorOrWallMark");
-        Assert.Empty(Engine.Result.DataContext.GetRoomFloorMarks());
+        Assert.Empty(Shell.Engine.Result.DataContext.GetRoomFloorMarks());
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using LitJson;
@@ -13,23 +12,9 @@ using Xunit;
 // knows no accounts: sign-in is refused, billing answers unpaid.
 public class SaveAndAccountTests
 {
-    const string Save = "CUserInterface fnModifySaveDataBase {\"DisplayType\":0,\"IsShowSaveSucMsg\":1}";
-
-    // A user's action on a panel, then the loop until idle; returns what the program printed.
-    static List<string> Do(Action action)
-    {
-        Shell.Send();
-        var output = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(output);
-        try { action(); PlayerLoop.RunUntilIdle(600); }
-        finally { Console.SetOut(old); }
-        return output.ToString().Split('\n').ToList();
-    }
-
     static HouseLayoutSolutionDto Saved(params string[] before)
     {
-        string saved = Shell.Answer(Shell.Send(before.Concat(new[] { Save }).ToArray()), "_UserHouseSaveToDataBase");
+        string saved = Shell.Answer(Shell.Send(before.Concat(new[] { Shell.Save }).ToArray()), "_UserHouseSaveToDataBase");
         return JsonMapper.ToObject<HouseLayoutSolutionDto>(saved);
     }
 
@@ -137,9 +122,9 @@ public class SaveAndAccountTests
         var panel = UIBaseManger.GetWindow<SaveClientSolutionPanel>();
         try
         {
-            Do(() => { panel.titleInput.text = ""; panel.saveBtn.onClick.Invoke(); });
+            Shell.Do(() => { panel.titleInput.text = ""; panel.saveBtn.onClick.Invoke(); });
             Assert.Equal("请输入客户称谓", Alert);
-            Do(() => { panel.titleInput.text = "Ms Li"; panel.saveBtn.onClick.Invoke(); });
+            Shell.Do(() => { panel.titleInput.text = "Ms Li"; panel.saveBtn.onClick.Invoke(); });
             Assert.Equal("not signed in", Alert);
             Assert.True(panel.gameObject.activeSelf);
             Assert.False(LoadingPanel.loadingPanel.transform.GetChild(0).gameObject.activeSelf);
@@ -153,19 +138,19 @@ public class SaveAndAccountTests
     [Fact]
     public void NewDesignAsksForTheCustomerFirst()
     {
-        Do(() => SceneManager.LoadScene("Scene_Personal"));
+        Shell.Do(() => SceneManager.LoadScene("Scene_Personal"));
         var client = new ClientsResponseData { GUID = Guid.NewGuid().ToString(), Name = "Ms Li" };
         ZFTools.SetCurSelectClientDataJsonStr(JsonMapper.ToJson(client));
-        Do(() => GameObject.Find("PersonalCanvas/PersonHomePanel/Bottom/DesignBtn").GetComponent<Button>().onClick.Invoke());
+        Shell.Do(() => GameObject.Find("PersonalCanvas/PersonHomePanel/Bottom/DesignBtn").GetComponent<Button>().onClick.Invoke());
         SaveSolutionPanel panel = SaveSolutionPanel.Instance;
         try
         {
             Assert.True(panel.State);
             Assert.Equal("Ms Li", panel.titleInput.text);
-            Do(() => { panel.titleInput.text = ""; panel.saveBtn.onClick.Invoke(); });
+            Shell.Do(() => { panel.titleInput.text = ""; panel.saveBtn.onClick.Invoke(); });
             Assert.Equal("请输入客户称谓", Alert);
             Assert.True(panel.State);
-            Do(() => { panel.titleInput.text = "Ms Li"; panel.effectInput.text = "Plan A"; panel.saveBtn.onClick.Invoke(); });
+            Shell.Do(() => { panel.titleInput.text = "Ms Li"; panel.effectInput.text = "Plan A"; panel.saveBtn.onClick.Invoke(); });
             Assert.False(panel.State);
             var open = JsonMapper.ToObject<PlayU3DData>(PCController.curHouseLayoutJson);
             Assert.Equal(new[] { client.GUID, "Plan A" }, new[] { open.ClientGUID, open.HouseLayoutSolutionName });
@@ -192,7 +177,7 @@ public class SaveAndAccountTests
         int pictures = ShareMethods.currentProgramData.solutionTextures.Count;
         var panel = UIBaseManger.GetWindow<StartRenderPanel>();
         Shell.Send("CUserInterface fnGo3D", "CUserInterface fnSetCloudRenderStatus 1");
-        Assert.NotNull(Shell.Answer(Do(() => { panel.Open(""); panel.renderBtn.onClick.Invoke(); }), "_UserCreateCloudRenderResultEnd"));
+        Assert.NotNull(Shell.Answer(Shell.Do(() => { panel.Open(""); panel.renderBtn.onClick.Invoke(); }), "_UserCreateCloudRenderResultEnd"));
         Assert.Equal("unpaid", Alert);
         Assert.Equal(pictures, ShareMethods.currentProgramData.solutionTextures.Count);
         Assert.False(panel.gameObject.activeSelf);
@@ -203,7 +188,7 @@ public class SaveAndAccountTests
     public void LicenceCodeSignInIsRefused()
     {
         string refused = null;
-        Do(() => PCController.pcController.personBindLogin("13800000000", "LICENCE", "1234", (ok, data) => refused = ok + " " + data.IsOperationSuccess + " " + data.ErrorMessage));
+        Shell.Do(() => PCController.pcController.personBindLogin("13800000000", "LICENCE", "1234", (ok, data) => refused = ok + " " + data.IsOperationSuccess + " " + data.ErrorMessage));
         Assert.Equal("False False refused", refused);
         Assert.Equal(0, ZFTools.GetCustomerID());
         Assert.Equal(string.Empty, ZFTools.GetLoginD3UserDataJsonStr());
@@ -214,21 +199,21 @@ public class SaveAndAccountTests
     [Fact]
     public void SignInIsRefusedAndLeavesTheUserSignedOut()
     {
-        Do(() => SceneManager.LoadScene("Scene_Personal"));
+        Shell.Do(() => SceneManager.LoadScene("Scene_Personal"));
         try
         {
             Transform canvas = GameObject.Find("PersonalCanvas").transform;
             Func<string, Button> button = path => canvas.Find(path).GetComponent<Button>();
-            Do(() => button("HomePanel/Bttom/LoginBtn").onClick.Invoke());
+            Shell.Do(() => button("HomePanel/Bttom/LoginBtn").onClick.Invoke());
             canvas.Find("LoginPanel/Center/PhoneInput").GetComponent<InputField>().text = "13800000000";
-            Do(() => button("LoginPanel/Center/LoginBtn").onClick.Invoke());
+            Shell.Do(() => button("LoginPanel/Center/LoginBtn").onClick.Invoke());
             Assert.Equal("refused", Alert);
             Assert.True(canvas.Find("LoginPanel").gameObject.activeSelf);
             var factory = UIManger.Instance.OpenPanel<UltimateLoginPanel>();
             factory.phoneInput.text = "13800000000";
-            Do(() => { factory.Open(); factory.loginBtn.onClick.Invoke(); });
+            Shell.Do(() => { factory.Open(); factory.loginBtn.onClick.Invoke(); });
             Assert.Equal("refused", Alert);
-            Do(() => { button("LoginPanel/Top/CloseBtn").onClick.Invoke(); button("HomePanel/Bttom/RegisterBtn").onClick.Invoke(); });
+            Shell.Do(() => { button("LoginPanel/Top/CloseBtn").onClick.Invoke(); button("HomePanel/Bttom/RegisterBtn").onClick.Invoke(); });
             // The failure shows for the 3 seconds the panel asks for (90 frames of 1/30 s), then hides.
             GameObject tip = AlertGlobalTipPanel.Instance.tip;
             button("RegisterPanel/Bottom/RegisterBtn").onClick.Invoke();
@@ -236,12 +221,12 @@ public class SaveAndAccountTests
             Assert.Equal("refused注册失败", Alert);
             PlayerLoop.RunFrames(100);
             Assert.False(tip.activeSelf);
-            Do(() => { });
+            Shell.Do(() => { });
             Assert.False(LoadingPanel.loadingPanel.transform.GetChild(0).gameObject.activeSelf);
             Assert.Equal(0, ZFTools.GetCustomerID());
             Assert.Equal(string.Empty, ZFTools.GetLoginD3UserDataJsonStr());
         }
-        finally { Do(() => SceneManager.LoadScene("Scene_HouseLayout")); }
+        finally { Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout")); }
     }
 
     // Billing: the render coin account shows no balance; buying a membership gets no payment code,
@@ -249,26 +234,26 @@ public class SaveAndAccountTests
     [Fact]
     public void MembershipAndRenderCoinsAreUnpaid()
     {
-        Do(() => SceneManager.LoadScene("Scene_Personal"));
+        Shell.Do(() => SceneManager.LoadScene("Scene_Personal"));
         // What a sign-in keeps of the user, for the membership page to show (the server still refuses).
         ZFTools.SetLoginD3UserDataJsonStr(JsonMapper.ToJson(new MutilDeviceLoginReponseResultData { NickName = "Li", PhoneNumber = "13800000000", LicenseCode = "L-1" }));
         try
         {
             Transform home = GameObject.Find("PersonalCanvas/PersonHomePanel").transform;
-            Do(() => home.Find("Center/BasicInfoPanel/Scroll View/Viewport/Content/RendeBtn").GetComponent<Button>().onClick.Invoke());
+            Shell.Do(() => home.Find("Center/BasicInfoPanel/Scroll View/Viewport/Content/RendeBtn").GetComponent<Button>().onClick.Invoke());
             var coins = UIManger.Instance.OpenPanel<RenderMangerPanel>();
             Assert.True(coins.gameObject.activeSelf);
             Assert.Equal(string.Empty, coins.ownText.text);
-            Do(() => UIManger.Instance.OpenPanel<CustomerDataInfoPanel>().vipBtn.onClick.Invoke());
+            Shell.Do(() => UIManger.Instance.OpenPanel<CustomerDataInfoPanel>().vipBtn.onClick.Invoke());
             Assert.True(VipPanel.Instance.VipUI.activeSelf);
-            Do(() => VipPanel.Instance.BuyBtn.onClick.Invoke());
+            Shell.Do(() => VipPanel.Instance.BuyBtn.onClick.Invoke());
             Assert.Equal("unpaid", UIManger.Instance.OpenPanel<TipsPanel>().text.text);
             Assert.False(ZFTools.IsVip);
         }
         finally
         {
             ZFTools.SetLoginD3UserDataJsonStr(string.Empty);
-            Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
+            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
         }
     }
 }

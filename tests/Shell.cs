@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using GaiaDrawingEnginee;
+using UnityEngine;
 using Xunit;
 
 // The engine stand-in is one process-wide player: the tests share it and run one at a time.
@@ -32,18 +34,32 @@ public static class Shell
         Environment.SetEnvironmentVariable("UNITY_DATA_ROOT", to);
     }
 
-    public static List<string> Send(params string[] lines)
+    /// <summary>What the program printed while the action ran, line by line (empty lines left out).</summary>
+    public static List<string> Capture(Action action)
     {
         var output = new StringWriter();
         TextWriter old = Console.Out;
         Console.SetOut(output);
-        try
+        try { action(); }
+        finally { Console.SetOut(old); }
+        return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
+    }
+
+    public static List<string> Send(params string[] lines)
+    {
+        return Capture(() =>
         {
             if (!started) { started = true; Program.Start(); }
             foreach (string line in lines) Program.Send(line);
-        }
-        finally { Console.SetOut(old); }
-        return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
+        });
+    }
+
+    /// <summary>An action of the user's (on a panel, a finger on a view), then the loop until idle, as after a line
+    /// of the shell's; what the program printed.</summary>
+    public static List<string> Do(Action action)
+    {
+        Send();   // the program started first, if no line has started it
+        return Capture(() => { action(); PlayerLoop.RunUntilIdle(Program.MaxFrames); });
     }
 
     /// <summary>The argument of the last answer that called handler, or null.</summary>
@@ -58,6 +74,68 @@ public static class Shell
     public static void NewPlan()
     {
         Send("CUserInterface fnClearCurrentProgramData");
+    }
+
+    public const string Save = "CUserInterface fnModifySaveDataBase {\"DisplayType\":0,\"IsShowSaveSucMsg\":1}";
+
+    /// <summary>A new plan with one room of the shell's first type (5 m square, walls at ±250); that room.</summary>
+    public static RoomDto NewRoom()
+    {
+        NewPlan();
+        Send("CUserInterface fnCreateOneRoomByType 1");
+        return ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
+    }
+
+    /// <summary>The plan's first room not deleted.</summary>
+    public static RoomDto LiveRoom()
+    {
+        return ShareMethods.currentProgramData.RoomList.First(r => r != null && r.DeleteStatus == 0);
+    }
+
+    /// <summary>A new room (NewRoom), seen in 3D.</summary>
+    public static void RoomIn3D()
+    {
+        NewRoom();
+        Send("CUserInterface fnGo3D");
+    }
+
+    /// <summary>The loop run frame by frame while busy, for up to about 3 s (a download or a file read finishing).</summary>
+    public static void WaitWhile(Func<bool> busy)
+    {
+        for (int i = 0; i < 300 && busy(); i++) { System.Threading.Thread.Sleep(10); PlayerLoop.RunUntilIdle(1); }
+    }
+
+    /// <summary>The drawing engine of the plan.</summary>
+    public static DrawingEnginee Engine { get { return AccurateDrawCreateGObj.current.drawingEnginee; } }
+
+    /// <summary>A room's corners in the plan, "x,z x,z ...", rounded.</summary>
+    public static string Corners(GaiaRoom room)
+    {
+        return string.Join(" ", room.Points.Select(p => Mathf.Round(p.X) + "," + Mathf.Round(p.Z)));
+    }
+
+    // A finger on the 3D view at a point of the house: the pointer goes there and CHouse3D's recognizer hands on the
+    // gesture (a tap, or with a phase a drag).
+    public static List<string> Touch(string handler, Vector3 world, ContinuousGesturePhase phase = ContinuousGesturePhase.None)
+    {
+        Vector2 at = GlobalObject.camera3D.WorldToScreenPoint(world);
+        Input.mousePosition = at;
+        object gesture = phase == ContinuousGesturePhase.None ? new TapGesture { Position = at } : (object)new DragGesture { Position = at, Phase = phase };
+        return Do(() => GameObject.Find("CHouse3D").SendMessage(handler, gesture));
+    }
+
+    /// <summary>The product dragged from the menu and let go over a point of the 3D house.</summary>
+    public static List<string> Drop(int id, Vector3 world)
+    {
+        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(world);
+        string xy = at.x + "_" + at.y;
+        return Send("CUserInterface fnDragProduce3DStart " + id, "CUserInterface fnMoveingProduce3D " + xy, "CUserInterface fnDragProduce3DEnd " + id + "_" + xy);
+    }
+
+    /// <summary>The middle of side A of a wall in 3D.</summary>
+    public static Vector3 FaceA(RoomWallDto wall)
+    {
+        return ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>().bounds.center;
     }
 }
 
