@@ -179,6 +179,18 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal("0,-250 0,-350 -130,-350 -130,-320 -170,-320 -170,-350 -300,-350 -300,-250", Shell.Corners(Shell.Engine.Result.CurrentRoom));
     }
 
+    // A window let go over a column on the wall takes its place: the column goes.
+    [Fact]
+    public void WindowDroppedOverAColumnRemovesTheColumn()
+    {
+        MeasuredRoom();
+        DropMark(Column, -150, -350);
+        Assert.Single(Shell.Engine.Result.DataContext.GetWallMarks());
+        DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -150, -350);
+        Assert.Single(Shell.Engine.Result.DataContext.GetDoubleFaceAttachments(), a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Window);
+        Assert.Empty(Shell.Engine.Result.DataContext.GetWallMarks());
+    }
+
     // A window let go on a wall of the measured room opens where it was let go, at its sill height.
     [Fact]
     public void WindowDroppedOnAWallOpensWhereLetGo()

@@ -385,6 +385,7 @@ namespace GaiaDrawingEnginee
         {
             Record();
             House.DoubleFaceAttachments.Add(attachment);
+            attachment.House = House;
             Uncover(attachment, result.deleteWallMarkGUIDs);
             foreach (var wall in walls.Distinct())
             {
