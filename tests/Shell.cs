@@ -18,7 +18,7 @@ public static class Shell
 {
     static bool started;
 
-    // Each run starts from the data that ships: the output's UnityData/Assets copied afresh to UnityData.run, the root
+    // Each run starts from the data that ships: the output's UnityData copied afresh to UnityData.run, the root
     // of the player's folders (the engine stand-in reads UNITY_DATA_ROOT once, on its first use). As the assembly loads:
     // Mono sets up a class's statics (PCDatabase's path, thus the root) when it compiles a test that names it.
     [System.Runtime.CompilerServices.ModuleInitializer]
@@ -26,7 +26,7 @@ public static class Shell
     {
         string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData"), to = from + ".run";
         if (Directory.Exists(to)) Directory.Delete(to, true);
-        foreach (string file in Directory.GetFiles(Path.Combine(from, "Assets"), "*", SearchOption.AllDirectories))
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
         {
             Directory.CreateDirectory(Path.GetDirectoryName(to + file.Substring(from.Length)));
             File.Copy(file, to + file.Substring(from.Length));

@@ -4,8 +4,8 @@
 // LoadScene asks for the load; as in the engine, it completes at the end of the frame (the scripts' Start
 // and Update of this frame run first; the last request wins): it destroys the root objects of the scene
 // (all but those given to DontDestroyOnLoad), makes the new scene active (new GameObjects belong to it),
-// runs its builder, then sends OnLevelWasLoaded(buildIndex) to the scripts of every active object; Start
-// runs on the next frame.
+// runs its builder, then sends OnLevelWasLoaded(buildIndex) to the scripts of every active object (not for
+// the first scene, the one the player starts with, as in the engine); Start runs on the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -50,12 +50,13 @@ namespace UnityEngine.SceneManagement
 
         static void Load(int index)
         {
+            bool first = PlayerLoop.activeScene.Length == 0;
             foreach (GameObject root in PlayerLoop.RootObjects())
                 if (!Object.IsDontDestroyOnLoad(root)) Object.DestroyImmediate(root);
             PlayerLoop.activeScene = s_Scenes[index].Key;
             if (s_Scenes[index].Value != null) s_Scenes[index].Value();
             foreach (GameObject root in PlayerLoop.RootObjects())
-                if (!root.m_Destroyed) root.BroadcastMessage("OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver);
+                if (!first && !root.m_Destroyed) root.BroadcastMessage("OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -38,13 +38,19 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         ToggleGroup m_Group;
         [NonSerialized] ToggleGroup m_Registered;
         bool m_IsOn;
+
+        // A click switches it.
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && interactable) isOn = !isOn;
+        }
 
         public ToggleGroup group { get { return m_Group; } set { m_Group = value; SetGroup(value); } }
 
