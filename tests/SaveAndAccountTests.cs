@@ -8,8 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Saving, loading a saved plan back, cloud rendering, sign-in and membership. The stand-in server
-// knows no accounts: sign-in is refused, billing answers unpaid.
+// Saving, loading a saved plan back, cloud rendering, sign-in and membership, signed out. Billing answers unpaid.
 public class SaveAndAccountTests
 {
     static HouseLayoutSolutionDto Saved(params string[] before)
@@ -194,8 +193,8 @@ public class SaveAndAccountTests
         Assert.Equal(string.Empty, ZFTools.GetLoginD3UserDataJsonStr());
     }
 
-    // The personal centre: sign-in by phone, by the factory edition's panel, and registration are
-    // refused; the user stays signed out and sees the server's message.
+    // The personal centre: sign-in by phone and registration without a code, and the factory edition's
+    // licence code, are refused; the user stays signed out and sees the server's message.
     [Fact]
     public void SignInIsRefusedAndLeavesTheUserSignedOut()
     {
@@ -207,7 +206,7 @@ public class SaveAndAccountTests
             Shell.Do(() => button("HomePanel/Bttom/LoginBtn").onClick.Invoke());
             canvas.Find("LoginPanel/Center/PhoneInput").GetComponent<InputField>().text = "13800000000";
             Shell.Do(() => button("LoginPanel/Center/LoginBtn").onClick.Invoke());
-            Assert.Equal("refused", Alert);
+            Assert.Equal("phone number and code needed", Alert);
             Assert.True(canvas.Find("LoginPanel").gameObject.activeSelf);
             var factory = UIManger.Instance.OpenPanel<UltimateLoginPanel>();
             factory.phoneInput.text = "13800000000";
@@ -218,7 +217,7 @@ public class SaveAndAccountTests
             GameObject tip = AlertGlobalTipPanel.Instance.tip;
             button("RegisterPanel/Bottom/RegisterBtn").onClick.Invoke();
             for (int i = 0; i < 600 && !tip.activeSelf; i++) { System.Threading.Thread.Sleep(5); PlayerLoop.RunFrames(1); }
-            Assert.Equal("refused注册失败", Alert);
+            Assert.Equal("phone number and code needed注册失败", Alert);
             PlayerLoop.RunFrames(100);
             Assert.False(tip.activeSelf);
             Shell.Do(() => { });
@@ -229,7 +228,7 @@ public class SaveAndAccountTests
         finally { Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout")); }
     }
 
-    // Billing: the render coin account shows no balance; buying a membership gets no payment code,
+    // Billing: the render coin account shows a balance of 0; buying a membership gets no payment code,
     // the server's message shows instead.
     [Fact]
     public void MembershipAndRenderCoinsAreUnpaid()
@@ -243,7 +242,7 @@ public class SaveAndAccountTests
             Shell.Do(() => home.Find("Center/BasicInfoPanel/Scroll View/Viewport/Content/RendeBtn").GetComponent<Button>().onClick.Invoke());
             var coins = UIManger.Instance.OpenPanel<RenderMangerPanel>();
             Assert.True(coins.gameObject.activeSelf);
-            Assert.Equal(string.Empty, coins.ownText.text);
+            Assert.Equal("0", coins.ownText.text);
             Shell.Do(() => UIManger.Instance.OpenPanel<CustomerDataInfoPanel>().vipBtn.onClick.Invoke());
             Assert.True(VipPanel.Instance.VipUI.activeSelf);
             Shell.Do(() => VipPanel.Instance.BuyBtn.onClick.Invoke());

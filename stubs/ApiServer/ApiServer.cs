@@ -1,32 +1,59 @@
 // Stand-in for the program's servers: the web API that UnityToService posts its JSON to (APIUrl and the
-// other addresses, pointed here by the setting API_HOST), its file storage and its billing. It knows no
-// accounts: sign-in, registration and licence codes are refused, membership, render coins, renders and
-// orders answer unpaid, every other call that needs an account is refused as not signed in; the public
-// lists (menus, categories, room types, communities, logos) are empty, no newer version exists. Uploaded
-// files are kept and served back at the address the answer gives.
+// other addresses, pointed here by the setting API_HOST), its file storage, its sign-in and its billing.
+// This file: the HTTP side (JSON bodies, multipart forms with a "dto" part and files, plain forms), the
+// table of calls, sign-in and billing. Sign-in lets a phone number in (its account made on first use, no
+// text message sent) and keeps which device is signed in to which account; licence codes are refused.
+// Billing answers unpaid: no membership, a render-coin balance of 0, no fee, price, payment code or render.
+// Accounts.cs keeps the signed-in account's data, Catalogue.cs serves catalogue.json. Uploaded files are
+// kept and served back at the address the answer gives. Everything lives while the server runs.
+// Run on its own (ApiServer.exe [port]) it prints its address, for API_HOST of several starts of the player.
 using System;
-using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
-public static class ApiServer
+public static partial class ApiServer
 {
-    static readonly ConcurrentDictionary<string, byte[]> files = new ConcurrentDictionary<string, byte[]>();
-    static readonly string[] refused = { "Login", "Register", "VerifyCode", "PhoneCode", "LicenseCode" };
-    static readonly string[] unpaid = { "RenderCoin", "RenderFees", "FeeConfs", "MemberShip", "SubmitRender", "RenderProejctStatus", "Panorama", "QuotationOrder", "Notify", "Pay" };
-    static readonly string[] lists = { "GetClientMenuMateData", "GetProductCategoryABCs", "GetAIRoomTypes", "GetHLLCommunityNames", "GetMaterialCategories", "GetCompanyMiniLogos" };
-
-    // Listens on 127.0.0.1 (a free port) and returns the base address, e.g. "http://127.0.0.1:40123".
-    public static string Start()
+    // One request: its JSON (the body, a multipart form's "dto" part, or a plain form's fields) and the files sent with it, by part name.
+    class Call
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        string host = "http://127.0.0.1:" + port;
+        public JObject Dto = new JObject();
+        public Dictionary<string, string> Files = new Dictionary<string, string>();
+    }
+
+    class Refused : Exception { public Refused(string message) : base(message) { } }
+
+    static string host;
+    static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+    static readonly Dictionary<string, Func<Call, JToken>> calls = new Dictionary<string, Func<Call, JToken>>();
+    static readonly Dictionary<string, Account> phones = new Dictionary<string, Account>();
+    static readonly Dictionary<string, Account> devices = new Dictionary<string, Account>();   // DeviceID: account signed in there
+
+    static void Main(string[] args)
+    {
+        Console.WriteLine(Start(args.Length > 0 ? int.Parse(args[0]) : 0));
+        Thread.Sleep(Timeout.Infinite);
+    }
+
+    // Listens on 127.0.0.1 (the port given, else a free one) and returns the base address, e.g. "http://127.0.0.1:40123".
+    public static string Start(int port = 0)
+    {
+        if (port == 0)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+        }
+        host = "http://127.0.0.1:" + port;
+        SignInCalls();
+        AccountCalls();
+        CatalogueCalls();
         var listener = new HttpListener();
         listener.Prefixes.Add(host + "/");
         listener.Start();
@@ -35,7 +62,7 @@ public static class ApiServer
             while (listener.IsListening)
             {
                 HttpListenerContext c = listener.GetContext();
-                try { Answer(c, host); }
+                try { Answer(c); }
                 catch (Exception e) { Console.Error.WriteLine("ApiServer: " + e.Message); }
                 finally { c.Response.Close(); }
             }
@@ -43,36 +70,63 @@ public static class ApiServer
         return host;
     }
 
-    static void Answer(HttpListenerContext c, string host)
+    static void Answer(HttpListenerContext c)
     {
         string path = c.Request.Url.AbsolutePath, name = path.Substring(path.LastIndexOf('/') + 1);
-        byte[] body;
+        byte[] body, file;
         using (var ms = new MemoryStream()) { c.Request.InputStream.CopyTo(ms); body = ms.ToArray(); }
-        byte[] file;
-        if (path.StartsWith("/files/"))
+        if (files.TryGetValue(path, out file) || (path.StartsWith("/catalogue/") && Catalogued(name, out file)))
         {
-            if (!files.TryGetValue(name, out file)) { c.Response.StatusCode = 404; return; }
-            Send(c, file, "application/octet-stream");
+            Send(c, file, name.EndsWith(".png") ? "image/png" : "application/octet-stream");
             return;
         }
-        string json;
-        if (name == "CommonUploadFiles")
-        {
-            string id = Guid.NewGuid().ToString("N");
-            files[id] = FilePart(body, c.Request.ContentType);
-            json = "{\"IsOperationSuccess\":true,\"Result\":[{\"ClientFileName\":\"" + id + "\",\"ServerPathInfo\":\"" + host + "/files/" + id + "\"}]}";
-        }
-        else if (Array.Exists(refused, k => name.Contains(k))) json = Failure("refused");
-        else if (Array.Exists(unpaid, k => name.Contains(k))) json = Failure("unpaid");
-        else if (Array.IndexOf(lists, name) >= 0) json = "{\"IsOperationSuccess\":true,\"Result\":[]}";
-        else if (name == "GetLatestAppVersion") json = "{\"IsOperationSuccess\":true,\"Result\":{\"HasFound\":false}}";
-        else if (name == "GetCategoryConfig") json = "{\"CategoryConfig\":[],\"ActionResult\":{\"Result\":\"Success\",\"Message\":\"\"}}";
-        else if (name.Contains("Logoff")) json = "{\"IsOperationSuccess\":true}";
-        else json = Failure("not signed in");
-        Send(c, Encoding.UTF8.GetBytes(json), "application/json");
+        Func<Call, JToken> handler;
+        if (!calls.TryGetValue(name, out handler)) { c.Response.StatusCode = 404; return; }
+        JToken answer;
+        try { answer = handler(Read(body, c.Request.ContentType ?? "")); }
+        catch (Refused e) { answer = Fail(e.Message); }
+        Send(c, Encoding.UTF8.GetBytes(answer.ToString(Newtonsoft.Json.Formatting.None)), "application/json");
     }
 
-    static string Failure(string message) { return "{\"IsOperationSuccess\":false,\"ErrorMessage\":\"" + message + "\"}"; }
+    static Call Read(byte[] body, string type)
+    {
+        var call = new Call();
+        string text = Encoding.UTF8.GetString(body);
+        int b = type.IndexOf("boundary=", StringComparison.Ordinal);
+        if (b >= 0)
+        {
+            // Each part: "--boundary", its headers (Content-Disposition: form-data; name="..."; filename="..."), a blank line, its data.
+            string latin = Encoding.GetEncoding("ISO-8859-1").GetString(body), boundary = "\r\n--" + type.Substring(b + 9).Trim('"');
+            foreach (string part in ("\r\n" + latin).Split(new[] { boundary }, StringSplitOptions.None).Skip(1))
+            {
+                int head = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                if (head < 0) continue;
+                string headers = part.Substring(0, head), partName = Field(headers, "name"), fileName = Field(headers, "filename");
+                byte[] data = Encoding.GetEncoding("ISO-8859-1").GetBytes(part.Substring(head + 4));
+                if (fileName == null) call.Dto = JObject.Parse(Encoding.UTF8.GetString(data));
+                else call.Files[partName] = Keep(data, Path.GetExtension(fileName));
+            }
+        }
+        else if (text.TrimStart().StartsWith("{")) call.Dto = JObject.Parse(text);
+        else
+            foreach (string pair in text.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+                call.Dto[Uri.UnescapeDataString(pair.Split('=')[0])] = Uri.UnescapeDataString(pair.Substring(pair.IndexOf('=') + 1));
+        return call;
+    }
+
+    static string Field(string headers, string name)
+    {
+        int at = headers.IndexOf("; " + name + "=\"", StringComparison.Ordinal);
+        return at < 0 ? null : headers.Substring(at + name.Length + 4, headers.IndexOf('"', at + name.Length + 4) - at - name.Length - 4);
+    }
+
+    // A file kept, served at the address returned.
+    static string Keep(byte[] data, string extension)
+    {
+        string path = "/files/" + Guid.NewGuid().ToString("N") + extension;
+        files[path] = data;
+        return host + path;
+    }
 
     static void Send(HttpListenerContext c, byte[] data, string type)
     {
@@ -81,14 +135,82 @@ public static class ApiServer
         c.Response.OutputStream.Write(data, 0, data.Length);
     }
 
-    // The content of the first part of a multipart form, else the whole body.
-    static byte[] FilePart(byte[] body, string contentType)
+    static JObject Ok(object result = null)
     {
-        int b = contentType == null ? -1 : contentType.IndexOf("boundary=", StringComparison.Ordinal);
-        if (b < 0) return body;
-        string text = Encoding.GetEncoding("ISO-8859-1").GetString(body), boundary = "--" + contentType.Substring(b + 9).Trim('"');
-        int start = text.IndexOf("\r\n\r\n", text.IndexOf(boundary, StringComparison.Ordinal) + 1, StringComparison.Ordinal) + 4;
-        int end = text.IndexOf("\r\n" + boundary, start, StringComparison.Ordinal);
-        return start < 4 || end < start ? body : Encoding.GetEncoding("ISO-8859-1").GetBytes(text.Substring(start, end - start));
+        var answer = new JObject { ["IsOperationSuccess"] = true };
+        if (result != null) answer["Result"] = JToken.FromObject(result);
+        return answer;
+    }
+
+    // A refusal; result: what its callers read of Result even then (an empty list or record).
+    static JObject Fail(string message, object result = null)
+    {
+        var answer = new JObject { ["IsOperationSuccess"] = false, ["ErrorMessage"] = message };
+        if (result != null) answer["Result"] = JToken.FromObject(result);
+        return answer;
+    }
+
+    static string Str(JObject o, string name) { return (string)o[name] ?? ""; }
+
+    static int Int(JObject o, string name) { int n; return int.TryParse((string)o[name], out n) ? n : 0; }
+
+    // The page asked for (PageIndex from 1, PageSize) of a list, with the list's count.
+    static JObject Page(IEnumerable<JToken> all, JObject ask, string listName)
+    {
+        List<JToken> list = all.ToList();
+        int size = Int(ask, "PageSize") > 0 ? Int(ask, "PageSize") : list.Count, index = Math.Max(Int(ask, "PageIndex"), 1);
+        return new JObject { ["RecordCount"] = list.Count, [listName] = new JArray(list.Skip((index - 1) * size).Take(size)) };
+    }
+
+    // ---- sign-in and billing ----
+    static void SignInCalls()
+    {
+        foreach (string n in new[] { "DeviceSendPhoneVerifyCode", "DeviceSendPhoneVerifyCodeForLogin", "DeviceSendPhoneVerifyCodeForRegister", "SendPhoneCode" })
+            calls[n] = c => Str(c.Dto, "PhoneNumber").Length + Str(c.Dto, "MobilePhoneNumber").Length > 0 ? Ok() : Fail("no phone number");
+        calls["DeviceLogin"] = c => Int(c.Dto, "LoginType") == 1 || Str(c.Dto, "LicenseCode").Length > 0 ? Fail("refused") : SignIn(c.Dto);
+        calls["DeviceLoginByLicenseCode"] = c => Fail("refused");
+        calls["DeviceRegister"] = calls["DeviceRegisterYZApp"] = c => SignIn(c.Dto);
+        calls["DeviceAutoLogin2"] = c =>
+        {
+            Account a;
+            return devices.TryGetValue(Str(c.Dto, "DeviceID"), out a) ? Ok(a.Me) : Fail("not signed in");
+        };
+        calls["DeviceLogoff"] = calls["DeviceLogoff2"] = c => { devices.Remove(Str(c.Dto, "DeviceID")); return Ok(); };
+        calls["GetLatestAppVersion"] = c => Ok(new { HasFound = false });
+        calls["CommonUploadFiles"] = c => Ok(c.Files.Values.Select(url => new { ClientFileName = Path.GetFileName(url), ServerPathInfo = url }));
+        // Billing.
+        calls["GetCustomerRenderCoinBalance"] = c => Ok(0);
+        calls["GetCustomerRenderCoinAccountBalanceChangeHistories"] = c => Ok(new
+        {
+            ChangeItems = new { RecordCount = 0, Items = new object[0] },
+            SummaryAmounts = new { CurrentBalance = 0, TotalBuyAmount = 0, TotalUsedAmount = 0, TotalMakingAmount = 0 }
+        });
+        foreach (string n in new[] { "GetRenderFees", "GetUpgradeFeeConfs" }) calls[n] = c => Fail("unpaid", new object[0]);
+        foreach (string n in new[] { "LicenseMemberShipGetQCUrl", "SubmitRenderRequest", "GetRenderProejctStatus", "RenderHouseLayoutSolution2ImagePanorama", "notify", "Notify" })
+            calls[n] = c => Fail("unpaid");
+    }
+
+    static JObject SignIn(JObject ask)
+    {
+        string phone = Str(ask, "PhoneNumber");
+        if (phone.Length == 0 || Str(ask, "VerifyCode").Length == 0) return Fail("phone number and code needed");
+        Account a;
+        if (!phones.TryGetValue(phone, out a)) phones[phone] = a = new Account(100 + phones.Count, phone);
+        devices[Str(ask, "DeviceID")] = a;
+        return Ok(a.Me);
+    }
+
+    // The account a call names (CustomerID or the other names its callers send it under), when it is signed in somewhere.
+    static Account Who(Call c)
+    {
+        int id = new[] { "CustomerID", "CutomerID", "LoginCustomerID", "UserID", "customerID" }.Select(n => Int(c.Dto, n)).FirstOrDefault(n => n != 0);
+        return devices.Values.FirstOrDefault(a => a.ID == id);
+    }
+
+    static Account Me(Call c)
+    {
+        Account a = Who(c);
+        if (a == null) throw new Refused("not signed in");
+        return a;
     }
 }
