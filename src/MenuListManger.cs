@@ -124,6 +124,7 @@ public class MenuListManger : UIBase {
     {
         base.Init();
         CrateButtonPool(5);
+        backBtn.onClick.AddListener(backBtnAction);
         // The end-of-edit listener is attached but its body is empty.
         searchInput.onEndEdit.AddListener(delegate(string value) {
 

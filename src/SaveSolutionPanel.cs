@@ -145,10 +145,10 @@ public class SaveSolutionPanel : MonoBehaviour {
         ShareMethods.currentProgramData.name = effectInput.text;
 
         PCController.effectName = effectInput.text;
-        CUserInterface.userInterface.BeginDesign(str);
-
-        // Assumes Open ran first, since clientData is only created there or in CallBack.
+        // Stored first: the design takes the current customer's GUID. Assumes Open ran first, since
+        // clientData is only created there or in CallBack.
         SetCurClientData();
+        CUserInterface.userInterface.BeginDesign(str);
 
         Close();
     }

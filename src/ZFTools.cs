@@ -500,7 +500,6 @@ public class ZFTools
         else
         {
             FileInfo file = new FileInfo(path);
-            file.Directory.Create();
             //将文件信息读入Byte数组中
             Byte[] buffer = System.Text.Encoding.UTF8.GetBytes(content);
 

@@ -151,6 +151,7 @@ public class SaveAndAccountTests
             Assert.True(panel.State);
             Shell.Do(() => { panel.titleInput.text = "Ms Li"; panel.effectInput.text = "Plan A"; panel.saveBtn.onClick.Invoke(); });
             Assert.False(panel.State);
+            Shell.Send("click PCCanvas/DrawWay(Clone)/designBtn");   // the signed-in account's range: the way to draw asked first
             var open = JsonMapper.ToObject<PlayU3DData>(PCController.curHouseLayoutJson);
             Assert.Equal(new[] { client.GUID, "Plan A" }, new[] { open.ClientGUID, open.HouseLayoutSolutionName });
             Assert.Equal("Plan A", ShareMethods.currentProgramData.name);

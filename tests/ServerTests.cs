@@ -33,10 +33,7 @@ public class ServerTests
     // Signed out on the server and in the program; back in the design scene.
     static void SignOut()
     {
-        Shell.Do(() => PCController.pcController.PersonNewDeviceLogoff(AppIDType.YZAapp, (ok, data) => { }));
-        ZFTools.SetCusotmerID(0);
-        ZFTools.SetLoginD3UserDataJsonStr(string.Empty);
-        ZFTools.SetCurSelectClientDataJsonStr(string.Empty);
+        Shell.SignOut();
         Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
     }
 

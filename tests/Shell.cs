@@ -4,13 +4,15 @@ using System.IO;
 using System.Linq;
 using GaiaDrawingEnginee;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine stand-in is one process-wide player: the tests share it and run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Drives the program as its shell does: the start (player/) loads Scene1 and the design scene once; each
+/// Drives the program as its shell does: the start (player/) loads the personal centre once, where the user signs
+/// in and goes into the design scene (SignIn, IntoDesign), then signs out; each
 /// Send hands a line "Object Method argument" to the program and returns what it answered to the shell
 /// (the calls to UnityToPC's handlers, "> UnityToPC Method argument") and its log lines.
 /// </summary>
@@ -45,13 +47,49 @@ public static class Shell
         return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
     }
 
+    /// <summary>The start's lines as the README gives them: signed in by phone through the personal centre's panels
+    /// (the account made on first use chooses its identity, IdentityAsked), into the design with the design button
+    /// (IntoDesign: a new plan for a customer).</summary>
+    public static readonly string[] SignIn =
+    {
+        "click PersonalCanvas/HomePanel/Bttom/LoginBtn",
+        "type PersonalCanvas/LoginPanel/Center/PhoneInput = 13800000000",
+        "click PersonalCanvas/LoginPanel/Center/Check/VeriCodeBtn",
+        "type PersonalCanvas/LoginPanel/Center/Check/CheckInput = 1234",
+        "click PersonalCanvas/LoginPanel/Center/LoginBtn",
+    };
+    public static readonly string[] IdentityAsked = { "click PersonalCanvas/CustomerIdentityPanel/40", "click PersonalCanvas/CustomerIdentityPanel/completeBtn" };
+    public static readonly string[] IntoDesign =
+    {
+        "click PersonalCanvas/PersonHomePanel/Bottom/DesignBtn",
+        "type PCCanvas/SaveSolutionPanel(Clone)/titleInput = Ms Li",
+        "click PCCanvas/SaveSolutionPanel(Clone)/saveBtn",
+        "click PCCanvas/DrawWay(Clone)/designBtn",
+    };
+
     public static List<string> Send(params string[] lines)
     {
         return Capture(() =>
         {
-            if (!started) { started = true; Program.Start(); }
+            if (!started) { started = true; Program.Start(); Array.ForEach(SignIn.Concat(IdentityAsked).Concat(IntoDesign).ToArray(), Program.Send); SignOut(); }
             foreach (string line in lines) Program.Send(line);
         });
+    }
+
+    /// <summary>Signed out on the server and in the program: each test starts so (after the start, or after signing in).</summary>
+    public static void SignOut()
+    {
+        Do(() => PCController.pcController.PersonNewDeviceLogoff(AppIDType.YZAapp, (ok, data) => { }));
+        ZFTools.SetCusotmerID(0);
+        ZFTools.SetLoginD3UserDataJsonStr(string.Empty);
+        ZFTools.SetCurSelectClientDataJsonStr(string.Empty);
+    }
+
+    /// <summary>The player quit and started again on this device (its data folder and the server kept); what it printed.</summary>
+    public static List<string> Restart()
+    {
+        Send();
+        return Capture(() => { PlayerLoop.Quit(); SceneManager.LoadScene(0); PlayerLoop.RunUntilIdle(Program.MaxFrames); });
     }
 
     /// <summary>An action of the user's (on a panel, a finger on a view), then the loop until idle, as after a line

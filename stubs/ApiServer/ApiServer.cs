@@ -4,6 +4,7 @@
 // table of calls, sign-in and billing. Sign-in lets a phone number in (its account made on first use, no
 // text message sent) and keeps which device is signed in to which account; licence codes are refused.
 // Billing answers unpaid: no membership, a render-coin balance of 0, no fee, price, payment code or render.
+// The version check offers the newest version that catalogue.json names ("appVersion") to an older program.
 // Accounts.cs keeps the signed-in account's data, Catalogue.cs serves catalogue.json. Uploaded files are
 // kept and served back at the address the answer gives. Everything lives while the server runs.
 // Run on its own (ApiServer.exe [port]) it prints its address, for API_HOST of several starts of the player.
@@ -176,7 +177,8 @@ public static partial class ApiServer
             return devices.TryGetValue(Str(c.Dto, "DeviceID"), out a) ? Ok(a.Me) : Fail("not signed in");
         };
         calls["DeviceLogoff"] = calls["DeviceLogoff2"] = c => { devices.Remove(Str(c.Dto, "DeviceID")); return Ok(); };
-        calls["GetLatestAppVersion"] = c => Ok(new { HasFound = false });
+        // The data file's newest version is found when newer than the asking program's (its digits joined, as it counts them).
+        calls["GetLatestAppVersion"] = c => Ok(new { HasFound = Int(c.Dto, "AppInternalVersion") < int.Parse(Str((JObject)Data["appVersion"], "Version").Replace(".", "")), LatestAppVersionInfo = Data["appVersion"] });
         calls["CommonUploadFiles"] = c => Ok(c.Files.Values.Select(url => new { ClientFileName = Path.GetFileName(url), ServerPathInfo = url }));
         // Billing.
         calls["GetCustomerRenderCoinBalance"] = c => Ok(0);

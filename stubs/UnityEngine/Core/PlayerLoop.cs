@@ -141,7 +141,9 @@ namespace UnityEngine
             RunDestroyQueue();
             Action load = s_PendingLoad;
             s_PendingLoad = null;
-            if (load != null) load();
+            if (load == null) return;
+            load();
+            RunDestroyQueue();   // what the new scene's Awake destroyed is gone before its first frame
         }
 
         static List<MonoBehaviour> Behaviours(bool activeOnly)
