@@ -1,0 +1,93 @@
+using System.IO;
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The PC player's start (the personal centre, build index 0) and the user's way through its panels: sign-in,
+/// the design scene and back, my solutions, products, sign-out. Each test signs out again.
+/// </summary>
+public class StartTests
+{
+    static Transform Canvas { get { return GameObject.Find("PersonalCanvas").transform; } }
+
+    static string Shown(string path) { return Canvas.Find(path).GetComponent<Text>().text; }
+
+    static bool Open(string panel) { return Canvas.Find(panel).gameObject.activeSelf; }
+
+    // The first opening (UIManger.Start): a device never signed in gets the sign-in home; an older program is
+    // offered the newer version; a device signed in is signed in again by itself and asked whether to restore
+    // the last draft (written while the design ran), which opens in the design scene.
+    [Fact]
+    public void TheStartChecksTheVersionSignsTheDeviceInAgainAndRestoresTheLastDraft()
+    {
+        string version = Application.version;
+        try
+        {
+            Shell.Restart();
+            Assert.True(Open("HomePanel"));
+            Assert.Equal(0, ZFTools.GetCustomerID());
+            Shell.Send(Shell.SignIn.Concat(Shell.IntoDesign).ToArray());
+            Assert.True(File.Exists(PCController.clientMenuPath));
+            Shell.Send("CUserInterface fnCreateOneRoomByType 1", "wait 5");
+            Application.version = "0.9.0";
+            Shell.Restart();
+            Assert.Equal("有新版本(1.0.0) 是否更新?", Shown("PersonAlertPanel/text"));
+            Shell.Send("click PersonalCanvas/PersonAlertPanel/cancleBtn");
+            Assert.Equal("是否恢复到您刚才的设计?", Shown("PersonAlertPanel/text"));
+            Assert.Equal("13800000000", Shown("PersonHomePanel/Left/InfoBtn/Text"));
+            Shell.Send("click PersonalCanvas/PersonAlertPanel/sureBtn");
+            Assert.Equal("Scene_HouseLayout", SceneManager.GetActiveScene().name);
+            Assert.Equal(4, Shell.LiveRoom().PointGUIDList.Count);
+        }
+        finally
+        {
+            Application.version = version;
+            File.Delete(PCController.pcController.pcTemporaryPath);
+            Shell.SignOut();
+        }
+    }
+
+    // A number that is no phone number gets no code; signed in, a new design (office range) for a customer
+    // named on the spot, the plan saved in the design scene (its save panel), the way back (the menu's back
+    // button) and my solutions listing it; the products' page; signing out asks first and goes back home.
+    [Fact]
+    public void MySolutionsListsThePlanSavedInTheDesignAndSignOutGoesHome()
+    {
+        try
+        {
+            Shell.Restart();
+            Shell.Send("click PersonalCanvas/HomePanel/Bttom/RegisterBtn", "type PersonalCanvas/RegisterPanel/CenterPoint/PhoneInput = 1380000",
+                "click PersonalCanvas/RegisterPanel/CenterPoint/CheckImage/VeriCodeBtn");
+            Assert.Equal("请输入正确的手机号", AlertGlobalTipPanel.Instance.text.text);
+            Shell.Send("click PersonalCanvas/RegisterPanel/Top/CloseBtn");
+            Shell.Send(Shell.SignIn);
+            // The office range: its new design opens at once, for the customer named (no customer chosen before).
+            Shell.Send(new[] { "click PersonalCanvas/PersonHomePanel/officeTog" }.Concat(Shell.IntoDesign.Take(3)).ToArray());
+            Assert.Equal("Ms Li", JsonMapper.ToObject<ClientsResponseData>(ZFTools.GetCurSelectClientDataJsonStr()).Name);
+            Shell.Send("CUserInterface fnCreateOneRoomByType 1", "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/effectInput = Plan B",
+                "click PCCanvas/SaveClientSolutionPanel/saveBtn", "click PCCanvas/MenuListManger/backBtn", "click PersonalCanvas/PersonHomePanel/Left/LeftBtn/SolutionBtn");
+            Assert.Equal(new[] { "Plan B" }, Canvas.Find("PersonHomePanel/Center/PersonSoluionPanel/Content").GetComponentsInChildren<SolutionButtonNode>().Select(n => n.nameText.text));
+
+            var products = UIManger.Instance.OpenPanel<ShowSingleProduct>();
+            Shell.Do(() => products.Open());
+            Assert.Equal("共1页", products.countText.text);
+            Assert.Equal(4, products.productSummariesParent.GetComponentsInChildren<RawImage>().Length);
+            Shell.Do(() => products.Close());
+
+            Shell.Send("click PersonalCanvas/PersonHomePanel/Left/LeftBtn/BasicSetBtn", "click PersonalCanvas/PersonHomePanel/Center/BasicInfoPanel/Scroll View/Viewport/Content/QuitBtn");
+            Assert.Equal("确定要退出吗?", Shown("PersonAlertPanel/text"));
+            Shell.Send("click PersonalCanvas/PersonAlertPanel/sureBtn");
+            Assert.True(Open("HomePanel"));
+            Assert.False(Open("PersonHomePanel"));
+        }
+        finally
+        {
+            Shell.SignOut();
+            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
+        }
+    }
+}
