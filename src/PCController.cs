@@ -212,9 +212,9 @@ public class PCController : MonoBehaviour
         // DontDestroyOnLoad so it survives scene loads.
         pcController = this;
         // Draft and menu caches live under persistentDataPath, so they survive reinstalls of the
-        // build folder.
+        // build folder; both in its APP folder (spelled alike, as a case-sensitive file system needs).
         pcTemporaryPath=Application.persistentDataPath + "/APP/Person/temporary.txt";
-        clientMenuPath = Application.persistentDataPath + "/App/Menu.txt";
+        clientMenuPath = Application.persistentDataPath + "/APP/Menu.txt";
     }
 
     /// <summary>

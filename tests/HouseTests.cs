@@ -101,7 +101,7 @@ public class HouseTests
     }
 
     // The product (the chair unless said) dragged from the menu and let go over plan point (x, y) of the 2D view.
-    static List<string> Drop2D(float x, float y, string id = Chair)
+    internal static List<string> Drop2D(float x, float y, string id = Chair)
     {
         string at = id + "_" + At2D(x, y);
         return Shell.Send("CUserInterface fnDragProduce2DStart " + id, "CUserInterface fnMoveingProduce2D " + at, "CUserInterface fnDragProduce2DEnd " + at);

@@ -17,7 +17,7 @@ public class LayoutAndQuoteTests
     static readonly string Dir = Path.Combine(Path.GetTempPath(), "layout-quote-tests");
 
     // A new plan with one 5 m square room (walls at ±250); with a door and an opening as the plan's data keeps them.
-    static RoomDto SquareRoom(bool doorAndWindow)
+    internal static RoomDto SquareRoom(bool doorAndWindow)
     {
         RoomDto room = Shell.NewRoom();
         if (doorAndWindow)
@@ -53,12 +53,18 @@ public class LayoutAndQuoteTests
     // The shell drags a layout over the plan to (x, y) and drops it there.
     internal static List<string> Drop(string aiRoom, float x, float y)
     {
-        Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.flools.transform.TransformPoint(new Vector3(x, y, 0)));
+        Vector3 s = Screen2D(x, y);
         return Shell.Send("CUserInterface fnAIRoomDragUpDate " + s.x.ToString(CultureInfo.InvariantCulture) + "_" + s.y.ToString(CultureInfo.InvariantCulture),
             "CUserInterface fnAIRoomDragEnd " + aiRoom);
     }
 
-    static List<RoomProductDto> ProductsIn(RoomDto room)
+    // Where plan point (x, y) is on the screen of the 2D view.
+    internal static Vector3 Screen2D(float x, float y)
+    {
+        return GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.flools.transform.TransformPoint(new Vector3(x, y, 0)));
+    }
+
+    internal static List<RoomProductDto> ProductsIn(RoomDto room)
     {
         return ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p.DeleteStatus == 0 && p.RoomDtoGuid == room.gUID).ToList();
     }

@@ -228,8 +228,8 @@ public class SaveAndAccountTests
         finally { Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout")); }
     }
 
-    // Billing: the render coin account shows a balance of 0; buying a membership gets no payment code,
-    // the server's message shows instead.
+    // Billing: the render coin account shows a balance of 0; the membership's price list gets none and its
+    // own tip shows; buying a membership gets no payment code, the server's message shows instead.
     [Fact]
     public void MembershipAndRenderCoinsAreUnpaid()
     {
@@ -245,6 +245,7 @@ public class SaveAndAccountTests
             Assert.Equal("0", coins.ownText.text);
             Shell.Do(() => UIManger.Instance.OpenPanel<CustomerDataInfoPanel>().vipBtn.onClick.Invoke());
             Assert.True(VipPanel.Instance.VipUI.activeSelf);
+            Assert.Equal("会员价格获取失败，请重新尝试。count = 0 error = unpaid", UIManger.Instance.OpenPanel<TipsPanel>().text.text);
             Shell.Do(() => VipPanel.Instance.BuyBtn.onClick.Invoke());
             Assert.Equal("unpaid", UIManger.Instance.OpenPanel<TipsPanel>().text.text);
             Assert.False(ZFTools.IsVip);

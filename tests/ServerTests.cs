@@ -37,6 +37,8 @@ public class ServerTests
         ZFTools.SetCusotmerID(0);
         ZFTools.SetLoginD3UserDataJsonStr(string.Empty);
         ZFTools.SetCurSelectClientDataJsonStr(string.Empty);
+        PCController.CurrentRangeType = -1;
+        PCController.CurrentRangeTypes = new int[0];
         Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
     }
 
@@ -93,19 +95,25 @@ public class ServerTests
         finally { SignOut(); }
     }
 
-    static void SignedIn()
+    // A job done signed in (in the design scene, if asked), signed out after, whatever happens.
+    static void SignedIn(bool design, Action job)
     {
-        SignIn(Phone, "1234");
-        Assert.NotEqual(0, ZFTools.GetCustomerID());
+        try
+        {
+            SignIn(Phone, "1234");
+            Assert.NotEqual(0, ZFTools.GetCustomerID());
+            if (design) Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
+            job();
+        }
+        finally { SignOut(); }
     }
 
     // The customers' panel: two customers made (not one without a name), both listed, one found by its name.
     [Fact]
     public void TwoCustomersAreSavedAndListed()
     {
-        try
+        SignedIn(false, () =>
         {
-            SignedIn();
             foreach (string name in new[] { "", "Ms Li", "Mr Wang" })
             {
                 Shell.Do(() => { UIManger.Instance.OpenPanel<PersonHomePanel>().Open(); Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/CreateCustomBtn").GetComponent<Button>().onClick.Invoke(); });
@@ -120,8 +128,7 @@ public class ServerTests
             Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/SearchCustomInput").GetComponent<InputField>().text = "li";
             Shell.Do(() => Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/SearchBtn").GetComponent<Button>().onClick.Invoke());
             Assert.Equal(new[] { "Ms Li" }, rows());
-        }
-        finally { SignOut(); }
+        });
     }
 
     static List<GetHouseLayoutMutiData> Solutions(string name)
@@ -137,10 +144,8 @@ public class ServerTests
     [Fact]
     public void PlanSavedToTheServerIsListedOpenedAndDeleted()
     {
-        try
+        SignedIn(true, () =>
         {
-            SignedIn();
-            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
             Shell.NewPlan();
             string saved = Shell.Answer(Shell.Send("CUserInterface fnCreateOneRoomByType 1", Shell.Save), "_UserHouseSaveToDataBase");
             string guid = LitJson.JsonMapper.ToObject<HouseLayoutSolutionDto>(saved).gUID;
@@ -163,18 +168,15 @@ public class ServerTests
             Shell.Do(() => PCController.pcController.personDeleteHouseLayoutSolution(ZFTools.GetCustomerID(), guid, (ok, data) => deleted = data.IsOperationSuccess));
             Assert.True(deleted);
             Assert.Empty(Solutions(""));
-        }
-        finally { SignOut(); }
+        });
     }
 
     // A product made a favourite and unmade, as the 3D panels do; unmade twice, the second is an error.
     [Fact]
     public void FavouriteIsAddedAndRemoved()
     {
-        try
+        SignedIn(true, () =>
         {
-            SignedIn();
-            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
             var seen = new List<object>();
             Action<bool> set = on => Shell.Do(() => ZFTools.SetFavrioutState(1001, on, ok => seen.Add(ok)));
             Action state = () => Shell.Do(() => ZFTools.GetProductFavrioutState("1001", n => seen.Add(n)));
@@ -185,8 +187,7 @@ public class ServerTests
             state();
             set(false);
             Assert.Equal(new object[] { 1, true, 0, true, 1, false }, seen);
-        }
-        finally { SignOut(); }
+        });
     }
 
     // A quotation order kept for its customer (with the account as seller), listed, exported (the server
@@ -194,9 +195,8 @@ public class ServerTests
     [Fact]
     public void QuotationOrderIsKeptListedExportedAndDeleted()
     {
-        try
+        SignedIn(false, () =>
         {
-            SignedIn();
             string client = Guid.NewGuid().ToString(), order = Guid.NewGuid().ToString();
             var data = new SaveQuotationOrder2VReqeustData { GUID = order, CustomerID = ZFTools.GetCustomerID(), Client = new Client { GUID = client, Name = "Ms Li" },
                 Details = new List<DetailsData> { new DetailsData { ProductID = 1001, ProductName = "Oak bed", ProductCount = 1, Price = 3999, ModifiedPrice = 3999 } }, FinalTotalAmount = 3999 };
@@ -209,7 +209,109 @@ public class ServerTests
             Shell.Do(() => PCController.pcController.personGetQuotationOrder(client, "2", 1, 10, (ok, d) => seen.Add("left " + d.Result.RecordCount)));
             export();
             Assert.Equal(new[] { "saved True", order + " " + Phone, "exported True", "deleted True", "left 0", "exported False" }, seen);
-        }
-        finally { SignOut(); }
+        });
+    }
+
+    // Products of the catalogue asked for and stored in the local database, as the program's callers store them
+    // (PCController opening a plan, DragAIRoomImage, PutTheChairPanel).
+    static void Stored(params string[] ids)
+    {
+        Shell.Do(() => PCController.pcController.GetProductDetailController(ids.ToList(), (ok, data) => PCDatabase.pcDatabase.insertProductByServiceResponseDatas(data.Result.Products, false)));
+    }
+
+    // Signed in, the catalogue reaches the program: its categories and their marks in the local database, the
+    // personal centre's products panel listing its products (and finding one), the design's menu its menus.
+    [Fact]
+    public void TheCatalogueReachesTheProductPanelAndTheMenu()
+    {
+        SignedIn(false, () =>
+        {
+            Assert.Equal("Wallpaper", PCDatabase.pcDatabase.GetProductCatogory(2001).Value);
+            Assert.Equal(new[] { 2001 }, PCDatabase.pcDatabase.GetPutChairData("墙纸"));
+            var products = UIManger.Instance.OpenPanel<ShowSingleProduct>();
+            Func<string[]> listed = () => products.GetComponentsInChildren<Text>().Where(t => t.name == "idText" && t.transform.parent != products.productSummariesPrefab.transform).Select(t => t.text).ToArray();
+            Shell.Do(() => products.Open());
+            Assert.Equal(new[] { "[1001]Oak bed", "[1002]Oak wardrobe", "[1003]Striped wallpaper", "[1004]Grey floor tile" }, listed());
+            products.mKeyInput.text = "TILE";
+            Shell.Do(() => products.searchBtn.onClick.Invoke());
+            Assert.Equal(new[] { "[1004]Grey floor tile" }, listed());
+
+            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
+            Shell.Do(() => PCController.pcController.GetClientMenuData());
+            var menu = UIBaseManger.GetWindow<MenuListManger>();
+            Assert.Equal(new[] { "Furniture", "Walls and floors" }, menu.previousParent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text));
+        });
+    }
+
+    // The wallpaper of the catalogue dropped on a wall in 3D: the wall shows its picture, the PNG the server serves.
+    [Fact]
+    public void WallpaperDroppedOnAWallShowsItsPicture()
+    {
+        SignedIn(true, () =>
+        {
+            Stored("1003");
+            Shell.RoomIn3D();
+            RoomWallDto wall = DecorationTests.FarWall();
+            Shell.Drop(1003, Shell.FaceA(wall));
+            Renderer face = ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>();
+            Shell.WaitWhile(() => face.material.mainTexture == null || face.material.mainTexture.width != 32);
+            Assert.Equal(new Color32(230, 215, 180, 255), (Color32)((Texture2D)face.material.mainTexture).GetPixel(1, 1));
+            Assert.Equal("1003", wall.WallMeshATex.ProductID);
+        });
+    }
+
+    // The bed of the catalogue dropped in the plan shows in its box of the bed's size: its top view, the picture the
+    // server serves (its model bundle, not read, matters in 3D only); nothing is left loading.
+    [Fact]
+    public void ProductDroppedIn2DShowsItsBoxOfItsSize()
+    {
+        SignedIn(true, () =>
+        {
+            Stored("1001");
+            RoomDto room = Shell.NewRoom();
+            var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
+            HouseTests.Drop2D(100, 50, "1001");
+            RoomProductDto bed = LayoutAndQuoteTests.ProductsIn(room).Single();
+            Assert.Equal("1800_2000_500", bed.realSize);
+            Shell.WaitWhile(() => loads._2DLoadingBoxDic.ContainsKey(bed.gUID));
+            UITexture top = ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.houseParent, bed.gUID).GetComponent<UITexture>();
+            Assert.Equal(new[] { 180, 200, 36 }, new[] { top.width, top.height, top.mainTexture.width });
+            Assert.False(loads.waitingLoadDic.ContainsKey(bed.gUID) || loads.loadingBoxs.ContainsKey(bed.gUID));
+        });
+    }
+
+    // The AI layout panel: no layout for the room's type 0; the bedroom type picked from its list, its layout is
+    // downloaded (into the local AiRooms table) and dragged onto a room, its products downloaded: a room without a
+    // door is refused, a room with one is furnished.
+    [Fact]
+    public void AiLayoutIsDownloadedAndFurnishesTheRoom()
+    {
+        SignedIn(true, () =>
+        {
+            AIRoomPanel panel = null;
+            Shell.Do(() => panel = UIBaseManger.GetWindow<MenuListManger>().OpenSinglePanel<AIRoomPanel>());
+            Assert.Equal("暂无记录", panel.recordTextMsg.text);
+            GameObject bedroom = panel.childParent.GetChild(0).gameObject;
+            Assert.Equal("Bedroom", bedroom.GetComponentInChildren<Text>().text);
+            Shell.Do(() => EventTriggerListener.Get(bedroom).onClick(bedroom));
+            DragAIRoomImage layout = panel.GetComponentsInChildren<DragAIRoomImage>().Single();
+            Assert.Equal("1001,1002", CSencesController.Instance.fnGetAIRoomData(layout.guid).ProductIDs);
+
+            Func<List<string>> drop = () =>
+            {
+                Input.mousePosition = LayoutAndQuoteTests.Screen2D(0, 0);
+                var drag = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = Input.mousePosition };
+                return Shell.Do(() => { layout.OnBeginDrag(drag); layout.OnDrag(drag); layout.OnEndDrag(drag); });
+            };
+            Shell.NewRoom();
+            Assert.Equal("0", Shell.Answer(drop(), "_UserReturnIsApplyNoopsuchePut"));
+            RoomDto room = LayoutAndQuoteTests.SquareRoom(true);
+            Assert.Equal("2", Shell.Answer(drop(), "_UserReturniOSAiRoomHaveDataIsContinue"));
+            var output = Shell.Send("CUserInterface fnAiRoomIsContinue 1");
+            output.AddRange(Shell.Capture(() => Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom)));
+            Assert.NotNull(Shell.Answer(output, "_UserReturnAiRoomComplete"));
+            Assert.Equal(layout.guid, room.AIRoomID);
+            Assert.Equal(new[] { "1001", "1002" }, LayoutAndQuoteTests.ProductsIn(room).Select(p => p.productID).OrderBy(i => i));
+        });
     }
 }

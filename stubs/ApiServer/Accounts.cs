@@ -26,7 +26,7 @@ public static partial class ApiServer
             {
                 ID = id, CustomerID = id, Username = phone, PhoneNumber = phone, MobilePhoneNumber = phone, NickName = phone, AddressDetail = "", ImageUrl = "",
                 LicenseCode = "", CompanyName = "", PersonalCompanyName = "", PersonalCompanyLogoUrl = "", IsYZAppMemberShipExpired = true, YZAppMemberShipExpiredOn = "",
-                IsMemberShipExpired = true, MemberShipExpiredOn = "", CustomerCurrentRangeType = 1, CustomerSupportRangeTypes = new[] { 0, 1 }
+                IsMemberShipExpired = true, MemberShipExpiredOn = "", CustomerCurrentRangeType = 0, CustomerSupportRangeTypes = new[] { 0, 1 }
             });
             Me["IdentityType"] = null;
         }
