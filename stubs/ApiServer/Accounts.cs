@@ -64,7 +64,7 @@ public static partial class ApiServer
         // The account's record.
         calls["GetCustomerInfo"] = c => Ok(new[] { Me(c).Me });
         calls["UpdateCustomerBasicInfo"] = c => Update(c, "NickName", Str(c.Dto, "Nickname"), "PersonalCompanyName", Str(c.Dto, "PersonalCompanyName"),
-            "ImageUrl", Uploaded(c, "PersonalHeadImageKey"), "PersonalCompanyLogoUrl", Uploaded(c, "PersonalCompanyLogoKey"));
+            "ImageUrl", Uploaded(c, Str(c.Dto, "PersonalHeadImageKey")), "PersonalCompanyLogoUrl", Uploaded(c, Str(c.Dto, "PersonalCompanyLogoKey")));
         calls["UpdateCustomerBasicInfoName"] = c => Update(c, "NickName", Str(c.Dto, "CustomerBasicInfoName"));
         calls["UpdateCustomerAddressDetail"] = c => Update(c, "AddressDetail", Str(c.Dto, "CustomerAddressDetail"));
         calls["UpdateCustomerBusinessIdentityType"] = c => { Me(c).Me["IdentityType"] = Int(c.Dto, "IdentityType"); return Ok(); };
@@ -197,11 +197,11 @@ public static partial class ApiServer
         return Ok();
     }
 
-    // The address of the file sent under the key, else "".
+    // The address of the file the call sent under the key (its part's name), else "".
     static string Uploaded(Call c, string key)
     {
         string url;
-        return c.Files.TryGetValue(Str(c.Dto, key).Length > 0 ? Str(c.Dto, key) : key, out url) ? url : "";
+        return c.Files.TryGetValue(key, out url) ? url : "";
     }
 
     static JObject Client(Account a, JObject client)
