@@ -37,8 +37,11 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
 
     }
     //销毁List里的场景物体
+    // (the steps are dropped; the objects of products that they removed stay hidden)
     public void fnDestroyListAll()
     {
+        calvovik3DList.Clear();
+        curUndoAndRedoNum = 0;
     }
     /// <summary>
     /// 记录相关数据
@@ -47,14 +50,40 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
     , RoomWallDto wallDto, RoomDto roomDto, RoomProductDto productDto, RoomWallDoorDto doorDto
     , RoomWallWindowDto winDto, RoomWallHoleDto holeDto, List<RoomProductDto> delProducts = null, RoomProductDto beddingDto = null)
     {
-        // Recording only saves the current layout and sets the flag; nothing is added to calvovik3DList
-        // here.
         ShareMethods.shareMethods.writeCurHouseLayoutData(); //3D新增墙无撤销保存
         isRecordHave3D = true;
+        // As on the 2D side: a change after undone steps drops them, and the list keeps the last
+        // maxUndoAndRedoNum steps. The record keeps copies of the data as it is before the change.
+        calvovik3DList.RemoveRange(curUndoAndRedoNum, calvovik3DList.Count - curUndoAndRedoNum);
+        calvovik3DList.Add(new calvovik3DUndoAndRedoData { entype = enSort, wallDto = wallDto?.Clone(), roomDto = roomDto?.Clone(), productDto = productDto?.Clone(),
+            doorDto = doorDto?.Clone(), winDto = winDto?.Clone(), holeDto = holeDto?.Clone(), DeleteProducts = delProducts, beddingDto = beddingDto?.Clone() });
+        if (calvovik3DList.Count > maxUndoAndRedoNum)
+            calvovik3DList.RemoveAt(0);
+        curUndoAndRedoNum = calvovik3DList.Count;
+        setUndoRedoStatus();
     }
 
+    // curUndoAndRedoNum counts the steps applied: undo reverses the last of them, redo applies the next.
     public void UndoOrRedoOperation(UndoOrRedoStatus status)
     {
+        if (status == UndoOrRedoStatus.UndoStatus && curUndoAndRedoNum > 0)
+        {
+            Undo(calvovik3DList[curUndoAndRedoNum - 1]);
+            curUndoAndRedoNum--;
+        }
+        else if (status == UndoOrRedoStatus.RedoStatus && curUndoAndRedoNum < calvovik3DList.Count)
+        {
+            Redo(calvovik3DList[curUndoAndRedoNum]);
+            curUndoAndRedoNum++;
+        }
+        setUndoRedoStatus();
+    }
+
+    // Tells the shell whether undo and redo can be used, as the 2D side does.
+    void setUndoRedoStatus()
+    {
+        UndoRedoDisplayStatusData undoRedoStatus = new UndoRedoDisplayStatusData { canUndo = curUndoAndRedoNum > 0, canRedo = curUndoAndRedoNum < calvovik3DList.Count };
+        CSencesController.Instance.fnUndoOrRedoDisplayStatus(LitJson.JsonMapper.ToJson(undoRedoStatus));
     }
 
     /// <summary>

@@ -174,10 +174,9 @@ public class HouseTests
         Assert.Equal(new[] { 1, 1 }, new[] { ShareMethods.my3DProductAmount, ShareMethods.my3DProductTheCurrentLoad });
     }
 
-    // In this version a step in 3D is not kept for undo: it only marks the plan for writing, and the
-    // 3D undo and redo leave the plan as it is.
+    // Two chairs dropped in 3D: undone one by one, last first, and redone; each step tells the shell what can be undone.
     [Fact]
-    public void ProductDroppedIn3DJoinsTheRoomAndStaysThrough3DUndo()
+    public void ProductsDroppedIn3DJoinTheRoomAndAreUndoneAndRedoneOneByOne()
     {
         RoomDto room = Shell.NewRoom();
         StoreChair();
@@ -190,9 +189,25 @@ public class HouseTests
         Assert.Equal(room.gUID, chair.RoomDtoGuid);
         Assert.Contains(chair.gUID, room.RoomProductDtoGUIDList);
         Assert.True(ShareMethods.shareMethods.isWriteData);
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":false}", Shell.Answer(output, "_UserUndoRedoDisplayStatus"));
+        Shell.Drop(int.Parse(Chair), new Vector3(-1f, 0f, 1f));
+        RoomProductDto second = Products(0).Single(p => p != chair);
 
-        Shell.Send("CUserInterface fnUndoOrRedoOperation_Undo3D", "CUserInterface fnUndoOrRedoOperation_Redo3D");
-        Assert.Equal(0, chair.DeleteStatus);
+        string Step(string line) { return Shell.Answer(Shell.Send("CUserInterface fnUndoOrRedoOperation_" + line), "_UserUndoRedoDisplayStatus"); }
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":true}", Step("Undo3D"));
+        Assert.Equal(new[] { 0, 1 }, new[] { chair.DeleteStatus, second.DeleteStatus });
+        Assert.Equal("{\"canUndo\":false,\"canRedo\":true}", Step("Undo3D"));
+        Assert.Equal(1, chair.DeleteStatus);
+        Assert.Equal("{\"canUndo\":false,\"canRedo\":true}", Step("Undo3D"));
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":true}", Step("Redo3D"));
+        Assert.Equal(new[] { 0, 1 }, new[] { chair.DeleteStatus, second.DeleteStatus });
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":false}", Step("Redo3D"));
+        Assert.Equal(new[] { 0, 0 }, new[] { chair.DeleteStatus, second.DeleteStatus });
+        // A drop after an undo leaves nothing to redo: the undone chair stays out.
+        Step("Undo3D");
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":false}", Shell.Answer(Shell.Drop(int.Parse(Chair), new Vector3(1f, 0f, -1f)), "_UserUndoRedoDisplayStatus"));
+        Assert.Equal("{\"canUndo\":true,\"canRedo\":false}", Step("Redo3D"));
+        Assert.Equal(1, second.DeleteStatus);
     }
 
     // The traced picture under the plan shows only once one is set: a new plan has none.
