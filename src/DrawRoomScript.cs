@@ -337,6 +337,12 @@ public partial class DrawRoomScript : MonoBehaviour {
    
 
     void Update() {
+        // A scan request that the TCP thread kept (readScanningData) is read here, on the main thread.
+        if (curExportUnityDataDto != null && !beginReadScanning) {
+            beginReadScanning = true;
+            ScanningDtoV2 dto = JsonConvert.DeserializeObject<ScanningDtoV2>(File.ReadAllText(curExportUnityDataDto.InputJsonFileFullName));
+            StartCoroutine(readScanningDataByDto(dto, curExportUnityDataDto.OutputSolutionImageFileFullName, curExportUnityDataDto.OutputSolutinJsonFileFullName));
+        }
         //读取房间
         if (beginLoad) {
             // Loading counts as finished only when no asset is waiting in waitingLoadDic. Until

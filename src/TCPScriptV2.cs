@@ -36,6 +36,12 @@ public class TCPScriptV2 : MonoBehaviour
     {
     }
 
+    // The listener opens with the design scene that holds it, on the port of TCPScanningConfig.xml.
+    void Start()
+    {
+        InitSocket();
+    }
+
     /// <summary>
     /// 初始化通讯配置
     /// </summary>
@@ -232,6 +238,11 @@ public class TCPScriptV2 : MonoBehaviour
         }
     }
     void OnApplicationQuit()
+    {
+        SocketQuit();
+    }
+    // and closes with it, so that a scene loaded again can open it.
+    void OnDestroy()
     {
         SocketQuit();
     }
