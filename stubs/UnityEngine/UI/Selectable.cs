@@ -99,16 +99,16 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        float m_Min, m_Max = 1f, m_Value;
+        float m_MinValue, m_MaxValue = 1f, m_Value;   // named as the engine serializes them (a scene sets the range)
 
-        public float minValue { get { return m_Min; } set { m_Min = value; Set(m_Value); } }
-        public float maxValue { get { return m_Max; } set { m_Max = value; Set(m_Value); } }
+        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
         public float value { get { return m_Value; } set { Set(value); } }
 
         // The value is kept between minValue and maxValue; a change raises onValueChanged.
         void Set(float input)
         {
-            float v = Mathf.Clamp(input, Mathf.Min(m_Min, m_Max), Mathf.Max(m_Min, m_Max));
+            float v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
             if (v == m_Value) return;
             m_Value = v;
             onValueChanged.Invoke(v);

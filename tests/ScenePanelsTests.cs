@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The 3D view (its camera settings, what lands under a screen point, the lights, a material per surface) and the
+/// design scene's panels: the mini model's materials, the picture library and its QR codes, the 3D menu, the
+/// quotation and its PDF.
+/// </summary>
+public class ScenePanelsTests
+{
+    // Where the ray through a screen pixel meets the floor (y 0, or the height given), in plan units.
+    static Vector2 FloorUnder(string pixel, float height = 0)
+    {
+        string[] xy = pixel.Split('_');
+        Ray ray = GlobalObject.camera3D.ScreenPointToRay(new Vector3(float.Parse(xy[0]), float.Parse(xy[1])));
+        Vector3 at = ray.GetPoint((height - ray.origin.y) / ray.direction.y) * ShareMethods.exceptNum;
+        return new Vector2(at.x, at.z);
+    }
+
+    static void At(Vector2 expected, string coordinate)
+    {
+        string[] xz = coordinate.Split('_');
+        Assert.Equal(expected.x, float.Parse(xz[0]), 0);
+        Assert.Equal(expected.y, float.Parse(xz[1]), 0);
+    }
+
+    [Fact]
+    public void CameraSettingsShowTheCodesValuesAndSetTheCamera()
+    {
+        Shell.RoomIn3D();
+        Camera camera = GlobalObject.camera3D;
+        Assert.Equal(new[] { 60f, 0.3f, 1.4f }, new[] { camera.fieldOfView, camera.nearClipPlane, GlobalObject.camera3DTarget.transform.localPosition.y });
+        Shell.Do(() => UIBaseManger.GetWindow<StartRenderPanel>().cameraBtn.onClick.Invoke());
+        var panel = UIBaseManger.GetWindow<CameraSettingPanel>();
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal(new[] { "60°", "0.3m", "1.4m" }, new[] { panel.fovText.text, panel.clipText.text, panel.disText.text });
+        Shell.Do(() => panel.fovSlider.value = 75);
+        Assert.Equal(75f, camera.fieldOfView);
+        Shell.Do(() => panel.resetBtn.onClick.Invoke());
+        Assert.Equal(60f, camera.fieldOfView);
+    }
+
+    [Fact]
+    public void ChairDroppedAtAPixelLandsOnTheFloorUnderIt()
+    {
+        Shell.NewRoom();
+        HouseTests.StoreChair();
+        Shell.Send("CUserInterface fnGo3D", "CUserInterface fnDragProduce3DStart " + HouseTests.Chair);
+        Vector2 floor = FloorUnder("960_300");
+        var output = Shell.Send("CUserInterface fnMoveingProduce3D 960_300", "CUserInterface fnDragProduce3DEnd " + HouseTests.Chair + "_960_300");
+        Assert.Equal("false", Shell.Answer(output, "_UserDragProDontAddLocal"));
+        At(floor, ShareMethods.currentProgramData.RoomProductDtoList.Single(p => p.DeleteStatus == 0).coordinate);
+    }
+
+    // Two spots set at two pixels land on the floor under them; one double-tapped opens its panel and moves in x, but
+    // not out of the room's light area. The room's panel light opens its own panel.
+    [Fact]
+    public void LightsLandUnderTheirPixelsOpenTheirPanelsAndMoveInsideTheRoom()
+    {
+        Shell.RoomIn3D();
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
+        // The pixels over two points of the floor; the second outside the room panel light's square, so that a double tap
+        // meets no light behind it (the program takes the first light in the scene's order).
+        foreach (var point in new[] { new Vector3(-1.5f, 0, 1), new Vector3(2.1f, 0, -0.5f) })
+        {
+            Vector3 over = GlobalObject.camera3D.WorldToScreenPoint(point);
+            string pixel = Mathf.Round(over.x) + "_" + Mathf.Round(over.y);
+            Vector2 floor = FloorUnder(pixel, -0.01f);   // the light area lies just under the floor
+            Shell.Send("CUserInterface fnAddLight {\"LightType\":\"10" + (point.x > 0 ? 2 : 1) + "\",\"pos\":\"" + pixel + "\",\"brightness\":80,\"color\":\"255_200_100\"}");
+            At(floor, Shell.LiveRoom().addLightList.Last().coordinate);
+        }
+        LightDto spot = Shell.LiveRoom().addLightList.Last();
+        Shell.Touch("OnDoubleTap", GlobalObject.lightsParent.transform.Find(spot.GUID).GetChild(0).position);
+        Assert.Equal("矩形射灯", UIBaseManger.GetWindow<ClickLightPanel>().nameText.text);
+        string move = "CUserInterface fnWeiTiaoLight {\"GUID\":\"" + spot.GUID + "\",\"type\":1,\"zhouXiang\":\"x\",\"action\":\"add\",\"num\":";
+        float x = float.Parse(spot.coordinate.Split('_')[0]);
+        Shell.Send(move + "50}");
+        Assert.Equal(x + 50 / ShareMethods.furnitureScale, float.Parse(spot.coordinate.Split('_')[0]), 2);
+        string at = spot.coordinate;
+        Shell.Send(move + "50000}");
+        Assert.Equal(at, spot.coordinate);
+        LightDto room = Shell.LiveRoom().addLightList.First();
+        Shell.Touch("OnDoubleTap", GlobalObject.lightsParent.transform.Find(room.GUID).GetChild(0).position);
+        Assert.Equal("方形面光", UIBaseManger.GetWindow<ClickMianGuangPanel>().nameText.text);
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Close");
+    }
+
+}
