@@ -371,11 +371,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                 if (_2DFloor != null)
                                     ShareMethods.RefreshFloor(_2DFloor, vecs, false);
                             }
-                            if (_3DCeill != null)
+                            if (_3DFloor != null)
                             {
-                                _3DCeill.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                                _3DCeill.GetComponent<Renderer>().material.mainTexture = texture;
-                                ShareMethods.Refresh3DFloorMesh(_3DCeill, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale, true);
+                                _3DFloor.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                                _3DFloor.GetComponent<Renderer>().material.mainTexture = texture;
+                                ShareMethods.Refresh3DFloorMesh(_3DFloor, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale, true);
                             }
                             if (_2DFloor != null)
                             {
@@ -401,11 +401,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             float height = 600f;
                             RoomDto cRoom = null;
 
-                            // The room is looked up by the name of the 3D ceiling object when one
+                            // The room is looked up by the name of the 3D floor object when one
                             // exists, otherwise by the GUID taken from the box name.
-                            if (_3DCeill != null)
+                            if (_3DFloor != null)
                             {
-                                cRoom = ShareMethods.GetRoomDtoDataByGUID(_3DCeill.name);
+                                cRoom = ShareMethods.GetRoomDtoDataByGUID(_3DFloor.name);
                             }
                             else
                             {
@@ -418,15 +418,15 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                     width = float.Parse(cRoom.FloorTex.TexSize.Split('_')[0]);
                                     height = float.Parse(cRoom.FloorTex.TexSize.Split('_')[1]);
                                 }
-                                if (_3DCeill != null && _3DCeill.GetComponent<Renderer>() != null && _3DCeill.GetComponent<Renderer>().material != null)
+                                if (_3DFloor != null && _3DFloor.GetComponent<Renderer>() != null && _3DFloor.GetComponent<Renderer>().material != null)
                                 {
-                                    _3DCeill.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                                    _3DCeill.GetComponent<Renderer>().material.mainTexture = texture;
+                                    _3DFloor.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                                    _3DFloor.GetComponent<Renderer>().material.mainTexture = texture;
                                     // For a new layout (isNewAndProgram), the mesh is not rescaled
                                     // here and the texture is only assigned.
                                     if (!isNewAndProgram)
                                     {
-                                        ShareMethods.Refresh3DFloorMesh(_3DCeill, width, height, isNewAndProgram);
+                                        ShareMethods.Refresh3DFloorMesh(_3DFloor, width, height, isNewAndProgram);
                                     }
                                 }
                                 if (_2DFloor != null && _2DFloor.GetComponent<Renderer>() != null && _2DFloor.GetComponent<Renderer>().material != null)

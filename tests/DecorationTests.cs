@@ -169,7 +169,7 @@ public class DecorationTests : IDisposable
         return Shell.Drop(900001, Shell.FaceA(wall));
     }
 
-    static RoomWallDto FarWall()
+    internal static RoomWallDto FarWall()
     {
         return Shell.LiveRoom().WallGUIDList.Select(ShareMethods.GetWallDataByGUID).OrderBy(w => ShareMethods.GetPointDataByGUID(w.BeginPointGUID).y + ShareMethods.GetPointDataByGUID(w.EndPointGUID).y).Last();
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,6 +26,35 @@ public class ScenePanelsTests
         string[] xz = coordinate.Split('_');
         Assert.Equal(expected.x, float.Parse(xz[0]), 0);
         Assert.Equal(expected.y, float.Parse(xz[1]), 0);
+    }
+
+    // A plain picture of one colour, as a file the program loads.
+    static string Picture(string name, Color color)
+    {
+        var t = new Texture2D(2, 2);
+        t.SetPixels(Enumerable.Repeat(color, 4).ToArray());
+        string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + ".png");
+        File.WriteAllBytes(png, t.EncodeToPNG());
+        return "file://" + png;
+    }
+
+    // A product of a category (its mark: 墙纸, 地砖 ...) with one picture, in the catalogue.
+    static void Product(int id, string mark, string picture)
+    {
+        PCDatabase.pcDatabase.insertCategoryProperties(new List<CategoryConfigResponseDataCategoryConfig> { new CategoryConfigResponseDataCategoryConfig { ID = id + 1, Mark = mark, CategoryIDText = (id + 1).ToString() } });
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
+            ID = id, CategoryID = id + 1, Name = mark, ImageURL = "none.png", SmallImageURL = "none.png", CanUseIn3D = true,
+            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = id + 2, Length = 600, Width = 600, Height = 10,
+                Textures = new List<ServiceResponseProductModelTextureData> { new ServiceResponseProductModelTextureData { ID = id + 3, ImageU3DUrl = picture } } } } } }, false);
+    }
+
+    static readonly Color None = new Color(0, 0, 0, 0);
+
+    // The colour of the picture a surface shows (None: no picture).
+    static Color Shown(Renderer r)
+    {
+        Texture2D t = r.material.mainTexture as Texture2D;
+        return t == null ? None : t.GetPixel(0, 0);
     }
 
     [Fact]
@@ -85,6 +116,24 @@ public class ScenePanelsTests
         Shell.Touch("OnDoubleTap", GlobalObject.lightsParent.transform.Find(room.GUID).GetChild(0).position);
         Assert.Equal("方形面光", UIBaseManger.GetWindow<ClickMianGuangPanel>().nameText.text);
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Close");
+    }
+
+    [Fact]
+    public void WallpaperOnAWallAndTileOnTheFloorStayOnTheirSurfaces()
+    {
+        Shell.RoomIn3D();
+        Product(910100, "墙纸", Picture("wallpaper", Color.red));
+        Product(910200, "地砖", Picture("tile", Color.blue));
+        RoomWallDto papered = DecorationTests.FarWall();
+        var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
+        Shell.Drop(910100, Shell.FaceA(papered));
+        Shell.WaitWhile(() => loads.waitingLoadDic.Count > 0);
+        Shell.Drop(910200, new Vector3(0.3f, 0, 0.2f));
+        Shell.WaitWhile(() => loads.waitingLoadDic.Count > 0);
+        foreach (RoomWallDto wall in Shell.LiveRoom().WallGUIDList.Select(ShareMethods.GetWallDataByGUID))
+            Assert.Equal(wall == papered ? Color.red : None, Shown(ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>()));
+        Assert.Equal(Color.blue, Shown(GameObject.Find(Shell.LiveRoom().gUID + "_3DFloor").GetComponent<Renderer>()));
+        Assert.Equal(None, Shown(GameObject.Find(Shell.LiveRoom().gUID + "_3DCeil").GetComponent<Renderer>()));
     }
 
 }

@@ -82,8 +82,8 @@ namespace UnityEngine
         public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; instanced = false; } }
         public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); instanced = false; } }
 
-        // The first read of material(s) gives this renderer its own copies; a renderer that has none
-        // gets a plain default material (objects whose art is missing have none).
+        // The first read of material(s) gives this renderer its own copies (also of the materials set on it); a
+        // renderer that has none gets a plain default material (objects whose art is missing have none).
         public Material[] materials
         {
             get
@@ -97,7 +97,7 @@ namespace UnityEngine
                 }
                 return (Material[])shared.Clone();
             }
-            set { shared = (Material[])value.Clone(); instanced = true; }
+            set { shared = (Material[])value.Clone(); instanced = false; }
         }
         public Material material { get { return materials[0]; } set { materials = new[] { value }; } }
 
