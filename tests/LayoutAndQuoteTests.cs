@@ -121,24 +121,40 @@ public class LayoutAndQuoteTests
         return LitJson.JsonMapper.ToObject<returnPrintData>(Shell.Answer(Shell.Send("CUserInterface fnGetPrintData"), "_UserFnGetPrintData"));
     }
 
+    // The products (a sofa, 920001 at 1200.5, and a table, 920002 at 300, in the catalogue with their prices and a
+    // picture) placed in the room.
+    internal static void Priced(string room, params string[] ids)
+    {
+        string picture = ScenePanelsTests.Picture("priced", Color.white);
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData>
+        {
+            new ServiceResponseProductData { ID = 920001, CategoryID = 1065, Name = "Sofa", CanSell = true, Unit = "pc", SmallImageURL = picture,
+                Prices = new List<ServiceResponseProductPriceData> { new ServiceResponseProductPriceData { ID = 92001, ProductID = 920001, FinallyPrice = 1200.5 } } },
+            new ServiceResponseProductData { ID = 920002, CategoryID = 1070, Name = "Table", CanSell = true, Unit = "pc", SmallImageURL = picture,
+                Prices = new List<ServiceResponseProductPriceData> { new ServiceResponseProductPriceData { ID = 92002, ProductID = 920002, FinallyPrice = 300 } } }
+        }, false);
+        foreach (string id in ids)
+        {
+            RoomProductDto p = Item(room, id, 1065, "2000_900_800");
+            p.productPriceID = id == "920001" ? "92001" : "92002";
+            ShareMethods.currentProgramData.RoomProductDtoList.Add(p);
+        }
+    }
+
+    // The program reads its font at a fixed Windows path, relative to the working folder here (see the README).
+    internal static void Font()
+    {
+        string font = Path.GetFullPath("C:/Windows/Fonts/simhei.ttf");
+        Directory.CreateDirectory(Path.GetDirectoryName(font));
+        if (!File.Exists(font)) File.Copy(Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories).First(), font);
+    }
+
     [Fact]
     public void BillListsEachProductOnceWithItsPriceAndCount()
     {
         RoomDto room = SquareRoom(false);
         Assert.Empty(Bill().ProductList);
-        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData>
-        {
-            new ServiceResponseProductData { ID = 920001, CategoryID = 1065, Name = "Sofa", CanSell = true, Unit = "pc",
-                Prices = new List<ServiceResponseProductPriceData> { new ServiceResponseProductPriceData { ID = 92001, ProductID = 920001, FinallyPrice = 1200.5 } } },
-            new ServiceResponseProductData { ID = 920002, CategoryID = 1070, Name = "Table", CanSell = true, Unit = "pc",
-                Prices = new List<ServiceResponseProductPriceData> { new ServiceResponseProductPriceData { ID = 92002, ProductID = 920002, FinallyPrice = 300 } } }
-        }, false);
-        foreach (string id in new[] { "920001", "920002", "920001" })
-        {
-            RoomProductDto p = Item(room.gUID, id, 1065, "2000_900_800");
-            p.productPriceID = id == "920001" ? "92001" : "92002";
-            ShareMethods.currentProgramData.RoomProductDtoList.Add(p);
-        }
+        Priced(room.gUID, "920001", "920002", "920001");
         var bill = Bill().ProductList.OrderBy(p => p.ID).ToList();
         Assert.Equal(new[] { "920001:Sofa:2:1200.5", "920002:Table:1:300" }, bill.Select(p => p.ID + ":" + p.Name + ":" + p.count + ":" + p.price));
         Assert.All(bill, p => Assert.Equal(room.gUID, p.RoomGUID));
@@ -148,11 +164,9 @@ public class LayoutAndQuoteTests
     public void PdfHasARowPerProduct()
     {
         Shell.NewPlan();
-        // The program reads its font at a fixed Windows path, relative to the working folder here.
-        string font = Path.GetFullPath("C:/Windows/Fonts/simhei.ttf"), pdf = Path.Combine(Dir, Guid.NewGuid() + ".pdf");
-        Directory.CreateDirectory(Path.GetDirectoryName(font));
+        string pdf = Path.Combine(Dir, Guid.NewGuid() + ".pdf");
+        Font();
         Directory.CreateDirectory(Dir);
-        if (!File.Exists(font)) File.Copy(Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories).First(), font);
         var data = new ExportData { clientName = "Client", totalCount = "2701", remindCount = "1890.70", disCount = "810.30", dis = "" };
         data.dicProducts["Bedroom0"] = new List<TempNode>
         {

@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using iTextSharp.text.pdf;
+using LitJson;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -29,7 +34,7 @@ public class ScenePanelsTests
     }
 
     // A plain picture of one colour, as a file the program loads.
-    static string Picture(string name, Color color)
+    internal static string Picture(string name, Color color)
     {
         var t = new Texture2D(2, 2);
         t.SetPixels(Enumerable.Repeat(color, 4).ToArray());
@@ -55,6 +60,40 @@ public class ScenePanelsTests
     {
         Texture2D t = r.material.mainTexture as Texture2D;
         return t == null ? None : t.GetPixel(0, 0);
+    }
+
+    // The texts of a PDF's pages ("|" after each): the glyphs of their strings read back through the fonts' ToUnicode maps.
+    static string Text(string pdf)
+    {
+        var reader = new PdfReader(pdf);
+        var map = new Dictionary<int, char>();
+        for (int i = 1; i < reader.XrefSize; i++)
+        {
+            var stream = reader.GetPdfObject(i) as PrStream;
+            if (stream != null && stream.Get(PdfName.Subtype) == null)
+                foreach (Match m in Regex.Matches(Encoding.ASCII.GetString(PdfReader.GetStreamBytes(stream)), "<(\\w{4})><\\w{4}><(\\w{4})>"))
+                    map[Convert.ToInt32(m.Groups[1].Value, 16)] = (char)Convert.ToInt32(m.Groups[2].Value, 16);
+        }
+        var text = new StringBuilder();
+        for (int n = 1; n <= reader.NumberOfPages; n++)
+        {
+            var parser = new PdfContentParser(new PrTokeniser(reader.GetPageContent(n)));
+            for (IList<PdfObject> ops; (ops = parser.Parse(null)).Count > 0;)
+                foreach (PdfString s in ops.OfType<PdfString>())
+                {
+                    byte[] b = s.GetBytes();
+                    for (int i = 0; i + 1 < b.Length; i += 2) text.Append(map.TryGetValue(b[i] << 8 | b[i + 1], out char c) ? c : '?');
+                    text.Append('|');
+                }
+        }
+        return text.ToString();
+    }
+
+    // What a sign-in keeps of the user and the customer chosen for the design (the quotation shows both).
+    static void SignedIn(bool signedIn)
+    {
+        ZFTools.SetLoginD3UserDataJsonStr(signedIn ? JsonMapper.ToJson(new MutilDeviceLoginReponseResultData { NickName = "Li", PhoneNumber = "13800000000", CompanyName = "Home" }) : string.Empty);
+        ZFTools.SetCurSelectClientDataJsonStr(signedIn ? JsonMapper.ToJson(new ClientsResponseData { Name = "Wang", ContactName = "Wang", PhoneNumber = "13900000000" }) : string.Empty);
     }
 
     [Fact]
@@ -136,4 +175,102 @@ public class ScenePanelsTests
         Assert.Equal(None, Shown(GameObject.Find(Shell.LiveRoom().gUID + "_3DCeil").GetComponent<Renderer>()));
     }
 
+    // A product's model in 3D (its bundle can't be read here: an object of two materials stands in, chosen as a loaded
+    // model is): the panel lists its two parts; completing closes it.
+    [Fact]
+    public void MiniModelMaterialPanelListsTheModelsPartsAndCompletes()
+    {
+        Shell.RoomIn3D();
+        Product(930100, "椅子", "chair.png");
+        Shell.Drop(930100, new Vector3(0.5f, 0, 0.5f));
+        var model = new GameObject(Shell.LiveRoom().RoomProductDtoGUIDList.Last() + "_3DProduct");
+        var part = new GameObject("part");
+        part.transform.SetParent(new GameObject("model").transform);
+        part.transform.parent.SetParent(model.transform);
+        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" }, new Material(Shader.Find("Standard")) { name = "cloth" } };
+        CHouse3D.cHouse3D.currentChooseProduct = model;
+        Assert.DoesNotContain(Shell.Send("CUserInterface fnEditMiniModelMaterial"), l => l.StartsWith("Exception"));
+        MiniModelMaterialPanel panel = HouseUIManger.Instance.MiniMatPanel;
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal(new[] { "部位1", "部位2" }, panel.matTransParent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponentInChildren<Text>().text));
+        Assert.NotNull(Shell.Answer(Shell.Do(() => panel.completeBtn.onClick.Invoke()), "_UserMiniModelMaterialComplete"));
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
+    // The 3D menu's buttons: the render stops at its unpaid answer (the membership offer), the pictures captured fill
+    // the library, the design is saved, the quotation opens.
+    [Fact]
+    public void MenuIn3DRendersOnlyWithMembershipAndOpensItsPanels()
+    {
+        Shell.RoomIn3D();
+        SignedIn(true);
+        try
+        {
+            var right = UIBaseManger.GetWindow<RightBottomPanel>();
+            Shell.Do(() => right.menuBtn.onClick.Invoke());
+            RightBottom3DPanel menu = right.menu3dPanel.GetComponent<RightBottom3DPanel>();
+            Assert.True(menu.gameObject.activeSelf);
+            Shell.Do(() => menu.renderBtn.onClick.Invoke());
+            Assert.True(VipPanel.Instance.VipUI.activeSelf);
+            Assert.False(UIBaseManger.GetWindow<RenderImageTypePanel>().gameObject.activeSelf);
+            Assert.NotNull(Shell.Answer(Shell.Do(() => menu.captureBtn.onClick.Invoke()), "_UserCaptureEffectPictureEnd"));
+            Shell.Do(() => menu.captureBtn.onClick.Invoke());
+            Shell.Do(() => menu.libraryBtn.onClick.Invoke());
+            var library = UIBaseManger.GetWindow<PictureLibraryPanel>();
+            Assert.True(library.gameObject.activeSelf);
+            Assert.Equal(2, library.pictureParent.childCount);
+            Assert.NotNull(Shell.Answer(Shell.Do(() => menu.saveBtn.onClick.Invoke()), "_UserHouseSaveToDataBase"));
+            Assert.NotNull(Shell.Answer(Shell.Do(() => menu.quotaionBtn.onClick.Invoke()), "_UserFnGetPrintData"));
+            Assert.True(QuotationOrderPanel.Instance.gameObject.activeSelf);
+        }
+        finally { SignedIn(false); }
+    }
+
+    // A picture captured, opened from the library and shared: its QR code reads back as the picture's address.
+    [Fact]
+    public void PictureFromTheLibrarySharedAsAQrCodeOfItsAddress()
+    {
+        Shell.RoomIn3D();
+        Shell.Send("CUserInterface fnProCaptureEffectPicture", "CUserInterface fnEffectPictureLibrary PhotoList");
+        Transform row = UIBaseManger.GetWindow<PictureLibraryPanel>().pictureParent.GetChild(0);
+        Shell.Do(() => row.GetComponent<PictureLibraryNode>().button.onClick.Invoke());
+        Shell.Do(() => UIBaseManger.GetWindow<PictureDetailPanel>().shareBtn.onClick.Invoke());
+        Assert.True(QrCodeManger.Instance.gameObject.activeSelf);
+        var code = (Texture2D)QrCodeManger.Instance.image.texture;
+        Color32[] pixels = code.GetPixels32();
+        byte[] gray = Enumerable.Range(0, pixels.Length).Select(i => pixels[(code.height - 1 - i / code.width) * code.width + i % code.width].r).ToArray();
+        var read = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(gray, code.width, code.height, ZXing.RGBLuminanceSource.BitmapFormat.Gray8));
+        Assert.Equal(row.GetComponent<PictureLibraryNode>().imagePath, read.Text);
+    }
+
+    // The quotation of two products: their total and its 30% / 70% split; its PDF, where the user picks a folder,
+    // holds them (no folder picked: nothing is written).
+    [Fact]
+    public void QuotationOfTwoProductsShowsTheirTotalAndItsPdfHoldsIt()
+    {
+        Shell.RoomIn3D();
+        LayoutAndQuoteTests.Priced(Shell.LiveRoom().gUID, "920001", "920002");
+        LayoutAndQuoteTests.Font();
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+        Directory.CreateDirectory(folder);
+        SignedIn(true);
+        try
+        {
+            Shell.Send("CUserInterface fnGetPrintData");
+            QuotationOrderPanel panel = QuotationOrderPanel.Instance;
+            Shell.WaitWhile(() => panel.GetComponentsInChildren<QuotationButtonNode>().Any(row => row.image.texture == null));
+            Assert.Equal(1500.5, panel.TotalCount, 3);
+            Assert.Equal(new[] { "￥1500.50", "￥450.15", "￥1050.35" }, new[] { panel.amountText, panel.depositText, panel.balanceText }.Select(t => t.text.Replace("<color=red>", "").Replace("</color>", "")));
+            Assert.Contains("dontSave", Shell.Do(() => panel.exportPdf.onClick.Invoke()));
+            Environment.SetEnvironmentVariable("FILE_DIALOG_PATH", folder);
+            Shell.Do(() => panel.exportPdf.onClick.Invoke());
+            string text = Text(Directory.GetFiles(folder, "Wang-*.pdf").Single());
+            Assert.All(new[] { "1500.5", "450.15", "1050.35", "Sofa", "Table" }, s => Assert.Contains(s, text));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FILE_DIALOG_PATH", null);
+            SignedIn(false);
+        }
+    }
 }
