@@ -10,7 +10,7 @@ using Xunit;
 // fails here (bundles are encrypted), so only its data is checked.
 public class HouseTests
 {
-    public const string Chair = "950001";
+    internal const string Chair = "950001";
     static bool stored;
 
     internal static void StoreChair()
