@@ -83,6 +83,8 @@ public static class Shell
         ZFTools.SetCusotmerID(0);
         ZFTools.SetLoginD3UserDataJsonStr(string.Empty);
         ZFTools.SetCurSelectClientDataJsonStr(string.Empty);
+        PCController.CurrentRangeType = -1;
+        PCController.CurrentRangeTypes = new int[0];
     }
 
     /// <summary>The player quit and started again on this device (its data folder and the server kept); what it printed.</summary>

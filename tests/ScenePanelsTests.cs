@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using iTextSharp.text.pdf;
+using LitJson;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The 3D view (its camera settings, what lands under a screen point, the lights, a material per surface) and the
+/// design scene's panels: the mini model's materials, the picture library and its QR codes, the 3D menu, the
+/// quotation and its PDF.
+/// </summary>
+public class ScenePanelsTests
+{
+    // Where the ray through a screen pixel meets the floor (y 0, or the height given), in plan units.
+    static Vector2 FloorUnder(string pixel, float height = 0)
+    {
+        string[] xy = pixel.Split('_');
+        Ray ray = GlobalObject.camera3D.ScreenPointToRay(new Vector3(float.Parse(xy[0]), float.Parse(xy[1])));
+        Vector3 at = ray.GetPoint((height - ray.origin.y) / ray.direction.y) * ShareMethods.exceptNum;
+        return new Vector2(at.x, at.z);
+    }
+
+    static void At(Vector2 expected, string coordinate)
+    {
+        string[] xz = coordinate.Split('_');
+        Assert.Equal(expected.x, float.Parse(xz[0]), 0);
+        Assert.Equal(expected.y, float.Parse(xz[1]), 0);
+    }
+
+    // A plain picture of one colour, as a file the program loads.
+    internal static string Picture(string name, Color color)
+    {
+        var t = new Texture2D(2, 2);
+        t.SetPixels(Enumerable.Repeat(color, 4).ToArray());
+        string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + ".png");
+        File.WriteAllBytes(png, t.EncodeToPNG());
+        return "file://" + png;
+    }
+
+    // A product of a category (its mark: 墙纸, 地砖 ...) with one picture, in the catalogue.
+    static void Product(int id, string mark, string picture)
+    {
+        PCDatabase.pcDatabase.insertCategoryProperties(new List<CategoryConfigResponseDataCategoryConfig> { new CategoryConfigResponseDataCategoryConfig { ID = id + 1, Mark = mark, CategoryIDText = (id + 1).ToString() } });
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData {
+            ID = id, CategoryID = id + 1, Name = mark, ImageURL = "none.png", SmallImageURL = "none.png", CanUseIn3D = true,
+            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = id + 2, Length = 600, Width = 600, Height = 10,
+                Textures = new List<ServiceResponseProductModelTextureData> { new ServiceResponseProductModelTextureData { ID = id + 3, ImageU3DUrl = picture } } } } } }, false);
+    }
+
+    static readonly Color None = new Color(0, 0, 0, 0);
+
+    // The colour of the picture a surface shows (None: no picture).
+    static Color Shown(Renderer r)
+    {
+        Texture2D t = r.material.mainTexture as Texture2D;
+        return t == null ? None : t.GetPixel(0, 0);
+    }
+
+    // The texts of a PDF's pages ("|" after each): the glyphs of their strings read back through the fonts' ToUnicode maps.
+    static string Text(string pdf)
+    {
+        var reader = new PdfReader(pdf);
+        var map = new Dictionary<int, char>();
+        for (int i = 1; i < reader.XrefSize; i++)
+        {
+            var stream = reader.GetPdfObject(i) as PrStream;
+            if (stream != null && stream.Get(PdfName.Subtype) == null)
+                foreach (Match m in Regex.Matches(Encoding.ASCII.GetString(PdfReader.GetStreamBytes(stream)), "<(\\w{4})><\\w{4}><(\\w{4})>"))
+                    map[Convert.ToInt32(m.Groups[1].Value, 16)] = (char)Convert.ToInt32(m.Groups[2].Value, 16);
+        }
+        var text = new StringBuilder();
+        for (int n = 1; n <= reader.NumberOfPages; n++)
+        {
+            var parser = new PdfContentParser(new PrTokeniser(reader.GetPageContent(n)));
+            for (IList<PdfObject> ops; (ops = parser.Parse(null)).Count > 0;)
+                foreach (PdfString s in ops.OfType<PdfString>())
+                {
+                    byte[] b = s.GetBytes();
+                    for (int i = 0; i + 1 < b.Length; i += 2) text.Append(map.TryGetValue(b[i] << 8 | b[i + 1], out char c) ? c : '?');
+                    text.Append('|');
+                }
+        }
+        return text.ToString();
+    }
+
+    // What a sign-in keeps of the user and the customer chosen for the design (the quotation shows both).
+    static void SignedIn(bool signedIn)
+    {
+        ZFTools.SetLoginD3UserDataJsonStr(signedIn ? JsonMapper.ToJson(new MutilDeviceLoginReponseResultData { NickName = "Li", PhoneNumber = "13800000000", CompanyName = "Home" }) : string.Empty);
+        ZFTools.SetCurSelectClientDataJsonStr(signedIn ? JsonMapper.ToJson(new ClientsResponseData { Name = "Wang", ContactName = "Wang", PhoneNumber = "13900000000" }) : string.Empty);
+    }
+
+    [Fact]
+    public void CameraSettingsShowTheCodesValuesAndSetTheCamera()
+    {
+        Shell.RoomIn3D();
+        Camera camera = GlobalObject.camera3D;
+        Assert.Equal(new[] { 60f, 0.3f, 1.4f }, new[] { camera.fieldOfView, camera.nearClipPlane, GlobalObject.camera3DTarget.transform.localPosition.y });
+        Shell.Do(() => UIBaseManger.GetWindow<StartRenderPanel>().cameraBtn.onClick.Invoke());
+        var panel = UIBaseManger.GetWindow<CameraSettingPanel>();
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal(new[] { "60°", "0.3m", "1.4m" }, new[] { panel.fovText.text, panel.clipText.text, panel.disText.text });
+        Shell.Do(() => panel.fovSlider.value = 75);
+        Assert.Equal(75f, camera.fieldOfView);
+        Shell.Do(() => panel.resetBtn.onClick.Invoke());
+        Assert.Equal(60f, camera.fieldOfView);
+    }
+
+    [Fact]
+    public void ChairDroppedAtAPixelLandsOnTheFloorUnderIt()
+    {
+        Shell.NewRoom();
+        HouseTests.StoreChair();
+        Shell.Send("CUserInterface fnGo3D", "CUserInterface fnDragProduce3DStart " + HouseTests.Chair);
+        Vector2 floor = FloorUnder("960_300");
+        var output = Shell.Send("CUserInterface fnMoveingProduce3D 960_300", "CUserInterface fnDragProduce3DEnd " + HouseTests.Chair + "_960_300");
+        Assert.Equal("false", Shell.Answer(output, "_UserDragProDontAddLocal"));
+        At(floor, ShareMethods.currentProgramData.RoomProductDtoList.Single(p => p.DeleteStatus == 0).coordinate);
+    }
+
+    // Two spots set at two pixels land on the floor under them; one double-tapped opens its panel and moves in x, but
+    // not out of the room's light area. The room's panel light opens its own panel.
+    [Fact]
+    public void LightsLandUnderTheirPixelsOpenTheirPanelsAndMoveInsideTheRoom()
+    {
+        Shell.RoomIn3D();
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
+        // The pixels over two points of the floor; the second outside the room panel light's square, so that a double tap
+        // meets no light behind it (the program takes the first light in the scene's order).
+        foreach (var point in new[] { new Vector3(-1.5f, 0, 1), new Vector3(2.1f, 0, -0.5f) })
+        {
+            Vector3 over = GlobalObject.camera3D.WorldToScreenPoint(point);
+            string pixel = Mathf.Round(over.x) + "_" + Mathf.Round(over.y);
+            Vector2 floor = FloorUnder(pixel, -0.01f);   // the light area lies just under the floor
+            Shell.Send("CUserInterface fnAddLight {\"LightType\":\"10" + (point.x > 0 ? 2 : 1) + "\",\"pos\":\"" + pixel + "\",\"brightness\":80,\"color\":\"255_200_100\"}");
+            At(floor, Shell.LiveRoom().addLightList.Last().coordinate);
+        }
+        LightDto spot = Shell.LiveRoom().addLightList.Last();
+        Shell.Touch("OnDoubleTap", GlobalObject.lightsParent.transform.Find(spot.GUID).GetChild(0).position);
+        Assert.Equal("矩形射灯", UIBaseManger.GetWindow<ClickLightPanel>().nameText.text);
+        string move = "CUserInterface fnWeiTiaoLight {\"GUID\":\"" + spot.GUID + "\",\"type\":1,\"zhouXiang\":\"x\",\"action\":\"add\",\"num\":";
+        float x = float.Parse(spot.coordinate.Split('_')[0]);
+        Shell.Send(move + "50}");
+        Assert.Equal(x + 50 / ShareMethods.furnitureScale, float.Parse(spot.coordinate.Split('_')[0]), 2);
+        string at = spot.coordinate;
+        Shell.Send(move + "50000}");
+        Assert.Equal(at, spot.coordinate);
+        LightDto room = Shell.LiveRoom().addLightList.First();
+        Shell.Touch("OnDoubleTap", GlobalObject.lightsParent.transform.Find(room.GUID).GetChild(0).position);
+        Assert.Equal("方形面光", UIBaseManger.GetWindow<ClickMianGuangPanel>().nameText.text);
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Close");
+    }
+
+    [Fact]
+    public void WallpaperOnAWallAndTileOnTheFloorStayOnTheirSurfaces()
+    {
+        Shell.RoomIn3D();
+        Product(910100, "墙纸", Picture("wallpaper", Color.red));
+        Product(910200, "地砖", Picture("tile", Color.blue));
+        RoomWallDto papered = DecorationTests.FarWall();
+        var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
+        Shell.Drop(910100, Shell.FaceA(papered));
+        Shell.WaitWhile(() => loads.waitingLoadDic.Count > 0);
+        Shell.Drop(910200, new Vector3(0.3f, 0, 0.2f));
+        Shell.WaitWhile(() => loads.waitingLoadDic.Count > 0);
+        foreach (RoomWallDto wall in Shell.LiveRoom().WallGUIDList.Select(ShareMethods.GetWallDataByGUID))
+            Assert.Equal(wall == papered ? Color.red : None, Shown(ShareMethods.GetSubGameObjectBySubName(ShareMethods.getWallObjectByGUID(wall.gUID), "WallMesh_A").GetComponent<Renderer>()));
+        Assert.Equal(Color.blue, Shown(GameObject.Find(Shell.LiveRoom().gUID + "_3DFloor").GetComponent<Renderer>()));
+        Assert.Equal(None, Shown(GameObject.Find(Shell.LiveRoom().gUID + "_3DCeil").GetComponent<Renderer>()));
+    }
+
+    // A product's model in 3D (its bundle can't be read here: an object of two materials stands in, chosen as a loaded
+    // model is): the panel lists its two parts; completing closes it.
+    [Fact]
+    public void MiniModelMaterialPanelListsTheModelsPartsAndCompletes()
+    {
+        Shell.RoomIn3D();
+        Product(930100, "椅子", "chair.png");
+        Shell.Drop(930100, new Vector3(0.5f, 0, 0.5f));
+        var model = new GameObject(Shell.LiveRoom().RoomProductDtoGUIDList.Last() + "_3DProduct");
+        var part = new GameObject("part");
+        part.transform.SetParent(new GameObject("model").transform);
+        part.transform.parent.SetParent(model.transform);
+        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" }, new Material(Shader.Find("Standard")) { name = "cloth" } };
+        CHouse3D.cHouse3D.currentChooseProduct = model;
+        Assert.DoesNotContain(Shell.Send("CUserInterface fnEditMiniModelMaterial"), l => l.StartsWith("Exception"));
+        MiniModelMaterialPanel panel = HouseUIManger.Instance.MiniMatPanel;
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal(new[] { "部位1", "部位2" }, panel.matTransParent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponentInChildren<Text>().text));
+        Assert.NotNull(Shell.Answer(Shell.Do(() => panel.completeBtn.onClick.Invoke()), "_UserMiniModelMaterialComplete"));
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
+    // The 3D menu's buttons: the render stops at its unpaid answer (the membership offer), the pictures captured fill
+    // the library, the design is saved, the quotation opens.
+    [Fact]
+    public void MenuIn3DRendersOnlyWithMembershipAndOpensItsPanels()
+    {
+        Shell.RoomIn3D();
+        SignedIn(true);
+        try
+        {
+            var right = UIBaseManger.GetWindow<RightBottomPanel>();
+            Shell.Do(() => right.menuBtn.onClick.Invoke());
+            RightBottom3DPanel menu = right.menu3dPanel.GetComponent<RightBottom3DPanel>();
+            Assert.True(menu.gameObject.activeSelf);
+            Shell.Do(() => menu.renderBtn.onClick.Invoke());
+            Assert.True(VipPanel.Instance.VipUI.activeSelf);
+            Assert.False(UIBaseManger.GetWindow<RenderImageTypePanel>().gameObject.activeSelf);
+            Assert.NotNull(Shell.Answer(Shell.Do(() => menu.captureBtn.onClick.Invoke()), "_UserCaptureEffectPictureEnd"));
+            Shell.Do(() => menu.captureBtn.onClick.Invoke());
+            Shell.Do(() => menu.libraryBtn.onClick.Invoke());
+            var library = UIBaseManger.GetWindow<PictureLibraryPanel>();
+            Assert.True(library.gameObject.activeSelf);
+            Assert.Equal(2, library.pictureParent.childCount);
+            Assert.NotNull(Shell.Answer(Shell.Do(() => menu.saveBtn.onClick.Invoke()), "_UserHouseSaveToDataBase"));
+            Assert.NotNull(Shell.Answer(Shell.Do(() => menu.quotaionBtn.onClick.Invoke()), "_UserFnGetPrintData"));
+            Assert.True(QuotationOrderPanel.Instance.gameObject.activeSelf);
+        }
+        finally { SignedIn(false); }
+    }
+
+    // A picture captured, opened from the library and shared: its QR code reads back as the picture's address.
+    [Fact]
+    public void PictureFromTheLibrarySharedAsAQrCodeOfItsAddress()
+    {
+        Shell.RoomIn3D();
+        Shell.Send("CUserInterface fnProCaptureEffectPicture", "CUserInterface fnEffectPictureLibrary PhotoList");
+        Transform row = UIBaseManger.GetWindow<PictureLibraryPanel>().pictureParent.GetChild(0);
+        Shell.Do(() => row.GetComponent<PictureLibraryNode>().button.onClick.Invoke());
+        Shell.Do(() => UIBaseManger.GetWindow<PictureDetailPanel>().shareBtn.onClick.Invoke());
+        Assert.True(QrCodeManger.Instance.gameObject.activeSelf);
+        var code = (Texture2D)QrCodeManger.Instance.image.texture;
+        Color32[] pixels = code.GetPixels32();
+        byte[] gray = Enumerable.Range(0, pixels.Length).Select(i => pixels[(code.height - 1 - i / code.width) * code.width + i % code.width].r).ToArray();
+        var read = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(gray, code.width, code.height, ZXing.RGBLuminanceSource.BitmapFormat.Gray8));
+        Assert.Equal(row.GetComponent<PictureLibraryNode>().imagePath, read.Text);
+    }
+
+    // The quotation of two products: their total and its 30% / 70% split; its PDF, where the user picks a folder,
+    // holds them (no folder picked: nothing is written).
+    [Fact]
+    public void QuotationOfTwoProductsShowsTheirTotalAndItsPdfHoldsIt()
+    {
+        Shell.RoomIn3D();
+        LayoutAndQuoteTests.Priced(Shell.LiveRoom().gUID, "920001", "920002");
+        LayoutAndQuoteTests.Font();
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+        Directory.CreateDirectory(folder);
+        SignedIn(true);
+        try
+        {
+            Shell.Send("CUserInterface fnGetPrintData");
+            QuotationOrderPanel panel = QuotationOrderPanel.Instance;
+            Shell.WaitWhile(() => panel.GetComponentsInChildren<QuotationButtonNode>().Any(row => row.image.texture == null));
+            Assert.Equal(1500.5, panel.TotalCount, 3);
+            Assert.Equal(new[] { "￥1500.50", "￥450.15", "￥1050.35" }, new[] { panel.amountText, panel.depositText, panel.balanceText }.Select(t => t.text.Replace("<color=red>", "").Replace("</color>", "")));
+            Assert.Contains("dontSave", Shell.Do(() => panel.exportPdf.onClick.Invoke()));
+            Environment.SetEnvironmentVariable("FILE_DIALOG_PATH", folder);
+            Shell.Do(() => panel.exportPdf.onClick.Invoke());
+            string text = Text(Directory.GetFiles(folder, "Wang-*.pdf").Single());
+            Assert.All(new[] { "1500.5", "450.15", "1050.35", "Sofa", "Table" }, s => Assert.Contains(s, text));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FILE_DIALOG_PATH", null);
+            SignedIn(false);
+        }
+    }
+}
