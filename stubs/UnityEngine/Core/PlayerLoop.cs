@@ -45,15 +45,16 @@ namespace UnityEngine
 
         // Runs frames until no coroutine or deferred Destroy is waiting (an InvokeRepeating never ends, so it
         // doesn't count), then one frame more, as the engine goes on running frames (the scripts' Update and
-        // FixedUpdate that poll for finished work see it there); returns the frames run. While every coroutine
-        // waits on background work (a download), each frame also gives that work a few milliseconds of real time.
+        // FixedUpdate that poll for finished work see it there); returns the frames run. While a coroutine waits
+        // on background work (a download), each frame also gives that work a few milliseconds of real time (so a
+        // timer running beside it does not outrun it).
         public static int RunUntilIdle(int maxFrames)
         {
             int n = 0;
             for (bool idle = false; n < maxFrames && !(idle && IsIdle); n++)
             {
                 idle = IsIdle;
-                if (!idle && s_Coroutines.TrueForAll(WaitsOnBackground)) System.Threading.Thread.Sleep(5);
+                if (!idle && s_Coroutines.Exists(WaitsOnBackground)) System.Threading.Thread.Sleep(5);
                 Frame();
             }
             return n;
@@ -371,7 +372,7 @@ namespace UnityEngine
         static bool WaitsOnBackground(Coroutine c)
         {
             AsyncOperation op = c.m_Wait as AsyncOperation;
-            return op != null ? !op.isDone : c.m_Done || c.m_Wait is Coroutine || c.m_Stack.Peek() is CustomYieldInstruction;
+            return op != null ? !op.isDone : !c.m_Done && c.m_Stack.Peek() is CustomYieldInstruction;
         }
 
         static void StepCoroutines(Predicate<Coroutine> ready)
