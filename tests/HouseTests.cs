@@ -10,10 +10,10 @@ using Xunit;
 // fails here (bundles are encrypted), so only its data is checked.
 public class HouseTests
 {
-    const string Chair = "950001";
+    internal const string Chair = "950001";
     static bool stored;
 
-    static void StoreChair()
+    internal static void StoreChair()
     {
         if (stored) return;
         var model = new ServiceResponseProductModelData { ID = 950101, Length = 1000, Width = 500, Height = 800, U3DFileUrl = "chair.assetbundle",

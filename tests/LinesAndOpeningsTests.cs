@@ -191,12 +191,13 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Empty(Shell.Engine.Result.DataContext.GetWallMarks());
     }
 
-    // A window let go on a wall of the measured room opens where it was let go, at its sill height.
+    // A window let go on a wall of the measured room opens where it was let go (in whole centimetres from the wall's start,
+    // cut down), at its sill height.
     [Fact]
     public void WindowDroppedOnAWallOpensWhereLetGo()
     {
         MeasuredRoom();
-        Assert.DoesNotContain(DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -150, -250), l => l.StartsWith("Exception"));
+        Assert.DoesNotContain(DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -149.5f, -250), l => l.StartsWith("Exception"));
         var window = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Window);
         GaiaWall wall = Shell.Engine.Result.DataContext.GetWall(window.AttachedWallFaceGUID);
         Assert.Equal(new object[] { 150.0, 120, 150, 90.0 }, new object[] { (double)window.OffsetOfFaceWallLineStartingPoint, window.Specification.Length, window.Specification.Height, (double)window.HeightFromGround });
