@@ -149,6 +149,9 @@ public partial class DrawRoomScript : MonoBehaviour
             // rejected change leaves the plan as it was.
             _lastPoint.x = x;
             _lastPoint.y = y;
+            // The drawing's own point moves too: the plan's data is made again from it at the next tap.
+            DORBERIX.DrawRoom.lastPoint.X = x;
+            DORBERIX.DrawRoom.lastPoint.Z = y;
             GameObject go = ShareMethods.GetPointGObj(_lastPoint);
 
             // Points are drawn at z = -15.

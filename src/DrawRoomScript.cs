@@ -47,8 +47,12 @@ public partial class DrawRoomScript : MonoBehaviour {
     //数据库置，2D测试id
     string _2DTestProID = "0";
     static System.Timers.Timer objTimer;
-    [HideInInspector]
-    public RoomPointDto _lastPoint;
+    // The point the chain being drawn ends at: DORBERIX.DrawRoom keeps it, this is its point's data.
+    public RoomPointDto _lastPoint
+    {
+        get { return DORBERIX.DrawRoom.lastPoint == null ? null : ShareMethods.GetPointDataByGUID(DORBERIX.DrawRoom.lastPoint.GUID); }
+        set { DORBERIX.DrawRoom.lastPoint = value == null ? null : AthenaPoint.getAthenaPointByGUID(value.gUID); }
+    }
     public GameObject followMouseGObj;
     [HideInInspector]
     public bool isOverlapPoint;

@@ -153,7 +153,7 @@ public class LinesAndOpeningsTests : IDisposable
     }
 
     // The shell drags a mark (column, window ...) from its menu and lets it go over plan point (x, y).
-    static List<string> DropMark(string mark, float x, float y)
+    internal static List<string> DropMark(string mark, float x, float y)
     {
         Vector3 s = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(x, y, 0)));
         string at = s.x + "_" + s.y;

@@ -25,4 +25,63 @@ public class ScreenPlanTests
         var placed = ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p != null && p.DeleteStatus == 0).Select(p => p.coordinate);
         Assert.Equal(new[] { "100_50", "-150_-200" }, placed.Select(c => string.Join("_", c.Split('_').Select(v => Math.Round(float.Parse(v))))));
     }
+
+    // A tap of the mouse at a pixel of the 2D view: the pointer goes there, the UI camera looks under it in the next frame,
+    // then the plan's tap recognizer hands on the tap.
+    static List<string> Tap(float x, float y)
+    {
+        var at = new Vector2(x, y);
+        return Shell.Do(() =>
+        {
+            Input.mousePosition = at;
+            PlayerLoop.RunFrames(1);
+            GlobalObject.houseAnchor.SendMessage("WeldeFen", new TapGesture { Position = at });
+        });
+    }
+
+    // The first save of a new measured plan puts the entrance door on it; a tap on the door's corner starts the room with
+    // the door's width as its first wall.
+    [Fact]
+    public void MeasuredPlanStartsAtTheEntranceDoorsCornerTapped()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess");
+        Vector3 corner = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawRoom.current.entranceDoor.transform.Find("leftpoint/BeginPoint").position);
+        Tap(corner.x, corner.y);
+        Assert.Equal("42,-300 -42,-300", Shell.Corners(Shell.Engine.Result.CurrentRoom));
+        Assert.True(DrawRoomScript.drawRoomScript.isDrawRoom);
+    }
+
+    // A measured room's door, a window and a socket on its walls go to 3D: each model stands on its wall, the door's and the
+    // window's scaled from the scene's model sizes to the sizes asked.
+    [Fact]
+    public void MeasuredRoomsDoorWindowAndWallMarkStandInTheHouse()
+    {
+        LinesAndOpeningsTests.MeasuredRoom();
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -149.5f, -250);
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"五孔\",\"Length\":90,\"Width\":10,\"Height\":90,\"Margin\":300,\"MarkType\":2}", -300, -300);
+        Assert.DoesNotContain(Shell.Send("CUserInterface fnGo3D"), l => l.StartsWith("Exception"));
+        var models = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Select(a => GameObject.Find(a.GUID + "_3D")).ToList();
+        Assert.All(models, m => Assert.Equal("WallParent", m.transform.parent.tag));
+        Assert.Equal("(100.0, 230.0, 20.0)", Vector3.Scale(models[0].transform.localScale, new Vector3(85, 230, 20)).ToString());
+        Assert.Equal(new Vector3(1, 1, 1), models[1].transform.localScale);
+        Assert.Equal(0.9f, models[1].transform.position.y, 3);
+        GameObject socket = GameObject.Find(Shell.Engine.Result.DataContext.GetWallMarks().Single().GUID + "_3DWallMark");
+        Assert.Equal("(-3.0, 0.3, -3.0)", socket.transform.position.ToString());
+    }
+
+    // Walls drawn point to point by taps: the length typed for the last wall moves its end, and the room closes on it.
+    [Fact]
+    public void WallsTappedPointToPointCloseARoomWithTheLengthTyped()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawHouse");
+        Tap(760, 290);
+        Tap(1160, 290);
+        Shell.Send("CUserInterface fnModifyDrawWallEdit {\"paramsAry\":{\"length\":3000,\"angle\":0,\"Thickness\":240}}");
+        foreach (var p in new[] { new Vector2(1060, 690), new Vector2(760, 690), new Vector2(760, 290) }) Tap(p.x, p.y);
+        RoomDto room = Shell.LiveRoom();
+        var corners = room.WallGUIDList.Select(g => ShareMethods.GetWallDataByGUID(g).BeginPointGUID).Select(ShareMethods.GetPointDataByGUID);
+        Assert.Equal(new[] { "-200,-200", "-200,200", "100,-200", "100,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
+    }
 }

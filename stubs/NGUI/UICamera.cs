@@ -1,5 +1,6 @@
 // Stand-in for the NGUI plugin's event camera. There is no device: no touch is read and no event is
-// sent by itself; the static state below is what the last event would have left.
+// sent by itself; the static state below is what the last event would have left. Each frame the first
+// enabled event camera looks under the pointer (where whoever plays the device put it), as NGUI does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,6 +24,15 @@ public class UICamera : MonoBehaviour
     {
         list.Add(this);
         if (currentCamera == null) currentCamera = GetComponent<Camera>();
+    }
+
+    // The nearest collider under the pointer within the UI camera's depth (NGUI makes it from -10 to 10), or none.
+    void Update()
+    {
+        Camera cam = GetComponent<Camera>();
+        if (list[0] != this || !cam.enabled) return;
+        currentTouch.pos = Input.mousePosition;
+        Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out lastHit, 20f);
     }
 
     void OnDisable()
