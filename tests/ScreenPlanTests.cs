@@ -84,4 +84,22 @@ public class ScreenPlanTests
         var corners = room.WallGUIDList.Select(g => ShareMethods.GetWallDataByGUID(g).BeginPointGUID).Select(ShareMethods.GetPointDataByGUID);
         Assert.Equal(new[] { "-200,-200", "-200,200", "100,-200", "100,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
     }
+
+    // A plan picture to trace: its ruler's right end dragged 50 pixels out (the ruler from 342 to 392 plan units long), then
+    // the length it stands for typed (1 m): the picture takes the scale that gives, 100 cm to 392 units.
+    [Fact]
+    public void PlanPictureTakesTheScaleOfItsRulersEnds()
+    {
+        Shell.NewPlan();
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "plan.png");
+        System.IO.File.WriteAllBytes(file, new Texture2D(784, 392).EncodeToPNG());
+        Shell.Send("CUserInterface facsimileImageFilePath " + file);
+        GameObject end = GlobalObject.rightDragPointObj;
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(end.transform.position);
+        Shell.Do(() => { Input.mousePosition = at; PlayerLoop.RunFrames(1); end.SendMessage("OnPress", true); });
+        Shell.Do(() => { Input.mousePosition = at + new Vector3(50, 0); PlayerLoop.RunFrames(1); end.SendMessage("OnDrag", new Vector2(50, 0)); });
+        Assert.NotNull(Shell.Answer(Shell.Do(() => end.SendMessage("OnPress", false)), "_UserDrawFacsimileComplete"));
+        var size = LitJson.JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(Shell.Answer(Shell.Send("CUserInterface fnFacsimileRealScale 1000"), "_UserFacsimileRealScaleEnd"));
+        Assert.Equal(new[] { 200.0, 100.0 }, new[] { Math.Round(size.width, 3), Math.Round(size.height, 3) });
+    }
 }
