@@ -253,6 +253,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     public void addComment(AddMarkData markData, Vector3 V3)
     {
         GaiaRoom curRoom = AccurateDrawCreateGObj.current.getCurRoom();
+        // The drop point comes from the raycast in the world; the note keeps it in the plan.
+        V3 = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(V3);
         // The note text is placed 100 units along z from the drop point, with the drop point
         // passed as the second position.
         ManagerCommentResult comment = AccurateDrawCreateGObj.current.drawingEnginee.AddComment(curRoom, "点击添加备注内容，点击添加备注内容，点击添加备注内容，点击添加备注内容", new Vector3(V3.x, V3.y, V3.z + 100), V3);

@@ -102,4 +102,16 @@ public class ScreenPlanTests
         var size = LitJson.JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(Shell.Answer(Shell.Send("CUserInterface fnFacsimileRealScale 1000"), "_UserFacsimileRealScaleEnd"));
         Assert.Equal(new[] { 200.0, 100.0 }, new[] { Math.Round(size.width, 3), Math.Round(size.height, 3) });
     }
+
+    // A note dragged onto a measured room: its anchor where it was let go, its text shown 100 units up and right of it.
+    [Fact]
+    public void NoteLetGoOnAMeasuredRoomIsShownWhereItWasLetGo()
+    {
+        LinesAndOpeningsTests.MeasuredRoom();
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"备注\",\"MarkType\":3}", -150, -300);
+        var note = Shell.Engine.Result.DataContext.GetComments().Single();
+        Transform label = GameObject.Find(note.GUID + "_2DInput").transform, anchor = GameObject.Find(note.GUID + "_2DAnchor").transform;
+        Assert.Equal(note.Content, label.GetComponent<UILabel>().text);
+        Assert.Equal(new[] { "(-50.0, -200.0, 0.0)", "(-150.0, -300.0, 0.0)" }, new[] { label.localPosition.ToString(), anchor.localPosition.ToString() });
+    }
 }
