@@ -12,18 +12,41 @@ using Xunit;
 /// </summary>
 public class ScreenPlanTests
 {
-    // A room by type fills the middle of the screen at one plan unit a pixel: a product let go at a pixel lands on the
-    // plan point drawn under it.
-    [Fact]
-    public void ProductDroppedAtAPixelLandsOnThePlanPointUnderIt()
+    // A room by type with two chairs let go at two pixels; the chairs placed.
+    static List<RoomProductDto> TwoChairs()
     {
         Shell.NewRoom();
         HouseTests.StoreChair();
         foreach (string at in new[] { "1060_540", "810_290" })
             Shell.Send("CUserInterface fnDragProduce2DStart " + HouseTests.Chair, "CUserInterface fnMoveingProduce2D " + HouseTests.Chair + "_" + at,
                 "CUserInterface fnDragProduce2DEnd " + HouseTests.Chair + "_" + at);
-        var placed = ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p != null && p.DeleteStatus == 0).Select(p => p.coordinate);
+        return ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p != null && p.DeleteStatus == 0).ToList();
+    }
+
+    // A room by type fills the middle of the screen at one plan unit a pixel: a product let go at a pixel lands on the
+    // plan point drawn under it.
+    [Fact]
+    public void ProductDroppedAtAPixelLandsOnThePlanPointUnderIt()
+    {
+        var placed = TwoChairs().Select(p => p.coordinate);
         Assert.Equal(new[] { "100_50", "-150_-200" }, placed.Select(c => string.Join("_", c.Split('_').Select(v => Math.Round(float.Parse(v))))));
+    }
+
+    // The distance between two products: the panel opens with it and the product that moves chosen; the distance typed
+    // there moves that product to that gap from the other, which stays.
+    [Fact]
+    public void TwoProductsDistancePanelOpensAndMovesTheOneChosen()
+    {
+        var chairs = TwoChairs();
+        string line = string.Join(",", chairs.Select(c => "{\"GUID\":\"" + c.gUID + "\",\"ID\":\"" + HouseTests.Chair + "\",\"SamllImageUrl\":\"\"}"));
+        Shell.Send("CSencesController fnSendMeasureMentData {\"Direction\":1,\"Distance\":1500,\"SelectGUID\":\"" + chairs[1].gUID + "\",\"LineData\":[" + line + "]}");
+        ClickMeasurPanel panel = HouseUIManger.Instance.MeaasurePanel;
+        Assert.Equal(new object[] { true, "1500", false, true }, new object[] { panel.gameObject.activeSelf, panel.disInput.text, panel.toggles[0].isOn, panel.toggles[1].isOn });
+        Vector3[] before = chairs.Select(c => ShareMethods.GetProductGObj(c.gUID).transform.localPosition).ToArray();
+        Shell.Do(() => { panel.disInput.text = "500"; panel.sureBtn.onClick.Invoke(); });
+        Assert.Equal(before[0], ShareMethods.GetProductGObj(chairs[0].gUID).transform.localPosition);
+        // Still loading boxes (no size), the chair chosen stands 50 cm (the 500 mm typed) below the other's middle.
+        Assert.Equal("(-150.0, 0.0, -6.0)", ShareMethods.GetProductGObj(chairs[1].gUID).transform.localPosition.ToString());
     }
 
     // A tap of the mouse at a pixel of the 2D view: the pointer goes there, the UI camera looks under it in the next frame,
@@ -94,6 +117,7 @@ public class ScreenPlanTests
         string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "plan.png");
         System.IO.File.WriteAllBytes(file, new Texture2D(784, 392).EncodeToPNG());
         Shell.Send("CUserInterface facsimileImageFilePath " + file);
+        Shell.WaitWhile(() => GlobalObject.facsimileTexture.GetComponent<Renderer>() == null);   // the picture read
         GameObject end = GlobalObject.rightDragPointObj;
         Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(end.transform.position);
         Shell.Do(() => { Input.mousePosition = at; PlayerLoop.RunFrames(1); end.SendMessage("OnPress", true); });
