@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaiaDrawingEnginee;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -137,5 +138,38 @@ public class ScreenPlanTests
         Transform label = GameObject.Find(note.GUID + "_2DInput").transform, anchor = GameObject.Find(note.GUID + "_2DAnchor").transform;
         Assert.Equal(note.Content, label.GetComponent<UILabel>().text);
         Assert.Equal(new[] { "(-50.0, -200.0, 0.0)", "(-150.0, -300.0, 0.0)" }, new[] { label.localPosition.ToString(), anchor.localPosition.ToString() });
+    }
+
+    // A community's house types: the draw-way panel's house-type button opens the search; with no city nothing is asked;
+    // in the city the user located before, the community typed is picked from the suggestions and searched, and the house
+    // type chosen from the list opens as the plan (for the customer chosen in the personal centre).
+    [Fact]
+    public void CommunitysHouseTypesAreSearchedAndOneOpens()
+    {
+        Shell.NewPlan();
+        ZFTools.SetCurSelectClientDataJsonStr(LitJson.JsonMapper.ToJson(new ClientsResponseData { GUID = Guid.NewGuid().ToString() }));
+        try
+        {
+            ZFTools.SetLocateInfo("");
+            Shell.Do(() => HouseUIManger.Instance.DrawWay.houseTypeBtn.onClick.Invoke());
+            HouseTypeSearchPanel search = HouseUIManger.Instance.HouseTypeSearch;
+            DropDownTemplate suggestions = search.transform.Find("BG/Suggestions").GetComponent<DropDownTemplate>();
+            Shell.Do(() => search.searchInput.text = "Stand");
+            Assert.False(suggestions.gameObject.activeSelf);
+            ZFTools.SetLocateInfo("BeiJing-BeiJing");
+            Shell.Do(() => { search.Open(); search.searchInput.text = "Stand"; });
+            Shell.WaitWhile(() => !suggestions.gameObject.activeSelf);
+            Shell.Do(() => suggestions.content.GetChild(1).GetComponent<Button>().onClick.Invoke());
+            Assert.Equal("Stand-in Gardens", search.searchInput.text);
+            Shell.Do(() => search.searchBtn.onClick.Invoke());
+            HouseSearchResultPanel found = HouseUIManger.Instance.HouseResult;
+            Shell.WaitWhile(() => found.content.childCount < 2);
+            Transform plan = found.content.GetChild(1);
+            Assert.Equal("One bedroom  建筑面积约为20㎡", plan.Find("houseLocation").GetComponent<Text>().text);
+            Shell.Do(() => plan.GetComponent<Button>().onClick.Invoke());
+            Shell.WaitWhile(() => ShareMethods.currentProgramData.RoomList.All(r => r.DeleteStatus != 0));
+            Assert.Equal(new[] { "-200,-250", "200,-250", "200,250", "-200,250" }, ShareMethods.currentProgramData.PointList.Where(p => p.DeleteStatus == 0).Select(p => p.x + "," + p.y));
+        }
+        finally { ZFTools.SetCurSelectClientDataJsonStr(string.Empty); }
     }
 }
