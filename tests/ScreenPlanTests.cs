@@ -50,8 +50,16 @@ public class ScreenPlanTests
         Assert.Equal("(-150.0, 0.0, -6.0)", ShareMethods.GetProductGObj(chairs[1].gUID).transform.localPosition.ToString());
     }
 
+    // A new plan in the 2D view (the shell's return from 3D first, if the last job left the 3D view shown).
+    static void NewPlan2D()
+    {
+        if (ShareMethods.is3D) Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
+        Shell.NewPlan();
+    }
+
     // A tap of the mouse at a pixel of the 2D view: the pointer goes there, the UI camera looks under it in the next frame,
-    // then the plan's tap recognizer hands on the tap.
+    // the press on no panel leaves none selected (as the engine's input module does), then the plan's tap recognizer hands
+    // on the tap.
     static List<string> Tap(float x, float y)
     {
         var at = new Vector2(x, y);
@@ -59,6 +67,7 @@ public class ScreenPlanTests
         {
             Input.mousePosition = at;
             PlayerLoop.RunFrames(1);
+            UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(null);
             GlobalObject.houseAnchor.SendMessage("WeldeFen", new TapGesture { Position = at });
         });
     }
@@ -68,7 +77,7 @@ public class ScreenPlanTests
     [Fact]
     public void MeasuredPlanStartsAtTheEntranceDoorsCornerTapped()
     {
-        Shell.NewPlan();
+        NewPlan2D();
         Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess");
         Vector3 corner = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawRoom.current.entranceDoor.transform.Find("leftpoint/BeginPoint").position);
         Tap(corner.x, corner.y);
@@ -98,7 +107,7 @@ public class ScreenPlanTests
     [Fact]
     public void WallsTappedPointToPointCloseARoomWithTheLengthTyped()
     {
-        Shell.NewPlan();
+        NewPlan2D();
         Shell.Send("CUserInterface fnCommonFromIOS DrawHouse");
         Tap(760, 290);
         Tap(1160, 290);
@@ -110,11 +119,12 @@ public class ScreenPlanTests
     }
 
     // A plan picture to trace: its ruler's right end dragged 50 pixels out (the ruler from 342 to 392 plan units long), then
-    // the length it stands for typed (1 m): the picture takes the scale that gives, 100 cm to 392 units.
+    // the length it stands for typed on the number pad that opens (1 m): the picture takes the scale that gives, 100 cm to
+    // 392 units.
     [Fact]
     public void PlanPictureTakesTheScaleOfItsRulersEnds()
     {
-        Shell.NewPlan();
+        NewPlan2D();
         string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "plan.png");
         System.IO.File.WriteAllBytes(file, new Texture2D(784, 392).EncodeToPNG());
         Shell.Send("CUserInterface facsimileImageFilePath " + file);
@@ -124,8 +134,11 @@ public class ScreenPlanTests
         Shell.Do(() => { Input.mousePosition = at; PlayerLoop.RunFrames(1); end.SendMessage("OnPress", true); });
         Shell.Do(() => { Input.mousePosition = at + new Vector3(50, 0); PlayerLoop.RunFrames(1); end.SendMessage("OnDrag", new Vector2(50, 0)); });
         Assert.NotNull(Shell.Answer(Shell.Do(() => end.SendMessage("OnPress", false)), "_UserDrawFacsimileComplete"));
-        var size = LitJson.JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(Shell.Answer(Shell.Send("CUserInterface fnFacsimileRealScale 1000"), "_UserFacsimileRealScaleEnd"));
+        CaculatePanel pad = CaculatePanel.Instance;
+        var typed = Shell.Do(() => { foreach (Button b in new[] { pad.oneBtn, pad.zeroBtn, pad.zeroBtn, pad.zeroBtn, pad.sureBtn }) b.onClick.Invoke(); });
+        var size = LitJson.JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(Shell.Answer(typed, "_UserFacsimileRealScaleEnd"));
         Assert.Equal(new[] { 200.0, 100.0 }, new[] { Math.Round(size.width, 3), Math.Round(size.height, 3) });
+        Shell.Do(() => { UIBaseManger.Instance.CloseAll(); UIBaseManger.Instance.Open(); });   // the design's panels back, as the tracing panel's buttons leave them
     }
 
     // A note dragged onto a measured room: its anchor where it was let go, its text shown 100 units up and right of it.
