@@ -96,7 +96,7 @@ public class SaveAndAccountTests
         Assert.Equal("small.png", ShareMethods.currentProgramData.solutionTextures.Single(t => t.gUID == image).SmallImageUrl);
     }
 
-    static void LocalDatabase(string sql, string value)
+    internal static void LocalDatabase(string sql, string value)
     {
         Type sqlite = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite");
         using (var db = (System.Data.IDbConnection)Activator.CreateInstance(sqlite, "URI=file:" + Application.streamingAssetsPath + "/app.sqlite3"))

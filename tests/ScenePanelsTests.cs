@@ -176,7 +176,9 @@ public class ScenePanelsTests
     }
 
     // A product's model in 3D (its bundle can't be read here: an object of two materials stands in, chosen as a loaded
-    // model is): the panel lists its two parts; completing closes it.
+    // model is): the panel lists its two parts; completing closes it. The stand-in goes as it completes: 0.2 s later the
+    // program taps the product's loaded model again, and finding none it taps under the pointer (left by an earlier test over
+    // the ceiling, that tap opened ceiling drawing; in a session the pointer is on this button and the tap is ignored).
     [Fact]
     public void MiniModelMaterialPanelListsTheModelsPartsAndCompletes()
     {
@@ -193,7 +195,7 @@ public class ScenePanelsTests
         MiniModelMaterialPanel panel = HouseUIManger.Instance.MiniMatPanel;
         Assert.True(panel.gameObject.activeSelf);
         Assert.Equal(new[] { "部位1", "部位2" }, panel.matTransParent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponentInChildren<Text>().text));
-        Assert.NotNull(Shell.Answer(Shell.Do(() => panel.completeBtn.onClick.Invoke()), "_UserMiniModelMaterialComplete"));
+        Assert.NotNull(Shell.Answer(Shell.Do(() => { panel.completeBtn.onClick.Invoke(); GameObject.Destroy(model); }), "_UserMiniModelMaterialComplete"));
         Assert.False(panel.gameObject.activeSelf);
     }
 

@@ -224,6 +224,8 @@ public class ServerTests
     [Fact]
     public void TheCatalogueReachesTheProductPanelAndTheMenu()
     {
+        // A device that only the catalogue filled: no wallpaper mark left by other tests' own products.
+        SaveAndAccountTests.LocalDatabase("DELETE FROM CategoryProperties WHERE Properties = @p0", "墙纸");
         SignedIn(false, () =>
         {
             Assert.Equal("Wallpaper", PCDatabase.pcDatabase.GetProductCatogory(2001).Value);
