@@ -64,7 +64,6 @@ public static class Shell
         "click PersonalCanvas/PersonHomePanel/Bottom/DesignBtn",
         "type PCCanvas/SaveSolutionPanel(Clone)/titleInput = Ms Li",
         "click PCCanvas/SaveSolutionPanel(Clone)/saveBtn",
-        "click PCCanvas/DrawWay(Clone)/designBtn",
     };
 
     public static List<string> Send(params string[] lines)

@@ -51,8 +51,8 @@ public class StartTests
         }
     }
 
-    // A number that is no phone number gets no code; signed in, a new design (office range) for a customer
-    // named on the spot, the plan saved in the design scene (its save panel), the way back (the menu's back
+    // A number that is no phone number gets no code; signed in, a new design for a customer named on the spot
+    // (none chosen before), the plan saved in the design scene (its save panel), the way back (the menu's back
     // button) and my solutions listing it; the products' page; signing out asks first and goes back home.
     [Fact]
     public void MySolutionsListsThePlanSavedInTheDesignAndSignOutGoesHome()
@@ -64,9 +64,7 @@ public class StartTests
                 "click PersonalCanvas/RegisterPanel/CenterPoint/CheckImage/VeriCodeBtn");
             Assert.Equal("请输入正确的手机号", AlertGlobalTipPanel.Instance.text.text);
             Shell.Send("click PersonalCanvas/RegisterPanel/Top/CloseBtn");
-            Shell.Send(Shell.SignIn);
-            // The office range: its new design opens at once, for the customer named (no customer chosen before).
-            Shell.Send(new[] { "click PersonalCanvas/PersonHomePanel/officeTog" }.Concat(Shell.IntoDesign.Take(3)).ToArray());
+            Shell.Send(Shell.SignIn.Concat(Shell.IntoDesign).ToArray());
             Assert.Equal("Ms Li", JsonMapper.ToObject<ClientsResponseData>(ZFTools.GetCurSelectClientDataJsonStr()).Name);
             Shell.Send("CUserInterface fnCreateOneRoomByType 1", "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/effectInput = Plan B",
                 "click PCCanvas/SaveClientSolutionPanel/saveBtn", "click PCCanvas/MenuListManger/backBtn", "click PersonalCanvas/PersonHomePanel/Left/LeftBtn/SolutionBtn");

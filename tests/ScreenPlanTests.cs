@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GaiaDrawingEnginee;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The 2D plan as the shell and the mouse use it: screen pixels (the 2D world one unit a pixel of the screen's height, the
+/// plan centred on the 1920 x 980 screen), the measured plan's doors and openings, the tracing ruler, point-to-point walls,
+/// notes, and the measuring and house-type panels.
+/// </summary>
+public class ScreenPlanTests
+{
+    // A room by type with two chairs let go at two pixels; the chairs placed.
+    static List<RoomProductDto> TwoChairs()
+    {
+        Shell.NewRoom();
+        HouseTests.StoreChair();
+        foreach (string at in new[] { "1060_540", "810_290" })
+            Shell.Send("CUserInterface fnDragProduce2DStart " + HouseTests.Chair, "CUserInterface fnMoveingProduce2D " + HouseTests.Chair + "_" + at,
+                "CUserInterface fnDragProduce2DEnd " + HouseTests.Chair + "_" + at);
+        return ShareMethods.currentProgramData.RoomProductDtoList.Where(p => p != null && p.DeleteStatus == 0).ToList();
+    }
+
+    // A room by type fills the middle of the screen at one plan unit a pixel: a product let go at a pixel lands on the
+    // plan point drawn under it.
+    [Fact]
+    public void ProductDroppedAtAPixelLandsOnThePlanPointUnderIt()
+    {
+        var placed = TwoChairs().Select(p => p.coordinate);
+        Assert.Equal(new[] { "100_50", "-150_-200" }, placed.Select(c => string.Join("_", c.Split('_').Select(v => Math.Round(float.Parse(v))))));
+    }
+
+    // The distance between two products: the panel opens with it and the product that moves chosen; the distance typed
+    // there moves that product to that gap from the other, which stays.
+    [Fact]
+    public void TwoProductsDistancePanelOpensAndMovesTheOneChosen()
+    {
+        var chairs = TwoChairs();
+        string line = string.Join(",", chairs.Select(c => "{\"GUID\":\"" + c.gUID + "\",\"ID\":\"" + HouseTests.Chair + "\",\"SamllImageUrl\":\"\"}"));
+        Shell.Send("CSencesController fnSendMeasureMentData {\"Direction\":1,\"Distance\":1500,\"SelectGUID\":\"" + chairs[1].gUID + "\",\"LineData\":[" + line + "]}");
+        ClickMeasurPanel panel = HouseUIManger.Instance.MeaasurePanel;
+        Assert.Equal(new object[] { true, "1500", false, true }, new object[] { panel.gameObject.activeSelf, panel.disInput.text, panel.toggles[0].isOn, panel.toggles[1].isOn });
+        Vector3[] before = chairs.Select(c => ShareMethods.GetProductGObj(c.gUID).transform.localPosition).ToArray();
+        Shell.Do(() => { panel.disInput.text = "500"; panel.sureBtn.onClick.Invoke(); });
+        Assert.Equal(before[0], ShareMethods.GetProductGObj(chairs[0].gUID).transform.localPosition);
+        // Still loading boxes (no size), the chair chosen stands 50 cm (the 500 mm typed) below the other's middle.
+        Assert.Equal("(-150.0, 0.0, -6.0)", ShareMethods.GetProductGObj(chairs[1].gUID).transform.localPosition.ToString());
+    }
+
+    // A new plan in the 2D view (the shell's return from 3D first, if the last job left the 3D view shown).
+    static void NewPlan2D()
+    {
+        if (ShareMethods.is3D) Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
+        Shell.NewPlan();
+    }
+
+    // A tap of the mouse at a pixel of the 2D view: the pointer goes there, the UI camera looks under it in the next frame,
+    // the press on no panel leaves none selected (as the engine's input module does), then the plan's tap recognizer hands
+    // on the tap.
+    static List<string> Tap(float x, float y)
+    {
+        var at = new Vector2(x, y);
+        return Shell.Do(() =>
+        {
+            Input.mousePosition = at;
+            PlayerLoop.RunFrames(1);
+            UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(null);
+            GlobalObject.houseAnchor.SendMessage("WeldeFen", new TapGesture { Position = at });
+        });
+    }
+
+    // The first save of a new measured plan puts the entrance door on it; a tap on the door's corner starts the room with
+    // the door's width as its first wall.
+    [Fact]
+    public void MeasuredPlanStartsAtTheEntranceDoorsCornerTapped()
+    {
+        NewPlan2D();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess");
+        Vector3 corner = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawRoom.current.entranceDoor.transform.Find("leftpoint/BeginPoint").position);
+        Tap(corner.x, corner.y);
+        Assert.Equal("42,-300 -42,-300", Shell.Corners(Shell.Engine.Result.CurrentRoom));
+        Assert.True(DrawRoomScript.drawRoomScript.isDrawRoom);
+    }
+
+    // A measured room's door, a window and a socket on its walls go to 3D: each model stands on its wall, the door's and the
+    // window's scaled from the scene's model sizes to the sizes asked.
+    [Fact]
+    public void MeasuredRoomsDoorWindowAndWallMarkStandInTheHouse()
+    {
+        LinesAndOpeningsTests.MeasuredRoom();
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -149.5f, -250);
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"五孔\",\"Length\":90,\"Width\":10,\"Height\":90,\"Margin\":300,\"MarkType\":2}", -300, -300);
+        Assert.DoesNotContain(Shell.Send("CUserInterface fnGo3D"), l => l.StartsWith("Exception"));
+        var models = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Select(a => GameObject.Find(a.GUID + "_3D")).ToList();
+        Assert.All(models, m => Assert.Equal("WallParent", m.transform.parent.tag));
+        Assert.Equal("(100.0, 230.0, 20.0)", Vector3.Scale(models[0].transform.localScale, new Vector3(85, 230, 20)).ToString());
+        Assert.Equal(new Vector3(1, 1, 1), models[1].transform.localScale);
+        Assert.Equal(0.9f, models[1].transform.position.y, 3);
+        GameObject socket = GameObject.Find(Shell.Engine.Result.DataContext.GetWallMarks().Single().GUID + "_3DWallMark");
+        Assert.Equal("(-3.0, 0.3, -3.0)", socket.transform.position.ToString());
+    }
+
+    // Walls drawn point to point by taps: the length typed for the last wall moves its end, and the room closes on it.
+    [Fact]
+    public void WallsTappedPointToPointCloseARoomWithTheLengthTyped()
+    {
+        NewPlan2D();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawHouse");
+        Tap(760, 290);
+        Tap(1160, 290);
+        Shell.Send("CUserInterface fnModifyDrawWallEdit {\"paramsAry\":{\"length\":3000,\"angle\":0,\"Thickness\":240}}");
+        foreach (var p in new[] { new Vector2(1060, 690), new Vector2(760, 690), new Vector2(760, 290) }) Tap(p.x, p.y);
+        RoomDto room = Shell.LiveRoom();
+        var corners = room.WallGUIDList.Select(g => ShareMethods.GetWallDataByGUID(g).BeginPointGUID).Select(ShareMethods.GetPointDataByGUID);
+        Assert.Equal(new[] { "-200,-200", "-200,200", "100,-200", "100,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
+    }
+
+    // A plan picture to trace: its ruler's right end dragged 50 pixels out (the ruler from 342 to 392 plan units long), then
+    // the length it stands for typed on the number pad that opens (1 m): the picture takes the scale that gives, 100 cm to
+    // 392 units.
+    [Fact]
+    public void PlanPictureTakesTheScaleOfItsRulersEnds()
+    {
+        NewPlan2D();
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "plan.png");
+        System.IO.File.WriteAllBytes(file, new Texture2D(784, 392).EncodeToPNG());
+        Shell.Send("CUserInterface facsimileImageFilePath " + file);
+        Shell.WaitWhile(() => GlobalObject.facsimileTexture.GetComponent<Renderer>() == null);   // the picture read
+        GameObject end = GlobalObject.rightDragPointObj;
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(end.transform.position);
+        Shell.Do(() => { Input.mousePosition = at; PlayerLoop.RunFrames(1); end.SendMessage("OnPress", true); });
+        Shell.Do(() => { Input.mousePosition = at + new Vector3(50, 0); PlayerLoop.RunFrames(1); end.SendMessage("OnDrag", new Vector2(50, 0)); });
+        Assert.NotNull(Shell.Answer(Shell.Do(() => end.SendMessage("OnPress", false)), "_UserDrawFacsimileComplete"));
+        CaculatePanel pad = CaculatePanel.Instance;
+        var typed = Shell.Do(() => { foreach (Button b in new[] { pad.oneBtn, pad.zeroBtn, pad.zeroBtn, pad.zeroBtn, pad.sureBtn }) b.onClick.Invoke(); });
+        var size = LitJson.JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(Shell.Answer(typed, "_UserFacsimileRealScaleEnd"));
+        Assert.Equal(new[] { 200.0, 100.0 }, new[] { Math.Round(size.width, 3), Math.Round(size.height, 3) });
+        Shell.Do(() => { UIBaseManger.Instance.CloseAll(); UIBaseManger.Instance.Open(); });   // the design's panels back, as the tracing panel's buttons leave them
+    }
+
+    // A note dragged onto a measured room: its anchor where it was let go, its text shown 100 units up and right of it.
+    [Fact]
+    public void NoteLetGoOnAMeasuredRoomIsShownWhereItWasLetGo()
+    {
+        LinesAndOpeningsTests.MeasuredRoom();
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"备注\",\"MarkType\":3}", -150, -300);
+        var note = Shell.Engine.Result.DataContext.GetComments().Single();
+        Transform label = GameObject.Find(note.GUID + "_2DInput").transform, anchor = GameObject.Find(note.GUID + "_2DAnchor").transform;
+        Assert.Equal(note.Content, label.GetComponent<UILabel>().text);
+        Assert.Equal(new[] { "(-50.0, -200.0, 0.0)", "(-150.0, -300.0, 0.0)" }, new[] { label.localPosition.ToString(), anchor.localPosition.ToString() });
+    }
+
+    // A community's house types: the draw-way panel's house-type button opens the search; with no city nothing is asked;
+    // in the city the user located before, the community typed is picked from the suggestions and searched, and the house
+    // type chosen from the list opens as the plan (for the customer chosen in the personal centre).
+    [Fact]
+    public void CommunitysHouseTypesAreSearchedAndOneOpens()
+    {
+        Shell.NewPlan();
+        ZFTools.SetCurSelectClientDataJsonStr(LitJson.JsonMapper.ToJson(new ClientsResponseData { GUID = Guid.NewGuid().ToString() }));
+        try
+        {
+            ZFTools.SetLocateInfo("");
+            Shell.Do(() => HouseUIManger.Instance.DrawWay.houseTypeBtn.onClick.Invoke());
+            HouseTypeSearchPanel search = HouseUIManger.Instance.HouseTypeSearch;
+            DropDownTemplate suggestions = search.transform.Find("BG/Suggestions").GetComponent<DropDownTemplate>();
+            Shell.Do(() => search.searchInput.text = "Stand");
+            Assert.False(suggestions.gameObject.activeSelf);
+            ZFTools.SetLocateInfo("BeiJing-BeiJing");
+            Shell.Do(() => { search.Open(); search.searchInput.text = "Stand"; });
+            Shell.WaitWhile(() => !suggestions.gameObject.activeSelf);
+            Shell.Do(() => suggestions.content.GetChild(1).GetComponent<Button>().onClick.Invoke());
+            Assert.Equal("Stand-in Gardens", search.searchInput.text);
+            Shell.Do(() => search.searchBtn.onClick.Invoke());
+            HouseSearchResultPanel found = HouseUIManger.Instance.HouseResult;
+            Shell.WaitWhile(() => found.content.childCount < 2);
+            Transform plan = found.content.GetChild(1);
+            Assert.Equal("One bedroom  建筑面积约为20㎡", plan.Find("houseLocation").GetComponent<Text>().text);
+            Shell.Do(() => plan.GetComponent<Button>().onClick.Invoke());
+            Shell.WaitWhile(() => ShareMethods.currentProgramData.RoomList.All(r => r.DeleteStatus != 0));
+            Assert.Equal(new[] { "-200,-250", "200,-250", "200,250", "-200,250" }, ShareMethods.currentProgramData.PointList.Where(p => p.DeleteStatus == 0).Select(p => p.x + "," + p.y));
+        }
+        finally { ZFTools.SetCurSelectClientDataJsonStr(string.Empty); }
+    }
+}
