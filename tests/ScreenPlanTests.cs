@@ -169,7 +169,7 @@ public class ScreenPlanTests
             DropDownTemplate suggestions = search.transform.Find("BG/Suggestions").GetComponent<DropDownTemplate>();
             Shell.Do(() => search.searchInput.text = "Stand");
             Assert.False(suggestions.gameObject.activeSelf);
-            ZFTools.SetLocateInfo("BeiJing-BeiJing");
+            ZFTools.SetLocateInfo("北京市-北京市");
             Shell.Do(() => { search.Open(); search.searchInput.text = "Stand"; });
             Shell.WaitWhile(() => !suggestions.gameObject.activeSelf);
             Shell.Do(() => suggestions.content.GetChild(1).GetComponent<Button>().onClick.Invoke());
