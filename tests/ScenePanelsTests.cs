@@ -199,8 +199,8 @@ public class ScenePanelsTests
         Assert.False(panel.gameObject.activeSelf);
     }
 
-    // The 3D menu's buttons: the render stops at its unpaid answer (the membership offer), the pictures captured fill
-    // the library, the design is saved, the quotation opens.
+    // The 3D menu's buttons: the render stops at its unpaid answer (the membership offer, its prices refused in the
+    // design scene's own tips), the pictures captured fill the library, the design is saved, the quotation opens.
     [Fact]
     public void MenuIn3DRendersOnlyWithMembershipAndOpensItsPanels()
     {
@@ -212,8 +212,9 @@ public class ScenePanelsTests
             Shell.Do(() => right.menuBtn.onClick.Invoke());
             RightBottom3DPanel menu = right.menu3dPanel.GetComponent<RightBottom3DPanel>();
             Assert.True(menu.gameObject.activeSelf);
-            Shell.Do(() => menu.renderBtn.onClick.Invoke());
+            Assert.DoesNotContain(Shell.Do(() => menu.renderBtn.onClick.Invoke()), l => l.Contains("Exception"));
             Assert.True(VipPanel.Instance.VipUI.activeSelf);
+            Assert.Equal("会员价格获取失败，请重新尝试。count = 0 error = unpaid", UIManger.Instance.OpenPanel<TipsPanel>().text.text);
             Assert.False(UIBaseManger.GetWindow<RenderImageTypePanel>().gameObject.activeSelf);
             Assert.NotNull(Shell.Answer(Shell.Do(() => menu.captureBtn.onClick.Invoke()), "_UserCaptureEffectPictureEnd"));
             Shell.Do(() => menu.captureBtn.onClick.Invoke());
