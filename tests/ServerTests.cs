@@ -166,7 +166,8 @@ public class ServerTests
         });
     }
 
-    // A product made a favourite and unmade, as the 3D panels do; unmade twice, the second is an error.
+    // A product made a favourite and unmade, as the 3D panels do; unmade twice, the second is an error; a product that
+    // the catalogue lacks has no state, the server's reason shown.
     [Fact]
     public void FavouriteIsAddedAndRemoved()
     {
@@ -181,7 +182,9 @@ public class ServerTests
             set(false);
             state();
             set(false);
-            Assert.Equal(new object[] { 1, true, 0, true, 1, false }, seen);
+            Shell.Do(() => ZFTools.GetProductFavrioutState("999", n => seen.Add(n)));
+            Assert.Equal(new object[] { 1, true, 0, true, 1, false, 2 }, seen);
+            Assert.Equal("no such product", Alert);
         });
     }
 

@@ -102,7 +102,8 @@ public static partial class ApiServer
         {
             Account a = Who(c);
             var found = c.Dto["ProductIDs"].Select(id => Products().FirstOrDefault(p => Str(p, "ID") == (string)id)).Where(p => p != null).Select(p => Product(a, p)).ToList();
-            return Ok(new { RecordCount = found.Count, Products = found });
+            // None of the products asked for is held: refused with its reason, which the callers show.
+            return found.Count > 0 ? Ok(new { RecordCount = found.Count, Products = found }) : Fail("no such product");
         };
         calls["GetRecommedingProducts"] = c =>
         {
