@@ -124,6 +124,7 @@ public class MenuListManger : UIBase {
     {
         base.Init();
         CrateButtonPool(5);
+        ReadSuccess();
         backBtn.onClick.AddListener(backBtnAction);
         // The end-of-edit listener is attached but its body is empty.
         searchInput.onEndEdit.AddListener(delegate(string value) {
@@ -153,7 +154,7 @@ public class MenuListManger : UIBase {
         base.Close();
     }
     /// <summary>
-    /// The menu file (PCController.clientMenuPath) has been written: its first-level entries go
+    /// The menu file (PCController.clientMenuPath) has been written, or the menu opens with it: its first-level entries go
     /// onto the pooled buttons under previousParent, and clicking one loads its products.
     /// </summary>
     public void ReadSuccess()

@@ -218,7 +218,8 @@ public class ServerTests
     }
 
     // Signed in, the catalogue reaches the program: its categories and their marks in the local database, the
-    // personal centre's products panel listing its products (and finding one), the design's menu its menus.
+    // personal centre's products panel listing its products (and finding one), the design's menu, as it opens, its
+    // menus (the file that the sign-in wrote).
     [Fact]
     public void TheCatalogueReachesTheProductPanelAndTheMenu()
     {
@@ -237,7 +238,6 @@ public class ServerTests
             Assert.Equal(new[] { "[1004]Grey floor tile" }, listed());
 
             Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
-            Shell.Do(() => PCController.pcController.GetClientMenuData());
             var menu = UIBaseManger.GetWindow<MenuListManger>();
             Assert.Equal(new[] { "Furniture", "Walls and floors" }, menu.previousParent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text));
         });
