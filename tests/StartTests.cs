@@ -53,7 +53,8 @@ public class StartTests
 
     // A number that is no phone number gets no code; signed in, a new design for a customer named on the spot
     // (none chosen before), the plan saved in the design scene (its save panel), the way back (the menu's back
-    // button) and my solutions listing it; the products' page; signing out asks first and goes back home.
+    // button, the design's panels gone) and my solutions listing it; the products' page; signing out asks first and
+    // goes back home.
     [Fact]
     public void MySolutionsListsThePlanSavedInTheDesignAndSignOutGoesHome()
     {
@@ -69,6 +70,7 @@ public class StartTests
             Shell.Send("CUserInterface fnCreateOneRoomByType 1", "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/effectInput = Plan B",
                 "click PCCanvas/SaveClientSolutionPanel/saveBtn", "click PCCanvas/MenuListManger/backBtn", "click PersonalCanvas/PersonHomePanel/Left/LeftBtn/SolutionBtn");
             Assert.Equal(new[] { "Plan B" }, Canvas.Find("PersonHomePanel/Center/PersonSoluionPanel/Content").GetComponentsInChildren<SolutionButtonNode>().Select(n => n.nameText.text));
+            Assert.Null(GameObject.Find("PCCanvas"));   // the design's panels went with its scene
 
             var products = UIManger.Instance.OpenPanel<ShowSingleProduct>();
             Shell.Do(() => products.Open());

@@ -192,12 +192,14 @@ namespace UnityEngine
 
         internal virtual void DestroyNow() { m_Destroyed = true; }
 
-        // DontDestroyOnLoad marks the root GameObject so that a scene load keeps it; see IsDontDestroyOnLoad.
+        // DontDestroyOnLoad marks a root GameObject so that a scene load keeps it; see IsDontDestroyOnLoad. As the engine
+        // does, an object under a parent is not kept (its scene's root goes with the scene).
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
             if (go == null && target is Component) go = ((Component)target).gameObject;
-            if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+            if (go != null && go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else if (go != null) go.m_DontDestroyOnLoad = true;
         }
 
         // Hook for the scene manager: true when the object's root was given to DontDestroyOnLoad.
