@@ -14,14 +14,6 @@ public class DecorationTests : IDisposable
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Close", "CUserInterface fnCompleteDrawCeilingPartition");
     }
 
-    static List<string> Drag(Vector3 from, Vector3 to)
-    {
-        var output = Shell.Touch("OnDrag", from, ContinuousGesturePhase.Started);
-        output.AddRange(Shell.Touch("OnDrag", to, ContinuousGesturePhase.Updated));
-        output.AddRange(Shell.Touch("OnDrag", to, ContinuousGesturePhase.Ended));
-        return output;
-    }
-
     // A point of the room's floor plan (0..1 across its bounds) at ceiling height, in the 3D view's units.
     static Vector3 InRoom(float u, float v)
     {
@@ -35,7 +27,7 @@ public class DecorationTests : IDisposable
     {
         Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        var output = Drag(InRoom(0.25f, 0.25f), InRoom(0.75f, 0.5f));
+        var output = Shell.Touch("drag", InRoom(0.25f, 0.25f), InRoom(0.75f, 0.5f));
         Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
         Assert.NotNull(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
         CeilingPartitionDto drawn = Assert.Single(Shell.LiveRoom().CeilingPartitionList);
@@ -67,7 +59,7 @@ public class DecorationTests : IDisposable
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
         LightDto light = Assert.Single(Shell.LiveRoom().addLightList);
         Transform model = GlobalObject.lightsParent.transform.Find(light.GUID).GetChild(0);
-        Assert.Contains(light.GUID, Shell.Answer(Shell.Touch("OnDoubleTap", model.position), "_UserClickLight"));
+        Assert.Contains(light.GUID, Shell.Answer(Shell.Touch("doubletap", model.position), "_UserClickLight"));
         Shell.Send("CUserInterface fnChangeLight {\"ChangeType\":\"Save\",\"size\":\"600_400\",\"marginFloor\":2000,\"brightness\":30,\"color\":\"1_2_3\"}");
         Assert.Equal(new object[] { "600_400", 2000.0, 30, "1_2_3" }, new object[] { light.size, light.marginFloor, light.brightness, light.color });
         Assert.Equal(0.6f, model.localScale.x, 3);
@@ -101,7 +93,7 @@ public class DecorationTests : IDisposable
     {
         Shell.RoomIn3D();
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
-        var output = Shell.Touch("OnDoubleTap", GlobalObject.taiYang.transform.GetChild(0).position);
+        var output = Shell.Touch("doubletap", GlobalObject.taiYang.transform.GetChild(0).position);
         Assert.NotNull(Shell.Answer(output, "_UserClickSun"));
         Shell.Send("CUserInterface fnChangeSun {\"isOpen\":false,\"status\":2,\"waiJing\":3,\"marginFloor\":1500}");
         Assert.Equal(new object[] { false, 2, 3, 1500.0 }, new object[] { Shell.LiveRoom().sunDto.isOpen, Shell.LiveRoom().sunDto.status, Shell.LiveRoom().sunDto.waiJing, Shell.LiveRoom().sunDto.marginFloor });
@@ -113,10 +105,10 @@ public class DecorationTests : IDisposable
     {
         Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        var output = Drag(InRoom(-0.5f, 0.5f), InRoom(0.5f, 0.5f));
+        var output = Shell.Touch("drag", InRoom(-0.5f, 0.5f), InRoom(0.5f, 0.5f));
         Assert.Null(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
         Shell.Send("CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        output = Drag(InRoom(0.5f, 0.5f), InRoom(0.5f, 0.5f));
+        output = Shell.Touch("drag", InRoom(0.5f, 0.5f), InRoom(0.6f, 0.5f));   // a line: no depth
         Assert.NotNull(Shell.Answer(output, "_UserDrawCeilingPartitionEnd"));
         Assert.Empty(Shell.LiveRoom().CeilingPartitionList);
         Assert.Equal(0, GlobalObject.CeilingPartitionParent.transform.childCount);
@@ -128,10 +120,10 @@ public class DecorationTests : IDisposable
     {
         Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        Drag(InRoom(0.25f, 0.25f), InRoom(0.5f, 0.5f));
+        Shell.Touch("drag", InRoom(0.25f, 0.25f), InRoom(0.5f, 0.5f));
         CeilingPartitionDto drawn = Assert.Single(Shell.LiveRoom().CeilingPartitionList);
         double[] ys = drawn.CeilingPartitionPointList.Select(p => p.y).ToArray();
-        var output = Shell.Touch("OnDoubleTap", InRoom(0.4f, 0.4f));
+        var output = Shell.Touch("doubletap", InRoom(0.4f, 0.4f));
         Assert.Contains("floor", Shell.Answer(output, "_UserDoubleCeilingPartitionModify"));
         Shell.Send("CUserInterface fnFineTuningDrawCeilingPartition up");
         Assert.Equal(ys.Select(y => y + 0.01), drawn.CeilingPartitionPointList.Select(p => p.y), new Near());
@@ -145,9 +137,9 @@ public class DecorationTests : IDisposable
     {
         Shell.RoomIn3D();
         Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        Drag(InRoom(0.1f, 0.1f), InRoom(0.3f, 0.3f));
+        Shell.Touch("drag", InRoom(0.1f, 0.1f), InRoom(0.3f, 0.3f));
         Shell.Send("CUserInterface fnCompleteDrawCeilingPartition", "CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        Drag(InRoom(0.6f, 0.6f), InRoom(0.9f, 0.9f));
+        Shell.Touch("drag", InRoom(0.6f, 0.6f), InRoom(0.9f, 0.9f));
         Assert.Equal(2, Shell.LiveRoom().CeilingPartitionList.Count);
         Shell.Send("CUserInterface fnExitCeilingPartitionDelete");
         Assert.Equal(InRoom(0.3f, 0.3f).x, (float)Assert.Single(Shell.LiveRoom().CeilingPartitionList).CeilingPartitionPointList[2].x, 2);

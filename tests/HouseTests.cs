@@ -127,9 +127,9 @@ public class HouseTests
         Assert.Equal(0, chair.DeleteStatus);
     }
 
-    // Its top view (the model's plan image, here a file) replaces the loading box, and nothing is left loading.
-    [Fact]
-    public void ProductTopViewIn2DEndsItsLoading()
+    // A table 1000 x 500 whose model's plan image (its top view) is a file, let go over plan point (100, 50) of a new room;
+    // its top view loaded; its GUID.
+    internal static string TableDropped()
     {
         Shell.NewRoom();
         string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "house-tests-top.png");
@@ -139,8 +139,16 @@ public class HouseTests
             Width = 500, Height = 800, PlanformUrl = "file://" + png } } } }, false));
         Drop2D(100, 50, "950002");
         string guid = Products(0).Single().gUID;
+        Shell.WaitWhile(() => DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic.ContainsKey(guid));
+        return guid;
+    }
+
+    // Its top view replaces the loading box, and nothing is left loading.
+    [Fact]
+    public void ProductTopViewIn2DEndsItsLoading()
+    {
+        string guid = TableDropped();
         var loads = DownloadAndCreateAssect.downloadAndCreateAssect;
-        Shell.WaitWhile(() => loads._2DLoadingBoxDic.ContainsKey(guid));
         Assert.Equal("Furniture", ShareMethods.GetSubGameObjectBySubName(DrawRoomScript.drawRoomScript.houseParent, guid).tag);
         Assert.False(loads._2DLoadingBoxDic.ContainsKey(guid) || loads.loadingBoxs.ContainsKey(guid));
     }

@@ -42,11 +42,11 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal("false", Shell.Answer(Shell.Drop(930001, Shell.FaceA(wall)), "_UserDragProDontAddLocal"));
         Assert.Equal(new object[] { "930001", 10, 10 }, new object[] { wall.WallMeshATiJiaoXianID, wall.WallMeshATiJiaoXianHeight, Shell.LiveRoom().tiJiaoXianHeight });
         Transform line = GlobalObject.tijiaoxianParent.transform.Find(wall.gUID + "_a_TiJiaoXian");
-        Assert.Equal("930001_100_tijiaoxian", Shell.Answer(Shell.Touch("OnDoubleTap", line.position), "_UserHouseChickTiJiaoXianAndDingXian"));
+        Assert.Equal("930001_100_tijiaoxian", Shell.Answer(Shell.Touch("doubletap", line.position), "_UserHouseChickTiJiaoXianAndDingXian"));
         Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian 125");
         Assert.Equal(new[] { 12, 12 }, new[] { wall.WallMeshATiJiaoXianHeight, Shell.LiveRoom().tiJiaoXianHeight });
         Assert.Equal(0.12f, line.localScale.y, 3);
-        Shell.Touch("OnDoubleTap", line.position);
+        Shell.Touch("doubletap", line.position);
         Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian Delete");
         Assert.True(string.IsNullOrEmpty(wall.WallMeshATiJiaoXianID));
     }
@@ -119,18 +119,18 @@ public class LinesAndOpeningsTests : IDisposable
     {
         Shell.RoomIn3D();
         DropBorderLine().handBtn.onClick.Invoke();
-        Assert.Equal("0", Shell.Answer(Shell.Touch("WeldeFen", new Vector3(-1.5f, 0, -1.5f)), "_UserHandBoDaXianComplete"));
-        Assert.Equal("2500", Shell.Answer(Shell.Touch("WeldeFen", new Vector3(1f, 0, -1.5f)), "_UserBoDaXianMessageToiOS"));
+        Assert.Equal("0", Shell.Answer(Shell.Touch("tap", new Vector3(-1.5f, 0, -1.5f)), "_UserHandBoDaXianComplete"));
+        Assert.Equal("2500", Shell.Answer(Shell.Touch("tap", new Vector3(1f, 0, -1.5f)), "_UserBoDaXianMessageToiOS"));
         ClickBoDaXianPointPanel side = UIBaseManger.GetWindow<ClickBoDaXianPointPanel>();
         Assert.Equal("2500", side.lengthInput.text);
         side.lengthInput.text = "2000";
         side.saveBtn.onClick.Invoke();
         foreach (var corner in new[] { new Vector3(0.5f, 0, 1.5f), new Vector3(-1.5f, 0, 1.5f) })
         {
-            Shell.Touch("WeldeFen", corner);
+            Shell.Touch("tap", corner);
             side.closeBtn.onClick.Invoke();
         }
-        Assert.Equal("1", Shell.Answer(Shell.Touch("WeldeFen", new Vector3(-1.3f, 0, -1.3f)), "_UserHandBoDaXianComplete"));
+        Assert.Equal("1", Shell.Answer(Shell.Touch("tap", new Vector3(-1.3f, 0, -1.3f)), "_UserHandBoDaXianComplete"));
         BoDaXianDto border = Assert.Single(Shell.LiveRoom().BoDaXianList);
         Assert.Equal("-150,-150 50,-150 50,150 -150,150", string.Join(" ", border.BoDaXianPoints.Select(p => Math.Round(p.X) + "," + Math.Round(p.Y))));
     }

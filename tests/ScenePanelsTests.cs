@@ -124,6 +124,22 @@ public class ScenePanelsTests
         At(floor, ShareMethods.currentProgramData.RoomProductDtoList.Single(p => p.DeleteStatus == 0).coordinate);
     }
 
+    // The mouse on the 3D view, as the start's lines play it: a drag across it turns the camera round the house (0.2° a
+    // pixel), and back; a tap, a long press and a double tap on nothing (over the house) choose nothing and raise nothing.
+    [Fact]
+    public void DragOnThe3DViewTurnsTheCameraAndTapsOnNothingChooseNothing()
+    {
+        Shell.RoomIn3D();
+        TBOrbit orbit = GlobalObject.camera3D.GetComponent<TBOrbit>();
+        float yaw = orbit.IdealYaw;
+        Shell.Send("drag 300 600 700 600");
+        Assert.Equal(yaw + 80, orbit.IdealYaw, 3);
+        Shell.Send("drag 700 600 300 600");
+        Assert.Equal(yaw, orbit.IdealYaw, 3);
+        var output = Shell.Send("tap 1900 970", "longpress 1900 970", "doubletap 1900 970");
+        Assert.Equal(new[] { "> UnityToPC _UserTwoClickCloseToIOSUI 3" }, output.Where(l => l.StartsWith(">") || l.StartsWith("Exception")).Distinct());
+    }
+
     // Two spots set at two pixels land on the floor under them; one double-tapped opens its panel and moves in x, but
     // not out of the room's light area. The room's panel light opens its own panel.
     [Fact]
@@ -142,7 +158,7 @@ public class ScenePanelsTests
             At(floor, Shell.LiveRoom().addLightList.Last().coordinate);
         }
         LightDto spot = Shell.LiveRoom().addLightList.Last();
-        Shell.Touch("OnDoubleTap", GlobalObject.lightsParent.transform.Find(spot.GUID).GetChild(0).position);
+        Shell.Touch("doubletap", GlobalObject.lightsParent.transform.Find(spot.GUID).GetChild(0).position);
         Assert.Equal("矩形射灯", UIBaseManger.GetWindow<ClickLightPanel>().nameText.text);
         string move = "CUserInterface fnWeiTiaoLight {\"GUID\":\"" + spot.GUID + "\",\"type\":1,\"zhouXiang\":\"x\",\"action\":\"add\",\"num\":";
         float x = float.Parse(spot.coordinate.Split('_')[0]);
@@ -152,7 +168,7 @@ public class ScenePanelsTests
         Shell.Send(move + "50000}");
         Assert.Equal(at, spot.coordinate);
         LightDto room = Shell.LiveRoom().addLightList.First();
-        Shell.Touch("OnDoubleTap", GlobalObject.lightsParent.transform.Find(room.GUID).GetChild(0).position);
+        Shell.Touch("doubletap", GlobalObject.lightsParent.transform.Find(room.GUID).GetChild(0).position);
         Assert.Equal("方形面光", UIBaseManger.GetWindow<ClickMianGuangPanel>().nameText.text);
         Shell.Send("CUserInterface fnOpenOrCloseAddLight Close");
     }

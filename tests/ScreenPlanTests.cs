@@ -57,19 +57,21 @@ public class ScreenPlanTests
         Shell.NewPlan();
     }
 
-    // A tap of the mouse at a pixel of the 2D view: the pointer goes there, the UI camera looks under it in the next frame,
-    // the press on no panel leaves none selected (as the engine's input module does), then the plan's tap recognizer hands
-    // on the tap.
+    // A tap of the mouse at a pixel of the 2D view (the start's line).
     static List<string> Tap(float x, float y)
     {
-        var at = new Vector2(x, y);
-        return Shell.Do(() =>
-        {
-            Input.mousePosition = at;
-            PlayerLoop.RunFrames(1);
-            UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(null);
-            GlobalObject.houseAnchor.SendMessage("WeldeFen", new TapGesture { Position = at });
-        });
+        return Shell.Send("tap " + x + " " + y);
+    }
+
+    // A product on the plan double-clicked: its panel opens for the shell, and its distances to the walls show.
+    [Fact]
+    public void ProductOnThePlanDoubleTappedOpensItsPanelAndShowsItsDistances()
+    {
+        NewPlan2D();
+        string table = HouseTests.TableDropped();
+        Assert.Contains(table, Shell.Answer(Shell.Send("doubletap 1060 540"), "_UserHouseChickMessage2D"));
+        var shown = GlobalObject.houseAnchor.GetComponentsInChildren<UILabel>().Where(l => l.text.EndsWith(" mm"));
+        Assert.Equal(new[] { "down", "left", "right", "up" }, shown.Select(l => l.transform.parent.name).OrderBy(n => n));
     }
 
     // The first save of a new measured plan puts the entrance door on it; a tap on the door's corner starts the room with
@@ -129,11 +131,8 @@ public class ScreenPlanTests
         System.IO.File.WriteAllBytes(file, new Texture2D(784, 392).EncodeToPNG());
         Shell.Send("CUserInterface facsimileImageFilePath " + file);
         Shell.WaitWhile(() => GlobalObject.facsimileTexture.GetComponent<Renderer>() == null);   // the picture read
-        GameObject end = GlobalObject.rightDragPointObj;
-        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(end.transform.position);
-        Shell.Do(() => { Input.mousePosition = at; PlayerLoop.RunFrames(1); end.SendMessage("OnPress", true); });
-        Shell.Do(() => { Input.mousePosition = at + new Vector3(50, 0); PlayerLoop.RunFrames(1); end.SendMessage("OnDrag", new Vector2(50, 0)); });
-        Assert.NotNull(Shell.Answer(Shell.Do(() => end.SendMessage("OnPress", false)), "_UserDrawFacsimileComplete"));
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.rightDragPointObj.transform.position);
+        Assert.NotNull(Shell.Answer(Shell.Send("drag " + at.x + " " + at.y + " " + (at.x + 50) + " " + at.y), "_UserDrawFacsimileComplete"));
         CaculatePanel pad = CaculatePanel.Instance;
         var typed = Shell.Do(() => { foreach (Button b in new[] { pad.oneBtn, pad.zeroBtn, pad.zeroBtn, pad.zeroBtn, pad.sureBtn }) b.onClick.Invoke(); });
         var size = LitJson.JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(Shell.Answer(typed, "_UserFacsimileRealScaleEnd"));

@@ -153,14 +153,10 @@ public static class Shell
         return string.Join(" ", room.Points.Select(p => Mathf.Round(p.X) + "," + Mathf.Round(p.Z)));
     }
 
-    // A finger on the 3D view at a point of the house: the pointer goes there and CHouse3D's recognizer hands on the
-    // gesture (a tap, or with a phase a drag).
-    public static List<string> Touch(string handler, Vector3 world, ContinuousGesturePhase phase = ContinuousGesturePhase.None)
+    // The mouse on the 3D view at points of the house: the start's line (tap, doubletap, drag) at their pixels.
+    public static List<string> Touch(string verb, params Vector3[] world)
     {
-        Vector2 at = GlobalObject.camera3D.WorldToScreenPoint(world);
-        Input.mousePosition = at;
-        object gesture = phase == ContinuousGesturePhase.None ? new TapGesture { Position = at } : (object)new DragGesture { Position = at, Phase = phase };
-        return Do(() => GameObject.Find("CHouse3D").SendMessage(handler, gesture));
+        return Send(verb + string.Concat(world.Select(w => { Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(w); return " " + at.x + " " + at.y; })));
     }
 
     /// <summary>The product dragged from the menu and let go over a point of the 3D house.</summary>

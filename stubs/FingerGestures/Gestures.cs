@@ -1,5 +1,5 @@
-// Stand-in for the FingerGestures plugin's gesture and finger event data. Nothing is read from a
-// device; whoever raises an event fills these in.
+// Stand-in for the FingerGestures plugin's gesture and finger event data, filled in by the recognizers
+// (Recognizers.cs) from the mouse.
 using System.Collections.Generic;
 using UnityEngine;
 

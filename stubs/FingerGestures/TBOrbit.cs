@@ -1,6 +1,6 @@
 // Stand-in for the FingerGestures plugin's TBOrbit camera: each frame it turns and places the
-// camera around the target from the ideal yaw, pitch and distance the program sets. No input
-// drives it (no device), so isrotate is only kept.
+// camera around the target from the ideal yaw, pitch and distance the program sets; a drag that
+// the camera's DragRecognizer recognizes turns it (while enabled and isrotate).
 using UnityEngine;
 
 public class TBOrbit : MonoBehaviour
@@ -14,6 +14,9 @@ public class TBOrbit : MonoBehaviour
     public float smoothing = 5f;
     /// <summary>Whether dragging may turn the camera.</summary>
     public bool isrotate = true;
+    /// <summary>Degrees turned per pixel dragged.</summary>
+    public float yawSensitivity = 0.2f;
+    public float pitchSensitivity = 0.2f;
 
     public float idealDistance;
     public float idealYaw;
@@ -40,6 +43,13 @@ public class TBOrbit : MonoBehaviour
     /// <summary>Clears the pan offset; there is no panning input, so the camera already looks at the target.</summary>
     public void ResetPanning()
     {
+    }
+
+    void OnDrag(DragGesture gesture)
+    {
+        if (!enabled || !isrotate) return;
+        IdealYaw += gesture.DeltaMove.x * yawSensitivity;
+        idealPitch -= gesture.DeltaMove.y * pitchSensitivity;
     }
 
     void LateUpdate()

@@ -35,6 +35,12 @@ namespace UnityEngine.EventSystems
 
         public bool IsPointerOverGameObject() { return false; }
 
+        // The input module's part: a mouse press over no UI (nothing is drawn: never over any) leaves none selected.
+        void Update()
+        {
+            if (Input.GetMouseButtonDown(0)) SetSelectedGameObject(null);
+        }
+
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();

@@ -1,5 +1,5 @@
-// Part of the stand-in for the Unity engine: Input with no device attached (nothing is pressed). The pointer
-// stays where whoever plays the device (a test) puts it.
+// Part of the stand-in for the Unity engine: Input. No keyboard or touch screen is attached; the mouse is played by
+// the host (the start's lines, a test): it puts the pointer and presses or lets go of a button (SetMouseButton).
 namespace UnityEngine
 {
     public enum KeyCode
@@ -30,8 +30,18 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyDown(string name) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        static readonly bool[] held = new bool[3];
+        static readonly int[] downIn = new int[3], upIn = new int[3];
+
+        // The host presses (down) or lets go of a mouse button: GetMouseButtonDown/Up hold in the next frame only.
+        public static void SetMouseButton(int button, bool down)
+        {
+            held[button] = down;
+            (down ? downIn : upIn)[button] = Time.s_FrameCount + 1;
+        }
+
+        public static bool GetMouseButton(int button) { return held[button]; }
+        public static bool GetMouseButtonDown(int button) { return downIn[button] == Time.s_FrameCount; }
+        public static bool GetMouseButtonUp(int button) { return upIn[button] == Time.s_FrameCount; }
     }
 }
