@@ -1,4 +1,4 @@
-using UnityEngine;
+﻿using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System.Collections.Generic;
@@ -180,6 +180,12 @@ public class MenuListManger : UIBase {
             text.GetComponent<Text>().text = ctor.data.Title;
             EventTriggerListener.Get(go).onClick = (g) =>
             {
+                // A custom menu (Type 1) opens the menu's own left panel, the AI layouts; the others list their products.
+                if (g.GetComponent<LeftMenuCtor>().data.Type == 1)
+                {
+                    OpenSinglePanel<AIRoomPanel>();
+                    return;
+                }
                 curLeftMenuLevel1 = g.GetComponent<LeftMenuCtor>();
                 LoadProduct(curLeftMenuLevel1.data.ID, 1);
             };
@@ -243,8 +249,50 @@ public class MenuListManger : UIBase {
         ZFTools.OpenLoadingPanel("正在加载，请稍后...");
     }
     #region 回调方法
+    /// <summary>
+    /// A page of products came: they are stored locally (placing one reads it from there) and listed under productParent,
+    /// its first child the item template, each item dragged into the house as its product; an empty page shows reocrText.
+    /// </summary>
     void LoadProductBack(bool state, GetProductDetailsResponseData data)
     {
+        ZFTools.CloseLoadingPanel();
+        List<ServiceResponseProductData> products = state && data.IsOperationSuccess && data.Result != null && data.Result.Products != null
+            ? data.Result.Products : new List<ServiceResponseProductData>();
+        if (products.Count > 0 && !PCDatabase.pcDatabase.insertProductByServiceResponseDatas(products, false))
+        {
+            products = new List<ServiceResponseProductData>();
+        }
+        reocrText.gameObject.SetActive(products.Count == 0);
+        for (int i = productParent.childCount; i < products.Count; i++)
+        {
+            GameObject.Instantiate(productParent.GetChild(0).gameObject, productParent).name = i.ToString();
+        }
+        for (int i = 0; i < productParent.childCount; i++)
+        {
+            GameObject item = productParent.GetChild(i).gameObject;
+            item.SetActive(i < products.Count);
+            if (i >= products.Count) continue;
+            DragProductItem drag = item.GetComponent<DragProductItem>();
+            if (drag == null)
+            {
+                drag = item.AddComponent<DragProductItem>();
+            }
+            drag.ID = products[i].ID;
+            drag.canShow = true;
+            item.GetComponentInChildren<Text>().text = products[i].Name;
+            StartCoroutine(LoadSprite(products[i].SmallImageURL, item.transform.Find("Image").GetComponent<Image>()));
+        }
+    }
+
+    System.Collections.IEnumerator LoadSprite(string url, Image image)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            Texture2D tex = www.texture;
+            image.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+        }
     }
     #endregion
     /// <summary>

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -192,5 +192,23 @@ public class LayoutAndQuoteTests
                 images += ((PdfDictionary)PdfReader.GetPdfObject(xobjects.Get(key))).Get(PdfName.Smask) == null ? 1 : 0;
         }
         Assert.Equal(1 + data.dicProducts["Bedroom0"].Count, images);
+    }
+    // The AI layouts as the user reaches them: a room measured from the entrance door (taps), an opening dropped on
+    // its far wall, decoration entered; the menu's AI entry lists the server's layouts of a room type, one is dragged
+    // onto the room and, the change confirmed, its products furnish it.
+    [Fact]
+    public void AiLayoutFromTheMenuFurnishesAMeasuredRoom()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess", "tap 928.5 265", "tap 735 265", "tap 735 715", "tap 1185 715", "tap 1185 265",
+            "CUserInterface fnMarkDragBegin {\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6}",
+            "CUserInterface fnMarkDragUpDate 1035_715", "CUserInterface fnMarkDragEnd 1035_715", "CUserInterface fnEnterDeco 1",
+            "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/0");
+        Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 960 490"), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        var output = Shell.Send("click PCCanvas/ContinueAIRoomPanel/continueBtn");
+        output.AddRange(Shell.Capture(() => Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom)));
+        Assert.NotNull(Shell.Answer(output, "_UserReturnAiRoomComplete"));
+        Assert.Equal(new[] { "1001", "1002" }, ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
+        Assert.Equal("100", Shell.LiveRoom().romeTypeCode);
     }
 }

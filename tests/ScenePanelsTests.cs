@@ -292,4 +292,17 @@ public class ScenePanelsTests
             SignedIn(false);
         }
     }
+    // The product menu as the user opens it: a first-level entry lists its catalogue products (stored locally), and
+    // an item dragged onto the plan places that product at the pixel it is let go on; an empty page shows no item.
+    [Fact]
+    public void ProductMenuListsTheCatalogueAndAnItemDraggedOntoThePlanIsPlaced()
+    {
+        Shell.NewRoom();
+        Shell.Send("click PCCanvas/MenuListManger/previousParent/0");
+        Transform list = UIBaseManger.GetWindow<MenuListManger>().productParent;
+        Assert.Equal(new[] { "Oak bed", "Oak wardrobe" }, list.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponentInChildren<Text>().text));
+        Assert.Equal("Oak bed", PCDatabase.pcDatabase.GetProduct(new List<int> { 1001 }).Single().Name);
+        Assert.Equal("false", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/productParent/0 1060 540"), "_UserDragProDontAddLocal"));
+        Assert.Equal("100_50", string.Join("_", Shell.LiveRoom().RoomProductDtoGUIDList.Select(ShareMethods.GetProductDataByGUID).Single(p => p.productID == "1001").coordinate.Split('_').Select(v => Math.Round(float.Parse(v)))));
+    }
 }

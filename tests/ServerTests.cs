@@ -239,7 +239,7 @@ public class ServerTests
 
             Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
             var menu = UIBaseManger.GetWindow<MenuListManger>();
-            Assert.Equal(new[] { "Furniture", "Walls and floors" }, menu.previousParent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text));
+            Assert.Equal(new[] { "Furniture", "Walls and floors", "AI layouts" }, menu.previousParent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text));
         });
     }
 
