@@ -1,4 +1,4 @@
-﻿using UnityEngine;
+using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System.Collections.Generic;
@@ -180,13 +180,14 @@ public class MenuListManger : UIBase {
             text.GetComponent<Text>().text = ctor.data.Title;
             EventTriggerListener.Get(go).onClick = (g) =>
             {
+                LeftMenuCtor clicked = g.GetComponent<LeftMenuCtor>();
                 // A custom menu (Type 1) opens the menu's own left panel, the AI layouts; the others list their products.
-                if (g.GetComponent<LeftMenuCtor>().data.Type == 1)
+                if (clicked.data.Type == 1)
                 {
                     OpenSinglePanel<AIRoomPanel>();
                     return;
                 }
-                curLeftMenuLevel1 = g.GetComponent<LeftMenuCtor>();
+                curLeftMenuLevel1 = clicked;
                 LoadProduct(curLeftMenuLevel1.data.ID, 1);
             };
         }
