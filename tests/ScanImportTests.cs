@@ -35,10 +35,10 @@ public class ScanImportTests
         return JsonMapper.ToObject(reply.Result.Substring(0, reply.Result.Length - 7));
     }
 
-    [Fact]
-    public void ScannedHouseComesIntoThePlanAndAMissingFileIsRefused()
+    // The design scene opened again, its listener on a free port of the config; a new plan. The scan's file of a 5 x 4 m
+    // room in scan pixels (one to a centimetre), a door in its bottom wall and a window in its right wall.
+    static string Listen()
     {
-        // The design scene opened again, its listener on a free port of the config; a new plan.
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
         string config = Path.Combine(Application.streamingAssetsPath, "TCPScanningConfig.xml");
@@ -46,12 +46,18 @@ public class ScanImportTests
         free.Stop();
         Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
         Shell.NewPlan();
-        // A 5 x 4 m room in scan pixels (one to a centimetre), a door in its bottom wall and a window in its right wall.
-        string dir = Application.persistentDataPath, scan = Path.Combine(dir, "house.json");
+        string scan = Path.Combine(Application.persistentDataPath, "house.json");
         File.WriteAllText(scan, "{'defaultRulerperPixel':1,'PointList':[{'gUID':'a','x':0,'y':0},{'gUID':'b','x':500,'y':0},{'gUID':'c','x':500,'y':400},{'gUID':'d','x':0,'y':400}," +
             "{'gUID':'d1','x':150,'y':0},{'gUID':'d2','x':240,'y':0},{'gUID':'w1','x':500,'y':150},{'gUID':'w2','x':500,'y':270}]," +
             "'WallList':[{'BeginPointGUID':'a','EndPointGUID':'b'},{'BeginPointGUID':'b','EndPointGUID':'c'},{'BeginPointGUID':'c','EndPointGUID':'d'},{'BeginPointGUID':'d','EndPointGUID':'a'}]," +
             "'DoorWindowList':[{'BeginPointGUID':'d1','EndPointGUID':'d2','Type':'门'},{'BeginPointGUID':'w1','EndPointGUID':'w2','Type':'窗'}]}");
+        return scan;
+    }
+
+    [Fact]
+    public void ScannedHouseComesIntoThePlanAndAMissingFileIsRefused()
+    {
+        string scan = Listen(), dir = Application.persistentDataPath;
         string picture = Path.Combine(dir, "house.jpg"), json = Path.Combine(dir, "house-unity.json");
 
         JsonData reply = Request(scan, picture, json);
@@ -66,5 +72,18 @@ public class ScanImportTests
         reply = Request(Path.Combine(dir, "none.json"), picture, json);
         Assert.False((bool)reply["IsSuccess"]);
         Assert.StartsWith("Not Find File : " + Path.Combine(dir, "none.json"), (string)reply["ErrorMessage"]);
+    }
+
+    // The scan's plan loaded back: its door and window stand on the room's walls.
+    [Fact]
+    public void ScannedDoorAndWindowLoadOnTheirWalls()
+    {
+        string json = Path.Combine(Application.persistentDataPath, "house-unity.json");
+        Assert.True((bool)Request(Listen(), json + ".jpg", json)["IsSuccess"]);
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnLoadProgectList " + JsonMapper.ToJson(new PlayU3DData { houseLayoutSolutionID = 7, houseLayoutSolutionData = File.ReadAllText(json), ProviderVersion = 1 }));
+        var openings = ShareMethods.currentProgramData.WallList.SelectMany(w => w.WallDoorList.Select(o => o.gUID).Concat(w.WallWindowList.Select(o => o.gUID)).Select(o => new[] { o, w.gUID })).ToList();
+        Assert.Equal(2, openings.Count);
+        Assert.All(openings, o => Assert.Equal(o[1], GameObject.Find(o[0])?.transform.parent.name));
     }
 }

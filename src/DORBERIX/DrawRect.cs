@@ -65,8 +65,9 @@ namespace DORBERIX
         }
 
         /// <summary>
-        /// Splits every wall at each point lying inside it and splits two walls that cross at the
-        /// crossing, so that walls meet only at their end points.
+        /// Splits every wall at each wall's end point lying inside it and splits two walls that cross
+        /// at the crossing, so that walls meet only at their end points (points no wall uses, which
+        /// ClearOnePoint drops, cut nothing).
         /// </summary>
         public static void WallToWall()
         {
@@ -84,7 +85,7 @@ namespace DORBERIX
                 AthenaPoint cut = null;
                 foreach (AthenaPoint p in solution.Points)
                 {
-                    if (p != null && p != s && p != e && math.CheckPointInSegment(a, b, p.toVector2())
+                    if (p != null && p != s && p != e && p.getRelationWalls().Count > 0 && math.CheckPointInSegment(a, b, p.toVector2())
                         && Vector2.Distance(a, p.toVector2()) > 1f && Vector2.Distance(b, p.toVector2()) > 1f)
                     {
                         cut = p;
