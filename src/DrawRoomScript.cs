@@ -344,8 +344,15 @@ public partial class DrawRoomScript : MonoBehaviour {
         // A scan request that the TCP thread kept (readScanningData) is read here, on the main thread.
         if (curExportUnityDataDto != null && !beginReadScanning) {
             beginReadScanning = true;
-            ScanningDtoV2 dto = JsonConvert.DeserializeObject<ScanningDtoV2>(File.ReadAllText(curExportUnityDataDto.InputJsonFileFullName));
-            StartCoroutine(readScanningDataByDto(dto, curExportUnityDataDto.OutputSolutionImageFileFullName, curExportUnityDataDto.OutputSolutinJsonFileFullName));
+            try {
+                ScanningDtoV2 dto = JsonConvert.DeserializeObject<ScanningDtoV2>(File.ReadAllText(curExportUnityDataDto.InputJsonFileFullName));
+                StartCoroutine(readScanningDataByDto(dto, curExportUnityDataDto.OutputSolutionImageFileFullName, curExportUnityDataDto.OutputSolutinJsonFileFullName));
+            }
+            catch (Exception ex) {
+                // A file that does not read is answered as the link's other errors; the next request is taken.
+                curExportUnityDataDto = null;
+                tcpScriptV2._tcpSendMessage(false, ex.Message);
+            }
         }
         //读取房间
         if (beginLoad) {

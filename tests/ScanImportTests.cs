@@ -86,4 +86,13 @@ public class ScanImportTests
         Assert.Equal(2, openings.Count);
         Assert.All(openings, o => Assert.Equal(o[1], GameObject.Find(o[0])?.transform.parent.name));
     }
+    // A scan file that is not JSON is answered with the error, and the request after it is taken.
+    [Fact]
+    public void ScanFileThatIsNotJsonIsAnsweredAndTheNextRequestTaken()
+    {
+        string scan = Listen(), bad = scan + ".txt", json = scan + "-unity.json";
+        File.WriteAllText(bad, "not json");
+        Assert.False((bool)Request(bad, json + ".jpg", json)["IsSuccess"]);
+        Assert.True((bool)Request(scan, json + ".jpg", json)["IsSuccess"]);
+    }
 }
