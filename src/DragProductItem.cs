@@ -63,6 +63,9 @@ public class DragProductItem : MonoBehaviour, IBeginDragHandler, IDragHandler, I
             CUserInterface.userInterface.fnDragProduce3DEnd(msg);
         else
             CUserInterface.userInterface.fnDragProduce2DEnd(msg);
+        // A refused drop (_UserDragProDontAddLocal true) gives the views back, as the shell's fnOpenUnityFinger does.
+        if (UnityToPC.unityToPC.m_SpriteState)
+            CUserInterface.userInterface.fnOpenUnityFinger(string.Empty);
         if (OnDragEnd != null) OnDragEnd(ID);
     }
 }

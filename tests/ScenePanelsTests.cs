@@ -305,4 +305,14 @@ public class ScenePanelsTests
         Assert.Equal("false", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/productParent/0 1060 540"), "_UserDragProDontAddLocal"));
         Assert.Equal("100_50", string.Join("_", Shell.LiveRoom().RoomProductDtoGUIDList.Select(ShareMethods.GetProductDataByGUID).Single(p => p.productID == "1001").coordinate.Split('_').Select(v => Math.Round(float.Parse(v)))));
     }
+
+    // A product let go outside the rooms is refused, and the plan takes the next tap (the drag's pause is lifted).
+    [Fact]
+    public void ProductLetGoOutsideTheRoomsIsRefusedAndThePlanTakesTheNextTap()
+    {
+        Shell.NewRoom();
+        Shell.Send("click PCCanvas/MenuListManger/previousParent/0");
+        Assert.Equal("true", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/productParent/0 100 100"), "_UserDragProDontAddLocal"));
+        Assert.Equal("2", Shell.Answer(Shell.Send("tap 960 540"), "_UserTwoClickCloseToIOSUI"));
+    }
 }
