@@ -166,6 +166,24 @@ public class ServerTests
         });
     }
 
+    // A plan holding the catalogue's bed and wardrobe (dragged from the menu) saved to the server: my solutions open its
+    // details, which list the products by name (each row carries its product).
+    [Fact]
+    public void SolutionDetailsListItsProducts()
+    {
+        SignedIn(true, () =>
+        {
+            Shell.NewPlan();
+            Shell.Send("CUserInterface fnCommonFromIOS DrawHouse", "tap 760 290", "tap 1160 290", "tap 1160 690", "tap 760 690", "tap 760 290",
+                "click PCCanvas/MenuListManger/previousParent/0", "drag PCCanvas/MenuListManger/productParent/0 900 450", "drag PCCanvas/MenuListManger/productParent/1 1000 600",
+                "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/titleInput = Ms Li", "click PCCanvas/SaveClientSolutionPanel/saveBtn",
+                "click PCCanvas/MenuListManger/backBtn", "click PersonalCanvas/PersonHomePanel/Left/LeftBtn/SolutionBtn",
+                "click PersonalCanvas/PersonHomePanel/Center/PersonSoluionPanel/Content/1/button");
+            Assert.Equal(new[] { "[1001]Oak bed", "[1002]Oak wardrobe" }, Canvas.Find("ViewSolutionsDetailsPanel/parent").GetComponentsInChildren<Text>()
+                .Where(t => t.name == "TopText").Select(t => t.text).OrderBy(t => t));
+        });
+    }
+
     // A product made a favourite and unmade, as the 3D panels do; unmade twice, the second is an error; a product that
     // the catalogue lacks has no state, the server's reason shown.
     [Fact]

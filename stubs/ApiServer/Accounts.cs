@@ -1,8 +1,9 @@
 // Stand-in for the web API's account side (part of ApiServer): what a signed-in account keeps on the server
 // and is served back, each call refused while the account it names is not signed in: its record (customer
 // info, name, identity, address, range type), its customers, its solutions (saved with their files, listed
-// with search and paging, opened, deleted, favoured), its favourite products and favourite groups, its
-// quotation orders (exported as a spreadsheet file served here; no mail is sent), the reminders it has read.
+// with search and paging, opened with their product rows, each with its catalogue product, deleted, favoured),
+// its favourite products and favourite groups, its quotation orders (exported as a spreadsheet file served
+// here; no mail is sent), the reminders it has read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -257,7 +258,8 @@ public static partial class ApiServer
             ["Images"] = new JArray(images),
             ["Rooms"] = new JArray(rooms.Select(r => new JObject { ["GUID"] = r["GUID"], ["Name"] = r["Name"], ["RoomType"] = r["RoomType"] })),
             ["Products"] = new JArray(rooms.SelectMany(r => (r["Products"] as JArray ?? new JArray()).Select(p => new JObject
-                { ["GUID"] = Guid.NewGuid().ToString(), ["RoomGUID"] = r["GUID"], ["ProductID"] = p["ProductID"], ["PriceID"] = p["PriceID"], ["Count"] = p["Count"] })))
+                { ["GUID"] = Guid.NewGuid().ToString(), ["RoomGUID"] = r["GUID"], ["ProductID"] = p["ProductID"], ["PriceID"] = p["PriceID"], ["Count"] = p["Count"],
+                  ["Product"] = Products().FirstOrDefault(x => Str(x, "ID") == (string)p["ProductID"]) })))
         };
         if (old != null) a.Solutions.Remove(old);
         a.Solutions.Insert(0, solution);
