@@ -51,6 +51,22 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.True(string.IsNullOrEmpty(wall.WallMeshATiJiaoXianID));
     }
 
+    // The catalogue's lines listed under the menu's "Lines", dragged onto a wall in 3D: its skirting (the line showing
+    // its picture) and its waist line.
+    [Fact]
+    public void CatalogueLinesFromTheMenuGoOnTheWall()
+    {
+        Shell.RoomIn3D();
+        RoomWallDto wall = Wall(2);
+        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(Shell.FaceA(wall));
+        Shell.Send("click PCCanvas/MenuListManger/previousParent/3", "drag PCCanvas/MenuListManger/productParent/0 " + at.x + " " + at.y,
+            "drag PCCanvas/MenuListManger/productParent/2 " + at.x + " " + at.y);
+        Assert.Equal(new[] { "1007", "1009" }, new[] { wall.WallMeshATiJiaoXianID, Assert.Single(wall.YaoXianList).YaoXianTex.ProductID });
+        Renderer line = GlobalObject.tijiaoxianParent.transform.Find(wall.gUID + "_a_TiJiaoXian").GetComponent<Renderer>();
+        Shell.WaitWhile(() => line.material.mainTexture == null);
+        Assert.Equal(32, line.material.mainTexture.width);
+    }
+
     [Fact]
     public void WaistLinePlacedTakesTheWidthAndHeightSet()
     {
