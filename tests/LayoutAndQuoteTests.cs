@@ -195,7 +195,7 @@ public class LayoutAndQuoteTests
     }
     // The AI layouts as the user reaches them: a room measured from the entrance door (taps), an opening dropped on
     // its far wall, decoration entered; the menu's AI entry lists the server's layouts of a room type, one is dragged
-    // onto the room and, the change confirmed, its products furnish it.
+    // onto the room and, the change confirmed, its products furnish it; the plan is saved and billed at their prices.
     [Fact]
     public void AiLayoutFromTheMenuFurnishesAMeasuredRoom()
     {
@@ -210,5 +210,7 @@ public class LayoutAndQuoteTests
         Assert.NotNull(Shell.Answer(output, "_UserReturnAiRoomComplete"));
         Assert.Equal(new[] { "1001", "1002" }, ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
         Assert.Equal("100", Shell.LiveRoom().romeTypeCode);
+        Assert.NotNull(Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+        Assert.Equal(new[] { "1001:Oak bed:3999:10013", "1002:Oak wardrobe:2999:10023" }, Bill().ProductList.Select(p => p.ID + ":" + p.Name + ":" + p.price + ":" + p.PriceID).OrderBy(p => p));
     }
 }
