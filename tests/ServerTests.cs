@@ -250,8 +250,8 @@ public class ServerTests
             var products = UIManger.Instance.OpenPanel<ShowSingleProduct>();
             Func<string[]> listed = () => products.GetComponentsInChildren<Text>().Where(t => t.name == "idText" && t.transform.parent != products.productSummariesPrefab.transform).Select(t => t.text).ToArray();
             Shell.Do(() => products.Open());
-            Assert.Equal(new[] { "[1001]Oak bed", "[1002]Oak wardrobe", "[1003]Striped wallpaper", "[1004]Grey floor tile", "[1007]White skirting line",
-                "[1008]White crown line", "[1009]Walnut waist line", "[1010]Black border line" }, listed());
+            Assert.Equal(new[] { "[1001]Oak bed", "[1002]Oak wardrobe", "[1003]Striped wallpaper", "[1004]Grey floor tile", "[1005]Fabric sofa", "[1006]Oak tea table",
+                "[1007]White skirting line", "[1008]White crown line", "[1009]Walnut waist line", "[1010]Black border line" }, listed());
             products.mKeyInput.text = "TILE";
             Shell.Do(() => products.searchBtn.onClick.Invoke());
             Assert.Equal(new[] { "[1004]Grey floor tile" }, listed());

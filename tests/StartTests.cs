@@ -75,7 +75,7 @@ public class StartTests
             var products = UIManger.Instance.OpenPanel<ShowSingleProduct>();
             Shell.Do(() => products.Open());
             Assert.Equal("共1页", products.countText.text);
-            Assert.Equal(8, products.productSummariesParent.GetComponentsInChildren<RawImage>().Length);
+            Assert.Equal(10, products.productSummariesParent.GetComponentsInChildren<RawImage>().Length);
             Shell.Do(() => products.Close());
 
             Shell.Send("click PersonalCanvas/PersonHomePanel/Left/LeftBtn/BasicSetBtn", "click PersonalCanvas/PersonHomePanel/Center/BasicInfoPanel/Scroll View/Viewport/Content/QuitBtn");
