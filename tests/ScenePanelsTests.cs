@@ -300,7 +300,7 @@ public class ScenePanelsTests
         Shell.NewRoom();
         Shell.Send("click PCCanvas/MenuListManger/previousParent/0");
         Transform list = UIBaseManger.GetWindow<MenuListManger>().productParent;
-        Assert.Equal(new[] { "Oak bed", "Oak wardrobe" }, list.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponentInChildren<Text>().text));
+        Assert.Equal(new[] { "Oak bed", "Oak wardrobe", "Fabric sofa", "Oak tea table" }, list.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponentInChildren<Text>().text));
         Assert.Equal("Oak bed", PCDatabase.pcDatabase.GetProduct(new List<int> { 1001 }).Single().Name);
         Assert.Equal("false", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/productParent/0 1060 540"), "_UserDragProDontAddLocal"));
         Assert.Equal("100_50", string.Join("_", Shell.LiveRoom().RoomProductDtoGUIDList.Select(ShareMethods.GetProductDataByGUID).Single(p => p.productID == "1001").coordinate.Split('_').Select(v => Math.Round(float.Parse(v)))));
