@@ -919,6 +919,8 @@ public partial class DrawRoomScript : MonoBehaviour
                     _point.y = _point.y - fY;
                 }
 
+                // The drawing's own point moves too: the next rectangle makes the plan's data again from it.
+                AthenaPoint.getAthenaPointByGUID(_point.gUID).SetPointByXY(_point.x, _point.y);
                 GameObject go = ShareMethods.GetPointGObj(_point);
                 go.transform.localPosition = new Vector3((float)_point.x, (float)_point.y, -15f);
             }
