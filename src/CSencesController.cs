@@ -2880,6 +2880,8 @@ public class CSencesController : MonoBehaviour
         ShareMethods.currentProgramData.ProviderType = 1;
         ShareMethods.currentProgramData.ProviderVersion = 2;
         ShareMethods.currentProgramData.houseHeight = 2.8f;
+        // The drawing engine holds this plan: the rectangle drawing ends, as for a measured plan.
+        DrawRoomScript.drawRoomScript.isDrawRectRoom = false;
         if (value != null)
         {
             string[] strAry = value.Split(new char[] { '_' });
