@@ -480,6 +480,9 @@ public partial class ShareMethods : MonoBehaviour
         // follows GetPoints and GetWalls. Existing wall records keep their thickness; only their
         // end-point GUIDs are refreshed.
         room.PointGUIDList.Clear();
+        // A wall the drawing no longer holds (one an opening or a column replaced) leaves the plan's data too.
+        foreach (string wallGUID in room.WallGUIDList)
+            if (AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(wallGUID) == null) currentProgramData.WallList.Remove(GetWallDataByGUID(wallGUID));
         room.WallGUIDList.Clear();
         List<GaiaPoint> gaiaPoints = gaiaRoom.GetPoints();
         foreach (GaiaPoint item in gaiaPoints)
