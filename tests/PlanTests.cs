@@ -100,10 +100,10 @@ public class PlanTests
         Assert.Equal(before, Shell.Corners(Room));
     }
 
-    /// <summary>A rectangle dragged from the origin to (x, y) in the point-to-point plan; the live rooms after it.</summary>
-    static List<RoomDto> Drag(float x, float y)
+    /// <summary>A rectangle dragged from (x0, x0) to (x, y) in the point-to-point plan; the live rooms after it.</summary>
+    static List<RoomDto> Drag(float x, float y, float x0 = 0)
     {
-        DrawHouseImage.current.CreateRectRoom(Vector2.zero);
+        DrawHouseImage.current.CreateRectRoom(new Vector2(x0, x0));
         DrawRoomScript.drawRoomScript.followMouseGObj.transform.position = GlobalObject.points.transform.TransformPoint(new Vector3(x, y));
         DrawHouseImage.current.UpDateRectRoom();
         DrawHouseImage.current.EndRectRoom();
@@ -117,8 +117,21 @@ public class PlanTests
         Assert.Empty(Drag(5, 3));
         var room = Drag(300, 200).Single();
         Shell.Send("CUserInterface fnUserDrawRectRoomEndComfirm {\"paramsAry\":{\"width\":4000,\"height\":3000}}");
-        var corners = room.PointGUIDList.Select(ShareMethods.GetPointDataByGUID).Select(p => p.x + "," + p.y).OrderBy(s => s, StringComparer.Ordinal);
-        Assert.Equal("-50,-50 -50,250 350,-50 350,250", string.Join(" ", corners));
+        Func<string> corners = () => string.Join(" ", room.PointGUIDList.Select(ShareMethods.GetPointDataByGUID).Select(p => p.x + "," + p.y).OrderBy(s => s, StringComparer.Ordinal));
+        Assert.Equal("-50,-50 -50,250 350,-50 350,250", corners());
+        // A second rectangle keeps the first's typed size, and the plan only the eight corners.
+        Assert.Equal(2, Drag(700, 700, 500).Count);
+        Assert.Equal("-50,-50 -50,250 350,-50 350,250", corners());
+        Assert.Equal(8, ShareMethods.currentProgramData.PointList.Count(p => p.DeleteStatus == 0));
+    }
+
+    // A room by type is the drawing engine's: the rectangle drawing the new design opened in ends, a press adds no point.
+    [Fact]
+    public void PressOnARoomByTypeAddsNoPoint()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawRoom", "CUserInterface fnCreateOneRoomByType 1", "tap 960 540");
+        Assert.Equal(4, ShareMethods.currentProgramData.PointList.Count(p => p.DeleteStatus == 0));
     }
 
     [Fact]
