@@ -191,6 +191,18 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Empty(Shell.Engine.Result.DataContext.GetWallMarks());
     }
 
+    // A window, an opening and a column take the places of the walls they are let go on: the plan keeps the room's walls only.
+    [Fact]
+    public void DropsLeaveOnlyTheRoomsWallsInThePlan()
+    {
+        GaiaRoom room = MeasuredRoom();
+        DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -150, -250);
+        DropMark("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6}", -150, -350);
+        DropMark(Column, -300, -300);
+        Assert.Equal(4, Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Count + Shell.Engine.Result.DataContext.GetWallMarks().Count);
+        Assert.Equal(room.Walls.Select(w => w.GUID).OrderBy(g => g), ShareMethods.currentProgramData.WallList.Select(w => w.gUID).OrderBy(g => g));
+    }
+
     // A window let go on a wall of the measured room opens where it was let go (in whole centimetres from the wall's start,
     // cut down), at its sill height.
     [Fact]
