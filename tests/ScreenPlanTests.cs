@@ -120,6 +120,18 @@ public class ScreenPlanTests
         Assert.Equal(new[] { "-200,-200", "-200,200", "100,-200", "100,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
     }
 
+    // Drawing walls point to point, a right click drops the wall hanging from the last point: the next tap starts anew.
+    [Fact]
+    public void RightClickDropsTheWallHangingFromTheLastPoint()
+    {
+        NewPlan2D();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawHouse", "tap 760 290", "tap 1160 290");
+        Assert.NotNull(DrawRoomScript.drawRoomScript._lastPoint);
+        Shell.Send("rightclick 1160 490");
+        Assert.Null(DrawRoomScript.drawRoomScript._lastPoint);
+        Shell.Send("CUserInterface fnCommonFromIOS EedDrawHouse");
+    }
+
     // A plan picture to trace: its ruler's right end dragged 50 pixels out (the ruler from 342 to 392 plan units long), then
     // the length it stands for typed on the number pad that opens (1 m): the picture takes the scale that gives, 100 cm to
     // 392 units.

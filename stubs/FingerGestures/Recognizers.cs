@@ -1,7 +1,7 @@
-// Stand-in for the FingerGestures plugin's gesture recognizers and finger event detectors. The finger is the mouse's
-// left button, as the host plays it (Input): each recognizer enabled on an active object follows it every frame and,
-// when it recognizes its gesture, sends its message (EventMessageName) with the gesture to its GameObject. A mouse
-// has one finger: no pinch is recognized.
+// Stand-in for the FingerGestures plugin's gesture recognizers and finger event detectors. As the plugin's mouse input
+// does, each mouse button is a finger (its index the button's: 0 left, 1 right, 2 middle), as the host plays it (Input):
+// each recognizer enabled on an active object follows the button pressed every frame and, when it recognizes its
+// gesture, sends its message (EventMessageName) with the gesture to its GameObject. One finger at a time: no pinch.
 using UnityEngine;
 
 public abstract class GestureRecognizer : MonoBehaviour
@@ -13,25 +13,27 @@ public abstract class GestureRecognizer : MonoBehaviour
 
     protected Vector2 start, last;
     protected float startTime;
-    bool down;
+    /// <summary>The mouse button followed as the finger while it is down, else -1.</summary>
+    protected int finger = -1;
 
     protected GestureRecognizer(string message) { EventMessageName = message; }
 
     void Update()
     {
         Vector2 at = Input.mousePosition;
-        if (Input.GetMouseButtonDown(0))
+        int pressed = Input.GetMouseButtonDown(0) ? 0 : Input.GetMouseButtonDown(1) ? 1 : Input.GetMouseButtonDown(2) ? 2 : -1;
+        if (pressed >= 0)
         {
-            down = true;
+            finger = pressed;
             start = last = at;
             startTime = Time.time;
             Down(at);
         }
-        else if (down && Input.GetMouseButton(0)) Held(at);
-        else if (down && Input.GetMouseButtonUp(0))
+        else if (finger >= 0 && Input.GetMouseButton(finger)) Held(at);
+        else if (finger >= 0 && Input.GetMouseButtonUp(finger))
         {
-            down = false;
             Up(at);
+            finger = -1;
         }
         last = at;
     }
@@ -129,12 +131,12 @@ public class FingerDownDetector : GestureRecognizer
 {
     public FingerDownDetector() : base("OnFingerDown") { }
 
-    protected override void Down(Vector2 at) { Raise(new FingerDownEvent { Finger = new FingerGestures.Finger { Position = at }, Position = at }); }
+    protected override void Down(Vector2 at) { Raise(new FingerDownEvent { Finger = new FingerGestures.Finger { Index = finger, Position = at }, Position = at }); }
 }
 
 public class FingerUpDetector : GestureRecognizer
 {
     public FingerUpDetector() : base("OnFingerUp") { }
 
-    protected override void Up(Vector2 at) { Raise(new FingerUpEvent { Finger = new FingerGestures.Finger { Position = at }, Position = at }); }
+    protected override void Up(Vector2 at) { Raise(new FingerUpEvent { Finger = new FingerGestures.Finger { Index = finger, Position = at }, Position = at }); }
 }
