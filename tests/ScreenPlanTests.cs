@@ -120,6 +120,18 @@ public class ScreenPlanTests
         Assert.Equal(new[] { "-200,-200", "-200,200", "100,-200", "100,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
     }
 
+    // A wall of a plan drawn point to point, tapped, is chosen (its box, sized to the wall, is hit); dragged, its room follows.
+    [Fact]
+    public void WallTappedIsChosenAndDraggedWithItsRoom()
+    {
+        NewPlan2D();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawHouse", "tap 760 290", "tap 1160 290", "tap 1160 690", "tap 760 690", "tap 760 290");
+        Assert.Contains("\"ClickWall\"", Shell.Answer(Shell.Send("tap 1060 290"), "_UserWindowAndDoorChickMessage2D"));
+        Assert.DoesNotContain(Shell.Send("drag 1060 290 1060 250"), l => l.StartsWith("Exception"));
+        var corners = Shell.LiveRoom().WallGUIDList.Select(g => ShareMethods.GetPointDataByGUID(ShareMethods.GetWallDataByGUID(g).BeginPointGUID));
+        Assert.Equal(new[] { "-200,-240", "-200,200", "200,-240", "200,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
+    }
+
     // Drawing walls point to point, a right click drops the wall hanging from the last point: the next tap starts anew.
     [Fact]
     public void RightClickDropsTheWallHangingFromTheLastPoint()
