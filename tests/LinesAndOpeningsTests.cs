@@ -100,6 +100,18 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(2, Shell.LiveRoom().BoDaXianList.Count);
     }
 
+    // A border line's strip, its box fitted to its mesh, is chosen by a tap on it.
+    [Fact]
+    public void BorderLineStripIsChosenByATapOnIt()
+    {
+        Shell.RoomIn3D();
+        DropBorderLine();
+        Shell.Send("CUserInterface AutoCreateBoDaXian 100_0");
+        GameObject strip = GlobalObject.boDaXianParent.GetComponentsInChildren<FurnitureInfo3D>().First(f => f.CompareTag("boDaXian")).gameObject;
+        Shell.Touch("tap", strip.GetComponent<Renderer>().bounds.center);
+        Assert.Equal(strip, DrawWallSizeInfo.current.currentObj);
+    }
+
     // Round a measured room whose outline closes in the middle of its east side, the line laid automatically
     // leaves that point out: four corners.
     [Fact]

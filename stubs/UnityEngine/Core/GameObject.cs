@@ -69,6 +69,7 @@ namespace UnityEngine
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             Component c = CreateComponent(componentType);
+            if (c is BoxCollider) ((BoxCollider)c).FitMesh();
             if (activeInHierarchy) PlayerLoop.Awaken(c);
             return c;
         }

@@ -17,6 +17,15 @@ namespace UnityEngine
         public Vector3 center, size = Vector3.one;
         public override Bounds bounds { get { return Renderer.WorldBounds(transform, new Bounds(center, size)); } }
 
+        // Added to an object that has a mesh, the box takes the mesh's bounds, as the engine's does (else a unit box).
+        internal void FitMesh()
+        {
+            MeshFilter f = GetComponent<MeshFilter>();
+            if (f == null || f.sharedMesh == null || f.sharedMesh.vertices.Length == 0) return;
+            center = f.sharedMesh.bounds.center;
+            size = f.sharedMesh.bounds.size;
+        }
+
         // The slabs of the box in its own space; the ray enters through the face of the last slab it enters.
         internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
         {
