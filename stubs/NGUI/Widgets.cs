@@ -7,8 +7,8 @@ public class UIWidget : MonoBehaviour
     public Color color = Color.white;
     [SerializeField] int mWidth = 100, mHeight = 100;
     public int depth;
-    /// <summary>Whether the widget's BoxCollider takes the widget's size (ResizeCollider): as it wakes (a prefab's
-    /// collider sized so as it was made) and as its size is set.</summary>
+    /// <summary>Whether the widget's BoxCollider takes the widget's size (ResizeCollider): as it wakes (a prefab's copy
+    /// as the editor left it sized) and as its width or height is set.</summary>
     public bool autoResizeBoxCollider;
 
     public int width { get { return mWidth; } set { mWidth = value; if (autoResizeBoxCollider) ResizeCollider(); } }
