@@ -21,7 +21,14 @@ public class UIEventListener : MonoBehaviour
     }
 }
 
+// A click on its object sends the target the message functionName with that object, as NGUI's default trigger (OnClick).
 public class UIButtonMessage : MonoBehaviour
 {
     public GameObject target;
+    public string functionName;
+
+    void OnClick()
+    {
+        if (enabled && target != null) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+    }
 }
