@@ -127,16 +127,18 @@ public class HouseTests
         Assert.Equal(0, chair.DeleteStatus);
     }
 
-    // A table 1000 x 500 whose model's plan image (its top view) is a file, let go over plan point (100, 50) of a new room;
-    // its top view loaded; its GUID.
+    // A table 1000 x 500 whose model's plan image (its top view, opaque: a tap on it chooses it) is a file, let go over plan
+    // point (100, 50) of a new room; its top view loaded; its GUID.
     internal static string TableDropped()
     {
         Shell.NewRoom();
         string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "house-tests-top.png");
-        System.IO.File.WriteAllBytes(png, new byte[] { 0 });
+        var top = new Texture2D(20, 10);
+        top.SetPixels(Enumerable.Repeat(Color.white, 200).ToArray());
+        System.IO.File.WriteAllBytes(png, top.EncodeToPNG());
         Assert.True(PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new List<ServiceResponseProductData> { new ServiceResponseProductData { ID = 950002, CategoryID = 1,
             Name = "Table", ImageURL = "table.png", Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = 950102, Length = 1000,
-            Width = 500, Height = 800, PlanformUrl = "file://" + png } } } }, false));
+            Width = 500, Height = 800, ProductLength = 1000, ProductWidth = 500, ProductHeight = 800, PlanformUrl = "file://" + png } } } }, false));
         Drop2D(100, 50, "950002");
         string guid = Products(0).Single().gUID;
         Shell.WaitWhile(() => DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic.ContainsKey(guid));

@@ -50,10 +50,12 @@ public class ScreenPlanTests
         Assert.Equal("(-150.0, 0.0, -6.0)", ShareMethods.GetProductGObj(chairs[1].gUID).transform.localPosition.ToString());
     }
 
-    // A new plan in the 2D view (the shell's return from 3D first, if the last job left the 3D view shown).
+    // A new plan in the 2D view (the shell's return from 3D first, if the last job left the 3D view shown; its fingers
+    // opened again, if the last job's drag of a mark left them paused).
     static void NewPlan2D()
     {
         if (ShareMethods.is3D) Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
+        if (ShareMethods.shareMethods.isPauseUnity) Shell.Send("CUserInterface fnOpenUnityFinger 1");
         Shell.NewPlan();
     }
 
@@ -72,6 +74,52 @@ public class ScreenPlanTests
         Assert.Contains(table, Shell.Answer(Shell.Send("doubletap 1060 540"), "_UserHouseChickMessage2D"));
         var shown = GlobalObject.houseAnchor.GetComponentsInChildren<UILabel>().Where(l => l.text.EndsWith(" mm"));
         Assert.Equal(new[] { "down", "left", "right", "up" }, shown.Select(l => l.transform.parent.name).OrderBy(n => n));
+    }
+
+    // A product chosen on the plan, its top margin line clicked: the number pad opens with the line's length (mm); the
+    // distance typed there moves the product, the line then that long; the product let go (a tap on the floor).
+    [Fact]
+    public void MarginLineClickedOpensTheNumberPadAndTheDistanceTypedMovesTheProduct()
+    {
+        NewPlan2D();
+        Transform table = ShareMethods.GetProductGObj(HouseTests.TableDropped()).transform;
+        Shell.Send("CUserInterface fnCommonFromIOS EndDrawRoom", "tap 1060 540", "tap 1059 650");
+        CaculatePanel pad = CaculatePanel.Instance;
+        Assert.Equal("1700", pad.selectTxt.text);
+        Shell.Do(() => { foreach (Button b in new[] { pad.delBtn, pad.delBtn, pad.delBtn, pad.delBtn, pad.fiveBtn, pad.zeroBtn, pad.zeroBtn, pad.sureBtn }) b.onClick.Invoke(); });
+        Assert.Equal(170, table.localPosition.y, 3);
+        Assert.Contains(GlobalObject.houseAnchor.GetComponentsInChildren<UILabel>(), l => l.transform.parent.name == "up" && l.text == "500 mm");
+        Assert.DoesNotContain(Shell.Send("tap 900 400"), l => l.StartsWith("Exception"));
+    }
+
+    // Two products measured with the rulers (a tap on each): the rulers go between their nearest corners; a click on one
+    // opens the distance panel with its length.
+    [Fact]
+    public void RulerBetweenTwoProductsClickedOpensTheDistancePanel()
+    {
+        NewPlan2D();
+        HouseTests.TableDropped();
+        HouseTests.Drop2D(-100, -100, "950002");
+        Shell.WaitWhile(() => DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic.Count > 0);
+        Shell.Send("CUserInterface fnCommonFromIOS EndDrawRoom", "CUserInterface fnStartProductDistance", "tap 1060 540", "tap 860 390");
+        Transform ruler = DrawRoomScript.drawRoomScript.biaoChi.transform.GetChild(0);
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(ruler.TransformPoint(ruler.GetComponent<BoxCollider>().center));
+        Assert.NotNull(Shell.Answer(Tap(at.x, at.y), "_UserFnMeasureMentData"));
+        Assert.Equal(ruler.GetComponentInChildren<UILabel>().text, HouseUIManger.Instance.MeaasurePanel.disInput.text);
+        Shell.Send("CUserInterface fnEndProductDistance");
+    }
+
+    // A corner of walls drawn point to point, tapped: it is chosen, the marker on it.
+    [Fact]
+    public void CornerTappedIsChosenWithTheMarkerOnIt()
+    {
+        NewPlan2D();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawHouse");
+        foreach (var p in new[] { new Vector2(760, 290), new Vector2(1160, 290), new Vector2(1160, 690), new Vector2(760, 690), new Vector2(760, 290) }) Tap(p.x, p.y);
+        Assert.DoesNotContain(Tap(1160, 690), l => l.StartsWith("Exception"));
+        Assert.Equal("Point", DrawRoomScript.drawRoomScript.currentChoosePoint.tag);
+        Vector3 marker = GlobalObject.camera2D.WorldToScreenPoint(GlobalObject.pointChooseState.transform.position);
+        Assert.Equal(new[] { 1160f, 690f }, new[] { marker.x, marker.y });
     }
 
     // The first save of a new measured plan puts the entrance door on it; a tap on the door's corner starts the room with
