@@ -100,6 +100,22 @@ public class DecorationTests : IDisposable
         Assert.Equal(1500f / ShareMethods.exceptNum / ShareMethods.furnitureScale, GlobalObject.taiYang.transform.localPosition.y, 3);
     }
 
+    // The room's panel light and the sun saved from their panels keep the light's brightness and take the sun's status
+    // chosen there, its outdoor setting kept.
+    [Fact]
+    public void LightAndSunSavedFromTheirPanelsKeepTheirBrightnessAndStatus()
+    {
+        Shell.RoomIn3D();
+        Shell.Send("CUserInterface fnOpenOrCloseAddLight Open");
+        LightDto light = Assert.Single(Shell.LiveRoom().addLightList);
+        Shell.Touch("doubletap", GlobalObject.lightsParent.transform.Find(light.GUID).GetChild(0).position);
+        Shell.Send("click PCCanvas/ClickMianGuangPanel/sureBtn");
+        Assert.Equal(5, light.brightness);
+        Shell.Touch("doubletap", GlobalObject.taiYang.transform.GetChild(0).position);
+        Shell.Send("click PCCanvas/ClickSunPanel/center/brightToggle/2", "click PCCanvas/ClickSunPanel/sureBtn");
+        Assert.Equal(new[] { 2, 1 }, new[] { Shell.LiveRoom().sunDto.status, Shell.LiveRoom().sunDto.waiJing });
+    }
+
     [Fact]
     public void CeilingPartitionOutsideTheRoomOrWithoutSizeIsNotKept()
     {

@@ -280,6 +280,25 @@ public class ServerTests
         });
     }
 
+    // The bed of the catalogue let go in 3D stays its loading box there (its model bundle is not read); a tap on the box
+    // chooses it, the panel that opens deletes the bed, and its box in 2D goes with it.
+    [Fact]
+    public void ProductsLoadingBoxIn3DIsChosenAndDeletedWithIts2DBox()
+    {
+        SignedIn(true, () =>
+        {
+            Stored("1001");
+            Shell.RoomIn3D();
+            Shell.Drop(1001, new Vector3(0.5f, 0, 0.5f));
+            RoomProductDto bed = Shell.LiveRoom().RoomProductDtoGUIDList.Select(ShareMethods.GetProductDataByGUID).Single();
+            GameObject box2D = DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic[bed.gUID];
+            Assert.Contains("> UnityToPC _UserDeleteLoadingBoxMessage", Shell.Touch("tap", new Vector3(0.5f, 0.2f, 0.5f)));
+            Shell.Send("click PCCanvas/DeleteLoadingBoxPanel/delBtn");
+            Assert.Equal(1, bed.DeleteStatus);
+            Assert.True(box2D == null);
+        });
+    }
+
     // The AI layout panel: no layout for the room's type 0; the bedroom type picked from its list, its layout is
     // downloaded (into the local AiRooms table) and dragged onto a room, its products downloaded: a room without a
     // door is refused, a room with one is furnished.
