@@ -105,6 +105,19 @@ public class ScreenPlanTests
         Assert.Equal("(-3.0, 0.3, -3.0)", socket.transform.position.ToString());
     }
 
+    // A measured room's wall tapped, then the shell's popup over it: the plan pans the wall to the screen's centre, where a
+    // tap chooses it again (the plan still in front of its background).
+    [Fact]
+    public void WallTappedIsPannedToTheScreensCentreFromUnderThePopup()
+    {
+        LinesAndOpeningsTests.MeasuredRoom();
+        Vector3 wall = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-300, -300, 0)));
+        Tap(wall.x, wall.y);
+        Shell.Send("CUserInterface fnSendPopViewRect {\"X\":0,\"Y\":0,\"Width\":1024,\"Height\":768}");
+        Assert.Contains("ClickWall", Shell.Answer(Tap(Screen.width / 2, Screen.height / 2), "_UserWindowAndDoorChickMessage2D"));
+        GlobalObject.houseAnchor.transform.localPosition = Vector3.zero;
+    }
+
     // Walls drawn point to point by taps: the length typed for the last wall moves its end, and the room closes on it.
     [Fact]
     public void WallsTappedPointToPointCloseARoomWithTheLengthTyped()
