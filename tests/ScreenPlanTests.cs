@@ -63,15 +63,17 @@ public class ScreenPlanTests
         return Shell.Send("tap " + x + " " + y);
     }
 
-    // A product on the plan double-clicked: its panel opens for the shell, and its distances to the walls show.
+    // A product on the plan clicked: its distances to the walls show; double-clicked: its panel opens for the shell (while a
+    // panel is open the distances are hidden, as UIBase.Open does).
     [Fact]
-    public void ProductOnThePlanDoubleTappedOpensItsPanelAndShowsItsDistances()
+    public void ProductOnThePlanTappedShowsItsDistancesAndDoubleTappedOpensItsPanel()
     {
         NewPlan2D();
         string table = HouseTests.TableDropped();
-        Assert.Contains(table, Shell.Answer(Shell.Send("doubletap 1060 540"), "_UserHouseChickMessage2D"));
+        Tap(1060, 540);
         var shown = GlobalObject.houseAnchor.GetComponentsInChildren<UILabel>().Where(l => l.text.EndsWith(" mm"));
         Assert.Equal(new[] { "down", "left", "right", "up" }, shown.Select(l => l.transform.parent.name).OrderBy(n => n));
+        Assert.Contains(table, Shell.Answer(Shell.Send("doubletap 1060 540"), "_UserHouseChickMessage2D"));
     }
 
     // The first save of a new measured plan puts the entrance door on it; a tap on the door's corner starts the room with
@@ -105,17 +107,36 @@ public class ScreenPlanTests
         Assert.Equal("(-3.0, 0.3, -3.0)", socket.transform.position.ToString());
     }
 
+    // A measured room (the shell giving the plan its input back: a mark dropped before leaves it paused for the shell).
+    static void MeasuredRoom()
+    {
+        LinesAndOpeningsTests.MeasuredRoom(-150);
+        Shell.Send("CUserInterface fnOpenUnityFinger 1");
+    }
+
     // A measured room's wall tapped, then the shell's popup over it: the plan pans the wall to the screen's centre, where a
     // tap chooses it again (the plan still in front of its background).
     [Fact]
     public void WallTappedIsPannedToTheScreensCentreFromUnderThePopup()
     {
-        LinesAndOpeningsTests.MeasuredRoom();
+        MeasuredRoom();
         Vector3 wall = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-300, -300, 0)));
         Tap(wall.x, wall.y);
         Shell.Send("CUserInterface fnSendPopViewRect {\"X\":0,\"Y\":0,\"Width\":1024,\"Height\":768}");
         Assert.Contains("ClickWall", Shell.Answer(Tap(Screen.width / 2, Screen.height / 2), "_UserWindowAndDoorChickMessage2D"));
         GlobalObject.houseAnchor.transform.localPosition = Vector3.zero;
+    }
+
+    // A measured room double-tapped is the room that the shell's properties then go to: its type, and its name on the plan.
+    [Fact]
+    public void MeasuredRoomDoubleTappedTakesTheTypeTheShellSets()
+    {
+        MeasuredRoom();
+        GameObject floor = ShareMethods.GetFloorGObj(Shell.Engine.Result.CurrentRoom.GUID);
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(floor.GetComponent<Renderer>().bounds.center);
+        Shell.Send("doubletap " + at.x + " " + at.y, "CUserInterface fnModifyRoomProperties {\"paramsAry\":{\"romeTypeCode\":101,\"RoomHeight\":2800}}");
+        Assert.Equal("101", Shell.LiveRoom().romeTypeCode);
+        Assert.Equal("客厅", floor.transform.Find("NameLabel").GetComponent<UILabel>().text);
     }
 
     // Walls drawn point to point by taps: the length typed for the last wall moves its end, and the room closes on it.
