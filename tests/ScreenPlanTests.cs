@@ -154,6 +154,19 @@ public class ScreenPlanTests
         Assert.Equal(new[] { "-200,-200", "-200,200", "100,-200", "100,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
     }
 
+    // A room drawn by taps and double-clicked: its panel lists the account's room types and the styles; the type and the
+    // style picked there are the room's.
+    [Fact]
+    public void RoomsTypeAndStyleArePickedFromItsPanel()
+    {
+        NewPlan2D();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawHouse");
+        foreach (var p in new[] { new Vector2(760, 290), new Vector2(1160, 290), new Vector2(1160, 690), new Vector2(760, 690), new Vector2(760, 290) }) Tap(p.x, p.y);
+        const string panel = "PCCanvas/RoomChickMessage2DPanel/";
+        Shell.Send("doubletap 960 490", "type " + panel + "functionDrop = 主卧", "type " + panel + "styleDrop = 北欧");
+        Assert.Equal("{\"AIRoomID\":null,\"StyleID\":\"5\",\"RoomType\":\"100\"}", Shell.Answer(Shell.Send("click " + panel + "sureBtn"), "_UserReturnRoomStyleAndTypeID"));
+    }
+
     // A plan picture to trace: its ruler's right end dragged 50 pixels out (the ruler from 342 to 392 plan units long), then
     // the length it stands for typed on the number pad that opens (1 m): the picture takes the scale that gives, 100 cm to
     // 392 units.
