@@ -51,6 +51,29 @@ public class StartTests
         }
     }
 
+    // Two customers made in the personal centre, each with a category picked from the form's list: the customers' list
+    // shows each with its category.
+    [Fact]
+    public void CustomersAreListedWithTheCategoriesPickedForThem()
+    {
+        try
+        {
+            Shell.Restart();
+            Shell.Send(Shell.SignIn);
+            string[] names = { "Zhou", "Qian" }, picked = { "重点客户", "VIP会员" };
+            for (int i = 0; i < 2; i++)
+                Shell.Send("click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/CreateCustomBtn", "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomTitileInput = " + names[i],
+                    "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomList = " + picked[i], "click PersonalCanvas/CreateCustomPanel/Top/CreateBtn");
+            var rows = Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/Content").Cast<Transform>().Where(r => r.gameObject.activeSelf);
+            Assert.Equal(picked, names.Select(n => rows.Single(r => r.Find("name").GetComponent<Text>().text == n).Find("import").GetComponent<Text>().text));
+        }
+        finally
+        {
+            Shell.SignOut();
+            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
+        }
+    }
+
     // A number that is no phone number gets no code; signed in, a new design for a customer named on the spot
     // (none chosen before), the plan saved in the design scene (its save panel), the way back (the menu's back
     // button, the design's panels gone) and my solutions listing it; the products' page; signing out asks first and

@@ -51,7 +51,8 @@ namespace UnityEngine.UI
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
         public Text captionText { get; set; }
-        public List<OptionData> options { get; set; } = new List<OptionData>();
+        [SerializeField] List<OptionData> m_Options = new List<OptionData>();   // as a scene holds them
+        public List<OptionData> options { get { return m_Options; } set { m_Options = value; } }
         int m_Value;
 
         // The value is the index of the chosen option; a change shows it in the caption and raises onValueChanged.
