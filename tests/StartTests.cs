@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using LitJson;
@@ -66,6 +68,42 @@ public class StartTests
                     "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomList = " + picked[i], "click PersonalCanvas/CreateCustomPanel/Top/CreateBtn");
             var rows = Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/Content").Cast<Transform>().Where(r => r.gameObject.activeSelf);
             Assert.Equal(picked, names.Select(n => rows.Single(r => r.Find("name").GetComponent<Text>().text == n).Find("import").GetComponent<Text>().text));
+        }
+        finally
+        {
+            Shell.SignOut();
+            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
+        }
+    }
+
+    // A start that stays in the personal centre (a player of its own, on a new device, this server): the quotation order
+    // made in the design here for a customer opens there, and the picture of the customer's plan is shared as a QR code.
+    [Fact]
+    public void OrderOpensAndPictureIsSharedInAStartThatNeverOpensTheDesign()
+    {
+        try
+        {
+            Shell.Restart();
+            Shell.Send(Shell.SignIn.Concat(Shell.IntoDesign).Concat(new[] { "CUserInterface fnCommonFromIOS DrawHouse", "tap 760 290", "tap 1160 290", "tap 760 690",
+                "tap 760 290", "CUserInterface fnGo3D", "CUserInterface fnGetPrintData", "click QuotationOrder(Clone)/geneQuoSheetBtn", "click QuotationOrder(Clone)/closeBtn",
+                "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/effectInput = Plan C", "click PCCanvas/SaveClientSolutionPanel/saveBtn" }).ToArray());
+            Shell.SignOut();
+            string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData"), to = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(file, Directory.CreateDirectory(Path.GetDirectoryName(to + file.Substring(from.Length))).FullName + "/" + Path.GetFileName(file));
+            var start = new ProcessStartInfo("mono", "Player.exe") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            start.EnvironmentVariables["UNITY_DATA_ROOT"] = to;
+            Process player = Process.Start(start);
+            const string customer = "click PersonalCanvas/CustomDetailsPanel/";
+            foreach (string line in Shell.SignIn.Concat(new[] { "click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/Content/1", customer + "Bottom/OrderBtn",
+                customer + "quotationParent/0", "show QuotationOrder(Clone)/clientName", customer + "Bottom/SolutionBtn", customer + "solutionParent/1/button",
+                "click PersonalCanvas/ViewSolutionsDetailsPanel/showImageBtn", "click PersonalCanvas/LoadSolutionImagePanel/shareBtn", "show QrCodeManger(Clone)" }))
+                player.StandardInput.WriteLine(line);
+            player.StandardInput.Close();
+            string shown = player.StandardOutput.ReadToEnd();
+            Assert.Contains("QuotationOrder(Clone)/clientName = Ms Li", shown);
+            Assert.Contains("QrCodeManger(Clone)/closeBtn", shown);
+            Assert.DoesNotContain("Exception", shown);
         }
         finally
         {
