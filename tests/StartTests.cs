@@ -53,21 +53,13 @@ public class StartTests
         }
     }
 
-    // Two customers made in the personal centre, each with a category picked from the form's list: the customers' list
-    // shows each with its category.
-    [Fact]
-    public void CustomersAreListedWithTheCategoriesPickedForThem()
+    // A job of the user's from a new start; signed out and back in the design after it.
+    static void FromTheStart(Action job)
     {
         try
         {
             Shell.Restart();
-            Shell.Send(Shell.SignIn);
-            string[] names = { "Zhou", "Qian" }, picked = { "重点客户", "VIP会员" };
-            for (int i = 0; i < 2; i++)
-                Shell.Send("click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/CreateCustomBtn", "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomTitileInput = " + names[i],
-                    "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomList = " + picked[i], "click PersonalCanvas/CreateCustomPanel/Top/CreateBtn");
-            var rows = Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/Content").Cast<Transform>().Where(r => r.gameObject.activeSelf);
-            Assert.Equal(picked, names.Select(n => rows.Single(r => r.Find("name").GetComponent<Text>().text == n).Find("import").GetComponent<Text>().text));
+            job();
         }
         finally
         {
@@ -76,14 +68,30 @@ public class StartTests
         }
     }
 
+    // Two customers made in the personal centre, each with a category picked from the form's list: the customers' list
+    // shows each with its category.
+    [Fact]
+    public void CustomersAreListedWithTheCategoriesPickedForThem()
+    {
+        FromTheStart(() =>
+        {
+            Shell.Send(Shell.SignIn);
+            string[] names = { "Zhou", "Qian" }, picked = { "重点客户", "VIP会员" };
+            for (int i = 0; i < 2; i++)
+                Shell.Send("click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/CreateCustomBtn", "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomTitileInput = " + names[i],
+                    "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomList = " + picked[i], "click PersonalCanvas/CreateCustomPanel/Top/CreateBtn");
+            var rows = Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/Content").Cast<Transform>().Where(r => r.gameObject.activeSelf);
+            Assert.Equal(picked, names.Select(n => rows.Single(r => r.Find("name").GetComponent<Text>().text == n).Find("import").GetComponent<Text>().text));
+        });
+    }
+
     // A start that stays in the personal centre (a player of its own, on a new device, this server): the quotation order
     // made in the design here for a customer opens there, and the picture of the customer's plan is shared as a QR code.
     [Fact]
     public void OrderOpensAndPictureIsSharedInAStartThatNeverOpensTheDesign()
     {
-        try
+        FromTheStart(() =>
         {
-            Shell.Restart();
             Shell.Send(Shell.SignIn.Concat(Shell.IntoDesign).Concat(new[] { "CUserInterface fnCommonFromIOS DrawHouse", "tap 760 290", "tap 1160 290", "tap 760 690",
                 "tap 760 290", "CUserInterface fnGo3D", "CUserInterface fnGetPrintData", "click QuotationOrder(Clone)/geneQuoSheetBtn", "click QuotationOrder(Clone)/closeBtn",
                 "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/effectInput = Plan C", "click PCCanvas/SaveClientSolutionPanel/saveBtn" }).ToArray());
@@ -101,15 +109,11 @@ public class StartTests
                 player.StandardInput.WriteLine(line);
             player.StandardInput.Close();
             string shown = player.StandardOutput.ReadToEnd();
+            Directory.Delete(to, true);
             Assert.Contains("QuotationOrder(Clone)/clientName = Ms Li", shown);
             Assert.Contains("QrCodeManger(Clone)/closeBtn", shown);
             Assert.DoesNotContain("Exception", shown);
-        }
-        finally
-        {
-            Shell.SignOut();
-            Shell.Do(() => SceneManager.LoadScene("Scene_HouseLayout"));
-        }
+        });
     }
 
     // A number that is no phone number gets no code; signed in, a new design for a customer named on the spot
