@@ -194,14 +194,14 @@ public class LayoutAndQuoteTests
         Assert.Equal(1 + data.dicProducts["Bedroom0"].Count, images);
     }
     // The AI layouts as the user reaches them: a room measured from the entrance door (taps; far: more corners on its far
-    // wall), an opening dropped on its far wall at x, decoration entered; the menu's AI entry lists the server's layouts
-    // of a room type (row), one is dragged onto the room and, the change confirmed, its products furnish it.
-    static List<string> FurnishMeasured(int row, string x, params string[] far)
+    // wall), a window or an opening (mark) dropped on its far wall at x, decoration entered; the menu's AI entry lists the
+    // server's layouts of a room type (row), one is dragged onto the room and, the change confirmed, its products furnish it.
+    static List<string> FurnishMeasured(int row, string mark, string x, params string[] far)
     {
         Shell.NewPlan();
         Shell.Send(new[] { "CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess", "tap 928.5 265", "tap 735 265", "tap 735 715" }
             .Concat(far.Select(f => "tap " + f + " 715")).Concat(new[] { "tap 1185 715", "tap 1185 265",
-            "CUserInterface fnMarkDragBegin {\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6}",
+            "CUserInterface fnMarkDragBegin " + mark,
             "CUserInterface fnMarkDragUpDate " + x + "_715", "CUserInterface fnMarkDragEnd " + x + "_715", "CUserInterface fnEnterDeco 1",
             "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/" + row }).ToArray());
         Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 960 490"), "_UserReturniOSAiRoomHaveDataIsContinue"));
@@ -214,19 +214,19 @@ public class LayoutAndQuoteTests
     [Fact]
     public void AiLayoutFromTheMenuFurnishesAMeasuredRoom()
     {
-        Assert.NotNull(Shell.Answer(FurnishMeasured(0, "1035"), "_UserReturnAiRoomComplete"));
+        Assert.NotNull(Shell.Answer(FurnishMeasured(0, "{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6}", "1035"), "_UserReturnAiRoomComplete"));
         Assert.Equal(new[] { "1001", "1002" }, ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
         Assert.Equal("100", Shell.LiveRoom().romeTypeCode);
         Assert.NotNull(Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
         Assert.Equal(new[] { "1001:Oak bed:3999:10013", "1002:Oak wardrobe:2999:10023" }, Bill().ProductList.Select(p => p.ID + ":" + p.Name + ":" + p.price + ":" + p.PriceID).OrderBy(p => p));
     }
 
-    // The living room's layout on a 6 m room whose far wall is measured in three, the opening on the middle piece (the
+    // The living room's layout on a 6 m room whose far wall is measured in three, a window on the middle piece (the
     // builder takes the walls in line beside it): the sofa backed against the right wall, the tea table before it.
     [Fact]
     public void LivingRoomLayoutFromTheMenuFurnishesAMeasuredRoom()
     {
-        Assert.NotNull(Shell.Answer(FurnishMeasured(1, "960", "885", "1035"), "_UserReturnAiRoomComplete"));
+        Assert.NotNull(Shell.Answer(FurnishMeasured(1, "{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", "960", "885", "1035"), "_UserReturnAiRoomComplete"));
         var placed = ProductsIn(Shell.LiveRoom()).ToDictionary(p => p.productID, p => p.coordinate.Split('_').Select(c => Math.Round(float.Parse(c, CultureInfo.InvariantCulture))));
         Assert.Equal(new[] { "1005:255,0", "1006:150,0" }, placed.Select(p => p.Key + ":" + string.Join(",", p.Value)).OrderBy(p => p));
     }
