@@ -26,14 +26,21 @@ public static class Shell
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void FreshData()
     {
-        string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData"), to = from + ".run";
+        string to = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData.run");
         if (Directory.Exists(to)) Directory.Delete(to, true);
+        Environment.SetEnvironmentVariable("UNITY_DATA_ROOT", CopyOfData(to));
+    }
+
+    /// <summary>The data that ships (the output's UnityData) copied to the folder to, a player's data root.</summary>
+    public static string CopyOfData(string to)
+    {
+        string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData");
         foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
         {
             Directory.CreateDirectory(Path.GetDirectoryName(to + file.Substring(from.Length)));
             File.Copy(file, to + file.Substring(from.Length));
         }
-        Environment.SetEnvironmentVariable("UNITY_DATA_ROOT", to);
+        return to;
     }
 
     /// <summary>What the program printed while the action ran, line by line (empty lines left out).</summary>

@@ -96,9 +96,7 @@ public class StartTests
                 "tap 760 290", "CUserInterface fnGo3D", "CUserInterface fnGetPrintData", "click QuotationOrder(Clone)/geneQuoSheetBtn", "click QuotationOrder(Clone)/closeBtn",
                 "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/effectInput = Plan C", "click PCCanvas/SaveClientSolutionPanel/saveBtn" }).ToArray());
             Shell.SignOut();
-            string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityData"), to = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-                File.Copy(file, Directory.CreateDirectory(Path.GetDirectoryName(to + file.Substring(from.Length))).FullName + "/" + Path.GetFileName(file));
+            string to = Shell.CopyOfData(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
             var start = new ProcessStartInfo("mono", "Player.exe") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
             start.EnvironmentVariables["UNITY_DATA_ROOT"] = to;
             Process player = Process.Start(start);
