@@ -167,7 +167,7 @@ public class ServerTests
     }
 
     // A plan holding the catalogue's bed and wardrobe (dragged from the menu) saved to the server: my solutions open its
-    // details, which list the products by name (each row carries its product).
+    // details, which list the products by name (each row carries its product) with their pictures.
     [Fact]
     public void SolutionDetailsListItsProducts()
     {
@@ -181,6 +181,9 @@ public class ServerTests
                 "click PersonalCanvas/PersonHomePanel/Center/PersonSoluionPanel/Content/1/button");
             Assert.Equal(new[] { "[1001]Oak bed", "[1002]Oak wardrobe" }, Canvas.Find("ViewSolutionsDetailsPanel/parent").GetComponentsInChildren<Text>()
                 .Where(t => t.name == "TopText").Select(t => t.text).OrderBy(t => t));
+            var pictures = Canvas.Find("ViewSolutionsDetailsPanel/parent").GetComponentsInChildren<Image>().Where(i => i.name == "Image").ToList();
+            Shell.WaitWhile(() => pictures.Any(i => i.sprite == null));
+            Assert.Equal(new[] { 32, 32 }, pictures.Select(i => i.sprite.texture.width));   // the catalogue's pictures, by the personal centre's loader
         });
     }
 

@@ -86,14 +86,17 @@ public class StartTests
     }
 
     // A start that stays in the personal centre (a player of its own, on a new device, this server): the quotation order
-    // made in the design here for a customer opens there, and the picture of the customer's plan is shared as a QR code.
+    // made in the design here for a customer opens there, the details of the customer's plan list its two products and
+    // close, and the plan's picture is shared as a QR code.
     [Fact]
     public void OrderOpensAndPictureIsSharedInAStartThatNeverOpensTheDesign()
     {
         FromTheStart(() =>
         {
             Shell.Send(Shell.SignIn.Concat(Shell.IntoDesign).Concat(new[] { "CUserInterface fnCommonFromIOS DrawHouse", "tap 760 290", "tap 1160 290", "tap 760 690",
-                "tap 760 290", "CUserInterface fnGo3D", "CUserInterface fnGetPrintData", "click QuotationOrder(Clone)/geneQuoSheetBtn", "click QuotationOrder(Clone)/closeBtn",
+                "tap 760 290", "click PCCanvas/MenuListManger/previousParent/0", "drag PCCanvas/MenuListManger/productParent/0 880 410",
+                "drag PCCanvas/MenuListManger/productParent/1 880 560", "CUserInterface fnGo3D", "CUserInterface fnGetPrintData",
+                "click QuotationOrder(Clone)/geneQuoSheetBtn", "click QuotationOrder(Clone)/closeBtn",
                 "click PCCanvas/TopOpratePanel/saveBtn", "type PCCanvas/SaveClientSolutionPanel/effectInput = Plan C", "click PCCanvas/SaveClientSolutionPanel/saveBtn" }).ToArray());
             Shell.SignOut();
             string to = Shell.CopyOfData(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
@@ -103,12 +106,15 @@ public class StartTests
             const string customer = "click PersonalCanvas/CustomDetailsPanel/";
             foreach (string line in Shell.SignIn.Concat(new[] { "click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/Content/1", customer + "Bottom/OrderBtn",
                 customer + "quotationParent/0", "show QuotationOrder(Clone)/clientName", customer + "Bottom/SolutionBtn", customer + "solutionParent/1/button",
+                "show PersonalCanvas/ViewSolutionsDetailsPanel/parent", "click PersonalCanvas/ViewSolutionsDetailsPanel/closeBtn", customer + "solutionParent/1/button",
                 "click PersonalCanvas/ViewSolutionsDetailsPanel/showImageBtn", "click PersonalCanvas/LoadSolutionImagePanel/shareBtn", "show QrCodeManger(Clone)" }))
                 player.StandardInput.WriteLine(line);
             player.StandardInput.Close();
             string shown = player.StandardOutput.ReadToEnd();
             Directory.Delete(to, true);
             Assert.Contains("QuotationOrder(Clone)/clientName = Ms Li", shown);
+            Assert.Contains("TopText: [1001]Oak bed", shown);
+            Assert.Contains("TopText: [1002]Oak wardrobe", shown);
             Assert.Contains("QrCodeManger(Clone)/closeBtn", shown);
             Assert.DoesNotContain("Exception", shown);
         });
