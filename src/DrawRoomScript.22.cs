@@ -159,12 +159,16 @@ public partial class DrawRoomScript : MonoBehaviour
                     }
                 }
             }
+            // One undo step (the drawing before the change), and the drawing's own points move with the plan's: the
+            // next drag and the undo make the plan's data again from them.
+            CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.drawHouseV2InsertUndoAndRedo(UndoOrRedoType.MovePoint, null, null, DrawHouseV2SenseController.Instance.AthenaJsonStr, null);
             // The moved point's data is updated first, and then its scene object is placed at z
             // -15 to match the other point markers.
             if (isD)
             {
                 rendDot.x = movePoint.x;
                 rendDot.y = movePoint.y;
+                AthenaPoint.getAthenaPointByGUID(rendDot.gUID).SetPointByXY(rendDot.x, rendDot.y);
                 GameObject gDto = ShareMethods.GetPointGObj(rendDot);
                 if (gDto != null)
                 {
@@ -175,6 +179,7 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 rstartDot.x = movePoint.x;
                 rstartDot.y = movePoint.y;
+                AthenaPoint.getAthenaPointByGUID(rstartDot.gUID).SetPointByXY(rstartDot.x, rstartDot.y);
                 GameObject gDto = ShareMethods.GetPointGObj(rstartDot);
                 if (gDto != null)
                 {
@@ -207,6 +212,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     {
                         pDto.y += mpy;
                     }
+                    AthenaPoint.getAthenaPointByGUID(pDto.gUID).SetPointByXY(pDto.x, pDto.y);
                     GameObject gDto = ShareMethods.GetPointGObj(pDto);
                     if (gDto != null)
                     {
@@ -234,6 +240,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     {
                         pDto.y += mpy;
                     }
+                    AthenaPoint.getAthenaPointByGUID(pDto.gUID).SetPointByXY(pDto.x, pDto.y);
                     GameObject gDto = ShareMethods.GetPointGObj(pDto);
                     if (gDto != null)
                     {

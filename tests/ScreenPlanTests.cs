@@ -214,6 +214,23 @@ public class ScreenPlanTests
         Assert.Equal(new[] { "-200,-240", "-200,200", "200,-240", "200,200" }, corners.Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
     }
 
+    // A wall of a plan drawn point to point set to 3000 on its panel keeps that length when another wall is dragged; undone,
+    // the drag goes back, then the length alone (the room still closed).
+    [Fact]
+    public void WallLengthTypedIsKeptByTheNextDragAndUndoneAlone()
+    {
+        NewPlan2D();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawHouse", "tap 760 290", "tap 1160 290", "tap 1160 690", "tap 760 690", "tap 760 290", "tap 1060 290",
+            "type PCCanvas/ClickWindowAndDoor/lengthInput = 3000", "click PCCanvas/ClickWindowAndDoor/saveBtn", "tap 910 690", "drag 910 690 910 730");
+        Func<string> corners = () => string.Join(" ", Shell.LiveRoom().WallGUIDList.Select(g => ShareMethods.GetPointDataByGUID(ShareMethods.GetWallDataByGUID(g).BeginPointGUID))
+            .Select(p => Math.Round(p.x) + "," + Math.Round(p.y)).OrderBy(c => c, StringComparer.Ordinal));
+        Assert.Equal("-200,-200 -200,240 100,-200 100,240", corners());
+        Shell.Send("CUserInterface fnUndoOrRedoOperation_Undo");
+        Assert.Equal("-200,-200 -200,200 100,-200 100,200", corners());
+        Shell.Send("CUserInterface fnUndoOrRedoOperation_Undo");
+        Assert.Equal("-200,-200 -200,200 200,-200 200,200", corners());
+    }
+
     // Drawing walls point to point, a right click drops the wall hanging from the last point: the next tap starts anew.
     [Fact]
     public void RightClickDropsTheWallHangingFromTheLastPoint()
