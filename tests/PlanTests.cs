@@ -125,6 +125,20 @@ public class PlanTests
         Assert.Equal(8, ShareMethods.currentProgramData.PointList.Count(p => p.DeleteStatus == 0));
     }
 
+    // Rectangles dragged on the screen (plan point = pixel - (960, 490)): one beside the first shares its side (7 walls),
+    // one lined up apart keeps its own (8, no wall across the gap), a smaller one against part of a side shares that part (8).
+    [Theory]
+    [InlineData("drag 760 290 960 490", "drag 960 290 1160 490", 7)]
+    [InlineData("drag 760 290 900 490", "drag 1000 290 1160 490", 8)]
+    [InlineData("drag 760 290 960 490", "drag 960 290 1060 390", 8)]
+    public void DraggedRectanglesShareOnlyTheWallsLyingAlongOneAnother(string first, string second, int walls)
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawRoom", first, "CUserInterface fnCommonFromIOS DrawRoom", second);
+        Assert.Equal(walls, ShareMethods.currentProgramData.WallList.Count(w => w.DeleteStatus == 0));
+        Assert.Equal(2, ShareMethods.currentProgramData.RoomList.Count(r => r.DeleteStatus == 0));
+    }
+
     // A room by type is the drawing engine's: the rectangle drawing the new design opened in ends, a press adds no point.
     [Fact]
     public void PressOnARoomByTypeAddsNoPoint()

@@ -119,8 +119,8 @@ namespace DORBERIX
 		}
 
 		/// <summary>
-		/// Merges wall1 into wall2 when both ends of wall1 are within 10 units of wall2's line and
-		/// their two distances differ by less than 10.
+		/// Merges wall1 into wall2 when both ends of wall1 are within 10 units of wall2 (the segment)
+		/// and their two distances differ by less than 10.
 		/// </summary>
 		public static bool fuseWalls(AthenaWall wall1, AthenaWall wall2) {
 		if (wall1.GUID == wall2.GUID)
@@ -162,12 +162,12 @@ namespace DORBERIX
 		return false;
 	}
 	/// <summary>
-	/// Signed or unsigned distance from each end of wall1 to the line through wall2, as shareMathD
-	/// defines it.
+	/// Distance from each end of wall1 to the segment wall2, as shareMathD's GetMinDistance
+	/// measures it.
 	/// </summary>
 	public static void getMinDis(AthenaWall wall1, AthenaWall wall2, out float dis_1, out float dis_2) {
-		float point_1 = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.StartingPointData.toVector2());
-		float point_2 = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.EndingPointData.toVector2());
+		float point_1 = DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.StartingPointData.toVector2());
+		float point_2 = DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.EndingPointData.toVector2());
 		dis_1 = point_1;
 		dis_2 = point_2;
 	}
