@@ -604,7 +604,7 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         float scHeight = 0;
         float scWidth = 0;
         // Every handled type must assign tempObject. An unlisted type leaves it null, and the Find
-        // below then throws.
+        // below then throws. A column, flue or beam takes the common prefab with its default sizes.
         switch (wallMark.WallMarkType)
         {
             case Attachment.WallMarkType.BiGuaLu:
@@ -687,6 +687,9 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
                 scHeight = (float)wallMark.Specification.Height / wallMarkWangKouHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkWangKouWidth;
                 break;
+            case Attachment.WallMarkType.WallPole:
+            case Attachment.WallMarkType.SmokeExhause:
+            case Attachment.WallMarkType.HouseBeam:
             case Attachment.WallMarkType.CommonWindows:
                 tempObject = Object.Instantiate(my3DWallMarkPrefab);
                 //设置U方向贴图尺寸比例

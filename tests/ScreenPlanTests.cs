@@ -137,22 +137,23 @@ public class ScreenPlanTests
         Assert.True(DrawRoomScript.drawRoomScript.isDrawRoom);
     }
 
-    // A measured room's door, a window and a socket on its walls go to 3D: each model stands on its wall, the door's and the
-    // window's scaled from the scene's model sizes to the sizes asked.
+    // A measured room's door, a window, a socket and a column on its walls go to 3D: each model stands on its wall, the door's
+    // and the window's scaled from the scene's model sizes to the sizes asked.
     [Fact]
     public void MeasuredRoomsDoorWindowAndWallMarkStandInTheHouse()
     {
         LinesAndOpeningsTests.MeasuredRoom();
         LinesAndOpeningsTests.DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -149.5f, -250);
         LinesAndOpeningsTests.DropMark("{\"Name\":\"五孔\",\"Length\":90,\"Width\":10,\"Height\":90,\"Margin\":300,\"MarkType\":2}", -300, -300);
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2}", -150, -350);
         Assert.DoesNotContain(Shell.Send("CUserInterface fnGo3D"), l => l.StartsWith("Exception"));
         var models = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Select(a => GameObject.Find(a.GUID + "_3D")).ToList();
         Assert.All(models, m => Assert.Equal("WallParent", m.transform.parent.tag));
         Assert.Equal("(100.0, 230.0, 20.0)", Vector3.Scale(models[0].transform.localScale, new Vector3(85, 230, 20)).ToString());
         Assert.Equal(new Vector3(1, 1, 1), models[1].transform.localScale);
         Assert.Equal(0.9f, models[1].transform.position.y, 3);
-        GameObject socket = GameObject.Find(Shell.Engine.Result.DataContext.GetWallMarks().Single().GUID + "_3DWallMark");
-        Assert.Equal("(-3.0, 0.3, -3.0)", socket.transform.position.ToString());
+        var marks = Shell.Engine.Result.DataContext.GetWallMarks().Select(m => GameObject.Find(m.GUID + "_3DWallMark").transform.position.ToString());
+        Assert.Equal(new[] { "(-3.0, 0.3, -3.0)", "(-1.5, 1.4, -3.5)" }, marks);
     }
 
     // A measured room (the shell giving the plan its input back: a mark dropped before leaves it paused for the shell).
