@@ -60,7 +60,8 @@ public class GeneratingPdf {
         // Page size is in points.
         Rectangle pagesize = new Rectangle(2280f, 3308f);
         document = new Document(pagesize);
-        writer = PdfWriter.GetInstance(document, new FileStream(path, FileMode.Create));
+        FileStream file = new FileStream(path, FileMode.Create);
+        writer = PdfWriter.GetInstance(document, file);
         titlefont = new Font(bf, 20);
         cellFont = new Font(bf, 30);
         cellCeneerFont = new Font(bf, 30);
@@ -177,8 +178,10 @@ public class GeneratingPdf {
         SetBottomInfo("3)以上报价为含税价,供货及服务的内容以合同为准");
 
 
-        // Finishes the PDF; nothing can be added after this.
+        // Finishes the PDF; nothing can be added after this. The writer leaves its file open, so it
+        // is closed here.
         document.Close();
+        file.Close();
     }
 
     void SetBottomInfo(string info) {

@@ -179,8 +179,11 @@ public class LayoutAndQuoteTests
             new TempNode { ID = "1", Name = "Sofa", Size = "2000*900*800", Unit = "pc", Number = "2", Price = "1200.5", Count = "2401", Description = "", texture = new Texture2D(2, 2) },
             new TempNode { ID = "2", Name = "Table", Size = "600*600*450", Unit = "pc", Number = "1", Price = "300", Count = "300", Description = "", texture = new Texture2D(2, 2) }
         };
+        // Exported twice in one second (the same file name): the second PDF is written whole over the first.
+        GeneratingPdf.Instance.Open(data, pdf);
         GeneratingPdf.Instance.Open(data, pdf);
         Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(pdf), 0, 4));
+        Assert.EndsWith("%%EOF\n", File.ReadAllText(pdf));
         var reader = new PdfReader(pdf);
         Assert.True(reader.NumberOfPages >= 1);
         // The pictures drawn, each once (one with transparency by its mask): the logo, then each product row's.
