@@ -111,6 +111,26 @@ public class ScreenPlanTests
         Shell.Send("CUserInterface fnEndProductDistance");
     }
 
+    // A product measured to a wall of a drawn rectangle (a tap on each): the ruler runs from the product to the wall; the
+    // product let go (the chosen wall's box and its margin lines lie over the ruler), a click on the ruler opens the number
+    // pad with its length, and the distance typed moves the product.
+    [Fact]
+    public void RulerFromAProductToAWallClickedOpensTheNumberPadAndTheDistanceTypedMovesTheProduct()
+    {
+        NewPlan2D();
+        HouseTests.TableDropped();
+        Shell.Send("CUserInterface fnClearCurrentProgramData", "CUserInterface fnCommonFromIOS DrawRoom", "drag 760 290 1160 690");
+        HouseTests.Drop2D(0, 0, "950002");
+        Shell.WaitWhile(() => DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic.Count > 0);
+        Transform table = ShareMethods.GetProductGObj(ShareMethods.currentProgramData.RoomProductDtoList.Single(p => p.DeleteStatus == 0).gUID).transform;
+        Shell.Send("CUserInterface fnStartProductDistance", "tap 960 490", "tap 1160 400", "tap 800 330", "tap 1085 490");
+        CaculatePanel pad = CaculatePanel.Instance;
+        Assert.Equal("1500", pad.selectTxt.text);
+        Shell.Do(() => { foreach (Button b in new[] { pad.delBtn, pad.delBtn, pad.delBtn, pad.delBtn, pad.fiveBtn, pad.zeroBtn, pad.zeroBtn, pad.sureBtn }) b.onClick.Invoke(); });
+        Assert.Equal(100, table.localPosition.x, 3);
+        Shell.Send("CUserInterface fnEndProductDistance");
+    }
+
     // A corner of walls drawn point to point, tapped: it is chosen, the marker on it.
     [Fact]
     public void CornerTappedIsChosenWithTheMarkerOnIt()
