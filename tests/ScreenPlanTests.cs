@@ -187,6 +187,29 @@ public class ScreenPlanTests
         Assert.Equal("客厅", floor.transform.Find("NameLabel").GetComponent<UILabel>().text);
     }
 
+    // A window and a door of a measured room, double-tapped, open their editor (the 3D edit view; the plan's marking lines
+    // read): the size the shell sets then is taken, one too long for the wall refused.
+    [Fact]
+    public void WindowAndDoorDoubleTappedOpenTheirSizeEditor()
+    {
+        LinesAndOpeningsTests.MeasuredRoom(-150);
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"窗\",\"Length\":1200,\"Width\":240,\"Height\":1500,\"MarkType\":5}", -150, -150);
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"门\",\"Length\":900,\"Width\":240,\"Height\":2100,\"MarkType\":4}", -300, -250);
+        Shell.Send("CUserInterface fnOpenUnityFinger 1");
+        foreach (var opening in Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Where(a => !a.IsEntrance).ToList())
+        {
+            Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(GameObject.Find(opening.GUID).transform.position);
+            Assert.DoesNotContain(Shell.Send("doubletap " + at.x + " " + at.y), l => l.StartsWith("Exception"));
+            Assert.True(AccurateDrawShareMathods.current.showEditDoorWinHole3D);
+            string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"" + (opening.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Door ? "门" : "平开窗") + "\",\"width\":240,\"height\":1500,\"length\":";
+            Shell.Send(size + "1000}");
+            Assert.Equal(100, Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.GUID == opening.GUID).Specification.Length);
+            Shell.Send(size + "9000}", "CUserInterface fnCloseDoorWinHoleEditView");
+            Assert.Equal(100, Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.GUID == opening.GUID).Specification.Length);
+        }
+        GlobalObject.camera3D.GetComponent<TBOrbit>().idealYaw = 0;   // the 3D view turned back from the edit view's angle
+    }
+
     // Walls drawn point to point by taps: the length typed for the last wall moves its end, and the room closes on it.
     [Fact]
     public void WallsTappedPointToPointCloseARoomWithTheLengthTyped()
