@@ -209,7 +209,7 @@ public class ScreenPlanTests
     }
 
     // A window and a door of a measured room, double-tapped, open their editor (the 3D edit view; the plan's marking lines
-    // read): the size the shell sets then is taken, one too long for the wall refused.
+    // read): the size the shell sets then is taken, one too long for the wall refused; a wall then tapped is still chosen.
     [Fact]
     public void WindowAndDoorDoubleTappedOpenTheirSizeEditor()
     {
@@ -228,6 +228,8 @@ public class ScreenPlanTests
             Shell.Send(size + "9000}", "CUserInterface fnCloseDoorWinHoleEditView");
             Assert.Equal(100, Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.GUID == opening.GUID).Specification.Length);
         }
+        Vector3 wall = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-150, -350, 0)));
+        Assert.Contains("ClickWall", Shell.Answer(Tap(wall.x, wall.y), "_UserWindowAndDoorChickMessage2D"));   // the walls redrawn over their floor
         GlobalObject.camera3D.GetComponent<TBOrbit>().idealYaw = 0;   // the 3D view turned back from the edit view's angle
     }
 
