@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Cubic Bézier curve through p0 and p3 with control points p1 and p2.
+/// Cubic Bézier curve through p0 and p3; p1 and p2 are their handles, so its control points are p0 + p1 and p3 + p2.
 /// </summary>
 public class Bezier
 {
@@ -9,7 +9,7 @@ public class Bezier
 
     public Bezier(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3)
     {
-        this.p0 = p0; this.p1 = p1; this.p2 = p2; this.p3 = p3;
+        this.p0 = p0; this.p1 = p0 + p1; this.p2 = p3 + p2; this.p3 = p3;
     }
 
     /// <summary>
