@@ -33,6 +33,21 @@ public class ScreenPlanTests
         Assert.Equal(new[] { "100_50", "-150_-200" }, placed.Select(c => string.Join("_", c.Split('_').Select(v => Math.Round(float.Parse(v))))));
     }
 
+    // An arc wall let go on a measured room's wall, tapped on its curve's middle (three quarters of its depth, 100, out from
+    // the wall, in its thickness): chosen, it takes the size that the shell then sets (its data go to the shell on iOS only).
+    [Fact]
+    public void ArcWallTappedOnItsCurvesMiddleTakesTheSizeTheShellSets()
+    {
+        LinesAndOpeningsTests.MeasuredRoom(-150);
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"弧形墙\",\"Length\":2000,\"Width\":240,\"Height\":2800,\"MarkType\":10}", -150, -350);
+        Shell.Send("CUserInterface fnOpenUnityFinger 1");
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-150, -428, 0)));
+        Assert.DoesNotContain(Tap(at.x, at.y), l => l.StartsWith("Exception"));
+        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"huxingqiang\",\"length\":1500,\"shendu\":600,\"quxiang\":1}");
+        GaiaWall arc = Shell.Engine.Result.CurrentRoom.GetWalls().Single(w => w.isArcWall);
+        Assert.Equal(new[] { 150, 60, 1 }, new[] { (int)Math.Round(arc.GetWallRealDistance()), arc.arcDepth, arc.arcOrientation });
+    }
+
     // The distance between two products: the panel opens with it and the product that moves chosen; the distance typed
     // there moves that product to that gap from the other, which stays.
     [Fact]
