@@ -223,4 +223,49 @@ public class PlanTests
         Shell.Send("CUserInterface fnDeleteFloorOrWallMark");
         Assert.Empty(Shell.Engine.Result.DataContext.GetRoomFloorMarks());
     }
+
+    // The README's measured room (5 x 5 m at ±300, from the entrance door), a mark dropped at a pixel (the shell then
+    // giving the plan its input back).
+    static void MeasuredRoomWithMark(string mark, string at)
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess",
+            "tap 928.5 265", "tap 735 265", "tap 735 715", "tap 1185 715", "tap 1185 265");
+        Shell.Send("CUserInterface fnMarkDragBegin " + mark, "CUserInterface fnMarkDragUpDate " + at, "CUserInterface fnMarkDragEnd " + at, "CUserInterface fnOpenUnityFinger 1");
+    }
+
+    // A floor mark tapped is chosen: its measuring lines reach the walls, each with its length in mm; the editor's size
+    // is taken, and a click on a line takes the distance typed, moving the mark. A socket on a wall tapped takes its size
+    // too; the save keeps both.
+    [Fact]
+    public void MarksTappedInThePlanAreChosenAndTakeTheirSizeAndDistance()
+    {
+        MeasuredRoomWithMark("{\"Name\":\"地漏位\",\"Length\":100,\"Width\":100,\"Height\":10,\"MarkType\":1}", "1000_550");
+        Assert.DoesNotContain(Shell.Send("tap 1000 550", "doubletap 1000 550"), l => l.StartsWith("Exception"));
+        var lines = new[] { 1, 2, 3, 4 }.Select(i => AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.Find("MarkingLine" + i).GetComponentInChildren<UILabel>().text);
+        Assert.Equal(new[] { "2150", "3750", "3480", "2410" }, lines);
+        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"地漏位\",\"length\":200,\"width\":200,\"height\":10}",
+            "tap 1000 636", "CUserInterface fnChangeMarginNum {\"MarginNum\":1000}");
+        var drain = Shell.Engine.Result.DataContext.GetRoomFloorMarks().Single();
+        Assert.Equal(new object[] { 20, 20, 190f }, new object[] { drain.Specification.Length, drain.Specification.Width, Mathf.Round(drain.Position.z) });
+        Shell.Send("CUserInterface fnMarkDragBegin {\"Name\":\"五孔\",\"Length\":90,\"Width\":10,\"Height\":90,\"Margin\":300,\"MarkType\":2}",
+            "CUserInterface fnMarkDragUpDate 1185_490", "CUserInterface fnMarkDragEnd 1185_490", "CUserInterface fnOpenUnityFinger 1", "tap 1185 490",
+            "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"五孔\",\"length\":120,\"width\":10,\"height\":90,\"margin\":300}");
+        string saved = Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase");
+        Assert.Contains("Specification=\\\"12,1,9\\\"", saved);
+        Assert.Contains("Specification=\\\"20,20,1\\\"", saved);
+    }
+
+    // A column double-tapped opens its editor (the 3D edit view); a length that its wall cannot hold is refused.
+    [Fact]
+    public void ColumnDoubleTappedTakesNoLengthLongerThanItsWall()
+    {
+        MeasuredRoomWithMark("{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2}", "960_715");
+        Shell.Send("doubletap 960 715");
+        Assert.True(AccurateDrawShareMathods.current.showEditWallMark3D);
+        string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"墙柱\",\"width\":300,\"height\":2800,\"length\":";
+        Shell.Send(size + "6100}", "CUserInterface fnCloseDoorWinHoleEditView");
+        Assert.Equal(40, Shell.Engine.Result.DataContext.GetWallMarks().Single().Specification.Length);
+        GlobalObject.camera3D.GetComponent<TBOrbit>().idealYaw = 0;   // the 3D view turned back from the edit view's angle
+    }
 }
