@@ -232,4 +232,60 @@ public class HouseTests
         Shell.Send("CUserInterface fnShowHideFloor show");
         Assert.False(DrawRoomScript.drawRoomScript.facsimileState);
     }
+
+    // The README's measured room from the start's lines, with two floor marks (a toilet's and a drain's), a socket, a radiator
+    // and a column dropped in it, saved and seen in 3D; what the program answered going there.
+    static List<string> MarkedRoomIn3D()
+    {
+        Shell.NewPlan();
+        var lines = new List<string> { "CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess",
+            "tap 928.5 265", "tap 735 265", "tap 735 715", "tap 1185 715", "tap 1185 265" };
+        foreach (string mark in new[] { "马桶位\",\"Length\":400,\"Width\":400,\"Height\":100,\"MarkType\":1} 900_450",
+            "地漏位\",\"Length\":100,\"Width\":100,\"Height\":10,\"MarkType\":1} 1050_400",
+            "五孔\",\"Length\":90,\"Width\":10,\"Height\":90,\"Margin\":300,\"MarkType\":2} 735_400",
+            "暖气片\",\"Length\":800,\"Width\":100,\"Height\":600,\"Margin\":200,\"MarkType\":2} 1185_490",
+            "墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2} 1035_715" })
+        {
+            string[] m = mark.Split(' ');
+            lines.AddRange(new[] { "CUserInterface fnMarkDragBegin {\"Name\":\"" + m[0], "CUserInterface fnMarkDragUpDate " + m[1], "CUserInterface fnMarkDragEnd " + m[1] });
+        }
+        Shell.Send(lines.Concat(new[] { Shell.Save }).ToArray());
+        return Shell.Send("CUserInterface fnGo3D");
+    }
+
+    static GameObject[] FloorMarks3D() { return Shell.Engine.Result.DataContext.GetRoomFloorMarks().Select(m => GameObject.Find(m.GUID + "_3DFloorMark")).ToArray(); }
+
+    // A wall mark's box in 3D (its click box, as big as its model) in cm: length, height, depth.
+    static string Box(GaiaDrawingEnginee.Attachment.WallMark mark)
+    {
+        Vector3 s = GameObject.Find(mark.GUID + "_3DWallMark").transform.Find("3DWallMark").GetComponent<BoxCollider>().bounds.size * 100;
+        return string.Join(" ", new[] { Mathf.Max(s.x, s.z), s.y, Mathf.Min(s.x, s.z) }.Select(v => Mathf.Round(v)));
+    }
+
+    // Floor and wall marks go to 3D with the room: each model scaled from the scene's model size to the size asked.
+    [Fact]
+    public void MeasuredRoomsFloorAndWallMarksStandIn3DAtTheirSizes()
+    {
+        var output = MarkedRoomIn3D();
+        Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
+        Assert.Equal("0", Shell.Answer(output, "_UserSetLoadingView"));
+        Assert.Equal(new[] { "(40.0, 10.0, 40.0)", "(10.0, 1.0, 10.0)" }, FloorMarks3D().Select(m => (m.transform.localScale * 100).ToString()));
+        Assert.Equal(new[] { "9 9 1", "80 60 10", "40 280 30" }, Shell.Engine.Result.DataContext.GetWallMarks().Select(Box));
+    }
+
+    // A floor mark and a radiator chosen by a tap in 3D take the size that the editor then gives them.
+    [Fact]
+    public void MarksChosenIn3DTakeTheEditorsSize()
+    {
+        MarkedRoomIn3D();
+        PlayerLoop.RunFrames(60);   // the orbit camera eased out to where the program put it
+        GameObject toilet = FloorMarks3D()[0];
+        Shell.Touch("tap", toilet.transform.position);
+        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"马桶位\",\"length\":600,\"width\":600,\"height\":200}");
+        Assert.Equal("(60.0, 20.0, 60.0)", (toilet.transform.localScale * 100).ToString());
+        var radiator = Shell.Engine.Result.DataContext.GetWallMarks()[1];
+        Shell.Touch("tap", GameObject.Find(radiator.GUID + "_3DWallMark").transform.position);
+        Shell.Send("CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"暖气片\",\"length\":1000,\"width\":80,\"height\":500,\"margin\":150}");
+        Assert.Equal("100 50 8", Box(radiator));
+    }
 }
