@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GaiaDrawingEnginee;
+using GaiaDrawingEnginee.Attachment;
 using UnityEngine;
 using Xunit;
 
@@ -242,5 +243,59 @@ public class LinesAndOpeningsTests : IDisposable
         GaiaWall wall = Shell.Engine.Result.DataContext.GetWall(window.AttachedWallFaceGUID);
         Assert.Equal(new object[] { 150.0, 120, 150, 90.0 }, new object[] { (double)window.OffsetOfFaceWallLineStartingPoint, window.Specification.Length, window.Specification.Height, (double)window.HeightFromGround });
         Assert.Equal(new Vector3(-300, 0, -250), wall.StartingPoint.ToVector3());
+    }
+
+    const string French = "{\"Name\":\"落地窗\",\"Length\":1500,\"Width\":240,\"Height\":2300,\"MarkType\":7}";
+    const string Bay = "{\"Name\":\"飘窗\",\"Length\":1500,\"Width\":600,\"Height\":1500,\"Margin\":500,\"MarkType\":8}";
+
+    // A French window and a bay window dropped on the measured room's walls (one longer than its wall refused): each is
+    // drawn, chosen by a tap, opens its editor on a double tap and takes a size (one too large refused); the plan saved
+    // loads back with them and goes to 3D, each window's model scaled to its size.
+    [Fact]
+    public void FrenchAndBayWindowsAreChosenResizedSavedLoadedAndSeenIn3D()
+    {
+        MeasuredRoom(-150);
+        DropMark(French, -150, -150);
+        DropMark(Bay, -300, -250);
+        Assert.Contains("> tip 门窗超出了墙体的范围", DropMark(French.Replace("1500", "4000"), -150, -350));
+        var windows = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Where(a => !a.IsEntrance).ToList();
+        Assert.Equal(new[] { AttachmentType.LuoDiWin, AttachmentType.PiaoChuangWin }, windows.Select(w => w.Type).ToArray());
+        var output = Shell.Send("CUserInterface fnOpenUnityFinger 1");
+        foreach (var w in windows)
+        {
+            Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(GameObject.Find(w.GUID).transform.position);
+            output.AddRange(Shell.Send("tap " + at.x + " " + at.y));
+            Assert.Same(w, AccurateDrawCreateGObj.current.curDoubleFaceAttachment);
+            output.AddRange(Shell.Send("doubletap " + at.x + " " + at.y));
+            Assert.True(AccurateDrawShareMathods.current.showEditDoorWinHole3D);
+            string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"" + (w.Type == AttachmentType.PiaoChuangWin ? "飘窗" : "落地窗")
+                + "\",\"width\":" + w.Specification.Width * 10 + ",\"height\":" + w.Specification.Height * 10 + ",\"margin\":" + w.HeightFromGround * 10 + ",\"length\":";
+            output.AddRange(Shell.Send(size + "1800}", size + "9000}", "CUserInterface fnCloseDoorWinHoleEditView"));
+            Assert.Equal(180, w.Specification.Length);
+            Assert.Equal(180, GameObject.Find(w.GUID).GetComponent<UIWidget>().width);
+        }
+        var saved = LitJson.JsonMapper.ToObject<HouseLayoutSolutionDto>(Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+        Shell.NewPlan();
+        output.AddRange(Shell.Send("CUserInterface fnLoadProgectList " + LitJson.JsonMapper.ToJson(new PlayU3DData { houseLayoutSolutionID = 7, houseLayoutSolutionData = LitJson.JsonMapper.ToJson(saved), ProviderVersion = 2 })));
+        output.AddRange(Shell.Send("CUserInterface fnGo3D"));
+        Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
+        Assert.Equal("0", Shell.Answer(output, "_UserSetLoadingView"));
+        Assert.Equal(new[] { "(1.5, 1.0, 1.2)", "(1.5, 1.0, 1.0)" }, windows.Select(w => GameObject.Find(w.GUID + "_3D").transform.localScale.ToString()));
+    }
+
+    // The French and bay windows are the room's windows in decoration: an AI layout dropped on a room with the door and
+    // one of them is offered (not refused for want of a window).
+    [Fact]
+    public void FrenchOrBayWindowLetsTheRoomTakeAnAiLayout()
+    {
+        foreach (string window in new[] { French, Bay })
+        {
+            MeasuredRoom();
+            DropMark(window, -150, -250);
+            Shell.Send("CUserInterface fnEnterDeco 1", "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/0");
+            Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-150, -300, 0)));
+            Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 " + at.x + " " + at.y), "_UserReturniOSAiRoomHaveDataIsContinue"));
+            Shell.Send("click PCCanvas/ContinueAIRoomPanel/closeBtn");
+        }
     }
 }
