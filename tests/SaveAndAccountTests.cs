@@ -23,7 +23,7 @@ public class SaveAndAccountTests
         return Saved("CUserInterface fnCreateOneRoomByType 1");
     }
 
-    static void Load(HouseLayoutSolutionDto plan)
+    internal static void Load(HouseLayoutSolutionDto plan)
     {
         Shell.NewPlan();
         var open = new PlayU3DData { houseLayoutSolutionID = 7, houseLayoutSolutionData = JsonMapper.ToJson(plan), ProviderVersion = 2 };

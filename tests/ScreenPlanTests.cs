@@ -366,4 +366,40 @@ public class ScreenPlanTests
         }
         finally { ZFTools.SetCurSelectClientDataJsonStr(string.Empty); }
     }
+
+    const string LWindow = "{\"Name\":\"L型飘窗\",\"Length\":1200,\"Width\":600,\"Length2\":900,\"Width2\":600,\"Height\":1500,\"Margin\":500,\"MarkType\":9}";
+
+    // An L bay window let go by a corner of a measured room stands round it: a tap chooses it, a double tap opens its
+    // editor, where the size the shell sets is taken (a second leg too long for its wall refused); saved, it loads back
+    // and goes to 3D, each of its three parts (the legs and the corner) scaled from its model to its size.
+    [Fact]
+    public void LBayWindowAtACornerIsChosenResizedSavedAndGoesTo3D()
+    {
+        LinesAndOpeningsTests.MeasuredRoom();
+        Assert.DoesNotContain(LinesAndOpeningsTests.DropMark(LWindow, -280, -350), l => l.StartsWith("Exception"));
+        var win = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.LWin);
+        Shell.Send("CUserInterface fnOpenUnityFinger 1");
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(GameObject.Find(win.GUID).transform.position);
+        Tap(at.x, at.y);
+        Assert.Same(win, AccurateDrawCreateGObj.current.curDoubleFaceAttachment);
+        string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"L型飘窗\",\"length\":1500,\"width\":600,\"width2\":450,\"height\":1500,\"margin\":500,\"length2\":";
+        Assert.DoesNotContain(Shell.Send("doubletap " + at.x + " " + at.y, size + "800}", size + "1500}"), l => l.StartsWith("Exception"));
+        Assert.True(AccurateDrawShareMathods.current.showEditDoorWinHole3D);
+        string saved = Shell.Answer(Shell.Send("CUserInterface fnCloseDoorWinHoleEditView", Shell.Save), "_UserHouseSaveToDataBase");
+        SaveAndAccountTests.Load(LitJson.JsonMapper.ToObject<HouseLayoutSolutionDto>(saved));
+        Assert.Equal("0", Shell.Answer(Shell.Send("CUserInterface fnGo3D"), "_UserSetLoadingView"));
+        string guid = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.LWin).GUID;
+        var models = new[] { new Vector3(60, 150, 120), new Vector3(60, 150, 60), new Vector3(120, 150, 60) };
+        Assert.Equal("(45.0, 150.0, 80.0) (45.0, 150.0, 60.0) (150.0, 150.0, 60.0)",
+            string.Join(" ", models.Select((m, i) => Vector3.Scale(GameObject.Find(guid + "_3D" + (i + 1)).transform.localScale, m).ToString())));
+    }
+
+    // An L bay window let go by a corner whose wall round it is shorter than its second leg is refused, with the tip.
+    [Fact]
+    public void LBayWindowLongerThanTheWallRoundTheCornerIsRefused()
+    {
+        LinesAndOpeningsTests.MeasuredRoom();
+        Assert.Contains("> tip 当前墙壁长度不能添加飘窗", LinesAndOpeningsTests.DropMark(LWindow.Replace("900", "1500"), -280, -350));
+        Assert.DoesNotContain(Shell.Engine.Result.DataContext.GetDoubleFaceAttachments(), a => !a.IsEntrance);
+    }
 }
