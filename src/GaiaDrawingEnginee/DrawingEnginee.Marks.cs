@@ -25,9 +25,11 @@ namespace GaiaDrawingEnginee
         public ManagerRoomFloorMarkResult UpdateRoomFloorMark(RoomFloorMark floorMark, Specification3 specification)
         {
             var result = new ManagerRoomFloorMarkResult();
-            if (floorMark == null || !House.RoomFloorMarks.Contains(floorMark) || specification == null)
+            string error = floorMark == null || !House.RoomFloorMarks.Contains(floorMark) || specification == null ? "地面标注不存在"
+                : InRoom(floorMark.Room, floorMark.Position, specification);
+            if (error != null)
             {
-                return Fail(result, "地面标注不存在");
+                return Fail(result, error);
             }
             Record();
             floorMark.Specification = specification.Copy();
@@ -234,6 +236,17 @@ namespace GaiaDrawingEnginee
                 return "房间未闭合";
             }
             return Contains(room, PlanMath.Plan(position)) ? null : "请放在房间内";
+        }
+
+        /// <summary>
+        /// Why a floor mark of this size cannot have its middle at position, or null: each corner of its box (Length
+        /// along x, Width along z) in the room, one on a wall taken within the tolerance.
+        /// </summary>
+        string InRoom(GaiaRoom room, Vector3 position, Specification3 specification)
+        {
+            float x = specification.Length / 2f - PlanMath.Tolerance, z = specification.Width / 2f - PlanMath.Tolerance;
+            var corners = new[] { new Vector3(x, 0, z), new Vector3(-x, 0, z), new Vector3(-x, 0, -z), new Vector3(x, 0, -z) };
+            return InRoom(room, position) ?? (corners.All(c => Contains(room, PlanMath.Plan(position + c))) ? null : "超出了房间的范围");
         }
 
         /// <summary>Why a fixture of this length cannot have its middle at the wall point nearest position, or null.</summary>
