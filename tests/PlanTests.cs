@@ -268,4 +268,16 @@ public class PlanTests
         Assert.Equal(40, Shell.Engine.Result.DataContext.GetWallMarks().Single().Specification.Length);
         GlobalObject.camera3D.GetComponent<TBOrbit>().idealYaw = 0;   // the 3D view turned back from the edit view's angle
     }
+
+    // A toilet's place (round: its width is its length) too large for its room is refused in 2D and in 3D; it keeps its size.
+    [Fact]
+    public void FloorMarkTooLargeForItsRoomIsRefused()
+    {
+        MeasuredRoomWithMark("{\"Name\":\"马桶位\",\"Length\":400,\"Width\":400,\"Height\":100,\"MarkType\":1}", "1000_550");
+        string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"马桶位\",\"length\":9000,\"width\":400,\"height\":100}";
+        Shell.Send("tap 1000 550", size, "CUserInterface fnGo3D", "wait 2");
+        Shell.Touch("tap", GameObject.Find(Shell.Engine.Result.DataContext.GetRoomFloorMarks().Single().GUID + "_3DFloorMark").transform.position);
+        Assert.DoesNotContain(Shell.Send(size), l => l.StartsWith("Exception"));
+        Assert.Contains("Specification=\\\"40,40,10\\\"", Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+    }
 }
