@@ -239,14 +239,15 @@ namespace GaiaDrawingEnginee
         }
 
         /// <summary>
-        /// Why a floor mark of this size cannot have its middle at position, or null: each corner of its box (Length
-        /// along x, Width along z) in the room, one on a wall taken within the tolerance.
+        /// Why a floor mark of this size cannot stand in its room, or null: its box (Length along x, Width along z) no
+        /// wider than the room's outline across (within the tolerance), so that it fits there; where it stands is the
+        /// caller's (a column kept in its corner grows along its walls, then takes its margins).
         /// </summary>
         string InRoom(GaiaRoom room, Vector3 position, Specification3 specification)
         {
-            float x = specification.Length / 2f - PlanMath.Tolerance, z = specification.Width / 2f - PlanMath.Tolerance;
-            var corners = new[] { new Vector3(x, 0, z), new Vector3(-x, 0, z), new Vector3(-x, 0, -z), new Vector3(x, 0, -z) };
-            return InRoom(room, position) ?? (corners.All(c => Contains(room, PlanMath.Plan(position + c))) ? null : "超出了房间的范围");
+            var points = room == null ? null : room.Points.Select(p => p.ToVector2()).ToList();
+            return InRoom(room, position) ?? (specification.Length > points.Max(p => p.x) - points.Min(p => p.x) + PlanMath.Tolerance
+                || specification.Width > points.Max(p => p.y) - points.Min(p => p.y) + PlanMath.Tolerance ? "超出了房间的范围" : null);
         }
 
         /// <summary>Why a fixture of this length cannot have its middle at the wall point nearest position, or null.</summary>
