@@ -384,7 +384,7 @@ public class ScreenPlanTests
 
     const string LWindow = "{\"Name\":\"L型飘窗\",\"Length\":1200,\"Width\":600,\"Length2\":900,\"Width2\":600,\"Height\":1500,\"Margin\":500,\"MarkType\":9}";
 
-    // An L bay window let go by a corner of a measured room stands round it: a tap chooses it, a double tap opens its
+    // An L bay window let go by a corner of a measured room stands round it: a tap on a leg chooses it, a double tap opens its
     // editor, where the size the shell sets is taken (a second leg too long for its wall refused); saved, it loads back
     // and goes to 3D, each of its three parts (the legs and the corner) scaled from its model to its size.
     [Fact]
@@ -394,7 +394,8 @@ public class ScreenPlanTests
         Assert.DoesNotContain(LinesAndOpeningsTests.DropMark(LWindow, -280, -350), l => l.StartsWith("Exception"));
         var win = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.LWin);
         Shell.Send("CUserInterface fnOpenUnityFinger 1");
-        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(GameObject.Find(win.GUID).transform.position);
+        Transform leg = GameObject.Find(win.GUID).transform.Find("L3");
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint((leg.position + leg.Find("pos1").position) / 2);   // its middle
         Tap(at.x, at.y);
         Assert.Same(win, AccurateDrawCreateGObj.current.curDoubleFaceAttachment);
         string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"L型飘窗\",\"length\":1500,\"width\":600,\"width2\":450,\"height\":1500,\"margin\":500,\"length2\":";

@@ -22,7 +22,7 @@ public static class NGUITools
 
 public static class NGUIMath
 {
-    /// <summary>World-space box around every widget under the transform (widgets centred on their pivot).</summary>
+    /// <summary>World-space box around every widget under the transform (each widget's box placed by its pivot).</summary>
     public static Bounds CalculateAbsoluteWidgetBounds(Transform trans)
     {
         Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
@@ -32,7 +32,7 @@ public static class NGUIMath
         {
             for (int c = 0; c < 4; c++)
             {
-                Vector3 corner = w.transform.TransformPoint(new Vector3((c % 2 == 0 ? -0.5f : 0.5f) * w.width, (c < 2 ? -0.5f : 0.5f) * w.height, 0f));
+                Vector3 corner = w.transform.TransformPoint(new Vector3((c % 2 - w.pivotOffset.x) * w.width, (c / 2 - w.pivotOffset.y) * w.height, 0f));
                 min = Vector3.Min(min, corner);
                 max = Vector3.Max(max, corner);
                 any = true;

@@ -7,6 +7,11 @@ public class UIWidget : MonoBehaviour
     public Color color = Color.white;
     [SerializeField] int mWidth = 100, mHeight = 100;
     public int depth;
+    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    /// <summary>The point of the widget's box that stands on its object (the prefab sets it).</summary>
+    public Pivot pivot = Pivot.Center;
+    /// <summary>Where the pivot lies in the box: 0 to 1 from its left and from its bottom.</summary>
+    public Vector2 pivotOffset { get { return new Vector2((int)pivot % 3 * 0.5f, 1f - (int)pivot / 3 * 0.5f); } }
     /// <summary>Whether the widget's BoxCollider takes the widget's size (ResizeCollider): as it wakes (a prefab's copy
     /// as the editor left it sized) and as its width or height is set.</summary>
     public bool autoResizeBoxCollider;
@@ -17,13 +22,12 @@ public class UIWidget : MonoBehaviour
 
     void Awake() { if (autoResizeBoxCollider) ResizeCollider(); }
 
-    /// <summary>The BoxCollider on the widget's object made the widget's flat box, centred on it (as the widget stands
-    /// centred on its pivot).</summary>
+    /// <summary>The BoxCollider on the widget's object made the widget's flat box, placed by its pivot.</summary>
     public void ResizeCollider()
     {
         BoxCollider box = GetComponent<BoxCollider>();
         if (box == null) return;
-        box.center = Vector3.zero;
+        box.center = new Vector3((0.5f - pivotOffset.x) * mWidth, (0.5f - pivotOffset.y) * mHeight, 0f);
         box.size = new Vector3(mWidth, mHeight, 0f);
     }
 }
