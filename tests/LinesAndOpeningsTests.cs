@@ -283,15 +283,15 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new[] { "(1.5, 1.0, 1.2)", "(1.5, 1.0, 1.0)" }, windows.Select(w => GameObject.Find(w.GUID + "_3D").transform.localScale.ToString()));
     }
 
-    // The French and bay windows are the room's windows in decoration: an AI layout dropped on a room with the door and
-    // one of them is offered (not refused for want of a window).
+    // The French, bay and L bay windows (this one by a corner) are the room's windows in decoration: an AI layout dropped
+    // on a room with the door and one of them is offered (not refused for want of a window).
     [Fact]
-    public void FrenchOrBayWindowLetsTheRoomTakeAnAiLayout()
+    public void FrenchBayOrLWindowLetsTheRoomTakeAnAiLayout()
     {
-        foreach (string window in new[] { French, Bay })
+        foreach (var window in new Dictionary<string, Vector3> { { French, new Vector3(-150, -250) }, { Bay, new Vector3(-150, -250) }, { ScreenPlanTests.LWindow, new Vector3(-280, -350) } })
         {
             MeasuredRoom();
-            DropMark(window, -150, -250);
+            DropMark(window.Key, window.Value.x, window.Value.y);
             Shell.Send("CUserInterface fnEnterDeco 1", "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/0");
             Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-150, -300, 0)));
             Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 " + at.x + " " + at.y), "_UserReturniOSAiRoomHaveDataIsContinue"));

@@ -31,7 +31,6 @@ namespace GaiaDrawingEnginee.Attachment
         DeepCloset,
         Paperings,
         exhaustFan,
-        LeftTopCornerWindow,
         HalfWallLwin,
 
         AT_门 = Door,
@@ -69,6 +68,7 @@ namespace GaiaDrawingEnginee.Attachment
         WinLWinA = LWin,
         DoorOpening = LWin,
         AT_有线障碍物 = LWin,
+        LeftTopCornerWindow = LWin,
         ARCHWAY = GateWay
     }
 }
