@@ -384,9 +384,9 @@ public class ScreenPlanTests
 
     internal const string LWindow = "{\"Name\":\"L型飘窗\",\"Length\":1200,\"Width\":600,\"Length2\":900,\"Width2\":600,\"Height\":1500,\"Margin\":500,\"MarkType\":9}";
 
-    // An L bay window let go by a corner of a measured room stands round it: a tap on a leg chooses it, a double tap opens its
-    // editor, where the size the shell sets is taken (a second leg too long for its wall refused); saved, it loads back
-    // and goes to 3D, each of its three parts (the legs and the corner) scaled from its model to its size.
+    // An L bay window let go by a corner of a measured room stands round it: a tap on a leg chooses it, a double tap
+    // opens its editor, where the size the shell sets is taken (a second leg too long for its wall refused); saved, it
+    // loads back and goes to 3D, each of its three parts (the legs and the corner) scaled from its model to its size.
     [Fact]
     public void LBayWindowAtACornerIsChosenResizedSavedAndGoesTo3D()
     {
