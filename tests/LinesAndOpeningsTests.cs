@@ -274,6 +274,7 @@ public class LinesAndOpeningsTests : IDisposable
             Assert.Equal(180, w.Specification.Length);
             Assert.Equal(180, GameObject.Find(w.GUID).GetComponent<UIWidget>().width);
         }
+        Shell.TurnBack3D();
         var saved = LitJson.JsonMapper.ToObject<HouseLayoutSolutionDto>(Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
         Shell.NewPlan();
         output.AddRange(Shell.Send("CUserInterface fnLoadProgectList " + LitJson.JsonMapper.ToJson(new PlayU3DData { houseLayoutSolutionID = 7, houseLayoutSolutionData = LitJson.JsonMapper.ToJson(saved), ProviderVersion = 2 })));

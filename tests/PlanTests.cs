@@ -266,7 +266,7 @@ public class PlanTests
         string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"墙柱\",\"width\":300,\"height\":2800,\"length\":";
         Shell.Send(size + "6100}", "CUserInterface fnCloseDoorWinHoleEditView");
         Assert.Equal(40, Shell.Engine.Result.DataContext.GetWallMarks().Single().Specification.Length);
-        GlobalObject.camera3D.GetComponent<TBOrbit>().idealYaw = 0;   // the 3D view turned back from the edit view's angle
+        Shell.TurnBack3D();
     }
 
     // A toilet's place (round: its width is its length) too large for its room is refused in 2D and in 3D; it keeps its size.

@@ -245,7 +245,7 @@ public class ScreenPlanTests
         }
         Vector3 wall = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-150, -350, 0)));
         Assert.Contains("ClickWall", Shell.Answer(Tap(wall.x, wall.y), "_UserWindowAndDoorChickMessage2D"));   // the walls redrawn over their floor
-        GlobalObject.camera3D.GetComponent<TBOrbit>().idealYaw = 0;   // the 3D view turned back from the edit view's angle
+        Shell.TurnBack3D();
     }
 
     // Walls drawn point to point by taps: the length typed for the last wall moves its end, and the room closes on it.
@@ -402,6 +402,7 @@ public class ScreenPlanTests
         Assert.DoesNotContain(Shell.Send("doubletap " + at.x + " " + at.y, size + "800}", size + "1500}"), l => l.StartsWith("Exception"));
         Assert.True(AccurateDrawShareMathods.current.showEditDoorWinHole3D);
         string saved = Shell.Answer(Shell.Send("CUserInterface fnCloseDoorWinHoleEditView", Shell.Save), "_UserHouseSaveToDataBase");
+        Shell.TurnBack3D();
         SaveAndAccountTests.Load(LitJson.JsonMapper.ToObject<HouseLayoutSolutionDto>(saved));
         Assert.Equal("0", Shell.Answer(Shell.Send("CUserInterface fnGo3D"), "_UserSetLoadingView"));
         string guid = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.LWin).GUID;

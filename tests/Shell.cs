@@ -145,6 +145,13 @@ public static class Shell
         Send("CUserInterface fnGo3D");
     }
 
+    /// <summary>The 3D view turned back from the edit view's angle, which closing that view leaves, and come to rest there.</summary>
+    public static void TurnBack3D()
+    {
+        GlobalObject.camera3D.GetComponent<TBOrbit>().idealYaw = 0;
+        Send("wait 2");
+    }
+
     /// <summary>The loop run frame by frame while busy, for up to about 3 s (a download or a file read finishing).</summary>
     public static void WaitWhile(Func<bool> busy)
     {

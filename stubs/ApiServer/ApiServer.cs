@@ -55,6 +55,11 @@ public static partial class ApiServer
         SignInCalls();
         AccountCalls();
         CatalogueCalls();
+        // Run in the program's process, the listener answers on the thread pool, where the program's requests to it
+        // (a page's pictures at once) wait: enough threads that those waiting don't hold its answers back for seconds.
+        int workers, ports;
+        ThreadPool.GetMinThreads(out workers, out ports);
+        ThreadPool.SetMinThreads(Math.Max(workers, 64), Math.Max(ports, 64));
         var listener = new HttpListener();
         listener.Prefixes.Add(host + "/");
         listener.Start();
