@@ -234,25 +234,18 @@ public class HouseTests
     }
 
     // Two floor marks (a toilet's and a drain's), a socket, a radiator and a column.
-    static readonly string[] Marks = { "马桶位\",\"Length\":400,\"Width\":400,\"Height\":100,\"MarkType\":1} 900_450",
-        "地漏位\",\"Length\":100,\"Width\":100,\"Height\":10,\"MarkType\":1} 1050_400",
-        "五孔\",\"Length\":90,\"Width\":10,\"Height\":90,\"Margin\":300,\"MarkType\":2} 735_400",
-        "暖气片\",\"Length\":800,\"Width\":100,\"Height\":600,\"Margin\":200,\"MarkType\":2} 1185_490",
-        "墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2} 1035_715" };
+    static readonly string[] Marks = { "{\"Name\":\"马桶位\",\"Length\":400,\"Width\":400,\"Height\":100,\"MarkType\":1} 900_450",
+        "{\"Name\":\"地漏位\",\"Length\":100,\"Width\":100,\"Height\":10,\"MarkType\":1} 1050_400",
+        "{\"Name\":\"五孔\",\"Length\":90,\"Width\":10,\"Height\":90,\"Margin\":300,\"MarkType\":2} 735_400",
+        "{\"Name\":\"暖气片\",\"Length\":800,\"Width\":100,\"Height\":600,\"Margin\":200,\"MarkType\":2} 1185_490",
+        "{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2} 1035_715" };
 
-    // The README's measured room from the start's lines, with the marks dropped in it (name and size, then the pixel),
-    // saved and seen in 3D; what the program answered going there.
+    // The README's measured room with the marks dropped in it (each its JSON, a space, the pixel), saved and seen in 3D;
+    // what the program answered going there.
     static List<string> MarkedRoomIn3D(params string[] marks)
     {
-        Shell.NewPlan();
-        var lines = new List<string> { "CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess",
-            "tap 928.5 265", "tap 735 265", "tap 735 715", "tap 1185 715", "tap 1185 265" };
-        foreach (string mark in marks)
-        {
-            string[] m = mark.Split(' ');
-            lines.AddRange(new[] { "CUserInterface fnMarkDragBegin {\"Name\":\"" + m[0], "CUserInterface fnMarkDragUpDate " + m[1], "CUserInterface fnMarkDragEnd " + m[1] });
-        }
-        Shell.Send(lines.Concat(new[] { Shell.Save }).ToArray());
+        PlanTests.MeasuredRoomWithMarks(marks);
+        Shell.Send(Shell.Save);
         return Shell.Send("CUserInterface fnGo3D");
     }
 
@@ -297,13 +290,13 @@ public class HouseTests
     [Fact]
     public void FixturesWithModelsOfTheirOwnStandIn3DAtTheirSizes()
     {
-        var output = MarkedRoomIn3D("壁挂炉\",\"Length\":450,\"Width\":350,\"Height\":800,\"Margin\":1400,\"MarkType\":2} 735_350",
-            "开关\",\"Length\":120,\"Width\":20,\"Height\":120,\"Margin\":1200,\"MarkType\":2} 735_600",
-            "空调孔\",\"Length\":250,\"Width\":10,\"Height\":250,\"Margin\":2200,\"MarkType\":2} 1185_350",
-            "强电箱\",\"Length\":500,\"Width\":10,\"Height\":350,\"Margin\":1500,\"MarkType\":2} 1185_600",
-            "弱电箱\",\"Length\":400,\"Width\":10,\"Height\":300,\"Margin\":300,\"MarkType\":2} 850_715",
-            "燃气表\",\"Length\":200,\"Width\":150,\"Height\":260,\"Margin\":1400,\"MarkType\":2} 960_715",
-            "水表\",\"Length\":200,\"Width\":100,\"Height\":120,\"Margin\":400,\"MarkType\":2} 1070_715");
+        var output = MarkedRoomIn3D("{\"Name\":\"壁挂炉\",\"Length\":450,\"Width\":350,\"Height\":800,\"Margin\":1400,\"MarkType\":2} 735_350",
+            "{\"Name\":\"开关\",\"Length\":120,\"Width\":20,\"Height\":120,\"Margin\":1200,\"MarkType\":2} 735_600",
+            "{\"Name\":\"空调孔\",\"Length\":250,\"Width\":10,\"Height\":250,\"Margin\":2200,\"MarkType\":2} 1185_350",
+            "{\"Name\":\"强电箱\",\"Length\":500,\"Width\":10,\"Height\":350,\"Margin\":1500,\"MarkType\":2} 1185_600",
+            "{\"Name\":\"弱电箱\",\"Length\":400,\"Width\":10,\"Height\":300,\"Margin\":300,\"MarkType\":2} 850_715",
+            "{\"Name\":\"燃气表\",\"Length\":200,\"Width\":150,\"Height\":260,\"Margin\":1400,\"MarkType\":2} 960_715",
+            "{\"Name\":\"水表\",\"Length\":200,\"Width\":100,\"Height\":120,\"Margin\":400,\"MarkType\":2} 1070_715");
         Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
         Assert.Equal("0", Shell.Answer(output, "_UserSetLoadingView"));
         Assert.Equal(new[] { "45 80 35", "12 12 2", "25 25 1", "50 35 1", "40 30 1", "20 26 15", "20 12 10" }, Shell.Engine.Result.DataContext.GetWallMarks().Select(Box));

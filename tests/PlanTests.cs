@@ -224,14 +224,19 @@ public class PlanTests
         Assert.Empty(Shell.Engine.Result.DataContext.GetRoomFloorMarks());
     }
 
-    // The README's measured room (5 x 5 m at ±300, from the entrance door), a mark dropped at a pixel (the shell then
-    // giving the plan its input back).
-    static void MeasuredRoomWithMark(string mark, string at)
+    // The README's measured room (5 x 5 m at ±300, from the entrance door), the marks dropped in it (each its JSON, a
+    // space, the pixel), the shell then giving the plan its input back.
+    internal static void MeasuredRoomWithMarks(params string[] marks)
     {
         Shell.NewPlan();
         Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess",
             "tap 928.5 265", "tap 735 265", "tap 735 715", "tap 1185 715", "tap 1185 265");
-        Shell.Send("CUserInterface fnMarkDragBegin " + mark, "CUserInterface fnMarkDragUpDate " + at, "CUserInterface fnMarkDragEnd " + at, "CUserInterface fnOpenUnityFinger 1");
+        foreach (string mark in marks)
+        {
+            string at = mark.Substring(mark.LastIndexOf(' ') + 1);
+            Shell.Send("CUserInterface fnMarkDragBegin " + mark.Substring(0, mark.LastIndexOf(' ')), "CUserInterface fnMarkDragUpDate " + at, "CUserInterface fnMarkDragEnd " + at);
+        }
+        Shell.Send("CUserInterface fnOpenUnityFinger 1");
     }
 
     // A floor mark tapped is chosen: its measuring lines reach the walls, each with its length in mm; the editor's size
@@ -240,7 +245,7 @@ public class PlanTests
     [Fact]
     public void MarksTappedInThePlanAreChosenAndTakeTheirSizeAndDistance()
     {
-        MeasuredRoomWithMark("{\"Name\":\"地漏位\",\"Length\":100,\"Width\":100,\"Height\":10,\"MarkType\":1}", "1000_550");
+        MeasuredRoomWithMarks("{\"Name\":\"地漏位\",\"Length\":100,\"Width\":100,\"Height\":10,\"MarkType\":1} 1000_550");
         Assert.DoesNotContain(Shell.Send("tap 1000 550", "doubletap 1000 550"), l => l.StartsWith("Exception"));
         var lines = new[] { 1, 2, 3, 4 }.Select(i => AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.Find("MarkingLine" + i).GetComponentInChildren<UILabel>().text);
         Assert.Equal(new[] { "2150", "3750", "3480", "2410" }, lines);
@@ -260,7 +265,7 @@ public class PlanTests
     [Fact]
     public void ColumnDoubleTappedTakesNoLengthLongerThanItsWall()
     {
-        MeasuredRoomWithMark("{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2}", "960_715");
+        MeasuredRoomWithMarks("{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2} 960_715");
         Shell.Send("doubletap 960 715");
         Assert.True(AccurateDrawShareMathods.current.showEditWallMark3D);
         string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"墙柱\",\"width\":300,\"height\":2800,\"length\":";
@@ -273,7 +278,7 @@ public class PlanTests
     [Fact]
     public void FloorMarkTooLargeForItsRoomIsRefused()
     {
-        MeasuredRoomWithMark("{\"Name\":\"马桶位\",\"Length\":400,\"Width\":400,\"Height\":100,\"MarkType\":1}", "1000_550");
+        MeasuredRoomWithMarks("{\"Name\":\"马桶位\",\"Length\":400,\"Width\":400,\"Height\":100,\"MarkType\":1} 1000_550");
         string size = "CUserInterface fnChangeFloorOrWallMarkSize {\"name\":\"马桶位\",\"length\":9000,\"width\":400,\"height\":100}";
         Shell.Send("tap 1000 550", size, "CUserInterface fnGo3D", "wait 2");
         Shell.Touch("tap", GameObject.Find(Shell.Engine.Result.DataContext.GetRoomFloorMarks().Single().GUID + "_3DFloorMark").transform.position);
