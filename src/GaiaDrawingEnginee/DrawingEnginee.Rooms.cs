@@ -196,12 +196,13 @@ namespace GaiaDrawingEnginee
             {
                 return Fail(result, "只能在没有门窗的直墙上添加弧形墙");
             }
-            float wallLength = wall.GetWallRealDistance(), arc = Math.Min(length / 10f, wallLength);
-            if (arc < PlanMath.Tolerance || arcDepth <= 0)
+            float wallLength = wall.GetWallRealDistance(), arc = length / 10f;
+            if (arc < PlanMath.Tolerance || arc > wallLength + PlanMath.Tolerance || arcDepth <= 0)
             {
                 return Fail(result, "弧形墙的尺寸不正确");
             }
             Record();
+            arc = Math.Min(arc, wallLength);
             float from = Mathf.Clamp(offset, 0, wallLength - arc), to = from + arc;
             var path = new List<Vector2> { wall.Start };
             if (from >= PlanMath.Tolerance)
