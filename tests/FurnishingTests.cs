@@ -9,6 +9,7 @@ using Xunit;
 /// The AI room builders other than the bedroom's, each on its own path: a 6 x 4 m room measured in the plan
 /// (walls split in line: the door in the bottom wall at x -95..-5, an opening in the top wall at x 5..95),
 /// decoration entered, then a layout of the room type dropped on it. Positions are plan units (cm).
+/// Also products dragged from the menu onto one spot of the README's measured room.
 /// </summary>
 public class FurnishingTests
 {
@@ -126,5 +127,19 @@ public class FurnishingTests
         var rows = p[940042].GroupBy(c => Math.Sign(c.y)).ToList();
         Assert.Equal(2, rows.Count);
         Assert.All(rows, r => { Assert.Equal(r.Count(), rows[0].Count()); Assert.Equal(table.x, r.Average(c => c.x), 1); });
+    }
+
+    // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
+    // shows each one's id and name, and a click on the second chooses it for the shell and closes the list.
+    [Fact]
+    public void OverlappingProductsDoubleTappedAreListedAndTheOneClickedIsChosen()
+    {
+        PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
+        var shown = Shell.Send("CUserInterface fnEnterDeco 1", "click PCCanvas/MenuListManger/previousParent/0", "drag PCCanvas/MenuListManger/productParent/0 960 490",
+            "drag PCCanvas/MenuListManger/productParent/1 960 490", "doubletap 960 490", "show PCCanvas/MultipleFurniturePanel");
+        Assert.Equal(new[] { "0/BottomBg/idTxt: 1001", "0/BottomBg/nameTxt: Oak bed", "1/BottomBg/idTxt: 1002", "1/BottomBg/nameTxt: Oak wardrobe" },
+            shown.Where(l => l.StartsWith("PCCanvas/MultipleFurniturePanel/List/") && l.Contains(": ")).Select(l => l.Substring(37)));
+        Assert.Contains("\"productID\":\"1002\"", Shell.Answer(Shell.Send("click PCCanvas/MultipleFurniturePanel/List/1"), "_UserHouseChickMessage2D"));
+        Assert.False(UIBaseManger.GetWindow<MultipleFurniturePanel>().gameObject.activeSelf);
     }
 }

@@ -35,10 +35,13 @@ public class ScreenPlanTests
 
     // An arc wall let go on a measured room's wall, tapped on its curve's middle (three quarters of its depth, 100, out from
     // the wall, in its thickness): chosen, it takes the size that the shell then sets (its data go to the shell on iOS only).
+    // One longer than its wall (3 m) is refused at the drop.
     [Fact]
     public void ArcWallTappedOnItsCurvesMiddleTakesTheSizeTheShellSets()
     {
         LinesAndOpeningsTests.MeasuredRoom(-150);
+        LinesAndOpeningsTests.DropMark("{\"Name\":\"弧形墙\",\"Length\":9000,\"Width\":240,\"Height\":2800,\"MarkType\":10}", -150, -350);
+        Assert.DoesNotContain(Shell.Engine.Result.CurrentRoom.GetWalls(), w => w.isArcWall);
         LinesAndOpeningsTests.DropMark("{\"Name\":\"弧形墙\",\"Length\":2000,\"Width\":240,\"Height\":2800,\"MarkType\":10}", -150, -350);
         Shell.Send("CUserInterface fnOpenUnityFinger 1");
         Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.TransformPoint(new Vector3(-150, -428, 0)));
