@@ -706,7 +706,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         // changedLength is in display units, ten times the internal length; 1230 becomes 123.
         int newLength = markLineData.changedLength / 10;
         string curLineWallGUID = null;
-        if (curDoubleFaceAttachment.Type == AttachmentType.Door || curDoubleFaceAttachment.Type == AttachmentType.Window || curDoubleFaceAttachment.Type == AttachmentType.Hole)
+        if (curDoubleFaceAttachment.Type == AttachmentType.PingKaiWin || curDoubleFaceAttachment.Type == AttachmentType.LuoDiWin || curDoubleFaceAttachment.Type == AttachmentType.PiaoChuangWin)
         {
             curLineWallGUID = curDoubleFaceAttachment.AttachedWallFaceGUID;
 
@@ -716,28 +716,6 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
             curLineWallGUID = curDoubleFaceAttachment.AttachedWallBackGUID;
 
         }
-        if (markLineData.type == 1)
-        {
-
-            // Type 1 edits the gap on the _wall1 side and type 2 the gap on the _wall2 side. The
-            // other side gets wall length minus the edited gap minus the opening width times 10.
-            // For example 3000 - 1230 - 900 = 870.
-            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall1", current.curTapMarkingLineData.changedLength);
-            int curWallLength = ShareMethods.getWallDisplayLengt(curLineWallGUID);
-            int lastWallLength = curWallLength - current.curTapMarkingLineData.changedLength - ((Specification2)curDoubleFaceAttachment.Specification).Length * 10;
-            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall2", lastWallLength);
-        }
-        else if (markLineData.type == 2)
-        {
-
-            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall2", current.curTapMarkingLineData.changedLength);
-            int curWallLength = ShareMethods.getWallDisplayLengt(curLineWallGUID);
-            int lastWallLength = curWallLength - current.curTapMarkingLineData.changedLength - ((Specification2)curDoubleFaceAttachment.Specification).Length * 10;
-            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall1", lastWallLength);
-
-        }
-        // Display lengths are stored before this check, so a negative value still updates both
-        // gaps before the edit is turned down.
         if (newLength < 0)
         {
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("修改尺寸不能0", 0);
@@ -747,9 +725,9 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
         int oldLength = markLineData.curLength;
         int modifiedLength = newLength - oldLength;
-        // Doors, windows and holes move along the face wall line; any other attachment moves along
-        // the back wall line.
-        if (curDoubleFaceAttachment.Type == AttachmentType.Door || curDoubleFaceAttachment.Type == AttachmentType.Window || curDoubleFaceAttachment.Type == AttachmentType.Hole)
+        // Windows move along their face wall line, as their lines are drawn and measured there; doors, openings and the other
+        // attachments along their back wall line.
+        if (curDoubleFaceAttachment.Type == AttachmentType.PingKaiWin || curDoubleFaceAttachment.Type == AttachmentType.LuoDiWin || curDoubleFaceAttachment.Type == AttachmentType.PiaoChuangWin)
         {
             isInsideWall = true;
             if (markLineData.type == 1)
@@ -777,11 +755,30 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
         }
         CommonActionResult result = current.drawingEnginee.UpdateDoubleFaceAttachmentOffsetOfStartingPoint(curDoubleFaceAttachment, modifiedLength, isInsideWall);
-        // If the engine refuses the new offset, nothing is redrawn and the display lengths already
-        // set stay as they are.
+        // If the engine refuses the new offset, nothing is redrawn and the display lengths stay as they were.
         if (!result.IsSuccess)
         {
             return;
+        }
+        if (markLineData.type == 1)
+        {
+
+            // Type 1 edits the gap on the _wall1 side and type 2 the gap on the _wall2 side. The
+            // other side gets wall length minus the edited gap minus the opening width times 10.
+            // For example 3000 - 1230 - 900 = 870.
+            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall1", current.curTapMarkingLineData.changedLength);
+            int curWallLength = ShareMethods.getWallDisplayLengt(curLineWallGUID);
+            int lastWallLength = curWallLength - current.curTapMarkingLineData.changedLength - ((Specification2)curDoubleFaceAttachment.Specification).Length * 10;
+            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall2", lastWallLength);
+        }
+        else if (markLineData.type == 2)
+        {
+
+            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall2", current.curTapMarkingLineData.changedLength);
+            int curWallLength = ShareMethods.getWallDisplayLengt(curLineWallGUID);
+            int lastWallLength = curWallLength - current.curTapMarkingLineData.changedLength - ((Specification2)curDoubleFaceAttachment.Specification).Length * 10;
+            ShareMethods.setWallDisplayLength(curTapObj.name + "_wall1", lastWallLength);
+
         }
         // The old 3D object is destroyed before the full redraw so it is built again at the new
         // offset.

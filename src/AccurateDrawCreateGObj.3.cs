@@ -285,6 +285,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 				GameObject gaiaWallMark3DChild = GameObject.Find(curTapObj.name + "_3DWallMark");
 				if (gaiaWallMark3DChild != null) {
 					moveVector = new Vector3(moveVector.x, gaiaWallMark3DChild.transform.localPosition.y, moveVector.z);
+				} else {
+					moveVector = new Vector3(moveVector.x, curWallMark.Position.y, moveVector.z);
 				}
 			}
 
@@ -292,6 +294,9 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 			
 			if (!iniRet.IsSuccess) {
 				curTapObj.transform.localPosition = oldPosition;
+				// The lengths stored above are dropped: the lines measure the mark where it stayed.
+				ShareMethods.currentProgramData.displayWallLengthDic.Remove(curTapObj.name + "_wall1");
+				ShareMethods.currentProgramData.displayWallLengthDic.Remove(curTapObj.name + "_wall2");
 				CSencesController.Instance.fnNewAlertCommonToast3DToIOS(iniRet.ErrorMessage, 0);
 				return;
 			} else {

@@ -361,10 +361,10 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
 		SetDoorMarkingLineDisplay();
 
-        // Attachments that are not PingKaiWin need a back wall to measure against. Without one,
+        // Attachments that are not windows need a back wall to measure against. Without one,
         // only the reset done by SetDoorMarkingLineDisplay remains.
-        if (curDoubleFaceAttachment.Type != AttachmentType.PingKaiWin 
-            && curDoubleFaceAttachment.AttachedWallBackGUID == null)
+        if (curDoubleFaceAttachment.Type != AttachmentType.PingKaiWin && curDoubleFaceAttachment.Type != AttachmentType.LuoDiWin
+            && curDoubleFaceAttachment.Type != AttachmentType.PiaoChuangWin && curDoubleFaceAttachment.AttachedWallBackGUID == null)
         {
             return;
         }
@@ -491,10 +491,9 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
 		ShareMethods.shareMethods.AddLogStrMessage ("SetDoorMarkingLineUI 333");
 		if (num == 1){
-            eulerAngZ_1 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(startV2, pointLeft);
-			// Line 1 takes its angle toward the tapped object plus 90. Line 2 uses the plain angle
-			// from the object to the end point.
-			eulerAngZ_1 += 90;
+            // Line 1 turns from its start toward its end (a door's from the wall's start, a wall mark's
+            // from the mark); line 2 from the tapped object toward the wall's end.
+            eulerAngZ_1 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(startV2, Endv2);
         }else{
             eulerAngZ_1 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(pointRight, Endv2);
         }
@@ -535,7 +534,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 			GaiaWall attachedWall = null;
 			var windowWidth = 0;
 			if (attachment != null){
-                if (curDoubleFaceAttachment.Type == AttachmentType.PingKaiWin) {
+                if (curDoubleFaceAttachment.Type == AttachmentType.PingKaiWin || curDoubleFaceAttachment.Type == AttachmentType.LuoDiWin || curDoubleFaceAttachment.Type == AttachmentType.PiaoChuangWin) {
                     attachedWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(curDoubleFaceAttachment.AttachedWallFaceGUID);
                 }
                 else

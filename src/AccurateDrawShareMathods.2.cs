@@ -132,6 +132,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
                         }
                 }
 
+                AccurateDrawCreateGObj.current.display2DDoorLine();
+
             }else if (UICamera.lastHit.collider.CompareTag("Wall")){
 
                 ShareMethods.shareMethods.AddLogStrMessage("accurateDrawWeldeFenAction Wall");
@@ -446,7 +448,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 
                 _curTapData.markGUID = AccurateDrawCreateGObj.current.curTapObj.name;
                 _curTapData.changedLength = _curTapData.curLength;
-                _curTapData.curTapType = 6;
+                _curTapData.curTapType = AccurateDrawCreateGObj.current.curDoubleFaceAttachment != null ? 2 : 6;
 
                 AccurateDrawCreateGObj.current.curTapMarkingLineData = _curTapData;
 

@@ -22,12 +22,13 @@ public partial class ShareMethods : MonoBehaviour
 		if (currentProgramData.displayWallLengthDic != null && currentProgramData.displayWallLengthDic.ContainsKey (weldefenGobjName)) {
 			doorLengthNum = currentProgramData.displayWallLengthDic [weldefenGobjName];
 		} else if (AccurateDrawCreateGObj.current.curDoubleFaceAttachment != null) {
-			// A non-door attachment with no back-wall GUID computes nothing here, so the method
-			// returns 0 and caches nothing.
-			if (AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Type != Attachment.AttachmentType.门 && AccurateDrawCreateGObj.current.curDoubleFaceAttachment.AttachedWallBackGUID == null) {
-			} else if (AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Type == Attachment.AttachmentType.门 ||
-				AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Type == Attachment.AttachmentType.推拉门 ||
-				AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Type == Attachment.AttachmentType.窗) {
+			// Windows are measured on their face wall, as display2DDoorLine draws them; the others on their back wall
+			// ("_wall1" from its start, "_wall2" to its end). One of the others with no back-wall GUID computes nothing
+			// here, so the method returns 0 and caches nothing.
+			Attachment.AttachmentType type = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Type;
+			bool onFace = type == Attachment.AttachmentType.PingKaiWin || type == Attachment.AttachmentType.LuoDiWin || type == Attachment.AttachmentType.PiaoChuangWin;
+			if (!onFace && AccurateDrawCreateGObj.current.curDoubleFaceAttachment.AttachedWallBackGUID == null) {
+			} else if (onFace) {
 				shareMethods.AddDiagnosisLogStrMessage ("getSetDoorMarkingLine 11");
 				GameObject rightGameObj = GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.curTapObj, "rightpoint");
 				GameObject leftGameObj = GetSubGameObjectBySubName (AccurateDrawCreateGObj.current.curTapObj, "leftpoint");
@@ -38,7 +39,7 @@ public partial class ShareMethods : MonoBehaviour
 				GaiaWall curWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID (AccurateDrawCreateGObj.current.curDoubleFaceAttachment.AttachedWallFaceGUID);
 				Vector2 curWallStarP = new Vector2 (curWall.StartingPoint.ToVector3 ().x, curWall.StartingPoint.ToVector3 ().z);
 				Vector2 curWallEndP = new Vector2 (curWall.EndingPoint.ToVector3 ().x, curWall.EndingPoint.ToVector3 ().z);
-				float disN = Vector2.Distance (curWallStarP, rightV2);
+				float disN = weldefenGobjName.EndsWith ("_wall2") ? Vector2.Distance (leftV2, curWallEndP) : Vector2.Distance (curWallStarP, rightV2);
 				// The distance is in drawing units and is scaled by furnitureScale, then rounded
 				// up. For example, 1.234 × 1000 gives 1234, and 1234.2 rounds up to 1235.
 				doorLengthNum = Mathf.CeilToInt (disN * furnitureScale);
@@ -73,7 +74,7 @@ public partial class ShareMethods : MonoBehaviour
 					curWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID (AccurateDrawCreateGObj.current.curDoubleFaceAttachment.AttachedWallBackGUID);
 					Vector2 curWallStarP = new Vector2 (curWall.StartingPoint.ToVector3 ().x, curWall.StartingPoint.ToVector3 ().z);
 					Vector2 curWallEndP = new Vector2 (curWall.EndingPoint.ToVector3 ().x, curWall.EndingPoint.ToVector3 ().z);
-					float disN = Vector2.Distance (curWallStarP, leftV2);
+					float disN = weldefenGobjName.EndsWith ("_wall2") ? Vector2.Distance (rightV2, curWallEndP) : Vector2.Distance (curWallStarP, leftV2);
 					doorLengthNum = Mathf.CeilToInt (disN * furnitureScale);
 
 					setWallDisplayLength (weldefenGobjName, doorLengthNum);
