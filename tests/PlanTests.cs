@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GaiaDrawingEnginee;
+using GaiaDrawingEnginee.Attachment;
 using UnityEngine;
 using Xunit;
 
@@ -259,6 +260,47 @@ public class PlanTests
         string saved = Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase");
         Assert.Contains("Specification=\\\"12,1,9\\\"", saved);
         Assert.Contains("Specification=\\\"20,20,1\\\"", saved);
+    }
+
+    // The lengths on the two lines from the tapped door, window or wall mark to its wall's ends.
+    static string[] DoorLines()
+    {
+        return new[] { 1, 2 }.Select(i => AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.Find("DoorMarkingLine" + i).GetComponentInChildren<UILabel>().text).ToArray();
+    }
+
+    // A door and a window tapped show their lines to the wall's ends; a line clicked moves the door on its back wall and
+    // the window on its face wall to the distance typed; one past the wall is refused, the door and its lines kept.
+    [Fact]
+    public void DoorAndWindowLinesInThePlanMoveThemAndRefuseADistancePastTheWall()
+    {
+        MeasuredRoomWithMarks("{\"Name\":\"门\",\"Length\":900,\"Width\":240,\"Height\":2100,\"MarkType\":4} 735_490",
+            "{\"Name\":\"平开窗\",\"Length\":1500,\"Width\":240,\"Height\":1500,\"Margin\":900,\"MarkType\":5} 960_715");
+        string move = "CUserInterface fnChangeMarginNum {\"MarginNum\":";
+        Shell.Send("tap 735 490");
+        Assert.Equal(new[] { "2550", "2551" }, DoorLines());
+        Shell.Send("tap 735 360", move + "1000}", "tap 960 490", "tap 735 374");
+        Assert.Equal(new[] { "1000", "4101" }, DoorLines());
+        Shell.Send("tap 735 300", move + "9000}", "tap 960 490", "tap 735 374");
+        Assert.Equal(new[] { "1000", "4101" }, DoorLines());
+        Shell.Send("tap 960 715", "tap 800 715", move + "1000}");
+        var all = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments();
+        Assert.Equal(new[] { 145, 175 }, new[] { all.Single(a => a.Type == AttachmentType.Door && !a.IsEntrance).OffsetOfBackWallLineStartingPoint,
+            all.Single(a => a.Type == AttachmentType.Window).OffsetOfFaceWallLineStartingPoint });
+    }
+
+    // A wall mark moved by its line keeps its height; a distance past its wall is refused with a tip, the mark staying
+    // where it was and its lines not taking the refused length.
+    [Fact]
+    public void WallMarkMovedByItsLineKeepsItsHeightAndRefusesADistancePastTheWall()
+    {
+        MeasuredRoomWithMarks("{\"Name\":\"壁挂炉\",\"Length\":400,\"Width\":100,\"Height\":400,\"Margin\":1000,\"MarkType\":2} 1185_490");
+        Shell.Send("tap 1185 490", "tap 1185 650", "CUserInterface fnChangeMarginNum {\"MarginNum\":1000}");
+        var at = Shell.Engine.Result.DataContext.GetWallMarks().Single().Position;
+        Assert.Equal(new[] { 180f, 120f }, new[] { Mathf.Round(at.z), Mathf.Round(at.y) });
+        Assert.Contains(Shell.Send("tap 1185 330", "CUserInterface fnChangeMarginNum {\"MarginNum\":9000}"), l => l.Contains("超出了墙体的范围"));
+        Assert.Equal(at, Shell.Engine.Result.DataContext.GetWallMarks().Single().Position);
+        Shell.Send("tap 960 490", "tap 1185 625");
+        Assert.DoesNotContain("9000", DoorLines());
     }
 
     // A column double-tapped opens its editor (the 3D edit view); a length that its wall cannot hold is refused.
