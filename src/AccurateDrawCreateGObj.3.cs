@@ -248,25 +248,26 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 			Vector2 gaiaWallStartingPoint = new Vector2(gaiaWall.StartingPoint.ToVector3().x, gaiaWall.StartingPoint.ToVector3().z);
 			Vector2 gaiaWallEndingPoint = new Vector2(gaiaWall.EndingPoint.ToVector3().x, gaiaWall.EndingPoint.ToVector3().z);
 			float wallLenth = Vector2.Distance(gaiaWallStartingPoint, gaiaWallEndingPoint);
+			int wall1Length = 0, wall2Length = 0;
 
 			switch (markLineData.type) {
 				case 1: //上辅助线
 					// The centre sits changedLength plus half the mark's length from the start
 					// point. For example, 100 and 80 give 140 along the wall.
 					moveVector = Vector3.MoveTowards(gaiaWall.StartingPoint.ToVector3(), gaiaWall.EndingPoint.ToVector3(), changedLength + ((Specification2)(curWallMark.Specification)).Length / 2);  //反方向计算  
-					ShareMethods.setWallDisplayLength(curTapObj.name + "_wall1", markLineData.changedLength);
+					wall1Length = markLineData.changedLength;
 					// The far-side label is the wall length minus the near gap minus the mark
 					// length, times 10 for display. For example, a wall of 500 gives (500 - 100 -
 					// 80) * 10 = 3200.
-					ShareMethods.setWallDisplayLength(curTapObj.name + "_wall2", ((int)(wallLenth - changedLength - ((Specification2)(curWallMark.Specification)).Length)) * 10);
+					wall2Length = ((int)(wallLenth - changedLength - ((Specification2)(curWallMark.Specification)).Length)) * 10;
 					break;
 				case 2: //下辅助线
 					// Here changedLength is measured from the end point, so the centre is
 					// wallLenth - changedLength - length/2 from the start, e.g. 500 - 100 - 40 =
 					// 360.
 					moveVector = Vector3.MoveTowards(gaiaWall.StartingPoint.ToVector3(), gaiaWall.EndingPoint.ToVector3(), wallLenth - changedLength - ((Specification2)(curWallMark.Specification)).Length / 2);  //反方向计算  
-					ShareMethods.setWallDisplayLength(curTapObj.name + "_wall1", ((int)(wallLenth - changedLength - ((Specification2)(curWallMark.Specification)).Length)) * 10);
-					ShareMethods.setWallDisplayLength(curTapObj.name + "_wall2", markLineData.changedLength);
+					wall1Length = ((int)(wallLenth - changedLength - ((Specification2)(curWallMark.Specification)).Length)) * 10;
+					wall2Length = markLineData.changedLength;
 					break;
 			}
 
@@ -294,15 +295,17 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 			
 			if (!iniRet.IsSuccess) {
 				curTapObj.transform.localPosition = oldPosition;
-				// The lengths stored above are dropped: the lines measure the mark where it stayed.
-				ShareMethods.currentProgramData.displayWallLengthDic.Remove(curTapObj.name + "_wall1");
-				ShareMethods.currentProgramData.displayWallLengthDic.Remove(curTapObj.name + "_wall2");
 				CSencesController.Instance.fnNewAlertCommonToast3DToIOS(iniRet.ErrorMessage, 0);
 				return;
 			} else {
 				// The 2D view shows the floor plan with engine z as local y, so the accepted
 				// position is written as (x, z, 0).
 				curTapObj.transform.localPosition = new Vector3(moveVector.x, moveVector.z, 0);
+				// The lengths to the wall's ends are stored once the engine has taken the move.
+				if (markLineData.type == 1 || markLineData.type == 2) {
+					ShareMethods.setWallDisplayLength(curTapObj.name + "_wall1", wall1Length);
+					ShareMethods.setWallDisplayLength(curTapObj.name + "_wall2", wall2Length);
+				}
 
 				current. SetDoorMarkingLineDisplay();
 				current.display2DWallMarkLine(false);

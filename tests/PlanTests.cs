@@ -288,8 +288,8 @@ public class PlanTests
             all.Single(a => a.Type == AttachmentType.Window).OffsetOfFaceWallLineStartingPoint });
     }
 
-    // A wall mark moved by its line keeps its height; a distance past its wall is refused with a tip, the mark staying
-    // where it was and its lines not taking the refused length.
+    // A wall mark moved by its line keeps its height; a distance past its wall is refused with a tip, the mark and the
+    // lengths on its lines staying as they were.
     [Fact]
     public void WallMarkMovedByItsLineKeepsItsHeightAndRefusesADistancePastTheWall()
     {
@@ -300,7 +300,7 @@ public class PlanTests
         Assert.Contains(Shell.Send("tap 1185 330", "CUserInterface fnChangeMarginNum {\"MarginNum\":9000}"), l => l.Contains("超出了墙体的范围"));
         Assert.Equal(at, Shell.Engine.Result.DataContext.GetWallMarks().Single().Position);
         Shell.Send("tap 960 490", "tap 1185 625");
-        Assert.DoesNotContain("9000", DoorLines());
+        Assert.Equal(new[] { "1000", "4600" }, DoorLines());
     }
 
     // A column double-tapped opens its editor (the 3D edit view); a length that its wall cannot hold is refused.
