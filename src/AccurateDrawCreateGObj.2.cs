@@ -706,7 +706,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         // changedLength is in display units, ten times the internal length; 1230 becomes 123.
         int newLength = markLineData.changedLength / 10;
         string curLineWallGUID = null;
-        if (curDoubleFaceAttachment.Type == AttachmentType.PingKaiWin || curDoubleFaceAttachment.Type == AttachmentType.LuoDiWin || curDoubleFaceAttachment.Type == AttachmentType.PiaoChuangWin)
+        if (MeasuredOnFaceWall(curDoubleFaceAttachment))
         {
             curLineWallGUID = curDoubleFaceAttachment.AttachedWallFaceGUID;
 
@@ -727,7 +727,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         int modifiedLength = newLength - oldLength;
         // Windows move along their face wall line, as their lines are drawn and measured there; doors, openings and the other
         // attachments along their back wall line.
-        if (curDoubleFaceAttachment.Type == AttachmentType.PingKaiWin || curDoubleFaceAttachment.Type == AttachmentType.LuoDiWin || curDoubleFaceAttachment.Type == AttachmentType.PiaoChuangWin)
+        if (MeasuredOnFaceWall(curDoubleFaceAttachment))
         {
             isInsideWall = true;
             if (markLineData.type == 1)

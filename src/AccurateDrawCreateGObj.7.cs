@@ -352,6 +352,15 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
     }
 
 
+	/// <summary>
+	/// Whether the attachment's lines to its wall's ends are drawn, measured and moved on its face wall (the windows), not
+	/// on its back wall.
+	/// </summary>
+	public static bool MeasuredOnFaceWall(DoubleFaceAttachment attachment)
+	{
+		return attachment.Type == AttachmentType.PingKaiWin || attachment.Type == AttachmentType.LuoDiWin || attachment.Type == AttachmentType.PiaoChuangWin;
+	}
+
 	public void display2DDoorLine()
 	{
 		if(curDoubleFaceAttachment == null)
@@ -363,8 +372,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
         // Attachments that are not windows need a back wall to measure against. Without one,
         // only the reset done by SetDoorMarkingLineDisplay remains.
-        if (curDoubleFaceAttachment.Type != AttachmentType.PingKaiWin && curDoubleFaceAttachment.Type != AttachmentType.LuoDiWin
-            && curDoubleFaceAttachment.Type != AttachmentType.PiaoChuangWin && curDoubleFaceAttachment.AttachedWallBackGUID == null)
+        if (!MeasuredOnFaceWall(curDoubleFaceAttachment) && curDoubleFaceAttachment.AttachedWallBackGUID == null)
         {
             return;
         }
@@ -534,7 +542,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 			GaiaWall attachedWall = null;
 			var windowWidth = 0;
 			if (attachment != null){
-                if (curDoubleFaceAttachment.Type == AttachmentType.PingKaiWin || curDoubleFaceAttachment.Type == AttachmentType.LuoDiWin || curDoubleFaceAttachment.Type == AttachmentType.PiaoChuangWin) {
+                if (MeasuredOnFaceWall(curDoubleFaceAttachment)) {
                     attachedWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(curDoubleFaceAttachment.AttachedWallFaceGUID);
                 }
                 else

@@ -25,8 +25,7 @@ public partial class ShareMethods : MonoBehaviour
 			// Windows are measured on their face wall, as display2DDoorLine draws them; the others on their back wall
 			// ("_wall1" from its start, "_wall2" to its end). One of the others with no back-wall GUID computes nothing
 			// here, so the method returns 0 and caches nothing.
-			Attachment.AttachmentType type = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Type;
-			bool onFace = type == Attachment.AttachmentType.PingKaiWin || type == Attachment.AttachmentType.LuoDiWin || type == Attachment.AttachmentType.PiaoChuangWin;
+			bool onFace = AccurateDrawCreateGObj.MeasuredOnFaceWall(AccurateDrawCreateGObj.current.curDoubleFaceAttachment);
 			if (!onFace && AccurateDrawCreateGObj.current.curDoubleFaceAttachment.AttachedWallBackGUID == null) {
 			} else if (onFace) {
 				shareMethods.AddDiagnosisLogStrMessage ("getSetDoorMarkingLine 11");
