@@ -644,7 +644,7 @@ public class AIRoomBoss : AIRoomBuilderBase
 
                     if (twoChaJi)
                     {
-                        dist = Vector2.MoveTowards(bHeart, eHeart, (float)(chajiHouDu / 10 / 2));
+                        dist = Vector2.MoveTowards(eHeart, bHeart, (float)(chajiHouDu / 10 / 2));
                     }
                 }
                 else
