@@ -476,12 +476,12 @@ public class AIRoomChildren : AIRoomBuilderBase
                 }
             }
             
-            // The feature wall is centred at its own length along the headboard wall from the
-            // begin point, without dividing by 10. It is then pushed into the room by half its
+            // The feature wall is centred at half its scaled length along the headboard wall from
+            // the begin point. It is then pushed into the room by half its
             // depth.
             if (defErTongChuangTouQiang != null)
             {
-                Vector2 chuangTouQiangAddPoint = Vector2.MoveTowards(chuangTouQiangBPV2, chuangTouQiangEPV2, chuangTouQiangLength);
+                Vector2 chuangTouQiangAddPoint = Vector2.MoveTowards(chuangTouQiangBPV2, chuangTouQiangEPV2, chuangTouQiangLength / 10 / 2);
                 chuangTouQiangAddPoint = GetStartPointExtendPointInRoom(chuangTouQiangAddPoint, chuangTouQiangBPV2, chuangTouQiangWidth / 10 / 2);
                 CreateZaoXingQiangOrChuangLianDto(chuangTouQiangAddPoint, defErTongChuangTouQiang, chuangTouQiang, chuangTouQiangAngel);
             }
