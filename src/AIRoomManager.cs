@@ -753,6 +753,10 @@ public class AIRoomManager : MonoBehaviour
                             break;
                         }
                     }
+                    if (_product == null)
+                    {
+                        continue;
+                    }
                     if (_product.ModelList.Count > 0)
                     {
                         // When the placed model differs from the product's first model, that model
