@@ -208,13 +208,13 @@ public class AIRoomMeeting : AIRoomBuilderBase
         RoomWallDto zuobianqiangwalldto = null;
 
         // If one of the two door-adjacent walls is the window wall, the other one is used.
-        // Otherwise the longer of the two is used. This dereferences both walls, so both must
-        // resolve to non-null.
-        if (lmqWalldto.gUID == chqGUID)
+        // Otherwise the longer of the two is used. A wall that does not resolve is skipped in
+        // favour of the other one.
+        if (lmqWalldto == null || lmqWalldto.gUID == chqGUID)
         {
             zuobianqiangwalldto = lmqYuanWalldto;
         }
-        else if (lmqYuanWalldto.gUID == chqGUID)
+        else if (lmqYuanWalldto == null || lmqYuanWalldto.gUID == chqGUID)
         {
             zuobianqiangwalldto = lmqWalldto;
         }
