@@ -236,14 +236,14 @@ public class AIRoomPanel : LeftSingleBase
              PageIndex--;
              // With no room type picked from the list, the type comes from the applied room's
              // RoomType, which int.Parse throws on if it is not numeric.
-             int currentType = string.IsNullOrEmpty(tempName) ? int.Parse(roomJson.RoomType) : RoomStyleAndType.Instance.FindRTypeCodeByName(tempName);
+             int currentType = string.IsNullOrEmpty(tempName) ? (roomJson != null ? int.Parse(roomJson.RoomType) : 0) : RoomStyleAndType.Instance.FindRTypeCodeByName(tempName);
              LoadAiRoomData(null, currentType, PageIndex);
          }
         );
         nextBtn.onClick.AddListener(delegate
         {
             PageIndex++;
-            int currentType = string.IsNullOrEmpty(tempName) ? int.Parse(roomJson.RoomType) : RoomStyleAndType.Instance.FindRTypeCodeByName(tempName);
+            int currentType = string.IsNullOrEmpty(tempName) ? (roomJson != null ? int.Parse(roomJson.RoomType) : 0) : RoomStyleAndType.Instance.FindRTypeCodeByName(tempName);
             LoadAiRoomData(null, currentType, PageIndex);
         }
         );
@@ -304,8 +304,8 @@ public class AIRoomPanel : LeftSingleBase
         }
         else
         {
-            // Each success callback adds another Click handler to the reused type items, so
-            // repeated opens register duplicate handlers.
+            // Each success callback replaces the Click handler on the reused type items, so
+            // repeated opens keep a single handler.
             if (CreateRightChild(data.Result.Count))
             {
                 if (data.Result.Count > 0)
@@ -315,6 +315,7 @@ public class AIRoomPanel : LeftSingleBase
                         _aiNode[i].item.SetActive(true);
                         _aiNode[i].text.text = data.Result[i].Description;
                         _aiNode[i].type = data.Result[i].RoomType;
+                        EventTriggerListener.Get(_aiNode[i].item).onClick -= Click;
                         EventTriggerListener.Get(_aiNode[i].item).onClick += Click;
                     }
                 }
@@ -499,8 +500,8 @@ public class AIRoomPanel : LeftSingleBase
 
     private void UpdateUsedPanel()
     {
-        tempLoad.Clear();
-        tempNoLoad.Clear();
+        tempLoad = new List<string>();
+        tempNoLoad = new List<string>();
         ReturnData = UnityToPC.unityToPC.ReturnData;
 
         RecordTextState(1);
@@ -534,8 +535,14 @@ public class AIRoomPanel : LeftSingleBase
 
     private void CreatSolutionNode(List<ServiceResponseProductData> pdata)
     {
-        // Old item objects are only destroyed when new products exist, so an empty result keeps
-        // stale items on screen while the node list is cleared.
+        // Old item objects of the previous nodes are destroyed before the node list is cleared.
+        for (int i = 0; i < _usedSolutionNode.Count; i++)
+        {
+            if (_usedSolutionNode[i].item != null)
+            {
+                GameObject.DestroyImmediate(_usedSolutionNode[i].item);
+            }
+        }
         _usedSolutionNode.Clear();
         if (pdata.Count > 0)
         {
@@ -603,10 +610,11 @@ public class AIRoomPanel : LeftSingleBase
     private void UsedProduct()
     {
         UseStateText(true, false);
-        // A node stays visible only if its id is in the list; with an empty list the inner loop
-        // never runs, so nodes keep their previous visibility.
+        // A node stays visible only if its id is in the list; each node is hidden first, so an
+        // empty list hides them all.
         for (int i = 0; i < _usedSolutionNode.Count; i++)
         {
+            _usedSolutionNode[i].item.SetActive(false);
             for (int j = 0; j < tempLoad.Count; j++)
             {
                 if (_usedSolutionNode[i].id == int.Parse(tempLoad[j]))
@@ -628,6 +636,7 @@ public class AIRoomPanel : LeftSingleBase
         UseStateText(false, true);
         for (int i = 0; i < _usedSolutionNode.Count; i++)
         {
+            _usedSolutionNode[i].item.SetActive(false);
             for (int j = 0; j < tempNoLoad.Count; j++)
             {
                 if (_usedSolutionNode[i].id == int.Parse(tempNoLoad[j]))
