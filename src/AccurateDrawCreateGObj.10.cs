@@ -257,6 +257,12 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         {
             ShareMethods.Refresh3DFloorMesh(oldfloor3dGO, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale, true);
         }
+        // Removes existing colliders so that only the one added next, built from the new mesh,
+        // remains.
+        foreach (MeshCollider mm in oldfloor3dGO.GetComponents<MeshCollider>())
+        {
+            Destroy(mm);
+        }
         // Adds a collider for the mesh that was just rebuilt.
         MeshCollider mycollider = oldfloor3dGO.AddComponent<MeshCollider>();
         // Reset to the origin at unit scale so the mesh vertices are used as they are.
