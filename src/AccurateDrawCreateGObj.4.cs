@@ -590,6 +590,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
             ManagerWallMarkResult mcWallMarkResult = drawingEnginee.DeleteWallMark(curWallMark);
             if (!mcWallMarkResult.IsSuccess)
             {
+                current.ClearAllAndRenderRoom(true);
                 return;
             }
 
