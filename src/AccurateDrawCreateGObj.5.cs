@@ -16,8 +16,8 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         if (room.GetPoints().Count < 3)
             return;
 
-        // The floor object is looked up by the room GUID and reused, so the shader and
-        // transparency setup below runs only when it is first created.
+        // The floor object is looked up by the room GUID and reused. The facsimile transparency
+        // is applied again after the floor material is assigned.
         GameObject floorParentObj = ShareMethods.GetFloorGObj(room.GUID);
 
         if (floorParentObj == null)
@@ -49,6 +49,14 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         else
         {
             floorParentObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+        }
+        if (DrawRoomScript.drawRoomScript.facsimileState)
+        {
+            Material floorMat = floorParentObj.GetComponent<Renderer>().material;
+            floorMat.shader = Shader.Find("Transparent/Diffuse");
+            Color floorColor = floorMat.color;
+            floorColor.a = 0.5f;
+            floorMat.color = floorColor;
         }
 
         List<Vector2> verticesVector2s = new List<Vector2>();
