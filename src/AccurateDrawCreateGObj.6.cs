@@ -605,11 +605,11 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 
                 if (attachment.Type == AttachmentType.AT_推拉窗)
                 {
-                    // This back-wall branch scales sliding windows against the my3Dwin prefab
-                    // sizes, while the face-wall branch uses the casement prefab sizes.
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DwinHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinWidth;//单门的宽比例值
+                    // Sliding windows are scaled against the casement prefab sizes, as in the
+                    // face-wall branch.
+                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinPingkaiChuangLength;//单门宽度比例值
+                    float comps2 = attachment.Specification.Height / (float)my3DwinPingkaiChuangHeight;//单门的高比例值
+                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinPingkaiChuangWidth;//单门的宽比例值
                     my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
                 }
                 else if (attachment.Type == AttachmentType.AT_飘窗)
