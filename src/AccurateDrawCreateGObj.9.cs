@@ -224,14 +224,17 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 								curTapLeftPointObj.transform.localPosition = leftPoint;
 								GaiaWall BackAttachedWall = null;
 								// Only a back wall GUID longer than 5 characters is looked up. The
-								// result is used without a null check.
+								// distances stay 0 when that wall is not found.
 								if(curDoubleFaceAttachment.AttachedWallBackGUID != null && curDoubleFaceAttachment.AttachedWallBackGUID.Length > 5)
 								{
 										BackAttachedWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(curDoubleFaceAttachment.AttachedWallBackGUID);
-										Vector2 BackAttachedWallStartingPoint = new Vector2(BackAttachedWall.StartingPoint.ToVector3().x,BackAttachedWall.StartingPoint.ToVector3().z);
-										Vector2 BackAttachedWallEndingPoint = new Vector2(BackAttachedWall.EndingPoint.ToVector3().x,BackAttachedWall.EndingPoint.ToVector3().z);
-										leftDistance = (int)Vector2.Distance(BackAttachedWallStartingPoint,rightPointV2);
-										rightDistance = (int)Vector2.Distance(lefPointV2,BackAttachedWallEndingPoint);
+										if(BackAttachedWall != null)
+										{
+												Vector2 BackAttachedWallStartingPoint = new Vector2(BackAttachedWall.StartingPoint.ToVector3().x,BackAttachedWall.StartingPoint.ToVector3().z);
+												Vector2 BackAttachedWallEndingPoint = new Vector2(BackAttachedWall.EndingPoint.ToVector3().x,BackAttachedWall.EndingPoint.ToVector3().z);
+												leftDistance = (int)Vector2.Distance(BackAttachedWallStartingPoint,rightPointV2);
+												rightDistance = (int)Vector2.Distance(lefPointV2,BackAttachedWallEndingPoint);
+										}
 								}
 						}
 				}
