@@ -514,14 +514,15 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
             if (hitWall != null)
             {
-                // The scene is cleared before the engine call and re-rendered only on success; on
-                // failure the error is shown and the cleared view stays as it is.
+                // The scene is cleared before the engine call and re-rendered afterwards; on
+                // failure the error is shown and the room is rendered again as it was.
                 AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(false);
 
                 var status = AccurateDrawCreateGObj.current.drawingEnginee.AddWallMark(hitWall, wallMarkType, V3Final, WallMarkSpec, tmpHitWall);
                 if (!status.IsSuccess)
                 {
                     CSencesController.Instance.fnNewAlertCommonToast3DToIOS(status.ErrorMessage);
+                    AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                    
 
                     return;

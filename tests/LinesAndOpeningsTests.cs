@@ -192,7 +192,8 @@ public class LinesAndOpeningsTests : IDisposable
     const string Column = "{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2}";
 
     // A column stands on the wall it is let go on, the room's height; dropped off the walls or on the wall that
-    // holds the door it is refused. Entering decoration, the room's outline steps in round it.
+    // holds the door, or longer than its wall, it is refused, the plan still showing the walls. Entering decoration, the
+    // room's outline steps in round it.
     [Fact]
     public void ColumnOnAWallIsKeptAndTheRoomStepsRoundItInDecoration()
     {
@@ -203,7 +204,9 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(room.Walls[1], column.Wall);
         DropMark(Column, -150, -300);
         DropMark(Column, 0, -300);
+        DropMark(Column.Replace("\"Length\":400", "\"Length\":9000"), -150, -350);
         Assert.Single(Shell.Engine.Result.DataContext.GetWallMarks());
+        Assert.All(room.Walls, w => Assert.NotNull(ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, w.GUID)));
         Shell.Send("CUserInterface fnEnterDeco 42");
         Assert.Equal("0,-250 0,-350 -130,-350 -130,-320 -170,-320 -170,-350 -300,-350 -300,-250", Shell.Corners(Shell.Engine.Result.CurrentRoom));
     }
