@@ -71,6 +71,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
             EditViewWidthLine.transform.localPosition = _dingleiLocalPostion;
             EditViewWidthTxT.transform.localPosition = _dingleiLocalPostion;
 
+            EditViewWidthLine.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
             EditViewWidthLine.transform.localScale = new Vector3(attachment.Specification.Width / 20, 2f, 0.2f);
             // Translate works in the line's local space, and the rotation is set only after these
             // moves. Reordering them would change which way the offsets point.
@@ -83,6 +84,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
             EditViewHeightLine.transform.localPosition = _dingleiLocalPostion;
             EditViewHeightTxT.transform.localPosition = _dingleiLocalPostion;
 
+            EditViewHeightLine.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
             EditViewHeightLine.transform.localScale = new Vector3(attachment.Specification.Height / 20, 2f, 0.2f);
             EditViewHeightLine.transform.Translate(Vector3.up * (attachment.Specification.Height / ShareMethods.exceptNum / 2));
             EditViewHeightLine.transform.Translate(Vector3.forward * 0.03f);
@@ -105,6 +107,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
             EditViewLength2Line.transform.localPosition = _dingleiLocalPostion;
             EditViewLengthTxT.transform.localPosition = _dingleiLocalPostion;
 
+            EditViewLength2Line.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
             EditViewLength2Line.transform.localScale = new Vector3(attachment.LWinBSpecification.Length / 20, 2f, 0.2f);
             EditViewLength2Line.transform.Translate(Vector3.forward * (attachment.LWinBSpecification.Length / ShareMethods.exceptNum / 2));
             EditViewLength2Line.transform.Translate(Vector3.right * 0.03f);
@@ -113,6 +116,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
             EditViewMarginLine.transform.localPosition = _dingleiLocalPostion;
             EditViewMarginTxT.transform.localPosition = _dingleiLocalPostion;
 
+            EditViewMarginLine.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
             // HeightFromGround.Value is read without a check here. Unlike the branch below, a zero
             // or negative value is not turned into a zero scale.
             EditViewMarginLine.transform.localScale = new Vector3(attachment.HeightFromGround.Value / 20, 2f, 0.2f);
