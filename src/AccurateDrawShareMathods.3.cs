@@ -57,7 +57,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         if (faceGaiaWall.lastWallIsInLine())
                         {
-                            dragDoubleFaceMinV3 = faceGaiaWall.EndingPoint.ToVector3();
+                            dragDoubleFaceMinV3 = faceGaiaLastWall.StartingPoint.ToVector3();
                         }
                         else
                         {
@@ -69,10 +69,9 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         }
                         else
                         {
-                            // When the next wall does not continue in line, the max bound jumps
-                            // past it to the end of the wall after it, so this assumes the next
-                            // wall itself has a next wall; a null there throws.
-                            dragDoubleFaceMaxV3 = faceGaiaNexWall.GetNextWall().EndingPoint.ToVector3();
+                            // When the next wall does not continue in line, the max bound stops
+                            // at the end of this wall.
+                            dragDoubleFaceMaxV3 = faceGaiaWall.EndingPoint.ToVector3();
                         }
                         // MoveTowards never passes its target, so when the two ends are closer
                         // than 60 the min bound stops at the max point instead of crossing it. The
@@ -307,8 +306,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// <param name="backWall"></param>
     void setCurDragBackWallRelationWall(GaiaWall backWall)
     {
-        // Unlike the face-wall version there are no null checks here: a null back wall, a missing
-        // neighbour, or a missing second neighbour throws.
+        // Unlike the face-wall version the back wall itself is not checked here: a null back wall
+        // throws.
         dragLastWallHaveDoubleFace = false;
         dragNextWallHaveDoubleFace = false;
         BrackGaiaWall = backWall;
@@ -317,17 +316,23 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         braceGaiaNexWall = BrackGaiaWall.GetNextWall();
 
         BrackGaiaWallGobj = get2DWallGObjByName(BrackGaiaWall.GUID);
-        braceGaiaLastWallGobj = get2DWallGObjByName(braceGaiaLastWall.GUID);
-        braceGaiaNexWallGobj = get2DWallGObjByName(braceGaiaNexWall.GUID);
+        if (braceGaiaLastWall != null)
+        {
+            braceGaiaLastWallGobj = get2DWallGObjByName(braceGaiaLastWall.GUID);
+        }
+        if (braceGaiaNexWall != null)
+        {
+            braceGaiaNexWallGobj = get2DWallGObjByName(braceGaiaNexWall.GUID);
+        }
 
 
 
         //关联在墙上下侧的物体
-        if (braceGaiaLastWall.GetLastWall().GetDoubleFaceAttachments().Count > 0 || braceGaiaLastWall.GetLastWall().GetLWinBDoubleFaceAttachments() != null)
+        if (braceGaiaLastWall != null && braceGaiaLastWall.GetLastWall() != null && (braceGaiaLastWall.GetLastWall().GetDoubleFaceAttachments().Count > 0 || braceGaiaLastWall.GetLastWall().GetLWinBDoubleFaceAttachments() != null))
         {
             dragLastWallHaveDoubleFace = true;
         }
-        if (braceGaiaNexWall.GetNextWall().GetDoubleFaceAttachments().Count > 0 || braceGaiaNexWall.GetNextWall().GetLWinBDoubleFaceAttachments() != null)
+        if (braceGaiaNexWall != null && braceGaiaNexWall.GetNextWall() != null && (braceGaiaNexWall.GetNextWall().GetDoubleFaceAttachments().Count > 0 || braceGaiaNexWall.GetNextWall().GetLWinBDoubleFaceAttachments() != null))
         {
             dragNextWallHaveDoubleFace = true;
         }
