@@ -71,18 +71,18 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 								}
                                 // This is the foot of the perpendicular from the dragged position
                                 // onto the wall line. It can fall outside the segment, which the
-                                // distance-sum check below handles.
+                                // end-distance check below handles.
                                 Vector2 dragContactPoint = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(dragTransformLocationXz, GaiaWallMinXZ, GaiaWallMaxXZ);
                                 float dragDistanceMax = Vector2.Distance(dragContactPoint, GaiaWallMaxXZ);
                                 float dragDistanceMin = Vector2.Distance(dragContactPoint, GaiaWallMinXZ);
 								if (BrackGaiaWallGobj != null) {
-                                    // The contact point lies on the wall segment only when its
-                                    // distances to the two ends add up to the wall length. For
-                                    // example, on a 300-long wall a point 100 from Min and 200
-                                    // from Max gives 300, so it counts as inside. A point 50 past
-                                    // Max gives 350 + 50 = 400 > 300, so it is outside and gets
-                                    // snapped to the nearer end instead.
-                                    if (Vector3.Distance(GaiaWallMinXZ, GaiaWallMaxXZ) >= dragDistanceMax + dragDistanceMin) {
+                                    // The contact point lies on the wall segment only when
+                                    // neither of its distances to the two ends exceeds the wall
+                                    // length. For example, on a 300-long wall a point 100 from
+                                    // Min and 200 from Max has both within 300, so it counts as
+                                    // inside. A point 50 past Max is 350 from Min, more than 300,
+                                    // so it is outside and gets snapped to the nearer end instead.
+                                    if (Vector3.Distance(GaiaWallMinXZ, GaiaWallMaxXZ) >= Mathf.Max(dragDistanceMax, dragDistanceMin)) {
                                         if (BrackGaiaWallGobj != null) {
 									        // These steps must stay in this order. First the local
 									        // position is set in the current parent's space.
@@ -137,7 +137,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
                                 float dragDistanceMax = Vector2.Distance(dragContactPoint, GaiaWallMaxXZ);
                                 float dragDistanceMin = Vector2.Distance(dragContactPoint, GaiaWallMinXZ);
 
-                                if (Vector3.Distance(GaiaWallMinXZ, GaiaWallMaxXZ) >= dragDistanceMax + dragDistanceMin) {
+                                if (Vector3.Distance(GaiaWallMinXZ, GaiaWallMaxXZ) >= Mathf.Max(dragDistanceMax, dragDistanceMin)) {
                                     if (BrackGaiaWallGobj != null) {
 								        AccurateDrawCreateGObj.current.cur2DDragObj.transform.localPosition = dragContactPoint;
 								        AccurateDrawCreateGObj.current.cur2DDragObj.transform.parent = BrackGaiaWallGobj.transform;
@@ -178,7 +178,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
                                 float dragDistanceMax = Vector2.Distance(dragContactPoint, GaiaWallMaxXZ);
                                 float dragDistanceMin = Vector2.Distance(dragContactPoint, GaiaWallMinXZ);
 
-                                if (Vector3.Distance(GaiaWallMinXZ, GaiaWallMaxXZ) >= dragDistanceMax + dragDistanceMin) {
+                                if (Vector3.Distance(GaiaWallMinXZ, GaiaWallMaxXZ) >= Mathf.Max(dragDistanceMax, dragDistanceMin)) {
                                     if (FaceGaiaWallGobj != null) {
 								        AccurateDrawCreateGObj.current.cur2DDragObj.transform.localPosition = dragContactPoint;
 								        AccurateDrawCreateGObj.current.cur2DDragObj.transform.parent = FaceGaiaWallGobj.transform;

@@ -105,12 +105,12 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         GaiaWall dragWallFace = null;
                         GaiaWall dragWallBack = null;
 
-                        // If the foot of the projection lies between the wall ends, the two
-                        // partial distances add up to the wall length and the opening stays on
-                        // this wall. For example, wall 0 to 300 with the foot at 100 gives 200 +
-                        // 100 >= 300. A foot outside the segment makes the sum larger than the
-                        // length.
-                        if (Vector3.Distance(backstartingPoint, backendPoint) >= distanceOne + distanceTwo)
+                        // If the foot of the projection lies between the wall ends, neither
+                        // distance to an end exceeds the wall length and the opening stays on
+                        // this wall. For example, wall 0 to 300 with the foot at 100 gives 200
+                        // and 100, both within 300. A foot outside the segment is farther than
+                        // the length from one end.
+                        if (Vector3.Distance(backstartingPoint, backendPoint) >= Mathf.Max(distanceOne, distanceTwo))
                         {
 
                             if (tempDoubleFaceAttachment.backWall.StartingPoint != null && tempDoubleFaceAttachment.faceWall.StartingPoint != null)
@@ -213,7 +213,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         GaiaWall dragWallBack = null;
 
-                        if (Vector3.Distance(backstartingPointG, backendPointG) >= distanceOne + distanceTwo)
+                        if (Vector3.Distance(backstartingPointG, backendPointG) >= Mathf.Max(distanceOne, distanceTwo))
                         {
                             lastPointDistanceBack = Vector2.Distance(mrPos, tempDoubleFaceAttachment.backWall.StartingPoint.ToVector2());
                             dragWallBack = tempDoubleFaceAttachment.backWall;
@@ -291,7 +291,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         // The same projection test as for the back face, applied to the front face
                         // wall.
-                        if (Vector3.Distance(frontPointBack, frontendPointG) >= distanceOne + distanceTwo)
+                        if (Vector3.Distance(frontPointBack, frontendPointG) >= Mathf.Max(distanceOne, distanceTwo))
                         {
                             dragWallFace = tempDoubleFaceAttachment.faceWall;
                             if (tempDoubleFaceAttachment.faceWall.StartingPoint != null)
