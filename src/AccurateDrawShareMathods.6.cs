@@ -160,6 +160,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         /**平移一半-end**/
                         if (!result.IsSuccess)
                         {
+                            AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                        
                         }
                         else
@@ -201,7 +202,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         Vector2 backstartingPointG = Vector2.zero;
                         Vector2 backendPointG = Vector2.zero;
                         // Unlike the two-face branch, this one does not null-check the wall end
-                        // points or the neighbour walls, so a missing one throws here or below.
+                        // points, so a missing one throws here.
                         backstartingPointG = tempDoubleFaceAttachment.backWall.StartingPoint.ToVector2();
                         backendPointG = tempDoubleFaceAttachment.backWall.EndingPoint.ToVector2();
 
@@ -220,13 +221,19 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         }
                         else if (distanceOne > distanceTwo)
                         {
-                            lastPointDistanceBack = Vector2.Distance(mrPos, tempDoubleFaceAttachment.backWall.GetLastWall().StartingPoint.ToVector2());
                             dragWallBack = tempDoubleFaceAttachment.backWall.GetLastWall();
+                            if (dragWallBack != null && dragWallBack.StartingPoint != null)
+                            {
+                                lastPointDistanceBack = Vector2.Distance(mrPos, dragWallBack.StartingPoint.ToVector2());
+                            }
                         }
                         else
                         {
-                            lastPointDistanceBack = Vector2.Distance(mrPos, tempDoubleFaceAttachment.backWall.GetNextWall().StartingPoint.ToVector2());
                             dragWallBack = tempDoubleFaceAttachment.backWall.GetNextWall();
+                            if (dragWallBack != null && dragWallBack.StartingPoint != null)
+                            {
+                                lastPointDistanceBack = Vector2.Distance(mrPos, dragWallBack.StartingPoint.ToVector2());
+                            }
                         }
                         DestroyImmediate(his2DDoubleFaceAttachmentGObj);
 
@@ -236,6 +243,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         /**平移一半-end**/
                         if (!resultG.IsSuccess)
                         {
+                            AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                
                         }
                         else
@@ -332,6 +340,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         if (!resultG.IsSuccess)
                         {
+                            AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                         }
                         else
                         {
