@@ -171,7 +171,7 @@ public partial class AccurateDrawShareMathods: MonoBehaviour
 							curTapMarkingLineData.type = 4;
 							if (AccurateDrawCreateGObj.current.Marking3DLineDown.activeSelf)
 							{
-								MaxNum = (int)(AccurateDrawCreateGObj.current.Marking3DLineDown.transform.localScale.y * AccurateDrawCreateGObj.current.default3DMarkLineSize) + curTapMarkingLineData.curLength;
+								MaxNum = (int)(AccurateDrawCreateGObj.current.Marking3DLineDown.transform.localScale.x * AccurateDrawCreateGObj.current.default3DMarkLineSize) + curTapMarkingLineData.curLength;
 							}
 							else
 							{
