@@ -98,7 +98,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
             // width line.
             EditViewWidthTxT.transform.localPosition = _dingleiLocalPostion;
 
-            EditViewWidth2Line.transform.localScale = new Vector3(attachment.Specification.Width / 20, 2f, 0.2f);
+            EditViewWidth2Line.transform.localScale = new Vector3(attachment.LWinBSpecification.Width / 20, 2f, 0.2f);
             EditViewWidth2Line.transform.Translate(Vector3.forward * (attachment.LWinBSpecification.Length / ShareMethods.exceptNum + 0.03f));
             EditViewWidth2Line.transform.Translate(Vector3.left * (attachment.LWinBSpecification.Width / ShareMethods.exceptNum / 2));
             EditViewWidth2Line.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));

@@ -148,7 +148,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             // This L-window branch does not reset rotations before translating. It therefore
             // relies on closeEditDoorWinHole3DView having zeroed them on the previous close.
             EditViewWidthTxT.transform.localPosition = tempvec;
-            EditViewWidth2Line.transform.localScale = new Vector3(((float)attachment.Specification.Width / 20f), 2f, 0.2f);
+            EditViewWidth2Line.transform.localScale = new Vector3(((float)attachment.LWinBSpecification.Width / 20f), 2f, 0.2f);
             EditViewWidth2Line.transform.Translate(Vector3.forward * (float)(((float)attachment.LWinBSpecification.Length) / ShareMethods.exceptNum + 0.03f));
             EditViewWidth2Line.transform.Translate(Vector3.left * (float)((float)attachment.LWinBSpecification.Width / ShareMethods.exceptNum / 2f));
             EditViewWidth2Line.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
