@@ -267,7 +267,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
 
             foreach (var p in tempEndWall)
             {
-                p.otherWallAngle = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(p.EndingPointData.toVector2(), p.StartingPointData.toVector2(), _thisStartPoint.toVector2());
+                p.otherWallAngle = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(p.EndingPointData.toVector2(), p.StartingPointData.toVector2(), _thisEndPoint.toVector2());
                 allConnectWall.Add(p);
             }
             List<AthenaWall> tempAllWall = null;
