@@ -224,21 +224,19 @@ public class Athena2DWallEdit : MonoBehaviour
             if (tempSPoint != null && tempEPoint != null)
             {
 
-                // When the user is not in control, the method returns before DragEndWall and
-                // clearCurChooseWall, so the drag state set above stays on. No undo entry is added
-                // in this case either.
-                if (!DrawRoomScript.drawRoomScript.IsUserCntrol)
+                // When the user is not in control, the wall is not moved, but DragEndWall and
+                // clearCurChooseWall still run below.
+                if (DrawRoomScript.drawRoomScript.IsUserCntrol)
                 {
-                    return;
+                    Vector2 tempV23new = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(tempV21, tempV22);
+
+                    Vector2 tempV23old = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(tempSPoint.MyV2(), tempEPoint.MyV2());
+
+                    DrawRoomScript.drawRoomScript.MoveWall_Athena(tempwallGo, tempV21, tempV22);
+
+                    // z -8 places the wall object at a fixed depth relative to the others.
+                    tempwallGo.transform.localPosition = new Vector3(0, 0, -8);
                 }
-                Vector2 tempV23new = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(tempV21, tempV22);
-
-                Vector2 tempV23old = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(tempSPoint.MyV2(), tempEPoint.MyV2());
-
-                DrawRoomScript.drawRoomScript.MoveWall_Athena(tempwallGo, tempV21, tempV22);
-
-                // z -8 places the wall object at a fixed depth relative to the others.
-                tempwallGo.transform.localPosition = new Vector3(0, 0, -8);
             }
             DragPoingOrWall.current.DragEndWall(true);
             DrawRoomScript.drawRoomScript.clearCurChooseWall();
