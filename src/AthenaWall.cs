@@ -248,9 +248,9 @@ public class AthenaWall : AthenaBasicData<AthenaWall>
         bool isSplitWall = false;
         changeWallGUID = new List<string>();
 
-        // The length is read before the null checks below, so a missing end point throws here
-        // rather than failing the test.
-        var disV2 = Vector2.Distance(this.StartingPointData.toVector2(), this.EndingPointData.toVector2());
+        // The length is read before the null checks below; a missing end point gives a length of
+        // zero, so the test fails.
+        var disV2 = (this.StartingPointData != null && this.EndingPointData != null) ? Vector2.Distance(this.StartingPointData.toVector2(), this.EndingPointData.toVector2()) : 0f;
 
         if (this.StartingPointData != null && this.EndingPointData != null && disV2 > 5f)
         {
