@@ -57,9 +57,10 @@ public class BilichiDrag : MonoBehaviour
 								GetComponent<UISprite> ().GetComponent<UIWidget> ().height = 0;
 						}
 						if (name.Contains ("LeftDragPoint") || name.Contains ("RightDragPoint")) {
-								// n_pos is filled only by OnDrag, so a press and release with no
-								// drag reports the value left from the last drag, or (0,0) before
-								// any drag.
+								// n_pos is taken from the end point's current position, so a press
+								// and release with no drag still reports where the point is.
+								Vector3 relScreenPos = UICamera.currentCamera.WorldToScreenPoint (transform.position);
+								n_pos = new Vector2 (relScreenPos.x / (Screen.width / ShareMethods.iOSDefScreenWidth), Screen.height / (Screen.height / ShareMethods.iOSDefScreenHeight) - relScreenPos.y / (Screen.height / ShareMethods.iOSDefScreenHeight));
 								CSencesController.Instance.fnDrawFacsimileComplete (n_pos.x + "_" + n_pos.y);
 						
 						}
