@@ -16,6 +16,7 @@ public partial class CDataBaseLocal {
         dbCmd.CommandTimeout = 120;
         dbCmd.CommandType = System.Data.CommandType.Text;
         System.Collections.Generic.Dictionary<string, Products> releaseData = new System.Collections.Generic.Dictionary<string, Products>();
+        try {
         foreach (string productId in proIDs) {
             // This binds @productId for the product query and the model queries that follow. It
             // stays bound only until Parameters.Clear is called, either on the not-found path or
@@ -412,6 +413,16 @@ public partial class CDataBaseLocal {
             product.AroundCornerResourceSize = aroundCornerSize;
             // Found products are added only here, after all their lookups have finished.
             releaseData.Add(productId, product);
+        }
+        } catch {
+            if ((object)reader != null && !reader.IsClosed) {
+                reader.Close();
+            }
+            dbCmd.Transaction.Rollback();
+            // The caller does not reach CloseDB, so the shared command and its connection are
+            // released here; the next call then begins its transaction on a new command.
+            CloseDB();
+            throw;
         }
         dbCmd.Transaction.Commit();
         return releaseData;
