@@ -337,7 +337,7 @@ public partial class CDataBaseLocal {
                     reader = dbCmd.ExecuteReader();
                     while (reader.Read()) {
                         ProductModelSubGroups subGroup = new ProductModelSubGroups();
-                        if (reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text") {
+                        if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text") {
                             subGroup.Code = reader.GetString(reader.GetOrdinal("Code"));
                         } else {
                             subGroup.Code = string.Empty;

@@ -464,9 +464,9 @@ public partial class CDataBaseLocal
                 while (reader.Read())
                 {
                     ProductModelSubGroups productModelSubGroups = new ProductModelSubGroups();
-                    // Code has no IsDBNull check; a NULL Code falls to the else branch only if the
-                    // reported type name is not "text".
-                    if (reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
+                    // A NULL Code, or one whose reported type name is not "text", falls to the
+                    // else branch.
+                    if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
                     {
                         productModelSubGroups.Code = reader.GetString(reader.GetOrdinal("Code"));
                     }

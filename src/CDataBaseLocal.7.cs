@@ -429,8 +429,8 @@ public partial class CDataBaseLocal
             while (reader.Read())
             {
                 ProductModelSubGroups m = new ProductModelSubGroups();
-                // Code is tested only for its type name and not for null first.
-                if (reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
+                // A NULL Code, or one not stored as text, becomes an empty string.
+                if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
                     m.Code = reader.GetString(reader.GetOrdinal("Code"));
                 else
                     m.Code = string.Empty;
