@@ -522,7 +522,24 @@ public partial class CDataBaseLocal
             }
             else
             {
-                dic.Add(reader.GetInt32(reader.GetOrdinal("ID")), reader.GetInt32(reader.GetOrdinal("CanSell")));
+                int nCanSell;
+                try
+                {
+                    nCanSell = reader.GetInt32(reader.GetOrdinal("CanSell"));
+                }
+                catch
+                {
+                    try
+                    {
+                        string strCanSell = reader.GetString(reader.GetOrdinal("CanSell"));
+                        nCanSell = strCanSell == "True" ? 1 : 0;
+                    }
+                    catch
+                    {
+                        nCanSell = 0;
+                    }
+                }
+                dic.Add(reader.GetInt32(reader.GetOrdinal("ID")), nCanSell);
             }
         }
         reader.Close();
