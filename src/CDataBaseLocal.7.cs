@@ -446,6 +446,7 @@ public partial class CDataBaseLocal
                     m.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
 
                 string productID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+                string subGroupModelID = reader.GetInt32(reader.GetOrdinal("ModelID")).ToString();
 
                 foreach (Products item in productsList)
                 {
@@ -455,11 +456,11 @@ public partial class CDataBaseLocal
                         {
                             foreach (ProductModels item2 in item.ModelList)
                             {
-                                // Each sub-group row is keyed only by ProductID and never by
-                                // ModelID. It is added to every texture list of every model of
-                                // that product, and the same instance is shared by all those
+                                // Each sub-group row is keyed by ProductID and ModelID. It is
+                                // added to every texture list of the matching model of that
+                                // product, and the same instance is shared by all those
                                 // lists.
-                                if (item2.ModelMakeUPList != null && item2.ModelMakeUPList.Count > 0)
+                                if (item2.ID == subGroupModelID && item2.ModelMakeUPList != null && item2.ModelMakeUPList.Count > 0)
                                 {
                                     foreach (ProductModelTextures makeUp in item2.ModelMakeUPList)
                                     {
@@ -479,9 +480,11 @@ public partial class CDataBaseLocal
 
         #region 获取产品分类
 
-        // If no product rows were read, categoryNameIDs is empty and this string stays "(". The
-        // category query below is not guarded the way the model queries are, so it fails to parse.
+        // If no product rows were read, categoryNameIDs is empty and this string becomes "(NULL)",
+        // which matches no category.
         string cateNameIDStr = "(";
+        if (categoryNameIDs.Count == 0)
+            cateNameIDStr += "NULL)";
         for (int j = 0; j < categoryNameIDs.Count; j++)
         {
             if (j == categoryNameIDs.Count - 1)
