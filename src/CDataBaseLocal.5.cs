@@ -358,8 +358,9 @@ public partial class CDataBaseLocal
             while (reader.Read())
             {
                 ProductModelSubGroups smd = new ProductModelSubGroups();
-                // Code is read only when stored as text. Any other type becomes an empty string.
-                if (reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
+                // Code is read only when stored as text. Any other type, NULL included, becomes an
+                // empty string.
+                if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
                     smd.Code = reader.GetString(reader.GetOrdinal("Code"));
                 else
                     smd.Code = string.Empty;

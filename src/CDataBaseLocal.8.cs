@@ -265,7 +265,7 @@ public partial class CDataBaseLocal
 
                 // Code is kept only when its stored type is TEXT. Any other type, NULL included,
                 // becomes an empty string.
-                if (reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
+                if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
                 {
                     textureObj.Code = reader.GetString(reader.GetOrdinal("Code"));
                 }
