@@ -185,7 +185,7 @@ public partial class CDataBaseLocal
         string query_ID_String = String.Join(",", idParameterNames);
 
         // 这个home design要check的状态还是在数据库检索
-        string queryStringCheckStatus = "SELECT count() from DownloadManagerList where DownloadType = 'Furnitures_single' and ID in ("+ query_ID_String + ")";
+        string queryStringCheckStatus = "SELECT count() from DownloadManagerList where DownloadType = 'Furnitures_single' and DownloadStatus = '2' and ID in ("+ query_ID_String + ")";
         fnSetCommandText(queryStringCheckStatus, ShareMethods.currentProgramData.houseLayoutProIDs.ToArray());
         reader = dbCmd.ExecuteReader();
         int countRecord = 0;
@@ -195,7 +195,7 @@ public partial class CDataBaseLocal
         }
         reader.Close();
 
-        //只有所有SKU数目，数据库有记录下载状态"1"才更新Othe step按钮为活动状态
+        //只有所有SKU数目，数据库有记录下载状态"2"(SourcesLoadStatus.DownloadComplete)才更新Othe step按钮为活动状态
         if (countRecord == ShareMethods.currentProgramData.houseLayoutProIDs.Count && ShareMethods.currentProgramData.originalGUID != null && ShareMethods.currentProgramData.originalGUID != string.Empty && ShareMethods.currentProgramData.originalGUID.Length>0)
         {
             string queryString2 = "update HouseLayoutSolutionDto set statusLoad = '1' where gUID = @p0";
