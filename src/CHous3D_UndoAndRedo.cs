@@ -547,6 +547,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                         print("xxxx = " + item.gUID);
                         _data.beddingDto.coordinate = item.coordinate;
                         _data.beddingDto.FlipStatus = item.FlipStatus;
+                        double beddingAngle = _data.beddingDto.angle;
                         _data.beddingDto.angle = item.angle;
                         GameObject beddingpro = ShareMethods.GetProduct3DGObj(_data.beddingDto.gUID);
                         if (beddingpro != null)
@@ -557,11 +558,11 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                             {
                                 if (status == UndoOrRedoStatus.UndoStatus)
                                 {
-                                    UndoRotateProduct(beddingpro, _data.beddingDto.angle);
+                                    UndoRotateProduct(beddingpro, beddingAngle);
                                 }
                                 else
                                 {
-                                    ChangeProduct.Instance.fnRotateProduct(beddingpro, _data.beddingDto.angle, true, false);
+                                    ChangeProduct.Instance.fnRotateProduct(beddingpro, beddingAngle, true, false);
                                 }
                             }
                         }
@@ -946,7 +947,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
         }
         else if (_holeDto != null)
         {
-            _obj = ShareMethods.GetWinAndDoor3DGObj(_holeDto.gUID + "_3D");
+            _obj = ShareMethods.GetWinAndDoor3DGObj(_holeDto.gUID);
         }
         // The delete call is given the name of the 3D object, so that object has to exist.
         cChangeDoorWin.delete_DoorAndWindow(_obj.name, false);
@@ -1141,7 +1142,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                 {
                     changed = 2;
                     itemProducts = CSencesController.Instance.fnGetProducts(wall.WallmeshBTextureID);
-                }else if(item.WallmeshATextureID == wall.WallmeshATextureID && item.WallmeshATextureID == "0")
+                }else if(item.WallmeshATextureID == wall.WallmeshATextureID && item.WallmeshATextureID == "0" && item.WallmeshAcolor != wall.WallmeshAcolor)
                 {// color
                     if(item.WallmeshAcolor != wall.WallmeshAcolor)
                     {
@@ -1193,19 +1194,23 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
         }
         if (changed == 0)
         {
-            A3DWall.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-            A3DWall.GetComponent<Renderer>().material.mainTexture = null;
-            B3DWall.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-            B3DWall.GetComponent<Renderer>().material.mainTexture = null;
             if (itemProducts != null)
             {
                 string[] temp = itemProducts.Name.Split('_');
                 // The fourth part of the encoded name picks which face of the wall takes the
                 // colour.
                 if(temp[3].Contains("A"))
+                {
+                    A3DWall.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                    A3DWall.GetComponent<Renderer>().material.mainTexture = null;
                     A3DWall.GetComponent<Renderer>().material.color = new Color(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]));
+                }
                 else
+                {
+                    B3DWall.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                    B3DWall.GetComponent<Renderer>().material.mainTexture = null;
                     B3DWall.GetComponent<Renderer>().material.color = new Color(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]));
+                }
             }
         }else if(changed == 1)
         {
@@ -1277,7 +1282,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                 // x and size z maps to scale y, and the depth scale z is kept. Example:
                 // originalSize "900_240_2100" and realSize "1800_240_2100" give scale x 2 and
                 // scale y 1.
-                win3D.transform.localScale = new Vector3(newSize[0] / oldSize[0] * oldDir, newSize[2] / oldSize[2] * oldDir1, nowSize.z);
+                win3D.transform.localScale = new Vector3(Mathf.Abs(newSize[0] / oldSize[0]) * oldDir, newSize[2] / oldSize[2] * oldDir1, nowSize.z);
                 win3D.transform.localPosition = new Vector3(win3D.transform.localPosition.x,
                             (float)currentDoor.marginFloor / ShareMethods.exceptNum, win3D.transform.localPosition.z);
                 GameObject pg = ShareMethods.GetWinAndDoor2DGObj(win3D.name);
@@ -1306,7 +1311,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                 int oldDir = newSize.x < 0 ? -1 : 1;
                 int oldDir1 = newSize.y < 0 ? -1 : 1;
                 Vector3 nowSize = win3D.transform.localScale;
-                win3D.transform.localScale = new Vector3(newSize[0] / oldSize[0] * oldDir, newSize[2] / oldSize[2] * oldDir1, nowSize.z);
+                win3D.transform.localScale = new Vector3(Mathf.Abs(newSize[0] / oldSize[0]) * oldDir, newSize[2] / oldSize[2] * oldDir1, nowSize.z);
                 win3D.transform.localPosition = new Vector3(win3D.transform.localPosition.x,
                             (float)currentWin.marginFloor / ShareMethods.exceptNum, win3D.transform.localPosition.z);
                 GameObject pg = ShareMethods.GetWinAndDoor2DGObj(win3D.name);
@@ -1334,7 +1339,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                 int oldDir = newSize.x < 0 ? -1 : 1;
                 int oldDir1 = newSize.y < 0 ? -1 : 1;
                 Vector3 nowSize = win3D.transform.localScale;
-                win3D.transform.localScale = new Vector3(newSize[0] / oldSize[0] * oldDir, newSize[2] / oldSize[2] * oldDir1, nowSize.z);
+                win3D.transform.localScale = new Vector3(Mathf.Abs(newSize[0] / oldSize[0]) * oldDir, newSize[2] / oldSize[2] * oldDir1, nowSize.z);
                 win3D.transform.localPosition = new Vector3(win3D.transform.localPosition.x,
                             (float)currentHole.marginFloor / ShareMethods.exceptNum, win3D.transform.localPosition.z);
             }
