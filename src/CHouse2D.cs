@@ -1644,16 +1644,16 @@ public class CHouse2D : MonoBehaviour {
 				if (currentProduceSort == ProduceSortList.defaultDiaoDing) {
 					continue;
 				}
-				// These checks use break, not continue. The first food, bed or bedding item met in
-				// list order ends the whole scan, and no later item is tested.
+				// Food, bed and bedding items matching these checks are skipped, and the scan
+				// carries on with the next item.
 				if (currentProduceSort == ProduceSortList.defaultShiPinID && currentProduceSortList != ProduceSortList.defaultShiPinID) {
-					break;
+					continue;
 				}
                 if (currentProduceSort == ProduceSortList.defaultBedID && currentProduceSortList == ProduceSortList.defaultBeddingID) {
-					break;
+					continue;
 				}
                 if (currentProduceSort == ProduceSortList.defaultBeddingID && currentProduceSortList == ProduceSortList.defaultBedID) {
-					break;
+					continue;
 				}
 
 				string[] endProSize2 = dtoRoom.realSize.Split ('_');
@@ -2447,7 +2447,7 @@ public class CHouse2D : MonoBehaviour {
 
                                 if (temp3dObj != null)
                                 {
-                                    recordOnProductsRelativePos(temp3dObj, true, isRotate);
+                                    recordOnProductsRelativePos(temp3dObj, isRecord, isRotate);
                                 }
                             }
                             else
@@ -2456,7 +2456,7 @@ public class CHouse2D : MonoBehaviour {
 
                                 if (temp3dObj != null)
                                 {
-                                    recordOnProductsRelativePos(temp3dObj, true, isRotate);
+                                    recordOnProductsRelativePos(temp3dObj, isRecord, isRotate);
                                 }
                             }
 
