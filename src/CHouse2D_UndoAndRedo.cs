@@ -847,6 +847,10 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 break;
             case UndoOrRedoType.RotationFurniture:
                 UndoOrRedoChangeFurniture(UndoOrRedoStatus.RedoStatus, _data.productDto, _data.type, _data);
+                if(_data.beddingDto!=null)
+                {
+                    UndoOrRedoChangeFurniture(UndoOrRedoStatus.RedoStatus, _data.beddingDto, _data.type, _data);
+                }
                 if (_data.onCurrentProducts != null && _data.onCurrentProducts.Count > 0)
                 {
                     for (int i = 0; i < _data.onCurrentProducts.Count; i++)
@@ -2706,8 +2710,13 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 g3dObj.transform.localPosition = new Vector3(_pLDto.x / ShareMethods.exceptNum, (float)_dtoD.marginFloor / ShareMethods.exceptNum, _pLDto.y / ShareMethods.exceptNum);
             }
         }
-        // Only the mesh of the wall the opening left is rebuilt here.
+        // The mesh of the wall the opening left is rebuilt, and also that of the wall it moved
+        // onto when the two differ.
         CHouse3D.cHouse3D.CreateWinAndDoorWallMesh(_oWall);
+        if (_oWall != null && _nWall != null && _oWall.gUID != _nWall.gUID)
+        {
+            CHouse3D.cHouse3D.CreateWinAndDoorWallMesh(_nWall);
+        }
     }
 
     #endregion
@@ -3603,8 +3612,8 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
     #endregion
     #region 门窗
     /// <summary>
-    /// Mirroring is a toggle. The live flip is kept and applied through the dialog, then stored
-    /// into the record, so the next replay flips it back.
+    /// Mirroring is a toggle. The live flip is kept, the recorded flip is applied through the
+    /// dialog, and the kept flip is stored into the record, so the next replay flips it back.
     /// </summary>
     private void UndoOrRedoSMirrorDoorWin(My2DUndoAndRedoData _data)
     {
@@ -3628,7 +3637,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
             if (winDataDto != null)
             {
                 curFlip = winDataDto.FlipStatus;
-                cChangeDoorWin.mirror_DoorAndWindow(winDataDto.FlipStatus, _data.winDto.gUID, true, true);
+                cChangeDoorWin.mirror_DoorAndWindow(_data.winDto.FlipStatus, _data.winDto.gUID, true, true);
                 _data.winDto.FlipStatus = curFlip;
             }
         }
@@ -4247,7 +4256,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
         curGroup.angel = g2dobj.transform.localEulerAngles.z;
         if (g3dobj != null)
         {
-            g3dobj.transform.localEulerAngles = new Vector3(0, -(float)_data.houseGroupPro.angel, 0);
+            g3dobj.transform.localEulerAngles = new Vector3(0, -(float)curGroup.angel, 0);
         }
     }
     #endregion
