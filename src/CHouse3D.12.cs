@@ -365,7 +365,7 @@ public partial class CHouse3D : MonoBehaviour {
                 //----------B面---------
                 if (secondroom != null && secondroom.gUID.Length > 5 && secondroom.gUID == _room.gUID)
                 {
-                    if (roomwallObj.WallmeshBTextureID != null && roomwallObj.WallmeshBTextureID.Length > 0 && roomwallObj.WallmeshBTextureID != "0" && ProductsListContainsIsHave(pros, roomwallObj.WallmeshBTextureID, null, false))
+                    if (roomwallObj.WallmeshBTextureID != null && roomwallObj.WallmeshBTextureID.Length > 0 && roomwallObj.WallmeshBTextureID != "0")
                     {
                         if (!productItemIDS.Contains(roomwallObj.WallmeshBTextureID))
                             productItemIDS.Add(roomwallObj.WallmeshBTextureID);
@@ -913,9 +913,9 @@ public partial class CHouse3D : MonoBehaviour {
                             }
 
                             Products producttmp = null;
-                            // int.Parse throws on an empty waist-line ID, since the check before
-                            // it here is only the cache lookup.
-                            if (!inFoCachesProduct.ContainsKey(int.Parse(yaoxian.YaoXianTex.ProductID)))
+                            // A waist line without a trim ID, or whose trim info is not in the
+                            // cache, is skipped.
+                            if (yaoxian.YaoXianTex == null || string.IsNullOrEmpty(yaoxian.YaoXianTex.ProductID) || !inFoCachesProduct.ContainsKey(int.Parse(yaoxian.YaoXianTex.ProductID)))
                             {
                                 continue;
                             }
@@ -1099,7 +1099,7 @@ public partial class CHouse3D : MonoBehaviour {
                             }
 
                             Products producttmp = null;
-                            if (!inFoCachesProduct.ContainsKey(int.Parse(yaoxian.YaoXianTex.ProductID)))
+                            if (yaoxian.YaoXianTex == null || string.IsNullOrEmpty(yaoxian.YaoXianTex.ProductID) || !inFoCachesProduct.ContainsKey(int.Parse(yaoxian.YaoXianTex.ProductID)))
                             {
                                 continue;
                             }
@@ -1423,9 +1423,10 @@ public partial class CHouse3D : MonoBehaviour {
                     {
                         // area is in mm², and dividing by 1,000,000 gives m². Dividing by the
                         // coverage per piece and rounding up gives the count. Example: 25,000,000
-                        // mm² at 2 m² per piece gives 12.5, which becomes 13. amount is not
-                        // recomputed from the new count.
+                        // mm² at 2 m² per piece gives 12.5, which becomes 13. amount is then
+                        // set to price times the new count.
                         item.count = ((int)Mathf.Ceil((float)(item.area / 1000000 / item.AreaSizeSquareMeters)));
+                        item.amount = item.price * item.count;
                     }
                 }
 
