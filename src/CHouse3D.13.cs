@@ -211,25 +211,25 @@ public partial class CHouse3D : MonoBehaviour
         if (cRoom != null)
         {
             CloseLightRemoveGObj(cRoom);
-        }
-        //删除定制太阳Dto
-        cRoom.sunDto = null;
-        cRoom.addLightList = new List<LightDto>();
-        ShareMethods.shareMethods.AddDiagnosisLogStrMessage("resetAddLight 1");
-        foreach (string str in cRoom.RoomProductDtoGUIDList)
-        {
-            if (ShareMethods.currentProgramData.addedDefLightProGUID.Contains(str))
+            //删除定制太阳Dto
+            cRoom.sunDto = null;
+            cRoom.addLightList = new List<LightDto>();
+            ShareMethods.shareMethods.AddDiagnosisLogStrMessage("resetAddLight 1");
+            foreach (string str in cRoom.RoomProductDtoGUIDList)
             {
-                ShareMethods.currentProgramData.addedDefLightProGUID.Remove(str);
+                if (ShareMethods.currentProgramData.addedDefLightProGUID.Contains(str))
+                {
+                    ShareMethods.currentProgramData.addedDefLightProGUID.Remove(str);
+                }
             }
-        }
-        // The loop runs backwards because entries are removed from the list it walks.
-        for (int i = ShareMethods.currentProgramData.addedDefLightProGUID.Count - 1; i >= 0; i--)
-        {
-            string str = ShareMethods.currentProgramData.addedDefLightProGUID[i];
-            if (str.ToLower().Contains(cRoom.gUID))
+            // The loop runs backwards because entries are removed from the list it walks.
+            for (int i = ShareMethods.currentProgramData.addedDefLightProGUID.Count - 1; i >= 0; i--)
             {
-                ShareMethods.currentProgramData.addedDefLightProGUID.Remove(str);
+                string str = ShareMethods.currentProgramData.addedDefLightProGUID[i];
+                if (str.ToLower().Contains(cRoom.gUID))
+                {
+                    ShareMethods.currentProgramData.addedDefLightProGUID.Remove(str);
+                }
             }
         }
         // After clearing, lighting setup is reopened so the defaults are rebuilt from scratch.
@@ -655,15 +655,15 @@ public partial class CHouse3D : MonoBehaviour
                         float sunX = float.Parse(roomDto.sunDto.coordinate.Split('_')[0]);
                         float sunY = float.Parse(roomDto.sunDto.coordinate.Split('_')[1]);
                         Vector3 sunVector3 = new Vector3(sunX, sunY, 0);
-                        float sunLength = Vector3.Distance(new Vector3(cenPoint.x, 0, cenPoint.y), sunVector3);
-                        float windowSunLength = Vector3.Distance(new Vector3(cenPoint.x, 0, cenPoint.y), windowVector3);
+                        float sunLength = Vector3.Distance(new Vector3(cenPoint.x, cenPoint.y, 0), sunVector3);
+                        float windowSunLength = Vector3.Distance(new Vector3(cenPoint.x, cenPoint.y, 0), windowVector3);
                         // Moves from the window toward the room centre by (window distance −
                         // default sun distance), so the sun sits on the centre–window line at the
                         // default distance from the centre. A negative step moves it away from the
                         // centre. For example, with the window 200 from the centre and the sun
                         // distance 600, the step is −400, which puts the sun 600 out on the
                         // window's side.
-                        Vector3 curSunVector3 = Vector3.MoveTowards(windowVector3, new Vector3(cenPoint.x, 0, cenPoint.y), windowSunLength - sunLength);
+                        Vector3 curSunVector3 = Vector3.MoveTowards(windowVector3, new Vector3(cenPoint.x, cenPoint.y, 0), windowSunLength - sunLength);
                         roomDto.sunDto.coordinate = curSunVector3.x + "_" + curSunVector3.y;
                     }
                 }
