@@ -156,10 +156,10 @@ public partial class CHouse3D : MonoBehaviour
                 }
                 if (wall.isArcWall)
                 {
-                    // Reverse walk over the arc stops at k = 1, so arc point 0 is skipped here
-                    // rather than the last one, keeping one copy of each shared corner in reversed
-                    // order.
-                    for (int k = wall.arcPointList.Count - 1; k >= 1; k--)
+                    // Reverse walk over the arc starts at Count - 2, so the last arc point is
+                    // skipped as in the clockwise branch, keeping one copy of each shared corner in
+                    // reversed order.
+                    for (int k = wall.arcPointList.Count - 2; k >= 0; k--)
                     {
                         CloudRenderPointDto temp = wall.arcPointList[k];
                         CloudRenderPointDto point = new CloudRenderPointDto();
@@ -425,22 +425,22 @@ public partial class CHouse3D : MonoBehaviour
                     CloudRenderPointDto temp = cloudRender.Points[i];
                     CloudRenderPointDto preTemp;
                     CloudRenderPointDto nexTemp;
-                    // Each point is tested against the two points after it, wrapping past the end,
-                    // so i is checked against the segment from i+1 to i+2.
+                    // Each point is tested against its previous and next points, wrapping past
+                    // both ends, so i is checked against the segment from i-1 to i+1.
                     if (i == cloudRender.Points.Count - 1)
                     {
-                        preTemp = cloudRender.Points[0];
-                        nexTemp = cloudRender.Points[1];
-                    }
-                    else if (i == cloudRender.Points.Count - 2)
-                    {
-                        preTemp = cloudRender.Points[i + 1];
+                        preTemp = cloudRender.Points[i - 1];
                         nexTemp = cloudRender.Points[0];
+                    }
+                    else if (i == 0)
+                    {
+                        preTemp = cloudRender.Points[cloudRender.Points.Count - 1];
+                        nexTemp = cloudRender.Points[i + 1];
                     }
                     else
                     {
-                        preTemp = cloudRender.Points[i + 1];
-                        nexTemp = cloudRender.Points[i + 2];
+                        preTemp = cloudRender.Points[i - 1];
+                        nexTemp = cloudRender.Points[i + 1];
                     }
                     UnityEngine.Vector2 v2Temp = new UnityEngine.Vector2((float)temp.X, (float)temp.Y);
                     UnityEngine.Vector2 lastV2 = new UnityEngine.Vector2((float)preTemp.X, (float)preTemp.Y);
@@ -634,9 +634,13 @@ public partial class CHouse3D : MonoBehaviour
         if (_wall != null && currWallObj != null)
         {
             // Both faces of the wall are added, sides 1 and 2, before the corners; when the wall
-            // object is missing the mesh lookups below still run.
+            // object is missing nothing is added.
             AddCloudRenderResultWall(cloudRender, _room, _wall, currWallObj, 1);
             AddCloudRenderResultWall(cloudRender, _room, _wall, currWallObj, 2);
+        }
+        if (currWallObj == null)
+        {
+            return;
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("addWallMeshPointToCloudrenderPoints 1");
         GameObject wallMeshA = ShareMethods.GetSubGameObjectBySubName(currWallObj, "wallmesh_a");
