@@ -220,13 +220,14 @@ public partial class CHouse3D : MonoBehaviour
                 double offsetX = 0;
                 double offsetY = 0;
 
-                this.GetTexDtoData(theTex, out texWidth, out texHeight, out texRotate, out offsetX, out offsetY);
+                if (theTex != null)
+                {
+                    this.GetTexDtoData(theTex, out texWidth, out texHeight, out texRotate, out offsetX, out offsetY);
 
-                cWall.Width = texWidth;
-                cWall.Height = texHeight;
-                cWall.TextureUVRotate = texRotate;
-                cWall.TextureUVXOffset = offsetX;
-                cWall.TextureUVYOffset = offsetY;
+                    cWall.TextureUVRotate = texRotate;
+                    cWall.TextureUVXOffset = offsetX;
+                    cWall.TextureUVYOffset = offsetY;
+                }
             }
         }
 
@@ -305,13 +306,13 @@ public partial class CHouse3D : MonoBehaviour
             }
 
             // The face is matched by letter. On face A any mesh name that holds "b" is skipped,
-            // and on face B any name that holds "a" is skipped, with no regard to case.
+            // and on face B any name that does not hold "b" is skipped, with no regard to case.
             if (isMeshA && yxd.WallMeshName.ToLower().Contains("b"))
             {
                 continue;
             }
 
-            if (!isMeshA && yxd.WallMeshName.ToLower().Contains("a"))
+            if (!isMeshA && !yxd.WallMeshName.ToLower().Contains("b"))
             {
                 continue;
             }
@@ -334,7 +335,7 @@ public partial class CHouse3D : MonoBehaviour
             MeshFilter tempMF = gObj.GetComponent<MeshFilter>();
 
             CloudRenderYaoXianDto crYaoXian = new CloudRenderYaoXianDto();
-            crYaoXian.points = this.GetYaoXianPoint(_roomWall, tempMF.mesh.vertices, isMeshA, (float)(yxd.MarginFloor + crYaoXian.YaoXianWidth / 2));
+            crYaoXian.points = this.GetYaoXianPoint(_roomWall, tempMF.mesh.vertices, isMeshA, (float)(yxd.MarginFloor + yxd.Width / 2));
 
             crYaoXian.SelfTextureID = CSencesController.Instance.fnGetTextureIDByProductID(yxd.YaoXianTex.ProductID);
 
