@@ -160,7 +160,11 @@ public partial class CHouse3D : MonoBehaviour
                             ShareMethods.shareMethods.AddLogStrMessage("create pinhua  333");
                             RoomWallDto rwData = ShareMethods.GetWallDataByGUID(_pData.wallGUID);
                             // A panel without a wall record produces no entry.
-                            if (_pData.wallGUID == null || rwData == null) { continue; }
+                            if (_pData.wallGUID == null || rwData == null)
+                            {
+                                if (_product3DGObjParent != null) { _product3DGObj.transform.parent = _product3DGObjParent.transform; }
+                                continue;
+                            }
                             ShareMethods.shareMethods.AddLogStrMessage("create pinhua  444");
                             _c_rp.isBooleanDoorWin = ShareMethods.shareMethods.checkGuiZaoNiShangPinPuMan(rwData, _pData);
                             _c_rp.GuiZaoNiInWallName = _pData.wallGUID;
@@ -575,10 +579,10 @@ public partial class CHouse3D : MonoBehaviour
                     }
 
                     bool _cam = false;
-                    if (_templateProductGObj != null && _templateProductGObj.transform.childCount > 0 && _templateProductGObj.transform.GetChild(0) != null)
+                    if (_templateProductGObj != null && _templateProductGObj.transform.childCount > 0 && _templateProductGObj.transform.GetChild(0) != null && _pData.originalSize != null && _pData.realSize != null)
                     {
-                        // Only products with a child model get placement data, and only these are
-                        // sent (see _cam below).
+                        // Only products with a child model and both size strings get placement
+                        // data, and only these are sent (see _cam below).
                         _cam = true;
                         _c_rp.Coordinate = new CloudRenderPointDto();
                         _c_rp.Coordinate.X = _templateProductGObj.transform.localPosition.x;
@@ -657,7 +661,9 @@ public partial class CHouse3D : MonoBehaviour
                                 _c_rp.standardModelScale = new CloudRenderScale();
                                 // standardModelScale converts the sent scale to the standard
                                 // model's size. For example, Scale.X = -2, Length 1000 and
-                                // ProductLength 500 give -4. proModule must not be null here.
+                                // ProductLength 500 give -4. This is skipped when proModule is null.
+                                if (proModule != null)
+                                {
                                 _c_rp.standardModelScale.X = ((double)_c_rp.Scale.X) * proModule.Length / proModule.ProductLength;
                                 _c_rp.standardModelScale.Y = ((double)_c_rp.Scale.Y) * proModule.Height / proModule.ProductHeight;
                                 _c_rp.standardModelScale.Z = ((double)_c_rp.Scale.Z) * proModule.Weight / proModule.ProductWeight;
@@ -668,6 +674,7 @@ public partial class CHouse3D : MonoBehaviour
                                     _c_rp.u3dIsStandardModel = true;
                                 }
                                 else { _c_rp.u3dIsStandardModel = false; }
+                                }
                                 _c_rp.RotateAngle.Y = -_subGObj.transform.localRotation.eulerAngles.y + 180;
 
                                 _subGObj.transform.parent = _templateProductGObj.transform;
@@ -683,6 +690,8 @@ public partial class CHouse3D : MonoBehaviour
                                 _c_rp.Scale.Z = standardSizeZ;
 
                                 _c_rp.standardModelScale = new CloudRenderScale();
+                                if (proModule != null)
+                                {
                                 _c_rp.standardModelScale.X = ((double)_c_rp.Scale.X) * proModule.Length / proModule.ProductLength;
                                 _c_rp.standardModelScale.Y = ((double)_c_rp.Scale.Y) * proModule.Height / proModule.ProductHeight;
                                 _c_rp.standardModelScale.Z = ((double)_c_rp.Scale.Z) * proModule.Weight / proModule.ProductWeight;
@@ -691,6 +700,7 @@ public partial class CHouse3D : MonoBehaviour
                                     _c_rp.u3dIsStandardModel = true;
                                 }
                                 else { _c_rp.u3dIsStandardModel = false; }
+                                }
                                 _c_rp.RotateAngle.Y = -_templateProductGObj.transform.GetChild(0).localRotation.eulerAngles.y + 180;
                             }
                         }
