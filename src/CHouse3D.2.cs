@@ -545,7 +545,7 @@ public partial class CHouse3D : MonoBehaviour
         }
         // A two-finger drag never pans while a pinch is running. OnDrag likewise checks
         // isDoubleDrag and isPinch, so only one gesture drives the camera at a time.
-        if (isPinch)
+        if (isPinch && gesture.Phase != ContinuousGesturePhase.Ended)
         {
             return;
         }
@@ -628,7 +628,7 @@ public partial class CHouse3D : MonoBehaviour
     private void OnPinch(PinchGesture gesture)
     {
         // Pinches that start over UI are ignored, so UI scrolling does not zoom the view.
-        if (EventSystem.current.IsPointerOverGameObject())
+        if (EventSystem.current.IsPointerOverGameObject() && gesture.Phase != ContinuousGesturePhase.Ended)
         {
             return;
         }
