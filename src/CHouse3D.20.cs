@@ -16,6 +16,10 @@ public partial class CHouse3D : MonoBehaviour
         }
         ShareMethods.shareMethods.AddLogStrMessage("SetCloudRenderResultBoDaXianData start ");
         cloudRender.BoDaXians = new List<CloudRenderBoDaXianDto>();
+        if (_room.BoDaXianList == null)
+        {
+            return;
+        }
         foreach (BoDaXianDto item in _room.BoDaXianList)
         {
             // Skips deleted borders and borders recorded against another room.
@@ -98,7 +102,7 @@ public partial class CHouse3D : MonoBehaviour
                     zhuanjiao.CenterPoint.Z = currentPointObj.transform.localPosition.y;
                     zhuanjiao.ScaleX = currentPointObj.transform.localScale.x;
                     zhuanjiao.ScaleY = currentPointObj.transform.localScale.z;
-                    zhuanjiao.Angle = currentPointObj.transform.localScale.z;
+                    zhuanjiao.Angle = currentPointObj.transform.localRotation.eulerAngles.y;
                     cloudBoDaXian.ZhuanJiaos.Add(zhuanjiao);
                 }
                 CloudRenderPointDto cfpoint = new CloudRenderPointDto();
