@@ -305,9 +305,9 @@ public partial class CHouse3D : MonoBehaviour
                             continue;
                         }
                         // Strips on the same side are matched case-insensitively. The strip itself
-                        // is excluded by GUID. A later match overwrites an earlier one, so the
-                        // result depends on list order, not on which higher strip is nearest.
-                        if (yaoXian.WallMeshName.ToLower() == yaoXIan.WallMeshName.ToLower() && yaoXIan.GUID != yaoXian.GUID && yaoXIan.MarginFloor > yaoXian.MarginFloor)
+                        // is excluded by GUID. Only a smaller gap replaces the current one, so the
+                        // nearest higher strip sets the height.
+                        if (yaoXian.WallMeshName.ToLower() == yaoXIan.WallMeshName.ToLower() && yaoXIan.GUID != yaoXian.GUID && yaoXIan.MarginFloor > yaoXian.MarginFloor && yaoXIan.MarginFloor - yaoXian.MarginFloor < areaHeight)
                         {
                             areaHeight = (float)(yaoXIan.MarginFloor - yaoXian.MarginFloor);
                         }
@@ -687,7 +687,7 @@ public partial class CHouse3D : MonoBehaviour
             ProductModelTextures textureData = null;
             foreach (ProductModels model in proLocal.ModelList)
             {
-                if (model != null)
+                if (model != null && model.ModelMakeUPList != null)
                 {
                     foreach (ProductModelTextures texData in model.ModelMakeUPList)
                     {
