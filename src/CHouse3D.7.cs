@@ -99,7 +99,7 @@ public partial class CHouse3D : MonoBehaviour
                     childobj.GetComponent<Renderer>().enabled = false;
                 }
 
-                if (childobj != null)
+                if (childobj != null && childobj.GetComponent<Renderer>() != null)
                 {
                     if (childobj.GetComponent<Renderer>().material.color.a >= 1)
                     {
@@ -366,8 +366,9 @@ public partial class CHouse3D : MonoBehaviour
                 myVecs.Add(marginPointFour);
                 // A door or window that starts at the floor and reaches the ceiling leaves no wall
                 // strip above or below it, so its edge points are added but no triangles are
-                // emitted for it and the strip carries on from the previous indices.
-                if (roomHeight - (height + heightFromGround) < 0.01 && heightFromGround <= 0.01f)//有未超过墙高或低于窗高的都按无视为底边墙处理
+                // emitted for it and the strip carries on from the previous indices. The last
+                // opening always goes through the normal path so the face is closed.
+                if (roomHeight - (height + heightFromGround) < 0.01 && heightFromGround <= 0.01f && i + 1 < doorWinListByGaiaWall.Count)//有未超过墙高或低于窗高的都按无视为底边墙处理
                 {
                     continue;
                 }
