@@ -1232,13 +1232,13 @@ public class CHouse3D_Drag : MonoBehaviour
     }
     /// <summary>
     /// Finishes a drag. It writes final positions to the data and the 2D plan, restores camera
-    /// orbit, and clears the drag state. Ceiling editing returns at once: ceiling changes are
-    /// already written during updates.
+    /// orbit, and clears the drag state. A ceiling partition drag returns at once: ceiling
+    /// changes are already written during updates.
     /// </summary>
     public void OnDragMoveEnd(int fingerIndex, Vector2 fingerPos)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnDragMoveEnd  start");
-        if(DrawCeilingPartition.current.isDrawCeilingState)
+        if(DrawCeilingPartition.current.isDrawCeilingState && (raytag == "ceilingpartition" || raytag == "ceilingpartitionfloor"))
         {
             return;
         }
