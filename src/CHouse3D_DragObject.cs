@@ -65,9 +65,9 @@ public class CHouse3D_DragObject : MonoBehaviour
                     DragProductToU3D.dragProductToU3D.moveDrag(Input.mousePosition, true);
                 }
             }
-            // Right-button release ends the drag. It sends a format that depends on strid and then
+            // Middle-button release ends the drag. It sends a format that depends on strid and then
             // clears strid so that the following frames do nothing.
-            if (Input.GetMouseButtonUp(1))
+            if (Input.GetMouseButtonUp(2))
             {
                 if (strid == "qiang")
                 {
@@ -159,6 +159,7 @@ public class CHouse3D_DragObject : MonoBehaviour
         }
         // Camera orbiting is switched back on at release, whether or not an image gets created.
         ShareMethods.shareMethods.set3DCameraTBOrbitEnabled(true);
+        parentWallTransFrom = null;
         Ray ray = GlobalObject.camera3D.ScreenPointToRay(pos);
         RaycastHit[] hits = Physics.RaycastAll(ray, 100f);
         foreach (RaycastHit hit in hits)
@@ -169,14 +170,14 @@ public class CHouse3D_DragObject : MonoBehaviour
                 continue;
             }
             GameObject meshObj = hit.transform.gameObject;
-            // point is updated for every hit that is not skipped, not only for valid surfaces. The
-            // position used is therefore that of the last hit looked at.
-            point = hit.point;
+            // point is updated only for valid surfaces, so the position used is that of the
+            // chosen surface.
             if ((meshObj.CompareTag("Wall") &&
                  (meshObj.name.ToLower().Contains("_a") || meshObj.name.ToLower().Contains("_b"))) || 
                  (meshObj.CompareTag("yaoxianfenqu")||meshObj.CompareTag("boDaXianFenQu")||meshObj.CompareTag("Floor") ||
                   meshObj.CompareTag("Celling")))
             {
+                point = hit.point;
                 parentWallTransFrom = hit.transform;
                 raytag = meshObj.tag;
                 lastover = meshObj;
@@ -188,8 +189,8 @@ public class CHouse3D_DragObject : MonoBehaviour
                 }
             }
         }
-        // parentWallTransFrom is never reset here. If this release hit no valid surface, the
-        // surface from an earlier gesture is used.
+        // parentWallTransFrom is reset above. If this release hit no valid surface, nothing is
+        // created.
         CreateUserCustomImageData(point, customID);
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("fingerUpEventCreateUserCustomImage  end");
     }
@@ -199,7 +200,7 @@ public class CHouse3D_DragObject : MonoBehaviour
     private void CreateUserCustomImageData(Vector3 vec, string customID)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateUserCustomImageData  start");
-        // If the ray did not hit a valid surface during this or an earlier release, nothing is
+        // If the ray did not hit a valid surface during this release, nothing is
         // created.
         if (parentWallTransFrom == null)
         {
@@ -244,7 +245,8 @@ public class CHouse3D_DragObject : MonoBehaviour
             {
                 continue;
             }
-            if(cLoopCustomImg.WallGUID== parentWallTransFrom.name
+            if(cLoopCustomImg.WallGUID== customImg.WallGUID
+                && (customImg.BelongCategory.ToLower() != "wall" || cLoopCustomImg.WallMeshName == customImg.WallMeshName)
                 && cLoopCustomImg.ShowType != CustomImageType.JuZhong)
             {
                 cLoopCustomImg.State=1;
@@ -438,8 +440,8 @@ public class CHouse3D_DragObject : MonoBehaviour
                             YaoXianDto _tyaoxian = _tmpObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
                             // A waist-line zone reaches from its own floor margin up to the room
                             // height. When another active waist line on the same wall is higher,
-                            // the span becomes the gap to that line instead. The last one found
-                            // wins, not necessarily the nearest.
+                            // the span becomes the gap to that line instead. The nearest one
+                            // found wins.
                             float _zhijinWidth = ShareMethods.returnRoomHeight(currentRoom)*ShareMethods.exceptNum*ShareMethods.furnitureScale -
                                                  (float)_tyaoxian.MarginFloor;
                             RoomWallDto _tWallYaoXian = ShareMethods.GetWallDataByGUID(_tyaoxian.WallGUID);
@@ -452,7 +454,8 @@ public class CHouse3D_DragObject : MonoBehaviour
                                 }
                                 if (_e.GUID != _tyaoxian.GUID)
                                 {
-                                    if (_e.MarginFloor > _tyaoxian.MarginFloor)
+                                    if (_e.MarginFloor > _tyaoxian.MarginFloor &&
+                                        _e.MarginFloor - _tyaoxian.MarginFloor < _zhijinWidth)
                                     {
                                         _zhijinWidth = (float)(_e.MarginFloor - _tyaoxian.MarginFloor);
                                     }
@@ -1682,6 +1685,7 @@ public class CHouse3D_DragObject : MonoBehaviour
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("DownLoadWallTextureCallBacks Wall");
                 obj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                obj.GetComponent<Renderer>().material.mainTexture = texture;
                 RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(obj.transform.parent.name);
                 RoomDto roomDt = ShareMethods.GetRoomDtoDataByGUID(wallDto.RoomDtoGuid);
                 float X = 1f;
@@ -1724,8 +1728,8 @@ public class CHouse3D_DragObject : MonoBehaviour
                     wallDto.WallmeshBTextureID = proLocal.ID;
                 }
             }
-            // The texture is assigned after the wall mesh is refreshed. The refresh above
-            // therefore uses the texture that was already on the material.
+            // The texture is assigned here for every object. Walls already received it before
+            // the wall mesh refresh above.
             obj.GetComponent<Renderer>().material.mainTexture = texture;
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("DownLoadWallTextureCallBacks  end");
@@ -2265,7 +2269,7 @@ public class CHouse3D_DragObject : MonoBehaviour
                                         DownLoadMainTextureCallBacks
                                             (ShareMethods.shareMethods.textureAssetDic [moderTex.ImageU3DUrl],childobj,cProDto,moderTex.ImageU3DUrl);
                                     }
-                                    else if (ShareMethods.shareMethods.curTextureQuality == "Low" && ShareMethods.shareMethods.textureAssetDic.ContainsKey(moderTex.smallImageU3DUrl))
+                                    else if (ShareMethods.shareMethods.curTextureQuality == "Low" && !string.IsNullOrEmpty(moderTex.smallImageU3DUrl) && ShareMethods.shareMethods.textureAssetDic.ContainsKey(moderTex.smallImageU3DUrl))
                                     {
                                         DownLoadMainTextureCallBacks(ShareMethods.shareMethods.textureAssetDic [moderTex.smallImageU3DUrl],childobj,cProDto,moderTex.smallImageU3DUrl);
                                     }
@@ -2341,7 +2345,7 @@ public class CHouse3D_DragObject : MonoBehaviour
                         Texture2D tex = ShareMethods.shareMethods.textureAssetDic [moderTex.ImageU3DUrl];
                         obj.GetComponent<Renderer>().material.mainTexture = tex;
                     }
-                    else if (ShareMethods.shareMethods.curTextureQuality == "Low" && ShareMethods.shareMethods.textureAssetDic.ContainsKey(moderTex.smallImageU3DUrl))
+                    else if (ShareMethods.shareMethods.curTextureQuality == "Low" && moderTex.smallImageU3DUrl != null && ShareMethods.shareMethods.textureAssetDic.ContainsKey(moderTex.smallImageU3DUrl))
                     {
                         Texture2D tex= ShareMethods.shareMethods.textureAssetDic [moderTex.smallImageU3DUrl];
                         obj.GetComponent<Renderer>().material.mainTexture = tex;
@@ -2367,7 +2371,7 @@ public class CHouse3D_DragObject : MonoBehaviour
                         Texture2D normalTex = ShareMethods.shareMethods.textureAssetDic [moderTex.NormalU3DUrl];
                         obj.GetComponent<Renderer>().material.SetTexture("_BumpMap", normalTex);
                     }
-                    if (dt.realSize != null && dt.originalSize != null)
+                    if (dt != null && dt.realSize != null && dt.originalSize != null)
                     {
                         string[] realsArray = dt.realSize.Split('_');
                         string[] orisArray = dt.originalSize.Split('_');

@@ -232,12 +232,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 
 
                 
-                // If a higher line exists on the same wall mesh, the panel stops at it. For
-                // MarginFloor 900 and 1500, the height is 600 / exceptNum / furnitureScale.
+                // If a higher line exists on the same wall mesh, the panel stops at the nearest
+                // one. For MarginFloor 900 and 1500, the height is 600 / exceptNum / furnitureScale.
                 if (curWallYaoXianDto.GUID != yaoXianDto.GUID && curWallYaoXianDto.MarginFloor > yaoXianDto.MarginFloor)
                 {
                     //这时候需要重新计算当前分区的高度
-                    currentFenquHeight = (float)(curWallYaoXianDto.MarginFloor - yaoXianDto.MarginFloor) / ShareMethods.exceptNum / ShareMethods.furnitureScale;
+                    currentFenquHeight = Mathf.Min(currentFenquHeight, (float)(curWallYaoXianDto.MarginFloor - yaoXianDto.MarginFloor) / ShareMethods.exceptNum / ShareMethods.furnitureScale);
                 }
 
             }

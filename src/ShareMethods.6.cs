@@ -408,11 +408,11 @@ public partial class ShareMethods : MonoBehaviour {
                         continue;
                     }
                     // A higher trim on the same surface (case-insensitive name match) caps the
-                    // height at the gap between the two margins. Every higher trim overwrites the
-                    // cap, so the last one in the list sets it, not necessarily the nearest.
+                    // height at the gap between the two margins. The nearest higher trim sets the
+                    // cap.
                     if (_YaoXianDto.WallMeshName.ToLower() == _YaoXian.WallMeshName.ToLower() && _YaoXian.GUID != _YaoXianDto.GUID && _YaoXian.MarginFloor > _YaoXianDto.MarginFloor)
                     {
-                        maxWallMeshHeight = (float)(_YaoXian.MarginFloor - _YaoXianDto.MarginFloor) / exceptNum / furnitureScale;
+                        maxWallMeshHeight = Mathf.Min(maxWallMeshHeight, (float)(_YaoXian.MarginFloor - _YaoXianDto.MarginFloor) / exceptNum / furnitureScale);
                     }
                 }
                 shareMethods.AddLogStrMessage("SetYaoxianUVMeshChange 22 aaa 111");
@@ -640,8 +640,8 @@ public partial class ShareMethods : MonoBehaviour {
                 _curWall = GetWallDataByGUID(_YaoXianDto.WallGUID);
                 RoomDto _Room = GetRoomDtoDataByGUID(_curWall.RoomDtoGuid);
                 // Room height minus the trim's floor margin gives the trim's available height; a
-                // higher trim on the same surface caps it at the gap, and the last such trim in
-                // the list sets the cap.
+                // higher trim on the same surface caps it at the gap, and the nearest such trim
+                // sets the cap.
                 maxWallMeshHeight = (float)(returnRoomHeight(_Room) - _YaoXianDto.MarginFloor / exceptNum / furnitureScale);
                 foreach (YaoXianDto _YaoXian in _curWall.YaoXianList)
                 {
@@ -651,7 +651,7 @@ public partial class ShareMethods : MonoBehaviour {
                     }
                     if (_YaoXianDto.WallMeshName.ToLower() == _YaoXian.WallMeshName.ToLower() && _YaoXian.GUID != _YaoXianDto.GUID && _YaoXian.MarginFloor > _YaoXianDto.MarginFloor)
                     {
-                        maxWallMeshHeight = (float)(_YaoXian.MarginFloor - _YaoXianDto.MarginFloor) / exceptNum / furnitureScale;
+                        maxWallMeshHeight = Mathf.Min(maxWallMeshHeight, (float)(_YaoXian.MarginFloor - _YaoXianDto.MarginFloor) / exceptNum / furnitureScale);
                     }
                 }
                 _YaoXianDto.WallTex.TexSize = ((int)w) + "_" + ((int)h);
