@@ -1801,12 +1801,12 @@ public class CSencesController : MonoBehaviour
                 result.isMainPhoto = false;
                 if (isFirstIsnull)
                 {
-                    // downLoadAllUrl must not be null here or ToLower throws. Records created by
-                    // fnAddEffectPictureLibrary start with an empty string, which any value
-                    // contains, so such a record earlier in the list wins the match.
-                    if (result.downLoadAllUrl.ToLower() == jsonvalue.ToLower() ||
+                    // Records with a null or empty full URL, such as those created by
+                    // fnAddEffectPictureLibrary, are skipped.
+                    if (!string.IsNullOrEmpty(result.downLoadAllUrl) &&
+                        (result.downLoadAllUrl.ToLower() == jsonvalue.ToLower() ||
                         result.downLoadAllUrl.ToLower().Contains(jsonvalue.ToLower()) ||
-                        jsonvalue.ToLower().Contains(result.downLoadAllUrl.ToLower()))
+                        jsonvalue.ToLower().Contains(result.downLoadAllUrl.ToLower())))
                     {
                         result.isMainPhoto = true;
                         isFirstIsnull = false;
@@ -1959,7 +1959,7 @@ public class CSencesController : MonoBehaviour
             {
                 if (cList[i].ID != 0)
                 {
-                    for (int j = 0; j < cList.Count; j++)
+                    for (int j = i + 1; j < cList.Count; j++)
                     {
                         if (cList[j].ID != 0 && cList[i].ID < cList[j].ID)
                         {
