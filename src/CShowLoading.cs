@@ -46,12 +46,13 @@ public class CShowLoading : MonoBehaviour {
 			achievementIndex = 1;
 		}
 		
-		// Integer division: with rowNum 3, indices 1-2 give row 0, 3-5 row 1, 6 row 2. Zero rowNum
+		// Integer division: with rowNum 3, indices 1-3 give row 0, 4-6 row 1. Zero rowNum
 		// throws DivideByZeroException.
-		int temp = achievementIndex / rowNum;
-		float vindex = 1.0f - temp * vHeight;
+		int temp = (achievementIndex - 1) / rowNum;
+		float vindex = 1.0f - (temp + 1) * vHeight;
+		float uindex = ((achievementIndex - 1) % rowNum) * uWidth;
 		
-		GetComponent<Renderer>().material.SetTextureOffset("_MainTex",new Vector2(0,vindex));
+		GetComponent<Renderer>().material.SetTextureOffset("_MainTex",new Vector2(uindex,vindex));
 		GetComponent<Renderer>().material.SetTextureScale("_MainTex",new Vector2(uWidth,vHeight));
 		
 		achievementIndex ++;
