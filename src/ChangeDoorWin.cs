@@ -213,7 +213,7 @@ public class ChangeDoorWin : MonoBehaviour
             else
             {
                 CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.InsertUndoAndRedo(UndoOrRedoType.DeleteDoorOrWin, null, null, null, null,
-                    wallDoorData, windowDataData, null, null, null,
+                    wallDoorData, windowDataData, holeData, null, null,
                      null, null, null, null, null, null, null, null, null, null, null, null, null);
             }
         }
