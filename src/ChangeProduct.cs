@@ -3313,7 +3313,7 @@ public class ChangeProduct : MonoBehaviour {
         // above or below it.
         if (_3dObj.name.Contains(tmpYaoxian.GUID))
         {
-            if (_3dObj.GetComponent<FurnitureInfo3D>() != null && _3dObj.GetComponent<FurnitureInfo3D>().parentWall != null)
+            if (_3dObj.GetComponent<FurnitureInfo3D>() != null && _3dObj.GetComponent<FurnitureInfo3D>().parentWall != null && _3dObj.GetComponent<FurnitureInfo3D>().parentWall.CompareTag("Furniture"))
             {
                 if (_3dObj.GetComponent<FurnitureInfo3D>().parentWall.CompareTag("Furniture"))
                 {
