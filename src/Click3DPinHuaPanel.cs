@@ -91,6 +91,9 @@ public class Click3DPinHuaPanel : UIBase
     public Transform priceParent;
 
     PriceOptionButtonNode selectButtonNode;
+    private bool editMatLayoutSaved;
+    private Vector3 editMatLocalPos;
+    private Vector2 editMatSizeDelta;
     List<PriceOptionButtonNode> selectButtonList = new List<PriceOptionButtonNode>();
     public int EnumIndex { get; private set; }
     #region 查询接口获取的数据
@@ -388,11 +391,23 @@ public class Click3DPinHuaPanel : UIBase
                 putChiarBtn.gameObject.SetActive(false);
         }
 
+        if (!editMatLayoutSaved)
+        {
+            editMatLocalPos = editMatBtn.transform.localPosition;
+            editMatSizeDelta = editMatBtn.transform.GetComponent<RectTransform>().sizeDelta;
+            editMatLayoutSaved = true;
+        }
+
         // When the chair button is hidden, the material button takes over its slot and size.
         if (!putChiarBtn.gameObject.activeSelf)
         {
             editMatBtn.transform.localPosition = putChiarBtn.transform.localPosition;
             editMatBtn.transform.GetComponent<RectTransform>().sizeDelta = putChiarBtn.transform.GetComponent<RectTransform>().sizeDelta;
+        }
+        else
+        {
+            editMatBtn.transform.localPosition = editMatLocalPos;
+            editMatBtn.transform.GetComponent<RectTransform>().sizeDelta = editMatSizeDelta;
         }
 
         editMatBtn.gameObject.SetActive(DCPType.isMiniVersion);
