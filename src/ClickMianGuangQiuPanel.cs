@@ -131,8 +131,12 @@ public class ClickMianGuangQiuPanel : UIBase {
         });
 
         sureBtn.onClick.AddListener(() => {
-            // Only the floor distance is checked; the radius text goes out unvalidated.
+            // The floor distance is range-checked and the radius text must be a number.
             if(!ZFTools.JudgeInput(disInput, 0, DType.roomHeight)) {
+                return;
+            }
+            if(!double.TryParse(radiusInput.text, out _)) {
+                PCController.pcController.showAlertMessage("请输入正确的数", 3.0f);
                 return;
             }
             ChangeSizeAndBright("Save");
