@@ -149,10 +149,10 @@ public class Create2DRoomGObjScript : MonoBehaviour
 						}
 						if (_wall.WallDoorList != null && _wall.WallDoorList.Count > 0) {
 								for (int nI2 = 0; nI2 < _wall.WallDoorList.Count; nI2++) {
-										// Unlike the first pass, a null entry is not skipped here,
-										// so a null door in the list would throw. The gUID check
-										// means an item shared by two walls is placed only once.
-										if (_wall.WallDoorList[nI2].DeleteStatus == 1 || _allQuestDoorWinHoleResult.Contains(_wall.WallDoorList[nI2].gUID))
+										// As in the first pass, a null entry is skipped here. The
+										// gUID check means an item shared by two walls is placed
+										// only once.
+										if (_wall.WallDoorList[nI2] == null || _wall.WallDoorList[nI2].DeleteStatus == 1 || _allQuestDoorWinHoleResult.Contains(_wall.WallDoorList[nI2].gUID))
 												continue;
 										_allQuestDoorWinHoleResult.Add(_wall.WallDoorList[nI2].gUID);
 										// Gaia-default doors never use the product lookup: basics
@@ -188,7 +188,7 @@ public class Create2DRoomGObjScript : MonoBehaviour
 						}
 						if (_wall.WallWindowList != null && _wall.WallWindowList.Count > 0) {
 								for (int nI2 = 0; nI2 < _wall.WallWindowList.Count; nI2++) {
-										if (_wall.WallWindowList[nI2].DeleteStatus == 1 || _allQuestDoorWinHoleResult.Contains(_wall.WallWindowList[nI2].gUID))
+										if (_wall.WallWindowList[nI2] == null || _wall.WallWindowList[nI2].DeleteStatus == 1 || _allQuestDoorWinHoleResult.Contains(_wall.WallWindowList[nI2].gUID))
 												continue;
 										_allQuestDoorWinHoleResult.Add(_wall.WallWindowList[nI2].gUID);
 
@@ -215,7 +215,7 @@ public class Create2DRoomGObjScript : MonoBehaviour
 						}
 						if (_wall.WallHoleList != null && _wall.WallHoleList.Count > 0) {
 								for (int nI2 = 0; nI2 < _wall.WallHoleList.Count; nI2++) {
-										if (_wall.WallHoleList[nI2].DeleteStatus == 1 || _allQuestDoorWinHoleResult.Contains(_wall.WallHoleList[nI2].gUID))
+										if (_wall.WallHoleList[nI2] == null || _wall.WallHoleList[nI2].DeleteStatus == 1 || _allQuestDoorWinHoleResult.Contains(_wall.WallHoleList[nI2].gUID))
 												continue;
 										_allQuestDoorWinHoleResult.Add(_wall.WallHoleList[nI2].gUID);
 										// Default holes do not check basicsProviderType; they are
