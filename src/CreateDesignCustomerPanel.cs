@@ -113,8 +113,14 @@ public class CreateDesignCustomerPanel : UIBase
         data.Category = dropList.captionText.text;
         data.HouseName = buildInput.text;
         data.HouseAddress = houseAddress.text;
-        // Empty area means 0; any non-numeric text makes int.Parse throw.
-        data.HouseAreaSquareMeter = string.IsNullOrEmpty(areaIput.text) ? 0 : int.Parse(areaIput.text);
+        // Empty area means 0; non-numeric text is rejected with a message.
+        int area = 0;
+        if (!string.IsNullOrEmpty(areaIput.text) && !int.TryParse(areaIput.text, out area))
+        {
+            PCController.pcController.showAlertMessage("面积请填写整数", 3f);
+            return;
+        }
+        data.HouseAreaSquareMeter = area;
         data.HouseType = modelInput.text;
         data.WeiXin = wxOrqqIput.text;
         data.PhoneNumber = telephoneInput.text;
