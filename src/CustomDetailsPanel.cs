@@ -458,8 +458,8 @@ public class CustomDetailsPanel : UIView {
 
     #region ButtonEvent
     /// <summary>
-    /// Leaves selection mode and then deletes every picked solution. Each delete schedules a reload
-    /// of the solutions tab at the end of the frame.
+    /// Leaves selection mode and then deletes every picked solution. Each successful delete reloads
+    /// the solutions tab once its reply arrives.
     /// </summary>
     private void ClickDelect()
     {
@@ -470,7 +470,6 @@ public class CustomDetailsPanel : UIView {
             {
                 for (int i = 0; i < solutionIndex.Count; i++)
                 {
-                    StartCoroutine(Wait());
                     PCController.pcController.personDeleteHouseLayoutSolution(ZFTools.GetCustomerID(), houseLayoutMutiDataItems[solutionIndex[i]].SolutionGUID,
                         DeleteCallBack);
                 }
@@ -503,6 +502,10 @@ public class CustomDetailsPanel : UIView {
                     solutionIndex.Remove(i);
                     RefreshHouseLayout();
                 }
+            }
+            if (curSelectType == 1)
+            {
+                solutionBtn.onClick.Invoke();
             }
         }
         else
@@ -1123,9 +1126,10 @@ public class CustomDetailsPanel : UIView {
         data.GUID = clientDetailsData.GUID;
         data.Name = customTitileInput.text;
         data.Category = customType.captionText.text;
-        data.HouseName = buildingInput.text;
-        data.HouseAddress = clientDetailsData.HouseAddress;
-        data.HouseAreaSquareMeter = int.Parse(buildAreaInput.text);
+        data.HouseName = clientDetailsData.HouseName;
+        data.HouseAddress = buildingInput.text;
+        double area;
+        data.HouseAreaSquareMeter = double.TryParse(buildAreaInput.text, out area) ? (int)Math.Round(area) : (int)clientDetailsData.HouseAreaSquareMeter;
         data.HouseType = houseTypeInput.text;
         data.WeiXin = wqInput.text;
         data.PhoneNumber = telephoneInput.text;

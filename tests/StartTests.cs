@@ -85,6 +85,26 @@ public class StartTests
         });
     }
 
+    // A customer made in the personal centre with its building, whose address is then changed in its details (edit,
+    // the address typed, save): the customer keeps the new address and its building.
+    [Fact]
+    public void CustomerAddressChangedInItsDetailsIsSavedAndKeepsTheBuilding()
+    {
+        FromTheStart(() =>
+        {
+            Shell.Send(Shell.SignIn);
+            Shell.Send("click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/CreateCustomBtn", "type PersonalCanvas/CreateCustomPanel/InfoEditor/CustomTitileInput = Sun",
+                "type PersonalCanvas/CreateCustomPanel/InfoEditor/BuildingInput = Oak Court", "click PersonalCanvas/CreateCustomPanel/Top/CreateBtn");
+            Transform row = Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/Content").Cast<Transform>().Single(r => r.gameObject.activeSelf && r.Find("name").GetComponent<Text>().text == "Sun");
+            const string details = "PersonalCanvas/CustomDetailsPanel/";
+            Shell.Send("click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/Content/" + row.name, "click " + details + "Top/EditorBtn",
+                "type " + details + "CenterPoint/BuildingInput = 1 Main St", "click " + details + "Top/EditorBtn");
+            ClientsResponseData saved = null;
+            Shell.Do(() => PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), "Sun", (ok, data) => saved = data.Result.Items.Single()));
+            Assert.Equal(new[] { "1 Main St", "Oak Court" }, new[] { saved.HouseAddress, saved.HouseName });
+        });
+    }
+
     // A start that stays in the personal centre (a player of its own, on a new device, this server): the quotation order
     // made in the design here for a customer opens there, the details of the customer's plan list its two products and
     // close, and the plan's picture is shared as a QR code.
