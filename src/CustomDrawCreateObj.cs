@@ -245,7 +245,10 @@ public class CustomDrawCreateObj : MonoBehaviour
         DrawHouseImage.current.ReloadAllWall(true, true, ShareMethods.currentProgramData.WallList);
 
         //3、生成【打回原上一个添加电墙的记录】
-        CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.drawHouseV2InsertUndoAndRedo(UndoOrRedoType.BiHeRoom, null, null, lastJson, redoGuid);
+        if (isInsertUndoAndRedo)
+        {
+            CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.drawHouseV2InsertUndoAndRedo(UndoOrRedoType.BiHeRoom, null, null, lastJson, redoGuid);
+        }
         
         // Both last-point holders are cleared so the next click starts a new path and does not
         // continue the closed one.
