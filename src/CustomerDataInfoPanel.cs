@@ -226,8 +226,8 @@ public class CustomerDataInfoPanel : UIView {
 	}
 
 	/// <summary>
-	/// Picking an avatar uploads at once, outside edit mode, sending whatever the two input fields
-	/// currently hold.
+	/// Picking an avatar uploads at once, outside edit mode; when not editing, the input fields are
+	/// first seeded from the displayed texts.
 	/// </summary>
 	void HeadPictureBack(Texture2D texture,string headImagePath,bool flag)
 	{
@@ -235,6 +235,10 @@ public class CustomerDataInfoPanel : UIView {
 		{
 			headImage.texture = texture;
 			headImageKey = headImagePath;
+			if (!editorState) {
+				nickInput.text = nickText.text;
+				companyNameInput.text = cpyNameText.text;
+			}
 			UpdateCustomerInfo();
 		}
 	}
