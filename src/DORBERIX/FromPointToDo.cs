@@ -126,13 +126,16 @@ namespace DORBERIX
 					// 5.
 					if (DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(point1.toVector2(),point2.toVector2(), DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2()) < 5f)
 						if (DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(point1.toVector2(),point2.toVector2(), DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2()) > -5f)
+						if (Vector2.Dot(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2() - point1.toVector2(), point2.toVector2() - point1.toVector2()) > 0f
+							&& Vector2.Dot(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2() - point2.toVector2(), point1.toVector2() - point2.toVector2()) > 0f)
 					{
-						// After this removal Walls[i] refers to the next wall while the inner loop
-						// goes on, so later points are tested against a different wall than point1
-						// and point2.
+						// After this removal Walls[i] refers to the next wall, so the inner loop
+						// stops and i steps back so that wall is visited next.
 						DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i]);
 						addAthenaWalls(point1, DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j]);
 						addAthenaWalls(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j], point2);
+						i--;
+						break;
 					}
 				}
 			}
