@@ -134,7 +134,7 @@ namespace DORBERIX
 
 		// Example: distances 3 and 4 merge; distances 3 and 14 do not, because 14 - 3 is not less
 		// than 10.
-		if ((Math.Abs(dis1 - dis2) < 10.0) && (Math.Min(dis1, dis2) < 10.0) ) {
+		if ((Math.Abs(dis1 - dis2) < 10.0) && (Math.Max(Math.Abs(dis1), Math.Abs(dis2)) < 10.0) ) {
 			// Both originals are removed before the replacement pieces are added; pieces shorter
 			// than 10 units are never created.
 			DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(wall1);
