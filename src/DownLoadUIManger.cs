@@ -182,8 +182,8 @@ public class DownLoadUIManger : MonoBehaviour
             {
                 string name = Path.GetFileName(url);
                 string path = ClientMenuCreatePath + name;
-                // Backslashes make the cache path Windows-style before writing.
-                path = path.Replace(@"/", @"\");
+                // Forward slashes keep the cache path the same as the one used for lookup.
+                path = path.Replace(@"\", @"/");
                 File.WriteAllBytes(path, www.bytes);
                 Texture2D texture = www.texture;
                 // The downloaded sprite is applied only when the Image already has a sprite.
