@@ -405,12 +405,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                             {
                                 foreach (string WallGUID in Rdto.WallGUIDList)
                                 {
-                                    curWallDto = ShareMethods.GetWallDataByGUID(WallGUID);
+                                    RoomWallDto roomWallDto = ShareMethods.GetWallDataByGUID(WallGUID);
                                     if (isCreateAllWall)
                                     {
                                         // "Loading" means a non-zero texture ID with CreateStatus
                                         // 0; int.Parse throws on a non-numeric ID.
-                                        if (curWallDto.WallmeshATextureID!=null&& curWallDto.WallmeshATextureID!= string.Empty&& curWallDto.WallmeshATextureID.ToLower()!= "null"&& curWallDto.WallmeshATextureID.Length>0 &&int.Parse(curWallDto.WallmeshATextureID)!=0&& curWallDto.CreateStatus == 0)
+                                        if (roomWallDto.WallmeshATextureID!=null&& roomWallDto.WallmeshATextureID!= string.Empty&& roomWallDto.WallmeshATextureID.ToLower()!= "null"&& roomWallDto.WallmeshATextureID.Length>0 &&int.Parse(roomWallDto.WallmeshATextureID)!=0&& roomWallDto.CreateStatus == 0)
                                         { CSencesController.Instance.fnNewAlertCommonToast3DToIOS("有墙面正在加载贴图请加载完再更换", 0); return; }
                                     }
                                     // This break leaves the inner loop after the first wall GUID
@@ -478,20 +478,21 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                             curWallDto.CreateStatus = 0;
                         }
 
-                        if (waitingLoadDic.ContainsKey(curWallDto.gUID))
+                        string boxKey = curWallDto.gUID + "_" + (curHitObj.name.ToLower().Contains("_b") ? "B" : (curHitObj.name.ToLower().Contains("_a") ? "A" : ""));
+                        if (waitingLoadDic.ContainsKey(boxKey))
                         {
-                            waitingLoadDic.Remove(curWallDto.gUID);
-                            if (!waitingLoadDic.ContainsKey(curWallDto.gUID))
+                            waitingLoadDic.Remove(boxKey);
+                            if (!waitingLoadDic.ContainsKey(boxKey))
                             {
-                                waitingLoadDic.Add(curWallDto.gUID, proDto.ID);
+                                waitingLoadDic.Add(boxKey, proDto.ID);
                             }
-                            if (_3DLoadingBoxDic.ContainsKey(curWallDto.gUID))
+                            if (_3DLoadingBoxDic.ContainsKey(boxKey))
                             {
                                 RoomProductDto curProduct = new RoomProductDto();
-                                if (_3DLoadingBoxDic[curWallDto.gUID] != null)
+                                if (_3DLoadingBoxDic[boxKey] != null)
                                 {
-                                    curProduct.gUID = _3DLoadingBoxDic[curWallDto.gUID].name;
-                                    DownloadManage.downloadManage.downLoadProductDtoAsset(proDto, 0, downloadAssetEnd, curProduct, curWallDto.gUID);
+                                    curProduct.gUID = _3DLoadingBoxDic[boxKey].name;
+                                    DownloadManage.downloadManage.downLoadProductDtoAsset(proDto, 0, downloadAssetEnd, curProduct, boxKey);
                                 }
                             }
                         }
