@@ -739,7 +739,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 continue;
             // CeilingTex may still be null here when the ID is not "0" and no earlier texture was
             // set.
-            if (item.WallGUID == room.CeilingTex.GUID)
+            if (room.CeilingTex != null && item.WallGUID == room.CeilingTex.GUID)
             {
                 item.State = 1;
             }
