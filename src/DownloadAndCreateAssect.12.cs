@@ -163,7 +163,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 			// requested.
 			if (proDto.FloorTexturedownloadURL.Length > 5) {
 				// A list already keyed by this address means a download was started before, so
-				// only one request is made per address. If the texture is already cached it is
+				// only one request is pending per address. If the texture is already cached it is
 				// applied at once; otherwise the object waits for the pending callback.
 				if (downLoadWallTextureGObjs.ContainsKey (proDto.FloorTexturedownloadURL)) {
 					addDownloadWallTextureGobj(proDto.FloorTexturedownloadURL, _createGObj);
@@ -240,6 +240,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 					// leaves no one waiting on this address.
 					gObjs.Remove (gObj);
 				}
+			}
+			if (texture == null) {
+				downLoadWallTextureGObjs.Remove (downloadURL);
 			}
 			// For this sort, the status is set even when no texture arrived.
 			if (proLocal != null && proLocal.proSort == ProduceSortList.defaultBoDaXian && ShareMethods.is3D) {
