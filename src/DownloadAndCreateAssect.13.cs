@@ -378,7 +378,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
               // edges.
               float cpdw = Mathf.Abs((float)(curCPD.CeilingPartitionPointList[0].x - curCPD.CeilingPartitionPointList[1].x)) * ShareMethods.exceptNum * ShareMethods.furnitureScale;
               float cpdl = Mathf.Abs((float)(curCPD.CeilingPartitionPointList[2].y - curCPD.CeilingPartitionPointList[1].y)) * ShareMethods.exceptNum * ShareMethods.furnitureScale;
-              productDto.realSize = cpdw + "_" + cpdl + "_" + proDto.ModelList[0].Height;
+              productDto.realSize = cpdw + "_" + cpdl + "_" + ((proDto.ModelList != null && proDto.ModelList.Count > 0) ? proDto.ModelList[0].Height.ToString() : "0");
               curCPD.productGUID = productDto.gUID;
           }
       }
@@ -460,7 +460,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             // succeeds.
             proDto = CSencesController.Instance.fnGetProducts(_proData.productID); // 在家具界面 不会出现
         }
-        if (proDto.ID != "0" && proDto.ID != null && proDto.ID.Length > 0)
+        if (proDto.ID != "0" && proDto.ID != null && proDto.ID.Length > 0
+            && (ShareMethods.shareMethods.CheckRoomProductIsPinHua(_proData) || (proDto.ModelList != null && proDto.ModelList.Count > 0)))
         {
             float posx = float.Parse((_proData.coordinate.Split('_'))[0]);
             float posy = float.Parse((_proData.coordinate.Split('_'))[1]);
