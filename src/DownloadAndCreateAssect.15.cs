@@ -16,17 +16,17 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         if (proDto != null)
         {
             ShareMethods.shareMethods.AddLogStrMessage("createProductGobjIn3D begin proDto = " + proDto.ID);            
+            ChangeGroupDownloadProIDs(proDto.ID);
         }
         else
         {
             ShareMethods.shareMethods.AddLogStrMessage("createProductGobjIn3D begin proDto = null");
         }
-        ChangeGroupDownloadProIDs(proDto.ID);
 		// Reads go to a copy of waitingLoadDic, so the entry can be removed from the live
 		// dictionary while other coroutines keep queueing during this one's yields.
 		Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);		
 		string key_3D = waitingGUID;
-		if(temp.ContainsKey(key_3D))
+		if(proDto != null && temp.ContainsKey(key_3D))
 		{
             // The part before the first '_' is the product GUID. The loading-box dictionary and
             // the room data are keyed by this, not by the full waiting key. For example, "abc_3"
@@ -591,7 +591,6 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     _proData.coordinate = (_pg3DObj.transform.localPosition.x * ShareMethods.exceptNum).ToString() + "_" + (_pg3DObj.transform.localPosition.z * ShareMethods.exceptNum).ToString();
                     _proData.RoomDtoGuid = _product.RoomDtoGuid;
                 }
-                break;
             }
         }
     }
