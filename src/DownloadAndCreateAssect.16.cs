@@ -30,7 +30,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
 			// The wall-based position is used only when a wall GUID is set; it is measured along
 			// the wall from its begin point.
-			if (_roomProDto.wallGUID != null || _roomProDto.wallGUID.Length > 5)
+			if (_roomProDto.wallGUID != null && _roomProDto.wallGUID.Length > 5)
 			{
 				_roomWall = ShareMethods.GetWallDataByGUID(_roomProDto.wallGUID);
 				_furInfo3D.parentWall = ShareMethods.GetWallGObj(_roomWall);
