@@ -260,9 +260,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("setPinHuaTextureCallBack");
         GameObject cObj_3D = null;
         GameObject cObj_2D = null;
-        if (ShareMethods.is3D)
+        if (ShareMethods.is3D || obj.GetComponent<UITexture>() == null)
         {
             // Which object is 3D or 2D depends on the current view mode, as in the setters above.
+            // An object without a UITexture is always taken as the 3D one.
             cObj_3D = obj.gameObject;
             cObj_2D = ShareMethods.GetProductGObj(obj.name);
         }
