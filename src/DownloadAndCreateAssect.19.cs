@@ -48,8 +48,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             ShareMethods.shareMethods.AddLogStrMessage("CreateDoorData 2 ");
             // For other provider types a wall hit is accepted only when the wall belongs to a room
-            // that is not deleted. A hit that is neither a wall nor a default door falls through
-            // without a call to fnDragProDontAdd.
+            // that is not deleted. A hit that is neither a wall nor a default door is rejected
+            // here.
             if (curHitObj.CompareTag("Wall"))
             {
                 string wallGUID = null;
@@ -99,6 +99,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             else if (curHitObj.CompareTag("2DDefaultDoorTag") || curHitObj.CompareTag("3DDefaultDoorTag"))
             {
                 CSencesController.Instance.fnDragProDontAdd(false);
+            }
+            else
+            {
+                CSencesController.Instance.fnDragProDontAdd(true);
+                return;
             }
         }
 

@@ -394,6 +394,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             {
                 CSencesController.Instance.fnDragProDontAdd(false);
             }
+            else
+            {
+                CSencesController.Instance.fnDragProDontAdd(true);
+                return;
+            }
         }
         // When true, the target's existing hole DTO is reused and overwritten instead of a new
         // hole being created.
