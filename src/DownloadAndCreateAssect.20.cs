@@ -765,8 +765,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 			// named "飘窗", and otherwise 0.
 			doorId = 7305;
 			distacneStart=(float)_door.distanceFromStart;
-			// realSize[0] must be an integer string here, or int.Parse throws.
-			if(int.Parse(realSizeArray[0])>1000)
+			// realSize[0] is read as a number and may carry decimals.
+			if(Convert.ToDouble(realSizeArray[0])>1000)
 			{
 			}
 		}
