@@ -703,7 +703,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             if (ShareMethods.currentProgramData.ProviderVersion == 2)
                             {
                             }
-                            else
+                            else if (_3DGObj != null)
                             {
                                 // Outside provider version 2, a balcony door is pushed 0.06 along
                                 // its local forward axis after scaling.
