@@ -86,6 +86,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             } else if (curHitObj.CompareTag("2DDefaultWinTag")//点击到窗户
                     || curHitObj.CompareTag("3DDefaultWinTag")) {
                 CSencesController.Instance.fnDragProDontAdd(false);
+            } else {
+                CSencesController.Instance.fnDragProDontAdd(true);
+                return;
             }
         }
 
@@ -310,6 +313,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             // record has already been built.
             if (_wall == null) { return; }
             if (_wall.WallDoorList == null) { _wall.WallDoorList = new List<RoomWallDoorDto>(); }
+            if (_wall.WallWindowList == null) { _wall.WallWindowList = new List<RoomWallWindowDto>(); }
             RoomPointDto bp = null, ep = null;
             ShareMethods.GetWallBeginAndEndPoint(_wall, out bp, out ep);
             Vector2 newHitPoint = new Vector2();
