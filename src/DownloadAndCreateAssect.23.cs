@@ -487,9 +487,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 }
                 else
                 {
-                    // These tags are tested inside a branch that only runs for default-opening
-                    // tags, so yakongDto is not set here for those tags.
-                    if (curHitObj.CompareTag("2DDefaultWinTag"))
+                    // The default-opening tags are resolved to their hole DTO on the owning wall.
+                    if (curHitObj.CompareTag("2DDefaultYaKouTag"))
                     {
                         if (curHitObj.transform.parent != null)
                         {
@@ -504,10 +503,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             }
                         }
                     }
-                    else if (curHitObj.CompareTag("3DDefaultWinTag"))
+                    else if (curHitObj.CompareTag("3DDefaultYaKouTag"))
                     {
-                        // The 3D default window sits three levels below its wall: its grandparent
-                        // is named after the 2D window and the next level up is named after the
+                        // The 3D default opening sits three levels below its wall: its grandparent
+                        // is named after the 2D opening and the next level up is named after the
                         // wall.
                         string n2dWinObjName = curHitObj.transform.parent.parent.name.Split(new char[] { '_' })[0];
                         hitObjName = n2dWinObjName;
