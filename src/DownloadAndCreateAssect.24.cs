@@ -342,7 +342,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     // For provider version 2, the model is pushed half its depth (size slot 1)
                     // along its local forward. It moves backward when on its front wall or with no
                     // usable front GUID, and forward when placed through the back wall.
-                    if (ShareMethods.currentProgramData.ProviderVersion == 2)
+                    if (ShareMethods.currentProgramData.ProviderVersion == 2 && proGO != null)
                     {
 
                         if (_wall.gUID == holeDto.wallGUID)
