@@ -321,7 +321,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         // The default material is applied first. A floor texture or a colour may replace or tint
         // it below.
         fenquObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;//设置波打线的粉属材质.默认波打线是粉属材质
-        if (boDaXianDto.FloorTex.ProductTexURL == "default")
+        if (boDaXianDto.FloorTex != null && boDaXianDto.FloorTex.ProductTexURL == "default")
         {//洞洞板材重置floor的属性
             // A "default" floor keeps the default UV scale in both directions.
             ShareMethods.Refresh2DFloorMesh(fenquObj, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale);
@@ -332,21 +332,24 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             if (boDaXianDto.FloorTex != null && boDaXianDto.FloorTex.ProductTexURL != null && boDaXianDto.FloorTex.ProductTexURL != String.Empty && boDaXianDto.FloorTex.ProductTexURL.Length > 0)
             {
                 Products cFloorDto = CSencesController.Instance.fnGetProducts(boDaXianDto.FloorTex.ProductID);
-                // The stored texture URL is overwritten with the product's current download URL
-                // before the floor is loaded.
-                boDaXianDto.FloorTex.ProductTexURL = cFloorDto.FloorTexturedownloadURL;
-                // This waits for the floor loading coroutine to finish so that the UV changes
-                // below apply to the loaded floor.
-                yield return StartCoroutine(CreateFloorLoadingBoxInBoDaXianFenQu(cFloorDto, boDaXianDto, fenquObj));
-                if (cFloorDto.proSort == ProduceSortList.defaultDiBanID)
+                if (cFloorDto != null)
                 {
-                    ShareMethods.Refresh2DFloorMesh(fenquObj, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale);
-                }
-                else if (cFloorDto.proSort == ProduceSortList.defaultDiZhuanID && int.Parse(cFloorDto.ID)> ShareMethods.newDizhuanID)
-                {
-                    // TexSize is expected as "width_height". Fewer than two parts throws here.
-                    string[] texSizeArr = boDaXianDto.FloorTex.TexSize.Split(new Char[] { '_' });
-                    ShareMethods.Refresh2DFloorMesh(fenquObj, (float)Convert.ToDouble(texSizeArr[0]), (float)Convert.ToDouble(texSizeArr[1]));
+                    // The stored texture URL is overwritten with the product's current download URL
+                    // before the floor is loaded.
+                    boDaXianDto.FloorTex.ProductTexURL = cFloorDto.FloorTexturedownloadURL;
+                    // This waits for the floor loading coroutine to finish so that the UV changes
+                    // below apply to the loaded floor.
+                    yield return StartCoroutine(CreateFloorLoadingBoxInBoDaXianFenQu(cFloorDto, boDaXianDto, fenquObj));
+                    if (cFloorDto.proSort == ProduceSortList.defaultDiBanID)
+                    {
+                        ShareMethods.Refresh2DFloorMesh(fenquObj, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale);
+                    }
+                    else if (cFloorDto.proSort == ProduceSortList.defaultDiZhuanID && int.Parse(cFloorDto.ID)> ShareMethods.newDizhuanID)
+                    {
+                        // TexSize is expected as "width_height". Fewer than two parts throws here.
+                        string[] texSizeArr = boDaXianDto.FloorTex.TexSize.Split(new Char[] { '_' });
+                        ShareMethods.Refresh2DFloorMesh(fenquObj, (float)Convert.ToDouble(texSizeArr[0]), (float)Convert.ToDouble(texSizeArr[1]));
+                    }
                 }
             }
             else if (boDaXianDto.BoDaXianTex.TexColor != null && boDaXianDto.BoDaXianTex.TexColor != String.Empty)
@@ -409,7 +412,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             {
                 continue;
             }
-            if (customImage.WallGUID == fenquObj.name)
+            if (customImage.WallGUID == fenquObj.name && customImage != _newCustomImage)
             {
                 StartCoroutine(CHouse3D_DragObject.current.CreateCustomImageTo3D(customImage, true));
             }
@@ -456,7 +459,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             fenquObjCollider.transform.localPosition = new Vector3(0, 0.001f, 0);
             fenquObjCollider.transform.localScale = new Vector3(1, 1, 1);
             fenquObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-            if (boDaXianDto.FloorTex.ProductTexURL == "default")
+            if (boDaXianDto.FloorTex != null && boDaXianDto.FloorTex.ProductTexURL == "default")
             {//洞洞板材重置floor的属性
                 ShareMethods.Refresh3DFloorMesh(fenquObj, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale, true);
             }
@@ -467,35 +470,38 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 if (boDaXianDto.FloorTex != null && boDaXianDto.FloorTex.ProductTexURL != null && boDaXianDto.FloorTex.ProductTexURL != String.Empty && boDaXianDto.FloorTex.ProductTexURL.Length > 0)
                 {
                     Products cFloorDto = CSencesController.Instance.fnGetProducts(boDaXianDto.FloorTex.ProductID);
-                    yield return StartCoroutine(CreateFloorLoadingBoxInBoDaXianFenQu(cFloorDto, boDaXianDto, fenquObj));
-                    if (cFloorDto.proSort == ProduceSortList.defaultDiBanID)
+                    if (cFloorDto != null)
                     {
-                        ShareMethods.Refresh3DFloorMesh(fenquObj, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale, true);
-                    }
-                    else if (cFloorDto.proSort == ProduceSortList.defaultDiZhuanID && int.Parse(cFloorDto.ID)> ShareMethods.newDizhuanID)
-                    {
-                        // When only a pattern is chosen, not a whole program, the room's floor
-                        // tile size replaces the strip's own, so the tiles match the room.
-                        if (!isNewAndProgram)
-                        {//选择的花型不是整个方案
-                            if (ShareMethods.GetRoomDtoDataByGUID(boDaXianDto.RoomGUID) != null && ShareMethods.GetRoomDtoDataByGUID(boDaXianDto.RoomGUID).FloorTex != null)
-                            {
-                                boDaXianDto.FloorTex.TexSize = ShareMethods.GetRoomDtoDataByGUID(boDaXianDto.RoomGUID).FloorTex.TexSize;
+                        yield return StartCoroutine(CreateFloorLoadingBoxInBoDaXianFenQu(cFloorDto, boDaXianDto, fenquObj));
+                        if (cFloorDto.proSort == ProduceSortList.defaultDiBanID)
+                        {
+                            ShareMethods.Refresh3DFloorMesh(fenquObj, ShareMethods.defFloorUVScale, ShareMethods.defFloorUVScale, true);
+                        }
+                        else if (cFloorDto.proSort == ProduceSortList.defaultDiZhuanID && int.Parse(cFloorDto.ID)> ShareMethods.newDizhuanID)
+                        {
+                            // When only a pattern is chosen, not a whole program, the room's floor
+                            // tile size replaces the strip's own, so the tiles match the room.
+                            if (!isNewAndProgram)
+                            {//选择的花型不是整个方案
+                                if (ShareMethods.GetRoomDtoDataByGUID(boDaXianDto.RoomGUID) != null && ShareMethods.GetRoomDtoDataByGUID(boDaXianDto.RoomGUID).FloorTex != null)
+                                {
+                                    boDaXianDto.FloorTex.TexSize = ShareMethods.GetRoomDtoDataByGUID(boDaXianDto.RoomGUID).FloorTex.TexSize;
+                                }
                             }
-                        }
-                        // The prefix selects what is changed: "0_" sets the offset, "1_" the size,
-                        // and "2_" the angle. The angle is always sent, while the offset and size
-                        // are only sent when they are not empty.
-                        if (boDaXianDto.FloorTex.TexOffset != null && boDaXianDto.FloorTex.TexOffset.Length > 0)
-                        {
-                            ShareMethods.SetNewFloorUVMeshChange(fenquObj, ("0_" + boDaXianDto.FloorTex.TexOffset));
-                        }
-                        if (boDaXianDto.FloorTex.TexSize != null && boDaXianDto.FloorTex.TexSize.Length > 0)
-                        {
-                            ShareMethods.SetNewFloorUVMeshChange(fenquObj, ("1_" + boDaXianDto.FloorTex.TexSize));
-                        }
-                        ShareMethods.SetNewFloorUVMeshChange(fenquObj, ("2_" + boDaXianDto.FloorTex.TexAngle));
+                            // The prefix selects what is changed: "0_" sets the offset, "1_" the size,
+                            // and "2_" the angle. The angle is always sent, while the offset and size
+                            // are only sent when they are not empty.
+                            if (boDaXianDto.FloorTex.TexOffset != null && boDaXianDto.FloorTex.TexOffset.Length > 0)
+                            {
+                                ShareMethods.SetNewFloorUVMeshChange(fenquObj, ("0_" + boDaXianDto.FloorTex.TexOffset));
+                            }
+                            if (boDaXianDto.FloorTex.TexSize != null && boDaXianDto.FloorTex.TexSize.Length > 0)
+                            {
+                                ShareMethods.SetNewFloorUVMeshChange(fenquObj, ("1_" + boDaXianDto.FloorTex.TexSize));
+                            }
+                            ShareMethods.SetNewFloorUVMeshChange(fenquObj, ("2_" + boDaXianDto.FloorTex.TexAngle));
                         
+                        }
                     }
                 }
                 else if (boDaXianDto.BoDaXianTex.TexColor != null && boDaXianDto.BoDaXianTex.TexColor != String.Empty)
@@ -546,7 +552,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 {
                     continue;
                 }
-                if (customImage.WallGUID == fenquObj.name)
+                if (customImage.WallGUID == fenquObj.name && customImage != _newCustomImage)
                 {
                     StartCoroutine(CHouse3D_DragObject.current.CreateCustomImageTo3D(customImage, true));
                 }
