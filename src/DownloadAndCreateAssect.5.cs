@@ -236,14 +236,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         CSencesController.Instance.fnDragProDontAdd(false);
 
         // 如果是柱子，直接返回
-        if (curHitObj.transform.parent.name == "zhuzi_M")
+        if (curHitObj.transform.parent != null && curHitObj.transform.parent.name == "zhuzi_M")
         {
             return;
         }
 
         // The wall's GUID is read from the parent GameObject's name, so the hierarchy naming must
         // stay in step with the wall data.
-        RoomWallDto cWall = ShareMethods.GetWallDataByGUID(curHitObj.transform.parent.name);
+        RoomWallDto cWall = curHitObj.transform.parent != null ? ShareMethods.GetWallDataByGUID(curHitObj.transform.parent.name) : null;
        
 
         // 拖放的对象为窗子box_col或者门子box_col
@@ -679,9 +679,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                         var tmpPro = CSencesController.Instance.fnGetProducts(yaoxian.YaoXianTex.ProductID);
                         // The band's texture URL is refreshed from the product catalogue before
-                        // the rebuild. A product ID that is not found would make tmpPro null at
-                        // this point.
-                        yaoxian.YaoXianTex.ProductTexURL = tmpPro.FloorTexturedownloadURL;
+                        // the rebuild. A product ID that is not found leaves the stored URL.
+                        if (tmpPro != null)
+                            yaoxian.YaoXianTex.ProductTexURL = tmpPro.FloorTexturedownloadURL;
 
                         // The existing band and wall-texture objects are passed in so the
                         // coroutine can reuse them. isAllMeshWall is passed as false here.
@@ -705,7 +705,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         var yaoXianTexGO = ShareMethods.GetProduct3DGObj(cYaoXianDto.WallTex.GUID);
 
         var tmpPro = CSencesController.Instance.fnGetProducts(cYaoXianDto.YaoXianTex.ProductID);
-        cYaoXianDto.YaoXianTex.ProductTexURL = tmpPro.FloorTexturedownloadURL;
+        if (tmpPro != null)
+            cYaoXianDto.YaoXianTex.ProductTexURL = tmpPro.FloorTexturedownloadURL;
 
         StartCoroutine(CreateYaoXianGObj(cWall, cYaoXianDto, tmpPro, yaoXianGO, yaoXianTexGO, false, isDownloadTex));
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("RefulshYaoXian end");
