@@ -119,7 +119,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     {
                         if (yxDto.GUID != yaoXian.GUID && yaoXian.MarginFloor > yxDto.MarginFloor)
                         {
-                            realHeight = (float)(yaoXian.MarginFloor - yxDto.MarginFloor) / ShareMethods.exceptNum / ShareMethods.furnitureScale;
+                            realHeight = Mathf.Min(realHeight, (float)(yaoXian.MarginFloor - yxDto.MarginFloor) / ShareMethods.exceptNum / ShareMethods.furnitureScale);
                         }                       
                     }
                 }
@@ -167,10 +167,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     }
                     if (yxDto.WallMeshName.ToLower() == yaoXian.WallMeshName.ToLower())
                     {
-                        if (yaoXian.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale > maxB)
+                        if (yxDto.GUID != yaoXian.GUID && yaoXian.MarginFloor > yxDto.MarginFloor)
                         {
-                            maxB = (float)yaoXian.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale -
-                                    (float)yxDto.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale;
+                            maxB = Mathf.Min(maxB, (float)yaoXian.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale -
+                                    (float)yxDto.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale);
                         }
                     }
                 }
