@@ -92,7 +92,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     continue;
                 if (cYaoXianDto.WallMeshName.ToLower() == mYao.WallMeshName.ToLower() && mYao.GUID != cYaoXianDto.GUID && mYao.MarginFloor > cYaoXianDto.MarginFloor)
                 {
-                    ceilingHeight = (float)(mYao.MarginFloor) / ShareMethods.exceptNum / ShareMethods.furnitureScale;
+                    ceilingHeight = Mathf.Min(ceilingHeight, (float)(mYao.MarginFloor) / ShareMethods.exceptNum / ShareMethods.furnitureScale);
                 }
             }
 
@@ -204,7 +204,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         indexList.Add(bottomIndex + mp.pointsAndRelation.Count);
                         indexList.Add(bottomIndex);
                     }
-                    else if (i == lis.Count - 1)
+                    if (i == lis.Count - 1)
                     {
                         // The last opening closes against the right edge of the band, corners 1
                         // and 2. flag11 is then cleared because there is no following opening to
@@ -708,7 +708,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 {
                     if (mycustom == null || mycustom.State == (int)RoomState.shanChu || mycustom.ShowType == CustomImageType.JuZhong)
                         continue;
-                    if (mycustom.WallGUID == floorDto.FloorTex.GUID ||   //如果地面上有触摸盘新版
+                    if ((floorDto.FloorTex != null && mycustom.WallGUID == floorDto.FloorTex.GUID) ||   //如果地面上有触摸盘新版
                         mycustom.WallGUID.ToLower() == floorDto.gUID.ToLower() + "_3dfloor")   //如果地面上有触摸盘老版
                     {
                         mycustom.State = (int)RoomState.shanChu;
