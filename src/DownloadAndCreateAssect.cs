@@ -770,8 +770,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         else
         {
             gobj = ShareMethods.shareMethods.create2DGroupByData(baseHouseGroupProduct);
-            // In 2D the plan's y coordinate is read from localPosition.z.
-            wallPoint = new Vector2(gobj.transform.localPosition.x, gobj.transform.localPosition.z);
+            // In 2D the plan's y coordinate is read from localPosition.y.
+            wallPoint = new Vector2(gobj.transform.localPosition.x, gobj.transform.localPosition.y);
         }
         RoomDto matchRDto = null;
         //-------------------------------所有的Products的RoomDtoGuid赋值
