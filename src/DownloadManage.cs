@@ -808,15 +808,16 @@ public class DownloadManage : MonoBehaviour
 					if(userInfoDic.ContainsKey("DownloadStatus"))
 					{
 						Dictionary<string, int>	dontDownloadStatus = userInfoDic["DownloadStatus"] as Dictionary<string, int>;
-						if(downloadURL == url)
+						string logicalURL = userInfoDic["UrlStr"] as string;
+						if(dontDownloadStatus.ContainsKey(logicalURL))
 						{
-							dontDownloadStatus[url] = 2;
+							dontDownloadStatus[logicalURL] = 2;
 						}
 
 						yield return new WaitForEndOfFrame();
 						checkProductDownloadEnd(userInfoDic);
 						
-						ShareMethods.downloadedURL.Remove(url);
+						ShareMethods.downloadedURL.Remove(logicalURL);
 					}
 					
 					//遍历dontDownloadList中的文件，也把该url做下载异常处理
@@ -828,9 +829,10 @@ public class DownloadManage : MonoBehaviour
 						if(dontDownloadUserInfoDic.ContainsKey("DownloadStatus"))
 						{
 							Dictionary<string, int>	dontDownloadStatus = dontDownloadUserInfoDic["DownloadStatus"] as Dictionary<string, int>;
-							if(dontDownloadurl == url)
+							string dontDownloadLogicalURL = dontDownloadUserInfoDic["UrlStr"] as string;
+							if(dontDownloadurl == url && dontDownloadStatus.ContainsKey(dontDownloadLogicalURL))
 							{
-								dontDownloadStatus[url] = 2;
+								dontDownloadStatus[dontDownloadLogicalURL] = 2;
 							}
 							
 							yield return new WaitForEndOfFrame();
@@ -1456,7 +1458,10 @@ public class DownloadManage : MonoBehaviour
 						isError = true;
 						encryptedData = null;
 						decryptedData = null;
-						downLoadEndCreateAssetBundleIsError(userInfoDic, downloadDic, isError, localURL, downloadURLStr, t);
+						Loom.QueueOnMainThread(() =>
+						{
+							downLoadEndCreateAssetBundleIsError(userInfoDic, downloadDic, true, localURL, downloadURLStr, t);
+						});
 					}
 				}
 				else if (UrlType == "2")
@@ -1525,10 +1530,13 @@ public class DownloadManage : MonoBehaviour
 							isError = true;
 							encryptedData = null;
 							decryptedData = null;
-							downLoadEndCreateAssetBundleIsError(userInfoDic, downloadDic, isError, localURL, downloadURLStr, t);
+							Loom.QueueOnMainThread(() =>
+							{
+								downLoadEndCreateAssetBundleIsError(userInfoDic, downloadDic, true, localURL, downloadURLStr, t);
 
-							//End at this frame
-							_www.Dispose();
+								//End at this frame
+								_www.Dispose();
+							});
 						}
 						ShareMethods.shareMethods.AddLogStrMessage("downLoadEndCreateAssetBundleAsync Loom.QueueOnMainThread end UrlType no 1 or 2 " + UrlType);
 					}
@@ -1617,10 +1625,13 @@ public class DownloadManage : MonoBehaviour
 				ShareMethods.shareMethods.AddLogStrMessage("UrlType 1 decryptedFileByData yield return request after " + urlStr);
 
 				AssetBundle assetbundles = request.assetBundle;
-				ShareMethods.shareMethods.loaderObjectDic.Add(urlStr, assetbundles.mainAsset);
-				// Unload(false) frees the bundle but keeps mainAsset alive for loaderObjectDic.
-				// Unload(true) would destroy the cached asset.
-				assetbundles.Unload(false);
+				if (assetbundles != null)
+				{
+					ShareMethods.shareMethods.loaderObjectDic.Add(urlStr, assetbundles.mainAsset);
+					// Unload(false) frees the bundle but keeps mainAsset alive for loaderObjectDic.
+					// Unload(true) would destroy the cached asset.
+					assetbundles.Unload(false);
+				}
 				assetbundles = null;
 				request = null;
 			}
@@ -2007,12 +2018,7 @@ public class DownloadManage : MonoBehaviour
 						{
 							foreach (ProductModelTextures tex in product1.ModelMakeUPList)
 							{
-								if(tex.NormalU3DUrl != null && tex.NormalU3DUrl.Length > 5)
-								{
-									continue;
-								}
-								
-								if (!urlList.Contains(tex.NormalU3DUrl))
+								if (tex.NormalU3DUrl != null && tex.NormalU3DUrl.Length > 5 && !urlList.Contains(tex.NormalU3DUrl))
 								{
 									urlList.Add(tex.NormalU3DUrl);
 									resourceSizeDic.Add(tex.NormalU3DUrl, tex.NormalU3DFileSizeByte);
