@@ -51,8 +51,7 @@ public class DragBodaxian : MonoBehaviour
     void OnDrag(Vector2 delta)
     {
         
-        // If the ray hits nothing this stays at zero, and the line then snaps to the local origin
-        // coordinate.
+        // If the ray hits nothing the drag frame is skipped and the line keeps its position.
         Vector3 currentVs = new Vector3();
         Ray r = UICamera.mainCamera.ScreenPointToRay(Input.mousePosition);
         RaycastHit hitInfo;
@@ -60,6 +59,10 @@ public class DragBodaxian : MonoBehaviour
         {
             currentVs = GlobalObject.lines.transform.InverseTransformPoint(hitInfo.point);
             DrawRoomScript.drawRoomScript.followMouseGObj.transform.position = hitInfo.point;
+        }
+        else
+        {
+            return;
         }
         
         // The wall DTO is found by this object's name, so the name must match the wall GUID key.
