@@ -78,6 +78,7 @@ public class DragCameraIn2D : MonoBehaviour
             // moved.
             if (FingerGestures.Touches.Count > 1)
             {
+                DrawRoomScript.drawRoomScript.isDragCameraLocation = false;
                 return;
             }
             if (mainCamera.activeSelf == false)
