@@ -392,6 +392,10 @@ public class CHouse3D_Drag : MonoBehaviour
                                             RoomProductDto cFurnitureProDto = cFurnitureInfo3D.GetMyProductDto();
                                             // Bedding linked to a bed is dragged along with the
                                             // bed (see the update step).
+                                            isBeddingInBed = false;
+                                            cBeddingInBedDto = null;
+                                            cBeddingInBedObj2D = null;
+                                            cBeddingInBedObj3D = null;
                                             if (cFurnitureProDto != null && cFurnitureProDto.BeddingGUID != null && cFurnitureProDto.BeddingGUID.Length > 5)
                                             {
                                                 isBeddingInBed = true;

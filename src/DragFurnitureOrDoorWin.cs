@@ -138,6 +138,10 @@ public class DragFurnitureOrDoorWin : MonoBehaviour {
 		}
 		ShareMethods.isMoveProduct = true;
 		ShareMethods.shareMethods.AddLogStrMessage ("drag2d product fnPressDoing begin 222");
+		isBeddingInBed=false;
+		cBeddingInBedDto=null;
+		cBeddingInBedObj3D=null;
+		cBeddingInBedObj2D=null;
 		RoomProductDto cRoomProductDto=ShareMethods.GetProductDataByGUID(myProGUID);
 		if(cRoomProductDto!=null)
 		{
