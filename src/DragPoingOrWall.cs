@@ -898,8 +898,7 @@ public class DragPoingOrWall : MonoBehaviour {
         string curGUid = currentObj.name;
         // Walls whose absolute angle is within 45 to 135 or 225 to 315 degrees are treated as
         // upright and move only left or right. All others move only up or down. A direction that
-        // does not fit the wall leaves curMouse at zero, so the step becomes the distance from the
-        // press point back to the origin.
+        // does not fit the wall leaves curMouse at the press point, so the step is zero.
         int tangle = Mathf.Abs((int)ShareMethods.GetWallAngle(null, curGUid));
         bool orntWall = false;
         if ((tangle >= 45 && tangle <= 135) || (tangle >= 225 && tangle <= 315)) {
@@ -914,7 +913,7 @@ public class DragPoingOrWall : MonoBehaviour {
         // offset of 10, a press at (200, 50) on an upright wall and "right" give a step of (10,
         // 0).
         LastTargetPos = currentWallVs;
-        Vector3 curMouse = new Vector3();
+        Vector3 curMouse = LastTargetPos;
         int offset = 10;
         if (tuningType == "left" && orntWall) {
             curMouse = new Vector3(LastTargetPos.x - offset, LastTargetPos.y, LastTargetPos.z);
