@@ -417,7 +417,7 @@ public class DragProductToU3D : MonoBehaviour
 						GaiaRoom curRoom = AccurateDrawCreateGObj.current.getCurRoom();
 						// Under ProviderVersion 2, a wall that is still in facsimile colour, or an
 						// open room, keeps its state and stops the scan.
-						if (lastover.GetComponent<UITexture>().color == DrawRoomScript.drawRoomScript.facsimileWallColor || AccurateDrawShareMathods.current.isForceSetwalllength || !curRoom.IsClosed)
+						if (lastover.GetComponent<UITexture>().color == DrawRoomScript.drawRoomScript.facsimileWallColor || AccurateDrawShareMathods.current.isForceSetwalllength || (curRoom != null && !curRoom.IsClosed))
 						{
 							break;
 						}
@@ -555,7 +555,7 @@ public class DragProductToU3D : MonoBehaviour
 				curHitPoint = hitInfo.point;
 			}
 		}
-		else if ((bool)hitInfo.collider && hitInfo.collider.CompareTag("Furniture") && (bool)hitInfo.collider.transform.parent && hitInfo.collider.transform.parent.name == "zhuzi_M" && (curDragProSort == ProduceSortList.defaultWallDengID || curDragProSort == ProduceSortList.defaultZaoXinQiang || curDragProSort != ProduceSortList.defaultPinHua || curDragProSort != ProduceSortList.defaultTiJiaoXian || curDragProSort != ProduceSortList.defaultDingXian || curDragProSort != ProduceSortList.defaultYaoXian))
+		else if ((bool)hitInfo.collider && hitInfo.collider.CompareTag("Furniture") && (bool)hitInfo.collider.transform.parent && hitInfo.collider.transform.parent.name == "zhuzi_M" && (curDragProSort == ProduceSortList.defaultWallDengID || curDragProSort == ProduceSortList.defaultZaoXinQiang || curDragProSort == ProduceSortList.defaultPinHua || curDragProSort == ProduceSortList.defaultTiJiaoXian || curDragProSort == ProduceSortList.defaultDingXian || curDragProSort == ProduceSortList.defaultYaoXian))
 		{
 			if (curDragProSort != ProduceSortList.defaultMenID && curDragProSort != ProduceSortList.defaultChuangID && curDragProSort != ProduceSortList.defaultLuoDiChuangID && curDragProSort != ProduceSortList.defaultWallHole)
 			{
