@@ -300,12 +300,14 @@ public class DrawCastingBase : MonoBehaviour
             _ArdWall2D.GetComponent<BoxCollider>().enabled = false;
         }
 
-        // AddComponent runs on every call, so this method expects an object that does not already
-        // have a MeshFilter or MeshRenderer.
-        MeshFilter mf = _ArdWall2D.AddComponent<MeshFilter>();
+        // An existing MeshFilter or MeshRenderer is reused; AddComponent runs only when one is
+        // missing.
+        MeshFilter mf = _ArdWall2D.GetComponent<MeshFilter>();
+        if (mf == null) mf = _ArdWall2D.AddComponent<MeshFilter>();
         Mesh _mWall = mf.mesh;
         _mWall.Clear();
-        MeshRenderer mr = _ArdWall2D.AddComponent<MeshRenderer>();
+        MeshRenderer mr = _ArdWall2D.GetComponent<MeshRenderer>();
+        if (mr == null) mr = _ArdWall2D.AddComponent<MeshRenderer>();
 
         mr.sharedMaterial = AccurateDrawCreateGObj.current.ArcWall2DMat;
 
