@@ -826,7 +826,7 @@ public class DrawCeilingPartition :MonoBehaviour{
 
 		ShareMethods.shareMethods.AddLogStrMessage("setCeilingOpenDrawState 111");
 
-		if (isDraw)
+		if (isDraw && currentRoom != null)
 		{
 			float x = 0;
 			float y = 0;
@@ -1029,7 +1029,6 @@ public class DrawCeilingPartition :MonoBehaviour{
 				isHave = true;
 			}
 		}
-		isHave = false;
 		return isHave;
 	}
 }

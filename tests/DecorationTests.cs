@@ -131,6 +131,17 @@ public class DecorationTests : IDisposable
         Assert.Equal("0", Shell.Answer(Shell.Send("CUserInterface fnExitCeilingDrawRequest"), "_UserExitCeilingDrawFeedbackInformation"));
     }
 
+    // A ceiling partition dragged on past the room's wall keeps the last shape inside the room.
+    [Fact]
+    public void CeilingPartitionDraggedPastTheWallStaysInTheRoom()
+    {
+        Shell.RoomIn3D();
+        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        Shell.Touch("drag", InRoom(0.25f, 0.25f), InRoom(1.5f, 0.5f));
+        CeilingPartitionDto drawn = Assert.Single(Shell.LiveRoom().CeilingPartitionList);
+        Assert.InRange((float)drawn.CeilingPartitionPointList[2].x, InRoom(0.5f, 0.5f).x, InRoom(1f, 0.5f).x);
+    }
+
     [Fact]
     public void CeilingPartitionTappedTwiceIsMovedAndDeleted()
     {
