@@ -1528,11 +1528,11 @@ public class DrawLineTo2D : MonoBehaviour
                 if (curFi.parentTag == "floor")
                 {
                     origin.z += currentDrawLine2DProductObj.GetComponent<BoxCollider>().bounds.center.z;//增加z轴的高度，在这里是地板高度
-                    ray = new Ray(origin, origin + new Vector3(0, 0, 10000));
+                    ray = new Ray(origin, new Vector3(0, 0, 10000));
                 }
                 else
                 {
-                    ray = new Ray(origin, origin + hitObj.TransformDirection(Vector3.back * 10));
+                    ray = new Ray(origin, hitObj.TransformDirection(Vector3.back * 10));
                 }
                 GameObject curFindWall = null;
                 RaycastHit[] hitResults = Physics.RaycastAll(ray);
