@@ -224,7 +224,7 @@ public partial class DrawRoomScript : MonoBehaviour {
             D3ProductScreenshotRelationshipDto _renderingImage = null;
             // Takes the first preview in list order that has a cloud render ID and progress under
             // 100; only that one is polled again.
-            foreach(var item in ShareMethods.currentProgramData.solutionTextures)
+            foreach(var item in ShareMethods.currentProgramData.solutionTextures ?? new List<D3ProductScreenshotRelationshipDto>())
             {
                 if (item == null)
                 {
@@ -593,7 +593,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 							//省市区
 							string[] location = infoData.Location.Split ('-');
 							houseArea.Province = location [0];
-							houseArea.City = location [1];
+							houseArea.City = location.Length <= 1 ? string.Empty : location [1];
 							houseArea.County = location.Length <= 2 ? string.Empty : location [2];
 							houseArea.CommunityName = infoData.CommunityName;
 						}
@@ -628,7 +628,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 		}
         // A copy of the preview list is taken, so later changes to the plan's list do not alter
         // it.
-        origenSenolutionTextures = new List<D3ProductScreenshotRelationshipDto>(ShareMethods.currentProgramData.solutionTextures);
+        origenSenolutionTextures = new List<D3ProductScreenshotRelationshipDto>(ShareMethods.currentProgramData.solutionTextures ?? new List<D3ProductScreenshotRelationshipDto>());
         CHouse3D_DragObject.isSolution = false;
 
 		ShareMethods.CheckZuHeBtnShowOrHidden ();
