@@ -209,8 +209,8 @@ public partial class DrawRoomScript : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetChoose3DCeilingFloorTexture start");
         GameObject ceilGObj = null, floorGObj = null;
         ShareMethods.GetRoom3DCeilAnd3DFloorByRoomGUID(_room.gUID, out ceilGObj, out floorGObj);
-        // The method goes on if either the ceiling or the floor exists, but the custom image step
-        // reads floorGObj.name, so a room with only a ceiling stops there.
+        // The method goes on if either the ceiling or the floor exists; the custom image step
+        // is skipped for a room with only a ceiling.
         if (ceilGObj != null || floorGObj != null)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetChoose3DCeilingFloorTexture 1");
@@ -258,11 +258,12 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 foreach (BoDaXianDto boDaXian in _room.BoDaXianList)
                 {
-                    // Unlike the 2D pass, null entries are not skipped here, and a border product
-                    // is used without a null check.
-                    if (boDaXian.DeleteStatus == 1) continue;
+                    // Like the 2D pass, null entries are skipped here, and a missing border product
+                    // is not downloaded.
+                    if (boDaXian == null || boDaXian.DeleteStatus == 1) continue;
                     Products proBoDaXian = CSencesController.Instance.fnGetProducts(boDaXian.BoDaXianTex.ProductID);
-                    DownloadManage.downloadManage.downloadButtonImageUrl(proBoDaXian.ButtonImageUrl, proBoDaXian);
+                    if (proBoDaXian != null)
+                        DownloadManage.downloadManage.downloadButtonImageUrl(proBoDaXian.ButtonImageUrl, proBoDaXian);
                     Products proFloor = CSencesController.Instance.fnGetProducts(boDaXian.FloorTex.ProductID);
                     if (proFloor != null)
                     {
@@ -274,7 +275,7 @@ public partial class DrawRoomScript : MonoBehaviour
             foreach (HouseUsedCustomImage parms in ShareMethods.currentProgramData.HouseUsedCustomImage)
             {
                 if (parms.State == 1) continue;
-                if (parms.WallGUID == floorGObj.name)
+                if (floorGObj != null && parms.WallGUID == floorGObj.name)
                 {
                     yield return StartCoroutine(CHouse3D_DragObject.current.CreateCustomImageTo3D(parms, true));
                 }
@@ -334,9 +335,10 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 foreach (BoDaXianDto boDaXian in _room.BoDaXianList)
                 {
-                    if (boDaXian.DeleteStatus == 1) continue;
+                    if (boDaXian == null || boDaXian.DeleteStatus == 1) continue;
                     Products proBoDaXian = CSencesController.Instance.fnGetProducts(boDaXian.BoDaXianTex.ProductID);
-                    DownloadManage.downloadManage.downloadButtonImageUrl(proBoDaXian.ButtonImageUrl, proBoDaXian);
+                    if (proBoDaXian != null)
+                        DownloadManage.downloadManage.downloadButtonImageUrl(proBoDaXian.ButtonImageUrl, proBoDaXian);
                     Products proFloor = CSencesController.Instance.fnGetProducts(boDaXian.FloorTex.ProductID);
                     if (proFloor != null)
                     {
