@@ -640,20 +640,20 @@ public partial class DrawRoomScript : MonoBehaviour {
                 }
             }
             // If the raycast finds nothing, the fallback uses the foot of the perpendicular within
-            // 20 units. Note that normal holds screen coordinates here, while the wall ends are
-            // local plan coordinates.
+            // 20 units of the point's local position, the same space as the wall ends. As above,
+            // the point's own wall is skipped.
             if (curwall == null) {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MovePointEnd 5 ");
                 foreach(RoomWallDto wallDto in ShareMethods.currentProgramData.WallList) {
-                    if (wallDto == null || wallDto.DeleteStatus == 1)
+                    if (wallDto == null || wallDto.DeleteStatus == 1 || curWalls0.Contains(wallDto) || curWalls1.Contains(wallDto))
                         continue;
                     RoomPointDto curP0 = null;
                     RoomPointDto curP1 = null;
                     ShareMethods.GetWallBeginAndEndPoint(wallDto, out curP0, out curP1);
                     if (curP0 != null) {
                         bool jbjb = false;
-                        Vector2 newNormaljb = shareMathD.GetVerticalIntersectionPoint(new Vector2(curP0.x, curP0.y), new Vector2(curP1.x, curP1.y), new Vector2(normal.x, normal.y), out jbjb);
-                        if (jbjb && Vector2.Distance(newNormaljb, new Vector2(normal.x, normal.y)) < 20) {
+                        Vector2 newNormaljb = shareMathD.GetVerticalIntersectionPoint(new Vector2(curP0.x, curP0.y), new Vector2(curP1.x, curP1.y), new Vector2(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y), out jbjb);
+                        if (jbjb && Vector2.Distance(newNormaljb, new Vector2(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y)) < 20) {
                             curwall = ShareMethods.GetWallGObj(wallDto);
                             break;
                         }
