@@ -584,16 +584,16 @@ public partial class DrawRoomScript : MonoBehaviour
                 if (Mathf.Abs((float)(curBeginPoint.x - pointA.x)) < alignMargin && Mathf.Abs((float)(curEndPoint.x - pointB.x)) < alignMargin && Mathf.Abs(verticalPoint.y - mouseLocalPoint.y) < alignMargin * 4)
                 {
                     hasAligned = true;
-                    // Both ends take pointA's coordinate, not each end its own partner's, so the
-                    // moved wall becomes exactly parallel and in line with the other wall.
+                    // Each end takes its own partner's coordinate, so the moved wall lines up
+                    // with the other wall.
                     curBeginPoint.x = (float)pointA.x;
-                    curEndPoint.x = (float)pointA.x;
+                    curEndPoint.x = (float)pointB.x;
                 }
                 if (Mathf.Abs((float)(curBeginPoint.y - pointA.y)) < alignMargin && Mathf.Abs((float)(curEndPoint.y - pointB.y)) < alignMargin && Mathf.Abs(verticalPoint.x - mouseLocalPoint.x) < alignMargin * 4)
                 {
                     hasAligned = true;
                     curBeginPoint.y = (float)pointA.y;
-                    curEndPoint.y = (float)pointA.y;
+                    curEndPoint.y = (float)pointB.y;
                 }
             }
 
