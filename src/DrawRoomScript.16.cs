@@ -145,7 +145,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 	void OnPinch (PinchGesture gesture)
 	{
 		//UI及相关操作不进行事件响应
-		if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject ())
+		if (gesture.Phase != ContinuousGesturePhase.Ended && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject ())
 			return;
 		ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("OnPinch start " );
 		if(ShareMethods.shareMethods.isPauseUnity)
@@ -161,6 +161,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 		// kept.
 		if (gesture.Phase == ContinuousGesturePhase.Started) {
 			ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("OnPinch 1 " ); 
+			GlobalObject.houseAnchor.transform.parent = houseAnParent.parent;
 			RaycastHit[] hit;
 			Ray ray = GlobalObject.camera2D.ScreenPointToRay(gesture.Position);
 			hit = Physics.RaycastAll(ray, Mathf.Infinity);
