@@ -458,7 +458,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 		}
 
 		if (ShareMethods.curDeviceType != MyDeviceType.iPad && ShareMethods.curDeviceType != MyDeviceType.MacOS && ShareMethods.curDeviceType != MyDeviceType.Windows) {
-			if (UICamera.lastHit.collider.CompareTag ("Point") && ShareMethods.currentProgramData.ProviderVersion == 1) 
+			if (UICamera.lastHit.collider != null && UICamera.lastHit.collider.CompareTag ("Point") && ShareMethods.currentProgramData.ProviderVersion == 1) 
 			{
 				ShareMethods.shareMethods.AddLogStrMessage ("longpress DeleteSinglePoint begin");
 				currentChoosePoint = UICamera.lastHit.collider.gameObject;
