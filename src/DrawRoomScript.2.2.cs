@@ -434,8 +434,15 @@ public partial class DrawRoomScript : MonoBehaviour {
         // An opening shared by two walls appears in both lists; this map gives it one new GUID.
         // The second sighting takes the mapped GUID instead of a fresh one.
         Dictionary<string, string> wallOtherDataGUIDs = new Dictionary<string, string>();
+        // New wall GUIDs are made up front so each opening copy can relink both of its sides.
+        Dictionary<string, string> wallNewGUIDs = new Dictionary<string, string>();
         foreach (var wallDto in changedHouseDto.WallList) {
-            string newWallGUID = System.Guid.NewGuid().ToString();//生成新的GUID
+            if (wallDto.gUID != null && !wallNewGUIDs.ContainsKey(wallDto.gUID)) {
+                wallNewGUIDs.Add(wallDto.gUID, System.Guid.NewGuid().ToString());
+            }
+        }
+        foreach (var wallDto in changedHouseDto.WallList) {
+            string newWallGUID = wallDto.gUID != null && wallNewGUIDs.ContainsKey(wallDto.gUID) ? wallNewGUIDs[wallDto.gUID] : System.Guid.NewGuid().ToString();//生成新的GUID
             #region 墙 和产品之间产生的 关联关系
             foreach (var proDto in changedHouseDto.RoomProductDtoList) {
                 if (proDto.wallGUID != null && proDto.wallGUID == wallDto.gUID) {
@@ -462,12 +469,12 @@ public partial class DrawRoomScript : MonoBehaviour {
                     groupDd.gUID = newGUID;
                 }
 
-                // An opening relinks only one side per wall: a match on wallGUID is taken before
-                // backWallGUID is checked.
-                if (groupDd.wallGUID == wallDto.gUID) {
-                    groupDd.wallGUID = newWallGUID;
-                } else if (groupDd.backWallGUID == wallDto.gUID) {
-                    groupDd.backWallGUID = newWallGUID;
+                // An opening relinks both of its sides, each to the new GUID of its wall.
+                if (groupDd.wallGUID != null && wallNewGUIDs.ContainsKey(groupDd.wallGUID)) {
+                    groupDd.wallGUID = wallNewGUIDs[groupDd.wallGUID];
+                }
+                if (groupDd.backWallGUID != null && wallNewGUIDs.ContainsKey(groupDd.backWallGUID)) {
+                    groupDd.backWallGUID = wallNewGUIDs[groupDd.backWallGUID];
                 }
             }
             foreach (var groupDd in wallDto.WallWindowList) {
@@ -522,10 +529,11 @@ public partial class DrawRoomScript : MonoBehaviour {
                     groupDd.gUID = newGUID;
                 }
 
-                if (groupDd.wallGUID == wallDto.gUID) {
-                    groupDd.wallGUID = newWallGUID;
-                } else if (groupDd.backWallGUID == wallDto.gUID) {
-                    groupDd.backWallGUID = newWallGUID;
+                if (groupDd.wallGUID != null && wallNewGUIDs.ContainsKey(groupDd.wallGUID)) {
+                    groupDd.wallGUID = wallNewGUIDs[groupDd.wallGUID];
+                }
+                if (groupDd.backWallGUID != null && wallNewGUIDs.ContainsKey(groupDd.backWallGUID)) {
+                    groupDd.backWallGUID = wallNewGUIDs[groupDd.backWallGUID];
                 }
             }
             foreach (var groupDd in wallDto.WallHoleList) {
@@ -545,10 +553,11 @@ public partial class DrawRoomScript : MonoBehaviour {
                     groupDd.gUID = newGUID;
                 }
 
-                if (groupDd.wallGUID == wallDto.gUID) {
-                    groupDd.wallGUID = newWallGUID;
-                } else if (groupDd.backWallGUID == wallDto.gUID) {
-                    groupDd.backWallGUID = newWallGUID;
+                if (groupDd.wallGUID != null && wallNewGUIDs.ContainsKey(groupDd.wallGUID)) {
+                    groupDd.wallGUID = wallNewGUIDs[groupDd.wallGUID];
+                }
+                if (groupDd.backWallGUID != null && wallNewGUIDs.ContainsKey(groupDd.backWallGUID)) {
+                    groupDd.backWallGUID = wallNewGUIDs[groupDd.backWallGUID];
                 }
             }
             if (wallDto.YaoXianList != null && wallDto.YaoXianList.Count > 0) {

@@ -80,6 +80,11 @@ public class SaveAndAccountTests
     {
         HouseLayoutSolutionDto saved = SavedRoom();
         saved.gUID = Guid.NewGuid().ToString();
+        // an opening between two walls, listed with each of them: both of its sides follow their walls' new GUIDs
+        string hole = Guid.NewGuid().ToString();
+        var opening = new[] { saved.WallList[0].gUID, saved.WallList[1].gUID };
+        foreach (RoomWallDto wall in saved.WallList.Take(2))
+            wall.WallHoleList.Add(new RoomWallHoleDto { gUID = hole, doorProductID = "0", realSize = "900_240_2000", wallGUID = opening[0], backWallGUID = opening[1] });
         LocalDatabase("INSERT INTO FixHouseLayoutAutoUpload (SolutionGUID) VALUES (@p0)", saved.gUID);
         Load(saved);
         HouseLayoutSolutionDto again = Saved();
@@ -87,6 +92,9 @@ public class SaveAndAccountTests
         Assert.NotEqual(saved.RoomList[0].gUID, again.RoomList[0].gUID);
         Assert.Contains("GUID=\"" + again.RoomList[0].gUID + "\"", again.GaiaHouseSolutionDataString);
         Assert.Empty(again.PointList.Select(p => p.gUID).Intersect(saved.PointList.Select(p => p.gUID)));
+        var newWalls = again.WallList.Take(2).Select(w => w.gUID).ToArray();
+        Assert.DoesNotContain(opening[0], newWalls);
+        Assert.All(again.WallList.Take(2), w => Assert.Equal(newWalls, new[] { w.WallHoleList.Single().wallGUID, w.WallHoleList.Single().backWallGUID }));
 
         saved.gUID = Guid.NewGuid().ToString();
         string image = Guid.NewGuid().ToString();
