@@ -277,6 +277,7 @@ public partial class DrawRoomScript : MonoBehaviour
     {
         ShareMethods.shareMethods.AddLogStrMessage("SetAllRoomHeight begin");
         float laseheigth = 0;
+        RoomDto currentChooseRoomDto = null;
         if (ShareMethods.currentProgramData.ProviderVersion == 1)
         {
             // The incoming height is divided by exceptNum and furnitureScale to get internal
@@ -287,7 +288,7 @@ public partial class DrawRoomScript : MonoBehaviour
         }
         else
         {
-            RoomDto currentChooseRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+            currentChooseRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
             laseheigth = height / ShareMethods.exceptNum / ShareMethods.furnitureScale - ShareMethods.returnRoomHeight(currentChooseRoomDto);
             // Per-room heights are stored as int, so the fractional part is dropped here.
             currentChooseRoomDto.RoomHeight = (int)(height / ShareMethods.exceptNum / ShareMethods.furnitureScale);
@@ -297,6 +298,10 @@ public partial class DrawRoomScript : MonoBehaviour
         foreach (RoomProductDto productTemp in ShareMethods.currentProgramData.RoomProductDtoList)
         {
             if (productTemp == null || productTemp.DeleteStatus == 1)
+            {
+                continue;
+            }
+            if (currentChooseRoomDto != null && (currentChooseRoomDto.RoomProductDtoGUIDList == null || !currentChooseRoomDto.RoomProductDtoGUIDList.Contains(productTemp.gUID)))
             {
                 continue;
             }
