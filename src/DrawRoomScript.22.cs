@@ -56,9 +56,7 @@ public partial class DrawRoomScript : MonoBehaviour
         if (currentWallObj != null)
         {
             ShareMethods.shareMethods.AddLogStrMessage("SetWallLocation 3");
-            // The display length is stored before the geometry is checked. If the end points
-            // cannot be resolved, the stored value changes but the points stay where they are.
-            ShareMethods.setWallDisplayLength(weldefenGObj.name, (int)length);
+            // The display length is stored only after the geometry checks pass.
             RoomWallDto waDto = ShareMethods.GetWallDataByGUID(currentWallObj.name);
             RoomPointDto rstartDot = null;
             RoomPointDto rendDot = null;
@@ -138,8 +136,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         {
                             isOn = true;
                         }
-                        // The method returns here with no change and no message. The display
-                        // length set earlier is kept.
+                        // The method returns here with no change and no message.
                         if (isOn && xD < Mathf.Abs(mpx))
                         {
                             return;
@@ -162,6 +159,7 @@ public partial class DrawRoomScript : MonoBehaviour
             // One undo step (the drawing before the change), and the drawing's own points move with the plan's: the
             // next drag and the undo make the plan's data again from them.
             CHouse2D_UndoAndRedo.cHouse2D_UndoAndRedo.drawHouseV2InsertUndoAndRedo(UndoOrRedoType.MovePoint, null, null, DrawHouseV2SenseController.Instance.AthenaJsonStr, null);
+            ShareMethods.setWallDisplayLength(weldefenGObj.name, (int)length);
             // The moved point's data is updated first, and then its scene object is placed at z
             // -15 to match the other point markers.
             if (isD)
@@ -630,12 +628,16 @@ public partial class DrawRoomScript : MonoBehaviour
     {
         SetAllFurnitureSize();
         IsLengthShow = true;
+        ShowRulers();
+        ReloadWallMarkingLine();
     }
 
     public void HideLengthRulers()
     {
         SetAllFurnitureSize(false);
         IsLengthShow = false;
+        ShowRulers();
+        ReloadWallMarkingLine();
     }
 
     public void ShowAreaRulers()

@@ -233,6 +233,20 @@ public class HouseTests
         Assert.False(DrawRoomScript.drawRoomScript.facsimileState);
     }
 
+    // The wall lengths hidden with the furniture sizes (the ruler button) and shown again with them: each wall's length
+    // label hides, then shows its length again.
+    [Fact]
+    public void WallLengthsHideAndShowWithTheFurnitureSizes()
+    {
+        RoomDto room = Shell.NewRoom();
+        var labels = room.WallGUIDList.Select(g => ShareMethods.GetWallGObj(ShareMethods.GetWallDataByGUID(g)).transform.Find("Sprite_B").gameObject).ToList();
+        Shell.Send("CUserInterface fnCommonFromIOS HideFurnitureSize");
+        Assert.All(labels, l => Assert.False(l.activeSelf));
+        Shell.Send("CUserInterface fnCommonFromIOS ShowFurnitureSize");
+        Assert.All(labels, l => Assert.True(l.activeSelf));
+        Assert.Equal("5000", labels[0].GetComponentInChildren<UILabel>().text);
+    }
+
     // Two floor marks (a toilet's and a drain's), a socket, a radiator and a column.
     static readonly string[] Marks = { "{\"Name\":\"马桶位\",\"Length\":400,\"Width\":400,\"Height\":100,\"MarkType\":1} 900_450",
         "{\"Name\":\"地漏位\",\"Length\":100,\"Width\":100,\"Height\":10,\"MarkType\":1} 1050_400",
