@@ -71,9 +71,8 @@ public partial class DrawRoomScript: MonoBehaviour
             {
                 #region 3df
                 // Provider type 1 needs a definite room: with several rooms and no selection it
-                // stops. A null selection GUID does not match string.Empty, so it falls through
-                // and no room is found.
-                if (AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms.Count > 1 && ShareMethods.currentClickRoomGUID == string.Empty)
+                // stops. A null or empty selection GUID, or one matching no room, also stops.
+                if (AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms.Count > 1 && string.IsNullOrEmpty(ShareMethods.currentClickRoomGUID))
                 {
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3D 需选中一间房间");
                     CSencesController.Instance.fnNewAlertCommonToast3DToIOS("需选中一间房间");
@@ -99,6 +98,12 @@ public partial class DrawRoomScript: MonoBehaviour
                                 accurateRoom = gaiaRoom;
                                 break;
                             }
+                        }
+                        if (accurateRoom == null)
+                        {
+                            ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3D 需选中一间房间");
+                            CSencesController.Instance.fnNewAlertCommonToast3DToIOS("需选中一间房间");
+                            return;
                         }
                     }
 
