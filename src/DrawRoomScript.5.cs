@@ -558,7 +558,7 @@ public partial class DrawRoomScript : MonoBehaviour
                                 _pro.ModelList[0] = _productModel;
                             }
                         }
-                        else if (_pro.ModelList[0].ModelMakeUPList.Count > 0 && _pro.ModelList[0].ModelMakeUPList[0].ID != roompro.MakeupID && roompro.MakeupID != "0" && proTextureDic.ContainsKey(roompro.MakeupID))
+                        else if (_pro.ModelList[0].ModelMakeUPList.Count > 0 && _pro.ModelList[0].ModelMakeUPList[0].ID != roompro.MakeupID && roompro.MakeupID != "0" && roompro.MakeupID != null && proTextureDic.ContainsKey(roompro.MakeupID))
                         {
                             _pro.ModelList[0].ModelMakeUPList.Clear();
                             _pro.ModelList[0].ModelMakeUPList.Add(proTextureDic[roompro.MakeupID]);
