@@ -530,7 +530,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         // "0", the matching model is put into slot 0 of the cached product. This
                         // changes the Products object held in proDic, which every later room
                         // product with the same productID will also see.
-                        if (_pro.ModelList[0].ID != roompro.ModelID && roompro.ModelID != "0")
+                        if (_pro.ModelList[0].ID != roompro.ModelID && roompro.ModelID != "0" && roompro.ModelID != null)
                         {
                             if (proModelDic.ContainsKey(roompro.ModelID))
                             {

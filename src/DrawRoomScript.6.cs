@@ -303,7 +303,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     {
                         // This mutates the shared Products entry from proDic, so every product
                         // sharing that productID sees the substituted model.
-                        if (prod.ModelList[0].ID != coo.ModelID && coo.ModelID != "0")
+                        if (prod.ModelList[0].ID != coo.ModelID && coo.ModelID != "0" && coo.ModelID != null)
                         {
                             if (proModelDic.ContainsKey(coo.ModelID))
                             {
@@ -335,7 +335,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         {
                             if (prod.ModelList[0].ModelMakeUPList.Count > 0)
                             {
-                                if (prod.ModelList[0].ModelMakeUPList[0].ID != coo.MakeupID && coo.MakeupID != "0")
+                                if (prod.ModelList[0].ModelMakeUPList[0].ID != coo.MakeupID && coo.MakeupID != "0" && coo.MakeupID != null)
                                 {
                                     if (proTextureDic.ContainsKey(coo.MakeupID))
                                     {
@@ -424,6 +424,7 @@ public partial class DrawRoomScript : MonoBehaviour
                             ShareMethods.shareMethods.addProToUsed(coo.doorProductID);
                             // The result of fnGetProducts is dereferenced without a null check.
                             Products prod = CSencesController.Instance.fnGetProducts(coo.doorProductID);
+                            if (prod == null) continue;
                             DownloadManage.downloadManage.TotalProduct.Add(prod.ID);
                             StartCoroutine(DownloadAndCreateAssect.downloadAndCreateAssect.CreateDoorWinBoxIn3D(coo, null, prod));
                         }
@@ -447,6 +448,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         {
                             ShareMethods.shareMethods.addProToUsed(coo.doorProductID);
                             Products prod = CSencesController.Instance.fnGetProducts(coo.doorProductID);
+                            if (prod == null) continue;
                             DownloadManage.downloadManage.TotalProduct.Add(prod.ID);
                             StartCoroutine(DownloadAndCreateAssect.downloadAndCreateAssect.CreateDoorWinBoxIn3D(null, coo, prod));
                         }
@@ -522,6 +524,7 @@ public partial class DrawRoomScript : MonoBehaviour
         // built as a relation room, so it does not recurse again.
         if (!isRelationRoom)
         {
+            List<RoomDto> _startedRelationRooms = new List<RoomDto>();
             foreach (string _wallGuid in currentRoom.WallGUIDList)
             {
                 RoomWallDto _wall = ShareMethods.GetWallDataByGUID(_wallGuid);
@@ -556,7 +559,11 @@ public partial class DrawRoomScript : MonoBehaviour
                         {
                             dontRenderRoom.Add(otherRoom);
                         }
-                        StartCoroutine(Go3DByAsynchronous(false, otherRoom, null, true));
+                        if (!_startedRelationRooms.Contains(otherRoom))
+                        {
+                            _startedRelationRooms.Add(otherRoom);
+                            StartCoroutine(Go3DByAsynchronous(false, otherRoom, null, true));
+                        }
                     }
                 }
             }
@@ -633,15 +640,15 @@ public partial class DrawRoomScript : MonoBehaviour
                     }
                 }
             }
-            // This branch also marks the wall parent for removal if any wall touches _room at one
-            // endpoint with its other endpoint inside. That check does not depend on _temp itself,
-            // so once any such wall exists, every remaining wall parent is removed.
+            // This branch also marks the wall parent for removal if its wall touches _room at one
+            // endpoint with its other endpoint inside.
             if (!isRemove)//如果不是该房间的墙 判断是否和该房间墙重合
             {
                 foreach (RoomWallDto _wall in ShareMethods.currentProgramData.WallList)
                 {
                     if (_wall == null || _wall.DeleteStatus == 1) continue;
                     if (_room.WallGUIDList.Contains(_wall.gUID)) continue;
+                    if (_temp == null || !_temp.name.Contains(_wall.gUID)) continue;
 
                     RoomPointDto _beginPoint;
                     RoomPointDto _endPoint;
