@@ -276,8 +276,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     //设定相对于组合的 主产品 锚点
                     foreach (HouseProAround cHouseProAround in ShareMethods.currentProgramData.proAroundList)
                     {
-                        // The comparison is by reference between the two arrays, so it matches
-                        // only when both hold the same array object.
+                        // Both are comma-joined GUID strings, compared by value.
                         if (cHouseGroupProduct.Products != null && cHouseGroupProduct.Products.Length > 0 && cHouseProAround.SubProGUIDs == cHouseGroupProduct.Products)
                         {
                             GameObject gaAroundPoint = new GameObject();
@@ -393,6 +392,12 @@ public partial class DrawRoomScript : MonoBehaviour
                 ShareMethods.currentClickRoomGUID = dataAry[0].gUID;
             }
 
+            if (dataAry.Count == 0)
+            {
+                CSencesController.Instance.fnNewAlertCommonToast3DToIOS("没有封闭房间", 0);
+                return;
+            }
+
         }
         else if (ShareMethods.currentProgramData.RoomList.Count == 0)
         {
@@ -403,6 +408,11 @@ public partial class DrawRoomScript : MonoBehaviour
         ShareMethods.shareMethods.AddLogStrMessage("Go3D ShareMethods.currentClickRoomGUID  = " + ShareMethods.currentClickRoomGUID);
 
         RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+        if (roomDto == null)
+        {
+            CSencesController.Instance.fnNewAlertCommonToast3DToIOS("需选中一间房间", 0);
+            return;
+        }
 
         // DisplayType -1 is set before loading; its meaning lies outside this code.
         ShareMethods.currentProgramData.DisplayType = -1;
@@ -699,7 +709,7 @@ public partial class DrawRoomScript : MonoBehaviour
         // only shows a toast saying the room cannot be deleted.
         if (ShareMethods.currentProgramData.ProviderVersion == 2)
         {
-            if (AccurateDrawCreateGObj.current.curGaiaRoom != null)
+            if (AccurateDrawCreateGObj.current.curGaiaRoom != null && ShareMethods.currentProgramData.ProviderType != 1)
             {
                 ShareMethods.shareMethods.AddLogStrMessage("DeleteRoom 1");
                 AccurateDrawCreateGObj.current.deleteGaiaRoom();
