@@ -177,14 +177,13 @@ public partial class DrawRoomScript : MonoBehaviour {
                         productIDs.Add(wallDto.WallMeshBTex.ProductID);
                     }
 
-                    // The B side adds the WallMeshA skirting and crown IDs, the same ones the A
-                    // side adds.
-                    if (wallDto.WallMeshATiJiaoXianID != null && wallDto.WallMeshATiJiaoXianID.Length > 0 && !productIDs.Contains(wallDto.WallMeshATiJiaoXianID)) {
-                        productIDs.Add(wallDto.WallMeshATiJiaoXianID);
+                    // The B side adds the WallMeshB skirting and crown IDs.
+                    if (wallDto.WallMeshBTiJiaoXianID != null && wallDto.WallMeshBTiJiaoXianID.Length > 0 && !productIDs.Contains(wallDto.WallMeshBTiJiaoXianID)) {
+                        productIDs.Add(wallDto.WallMeshBTiJiaoXianID);
                     }
 
-                    if (wallDto.WallMeshADingXianID != null && wallDto.WallMeshADingXianID.Length > 0 && !productIDs.Contains(wallDto.WallMeshADingXianID)) {
-                        productIDs.Add(wallDto.WallMeshADingXianID);
+                    if (wallDto.WallMeshBDingXianID != null && wallDto.WallMeshBDingXianID.Length > 0 && !productIDs.Contains(wallDto.WallMeshBDingXianID)) {
+                        productIDs.Add(wallDto.WallMeshBDingXianID);
                     }
 
                     #region 叠压腰线
