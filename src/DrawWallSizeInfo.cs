@@ -1213,10 +1213,10 @@ public class DrawWallSizeInfo : MonoBehaviour {
                 }
                 wallLineJoint.onWall = true;
                 start = tmpBounds.center;
-                // The second Ray argument is a direction, so this one is start plus an offset. The
+                // The second Ray argument is a direction, taken along the item's local back axis. The
                 // start is moved onto the host wall only where a hit on that exact transform is
                 // found.
-                ray = new Ray(start, start + tmpTransform.TransformDirection(Vector3.back * 100));
+                ray = new Ray(start, tmpTransform.TransformDirection(Vector3.back * 100));
                 tmpTransform.position = start;
 
                 if (parentWall != null) {
@@ -1352,9 +1352,10 @@ public class DrawWallSizeInfo : MonoBehaviour {
 	private RaycastHit raycastWall(Vector3 start, Vector3 dir) {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("raycastWall start");
         Ray ray = new Ray(start, dir);
-        // RaycastAll returns hits in no guaranteed order, so the first match is not always the
-        // nearest wall.
+        // RaycastAll returns hits in no guaranteed order, so they are sorted by distance and the
+        // first match is the nearest wall.
         RaycastHit[] hits = Physics.RaycastAll(ray);
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
         RaycastHit hitback = new RaycastHit();
         for (int i = 0; i < hits.Length; i++) {
             FurnitureInfo3D cFurnitureInfo3D = hits[i].transform.GetComponent<FurnitureInfo3D>();
