@@ -272,6 +272,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         ShareMethods.shareMethods.AddLogStrMessage("closeEditView 3");
         isEditView = false;
         isEditMiniModelMaterial = false;
+        isEditGuiZaoNiShangPin = false;
         // The tap is replayed after 0.2 s on the product's xnt object, presumably so that it takes
         // place once the restored transforms are in effect.
         StartCoroutine(doubleClickCurGObj());
@@ -317,6 +318,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
     //点击保存当前编辑
     public void saveCurClickEdit()
     {
+        oldSubTexs.Clear();
         closeEditView();
     }
 
@@ -589,8 +591,8 @@ public class EditSculptureFurredCeiling : MonoBehaviour
             }
         }
         ShareMethods.shareMethods.AddLogStrMessage("resetCurClickGobjSubTex 66");
-        // The snapshot is emptied only here, so a save through saveCurClickEdit keeps the old
-        // clones and a later openEditView adds to them.
+        // The snapshot is emptied here and in saveCurClickEdit, so a later openEditView starts
+        // from a fresh list.
         oldSubTexs.Clear();
     }
     //移动造型材质
@@ -694,6 +696,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         if (isEditGuiZaoNiShangPin==true && strMessage == curEditGObj.name.Split('_')[0])
         {
             isDaFault = false;
+            curEditSubTex = null;
             RoomProductDto roomPro = ShareMethods.GetProductDataByGUID(curEditGObj.name.Split('_')[0]);
             string strMessages = LitJson.JsonMapper.ToJson(new ChangeType
             {
@@ -1423,8 +1426,9 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         foreach (RoomProductSubTexture subTex in ShareMethods.currentProgramData.roomProSubTexs)
         {
             // Looks up an existing base-layer record for the hit sub-mesh so that it is reused
-            // rather than duplicated. Null entries in the list are not skipped here, unlike in the
-            // other loops.
+            // rather than duplicated. Null entries in the list are skipped, as in the other loops.
+            if (subTex == null)
+                continue;
             if (goHitTotal.name.Contains(subTex.roomProductGUID) && subTex.subName == curHitObj.name && subTex.myLayer == 0 && !subTex.subName.ToLower().Contains("_xnt"))//GUID
             {
                 temp = subTex;
