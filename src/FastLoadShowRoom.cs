@@ -15,6 +15,7 @@ public class FastLoadShowRoom : MonoBehaviour
     private List<string> LoadedGroups = new List<string>();
     public static FastLoadShowRoom current = null;
     private RoomDto CancelSuDaqian = null;
+    private bool isRestoreCancel = false;
     /// <summary>
     /// The last instance to wake becomes the shared current.
     /// </summary>
@@ -1380,7 +1381,10 @@ public class FastLoadShowRoom : MonoBehaviour
         ShareMethods.shareMethods.AddLogStrMessage("LoadQuickCopyOtherObject3D start");
         RoomDto currentRoom = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
         //再导入3D需要加载的产品
-        StartCoroutine(Load3DQuickCopyShowRoom(true, true));
+        if (!isRestoreCancel)
+        {
+            StartCoroutine(Load3DQuickCopyShowRoom(true, true));
+        }
         Load2DQuickCopyShowRoom(false);
         List<RoomWallDto> setTexWall = new List<RoomWallDto>();
         foreach (string item2 in currentRoom.WallGUIDList)
@@ -1653,8 +1657,10 @@ public class FastLoadShowRoom : MonoBehaviour
         if (ShareMethods.is3D)
         {
             // The cancel path passes false so the quick-build loading does not start again.
-            StartCoroutine(Load3DQuickCopyShowRoom(false, false));
+            StartCoroutine(Load3DQuickCopyShowRoom(true, false));
+            isRestoreCancel = true;
             StartCoroutine(LoadQuickCopyOtherObject3D());
+            isRestoreCancel = false;
         }
         StartCoroutine(DrawRoomScript.drawRoomScript.SetAll2DFloorTexture());
         if (ShareMethods.currentProgramData.RoomProductDtoList.Count > 0)
@@ -1662,7 +1668,7 @@ public class FastLoadShowRoom : MonoBehaviour
             foreach (RoomProductDto item in ShareMethods.currentProgramData.RoomProductDtoList)
             {
                 // The same substring room filter as in Load2DQuickCopyShowRoom.
-                if (!rayRoom.Contains(item.RoomDtoGuid))
+                if (item.RoomDtoGuid != null && !rayRoom.Contains(item.RoomDtoGuid))
                 {
                     continue;
                 }
