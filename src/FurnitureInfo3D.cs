@@ -138,9 +138,8 @@ public class FurnitureInfo3D : MonoBehaviour
             }
 
             CHouse3D_Drag.isTriggerStay = true;
-            // dtoParms is read here without a null check, so a furniture object with no dtoParms
-            // that meets another tagged "player" will throw at this line.
-            if (dtoParms.proSort != ProduceSortList.defaultShiPinID)
+            // A furniture object with no dtoParms is treated as not being of the ShiPin sort.
+            if (dtoParms == null || dtoParms.proSort != ProduceSortList.defaultShiPinID)
             {
                 CHouse3D_Drag.setObjectColorWithChild(furniture, CHouse3D_Drag.overColor);
                 // The same object can be added more than once if it enters again before leaving,
@@ -179,11 +178,14 @@ public class FurnitureInfo3D : MonoBehaviour
                 }
             }
 
-            // The shared flag is cleared on any single exit, even if this object still overlaps
-            // others in currentOverlapFurs.
-            CHouse3D_Drag.isTriggerStay = false;
-            CHouse3D_Drag.setObjectColorWithChild(furniture, CHouse3D_Drag.cWhite);
+            // The shared flag is cleared only once this object no longer overlaps any others in
+            // currentOverlapFurs.
             currentOverlapFurs.Remove(fInfo.furniture);
+            if (currentOverlapFurs.Count == 0)
+            {
+                CHouse3D_Drag.isTriggerStay = false;
+                CHouse3D_Drag.setObjectColorWithChild(furniture, CHouse3D_Drag.cWhite);
+            }
             // Turning off the other object's BoxCollider stops further trigger events against it
             // until something turns it back on.
             fInfo.GetComponent<BoxCollider>().enabled = false;
