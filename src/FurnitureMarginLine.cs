@@ -151,7 +151,10 @@ public class FurnitureMarginLine : MonoBehaviour
             {
                 case "up":
                 case "down":
-                    label.transform.localRotation = SelectQuaternion;
+                    if (go == currentSelectMargineLine)
+                    {
+                        label.transform.localRotation = SelectQuaternion;
+                    }
                     break;
                 default:
                     break;
@@ -323,9 +326,13 @@ public class FurnitureMarginLine : MonoBehaviour
         {
             return;
         }
-        // double.Parse throws on non-numeric text. A negative value takes the toast branch
-        // instead.
-        double inputLength = double.Parse(value);
+        // Non-numeric text is treated as a negative value, and a negative value takes the toast
+        // branch instead.
+        double inputLength;
+        if (!double.TryParse(value, out inputLength))
+        {
+            inputLength = -1;
+        }
         if (inputLength >= 0)
         {
             if (DrawRoomScript.drawRoomScript.weldefenGObj != null)
