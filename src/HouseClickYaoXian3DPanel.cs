@@ -139,6 +139,7 @@ public class HouseClickYaoXian3DPanel : UIBase
         // "F0" shows whole numbers, so 35.6 appears as "36".
         widthInput.text = CType.paramsAry.width.ToString("F0");
         disLandInput.text = CType.paramsAry.margin.ToString("F0");
+        toggle.isOn = CType.paramsAry.isUseAllRoom == 1;
     }
 
     private void CombineMethod(string method, ChangeType ctype)

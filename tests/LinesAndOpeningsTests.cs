@@ -81,6 +81,28 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new[] { 200.0, 1500.0 }, new[] { (double)line.Width, (double)line.MarginFloor });
     }
 
+    // A waist line's panel (a double tap on it) shows whether that line runs round the room: the toggle switched on and
+    // the panel closed unsaved does not carry over, and the width saved changes only that wall's line.
+    [Fact]
+    public void WaistLinePanelShowsTheLinesOwnRoomSettingAndSavesOnlyItsWall()
+    {
+        Shell.RoomIn3D();
+        Store(930021, 7392, "腰线");
+        RoomWallDto wall = Wall(2);
+        Shell.Drop(930021, Shell.FaceA(wall));
+        YaoXianDto line = Assert.Single(wall.YaoXianList);
+        Vector3 at = GameObject.Find(line.GUID).GetComponent<Renderer>().bounds.center;
+        HouseClickYaoXian3DPanel panel = UIBaseManger.GetWindow<HouseClickYaoXian3DPanel>();
+        Shell.Touch("doubletap", at);
+        Assert.True(panel.gameObject.activeSelf);
+        Shell.Do(() => { panel.toggle.isOn = true; panel.closeBtn.onClick.Invoke(); });
+        Shell.Touch("doubletap", at);
+        Assert.False(panel.toggle.isOn);
+        Shell.Do(() => { panel.widthInput.text = "80"; panel.sureBtn.onClick.Invoke(); });
+        Assert.Equal(80.0, (double)line.Width);
+        Assert.All(new[] { 0, 1, 3 }, i => Assert.Empty(Wall(i).YaoXianList));
+    }
+
     // The border line product let go on the floor: the shell is asked how to lay it, and its panel opens.
     static ClickCreateBoDaXianPanel DropBorderLine(float x = 0.5f, float z = 0.5f)
     {
