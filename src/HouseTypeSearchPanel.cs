@@ -299,6 +299,7 @@ public class HouseTypeSearchPanel : MonoBehaviour, UIInterface
         if (!state)
         {
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("没有检测到网络，请检查网络");
+            return;
         }
 
         if (string.IsNullOrEmpty(localInput.text) || localInput.text.Equals(defaultStr))
@@ -430,6 +431,7 @@ public class HouseTypeSearchPanel : MonoBehaviour, UIInterface
         gameObject.SetActive(false);
         cityPanel.SetActive(false);
         this.StopAllCoroutines();
+        localBtn.interactable = true;
         selectName = "aaaaaaa";
     }
 
