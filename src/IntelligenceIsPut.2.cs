@@ -21,7 +21,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
             // Reloads the room from the current click GUID. Every later step reads weldeFenRoomDto,
             // and when it is null the method only reaches the wall-count checks below, which
-            // dereference it.
+            // skip it.
             weldeFenRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
             if (weldeFenRoomDto != null)
             {
@@ -376,9 +376,8 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 }
             }
 
-            // This block runs whether or not weldeFenRoomDto was null above, so a null room throws
-            // here.
-            if (weldeFenRoomDto.WallGUIDList.Count > 4)
+            // This block runs only when weldeFenRoomDto was found above.
+            if (weldeFenRoomDto != null && weldeFenRoomDto.WallGUIDList.Count > 4)
             {
                 isRectangle = false;
                 foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
@@ -482,7 +481,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
             // For a four-wall room, the result depends on whether the window wall and door wall
             // share a corner.
-            if (weldeFenRoomDto.WallGUIDList.Count == 4)
+            if (weldeFenRoomDto != null && weldeFenRoomDto.WallGUIDList.Count == 4)
             {
                 isRectangle = true;
 
@@ -670,10 +669,9 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 }
             }
 
-            // This assumes the window wall has a neighbour at its start. If none was found, the
-            // GUID lookup result is dereferenced directly.
+            // The window wall's neighbour at its start is checked only when one was found.
             RoomWallDto wallDto4 = ShareMethods.GetWallDataByGUID(linchuangqiang);
-            if (wallDto4.WallDoorList != null && wallDto4.WallDoorList.Count > 0)
+            if (wallDto4 != null && wallDto4.WallDoorList != null && wallDto4.WallDoorList.Count > 0)
             {
                 foreach (RoomWallDoorDto wallDoorDto in wallDto4.WallDoorList)
                 {
@@ -704,22 +702,22 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                                 // When the neighbour starts at the window wall's end, the usable
                                 // length is the door offset minus the door width. For example, an
-                                // offset of 300 and origin "90_210" gives 300 - 210 = 90. The
-                                // second field of originalSize is used here, whereas the window
-                                // code above uses the first.
+                                // offset of 300 and origin "900_2100" gives 300 - 90 = 210. The
+                                // first field of originalSize is used here, scaled as in the window
+                                // code above.
                                 if (startPoint2 == endPoint)
                                 {
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
-                                    linchuangqiangLength = (float)wallDoorDto.distanceFromStart - float.Parse(origin[1]);
+                                    linchuangqiangLength = (float)wallDoorDto.distanceFromStart - float.Parse(origin[0]) / 10;
                                 }
                                 else if (endPoint2 == startPoint)
                                 {
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
                                     // When the neighbour ends at the window wall's start, the
                                     // usable length is the wall length minus the door offset minus
-                                    // the second size field.
+                                    // the door width.
                                     linchuangqiangLength = linchuangqiangLength - (float)wallDoorDto.distanceFromStart;
-                                    linchuangqiangLength = linchuangqiangLength - float.Parse(origin[1]);
+                                    linchuangqiangLength = linchuangqiangLength - float.Parse(origin[0]) / 10;
                                 }
                                 // A door on the start-side neighbour makes the other neighbour the
                                 // sofa wall and this one the TV wall.
@@ -735,7 +733,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
             // Same as above for the end-side neighbour; if it also has a door, it overwrites
             // dianshiqiang and sets shafaqiang2.
             RoomWallDto wallDto6 = ShareMethods.GetWallDataByGUID(linchuangqiang2);
-            if (wallDto6.WallDoorList != null && wallDto6.WallDoorList.Count > 0)
+            if (wallDto6 != null && wallDto6.WallDoorList != null && wallDto6.WallDoorList.Count > 0)
             {
                 foreach (RoomWallDoorDto wallDoorDto in wallDto6.WallDoorList)
                 {
@@ -766,13 +764,13 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                 {
 
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
-                                    linchuangqiang2Length = (float)wallDoorDto.distanceFromStart - float.Parse(origin[1]);
+                                    linchuangqiang2Length = (float)wallDoorDto.distanceFromStart - float.Parse(origin[0]) / 10;
                                 }
                                 else if (endPoint2 == startPoint)
                                 {
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
                                     linchuangqiang2Length = linchuangqiang2Length - (float)wallDoorDto.distanceFromStart;
-                                    linchuangqiang2Length = linchuangqiang2Length - float.Parse(origin[1]);
+                                    linchuangqiang2Length = linchuangqiang2Length - float.Parse(origin[0]) / 10;
                                 }
                                 shafaqiang2 = linchuangqiang;
                                 dianshiqiang = linchuangqiang2;
