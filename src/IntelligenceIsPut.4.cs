@@ -371,9 +371,10 @@ public partial class IntelligenceIsPut : MonoBehaviour
         {
             foreach (ProductModels pm in pros.ModelList)
             {
-                // The same _myFloor object is the parent for both the 2D and the 3D placements
-                // here.
+                // The _myFloor object is the parent for the 2D placements, and _3DFloor for the
+                // 3D placements.
                 GameObject _2DFloorObj = GameObject.Find(cRoom.gUID + "_myFloor");
+                GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
                 if (createChuangTouGui2)
                 {
                     if (ShareMethods.is3D)
@@ -383,12 +384,12 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         // before they are scaled by exceptNum.
                         Retum3DTaiDengPos(_createChuangTouGui1, out _3DFloorPos1); //转换成3D
                         Vector3 _3DFloorPos11 = new Vector3(_3DFloorPos1.x / ShareMethods.exceptNum, 0, _3DFloorPos1.y / ShareMethods.exceptNum);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _2DFloorObj, _3DFloorPos11);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos11);
 
                         Vector3 _3DFloorPos2 = Vector3.zero;
                         Retum3DTaiDengPos(_createChuangTouGui2, out _3DFloorPos2); //转换成3D
                         Vector3 _3DFloorPos22 = new Vector3(_3DFloorPos2.x / ShareMethods.exceptNum, 0, _3DFloorPos2.y / ShareMethods.exceptNum);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _2DFloorObj, _3DFloorPos22);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos22);
                     }
                     else
                     {
@@ -399,11 +400,21 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, pushPos2);
                     }
                 }
-                // If both flags are set, the first table gets an extra 2D lamp from this block.
+                // If both flags are set, the first table gets an extra lamp from this block.
                 if (createChuangTouGui)
                 {
-                    Vector3 pushPos1 = new Vector3(_createChuangTouGui1.x, _createChuangTouGui1.y, _createChuangTouGui1.z);
-                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, pushPos1);
+                    if (ShareMethods.is3D)
+                    {
+                        Vector3 _3DFloorPos1 = Vector3.zero;
+                        Retum3DTaiDengPos(_createChuangTouGui1, out _3DFloorPos1); //转换成3D
+                        Vector3 _3DFloorPos11 = new Vector3(_3DFloorPos1.x / ShareMethods.exceptNum, 0, _3DFloorPos1.y / ShareMethods.exceptNum);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos11);
+                    }
+                    else
+                    {
+                        Vector3 pushPos1 = new Vector3(_createChuangTouGui1.x, _createChuangTouGui1.y, _createChuangTouGui1.z);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, pushPos1);
+                    }
                 }
                 if (!createProductIDs.Contains(pros.ID))
                 {
