@@ -366,11 +366,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                         GameObject bObj2 = wallObj.transform.Find("Sprite_B").gameObject;
                         obj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        obj2.transform.localPosition = vertor2;
+                        obj2.transform.localPosition = (Vector2)createDianshiguiPos;
                         obj2.transform.parent = bObj2.transform;
-                        // This line changes obj, which has already been destroyed, not obj2. The
-                        // second world point is therefore taken from obj2's unshifted position.
-                        obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y + jcLen + dianshizaoxingqiangW + 5);
+                        // The other way from the anchor: this line shifts obj2, so the second world
+                        // point is taken from obj2's shifted position.
+                        obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y + jcLen + dianshizaoxingqiangW + 5);
                         Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj2.transform.position);
                         vertor2 = worldPoint2;
                         UnityEngine.Object.Destroy(obj2);
@@ -403,9 +403,9 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     GameObject obj2 = new GameObject();
                     GameObject bObj2 = cbwallObj.transform.Find("Sprite_B").gameObject;
                     obj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    obj2.transform.localPosition = vertor2;
+                    obj2.transform.localPosition = (Vector2)createCanZhuoPos;
                     obj2.transform.parent = bObj2.transform;
-                    obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y + 5);
+                    obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y + 5);
                     Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj2.transform.position);
                     vertor2 = worldPoint2;
                     UnityEngine.Object.Destroy(obj2);
@@ -435,9 +435,9 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     GameObject obj2 = new GameObject();
                     GameObject bObj2 = ctwallObj.transform.Find("Sprite_B").gameObject;
                     obj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    obj2.transform.localPosition = vertor2;
+                    obj2.transform.localPosition = (Vector2)_createChuangPoint;
                     obj2.transform.parent = bObj2.transform;
-                    obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y + 5);
+                    obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y + 5);
                     Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj2.transform.position);
                     vertor2 = worldPoint2;
                     UnityEngine.Object.Destroy(obj2);
@@ -463,7 +463,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
             // first room, side B for the second. The length > 5 checks treat short or empty GUIDs
             // as having no room. If neither side matches, wallmesh stays null.
             ShareMethods.Get2DWallMeshInRoom(dw, out firstRoomDto, out secondRoomDto);
-            if (firstRoomDto != null && firstRoomDto.gUID.Length > 5)
+            if (firstRoomDto != null && firstRoomDto.gUID.Length > 5 && firstRoomDto.gUID == cRoom.gUID)
             {
                 if (firstRoomDto.gUID == cRoom.gUID)
                 {
