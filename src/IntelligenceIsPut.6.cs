@@ -414,7 +414,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     GameObject wBgo_1 = wgo.transform.Find("Sprite_B").gameObject;
 
                     shafaGameObject_1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    shafaGameObject_1.transform.localPosition = v;
+                    shafaGameObject_1.transform.localPosition = new Vector3(_createShaFa.x, _createShaFa.y, 0);
 
                     shafaGameObject_1.transform.parent = wBgo_1.transform;
                     shafaGameObject_1.transform.localPosition = new Vector2(shafaGameObject_1.transform.localPosition.x, shafaGameObject_1.transform.localPosition.y + cDistance- dianshizaoxingqiangW- 5);
@@ -759,9 +759,8 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         GameObject Floor3D = GameObject.Find(cRoom.gUID + "_3DFloor");
 
                         Vector3 ddd = Vector3.zero;
-                        // In 3D the cabinet is offset from jiuguiqiang even when the door wall was
-                        // chosen above.
-                        RetumPos(parentPos, canbianguiW*10, jiuguiqiang, out ddd);
+                        // In 3D the cabinet is offset from the wall chosen above.
+                        RetumPos(parentPos, canbianguiW*10, str, out ddd);
                         Vector3 vvv = new Vector3(ddd.x / ShareMethods.exceptNum, 0, ddd.y / ShareMethods.exceptNum);
                         DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, Floor3D, vvv);
 
