@@ -161,7 +161,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         temp1.transform.localPosition = verctor1;
 
                         temp1.transform.parent = wallInHouse1.transform;
-                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + productW / 2 - 10);
+                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + productW / 2 + 10);
                         Vector3 ver20 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
                         pritepos = ver20;
                         Destroy(temp1);
@@ -224,7 +224,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
                         temp1.transform.localPosition = verctor2;
                         temp1.transform.parent = wallInHouse1.transform;
-                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + productW / 2 - 10);
+                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + productW / 2 + 10);
                         Vector3 ver40 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
                         pritepos = ver40;
 
