@@ -277,7 +277,7 @@ public partial class IntelligenceIsPut : MonoBehaviour {
             wallName = chuangtouqiang;
         }
         //2,次卧和主卧
-        if (weldeFenRoomDto.romeTypeCode == "101")
+        if (weldeFenRoomDto.romeTypeCode == "101" || weldeFenRoomDto.romeTypeCode == "110")
         {
             if (shafaqiang != null)
             {
