@@ -34,6 +34,12 @@ namespace LantaVia.Utility
 
             public string LastContent = string.Empty;
 
+            // Decoder that keeps partial characters between chunks.
+            public Decoder decoder = Encoding.UTF8.GetDecoder();
+
+            // Decoded characters of the current chunk.
+            public char[] chars = new char[Encoding.UTF8.GetMaxCharCount(BufferSize)];
+
             // Received data string.
             public StringBuilder sb = new StringBuilder();
         }
@@ -91,7 +97,7 @@ namespace LantaVia.Utility
                 if (bytesRead > 0)
                 {
                     // There  might be more data, so store the data received so far.
-                    string newContent = Encoding.UTF8.GetString(state.buffer, 0, bytesRead);
+                    string newContent = new string(state.chars, 0, state.decoder.GetChars(state.buffer, 0, bytesRead, state.chars, 0));
                     state.sb.Append(newContent);
 
                     //Check if last buffer end with special external string, for cross boundary compartment.
