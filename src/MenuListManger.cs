@@ -227,24 +227,24 @@ public class MenuListManger : UIBase {
 
     private void LoadProduct(int productID, int pageIndex)
     {
-        // With no filter set, the first-level menu ID and page 1 are used instead of productID and
-        // pageIndex.
+        // With no filter set, only productID and pageIndex are sent.
         if (filterMaterail.Equals(string.Empty) && filterStyle.Equals(string.Empty) && filterExtra.Count == 0)
         {
-            PCController.pcController.personGetProducts(RequestData(curLeftMenuLevel1.data.ID, string.Empty, 1), LoadProductBack);
+            PCController.pcController.personGetProducts(RequestData(productID, string.Empty, pageIndex), LoadProductBack);
         }
         else
         {
             // "全部" means all, so it is sent as an empty filter.
             filterMaterail = filterMaterail.Equals("全部") ? string.Empty : filterMaterail;
             filterStyle = filterStyle.Equals("全部") ? string.Empty : filterStyle;
+            List<ExtraValue> sendExtra = filterExtra;
             if (filterExtra.Count > 0)
             {
-                // Only the first value of the first extra filter is checked; if it is "全部", all
-                // extra filters become null and the list is gone for later calls.
-                filterExtra = filterExtra[0].Values[0].Equals("全部") ? null : filterExtra;
+                // Only the first value of the first extra filter is checked; if it is "全部", no
+                // extra filters are sent.
+                sendExtra = filterExtra[0].Values[0].Equals("全部") ? null : filterExtra;
             }
-            PCController.pcController.personGetProducts(RequestData(productID, string.Empty, pageIndex, false, filterMaterail, filterStyle, filterExtra), LoadProductBack);
+            PCController.pcController.personGetProducts(RequestData(productID, string.Empty, pageIndex, false, filterMaterail, filterStyle, sendExtra), LoadProductBack);
         }
         // The loading panel is opened after the request is sent, so the callback must close it.
         ZFTools.OpenLoadingPanel("正在加载，请稍后...");
