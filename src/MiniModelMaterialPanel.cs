@@ -300,14 +300,14 @@ public class MiniModelMaterialPanel : MonoBehaviour
         });
 
         // When locked, the width slider follows the length slider. With value 1, defaultLength
-        // 1000 and percent 0.5, lengthValue is 500 and the width slider becomes 500 /
+        // 1000 and percent 0.5, lengthValue is 1000 and the width slider becomes 500 /
         // defaultWidth.
         this.lengthSlider.onValueChanged.AddListener((float a) => {
             float lengthValue = 0;
             if (isLock)
             {
-                lengthValue = this.lengthSlider.value * defaultLength*percent;
-                this.widthSllider.value = lengthValue / defaultWidth;
+                lengthValue = this.lengthSlider.value * defaultLength;
+                this.widthSllider.value = lengthValue * percent / defaultWidth;
             }
             else
             {
@@ -328,8 +328,8 @@ public class MiniModelMaterialPanel : MonoBehaviour
             {
                 // The locked inverse of the length handler: dividing by percent turns the width
                 // back into the length it implies.
-                widthValue = this.widthSllider.value * defaultWidth/percent;
-                this.lengthSlider.value = widthValue / defaultLength;
+                widthValue = this.widthSllider.value * defaultWidth;
+                this.lengthSlider.value = widthValue / percent / defaultLength;
             }
             else {
                 widthValue= this.widthSllider.value * defaultWidth;
@@ -670,7 +670,7 @@ public class MiniModelMaterialPanel : MonoBehaviour
 
     /// <summary>
     /// Downloads queued thumbnails one at a time, taking from the head of the queue. An entry is
-    /// removed only after its image is saved and shown.
+    /// removed once its download attempt has ended.
     /// </summary>
     IEnumerator LoadSolutionImage()
     {
@@ -702,12 +702,12 @@ public class MiniModelMaterialPanel : MonoBehaviour
                     Texture2D texture2d = www.texture;
                     Sprite tempSprite = Sprite.Create(texture2d, new Rect(0, 0, texture2d.width, texture2d.height), new Vector2(0.5f, 0.5f));
                     image.sprite = tempSprite;
-                    if (waitLoading.Count > 0)
-                    {
-                        waitLoading.RemoveAt(0);
-                    }
 
                 }
+            }
+            if (waitLoading.Count > 0)
+            {
+                waitLoading.RemoveAt(0);
             }
             Resources.UnloadUnusedAssets();
             status = LoadStatus.Finished;
