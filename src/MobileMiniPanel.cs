@@ -240,9 +240,9 @@ public class MobileMiniPanel : MonoBehaviour
                     CSencesController.Instance.fnNewAlertCommonToast3DToIOS("请先替换材质，在进行操作", 0);
                     return;
                 }
-                // The ratio is taken at the moment of locking, from the two slider values rather
-                // than from absolute sizes.
-                percent = widthSllider.value / lengthSlider.value;
+                // The ratio is taken at the moment of locking, from the absolute width and
+                // length.
+                percent = (widthSllider.value * defaultWidth) / (lengthSlider.value * defaultLength);
             }
         });
 
@@ -261,7 +261,7 @@ public class MobileMiniPanel : MonoBehaviour
             {
                 float newWidth = lengthSlider.value * defaultLength * percent;
                 widthSllider.value = newWidth / defaultWidth;
-                changWidth = newWidth;
+                changWidth = lengthSlider.value * defaultLength;
             }
             else
             {
@@ -291,7 +291,7 @@ public class MobileMiniPanel : MonoBehaviour
             {
                 float newlegth = widthSllider.value * defaultWidth / percent;
                 lengthSlider.value = newlegth / defaultLength;
-                changlength = newlegth;
+                changlength = widthSllider.value * defaultWidth;
             }
             else
             {
@@ -557,9 +557,8 @@ public class MobileMiniPanel : MonoBehaviour
     }
     IEnumerator LoadSolutionImage()
     {
-        // The queue is worked from its head. An entry is removed only after its image has been
-        // downloaded and written, so status goes back to None only once every queued thumbnail has
-        // loaded.
+        // The queue is worked from its head. An entry is removed once its download has been
+        // attempted, so status goes back to None once every queued thumbnail has been tried.
         while (waitLoading.Count > 0)
         {
             status = LoadStatus.Loading;
@@ -577,10 +576,10 @@ public class MobileMiniPanel : MonoBehaviour
                 Texture2D texture = www.texture;
                 Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 image.sprite = sprite;
-                if (waitLoading.Count > 0)
-                {
-                    waitLoading.RemoveAt(0);
-                }
+            }
+            if (waitLoading.Count > 0)
+            {
+                waitLoading.RemoveAt(0);
             }
             // Status is Finished between entries and becomes None only when the queue is empty,
             // which is what Offset checks before paging again.
@@ -816,7 +815,7 @@ public class MobileMiniPanel : MonoBehaviour
         }
         else
         {
-            widthSllider.value = (float)width / defaultLength;
+            widthSllider.value = (float)width / defaultWidth;
         }
         if (height == 0 || defaultLength == 0)
         {
@@ -824,7 +823,7 @@ public class MobileMiniPanel : MonoBehaviour
         }
         else
         {
-            lengthSlider.value = (float)height / defaultWidth;
+            lengthSlider.value = (float)height / defaultLength;
         }
     }
 
