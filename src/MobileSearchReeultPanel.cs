@@ -395,7 +395,7 @@ public class MobileSearchReeultPanel : MonoBehaviour
                 loadingImage.gameObject.SetActive(false);
                 if (waitLoading.Count > 0)
                 {
-                    waitLoading.RemoveAt(0);
+                    waitLoading.Remove(dic);
                 }
             }
             else
@@ -435,7 +435,7 @@ public class MobileSearchReeultPanel : MonoBehaviour
                         loadingImage.gameObject.SetActive(false);
                         if (waitLoading.Count > 0)
                         {
-                            waitLoading.RemoveAt(0);
+                            waitLoading.Remove(dic);
                         }
                     }
                 }
@@ -444,7 +444,7 @@ public class MobileSearchReeultPanel : MonoBehaviour
                     loadingImage.gameObject.SetActive(false);
                     if (waitLoading.Count > 0)
                     {
-                        waitLoading.RemoveAt(0);
+                        waitLoading.Remove(dic);
                     }
                 }
                 www.Dispose();
