@@ -308,7 +308,7 @@ public class MobileSearchTypePanel : MonoBehaviour
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("没有检测到网络，请检查网络", 0);
             return;
         }
-        if (string.IsNullOrEmpty(localInput.text))
+        if (string.IsNullOrEmpty(localInput.text) || localInput.text.Equals(defaultStr))
         {
             return;
         }
@@ -355,6 +355,8 @@ public class MobileSearchTypePanel : MonoBehaviour
                 CUserInterface.StartLocation("false");
                 localBtn.interactable = true;
                 CSencesController.Instance.fnNewAlertCommonToast3DToIOS("定位失败，请重新定位", 0);
+                localInput.color = ZFTools.GrayColor;
+                localInput.text = defaultStr;
             }
             elpise = 0;
             Updater.Instance.RemoveFun(UpdateLoacateState);
@@ -424,6 +426,7 @@ public class MobileSearchTypePanel : MonoBehaviour
         {
             localBtn.interactable = true;
             Updater.Instance.RemoveFun(UpdateLoacateState);
+            elpise = 0;
         }
     }
 }
