@@ -436,6 +436,7 @@ public class MoblieTopPanel : MonoBehaviour
     {
         // Draw-wall goes through the same path the mobile host uses to start drawing.
         btnDrawWall.onClick.AddListener(MobileToUnity.DrawHouse);
+        btn2DOr3D.onClick.AddListener(Switch2DOr3D);
 
         btnCopy.onClick.AddListener(() =>
         {
