@@ -2140,6 +2140,7 @@ public class PCController : MonoBehaviour
                 da.GUID = aiRoomS.GUID;
                 da.StyleID = aiRoomS.StyleID;
                 da.Products = new List<int>();
+                data.AIRooms.Add(da);
 
             }
         }
@@ -2460,7 +2461,7 @@ PersonalUpdateRangeTypeFailCallback);
     {
         if (mypersonExportOrderCallback != null)
         {
-            GetQuotationOrderReponseData resultData = JsonMapper.ToObject<GetQuotationOrderReponseData>(str);
+            defaultAddData resultData = JsonMapper.ToObject<defaultAddData>(str);
             mypersonExportOrderCallback(true, resultData);
         }
     }
@@ -2468,7 +2469,7 @@ PersonalUpdateRangeTypeFailCallback);
     {
         if (mypersonExportOrderCallback != null)
         {
-            GetQuotationOrderReponseData resultData = JsonMapper.ToObject<GetQuotationOrderReponseData>(str);
+            defaultAddData resultData = JsonMapper.ToObject<defaultAddData>(str);
             mypersonExportOrderCallback(false, resultData);
         }
     }
