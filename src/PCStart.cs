@@ -170,7 +170,14 @@ public class PCStart : MonoBehaviour
         //获取任务栏边框矩形尺寸
         if (GetWindowRect(ipTaskBar, out lpWndRect))
         {
-            height -= lpWndRect.Bottom - lpWndRect.Top;
+            if (lpWndRect.Right - lpWndRect.Left >= lpWndRect.Bottom - lpWndRect.Top)
+                height -= lpWndRect.Bottom - lpWndRect.Top;
+            else
+            {
+                width -= lpWndRect.Right - lpWndRect.Left;
+                if (lpWndRect.Left <= 0)
+                    x = lpWndRect.Right;
+            }
         }
         return SetWindowPos(hwnd, 0, x, y, width, height, SWP_SHOWWINDOW);
     }
