@@ -21,11 +21,8 @@ public class PanelManger  {
             canvas = root.AddComponent<Canvas>();
         }
 
-        if(canvas!=null)
-        {
-            scaler = canvas.GetComponent<CanvasScaler>();
-        }
-        else
+        scaler = canvas.GetComponent<CanvasScaler>();
+        if(scaler==null)
         {
             scaler = canvas.transform.gameObject.AddComponent<CanvasScaler>();
         }
