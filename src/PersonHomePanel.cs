@@ -149,6 +149,8 @@ public class PersonHomePanel : UIView {
 
     private int pageIndex = 1;
 
+    private string searchKey = string.Empty;
+
     private List<RemindersData> remindersItem = new List<RemindersData>();
 
     public void ClickBaic() {
@@ -163,6 +165,7 @@ public class PersonHomePanel : UIView {
     public void SetCivleOrOffice(int tempValue) {
         StopCoroutine("Waitfor");
         if (tempValue == 1) {
+            officeTog.isOn = true;
             OfficeClick(officeTog.gameObject);
         }
         else {
@@ -526,7 +529,7 @@ public class PersonHomePanel : UIView {
         // of that the ternary keeps the decremented value, and the result is 1 only when the old
         // value was below 1.
         pageIndex= pageIndex-- >= 1 ? pageIndex : 1;
-        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), string.Empty, SearchCallBack, 10, pageIndex);
+        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), searchKey, SearchCallBack, 10, pageIndex);
     }
 
     //下一页被点击
@@ -535,7 +538,7 @@ public class PersonHomePanel : UIView {
         // past the old page. It is capped back to pageCount only when the old value was already at
         // or beyond the last page.
         pageIndex = (pageIndex++ >= pageCount) ? pageCount : pageIndex;
-        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), string.Empty, SearchCallBack, 10, pageIndex);
+        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), searchKey, SearchCallBack, 10, pageIndex);
     }
 
     private void SearchCallBack(bool state, GetCustomerClientsData data) {
@@ -607,7 +610,9 @@ public class PersonHomePanel : UIView {
         // 搜索客户按钮
         searchBtn = transform.Find(center + "SearchBtn").GetComponent<Button>();
         searchBtn.onClick.AddListener(delegate {
-            PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), searchInput.text, SearchCallBack, 10, 1);
+            pageIndex = 1;
+            searchKey = searchInput.text;
+            PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), searchKey, SearchCallBack, 10, 1);
         });
         // 搜索输入栏
         searchInput = transform.Find(center + "SearchCustomInput").GetComponent<InputField>();
@@ -625,6 +630,7 @@ public class PersonHomePanel : UIView {
 
         // 客户管理按钮
         customMgrBtn.onClick.AddListener(delegate {
+            searchKey = string.Empty;
             PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), string.Empty, SearchCallBack, 10, 1);
         });
 

@@ -35,6 +35,8 @@ public class SelectCutomerPanel : UIBase {
 
     private int pageIndex = 1;
 
+    private string searchKey = string.Empty;
+
     private int pageCount { get; set; }
 
     private int dataCount;
@@ -49,9 +51,8 @@ public class SelectCutomerPanel : UIBase {
     /// </summary>
     private void PreviousPage(GameObject go) {
         pageIndex = pageIndex-- >= 1 ? pageIndex : 1;
-        // Paging requests pass an empty search text, so a typed filter is not applied to other
-        // pages.
-        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), string.Empty, SearchCallBack, 10, pageIndex);
+        // Paging requests pass the last search text, so a typed filter applies to every page.
+        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), searchKey, SearchCallBack, 10, pageIndex);
     }
 
     private void NextPage(GameObject go)
@@ -59,7 +60,7 @@ public class SelectCutomerPanel : UIBase {
         // Post-increment: pageIndex rises by one and is replaced by pageCount only if it was
         // already at or past it.
         pageIndex = pageIndex++ >= pageCount ? pageCount : pageIndex;
-        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), string.Empty, SearchCallBack, 10, pageIndex);
+        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), searchKey, SearchCallBack, 10, pageIndex);
 
     }
 
@@ -73,9 +74,10 @@ public class SelectCutomerPanel : UIBase {
 
         EventTriggerListener.Get(previousPage).onClick = PreviousPage;
 
-        // Each keystroke sends a new search and goes back to page 1, but pageIndex itself is not
-        // reset.
+        // Each keystroke sends a new search and goes back to page 1.
         searchInput.onValueChanged.AddListener((string n) => {
+            pageIndex = 1;
+            searchKey = n;
             PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), n, SearchCallBack, 10, 1);
         });
 
@@ -95,7 +97,7 @@ public class SelectCutomerPanel : UIBase {
         previousPage.SetActive(false);
         nextPage.SetActive(false);
         pageIndex = 1;
-        
+        searchKey = string.Empty;
         PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), string.Empty, SearchCallBack, 10, 1);
     }
 

@@ -27,6 +27,8 @@ public class SingleSelectCustomerPanel : UIView
 
     int pageIndex = 1;
 
+    string searchKey = string.Empty;
+
     List<ClientsResponseData> Items{ get; set; }
 
 
@@ -34,7 +36,7 @@ public class SingleSelectCustomerPanel : UIView
     {
         // Post-decrement compares the old value: from 1 the index becomes 0, not 1.
         pageIndex = pageIndex-- >= 1 ? pageIndex : 1;
-        PCController.pcController.personalGetCustomerClients (ZFTools.GetCustomerID (), string.Empty, SearchCallBack, 10, pageIndex);
+        PCController.pcController.personalGetCustomerClients (ZFTools.GetCustomerID (), searchKey, SearchCallBack, 10, pageIndex);
     }
 
     private void NextPage (GameObject go)
@@ -42,7 +44,7 @@ public class SingleSelectCustomerPanel : UIView
         // Post-increment compares the old value, so at the last page the index is clamped back to
         // pageCount.
         pageIndex = pageIndex++ >= pageCount ? pageCount : pageIndex;
-        PCController.pcController.personalGetCustomerClients (ZFTools.GetCustomerID (), string.Empty, SearchCallBack, 10, pageIndex);
+        PCController.pcController.personalGetCustomerClients (ZFTools.GetCustomerID (), searchKey, SearchCallBack, 10, pageIndex);
     }
 
     public override void Init ()
@@ -54,8 +56,9 @@ public class SingleSelectCustomerPanel : UIView
         EventTriggerListener.Get (nextPage).onClick = NextPage;
         EventTriggerListener.Get (previousPage).onClick = PreviousPage;
         searchInput.onValueChanged.AddListener ( n =>{
-            // Each keystroke requests page 1 for the new text, but paging buttons always request
-            // an empty search.
+            // Each keystroke requests page 1 for the new text; the paging buttons keep that text.
+            pageIndex = 1;
+            searchKey = n;
             PCController.pcController.personalGetCustomerClients (ZFTools.GetCustomerID (), n, SearchCallBack, 10, 1);
         });
         CreateButtonPool (10);
@@ -66,6 +69,7 @@ public class SingleSelectCustomerPanel : UIView
         previousPage.SetActive (false);
         nextPage.SetActive (false);
         pageIndex = 1;
+        searchKey = string.Empty;
         PCController.pcController.personalGetCustomerClients (ZFTools.GetCustomerID (), string.Empty, SearchCallBack, 10, 1);
     }	
 

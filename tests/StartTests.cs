@@ -105,6 +105,25 @@ public class StartTests
         });
     }
 
+    // Customers searched by name: the next page of the found customers lists the rest of them only.
+    [Fact]
+    public void TheNextPageOfASearchListsOnlyTheCustomersFound()
+    {
+        FromTheStart(() =>
+        {
+            Shell.Send(Shell.SignIn);
+            foreach (string name in new[] { "Other" }.Concat(Enumerable.Range(0, 11).Select(i => "Paged" + i)))
+                Shell.Do(() => PCController.pcController.personCreateCustomer(ZFTools.GetCustomerID(), new ClientData
+                {
+                    GUID = Guid.NewGuid().ToString(), CreatedOn = ZFTools.GetNowTime(), ReminderTime = ZFTools.GetNowTime(), Name = name, Category = "普通用户"
+                }, (ok, data) => { }));
+            Shell.Send("type PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/SearchCustomInput = Paged", "click PersonalCanvas/PersonHomePanel/Center/CustomInfoPanel/SearchBtn");
+            Shell.Do(() => UIManger.Instance.OpenPanel<PersonHomePanel>().NextPage());
+            var rows = Canvas.Find("PersonHomePanel/Center/CustomInfoPanel/Content").Cast<Transform>().Where(r => r.gameObject.activeSelf);
+            Assert.Equal(new[] { "Paged0" }, rows.Select(r => r.Find("name").GetComponent<Text>().text));
+        });
+    }
+
     // A start that stays in the personal centre (a player of its own, on a new device, this server): the quotation order
     // made in the design here for a customer opens there, the details of the customer's plan list its two products and
     // close, and the plan's picture is shared as a QR code.
