@@ -562,6 +562,7 @@ public class CustomDetailsPanel : UIView {
             if (data.IsOperationSuccess)
             {
                 houseLayoutMutiDataItems = data.Result.Solutions;
+                solutionIndex.Clear();
                 // The page count is rounded up. For example, 25 records / 12 = 2.08, which gives 3
                 // pages.
                 PageCount = Mathf.CeilToInt(data.Result.RecordCount / 12f);

@@ -179,6 +179,7 @@ public class PersonSoluionPanel : MonoBehaviour
     void RefreshHouseLayout(List<GetHouseLayoutMutiData> data)
     {
         houseLayoutMutiDataItems = data;
+        solutionIndex.Clear();
         // Slots beyond data.Count were hidden by CreateSolutionPool, so a shorter page leaves no
         // stale rows.
         if (CreateSolutionPool(data.Count))
