@@ -70,14 +70,22 @@ public class PictureDetailPanel : UIBase
             {
                 value = 0;
             }
-            // Clamps to count, not count-1; when count is 0 the list read below throws.
+            // Clamps to the last page, or to 0 when the list is empty.
             if (value >= count)
             {
-                value = count;
+                value = count > 0 ? count - 1 : 0;
             }
             leftBtn.gameObject.SetActive(value > 0);
             // With count 5, page 4 hides right and page 0 hides left.
             rightBtn.gameObject.SetActive((value + 1) < count);
+            if (count <= 0)
+            {
+                mask.SetActive(false);
+                showCount.text = string.Format("{0}/{1}页", 0, count);
+                pageIndex = 0;
+                TempIndex = 0;
+                return;
+            }
 
 
             if (IsRenderOrPicture == true)
@@ -211,21 +219,21 @@ public class PictureDetailPanel : UIBase
 
     void ClickBack(bool state)
     {
-        if (state == true)
+        if (state == true && count > 0)
         {
             //效果图 或者是 方案图
             if (IsRenderOrPicture == true)
             {
                 CUserInterface.userInterface.fnDeleteSolutionTexture(_renderNode[PageIndex].guid);
                 deleGUID.Add(_renderNode[PageIndex].guid);
-                // The node is removed but the URL list is not, so renderList[PageIndex] below
-                // names the next picture, not the deleted one.
+                // The node is removed first; the URL entry is removed after its texture.
                 _renderNode.RemoveAt(PageIndex);
 
                 if (renderTextureDic.ContainsKey(renderList[PageIndex]))
                 {
                     renderTextureDic.Remove(renderList[PageIndex]);
                 }
+                renderList.RemoveAt(PageIndex);
             }
             else
             {
@@ -237,6 +245,7 @@ public class PictureDetailPanel : UIBase
                 {
                     picTextureDic.Remove(picList[PageIndex]);
                 }
+                picList.RemoveAt(PageIndex);
             }
 
             // After deletion the page steps back one; PageIndex clamps it at 0.
@@ -320,7 +329,7 @@ public class PictureDetailPanel : UIBase
             }
             // Redraws the current page once its picture is there; the TempIndex check keeps this
             // to the page still on screen.
-            if (picTextureDic[picList[PageIndex]] != null)
+            if (PageIndex < picList.Count && picTextureDic[picList[PageIndex]] != null)
             {
                 if (TempIndex == PageIndex)
                 {
@@ -344,7 +353,7 @@ public class PictureDetailPanel : UIBase
                     renderTextureDic[url] = tempT;
                 }
             }
-            if (renderTextureDic[renderList[PageIndex]] != null)
+            if (PageIndex < renderList.Count && renderTextureDic[renderList[PageIndex]] != null)
             {
                 if (TempIndex == PageIndex)
                 {
