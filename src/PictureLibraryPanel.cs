@@ -188,14 +188,15 @@ public class PictureLibraryPanel:UIBase
         for (int i = 0; i < list.Count; i++)
         {
            // Node names are what the click handler parses back into the index handed to the detail
-           // viewer. Only non-treeView items advance the counter, so it stays aligned with
+           // viewer. Non-treeView items are named by the position of their path in
            // renderUrl/pictureUrl, which also skip treeView entries.
            var obj = GameObject.Instantiate(picturePrefab); 
             //临时解决方式透视图 点击 render front 透视图全点出来了
             if (list[i].Type != (int)ProgramType.treeView)
             {
-                obj.name = index.ToString();
-                index++;
+                var urls = type > 0 ? renderUrl : pictureUrl;
+                index = urls.IndexOf(list[i].imagepath);
+                obj.name = (index >= 0 ? index : urls.Count).ToString();
             }
             else
             {
@@ -369,6 +370,7 @@ public class PictureLibraryPanel:UIBase
                             // duplicate check Create uses. A later Refresh clears and rebuilds the
                             // list from the image records.
                             renderUrl.Add(setData.ImageURL);
+                            picNode.gameObject.name = (renderUrl.Count - 1).ToString();
                         }                        
                     }
                 }
@@ -606,6 +608,7 @@ public class PictureLibraryPanel:UIBase
     /// </summary>
     public override void Close()
     {
+        EditorState = false;
         base.Close();
         mainImageSmallURL = string.Empty;
         if (renderUrl.Count>0)
