@@ -105,12 +105,12 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         GaiaWall dragWallFace = null;
                         GaiaWall dragWallBack = null;
 
-                        // If the foot of the projection lies between the wall ends, the two
-                        // partial distances add up to the wall length and the opening stays on
-                        // this wall. For example, wall 0 to 300 with the foot at 100 gives 200 +
-                        // 100 >= 300. A foot outside the segment makes the sum larger than the
-                        // length.
-                        if (Vector3.Distance(backstartingPoint, backendPoint) >= distanceOne + distanceTwo)
+                        // If the foot of the projection lies between the wall ends, neither
+                        // distance to an end exceeds the wall length and the opening stays on
+                        // this wall. For example, wall 0 to 300 with the foot at 100 gives 200
+                        // and 100, both within 300. A foot outside the segment is farther than
+                        // the length from one end.
+                        if (Vector3.Distance(backstartingPoint, backendPoint) >= Mathf.Max(distanceOne, distanceTwo))
                         {
 
                             if (tempDoubleFaceAttachment.backWall.StartingPoint != null && tempDoubleFaceAttachment.faceWall.StartingPoint != null)
@@ -160,6 +160,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         /**平移一半-end**/
                         if (!result.IsSuccess)
                         {
+                            AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                        
                         }
                         else
@@ -201,7 +202,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         Vector2 backstartingPointG = Vector2.zero;
                         Vector2 backendPointG = Vector2.zero;
                         // Unlike the two-face branch, this one does not null-check the wall end
-                        // points or the neighbour walls, so a missing one throws here or below.
+                        // points, so a missing one throws here.
                         backstartingPointG = tempDoubleFaceAttachment.backWall.StartingPoint.ToVector2();
                         backendPointG = tempDoubleFaceAttachment.backWall.EndingPoint.ToVector2();
 
@@ -213,20 +214,26 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         GaiaWall dragWallBack = null;
 
-                        if (Vector3.Distance(backstartingPointG, backendPointG) >= distanceOne + distanceTwo)
+                        if (Vector3.Distance(backstartingPointG, backendPointG) >= Mathf.Max(distanceOne, distanceTwo))
                         {
                             lastPointDistanceBack = Vector2.Distance(mrPos, tempDoubleFaceAttachment.backWall.StartingPoint.ToVector2());
                             dragWallBack = tempDoubleFaceAttachment.backWall;
                         }
                         else if (distanceOne > distanceTwo)
                         {
-                            lastPointDistanceBack = Vector2.Distance(mrPos, tempDoubleFaceAttachment.backWall.GetLastWall().StartingPoint.ToVector2());
                             dragWallBack = tempDoubleFaceAttachment.backWall.GetLastWall();
+                            if (dragWallBack != null && dragWallBack.StartingPoint != null)
+                            {
+                                lastPointDistanceBack = Vector2.Distance(mrPos, dragWallBack.StartingPoint.ToVector2());
+                            }
                         }
                         else
                         {
-                            lastPointDistanceBack = Vector2.Distance(mrPos, tempDoubleFaceAttachment.backWall.GetNextWall().StartingPoint.ToVector2());
                             dragWallBack = tempDoubleFaceAttachment.backWall.GetNextWall();
+                            if (dragWallBack != null && dragWallBack.StartingPoint != null)
+                            {
+                                lastPointDistanceBack = Vector2.Distance(mrPos, dragWallBack.StartingPoint.ToVector2());
+                            }
                         }
                         DestroyImmediate(his2DDoubleFaceAttachmentGObj);
 
@@ -236,6 +243,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         /**平移一半-end**/
                         if (!resultG.IsSuccess)
                         {
+                            AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                
                         }
                         else
@@ -291,7 +299,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         // The same projection test as for the back face, applied to the front face
                         // wall.
-                        if (Vector3.Distance(frontPointBack, frontendPointG) >= distanceOne + distanceTwo)
+                        if (Vector3.Distance(frontPointBack, frontendPointG) >= Mathf.Max(distanceOne, distanceTwo))
                         {
                             dragWallFace = tempDoubleFaceAttachment.faceWall;
                             if (tempDoubleFaceAttachment.faceWall.StartingPoint != null)
@@ -332,6 +340,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         if (!resultG.IsSuccess)
                         {
+                            AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                         }
                         else
                         {

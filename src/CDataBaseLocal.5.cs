@@ -358,8 +358,9 @@ public partial class CDataBaseLocal
             while (reader.Read())
             {
                 ProductModelSubGroups smd = new ProductModelSubGroups();
-                // Code is read only when stored as text. Any other type becomes an empty string.
-                if (reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
+                // Code is read only when stored as text. Any other type, NULL included, becomes an
+                // empty string.
+                if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
                     smd.Code = reader.GetString(reader.GetOrdinal("Code"));
                 else
                     smd.Code = string.Empty;
@@ -522,7 +523,24 @@ public partial class CDataBaseLocal
             }
             else
             {
-                dic.Add(reader.GetInt32(reader.GetOrdinal("ID")), reader.GetInt32(reader.GetOrdinal("CanSell")));
+                int nCanSell;
+                try
+                {
+                    nCanSell = reader.GetInt32(reader.GetOrdinal("CanSell"));
+                }
+                catch
+                {
+                    try
+                    {
+                        string strCanSell = reader.GetString(reader.GetOrdinal("CanSell"));
+                        nCanSell = strCanSell == "True" ? 1 : 0;
+                    }
+                    catch
+                    {
+                        nCanSell = 0;
+                    }
+                }
+                dic.Add(reader.GetInt32(reader.GetOrdinal("ID")), nCanSell);
             }
         }
         reader.Close();

@@ -392,6 +392,10 @@ public class CHouse3D_Drag : MonoBehaviour
                                             RoomProductDto cFurnitureProDto = cFurnitureInfo3D.GetMyProductDto();
                                             // Bedding linked to a bed is dragged along with the
                                             // bed (see the update step).
+                                            isBeddingInBed = false;
+                                            cBeddingInBedDto = null;
+                                            cBeddingInBedObj2D = null;
+                                            cBeddingInBedObj3D = null;
                                             if (cFurnitureProDto != null && cFurnitureProDto.BeddingGUID != null && cFurnitureProDto.BeddingGUID.Length > 5)
                                             {
                                                 isBeddingInBed = true;
@@ -1232,13 +1236,13 @@ public class CHouse3D_Drag : MonoBehaviour
     }
     /// <summary>
     /// Finishes a drag. It writes final positions to the data and the 2D plan, restores camera
-    /// orbit, and clears the drag state. Ceiling editing returns at once: ceiling changes are
-    /// already written during updates.
+    /// orbit, and clears the drag state. A ceiling partition drag returns at once: ceiling
+    /// changes are already written during updates.
     /// </summary>
     public void OnDragMoveEnd(int fingerIndex, Vector2 fingerPos)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnDragMoveEnd  start");
-        if(DrawCeilingPartition.current.isDrawCeilingState)
+        if(DrawCeilingPartition.current.isDrawCeilingState && (raytag == "ceilingpartition" || raytag == "ceilingpartitionfloor"))
         {
             return;
         }

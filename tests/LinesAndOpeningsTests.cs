@@ -81,6 +81,28 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new[] { 200.0, 1500.0 }, new[] { (double)line.Width, (double)line.MarginFloor });
     }
 
+    // A waist line's panel (a double tap on it) shows whether that line runs round the room: the toggle switched on and
+    // the panel closed unsaved does not carry over, and the width saved changes only that wall's line.
+    [Fact]
+    public void WaistLinePanelShowsTheLinesOwnRoomSettingAndSavesOnlyItsWall()
+    {
+        Shell.RoomIn3D();
+        Store(930021, 7392, "腰线");
+        RoomWallDto wall = Wall(2);
+        Shell.Drop(930021, Shell.FaceA(wall));
+        YaoXianDto line = Assert.Single(wall.YaoXianList);
+        Vector3 at = GameObject.Find(line.GUID).GetComponent<Renderer>().bounds.center;
+        HouseClickYaoXian3DPanel panel = UIBaseManger.GetWindow<HouseClickYaoXian3DPanel>();
+        Shell.Touch("doubletap", at);
+        Assert.True(panel.gameObject.activeSelf);
+        Shell.Do(() => { panel.toggle.isOn = true; panel.closeBtn.onClick.Invoke(); });
+        Shell.Touch("doubletap", at);
+        Assert.False(panel.toggle.isOn);
+        Shell.Do(() => { panel.widthInput.text = "80"; panel.sureBtn.onClick.Invoke(); });
+        Assert.Equal(80.0, (double)line.Width);
+        Assert.All(new[] { 0, 1, 3 }, i => Assert.Empty(Wall(i).YaoXianList));
+    }
+
     // The border line product let go on the floor: the shell is asked how to lay it, and its panel opens.
     static ClickCreateBoDaXianPanel DropBorderLine(float x = 0.5f, float z = 0.5f)
     {
@@ -192,7 +214,8 @@ public class LinesAndOpeningsTests : IDisposable
     const string Column = "{\"Name\":\"墙柱\",\"Length\":400,\"Width\":300,\"Height\":2800,\"MarkType\":2}";
 
     // A column stands on the wall it is let go on, the room's height; dropped off the walls or on the wall that
-    // holds the door it is refused. Entering decoration, the room's outline steps in round it.
+    // holds the door, or longer than its wall, it is refused, the plan still showing the walls. Entering decoration, the
+    // room's outline steps in round it.
     [Fact]
     public void ColumnOnAWallIsKeptAndTheRoomStepsRoundItInDecoration()
     {
@@ -203,7 +226,9 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(room.Walls[1], column.Wall);
         DropMark(Column, -150, -300);
         DropMark(Column, 0, -300);
+        DropMark(Column.Replace("\"Length\":400", "\"Length\":9000"), -150, -350);
         Assert.Single(Shell.Engine.Result.DataContext.GetWallMarks());
+        Assert.All(room.Walls, w => Assert.NotNull(ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, w.GUID)));
         Shell.Send("CUserInterface fnEnterDeco 42");
         Assert.Equal("0,-250 0,-350 -130,-350 -130,-320 -170,-320 -170,-350 -300,-350 -300,-250", Shell.Corners(Shell.Engine.Result.CurrentRoom));
     }
