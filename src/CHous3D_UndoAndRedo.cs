@@ -1144,11 +1144,8 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                     itemProducts = CSencesController.Instance.fnGetProducts(wall.WallmeshBTextureID);
                 }else if(item.WallmeshATextureID == wall.WallmeshATextureID && item.WallmeshATextureID == "0" && item.WallmeshAcolor != wall.WallmeshAcolor)
                 {// color
-                    if(item.WallmeshAcolor != wall.WallmeshAcolor)
-                    {
-                        itemProducts = new Products();
-                        itemProducts.Name = wall.WallmeshAcolor + "_A";
-                    }
+                    itemProducts = new Products();
+                    itemProducts.Name = wall.WallmeshAcolor + "_A";
                 } else if(item.WallmeshBTextureID == wall.WallmeshBTextureID && wall.WallmeshBTextureID == "0")
                 {
                     if (item.WallmeshBcolor != wall.WallmeshBcolor)

@@ -3315,14 +3315,10 @@ public class ChangeProduct : MonoBehaviour {
         {
             if (_3dObj.GetComponent<FurnitureInfo3D>() != null && _3dObj.GetComponent<FurnitureInfo3D>().parentWall != null && _3dObj.GetComponent<FurnitureInfo3D>().parentWall.CompareTag("Furniture"))
             {
-                if (_3dObj.GetComponent<FurnitureInfo3D>().parentWall.CompareTag("Furniture"))
-                {
-                    ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ModifyDeleteYaoXian 1");
-                    //柱子
-                    RoomProductDto _productDto = ShareMethods.GetProductDataByGUID(tmpYaoxian.WallGUID);
-                    DownloadAndCreateAssect.downloadAndCreateAssect.DeleteYaoxianByRoomProDto(_productDto, true, tmpYaoxian);
-                }
-               
+                ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ModifyDeleteYaoXian 1");
+                //柱子
+                RoomProductDto _productDto = ShareMethods.GetProductDataByGUID(tmpYaoxian.WallGUID);
+                DownloadAndCreateAssect.downloadAndCreateAssect.DeleteYaoxianByRoomProDto(_productDto, true, tmpYaoxian);
             }
             else
             {

@@ -157,23 +157,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 }
 
                 //得到同一面最高级别的遥线
-                float maxB = ShareMethods.returnRoomHeight(wallRoomDto) - (float)yxDto.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale;
-
-                foreach (YaoXianDto yaoXian in currentWall.YaoXianList)
-                {
-                    if (yaoXian.DeleteStatus == 1)
-                    {
-                        continue;
-                    }
-                    if (yxDto.WallMeshName.ToLower() == yaoXian.WallMeshName.ToLower())
-                    {
-                        if (yxDto.GUID != yaoXian.GUID && yaoXian.MarginFloor > yxDto.MarginFloor)
-                        {
-                            maxB = Mathf.Min(maxB, (float)yaoXian.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale -
-                                    (float)yxDto.MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale);
-                        }
-                    }
-                }
+                // The zone reaches up to the nearest higher line on the same face, the height found above.
+                float maxB = realHeight;
 
                 //设置9个Mesh大小
                 if (fenquObj.GetComponent<Renderer>().material.mainTexture != null)

@@ -15,7 +15,6 @@ public class FastLoadShowRoom : MonoBehaviour
     private List<string> LoadedGroups = new List<string>();
     public static FastLoadShowRoom current = null;
     private RoomDto CancelSuDaqian = null;
-    private bool isRestoreCancel = false;
     /// <summary>
     /// The last instance to wake becomes the shared current.
     /// </summary>
@@ -1377,11 +1376,11 @@ public class FastLoadShowRoom : MonoBehaviour
     /// Runs after a 3D confirm or a cancel. Walls are textured, then ceiling and floor, then doors,
     /// windows, holes, custom images, trims and borders. Decoration heights are refreshed last.
     /// </summary>
-    private IEnumerator LoadQuickCopyOtherObject3D() {
+    private IEnumerator LoadQuickCopyOtherObject3D(bool loadProducts = true) {
         ShareMethods.shareMethods.AddLogStrMessage("LoadQuickCopyOtherObject3D start");
         RoomDto currentRoom = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
         //再导入3D需要加载的产品
-        if (!isRestoreCancel)
+        if (loadProducts)
         {
             StartCoroutine(Load3DQuickCopyShowRoom(true, true));
         }
@@ -1658,9 +1657,7 @@ public class FastLoadShowRoom : MonoBehaviour
         {
             // The cancel path passes false so the quick-build loading does not start again.
             StartCoroutine(Load3DQuickCopyShowRoom(true, false));
-            isRestoreCancel = true;
-            StartCoroutine(LoadQuickCopyOtherObject3D());
-            isRestoreCancel = false;
+            StartCoroutine(LoadQuickCopyOtherObject3D(false));
         }
         StartCoroutine(DrawRoomScript.drawRoomScript.SetAll2DFloorTexture());
         if (ShareMethods.currentProgramData.RoomProductDtoList.Count > 0)

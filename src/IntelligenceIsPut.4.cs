@@ -377,50 +377,38 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
                 if (createChuangTouGui2)
                 {
-                    if (ShareMethods.is3D)
-                    {
-                        Vector3 _3DFloorPos1 = Vector3.zero;
-                        // The stored positions are plan positions; Retum3DTaiDengPos converts them
-                        // before they are scaled by exceptNum.
-                        Retum3DTaiDengPos(_createChuangTouGui1, out _3DFloorPos1); //转换成3D
-                        Vector3 _3DFloorPos11 = new Vector3(_3DFloorPos1.x / ShareMethods.exceptNum, 0, _3DFloorPos1.y / ShareMethods.exceptNum);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos11);
-
-                        Vector3 _3DFloorPos2 = Vector3.zero;
-                        Retum3DTaiDengPos(_createChuangTouGui2, out _3DFloorPos2); //转换成3D
-                        Vector3 _3DFloorPos22 = new Vector3(_3DFloorPos2.x / ShareMethods.exceptNum, 0, _3DFloorPos2.y / ShareMethods.exceptNum);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos22);
-                    }
-                    else
-                    {
-                        Vector3 pushPos1 = new Vector3(_createChuangTouGui1.x, _createChuangTouGui1.y, _createChuangTouGui1.z);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, pushPos1);
-
-                        Vector3 pushPos2 = new Vector3(_createChuangTouGui2.x, _createChuangTouGui2.y, _createChuangTouGui2.z);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, pushPos2);
-                    }
+                    createTaiDengAt(pros, _createChuangTouGui1, _2DFloorObj, _3DFloorObj);
+                    createTaiDengAt(pros, _createChuangTouGui2, _2DFloorObj, _3DFloorObj);
                 }
                 // If both flags are set, the first table gets an extra lamp from this block.
                 if (createChuangTouGui)
                 {
-                    if (ShareMethods.is3D)
-                    {
-                        Vector3 _3DFloorPos1 = Vector3.zero;
-                        Retum3DTaiDengPos(_createChuangTouGui1, out _3DFloorPos1); //转换成3D
-                        Vector3 _3DFloorPos11 = new Vector3(_3DFloorPos1.x / ShareMethods.exceptNum, 0, _3DFloorPos1.y / ShareMethods.exceptNum);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos11);
-                    }
-                    else
-                    {
-                        Vector3 pushPos1 = new Vector3(_createChuangTouGui1.x, _createChuangTouGui1.y, _createChuangTouGui1.z);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, pushPos1);
-                    }
+                    createTaiDengAt(pros, _createChuangTouGui1, _2DFloorObj, _3DFloorObj);
                 }
                 if (!createProductIDs.Contains(pros.ID))
                 {
                     createProductIDs.Add(pros.ID); //记录放到自己房间中的产品ID
                 }
             }
+        }
+    }
+    /// <summary>
+    /// A table lamp at a bedside table's stored plan position: on the room's 3D floor in 3D, on its
+    /// 2D floor otherwise.
+    /// </summary>
+    private void createTaiDengAt(Products pros, Vector3 tablePos, GameObject _2DFloorObj, GameObject _3DFloorObj)
+    {
+        if (ShareMethods.is3D)
+        {
+            Vector3 _3DFloorPos = Vector3.zero;
+            // The stored positions are plan positions; Retum3DTaiDengPos converts them
+            // before they are scaled by exceptNum.
+            Retum3DTaiDengPos(tablePos, out _3DFloorPos); //转换成3D
+            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, new Vector3(_3DFloorPos.x / ShareMethods.exceptNum, 0, _3DFloorPos.y / ShareMethods.exceptNum));
+        }
+        else
+        {
+            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, tablePos);
         }
     }
     /// <summary>

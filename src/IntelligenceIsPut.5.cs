@@ -465,10 +465,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
             ShareMethods.Get2DWallMeshInRoom(dw, out firstRoomDto, out secondRoomDto);
             if (firstRoomDto != null && firstRoomDto.gUID.Length > 5 && firstRoomDto.gUID == cRoom.gUID)
             {
-                if (firstRoomDto.gUID == cRoom.gUID)
-                {
-                    wallmesh = ShareMethods.GetSubGameObjectBySubName(wallGObj, "WallMesh_A");
-                }
+                wallmesh = ShareMethods.GetSubGameObjectBySubName(wallGObj, "WallMesh_A");
             }
             else if (secondRoomDto != null && secondRoomDto.gUID.Length > 5 && secondRoomDto.gUID == cRoom.gUID)
             {
