@@ -126,6 +126,7 @@ public class PutTheChairPanel : UIBase
                 // Clamps to at most 30 chairs before recalculating, so the spacing box shows the
                 // value for the clamped count.
                 value = 30;
+                chairNumInput.text = value.ToString();
                 PCController.pcController.showAlertMessage("家具数量超过限制个数", 3f);
             }
             // The spacing is recalculated before the field is stored. Passing -1 skips the
@@ -177,7 +178,7 @@ public class PutTheChairPanel : UIBase
             }
             if (value >= PageCount)
             {
-                value = PageCount;
+                value = Mathf.Max(PageCount, 1);
             }
             lastBtn.gameObject.SetActive(value > 1);
             nextBtn.gameObject.SetActive(value < PageCount);
@@ -388,6 +389,12 @@ public class PutTheChairPanel : UIBase
             if (string.IsNullOrEmpty(chairNumInput.text))
             {
                 AlertGlobalTipPanel.Instance.ShowTipsMessgae("没有输入椅子数量", 1.5f);
+
+                return;
+            }
+            if (string.IsNullOrEmpty(chairSpaceInput.text))
+            {
+                AlertGlobalTipPanel.Instance.ShowTipsMessgae("没有输入椅子间距", 1.5f);
 
                 return;
             }

@@ -23,6 +23,7 @@ namespace UnityEngine
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
+        public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Round(float f) { return (float)Math.Round(f); }
