@@ -91,8 +91,8 @@ public class QrCodeManger : MonoBehaviour {
     /// <returns></returns>
     public Texture2D MixImagAndQRCode(Texture2D tex_base, Texture2D tex_code) {
         Texture2D tex_to = Texture2D.Instantiate(tex_base) as Texture2D;
-        Vector2 mix_pos = new Vector2((float)((tex_base.width - tex_code.width) / tex_base.width),
-            (float)((tex_base.height - tex_code.height) / tex_base.height));
+        Vector2 mix_pos = new Vector2((float)(tex_base.width - tex_code.width) / tex_base.width,
+            (float)(tex_base.height - tex_code.height) / tex_base.height);
         for (int i = 0; i < tex_code.width; i++) {
             for (int j = 0; j < tex_code.height; j++) {
 
@@ -134,7 +134,7 @@ public class QrCodeManger : MonoBehaviour {
         // the texture's x axis.
         for (int x = 0; x < h; x++) {
             for (int y = 0; y < w; y++) {
-                if (bm[x, y] == true) {
+                if (bm[y, x] == true) {
                     texture.SetPixel(y, x, UnityEngine.Color.black);
                 } else {
                     texture.SetPixel(y, x, UnityEngine.Color.white);
