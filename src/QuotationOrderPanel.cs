@@ -291,9 +291,14 @@ public class QuotationOrderPanel : MonoBehaviour {
             }
         });
         savaeDisBtn.onClick.AddListener(() => {
-            // This parse relies on disInput holding a value that onEndEdit accepted, in the range
+            // Only a value that parses is applied; onEndEdit keeps accepted values in the range
             // 0.1 to 1.
-            tempDiscount = double.Parse(disInput.text);
+            double parsedDiscount;
+            if (!double.TryParse(disInput.text, out parsedDiscount)) {
+                AlertGlobalTipPanel.Instance.ShowTipsMessgae("输入的折扣有误，请重新输入", 5f);
+                return;
+            }
+            tempDiscount = parsedDiscount;
             TotalCount = totalCount;
             WriteSaveData();
             disGameObject.SetActive(false);
@@ -311,8 +316,8 @@ public class QuotationOrderPanel : MonoBehaviour {
     }
 
     private void CallBack(bool state, defaultAddData data) {
+        ZFTools.CloseLoadingPanel();
         if (data.IsOperationSuccess) {
-            ZFTools.CloseLoadingPanel();
             GlobalAlterPanel.Instance.Open("报价单生成成功", string.Empty, "确定", (a) => {
                 return;
             });
@@ -495,7 +500,7 @@ public class QuotationOrderPanel : MonoBehaviour {
         //排序完成后
         var temp = sortData[0];
         var roomGUID = temp.RoomGUID;
-        if (string.IsNullOrEmpty(roomGUID)) {
+        if (string.IsNullOrEmpty(roomGUID) && string.IsNullOrEmpty(sortData[sortData.Count - 1].RoomGUID)) {
             dic.Add("Item", returnData.ProductList);
         } else {
             if (returnData.ProductList.Count == 1) {
@@ -506,15 +511,17 @@ public class QuotationOrderPanel : MonoBehaviour {
                 // stored for the previous room. The remainder from i onward is provisionally
                 // stored for the new room.
                 for (int i = 1; i < sortData.Count; i++) {
-                    if (sortData[i].RoomGUID != sortData[i - 1].RoomGUID) {
+                    // Products with no room (a null or empty GUID, sorted first) make one run, keyed "".
+                    var lastGUID = sortData[i - 1].RoomGUID ?? string.Empty;
+                    if ((sortData[i].RoomGUID ?? string.Empty) != lastGUID) {
                         var count = i - tempIndex;
-                        if (!dic.ContainsKey(sortData[i - 1].RoomGUID)) {
-                            dic.Add(sortData[i - 1].RoomGUID, sortData.Skip(tempIndex).Take(i).ToList());
+                        if (!dic.ContainsKey(lastGUID)) {
+                            dic.Add(lastGUID, sortData.Skip(tempIndex).Take(i).ToList());
                         } else {
                             // The run for a room that already holds a provisional remainder is
                             // overwritten with its exact slice of i - tempIndex items.
-                            dic[sortData[i - 1].RoomGUID].Clear();
-                            dic[sortData[i - 1].RoomGUID] = sortData.Skip(tempIndex).Take(i - tempIndex).ToList();
+                            dic[lastGUID].Clear();
+                            dic[lastGUID] = sortData.Skip(tempIndex).Take(i - tempIndex).ToList();
                         }
 
                         if (!dic.ContainsKey(sortData[i].RoomGUID)) {
@@ -547,7 +554,7 @@ public class QuotationOrderPanel : MonoBehaviour {
                 productNode[i].item.SetActive(true);
                 //产品名称转换
                 string title = string.IsNullOrEmpty(data[showData[i]][0].RoomGUID) ? "意向框" : data[showData[i]][0].RoomName;
-                if (MineState) {
+                if (MineState || string.IsNullOrEmpty(data[showData[i]][0].RoomGUID)) {
                     productNode[i].title.text = title;
                 } else {
                     // In editable mode the room title is a numeric room-type code, which is passed
@@ -936,7 +943,9 @@ public class QuotationOrderPanel : MonoBehaviour {
 
     void OnDestroy() {
         // The current draft is saved when the panel is destroyed, so unsaved edits survive.
-        WriteSaveData();
+        if (productNode != null && productNode.Count > 0) {
+            WriteSaveData();
+        }
         GC.Collect();
     }
 }

@@ -292,6 +292,34 @@ public class ScenePanelsTests
             SignedIn(false);
         }
     }
+
+    // The quotation of the sofa and the table, changed first, opened from the design: each group's title and rows.
+    static string[] Quotation(Action<List<RoomProductDto>> change)
+    {
+        Shell.RoomIn3D();
+        LayoutAndQuoteTests.Priced(Shell.LiveRoom().gUID, "920001", "920002");
+        change(ShareMethods.currentProgramData.RoomProductDtoList);
+        SignedIn(true);
+        try
+        {
+            Assert.DoesNotContain(Shell.Send("CUserInterface fnGetPrintData"), l => l.Contains("Exception"));
+            return QuotationOrderPanel.Instance.GetComponentsInChildren<QuotationProductNode>().Select(n => n.title.text + ":" +
+                string.Join(",", n.GetComponentsInChildren<QuotationButtonNode>().Select(b => b.nameInput.text).Where(t => t != ""))).Where(g => !g.StartsWith(":")).ToArray();
+        }
+        finally
+        {
+            SignedIn(false);
+            Shell.Do(() => QuotationOrderPanel.Instance.Close());
+        }
+    }
+
+    // A product outside the rooms (no room GUID) is listed in the intent box (意向框), the room's apart.
+    [Fact]
+    public void QuotationListsAProductOutsideTheRoomsInTheIntentBox()
+    {
+        Assert.Equal(new[] { "意向框:Table", "未命名:Sofa" }, Quotation(products => products.Last().RoomDtoGuid = null));
+    }
+
     // The product menu as the user opens it: a first-level entry lists its catalogue products (stored locally), and
     // an item dragged onto the plan places that product at the pixel it is let go on; an empty page shows no item.
     [Fact]
