@@ -283,7 +283,7 @@ public class QuotationProductNode : MonoBehaviour
                     totalCount += double.Parse(node[i].amountText.text);
                     if (tempOrders == null)
                     {
-                        node[i].describInput.text = PCDatabase.pcDatabase.GetPriceDescription(int.Parse(data[i].PriceID));
+                        node[i].describInput.text = PCDatabase.pcDatabase.GetPriceDescription(string.IsNullOrEmpty(data[i].PriceID) ? 0 : int.Parse(data[i].PriceID));
                         if (string.IsNullOrEmpty(node[i].describInput.text))
                         {
                             if (!isWriteData)
@@ -296,7 +296,7 @@ public class QuotationProductNode : MonoBehaviour
                     }
                     else
                     {
-                        node[i].describInput.text = GetDescription(int.Parse(data[i].ID), int.Parse(data[i].PriceID));
+                        node[i].describInput.text = GetDescription(int.Parse(data[i].ID), string.IsNullOrEmpty(data[i].PriceID) ? 0 : int.Parse(data[i].PriceID));
                     }
 
                     node[i].AmountCallBack -= CountBack;

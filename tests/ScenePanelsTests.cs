@@ -320,6 +320,13 @@ public class ScenePanelsTests
         Assert.Equal(new[] { "意向框:Table", "未命名:Sofa" }, Quotation(products => products.Last().RoomDtoGuid = null));
     }
 
+    // A product with no price ID is listed with the others.
+    [Fact]
+    public void QuotationListsAProductWithNoPriceId()
+    {
+        Assert.Equal(new[] { "未命名:Sofa,Table" }, Quotation(products => products.Last().productPriceID = string.Empty));
+    }
+
     // The product menu as the user opens it: a first-level entry lists its catalogue products (stored locally), and
     // an item dragged onto the plan places that product at the pixel it is let go on; an empty page shows no item.
     [Fact]
