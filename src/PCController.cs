@@ -1254,8 +1254,10 @@ public class PCController : MonoBehaviour
     public void personGetCoinHistory(GetCustomerCoinHistoryRequestData data,
         personGetCoinHistoryCallback callback)
     {
-        mypersonGetCoinHistoryCallback = callback;
-        UnityToService.unityToService.personGetCoinHistroyService(data, PersonalGetCoinHistorySuccessCallback, PersonalGetCoinHistoryFailCallback);
+        // Each reply goes to the callback of its own request, not to that of a later request.
+        UnityToService.unityToService.personGetCoinHistroyService(data,
+            (string str) => { mypersonGetCoinHistoryCallback = callback; PersonalGetCoinHistorySuccessCallback(str); },
+            (string str) => { mypersonGetCoinHistoryCallback = callback; PersonalGetCoinHistoryFailCallback(str); });
 
     }
 

@@ -35,6 +35,13 @@ public class RenderMangerPanel : UIView
     public Text txtNoRecords;//没记录的说明
 
     int changeTypeFlag = 0;
+    int historyRequestId = 0;//当前历史请求标识
+
+    private PCController.personGetCoinHistoryCallback HistoryCallback()
+    {
+        int id = historyRequestId;
+        return (state, data) => { if (id == historyRequestId) GetCoinCallBack(state, data); };
+    }
 
     public int ChangeTypeFlag
     {
@@ -53,7 +60,8 @@ public class RenderMangerPanel : UIView
                 Items.Clear();
             }
             changeTypeFlag = value;
-            PCController.pcController.personGetCoinHistory(GetCoinData(value, PageIndex, 30), new PCController.personGetCoinHistoryCallback(GetCoinCallBack));
+            historyRequestId++;
+            PCController.pcController.personGetCoinHistory(GetCoinData(value, PageIndex, 30), HistoryCallback());
         }
     }
 
@@ -178,7 +186,7 @@ public class RenderMangerPanel : UIView
                         Items.Add(item);
                     }
                     PageIndex++;
-                    PCController.pcController.personGetCoinHistory(GetCoinData(ChangeTypeFlag, PageIndex, 30), new PCController.personGetCoinHistoryCallback(GetCoinCallBack));
+                    PCController.pcController.personGetCoinHistory(GetCoinData(ChangeTypeFlag, PageIndex, 30), HistoryCallback());
                 }
                 else
                 {
@@ -253,6 +261,7 @@ public class RenderMangerPanel : UIView
         PageIndex = 1;
         // The backing field is set directly so closing does not trigger a fetch.
         changeTypeFlag = 0;
+        historyRequestId++;
         StopAllCoroutines();
         for (int i = 0; i < buttonPool.Count; i = i + 1)
         {
