@@ -125,6 +125,10 @@ public class RoomStyleAndType : MonoBehaviour
     {
         string brightName = string.Empty;
         LightTypeData data = Instance[lightType];
+        if (data == null)
+        {
+            return brightName;
+        }
         List<LightBrightNess> list = data.Brightness;
         // There is no break, so when several levels share the number the last one's name wins.
         // Returns an empty string when none match.
@@ -144,6 +148,10 @@ public class RoomStyleAndType : MonoBehaviour
     {
         int brightNumebr = 0;
         LightTypeData data = Instance[lightType];
+        if (data == null)
+        {
+            return brightNumebr;
+        }
         List<LightBrightNess> list = data.Brightness;
         // The last matching name wins. Returns 0 when no name matches.
         foreach (LightBrightNess item in list)
@@ -165,7 +173,12 @@ public class RoomStyleAndType : MonoBehaviour
         {
             return string.Empty;
         }
-        return RoomTypeList.Find(n => n.Code.Equals(code)).Name;
+        int index = RoomTypeList.FindIndex(n => n.Code.Equals(code));
+        if (index < 0)
+        {
+            return string.Empty;
+        }
+        return RoomTypeList[index].Name;
     }
     /// <summary>
     /// 查找服务器返回户型数据，相关的风格ID
@@ -176,7 +189,12 @@ public class RoomStyleAndType : MonoBehaviour
         {
             return string.Empty;
         }
-        return RoomStyleList.Find(n => n.Code.Equals(code)).Name;
+        int index = RoomStyleList.FindIndex(n => n.Code.Equals(code));
+        if (index < 0)
+        {
+            return string.Empty;
+        }
+        return RoomStyleList[index].Name;
     }
     /// <summary>
     /// 查找服务器返回户型数据,相关的类型名字
@@ -188,7 +206,12 @@ public class RoomStyleAndType : MonoBehaviour
         {
             return 0;
         }
-        return RoomTypeList.Find(n => n.Name == name).Code;
+        int index = RoomTypeList.FindIndex(n => n.Name == name);
+        if (index < 0)
+        {
+            return 0;
+        }
+        return RoomTypeList[index].Code;
     }
     /// <summary>
     /// 查找服务器返回户型数据，相关的风格名字
@@ -201,7 +224,12 @@ public class RoomStyleAndType : MonoBehaviour
             return -1;
         }
 
-        return RoomStyleList.Find(n => n.Name == name).Code;
+        int index = RoomStyleList.FindIndex(n => n.Name == name);
+        if (index < 0)
+        {
+            return -1;
+        }
+        return RoomStyleList[index].Code;
     }
     /// <summary>
     /// 当前作用域对应的全屋的户型类型

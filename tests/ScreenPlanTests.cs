@@ -318,6 +318,10 @@ public class ScreenPlanTests
         const string panel = "PCCanvas/RoomChickMessage2DPanel/";
         Shell.Send("doubletap 960 490", "type " + panel + "functionDrop = 主卧", "type " + panel + "styleDrop = 北欧");
         Assert.Equal("{\"AIRoomID\":null,\"StyleID\":\"5\",\"RoomType\":\"100\"}", Shell.Answer(Shell.Send("click " + panel + "sureBtn"), "_UserReturnRoomStyleAndTypeID"));
+        // A style code that the list lacks (4) opens the panel with no style shown.
+        Shell.Send("CUserInterface fnModify2dWall {\"methodType\":\"sure_ChangeRoom\",\"paramsAry\":{\"RoomName\":\"主卧\",\"roomStyleID\":4,\"romeTypeCode\":100,\"height\":2800}}", "doubletap 960 490");
+        Assert.Equal("", UIBaseManger.GetWindow<RoomChickMessage2DPanel>().styleDrop.captionText.text);
+        Shell.Send("click " + panel + "closeBtn");
     }
 
     // A plan picture to trace: its ruler's right end dragged 50 pixels out (the ruler from 342 to 392 plan units long), then
