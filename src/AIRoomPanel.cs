@@ -440,7 +440,7 @@ public class AIRoomPanel : LeftSingleBase
             item.name = i.ToString();
             item.transform.localEulerAngles = Vector3.zero;
             item.transform.localScale = Vector3.one;
-            item.transform.SetParent(itemParent);
+            item.transform.SetParent(itemParent, false);
             AIRoomButtonNode tempNode = new AIRoomButtonNode();
             tempNode.item = item;
             tempNode.image = item.transform.Find("Image").GetComponent<Image>();
@@ -562,7 +562,7 @@ public class AIRoomPanel : LeftSingleBase
                 item.name = j.ToString();
                 item.transform.localEulerAngles = Vector3.zero;
                 item.transform.localScale = Vector3.one;
-                item.transform.SetParent(usedandUnParent);
+                item.transform.SetParent(usedandUnParent, false);
                 DragProductItem drag = item.GetComponent<DragProductItem>();
                 if (drag == null)
                 {

@@ -110,16 +110,16 @@ public class SaveClientSolutionPanel : UIBase
             }
             Close();
         });
-        // Init fills the dropdowns with the first province and its first city, and every province
-        // or city change rebuilds all three lists.
+        // Init fills the dropdowns with the first province and its first city; a province change
+        // rebuilds the city and county lists, and a city change rebuilds the county list.
         RefreshProvinceAndCity();
         province.onValueChanged.AddListener((int a) =>
         {
-            RefreshProvinceAndCity();
+            RefreshCity();
         });
         city.onValueChanged.AddListener((int a) =>
         {
-            RefreshProvinceAndCity();
+            RefreshCountry();
         });
         oldClientsBtn.onClick.AddListener(() =>
         {
@@ -323,8 +323,7 @@ public class SaveClientSolutionPanel : UIBase
         clientData.Name = titleInput.text;
         clientData.ContactName = contactName.text;
         clientData.PhoneNumber = telephoneInput.text;
-        // Category, CreatedOn and UpdatedOn are filled only when empty, but CreatedOn is then
-        // overwritten with GetNowTime on every save.
+        // Category, CreatedOn and UpdatedOn are filled only when empty.
         if (string.IsNullOrEmpty(clientData.Category))
         {
             clientData.Category = "潜在客户";
@@ -341,7 +340,6 @@ public class SaveClientSolutionPanel : UIBase
         clientData.HouseAddress = villageName.text;
         clientData.ReminderTime = ZFTools.GetNowTime();
         clientData.ReminderContent = string.Empty;
-        clientData.CreatedOn = ZFTools.GetNowTime();
         clientData.Provience = province.captionText.text;
         clientData.City = city.captionText.text;
         clientData.Country = country.captionText.text;
@@ -374,7 +372,7 @@ public class SaveClientSolutionPanel : UIBase
             item.name = i.ToString();
             item.transform.localEulerAngles = Vector3.zero;
             item.transform.localScale = Vector3.one;
-            item.transform.SetParent(imageParent);
+            item.transform.SetParent(imageParent, false);
             MainImageNode node = new MainImageNode();
             node.item = item;
             node.image = item.GetComponent<Image>();
@@ -417,6 +415,21 @@ public class SaveClientSolutionPanel : UIBase
         //刷新区县
         country.ClearOptions();
         country.AddOptions(temp2);
+    }
+    private void RefreshCity()
+    {
+        Dictionary<string, Dictionary<string, List<string>>> data = RoomStyleAndType.Instance.proviceDic;
+        city.ClearOptions();
+        city.AddOptions(new List<string>(data[province.captionText.text].Keys));
+        RefreshCountry();
+    }
+    private void RefreshCountry()
+    {
+        Dictionary<string, Dictionary<string, List<string>>> data = RoomStyleAndType.Instance.proviceDic;
+        // Open may caption a saved province that is not the chosen one whose cities are listed.
+        province.RefreshShownValue();
+        country.ClearOptions();
+        country.AddOptions(data[province.captionText.text][city.captionText.text]);
     }
     public class MainImageNode
     {
