@@ -53,7 +53,7 @@ public class SelectPicturePanel {
                 UnityEngine.Debug.Log(temp);
                 temp = temp.Replace("\\", "/").Trim();
                 UnityEngine.Debug.Log(temp);
-                FileStream fs = new FileStream(temp, FileMode.Open);
+                FileStream fs = new FileStream(temp, FileMode.Open, FileAccess.Read);
                 byte[] fileByte = new byte[fs.Length];
                 fs.Read(fileByte, 0, fileByte.Length);
                 fs.Close();
