@@ -320,7 +320,7 @@ public partial class ShareMethods : MonoBehaviour
             // back along -forward for up to 100 units can then hit the furniture and wall surfaces
             // behind the object.
             _3DGObj.transform.Translate(Vector3.forward * 5);
-            RaycastHit[] results = Physics.RaycastAll(_3DGObj.transform.localPosition, -_3DGObj.transform.forward, 100);
+            RaycastHit[] results = Physics.RaycastAll(_3DGObj.transform.position, -_3DGObj.transform.forward, 100);
 
             bool isGuiZaoNiPingGai = false;
             Vector3 siGuiZaoNiPoint = Vector3.zero;
