@@ -186,7 +186,12 @@ public partial class ShareMethods : MonoBehaviour
                 int curPoint2 = 3;
                 shareMethods.AddDiagnosisLogStrMessage( "createGuiZaoNiShangPinMesh 2444" );
                 // dwList is filled only when the panel's room matches the wall's left or right
-                // room; otherwise it stays null and this loop cannot run.
+                // room; otherwise the panel is drawn whole as a single quad.
+                if (dwList == null)
+                {
+                    dwList = new List<MyDoorWinInWall>();
+                    tlist.AddRange(new int[] { 0, 1, 2, 0, 2, 3 });
+                }
                 for (int i = 0; i < dwList.Count; i++)
                 {
                     MyDoorWinInWall m = dwList[i];
