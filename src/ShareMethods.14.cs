@@ -446,16 +446,13 @@ public partial class ShareMethods : MonoBehaviour {
 
         List<DetailedListWallData> returnList = new List<DetailedListWallData>();
 
-        // This total is declared outside the wall loop, so opening areas keep adding up across
-        // walls, and each wall subtracts all openings seen so far.
-        float MeditAntiExtinction = 0;
-
         foreach (string cstring in cRoom.WallGUIDList)
         {
             float Areacount = 0;
+            float MeditAntiExtinction = 0;
             DetailedListWallData newWallData = new DetailedListWallData();
-            // Each kind has one object per wall. It is filled again for every opening and added
-            // once per opening, so the list entries share the last values.
+            // Each kind gets a fresh object for every opening before it is filled and added, so
+            // each list entry keeps its own values.
             DetailedListDoors doors = new DetailedListDoors();
             DetailedListWindows windows = new DetailedListWindows();
             DetailedListHoles holes = new DetailedListHoles();
@@ -506,6 +503,7 @@ public partial class ShareMethods : MonoBehaviour {
 
                         Products windowPro = CSencesController.Instance.fnGetProducts(windowItem.doorProductID);
 
+                        windows = new DetailedListWindows();
                         windows.ProductID = windowItem.doorProductID;
                         windows.CategoryName = windowPro.categoryName;
                         windows.Specification = windowItem.realSize;
@@ -546,9 +544,8 @@ public partial class ShareMethods : MonoBehaviour {
                         float doorSizeH = float.Parse(doorSize[1]) / (float)1000;//门的厚度
                         float doorSizeD = float.Parse(doorSize[2]) / (float)1000;//门的高度
 
-                        // Here the door's metre sizes are divided by 100 again before they are
-                        // multiplied, unlike the window area above.
-                        float doorSizeWH = doorSizeW / (float)100 * (doorSizeD / (float)100); //门的面积
+                        // The area is length times height in m², as for the window area above.
+                        float doorSizeWH = doorSizeW * doorSizeD; //门的面积
 
                         MeditAntiExtinction = MeditAntiExtinction + doorSizeWH; //累计要扣除的门面积
 
@@ -556,10 +553,11 @@ public partial class ShareMethods : MonoBehaviour {
 
                         Products cDoorPro = CSencesController.Instance.fnGetProducts(doorItem.doorProductID);
 
+                        doors = new DetailedListDoors();
                         doors.ProductID = doorItem.doorProductID;
                         doors.CategoryName = cDoorPro.categoryName;
                         doors.Specification = doorItem.realSize;
-                        doors.Count = cWallDto.WallWindowList.Count + 1;
+                        doors.Count = cWallDto.WallDoorList.Count + 1;
                         float a = ((float)currentProgramData.houseHeight * 100) - doorSizeD - (float)doorItem.marginFloor;
                         doors.Up = double.Parse(a.ToString("0.00")) * 10;
                         doors.Down = double.Parse(doorItem.marginFloor.ToString("0.00"));
@@ -598,10 +596,11 @@ public partial class ShareMethods : MonoBehaviour {
 
                         Products cholerPro = CSencesController.Instance.fnGetProducts(holeItem.doorProductID);
 
+                        holes = new DetailedListHoles();
                         holes.ProductID = holeItem.doorProductID;
                         holes.CategoryName = cholerPro.categoryName;
                         holes.Specification = holeItem.realSize;
-                        holes.Count = cWallDto.WallWindowList.Count + 1;
+                        holes.Count = cWallDto.WallHoleList.Count + 1;
                         float a = ((float)currentProgramData.houseHeight * 100) - holeSizeD - (float)holeItem.marginFloor;
                         holes.Up = double.Parse(a.ToString("0.00")) * 10;
                         holes.Down = double.Parse(holeItem.marginFloor.ToString("0.00"));
@@ -770,9 +769,8 @@ public partial class ShareMethods : MonoBehaviour {
 
                 if (cWallDto != null && cWallDto.WallHoleList != null && cWallDto.WallHoleList.Count > 0)
                 {
-                    // This loop runs when the wall has openings but reads the window list. It adds
-                    // window areas a second time.
-                    foreach (RoomWallWindowDto holeItem in cWallDto.WallWindowList) //冲上面的窗户列表里面读取
+                    // This loop reads the hole list and adds each hole's area.
+                    foreach (RoomWallHoleDto holeItem in cWallDto.WallHoleList)
                     {
                         if (holeItem.DeleteStatus != 0)
                         {
@@ -781,10 +779,10 @@ public partial class ShareMethods : MonoBehaviour {
 
                         string[] holeSize = holeItem.originalSize.Split('_');
 
-                        float holeSizeW = float.Parse(holeSize[0]) / 10f; //窗户长度
-                        float holeSizeD = float.Parse(holeSize[2]) / 10f;//窗户的高度
+                        float holeSizeW = float.Parse(holeSize[0]) / 10f; //孔洞长度
+                        float holeSizeD = float.Parse(holeSize[2]) / 10f;//孔洞的高度
 
-                        float holeSizeWH = holeSizeW / 100f * (holeSizeD / 100f); //窗户的面积
+                        float holeSizeWH = holeSizeW / 100f * (holeSizeD / 100f); //孔洞的面积
 
                         antiExtinction = antiExtinction + holeSizeWH;
 

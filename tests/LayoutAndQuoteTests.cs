@@ -224,6 +224,20 @@ public class LayoutAndQuoteTests
         Assert.Equal(new[] { "1001:Oak bed:3999:10013", "1002:Oak wardrobe:2999:10023" }, Bill().ProductList.Select(p => p.ID + ":" + p.Name + ":" + p.price + ":" + p.PriceID).OrderBy(p => p));
     }
 
+    // The detailed list (the shell's quotation of the walls) of the measured 6 m room: the entrance door (850 x 2300) and
+    // an opening (900 x 1500) each taken off its own wall only, in m².
+    [Fact]
+    public void DetailedListTakesEachOpeningOffItsOwnWall()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess", "tap 928.5 265", "tap 735 265",
+            "tap 735 715", "tap 1185 715", "tap 1185 265", "CUserInterface fnMarkDragBegin {\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6}",
+            "CUserInterface fnMarkDragUpDate 1035_715", "CUserInterface fnMarkDragEnd 1035_715", "CUserInterface fnEnterDeco 1", "CUserInterface fnReturnHouselayoutGetDetailedList");
+        DetailedList list = ShareMethods.currentProgramData.DetailedList;
+        Assert.Equal(new[] { 0.4, 7.22, 16.8, 15.45, 16.8, 7.22 }, list.Rooms.Single().WallDataList.Select(w => w.Area));
+        Assert.Equal(63.9, list.AllWallArea, 2);
+    }
+
     // The living room's layout on a 6 m room whose far wall is measured in three, a window on the middle piece (the
     // builder takes the walls in line beside it): the sofa backed against the right wall, the tea table before it.
     [Fact]
