@@ -961,6 +961,10 @@ public partial class ShareMethods : MonoBehaviour {
 		{
 			productID=productID+"/";
 		}
+		else
+		{
+			productID=string.Empty;
+		}
 
 		if (Application.platform == RuntimePlatform.OSXEditor)
 		{
