@@ -423,7 +423,9 @@ public partial class ShareMethods : MonoBehaviour {
                 {
                     // The rebuilt mesh starts from fresh UVs, so the stored offset is applied
                     // again through the "0_" path.
-                    SetYaoxianUVMeshChange(currentObj, "0_" + _YaoXianDto.WallTex.TexOffset);
+                    string storedTexOffset = _YaoXianDto.WallTex.TexOffset;
+                    _YaoXianDto.WallTex.TexOffset = "0_0";
+                    SetYaoxianUVMeshChange(currentObj, "0_" + storedTexOffset);
                 }
             }
             else if (currentObj.CompareTag("Wall"))//这里至墙体本体的材质进行操作

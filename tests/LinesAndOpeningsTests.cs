@@ -81,6 +81,19 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new[] { 200.0, 1500.0 }, new[] { (double)line.Width, (double)line.MarginFloor });
     }
 
+    // The wall part above a waist line, its texture moved and then sized: the offset kept is the one moved.
+    [Fact]
+    public void WaistLinePartSizedKeepsTheOffsetMoved()
+    {
+        Shell.RoomIn3D();
+        Store(930021, 7392, "腰线");
+        Shell.Drop(930021, Shell.FaceA(Wall(2)));
+        YaoXianDto line = Assert.Single(Wall(2).YaoXianList);
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.WallTex.GUID);
+        Shell.Send("CUserInterface CiZhuanGuiGe 0_0.25_0.5", "CUserInterface CiZhuanGuiGe 1_600_300");
+        Assert.Equal("0.25_0.5", line.WallTex.TexOffset);
+    }
+
     // A waist line's panel (a double tap on it) shows whether that line runs round the room: the toggle switched on and
     // the panel closed unsaved does not carry over, and the width saved changes only that wall's line.
     [Fact]
