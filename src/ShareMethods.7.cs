@@ -831,23 +831,23 @@ public partial class ShareMethods : MonoBehaviour
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
         // 第一次加载方案时，墙上有两个不同产品 用上面的尺寸得话后一个产品刷新会导致尺寸不对
-        if (proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto == null)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto == null)
         {
             tempRoomProductDto.ProductFloor.TexSize = "600" + "_" + "300";
         }
-        if (proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhiID)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhiID)
         {
             tempRoomProductDto.ProductFloor.TexSize = "600" + "_" + "300";
         }
-        if (proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto == null)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto == null)
         {
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
-        if (proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhuanID)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhuanID)
         {
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
-        if (proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhiID)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhiID)
         {
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
