@@ -568,13 +568,14 @@ public partial class ShareMethods : MonoBehaviour
                 if (tempGroupList[i].GUID != _newHouseGroup.GUID)
                 {
                     HouseGroupProduct subGroup = shareMethods.GetHouseGroupProductByGUID(tempGroupList[i].GUID);
+                    GameObject parentObj = groupObj;
                     if (subGroup.ParentGUID != null && shareMethods.getGroupNodeObjIn3D(subGroup.ParentGUID) != null)
                     {
-                        // groupObj is reassigned to each subgroup's parent node, so the value
-                        // returned is the last parent used, not necessarily the top group.
-                        groupObj = shareMethods.getGroupNodeObjIn3D(subGroup.ParentGUID);
+                        // Each subgroup is attached to its parent node, and groupObj stays the
+                        // requested group node that is returned.
+                        parentObj = shareMethods.getGroupNodeObjIn3D(subGroup.ParentGUID);
                     }
-                    create3DGroupObj(subGroup, groupObj);
+                    create3DGroupObj(subGroup, parentObj);
                 }
             }
         }
@@ -757,7 +758,7 @@ public partial class ShareMethods : MonoBehaviour
                         zValue);
                     curGroupObj.transform.localScale = new Vector3(1, 1, 1);
                     curGroupObj.transform.localEulerAngles = new Vector3(0, 0, (float)curGroup.angel);
-                    ChangeProduct.Instance.MirrorOverturn(curGroup.FlipStatus, curGroupObj, false, false);
+                    ChangeProduct.Instance.MirrorOverturn(curGroup.FlipStatus, curGroupObj, false, true);
                 }
             }
         }
@@ -936,7 +937,7 @@ public partial class ShareMethods : MonoBehaviour
                     GetProductInGroupAndLevel1Group(product.gUID, out groupData, out level1Group);
                     // isAround is set only when the product's own group is also its top-level
                     // group, meaning it is not nested.
-                    if (groupData.GUID == level1Group.GUID)
+                    if (groupData != null && level1Group != null && groupData.GUID == level1Group.GUID)
                     {
                         isAround = true;
                     }
