@@ -756,7 +756,14 @@ public partial class ShareMethods : MonoBehaviour
                 }
                 else
                 {
-                    Refresh2DFloorMesh(myFloorObj, defFloorUVScale, defFloorUVScale);
+                    if (!is3D)
+                    {
+                        Refresh2DFloorMesh(myFloorObj, defFloorUVScale, defFloorUVScale);
+                    }
+                    else
+                    {
+                        Refresh3DFloorMesh(myFloorObj, defFloorUVScale, defFloorUVScale, true);
+                    }
                 }
             }
         }

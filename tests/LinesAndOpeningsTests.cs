@@ -283,6 +283,18 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new Vector3(-300, 0, -250), wall.StartingPoint.ToVector3());
     }
 
+    // A pillar dropped on the measured room's bare floor, double tapped: its 3D view shows that floor with its texture laid flat.
+    [Fact]
+    public void PillarDoubleTappedShowsTheBareFloorTiled()
+    {
+        GaiaRoom room = MeasuredRoom();
+        DropMark("{\"Name\":\"柱子\",\"Length\":400,\"Width\":400,\"Height\":2800,\"MarkType\":1}", -150, -300);
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(GameObject.Find(Assert.Single(Shell.Engine.Result.DataContext.GetRoomFloorMarks()).GUID).transform.position);
+        Shell.Send("CUserInterface fnOpenUnityFinger 1", "tap " + at.x + " " + at.y, "doubletap " + at.x + " " + at.y);
+        Assert.All(GameObject.Find(room.GUID + "_3DFloor").GetComponent<MeshFilter>().mesh.uv, u => Assert.False(float.IsNaN(u.y)));
+        Shell.Send("CUserInterface fnCloseDoorWinHoleEditView", "CUserInterface fnGo3D");
+    }
+
     const string French = "{\"Name\":\"落地窗\",\"Length\":1500,\"Width\":240,\"Height\":2300,\"MarkType\":7}";
     const string Bay = "{\"Name\":\"飘窗\",\"Length\":1500,\"Width\":600,\"Height\":1500,\"Margin\":500,\"MarkType\":8}";
 
