@@ -273,7 +273,14 @@ public class SingleDetailItem : UIView
                 // Starts from the first price and simulates a click on the first button, so the
                 // selected states and GetPriceID match a real combination.
                 mchoosedPrice = ItemData.Prices[0];
-                OptionButtonCallBack(selectButtonList[0].gameObject);
+                if (selectButtonList.Count > 0)
+                {
+                    OptionButtonCallBack(selectButtonList[0].gameObject);
+                }
+                else
+                {
+                    GetPriceID = (int)mchoosedPrice.ID;
+                }
             }
             UpdateDetailInfoPanle();
         });
@@ -714,7 +721,7 @@ public class SingleDetailItem : UIView
                 for (int i = 0; i < selectButtonList.Count; i++)
                 {
                     selectButtonList[i].SelectState = isChoosed(selectButtonList[i].priceOptionDetailData);
-                    selectButtonList[i].transform.GetComponent<Button>().interactable = CanChoosed(temp.priceOptionDetailData);
+                    selectButtonList[i].transform.GetComponent<Button>().interactable = CanChoosed(selectButtonList[i].priceOptionDetailData);
                 }
             }
             catch (Exception ex)
