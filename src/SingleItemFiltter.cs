@@ -93,6 +93,7 @@ public class SingleItemFiltter : UIView
         materialList.Clear ();
         priceList.Clear ();
         filtList.Clear ();
+        clickTitleName = -1;
 
         // Cleared before titles are recreated, because the Add calls below throw on a duplicate
         // key.
@@ -418,6 +419,7 @@ public class SingleItemFiltter : UIView
                 break;
             case "品牌":
                 brand = go.name.Equals ("全部") ? null : go.name;
+                if (titleParent.transform.Find ("系列") == null) break;
                 // Any brand change resets series, since series values depend on the brand.
                 titleParent.transform.Find ("系列").transform.Find ("Text").GetComponent<Text> ().color = Color.black;
                 if (series != null) {
@@ -456,15 +458,16 @@ public class SingleItemFiltter : UIView
                 }
                 break;
             default:
-                // Extra attribute picks are appended each time; the list is never cleared in this
-                // class, so repeated picks for the same attribute all stay in it.
+                // An extra attribute pick replaces that attribute's previous pick; "全部" removes it.
                 if (table.ContainsKey (GetClickTitleName)) {
                     ExtraData data = table [GetClickTitleName] as ExtraData;
-
-                    ExtraValue ex = new ExtraValue ();
-                    ex.ExtraConfID = data.ExtraConfID;
-                    ex.Values = new string[]{ go.name };
-                    valueData.Add (ex);
+                    valueData.RemoveAll (v => v.ExtraConfID == data.ExtraConfID);
+                    if (!go.name.Equals ("全部")) {
+                        ExtraValue ex = new ExtraValue ();
+                        ex.ExtraConfID = data.ExtraConfID;
+                        ex.Values = new string[]{ go.name };
+                        valueData.Add (ex);
+                    }
                 }
                 break;
         }
@@ -536,10 +539,10 @@ public class SingleItemFiltter : UIView
 
     void MetaCallBack (bool state, CategoryMetaReponseData data)
     {
-        // The result is assigned even on failure, which rebuilds the panel from whatever Result
-        // holds.
+        // On failure a tip is shown and the panel is left as it is.
         if (!state || !data.IsOperationSuccess) {
             AlertGlobalTipPanel.Instance.ShowTipsMessgae (data.ErrorMessage, 5);
+            return;
         }
         MetaDataItem = data.Result;  
     }
@@ -561,6 +564,7 @@ public class SingleItemFiltter : UIView
             isDescending = true;
             from = 0.0f;
             to = 9999999.0f;
+            valueData.Clear ();
         }
     }
 
