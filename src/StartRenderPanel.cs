@@ -189,8 +189,11 @@ public class StartRenderPanel : UIBase {
 
             ReturnProgressData(data.Result);
             
-            // Status 2 (queue aborted) has no case here, so polling continues.
+            // Status 2 (queue aborted) stops polling and removes the screenshot.
             switch (data.Result.Status) {
+                case 2:
+                    renderAlert("渲染队列异常中止,请重新尝试.", false);
+                    break;
                 case 3:
                     renderAlert("渲染完成",true);
                     break;
