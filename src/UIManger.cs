@@ -306,6 +306,7 @@ public class UIManger : MonoBehaviour
         if (Instance != null)
         {
             DestroyImmediate(this.gameObject);
+            return;
         }
         _instance = this;
 
