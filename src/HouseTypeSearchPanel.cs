@@ -322,10 +322,15 @@ public class HouseTypeSearchPanel : MonoBehaviour, UIInterface
     //获取定位
     private IEnumerator GetLocalPos()
     {
-        string url = "https://restapi.amap.com/v3/ip?key=YOUR_AMAP_KEY&ip=" + GetURL();
+        //获取外网IP地址
+        WWW ipWww = new WWW("http://pv.sohu.com/cityjson?ie=utf-8");
+        yield return ipWww;
+        // Takes the first dotted number run whose first part has 2–3 digits.
+        string ip = string.IsNullOrEmpty(ipWww.error) ? Regex.Match(ipWww.text, @"\d{2,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}").Value : null;
+        string url = "https://restapi.amap.com/v3/ip?key=YOUR_AMAP_KEY&ip=" + ip;
 
         // An empty or null IP ends locating with the failure message.
-        if (string.IsNullOrEmpty(GetURL()))
+        if (string.IsNullOrEmpty(ip))
         {
             FailLocate();
             yield break;
@@ -353,31 +358,6 @@ public class HouseTypeSearchPanel : MonoBehaviour, UIInterface
         }
     }
 
-    /// <summary>/// 获取本机外网IP/// </summary>/// <returns></returns>
-    private string GetURL()
-    {
-        using (WebClient client = new WebClient())
-        {
-            try
-            {
-                client.Credentials = CredentialCache.DefaultCredentials;
-                //获取外网IP地址
-                byte[] by = client.DownloadData("http://pv.sohu.com/cityjson?ie=utf-8");
-                string ipPath = System.Text.Encoding.UTF8.GetString(by);
-                client.Dispose();//释放资源
-                // Takes the first dotted number run whose first part has 2–3 digits. If nothing
-                // matches, it returns an empty string, which GetLocalPos treats as failure.
-                Match m = Regex.Match(ipPath, @"\d{2,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}");
-                return m.Value;
-            }
-            catch (System.Exception e)
-            {
-                Debug.Log(e.Message);   //异常信息
-                // On any download or decode error it returns null, which also counts as failure.
-                return null;
-            }
-        }
-    }
     //所有定位都失败提示
     void FailLocate()
     {

@@ -109,8 +109,11 @@ public class UltimateIdentityAddressPanel : UIView
             yield break;
         }
 
-        var url = "https://restapi.amap.com/v3/ip?key=YOUR_AMAP_KEY&ip="+ GetURL();
-        if (string.IsNullOrEmpty(GetURL()))
+        WWW ipWww = new WWW("http://pv.sohu.com/cityjson?ie=utf-8");
+        yield return ipWww;
+        string ip = string.IsNullOrEmpty(ipWww.error) ? new Regex(@"\d{2,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}").Match(ipWww.text).Value : null;
+        var url = "https://restapi.amap.com/v3/ip?key=YOUR_AMAP_KEY&ip="+ ip;
+        if (string.IsNullOrEmpty(ip))
         {
             FailLocate();
             yield break;
@@ -128,28 +131,6 @@ public class UltimateIdentityAddressPanel : UIView
         else
         {
             FailLocate();
-        }
-    }
-
-    string GetURL()
-    {
-        using (WebClient client = new WebClient())
-        {
-            try
-            {
-                //C#模拟http get请求
-                client.Credentials = CredentialCache.DefaultCredentials;
-                byte[] MyDataBuffer = client.DownloadData("http://pv.sohu.com/cityjson?ie=utf-8");
-                string strWebData = Encoding.UTF8.GetString(MyDataBuffer);
-                client.Dispose();
-                Match match = new Regex(@"\d{2,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}").Match(strWebData);
-                return match.Value;
-            }
-            catch (Exception ex)
-            {
-                Debug.Log(ex.Message);
-                return null;
-            }
         }
     }
 
