@@ -88,7 +88,11 @@ public class UnityDownloadTexture : MonoBehaviour
 				}
 				if (!hasTimeoutCancellation) {
 					if (!string.IsNullOrEmpty (www.error)) {
-						urlCallBack (url, true, null, textureGObj);
+						try {
+							urlCallBack (url, true, null, textureGObj);
+						} catch (System.Exception e) {
+							Debug.LogException (e);
+						}
 						www.Dispose ();
 					} else {
 						Texture2D tempTexture2D = www.texture;
@@ -101,13 +105,21 @@ public class UnityDownloadTexture : MonoBehaviour
 				}else {
 					// A timeout is reported like an error: isError is true and the texture is
 					// null.
-					urlCallBack (url, true, null, textureGObj);
+					try {
+						urlCallBack (url, true, null, textureGObj);
+					} catch (System.Exception e) {
+						Debug.LogException (e);
+					}
 				}
 			}
 					
 
 			if (isCallback) {
-				urlCallBack (url, false, downloadedTexture [url], textureGObj);
+				try {
+					urlCallBack (url, false, downloadedTexture [url], textureGObj);
+				} catch (System.Exception e) {
+					Debug.LogException (e);
+				}
 				//待请求的片刻
 				for (int index = waitingLoadList.Count - 1; index >= 0; index--) {
 					
@@ -116,7 +128,11 @@ public class UnityDownloadTexture : MonoBehaviour
 					downloadTextureByURLCallback urlCallBack2 = dic ["MyCallBack"] as downloadTextureByURLCallback;
 					GameObject textureGObj2 = dic ["TextureGObj"] as GameObject;
 					if (url2 == url) {
-						urlCallBack2 (url2, false, downloadedTexture [url2], textureGObj2);
+						try {
+							urlCallBack2 (url2, false, downloadedTexture [url2], textureGObj2);
+						} catch (System.Exception e) {
+							Debug.LogException (e);
+						}
 						waitingLoadList.RemoveAt (index);
 					}
 				}			
