@@ -89,10 +89,10 @@ public class ViewSolutionsDetailsPanel : UIView
             pageText.text = string.Format("{0}/{1}", value + 1, PageCount);
             if (imagesList.Count > 0)
             {
-                if (imagesList.Count > value && insetsTextureList.ContainsKey(imagesList[value].ImageURL))
+                if (imagesList.Count > value && insetsTextureList.ContainsKey(TextureKey(imagesList[value])))
                 {
                     // Mask stays up until the download fills in this URL's texture.
-                    if (insetsTextureList[imagesList[value].ImageURL] == null)
+                    if (insetsTextureList[TextureKey(imagesList[value])] == null)
                     {
                         mask.SetActive(true);
                     }
@@ -100,7 +100,7 @@ public class ViewSolutionsDetailsPanel : UIView
                     {
                         mask.SetActive(false);
                     }
-                    solutionImage.texture = insetsTextureList[imagesList[value].ImageURL];
+                    solutionImage.texture = insetsTextureList[TextureKey(imagesList[value])];
                 }
             }
             else
@@ -247,9 +247,9 @@ public class ViewSolutionsDetailsPanel : UIView
                     insetsTextureList[str] = tempTexture;
                 }
             }
-            if (insetsTextureList.ContainsKey(imagesList[PageIndex].ImageURL))
+            if (insetsTextureList.ContainsKey(TextureKey(imagesList[PageIndex])))
             {
-                if (insetsTextureList[imagesList[PageIndex].ImageURL] != null)
+                if (insetsTextureList[TextureKey(imagesList[PageIndex])] != null)
                 {
                     // TempIndex always matches pageIndex, so this re-runs the setter to show the
                     // new texture.
@@ -337,7 +337,7 @@ public class ViewSolutionsDetailsPanel : UIView
     /// </summary>
     void SingleImageClick()
     {
-        if (!insetsTextureList.ContainsKey(imagesList[pageIndex].ImageURL))
+        if (!insetsTextureList.ContainsKey(TextureKey(imagesList[pageIndex])))
         {
             return;
         }
@@ -347,13 +347,18 @@ public class ViewSolutionsDetailsPanel : UIView
         string SolutionGUID = Result.SummaryItem.SolutionGUID;
         int state = imagesList[pageIndex].Type;
         Texture2D tempTex = null;
-        if (insetsTextureList[imagesList[pageIndex].ImageURL] != null)
+        if (insetsTextureList[TextureKey(imagesList[pageIndex])] != null)
         {
-            tempTex = insetsTextureList[imagesList[pageIndex].ImageURL];
+            tempTex = insetsTextureList[TextureKey(imagesList[pageIndex])];
         }
         LoadSolutionImagePanel tempPanel = UIManger.Instance.OpenPanel<LoadSolutionImagePanel>();
         tempPanel.Open();
         tempPanel.ViewFullImage(ImageURL, RoomGUID, SolutionGUID, ImageGUID, state,tempTex);
+    }
+
+    string TextureKey(BuildingImages image)
+    {
+        return (image.Type == 5 ? image.SmallImageURL : image.ImageURL) ?? string.Empty;
     }
 
     void ButtonState(bool left, bool right)
