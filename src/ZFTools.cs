@@ -973,9 +973,12 @@ public class ZFTools
             sub.ProductDtoTextureURL = string.IsNullOrEmpty(item.ProductDtoTextureURL) ? string.Empty : item.ProductDtoTextureURL;
             sub.RelationProductID = item.RelationProductID;
 
-            // Unlike the line above, this parses productID with no empty check, so an empty or
-            // non-numeric productID throws here and no request is sent.
-            productsIDList.Add(int.Parse(item.productID));
+            // An empty productID is skipped here; a non-numeric productID throws here and no
+            // request is sent.
+            if (!string.IsNullOrEmpty(item.productID))
+            {
+                productsIDList.Add(int.Parse(item.productID));
+            }
             data.Products.Add(sub);
         }
         List<ServiceResponseProductData> products = PCDatabase.pcDatabase.GetProduct(productsIDList);
