@@ -144,7 +144,7 @@ public class SelectCutomerPanel : UIBase {
     }
 
     /// <summary>
-    /// When there is only one page, the buttons are left as Initialize set them, that is hidden.
+    /// With one page or none, both buttons are hidden.
     /// </summary>
     private void IsShowPageButton() {
         if (pageCount > 1) {
@@ -158,6 +158,9 @@ public class SelectCutomerPanel : UIBase {
                 previousPage.SetActive(true);
                 nextPage.SetActive(true);
             }
+        } else {
+            previousPage.SetActive(false);
+            nextPage.SetActive(false);
         }
     }
 

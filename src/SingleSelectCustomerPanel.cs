@@ -125,7 +125,7 @@ public class SingleSelectCustomerPanel : UIView
 
     void IsShowPageButton ()
     {
-        // With one page or none, the buttons stay as Initialize left them: hidden.
+        // With one page or none, both buttons are hidden.
         if (pageCount > 1) {
             if (pageIndex <= 1) {
                 previousPage.SetActive (false);
@@ -137,6 +137,9 @@ public class SingleSelectCustomerPanel : UIView
                 previousPage.SetActive (true);
                 nextPage.SetActive (true);
             }
+        } else {
+            previousPage.SetActive (false);
+            nextPage.SetActive (false);
         }
     }
 
