@@ -81,6 +81,19 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new[] { 200.0, 1500.0 }, new[] { (double)line.Width, (double)line.MarginFloor });
     }
 
+    // The wall part above a waist line, its texture moved and then sized: the offset kept is the one moved.
+    [Fact]
+    public void WaistLinePartSizedKeepsTheOffsetMoved()
+    {
+        Shell.RoomIn3D();
+        Store(930021, 7392, "腰线");
+        Shell.Drop(930021, Shell.FaceA(Wall(2)));
+        YaoXianDto line = Assert.Single(Wall(2).YaoXianList);
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.WallTex.GUID);
+        Shell.Send("CUserInterface CiZhuanGuiGe 0_0.25_0.5", "CUserInterface CiZhuanGuiGe 1_600_300");
+        Assert.Equal("0.25_0.5", line.WallTex.TexOffset);
+    }
+
     // A waist line's panel (a double tap on it) shows whether that line runs round the room: the toggle switched on and
     // the panel closed unsaved does not carry over, and the width saved changes only that wall's line.
     [Fact]
@@ -268,6 +281,18 @@ public class LinesAndOpeningsTests : IDisposable
         GaiaWall wall = Shell.Engine.Result.DataContext.GetWall(window.AttachedWallFaceGUID);
         Assert.Equal(new object[] { 150.0, 120, 150, 90.0 }, new object[] { (double)window.OffsetOfFaceWallLineStartingPoint, window.Specification.Length, window.Specification.Height, (double)window.HeightFromGround });
         Assert.Equal(new Vector3(-300, 0, -250), wall.StartingPoint.ToVector3());
+    }
+
+    // A pillar dropped on the measured room's bare floor, double tapped: its 3D view shows that floor with its texture laid flat.
+    [Fact]
+    public void PillarDoubleTappedShowsTheBareFloorTiled()
+    {
+        GaiaRoom room = MeasuredRoom();
+        DropMark("{\"Name\":\"柱子\",\"Length\":400,\"Width\":400,\"Height\":2800,\"MarkType\":1}", -150, -300);
+        Vector3 at = GlobalObject.camera2D.WorldToScreenPoint(GameObject.Find(Assert.Single(Shell.Engine.Result.DataContext.GetRoomFloorMarks()).GUID).transform.position);
+        Shell.Send("CUserInterface fnOpenUnityFinger 1", "tap " + at.x + " " + at.y, "doubletap " + at.x + " " + at.y);
+        Assert.All(GameObject.Find(room.GUID + "_3DFloor").GetComponent<MeshFilter>().mesh.uv, u => Assert.False(float.IsNaN(u.y)));
+        Shell.Send("CUserInterface fnCloseDoorWinHoleEditView", "CUserInterface fnGo3D");
     }
 
     const string French = "{\"Name\":\"落地窗\",\"Length\":1500,\"Width\":240,\"Height\":2300,\"MarkType\":7}";
