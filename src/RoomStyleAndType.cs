@@ -173,12 +173,8 @@ public class RoomStyleAndType : MonoBehaviour
         {
             return string.Empty;
         }
-        int index = RoomTypeList.FindIndex(n => n.Code.Equals(code));
-        if (index < 0)
-        {
-            return string.Empty;
-        }
-        return RoomTypeList[index].Name;
+        RoomStyleAndTypeData type = RoomTypeList.Find(n => n.Code.Equals(code));
+        return type == null ? string.Empty : type.Name;
     }
     /// <summary>
     /// 查找服务器返回户型数据，相关的风格ID
@@ -189,12 +185,8 @@ public class RoomStyleAndType : MonoBehaviour
         {
             return string.Empty;
         }
-        int index = RoomStyleList.FindIndex(n => n.Code.Equals(code));
-        if (index < 0)
-        {
-            return string.Empty;
-        }
-        return RoomStyleList[index].Name;
+        RoomStyleAndTypeData style = RoomStyleList.Find(n => n.Code.Equals(code));
+        return style == null ? string.Empty : style.Name;
     }
     /// <summary>
     /// 查找服务器返回户型数据,相关的类型名字
@@ -206,12 +198,8 @@ public class RoomStyleAndType : MonoBehaviour
         {
             return 0;
         }
-        int index = RoomTypeList.FindIndex(n => n.Name == name);
-        if (index < 0)
-        {
-            return 0;
-        }
-        return RoomTypeList[index].Code;
+        RoomStyleAndTypeData type = RoomTypeList.Find(n => n.Name == name);
+        return type == null ? 0 : type.Code;
     }
     /// <summary>
     /// 查找服务器返回户型数据，相关的风格名字
@@ -224,12 +212,8 @@ public class RoomStyleAndType : MonoBehaviour
             return -1;
         }
 
-        int index = RoomStyleList.FindIndex(n => n.Name == name);
-        if (index < 0)
-        {
-            return -1;
-        }
-        return RoomStyleList[index].Code;
+        RoomStyleAndTypeData style = RoomStyleList.Find(n => n.Name == name);
+        return style == null ? -1 : style.Code;
     }
     /// <summary>
     /// 当前作用域对应的全屋的户型类型

@@ -403,7 +403,12 @@ public class SaveClientSolutionPanel : UIBase
         }
         province.AddOptions(temp);
 
-        //刷新城市
+        RefreshCity();
+    }
+    //刷新城市
+    private void RefreshCity()
+    {
+        Dictionary<string, Dictionary<string, List<string>>> data = RoomStyleAndType.Instance.proviceDic;
         city.ClearOptions();
         List<string> temp1 = new List<string>();
         foreach (KeyValuePair<string, List<string>> valuePair in data[province.captionText.text])
@@ -411,16 +416,6 @@ public class SaveClientSolutionPanel : UIBase
             temp1.Add(valuePair.Key);
         }
         city.AddOptions(temp1);
-        List<string> temp2 = data[province.captionText.text][city.captionText.text];
-        //刷新区县
-        country.ClearOptions();
-        country.AddOptions(temp2);
-    }
-    private void RefreshCity()
-    {
-        Dictionary<string, Dictionary<string, List<string>>> data = RoomStyleAndType.Instance.proviceDic;
-        city.ClearOptions();
-        city.AddOptions(new List<string>(data[province.captionText.text].Keys));
         RefreshCountry();
     }
     private void RefreshCountry()
@@ -428,6 +423,7 @@ public class SaveClientSolutionPanel : UIBase
         Dictionary<string, Dictionary<string, List<string>>> data = RoomStyleAndType.Instance.proviceDic;
         // Open may caption a saved province that is not the chosen one whose cities are listed.
         province.RefreshShownValue();
+        //刷新区县
         country.ClearOptions();
         country.AddOptions(data[province.captionText.text][city.captionText.text]);
     }

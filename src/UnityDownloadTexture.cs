@@ -60,6 +60,16 @@ public class UnityDownloadTexture : MonoBehaviour
 		}
 	}
 
+	// A callback that throws is logged, so the download still frees its loading slot.
+	static void Report (downloadTextureByURLCallback urlCallBack, string url, bool isError, Texture2D texture, GameObject textureGObj)
+	{
+		try {
+			urlCallBack (url, isError, texture, textureGObj);
+		} catch (System.Exception e) {
+			Debug.LogException (e);
+		}
+	}
+
     IEnumerator downloadByURL(Dictionary<string, object> downloadDic)
 	{
 		string url =downloadDic ["URLStr"] as string;
@@ -88,11 +98,7 @@ public class UnityDownloadTexture : MonoBehaviour
 				}
 				if (!hasTimeoutCancellation) {
 					if (!string.IsNullOrEmpty (www.error)) {
-						try {
-							urlCallBack (url, true, null, textureGObj);
-						} catch (System.Exception e) {
-							Debug.LogException (e);
-						}
+						Report (urlCallBack, url, true, null, textureGObj);
 						www.Dispose ();
 					} else {
 						Texture2D tempTexture2D = www.texture;
@@ -105,21 +111,13 @@ public class UnityDownloadTexture : MonoBehaviour
 				}else {
 					// A timeout is reported like an error: isError is true and the texture is
 					// null.
-					try {
-						urlCallBack (url, true, null, textureGObj);
-					} catch (System.Exception e) {
-						Debug.LogException (e);
-					}
+					Report (urlCallBack, url, true, null, textureGObj);
 				}
 			}
 					
 
 			if (isCallback) {
-				try {
-					urlCallBack (url, false, downloadedTexture [url], textureGObj);
-				} catch (System.Exception e) {
-					Debug.LogException (e);
-				}
+				Report (urlCallBack, url, false, downloadedTexture [url], textureGObj);
 				//待请求的片刻
 				for (int index = waitingLoadList.Count - 1; index >= 0; index--) {
 					
@@ -128,11 +126,7 @@ public class UnityDownloadTexture : MonoBehaviour
 					downloadTextureByURLCallback urlCallBack2 = dic ["MyCallBack"] as downloadTextureByURLCallback;
 					GameObject textureGObj2 = dic ["TextureGObj"] as GameObject;
 					if (url2 == url) {
-						try {
-							urlCallBack2 (url2, false, downloadedTexture [url2], textureGObj2);
-						} catch (System.Exception e) {
-							Debug.LogException (e);
-						}
+						Report (urlCallBack2, url2, false, downloadedTexture [url2], textureGObj2);
 						waitingLoadList.RemoveAt (index);
 					}
 				}			

@@ -131,24 +131,27 @@ public class DecorationTests : IDisposable
         Assert.Equal("0", Shell.Answer(Shell.Send("CUserInterface fnExitCeilingDrawRequest"), "_UserExitCeilingDrawFeedbackInformation"));
     }
 
+    // A ceiling partition drawn in the room seen in 3D, dragged from a quarter of the room to the point (u, v) of it.
+    static CeilingPartitionDto DrawPartition(float u, float v)
+    {
+        Shell.RoomIn3D();
+        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
+        Shell.Touch("drag", InRoom(0.25f, 0.25f), InRoom(u, v));
+        return Assert.Single(Shell.LiveRoom().CeilingPartitionList);
+    }
+
     // A ceiling partition dragged on past the room's wall keeps the last shape inside the room.
     [Fact]
     public void CeilingPartitionDraggedPastTheWallStaysInTheRoom()
     {
-        Shell.RoomIn3D();
-        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        Shell.Touch("drag", InRoom(0.25f, 0.25f), InRoom(1.5f, 0.5f));
-        CeilingPartitionDto drawn = Assert.Single(Shell.LiveRoom().CeilingPartitionList);
+        CeilingPartitionDto drawn = DrawPartition(1.5f, 0.5f);
         Assert.InRange((float)drawn.CeilingPartitionPointList[2].x, InRoom(0.5f, 0.5f).x, InRoom(1f, 0.5f).x);
     }
 
     [Fact]
     public void CeilingPartitionTappedTwiceIsMovedAndDeleted()
     {
-        Shell.RoomIn3D();
-        Shell.Send("CUserInterface fnDrawCeiling", "CUserInterface fnBeginOrEndDrawCeilingPartition true");
-        Shell.Touch("drag", InRoom(0.25f, 0.25f), InRoom(0.5f, 0.5f));
-        CeilingPartitionDto drawn = Assert.Single(Shell.LiveRoom().CeilingPartitionList);
+        CeilingPartitionDto drawn = DrawPartition(0.5f, 0.5f);
         double[] ys = drawn.CeilingPartitionPointList.Select(p => p.y).ToArray();
         var output = Shell.Touch("doubletap", InRoom(0.4f, 0.4f));
         Assert.Contains("floor", Shell.Answer(output, "_UserDoubleCeilingPartitionModify"));

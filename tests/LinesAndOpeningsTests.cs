@@ -68,14 +68,19 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(32, line.material.mainTexture.width);
     }
 
-    [Fact]
-    public void WaistLinePlacedTakesTheWidthAndHeightSet()
+    // The waist line product dropped on the third wall of the room seen in 3D: the line it made there.
+    static YaoXianDto DropWaistLine()
     {
         Shell.RoomIn3D();
         Store(930021, 7392, "腰线");
-        RoomWallDto wall = Wall(2);
-        Shell.Drop(930021, Shell.FaceA(wall));
-        YaoXianDto line = Assert.Single(wall.YaoXianList);
+        Shell.Drop(930021, Shell.FaceA(Wall(2)));
+        return Assert.Single(Wall(2).YaoXianList);
+    }
+
+    [Fact]
+    public void WaistLinePlacedTakesTheWidthAndHeightSet()
+    {
+        YaoXianDto line = DropWaistLine();
         CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.GUID);
         Assert.DoesNotContain(Shell.Send("CUserInterface fnSetYaoXianType 200_1500_0"), l => l.StartsWith("Exception"));
         Assert.Equal(new[] { 200.0, 1500.0 }, new[] { (double)line.Width, (double)line.MarginFloor });
@@ -85,10 +90,7 @@ public class LinesAndOpeningsTests : IDisposable
     [Fact]
     public void WaistLinePartSizedKeepsTheOffsetMoved()
     {
-        Shell.RoomIn3D();
-        Store(930021, 7392, "腰线");
-        Shell.Drop(930021, Shell.FaceA(Wall(2)));
-        YaoXianDto line = Assert.Single(Wall(2).YaoXianList);
+        YaoXianDto line = DropWaistLine();
         CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.WallTex.GUID);
         Shell.Send("CUserInterface CiZhuanGuiGe 0_0.25_0.5", "CUserInterface CiZhuanGuiGe 1_600_300");
         Assert.Equal("0.25_0.5", line.WallTex.TexOffset);
@@ -99,11 +101,7 @@ public class LinesAndOpeningsTests : IDisposable
     [Fact]
     public void WaistLinePanelShowsTheLinesOwnRoomSettingAndSavesOnlyItsWall()
     {
-        Shell.RoomIn3D();
-        Store(930021, 7392, "腰线");
-        RoomWallDto wall = Wall(2);
-        Shell.Drop(930021, Shell.FaceA(wall));
-        YaoXianDto line = Assert.Single(wall.YaoXianList);
+        YaoXianDto line = DropWaistLine();
         Vector3 at = GameObject.Find(line.GUID).GetComponent<Renderer>().bounds.center;
         HouseClickYaoXian3DPanel panel = UIBaseManger.GetWindow<HouseClickYaoXian3DPanel>();
         Shell.Touch("doubletap", at);
