@@ -138,11 +138,14 @@ public static class Shell
         return ShareMethods.currentProgramData.RoomList.First(r => r != null && r.DeleteStatus == 0);
     }
 
-    /// <summary>A new room (NewRoom), seen in 3D.</summary>
+    /// <summary>A new room (NewRoom), seen in 3D, the 3D view come to rest from where the last test left it.</summary>
     public static void RoomIn3D()
     {
         NewRoom();
         Send("CUserInterface fnGo3D");
+        Transform camera = GlobalObject.camera3D.transform;
+        Vector3 last = camera.position + Vector3.one;
+        WaitWhile(() => { bool moving = Vector3.Distance(camera.position, last) > 0.001f; last = camera.position; return moving; });
     }
 
     /// <summary>The 3D view turned back from the edit view's angle, which closing that view leaves, and come to rest there.</summary>
