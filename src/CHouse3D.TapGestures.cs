@@ -235,20 +235,20 @@ public partial class CHouse3D : MonoBehaviour
             else
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("WeldeFen 13 ");
-                GameObject cc = null;
+                GameObject hitObject = null;
                 Vector3 hitPoint = Vector3.zero;
-                WeldeFen3DSelectGameObject.Get3DHitGameObject(Input.mousePosition, out cc, out hitPoint);
+                WeldeFen3DSelectGameObject.Get3DHitGameObject(Input.mousePosition, out hitObject, out hitPoint);
 
-                if (cc != null)
+                if (hitObject != null)
                 {
                     // Hits on layer 15 skip every selection and moulding branch, but still reach
                     // the phone-only reselect handling below.
-                    if (cc.layer != 15)
+                    if (hitObject.layer != 15)
                     {
-                        if (cc.CompareTag("Furniture"))
+                        if (hitObject.CompareTag("Furniture"))
                         {
                             bool isTestEnabled = true;
-                            FurnitureInfo3D curFurnitureInfo = cc.GetComponent<FurnitureInfo3D>();
+                            FurnitureInfo3D curFurnitureInfo = hitObject.GetComponent<FurnitureInfo3D>();
                             if (curFurnitureInfo != null)
                             {
                                 RoomFloorMark curFloorMarkData = AccurateDrawShareMathods.current.GetRoomFloorMarkByGUID(curFurnitureInfo.myProGUID);
@@ -268,39 +268,39 @@ public partial class CHouse3D : MonoBehaviour
                             if (isTestEnabled == true)
                             {
                                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("chouse 3d WeldeFen begin Furniture");
-                                DrawWallSizeInfo.current.weldeFenChooseBegin(1, gesture.Position, cc);
+                                DrawWallSizeInfo.current.weldeFenChooseBegin(1, gesture.Position, hitObject);
                             }
                             
                         }
-                        else if (cc.CompareTag("CeilingPartition") || cc.CompareTag("CeilingPartitionFloor"))
+                        else if (hitObject.CompareTag("CeilingPartition") || hitObject.CompareTag("CeilingPartitionFloor"))
                         {
                             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("WeldeFen 14 ");
-                            DrawWallSizeInfo.current.WeldeFenChooseCeilingPartition(1, cc, true);
+                            DrawWallSizeInfo.current.WeldeFenChooseCeilingPartition(1, hitObject, true);
                         }
-                        else if (cc.CompareTag("boDaXian"))
+                        else if (hitObject.CompareTag("boDaXian"))
                         {
                             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("chouse 3d WeldeFen begin bodaxian");
-                            DrawWallSizeInfo.current.WeldeFenChooseBoDaXian(1, cc);
+                            DrawWallSizeInfo.current.WeldeFenChooseBoDaXian(1, hitObject);
                         }
                         else
                         {
                             if (ShareMethods.currentProgramData.basicsProviderType == 1 && ShareMethods.currentProgramData.ProviderType == 1)
                             {
-                                if (cc.CompareTag("3DDefaultYaKouTag") || cc.CompareTag("3DDefaultWinTag") || cc.CompareTag("3DDefaultDoorTag"))
+                                if (hitObject.CompareTag("3DDefaultYaKouTag") || hitObject.CompareTag("3DDefaultWinTag") || hitObject.CompareTag("3DDefaultDoorTag"))
                                 {
                                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("chouse 3d WeldeFen begin Furniture");
-                                    DrawWallSizeInfo.current.weldeFenChooseBegin(1, gesture.Position, cc);
+                                    DrawWallSizeInfo.current.weldeFenChooseBegin(1, gesture.Position, hitObject);
                                 }
                                 else
                                 {
-                                    if (cc.transform.childCount >= 1)
+                                    if (hitObject.transform.childCount >= 1)
                                     {
-                                        if (cc.transform.GetChild(0).name == "Cube")
+                                        if (hitObject.transform.GetChild(0).name == "Cube")
                                         {
-                                            DownloadAndCreateAssect.downloadAndCreateAssect.currentChooseBox = cc.name;
+                                            DownloadAndCreateAssect.downloadAndCreateAssect.currentChooseBox = hitObject.name;
 
                                             CSencesController.Instance.fnDeleteLoadingBoxMessage();
-                                            DrawWallSizeInfo.current.LoadingBOX = cc;
+                                            DrawWallSizeInfo.current.LoadingBOX = hitObject;
                                         }
                                         else
                                         {
@@ -316,14 +316,14 @@ public partial class CHouse3D : MonoBehaviour
                             }
                             else
                             {
-                                if (cc.transform.childCount >= 1)
+                                if (hitObject.transform.childCount >= 1)
                                 {
-                                    if (cc.transform.GetChild(0).name == "Cube")
+                                    if (hitObject.transform.GetChild(0).name == "Cube")
                                     {
-                                        DownloadAndCreateAssect.downloadAndCreateAssect.currentChooseBox = cc.name;
+                                        DownloadAndCreateAssect.downloadAndCreateAssect.currentChooseBox = hitObject.name;
 
                                         CSencesController.Instance.fnDeleteLoadingBoxMessage();
-                                        DrawWallSizeInfo.current.LoadingBOX = cc;
+                                        DrawWallSizeInfo.current.LoadingBOX = hitObject;
                                     }
                                     else
                                     {
@@ -343,25 +343,25 @@ public partial class CHouse3D : MonoBehaviour
 
                         if (isBeginDrawBoDaXian == true)
                         {
-                            if (cc.CompareTag("Floor"))
+                            if (hitObject.CompareTag("Floor"))
                             {
                                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("chouse 3d WeldeFen begin isBeginDrawBoDaXian Floor");
                                 CSencesController.Instance.fnHandBoDaXianComplete("0");
 
-                                ShareMethods.currentClickRoomGUID = cc.name;
+                                ShareMethods.currentClickRoomGUID = hitObject.name;
                                 // hitPoint is in world units, and *100 converts it into the units
                                 // the moulding data uses: a hit at x = 1.25 is stored as 125.
                                 CreateBoDaXianDto(hitPoint * 100, true);
                             }
-                            else if (cc.CompareTag("boDaXian")
-                                || cc.CompareTag("boDaXianFenQu"))
+                            else if (hitObject.CompareTag("boDaXian")
+                                || hitObject.CompareTag("boDaXianFenQu"))
                             {
                                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("chouse 3d WeldeFen begin isBeginDrawBoDaXian bodaxian");
                                 CSencesController.Instance.fnHandBoDaXianComplete("0");
                                 // This assumes a collider tagged "boDaXian" or "boDaXianFenQu"
                                 // carries a FurnitureInfo3D with boDaXianDto set. Otherwise this
                                 // line throws.
-                                ShareMethods.currentClickRoomGUID = ShareMethods.shareMethods.getBoDaXianInRoomByBoDaXianGUID(cc.GetComponent<FurnitureInfo3D>().boDaXianDto.GUID);
+                                ShareMethods.currentClickRoomGUID = ShareMethods.shareMethods.getBoDaXianInRoomByBoDaXianGUID(hitObject.GetComponent<FurnitureInfo3D>().boDaXianDto.GUID);
                                 CreateBoDaXianDto(hitPoint * 100, true);
                             }
                         }
@@ -370,18 +370,18 @@ public partial class CHouse3D : MonoBehaviour
                     //点击两次家具
                     if (ShareMethods.curDeviceType != MyDeviceType.iPad && ShareMethods.curDeviceType != MyDeviceType.MacOS && ShareMethods.curDeviceType != MyDeviceType.Windows)
                     {
-                        if (currentChooseProduct != null && currentChooseProduct == cc)
+                        if (currentChooseProduct != null && currentChooseProduct == hitObject)
                         {
                             DrawWallSizeInfo.current.WeldeFenChooseEnd();
                             currentChooseProduct = null;
                         }
-                        else if (currentChooseProduct != null && cc.transform.parent != null && currentChooseProduct == cc.transform.parent.gameObject)
+                        else if (currentChooseProduct != null && hitObject.transform.parent != null && currentChooseProduct == hitObject.transform.parent.gameObject)
                         {
                             DrawWallSizeInfo.current.WeldeFenChooseEnd();
                             currentChooseProduct = null;
                         }
                         //兼容洗手盆上有花瓶的情况
-                        else if (currentChooseProduct != null && cc.transform.parent != null && cc.transform.parent.parent != null && currentChooseProduct == cc.transform.parent.parent.gameObject)
+                        else if (currentChooseProduct != null && hitObject.transform.parent != null && hitObject.transform.parent.parent != null && currentChooseProduct == hitObject.transform.parent.parent.gameObject)
                         {
                             DrawWallSizeInfo.current.WeldeFenChooseEnd();
                             currentChooseProduct = null;
