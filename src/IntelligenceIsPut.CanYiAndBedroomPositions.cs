@@ -100,71 +100,71 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 {
                     canyiPA.myAngel = wallAngle + 90;
                     Vector3 pritepos = Vector3.zero;
-                    GameObject temp = new GameObject();
+                    GameObject helper = new GameObject();
                     RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(cantingbeijingqiang);
                     GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
                     GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
                     // The helper is placed under houseParent first so verctor1 is read in house
                     // coordinates. It is then reparented to the wall sprite, and Unity keeps its
                     // world position, so the y offset below runs perpendicular to the wall.
-                    temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    temp.transform.localPosition = verctor1;
-                    temp.transform.parent = wallInHouse.transform;
+                    helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    helper.transform.localPosition = verctor1;
+                    helper.transform.parent = wallInHouse.transform;
                     // The far chair at this end is set back canzhuoL - productW/2 - 10 from the
                     // wall, e.g. canzhuoL 90 and productW 45 give 57.5.
-                    temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (canzhuoL - productW / 2 - 10));
-                    Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
+                    helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (canzhuoL - productW / 2 - 10));
+                    Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
                     pritepos = ver1;
                     // Which side of the wall sprite faces the room is not fixed. If the point
                     // lands outside the room polygon, the same offset is applied the other way.
                     if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver1))
                     {
-                        GameObject temp1 = new GameObject();
+                        GameObject otherSideHelper = new GameObject();
                         GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-                        temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        temp1.transform.localPosition = verctor1;
-                        temp1.transform.parent = wallInHouse1.transform;
-                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (canzhuoL - productW / 2 - 10));
-                        Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+                        otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        otherSideHelper.transform.localPosition = verctor1;
+                        otherSideHelper.transform.parent = wallInHouse1.transform;
+                        otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (canzhuoL - productW / 2 - 10));
+                        Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                         pritepos = ver10;
-                        Destroy(temp1);
+                        Destroy(otherSideHelper);
                     }
-                    Destroy(temp);
+                    Destroy(helper);
                     canyiPA.myPostion = pritepos;
                 }
                 else if (i == 1)
                 {
                     canyiPA.myAngel = wallAngle + 90;
                     Vector3 pritepos = Vector3.zero;
-                    GameObject temp = new GameObject();
+                    GameObject helper = new GameObject();
                     RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(cantingbeijingqiang);
                     GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
                     GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
 
-                    temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    temp.transform.localPosition = verctor1;
+                    helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    helper.transform.localPosition = verctor1;
 
-                    temp.transform.parent = wallInHouse.transform;
+                    helper.transform.parent = wallInHouse.transform;
                     // The near chair sits only productW/2 + 10 off the wall, e.g. 32.5 for
                     // productW 45.
-                    temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - productW / 2 - 10);
-                    Vector3 ver2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
+                    helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - productW / 2 - 10);
+                    Vector3 ver2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
                     pritepos = ver2;
 
-                    Destroy(temp);
+                    Destroy(helper);
                     if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver2))
                     {
-                        GameObject temp1 = new GameObject();
+                        GameObject otherSideHelper = new GameObject();
                         GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
 
-                        temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        temp1.transform.localPosition = verctor1;
+                        otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        otherSideHelper.transform.localPosition = verctor1;
 
-                        temp1.transform.parent = wallInHouse1.transform;
-                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + productW / 2 + 10);
-                        Vector3 ver20 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+                        otherSideHelper.transform.parent = wallInHouse1.transform;
+                        otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + productW / 2 + 10);
+                        Vector3 ver20 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                         pritepos = ver20;
-                        Destroy(temp1);
+                        Destroy(otherSideHelper);
                     }
                     canyiPA.myPostion = pritepos;
                 }
@@ -172,31 +172,31 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 {
                     canyiPA.myAngel = wallAngle - 90;
                     Vector3 pritepos = Vector3.zero;
-                    GameObject temp = new GameObject();
+                    GameObject helper = new GameObject();
                     RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(cantingbeijingqiang);
                     GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
                     GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
-                    temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    temp.transform.localPosition = verctor2;
+                    helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    helper.transform.localPosition = verctor2;
 
-                    temp.transform.parent = wallInHouse.transform;
-                    temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (canzhuoL - productW / 2 - 10));
-                    Vector3 ver3 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
-                    Destroy(temp);
+                    helper.transform.parent = wallInHouse.transform;
+                    helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (canzhuoL - productW / 2 - 10));
+                    Vector3 ver3 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
+                    Destroy(helper);
                     pritepos = ver3;
                     if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver3))
                     {
-                        GameObject temp1 = new GameObject();
+                        GameObject otherSideHelper = new GameObject();
                         GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-                        temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        temp1.transform.localPosition = verctor2;
+                        otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        otherSideHelper.transform.localPosition = verctor2;
 
-                        temp1.transform.parent = wallInHouse1.transform;
-                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (canzhuoL - productW / 2 - 10));
-                        Vector3 ver30 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+                        otherSideHelper.transform.parent = wallInHouse1.transform;
+                        otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (canzhuoL - productW / 2 - 10));
+                        Vector3 ver30 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                         pritepos = ver30;
 
-                        Destroy(temp1);
+                        Destroy(otherSideHelper);
                     }
                     canyiPA.myPostion = pritepos;
                 }
@@ -205,30 +205,30 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                     canyiPA.myAngel = wallAngle - 90;
                     Vector3 pritepos = Vector3.zero;
-                    GameObject temp = new GameObject();
+                    GameObject helper = new GameObject();
                     RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(cantingbeijingqiang);
                     GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
                     GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
-                    temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    temp.transform.localPosition = verctor2;
+                    helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    helper.transform.localPosition = verctor2;
 
-                    temp.transform.parent = wallInHouse.transform;
-                    temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - productW / 2 - 10);
-                    Vector3 ver4 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
-                    Destroy(temp);
+                    helper.transform.parent = wallInHouse.transform;
+                    helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - productW / 2 - 10);
+                    Vector3 ver4 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
+                    Destroy(helper);
                     pritepos = ver4;
                     if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver4))
                     {
-                        GameObject temp1 = new GameObject();
+                        GameObject otherSideHelper = new GameObject();
                         GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-                        temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        temp1.transform.localPosition = verctor2;
-                        temp1.transform.parent = wallInHouse1.transform;
-                        temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + productW / 2 + 10);
-                        Vector3 ver40 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+                        otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        otherSideHelper.transform.localPosition = verctor2;
+                        otherSideHelper.transform.parent = wallInHouse1.transform;
+                        otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + productW / 2 + 10);
+                        Vector3 ver40 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                         pritepos = ver40;
 
-                        Destroy(temp1);
+                        Destroy(otherSideHelper);
                     }
                     canyiPA.myPostion = pritepos;
                 }
@@ -302,16 +302,16 @@ public partial class IntelligenceIsPut : MonoBehaviour
         {
             yiugimWallGUID = menqiang;
         }
-        GameObject temp = new GameObject();
+        GameObject helper = new GameObject();
         RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(yiugimWallGUID);
         GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
         GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
-        temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-        temp.transform.localPosition = point;
+        helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+        helper.transform.localPosition = point;
 
-        temp.transform.parent = wallInHouse.transform;
-        temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (float)weight / 10 / 2);
-        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
+        helper.transform.parent = wallInHouse.transform;
+        helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (float)weight / 10 / 2);
+        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
         // The rotation is set while the object is parented to the wall and kept in world terms
         // when it is moved back to houseParent. So angle 0 aligns the object with the wall, and
         // 180 faces it to the other side.
@@ -324,20 +324,20 @@ public partial class IntelligenceIsPut : MonoBehaviour
         // 180 degrees to face inward.
         if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver1))
         {
-            GameObject temp1 = new GameObject();
+            GameObject otherSideHelper = new GameObject();
             GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-            temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-            temp1.transform.localPosition = point;
+            otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+            otherSideHelper.transform.localPosition = point;
 
-            temp1.transform.parent = wallInHouse1.transform;
-            temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (float)weight / 10 / 2);
-            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+            otherSideHelper.transform.parent = wallInHouse1.transform;
+            otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (float)weight / 10 / 2);
+            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
             Gobj.transform.parent = wallInHouse.transform;
             Gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
             Gobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
             pos = ver10;
 
-            Destroy(temp1);
+            Destroy(otherSideHelper);
         }
 
         // z -6 keeps the placed product drawn in front of the floor plan layer. Only x and y go
@@ -347,7 +347,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
         // rotation after any flip.
         _roomProDto.coordinate = pos.x + "_" + pos.y;
         _roomProDto.angle = Gobj.transform.eulerAngles.z;
-        Destroy(temp);
+        Destroy(helper);
 
     }
 
@@ -391,33 +391,33 @@ public partial class IntelligenceIsPut : MonoBehaviour
     /// </summary>
     public void RetumPos(Vector3 point, double weight, string name, out Vector3 _pos)
     {
-        GameObject temp = new GameObject();
+        GameObject helper = new GameObject();
         RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(name);
         GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
         GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
-        temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-        temp.transform.localPosition = point;
-        temp.transform.parent = wallInHouse.transform;
-        temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (float)weight / 10 / 2);
-        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
+        helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+        helper.transform.localPosition = point;
+        helper.transform.parent = wallInHouse.transform;
+        helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (float)weight / 10 / 2);
+        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
         _pos = ver1;
         // The helper can be destroyed before the inside test because ver1 has already been copied
         // out.
-        Destroy(temp);
+        Destroy(helper);
 
         if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver1))
         {
-            GameObject temp1 = new GameObject();
+            GameObject otherSideHelper = new GameObject();
             GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-            temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-            temp1.transform.localPosition = point;
+            otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+            otherSideHelper.transform.localPosition = point;
 
-            temp1.transform.parent = wallInHouse1.transform;
-            temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (float)weight / 10 / 2);
-            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+            otherSideHelper.transform.parent = wallInHouse1.transform;
+            otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (float)weight / 10 / 2);
+            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
             _pos = ver10;
 
-            Destroy(temp1);
+            Destroy(otherSideHelper);
         }
     }
 
@@ -428,16 +428,16 @@ public partial class IntelligenceIsPut : MonoBehaviour
     /// </summary>
     public void RetumBEDPos(GameObject Gobj, Vector3 point, double weight, RoomProductDto _roomProDto)
     {
-        GameObject temp = new GameObject();
+        GameObject helper = new GameObject();
         RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(chuangtouqiang);
         GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
         GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
-        temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-        temp.transform.localPosition = point;
+        helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+        helper.transform.localPosition = point;
 
-        temp.transform.parent = wallInHouse.transform;
-        temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (float)weight / 10 / 2 - 5 - chuangtouzaoxingqiangW);
-        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
+        helper.transform.parent = wallInHouse.transform;
+        helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (float)weight / 10 / 2 - 5 - chuangtouzaoxingqiangW);
+        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
         Gobj.transform.parent = wallInHouse.transform;
         Gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
 
@@ -447,20 +447,20 @@ public partial class IntelligenceIsPut : MonoBehaviour
         // degrees.
         if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver1))//如果床的位置在房间外部
         {
-            GameObject temp1 = new GameObject();
+            GameObject otherSideHelper = new GameObject();
             GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-            temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-            temp1.transform.localPosition = point;
+            otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+            otherSideHelper.transform.localPosition = point;
 
-            temp1.transform.parent = wallInHouse1.transform;
-            temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (float)weight / 10 / 2 + 5 + chuangtouzaoxingqiangW);
-            Vector3 ver1m = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+            otherSideHelper.transform.parent = wallInHouse1.transform;
+            otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (float)weight / 10 / 2 + 5 + chuangtouzaoxingqiangW);
+            Vector3 ver1m = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
             Gobj.transform.parent = wallInHouse.transform;
             Gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
             Gobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
             pos = ver1m;
 
-            Destroy(temp1);
+            Destroy(otherSideHelper);
         }
 
 
@@ -468,7 +468,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
         Gobj.transform.localPosition = new Vector3(pos.x, pos.y, -6f);
         _roomProDto.coordinate = pos.x + "_" + pos.y;
         _roomProDto.angle = Gobj.transform.eulerAngles.z;
-        Destroy(temp);
+        Destroy(helper);
     }
 
 
@@ -478,16 +478,16 @@ public partial class IntelligenceIsPut : MonoBehaviour
     /// </summary>
     public void RetumChuangtouguiPos(GameObject Gobj, Vector3 point, double weight, RoomProductDto _roomProDto)
     {
-        GameObject temp = new GameObject();
+        GameObject helper = new GameObject();
         RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(chuangtouqiang);
         GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
         GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
-        temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-        temp.transform.localPosition = point;
+        helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+        helper.transform.localPosition = point;
 
-        temp.transform.parent = wallInHouse.transform;
-        temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (float)weight / 10 / 2 - 5 - chuangtouzaoxingqiangW);
-        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
+        helper.transform.parent = wallInHouse.transform;
+        helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (float)weight / 10 / 2 - 5 - chuangtouzaoxingqiangW);
+        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
         Vector3 pos = ver1;
         Gobj.transform.parent = wallInHouse.transform;
         Gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
@@ -495,26 +495,26 @@ public partial class IntelligenceIsPut : MonoBehaviour
         Gobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
         if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver1))
         {
-            GameObject temp1 = new GameObject();
+            GameObject otherSideHelper = new GameObject();
             GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-            temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-            temp1.transform.localPosition = point;
+            otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+            otherSideHelper.transform.localPosition = point;
 
-            temp1.transform.parent = wallInHouse1.transform;
-            temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (float)weight / 10 / 2 + 5 + chuangtouzaoxingqiangW);
-            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+            otherSideHelper.transform.parent = wallInHouse1.transform;
+            otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (float)weight / 10 / 2 + 5 + chuangtouzaoxingqiangW);
+            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
             pos = ver10;
             Gobj.transform.parent = wallInHouse.transform;
             Gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
             Gobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
 
-            Destroy(temp1);
+            Destroy(otherSideHelper);
         }
 
         Gobj.transform.localPosition = new Vector3(pos.x, pos.y, -6f);
         _roomProDto.coordinate = pos.x + "_" + pos.y;
         _roomProDto.angle = Gobj.transform.eulerAngles.z;
-        Destroy(temp);
+        Destroy(helper);
     }
 
 
@@ -525,7 +525,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
     /// </summary>
     public void RetumDiTanPos(GameObject Gobj, Vector3 point, RoomProductDto _roomProDto)
     {
-        GameObject temp = new GameObject();
+        GameObject helper = new GameObject();
         string groupWallGUID = null;
         if (weldeFenRoomDto.romeTypeCode == "100")
         {
@@ -545,15 +545,15 @@ public partial class IntelligenceIsPut : MonoBehaviour
         RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(groupWallGUID);
         GameObject wallGobj = ShareMethods.GetWallGObj(wallDto);
         GameObject wallInHouse = wallGobj.transform.Find("Sprite_B").gameObject;
-        temp.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-        temp.transform.localPosition = point;
+        helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+        helper.transform.localPosition = point;
 
-        temp.transform.parent = wallInHouse.transform;
+        helper.transform.parent = wallInHouse.transform;
         if (weldeFenRoomDto.romeTypeCode == "100")
         {
             // In a "100" room the carpet is moved out by the bed size chuangW from the bedhead
             // wall.
-            temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - chuangW);
+            helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - chuangW);
         }
         else if (weldeFenRoomDto.romeTypeCode == "101" || weldeFenRoomDto.romeTypeCode == "110")
         {
@@ -562,15 +562,15 @@ public partial class IntelligenceIsPut : MonoBehaviour
             // 180.
             if (creataShaFaTapy == 4)
             {
-                temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (shafaW - chajiW / 2));
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (shafaW - chajiW / 2));
             }
             else
             {
-                temp.transform.localPosition = new Vector2(temp.transform.localPosition.x, temp.transform.localPosition.y - (60 + shafaW + chajiW / 2));
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (60 + shafaW + chajiW / 2));
             }
 
         }
-        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp.transform.position);
+        Vector3 ver1 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
         Gobj.transform.parent = wallInHouse.transform;
         Gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
 
@@ -580,39 +580,39 @@ public partial class IntelligenceIsPut : MonoBehaviour
         // two branches have to change together.
         if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ver1))
         {
-            GameObject temp1 = new GameObject();
+            GameObject otherSideHelper = new GameObject();
             GameObject wallInHouse1 = wallGobj.transform.Find("Sprite_B").gameObject;
-            temp1.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-            temp1.transform.localPosition = point;
+            otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+            otherSideHelper.transform.localPosition = point;
 
-            temp1.transform.parent = wallInHouse1.transform;
+            otherSideHelper.transform.parent = wallInHouse1.transform;
             if (weldeFenRoomDto.romeTypeCode == "100")
             {
-                temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + chuangW);
+                otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + chuangW);
             }
             else if (weldeFenRoomDto.romeTypeCode == "101" || weldeFenRoomDto.romeTypeCode == "110")
             {
 
                 if (creataShaFaTapy == 4)
                 {
-                    temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (shafaW - chajiW / 2));
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (shafaW - chajiW / 2));
                 }
                 else
                 {
-                    temp1.transform.localPosition = new Vector2(temp1.transform.localPosition.x, temp1.transform.localPosition.y + (60 + shafaW + chajiW / 2));
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (60 + shafaW + chajiW / 2));
                 }
             }
-            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(temp1.transform.position);
+            Vector3 ver10 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
             Gobj.transform.parent = wallInHouse.transform;
             Gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
             Gobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
             pos = ver10;
-            Destroy(temp1);
+            Destroy(otherSideHelper);
         }
 
         Gobj.transform.localPosition = new Vector3(pos.x, pos.y, -6f);
         _roomProDto.coordinate = pos.x + "_" + pos.y;
         _roomProDto.angle = Gobj.transform.eulerAngles.z;
-        Destroy(temp);
+        Destroy(helper);
     }
 }

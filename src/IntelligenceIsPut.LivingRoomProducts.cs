@@ -41,51 +41,51 @@ public partial class IntelligenceIsPut : MonoBehaviour
             // Temporary helper object. It is first placed in houseParent space and then reparented
             // to the wall's Sprite_B child, so the y offsets below are applied along that wall's
             // local axes rather than the house's.
-            GameObject obj = new GameObject();
+            GameObject helper = new GameObject();
             GameObject bObj = wallObj.transform.Find("Sprite_B").gameObject;
-            obj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-            obj.transform.localPosition = vertor3;
-            obj.transform.parent = bObj.transform;
+            helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+            helper.transform.localPosition = vertor3;
+            helper.transform.parent = bObj.transform;
             // Type 4 is the free-standing sofa layout. There the offset is shafaW - chajiW/2;
             // otherwise shafaW + 60 + chajiW/2. For example, with shafaW 90 and chajiW 60, the
             // shift is 60 for type 4 and 180 for the other types.
             if (creataShaFaTapy == 4)
             {//不靠墙
-                obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y - (shafaW - chajiW / 2));
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (shafaW - chajiW / 2));
             }
             else
             {
-                obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y - (shafaW + 60 + chajiW / 2));
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - (shafaW + 60 + chajiW / 2));
             }
             // Converts the shifted point back into houseParent local space, which is the space the
             // 2D coordinate string is stored in.
-            Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj.transform.position);
+            Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
             vertor3 = worldPoint;
             // When the shifted point falls inside the outer test of the tapped room's walls, the
             // point is shifted again by the same amount the other way along the wall's local y,
             // starting from the already shifted point.
             if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, worldPoint))
             {
-                GameObject obj2 = new GameObject();
+                GameObject otherSideHelper = new GameObject();
                 GameObject bObj2 = wallObj.transform.Find("Sprite_B").gameObject;
-                obj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                obj2.transform.localPosition = vertor3;
-                obj2.transform.parent = bObj2.transform;
+                otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                otherSideHelper.transform.localPosition = vertor3;
+                otherSideHelper.transform.parent = bObj2.transform;
                 if (creataShaFaTapy == 4)
                 {
-                    obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y +(shafaW - chajiW / 2));
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y +(shafaW - chajiW / 2));
                 }
                 else
                 {
-                    obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y + (shafaW + 60 + chajiW / 2));
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + (shafaW + 60 + chajiW / 2));
                 }
-                Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj2.transform.position);
+                Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                 vertor3 = worldPoint2;
                 // Both helper objects are destroyed so that no stray GameObjects are left in the
                 // house hierarchy.
-                UnityEngine.Object.Destroy(obj2);
+                UnityEngine.Object.Destroy(otherSideHelper);
             }
-            UnityEngine.Object.Destroy(obj);
+            UnityEngine.Object.Destroy(helper);
         }
         if (ShareMethods.is3D)
         {
@@ -346,34 +346,34 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     }
                     RoomWallDto shafaqiangWallDto = ShareMethods.GetWallDataByGUID(naye);
                     GameObject wallObj = ShareMethods.GetWallGObj(shafaqiangWallDto);
-                    GameObject obj = new GameObject();
+                    GameObject helper = new GameObject();
                     GameObject bObj = wallObj.transform.Find("Sprite_B").gameObject;
-                    obj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    obj.transform.localPosition = vertor2;
-                    obj.transform.parent = bObj.transform;
+                    helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    helper.transform.localPosition = vertor2;
+                    helper.transform.parent = bObj.transform;
                     // Shift = jcLen + dianshizaoxingqiangW - 5 along the sofa wall's local y. For
                     // example, jcLen 400 and width 30 move the point 425 units toward the room.
-                    obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y - jcLen - dianshizaoxingqiangW + 5);
-                    Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj.transform.position);
+                    helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - jcLen - dianshizaoxingqiangW + 5);
+                    Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
                     vertor2 = worldPoint;
 
-                    UnityEngine.Object.Destroy(obj);
+                    UnityEngine.Object.Destroy(helper);
 
                     vertor2 = worldPoint;
                     if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, vertor2))
                     {
-                        GameObject obj2 = new GameObject();
+                        GameObject otherSideHelper = new GameObject();
 
                         GameObject bObj2 = wallObj.transform.Find("Sprite_B").gameObject;
-                        obj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        obj2.transform.localPosition = (Vector2)createDianshiguiPos;
-                        obj2.transform.parent = bObj2.transform;
-                        // The other way from the anchor: this line shifts obj2, so the second world
-                        // point is taken from obj2's shifted position.
-                        obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y + jcLen + dianshizaoxingqiangW + 5);
-                        Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj2.transform.position);
+                        otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        otherSideHelper.transform.localPosition = (Vector2)createDianshiguiPos;
+                        otherSideHelper.transform.parent = bObj2.transform;
+                        // The other way from the anchor: this line shifts otherSideHelper, so the second world
+                        // point is taken from otherSideHelper's shifted position.
+                        otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + jcLen + dianshizaoxingqiangW + 5);
+                        Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                         vertor2 = worldPoint2;
-                        UnityEngine.Object.Destroy(obj2);
+                        UnityEngine.Object.Destroy(otherSideHelper);
                     }
                 }
             }
@@ -384,31 +384,31 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 ShareMethods.shareMethods.AddLogStrMessage("createZaoXingQiangByProducts cantingbeijingqiang " + cantingbeijingqiang);
                 RoomWallDto chuangwallD = ShareMethods.GetWallDataByGUID(cantingbeijingqiang);
                 GameObject cbwallObj = ShareMethods.GetWallGObj(chuangwallD);
-                GameObject obj = new GameObject();
+                GameObject helper = new GameObject();
                 GameObject bObj = cbwallObj.transform.Find("Sprite_B").gameObject;
-                obj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                obj.transform.localPosition = vertor2;
-                obj.transform.parent = bObj.transform;
+                helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                helper.transform.localPosition = vertor2;
+                helper.transform.parent = bObj.transform;
                 // The dining backdrop and the bed-head wall only nudge the anchor by 5 along their
                 // own wall's local y.
-                obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y - 5);
-                Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj.transform.position);
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - 5);
+                Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
                 vertor2 = worldPoint;
 
-                UnityEngine.Object.Destroy(obj);
+                UnityEngine.Object.Destroy(helper);
 
                 vertor2 = worldPoint;
                 if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, vertor2))
                 {
-                    GameObject obj2 = new GameObject();
+                    GameObject otherSideHelper = new GameObject();
                     GameObject bObj2 = cbwallObj.transform.Find("Sprite_B").gameObject;
-                    obj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    obj2.transform.localPosition = (Vector2)createCanZhuoPos;
-                    obj2.transform.parent = bObj2.transform;
-                    obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y + 5);
-                    Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj2.transform.position);
+                    otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    otherSideHelper.transform.localPosition = (Vector2)createCanZhuoPos;
+                    otherSideHelper.transform.parent = bObj2.transform;
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + 5);
+                    Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                     vertor2 = worldPoint2;
-                    UnityEngine.Object.Destroy(obj2);
+                    UnityEngine.Object.Destroy(otherSideHelper);
                 }
             }
             else if (wallName == chuangtouqiang)
@@ -418,29 +418,29 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 ShareMethods.shareMethods.AddLogStrMessage("createZaoXingQiangByProducts chuangtouqiang " + chuangtouqiang);
                 RoomWallDto chuangwallD = ShareMethods.GetWallDataByGUID(chuangtouqiang);
                 GameObject ctwallObj = ShareMethods.GetWallGObj(chuangwallD);
-                GameObject obj = new GameObject();
+                GameObject helper = new GameObject();
                 GameObject bObj = ctwallObj.transform.Find("Sprite_B").gameObject;
-                obj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                obj.transform.localPosition = vertor2;
-                obj.transform.parent = bObj.transform;
-                obj.transform.localPosition = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y - 5);
-                Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj.transform.position);
+                helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                helper.transform.localPosition = vertor2;
+                helper.transform.parent = bObj.transform;
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - 5);
+                Vector3 worldPoint = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
                 vertor2 = worldPoint;
 
-                UnityEngine.Object.Destroy(obj);
+                UnityEngine.Object.Destroy(helper);
 
                 vertor2 = worldPoint;
                 if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, vertor2))
                 {
-                    GameObject obj2 = new GameObject();
+                    GameObject otherSideHelper = new GameObject();
                     GameObject bObj2 = ctwallObj.transform.Find("Sprite_B").gameObject;
-                    obj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    obj2.transform.localPosition = (Vector2)_createChuangPoint;
-                    obj2.transform.parent = bObj2.transform;
-                    obj2.transform.localPosition = new Vector2(obj2.transform.localPosition.x, obj2.transform.localPosition.y + 5);
-                    Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(obj2.transform.position);
+                    otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    otherSideHelper.transform.localPosition = (Vector2)_createChuangPoint;
+                    otherSideHelper.transform.parent = bObj2.transform;
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + 5);
+                    Vector3 worldPoint2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
                     vertor2 = worldPoint2;
-                    UnityEngine.Object.Destroy(obj2);
+                    UnityEngine.Object.Destroy(otherSideHelper);
                 }
             }
 
