@@ -87,8 +87,8 @@ public partial class CHouse3D : MonoBehaviour
             }
             // Only straight walls of this room feed the winding test; arc walls are left out so
             // their sample points do not count toward the orientation.
-            UnityEngine.Vector2 temp = new UnityEngine.Vector2((float)wall.BeginX, (float)wall.BeginY);
-            PointList.Add(temp);
+            UnityEngine.Vector2 beginPoint = new UnityEngine.Vector2((float)wall.BeginX, (float)wall.BeginY);
+            PointList.Add(beginPoint);
         }
 
         //判断点的顺序，暂时按逆时针处理 反了
@@ -111,24 +111,24 @@ public partial class CHouse3D : MonoBehaviour
                     // wall's start point; with fewer than two arc points nothing is added.
                     for (int i = 0; i < wall.arcPointList.Count - 1; i++)
                     {
-                        CloudRenderPointDto temp = wall.arcPointList[i];
+                        CloudRenderPointDto arcPoint = wall.arcPointList[i];
                         CloudRenderPointDto point = new CloudRenderPointDto();
-                        point.X = temp.X;
+                        point.X = arcPoint.X;
                         point.Y = 0;
-                        point.Z = temp.Z;
+                        point.Z = arcPoint.Z;
                         pointList.Add(point);
                     }
                 }
                 else
                 {
-                    CloudRenderPointDto temp = new CloudRenderPointDto();
-                    temp.X = wall.BeginX;
-                    temp.Y = 0;
-                    temp.Z = wall.BeginY;
+                    CloudRenderPointDto beginPoint = new CloudRenderPointDto();
+                    beginPoint.X = wall.BeginX;
+                    beginPoint.Y = 0;
+                    beginPoint.Z = wall.BeginY;
                     // Walls shorter than 0.05 add no corner, so near-duplicate points do not reach
                     // the trim outline; arc walls have no such filter.
                     if (wall.WallLength >= 0.05f)
-                        pointList.Add(temp);
+                        pointList.Add(beginPoint);
                 }
 
                 // The closing point is the first entry of cloudRender.Walls, even when that wall
@@ -136,12 +136,12 @@ public partial class CHouse3D : MonoBehaviour
                 // outline is closed once, after the last wall.
                 if (wall == cloudRender.Walls[cloudRender.Walls.Count - 1])
                 {
-                    CloudRenderWallDto lastTemp = cloudRender.Walls[0];
-                    CloudRenderPointDto temp = new CloudRenderPointDto();
-                    temp.X = lastTemp.BeginX;
-                    temp.Y = 0;
-                    temp.Z = lastTemp.BeginY;
-                    pointList.Add(temp);
+                    CloudRenderWallDto closingWall = cloudRender.Walls[0];
+                    CloudRenderPointDto closingPoint = new CloudRenderPointDto();
+                    closingPoint.X = closingWall.BeginX;
+                    closingPoint.Y = 0;
+                    closingPoint.Z = closingWall.BeginY;
+                    pointList.Add(closingPoint);
                 }
             }
         }
@@ -161,34 +161,34 @@ public partial class CHouse3D : MonoBehaviour
                     // reversed order.
                     for (int k = wall.arcPointList.Count - 2; k >= 0; k--)
                     {
-                        CloudRenderPointDto temp = wall.arcPointList[k];
+                        CloudRenderPointDto arcPoint = wall.arcPointList[k];
                         CloudRenderPointDto point = new CloudRenderPointDto();
-                        point.X = temp.X;
+                        point.X = arcPoint.X;
                         point.Y = 0;
-                        point.Z = temp.Z;
+                        point.Z = arcPoint.Z;
                         pointList.Add(point);
                     }
                 }
                 else
                 {
-                    CloudRenderPointDto temp = new CloudRenderPointDto();
-                    temp.X = wall.BeginX;
-                    temp.Y = 0;
-                    temp.Z = wall.BeginY;
+                    CloudRenderPointDto beginPoint = new CloudRenderPointDto();
+                    beginPoint.X = wall.BeginX;
+                    beginPoint.Y = 0;
+                    beginPoint.Z = wall.BeginY;
                     if (wall.WallLength >= 0.05f)
-                        pointList.Add(temp);
+                        pointList.Add(beginPoint);
                 }
 
                 // Walking backwards, the last wall visited is index 0, so the ring is closed with
                 // the start point of the final wall in the list, mirroring the clockwise branch.
                 if (wall == cloudRender.Walls[0])
                 {
-                    CloudRenderWallDto lastTemp = cloudRender.Walls[cloudRender.Walls.Count - 1];
-                    CloudRenderPointDto temp = new CloudRenderPointDto();
-                    temp.X = lastTemp.BeginX;
-                    temp.Y = 0;
-                    temp.Z = lastTemp.BeginY;
-                    pointList.Add(temp);
+                    CloudRenderWallDto closingWall = cloudRender.Walls[cloudRender.Walls.Count - 1];
+                    CloudRenderPointDto closingPoint = new CloudRenderPointDto();
+                    closingPoint.X = closingWall.BeginX;
+                    closingPoint.Y = 0;
+                    closingPoint.Z = closingWall.BeginY;
+                    pointList.Add(closingPoint);
                 }
             }
         }
@@ -407,10 +407,10 @@ public partial class CHouse3D : MonoBehaviour
                         // sample is the next wall's start.
                         for (int i = 1; i < wall.unityArcPoints.Count - 1; i++)
                         {
-                            UnityEngine.Vector3 temp = wall.unityArcPoints[i];
+                            UnityEngine.Vector3 arcPoint = wall.unityArcPoints[i];
                             CloudRenderPointDto arcp = new CloudRenderPointDto();
-                            arcp.X = temp.x / ShareMethods.exceptNum;
-                            arcp.Y = temp.y / ShareMethods.exceptNum;
+                            arcp.X = arcPoint.x / ShareMethods.exceptNum;
+                            arcp.Y = arcPoint.y / ShareMethods.exceptNum;
                             cloudRender.Points.Add(arcp);
                         }
                     }
@@ -419,47 +419,47 @@ public partial class CHouse3D : MonoBehaviour
             // Collinear cleanup needs more than three points; a triangle is left as is.
             if (cloudRender.Points.Count > 3)
             {
-                List<CloudRenderPointDto> tempRemove = new List<CloudRenderPointDto>();
+                List<CloudRenderPointDto> collinearPoints = new List<CloudRenderPointDto>();
                 for (int i = 0; i < cloudRender.Points.Count; i++)
                 {
-                    CloudRenderPointDto temp = cloudRender.Points[i];
-                    CloudRenderPointDto preTemp;
-                    CloudRenderPointDto nexTemp;
+                    CloudRenderPointDto curPoint = cloudRender.Points[i];
+                    CloudRenderPointDto prePoint;
+                    CloudRenderPointDto nextPoint;
                     // Each point is tested against its previous and next points, wrapping past
                     // both ends, so i is checked against the segment from i-1 to i+1.
                     if (i == cloudRender.Points.Count - 1)
                     {
-                        preTemp = cloudRender.Points[i - 1];
-                        nexTemp = cloudRender.Points[0];
+                        prePoint = cloudRender.Points[i - 1];
+                        nextPoint = cloudRender.Points[0];
                     }
                     else if (i == 0)
                     {
-                        preTemp = cloudRender.Points[cloudRender.Points.Count - 1];
-                        nexTemp = cloudRender.Points[i + 1];
+                        prePoint = cloudRender.Points[cloudRender.Points.Count - 1];
+                        nextPoint = cloudRender.Points[i + 1];
                     }
                     else
                     {
-                        preTemp = cloudRender.Points[i - 1];
-                        nexTemp = cloudRender.Points[i + 1];
+                        prePoint = cloudRender.Points[i - 1];
+                        nextPoint = cloudRender.Points[i + 1];
                     }
-                    UnityEngine.Vector2 v2Temp = new UnityEngine.Vector2((float)temp.X, (float)temp.Y);
-                    UnityEngine.Vector2 lastV2 = new UnityEngine.Vector2((float)preTemp.X, (float)preTemp.Y);
-                    UnityEngine.Vector2 nextV2 = new UnityEngine.Vector2((float)nexTemp.X, (float)nexTemp.Y);
+                    UnityEngine.Vector2 curV2 = new UnityEngine.Vector2((float)curPoint.X, (float)curPoint.Y);
+                    UnityEngine.Vector2 lastV2 = new UnityEngine.Vector2((float)prePoint.X, (float)prePoint.Y);
+                    UnityEngine.Vector2 nextV2 = new UnityEngine.Vector2((float)nextPoint.X, (float)nextPoint.Y);
                     // Points are collected first and removed afterward so the indexes used by the
                     // test do not shift mid-loop.
-                    if (DrawRoomScript.drawRoomScript.shareMathD.CheckPointInSegment(lastV2, nextV2, v2Temp))
+                    if (DrawRoomScript.drawRoomScript.shareMathD.CheckPointInSegment(lastV2, nextV2, curV2))
                     {
-                        tempRemove.Add(temp);
+                        collinearPoints.Add(curPoint);
                     }
                 }
-                if (tempRemove.Count > 0)
+                if (collinearPoints.Count > 0)
                 {
-                    for (int i = tempRemove.Count - 1; i >= 0; i--)
+                    for (int i = collinearPoints.Count - 1; i >= 0; i--)
                     {
-                        CloudRenderPointDto temp = tempRemove[i];
+                        CloudRenderPointDto collinearPoint = collinearPoints[i];
                         // Remove drops the first equal entry; CloudRenderPointDto is a class, so
                         // unless it overrides Equals this removes the exact object found.
-                        cloudRender.Points.Remove(temp);
+                        cloudRender.Points.Remove(collinearPoint);
                     }
                 }
             }
@@ -485,8 +485,8 @@ public partial class CHouse3D : MonoBehaviour
         foreach (string pointGuid in _room.PointGUIDList)
         {
             RoomPointDto currPointDto = ShareMethods.GetPointDataByGUID(pointGuid);
-            UnityEngine.Vector2 tempV2 = new UnityEngine.Vector2((float)currPointDto.x, (float)currPointDto.y);
-            coordinates[k] = tempV2;
+            UnityEngine.Vector2 pointV2 = new UnityEngine.Vector2((float)currPointDto.x, (float)currPointDto.y);
+            coordinates[k] = pointV2;
             k++;
         }
 
@@ -503,10 +503,10 @@ public partial class CHouse3D : MonoBehaviour
             {
                 // verticeIndexes index into coordinates, which follows PointGUIDList order, so the
                 // index maps straight back to the GUID.
-                RoomPointDto temp = ShareMethods.GetPointDataByGUID(_room.PointGUIDList[verticeIndexes[i]]);
+                RoomPointDto hullPoint = ShareMethods.GetPointDataByGUID(_room.PointGUIDList[verticeIndexes[i]]);
                 CloudRenderPointDto point = new CloudRenderPointDto();
-                float bx = ((float)temp.x / exceptNum);
-                float by = ((float)temp.y / exceptNum);
+                float bx = ((float)hullPoint.x / exceptNum);
+                float by = ((float)hullPoint.y / exceptNum);
                 point.X = bx;
                 point.Y = by;
                 cloudRender.Points.Add(point);
