@@ -28,12 +28,12 @@ public partial class CHouse3D : MonoBehaviour
                 continue;
             if (item.wallGUID != null && item.wallGUID.Length > 0)
             {
-                GameObject temp = ShareMethods.GetProduct3DGObj(item.gUID);
+                GameObject productObj = ShareMethods.GetProduct3DGObj(item.gUID);
                 // Matching is by substring, so a product is toggled whenever this wall's GUID
                 // appears anywhere in its wallGUID string.
-                if (temp != null && item.wallGUID.Contains(wallguid))
+                if (productObj != null && item.wallGUID.Contains(wallguid))
                 {
-                    temp.SetActive(show);
+                    productObj.SetActive(show);
                 }
             }
         }
@@ -52,25 +52,25 @@ public partial class CHouse3D : MonoBehaviour
                 {
                     for (int i = 0; i < _wallObject.transform.childCount; i++)
                     {
-                        Transform tempObj = _wallObject.transform.GetChild(i);
+                        Transform wallChild = _wallObject.transform.GetChild(i);
                         // Door children are found by a GUID substring in the child's name, so
                         // every child whose name holds the door GUID is switched.
-                        if (tempObj.name.Contains(item.gUID))
+                        if (wallChild.name.Contains(item.gUID))
                         {
                             // The renderer flag is set as well as the active state, so showing the
                             // door again also turns back on a renderer that was switched off on
                             // its own.
-                            if (tempObj.GetComponent<Renderer>() != null)
+                            if (wallChild.GetComponent<Renderer>() != null)
                             {
-                                tempObj.GetComponent<Renderer>().enabled = show;
+                                wallChild.GetComponent<Renderer>().enabled = show;
                             }
 
-                            tempObj.gameObject.SetActive(show);
+                            wallChild.gameObject.SetActive(show);
                             // Each direct child is set explicitly, because activating the parent
                             // does not reactivate children that were deactivated separately.
-                            for (int j = 0; j < tempObj.childCount; j++)
+                            for (int j = 0; j < wallChild.childCount; j++)
                             {
-                                tempObj.GetChild(j).gameObject.SetActive(show);
+                                wallChild.GetChild(j).gameObject.SetActive(show);
                             }
                         }
                     }
@@ -85,20 +85,20 @@ public partial class CHouse3D : MonoBehaviour
                 {
                     for (int i = 0; i < _wallObject.transform.childCount; i++)
                     {
-                        Transform tempObj = _wallObject.transform.GetChild(i);
+                        Transform wallChild = _wallObject.transform.GetChild(i);
                         // Windows use the same name-substring match and the same renderer, self
                         // and child switching as doors.
-                        if (tempObj.name.Contains(item.gUID))
+                        if (wallChild.name.Contains(item.gUID))
                         {
-                            if (tempObj.GetComponent<Renderer>() != null)
+                            if (wallChild.GetComponent<Renderer>() != null)
                             {
-                                tempObj.GetComponent<Renderer>().enabled = show;
+                                wallChild.GetComponent<Renderer>().enabled = show;
                             }
 
-                            tempObj.gameObject.SetActive(show);
-                            for (int j = 0; j < tempObj.childCount; j++)
+                            wallChild.gameObject.SetActive(show);
+                            for (int j = 0; j < wallChild.childCount; j++)
                             {
-                                tempObj.GetChild(j).gameObject.SetActive(show);
+                                wallChild.GetChild(j).gameObject.SetActive(show);
                             }
                         }
                     }
@@ -113,20 +113,20 @@ public partial class CHouse3D : MonoBehaviour
                 {
                     for (int i = 0; i < _wallObject.transform.childCount; i++)
                     {
-                        Transform tempObj = _wallObject.transform.GetChild(i);
+                        Transform wallChild = _wallObject.transform.GetChild(i);
                         // Holes use the same name-substring match and the same renderer, self and
                         // child switching as doors.
-                        if (tempObj.name.Contains(item.gUID))
+                        if (wallChild.name.Contains(item.gUID))
                         {
-                            if (tempObj.GetComponent<Renderer>() != null)
+                            if (wallChild.GetComponent<Renderer>() != null)
                             {
-                                tempObj.GetComponent<Renderer>().enabled = show;
+                                wallChild.GetComponent<Renderer>().enabled = show;
                             }
 
-                            tempObj.gameObject.SetActive(show);
-                            for (int j = 0; j < tempObj.childCount; j++)
+                            wallChild.gameObject.SetActive(show);
+                            for (int j = 0; j < wallChild.childCount; j++)
                             {
-                                tempObj.GetChild(j).gameObject.SetActive(show);
+                                wallChild.GetChild(j).gameObject.SetActive(show);
                             }
                         }
                     }
@@ -137,22 +137,22 @@ public partial class CHouse3D : MonoBehaviour
         //tijiao gaoduxian.
         for (int i = 0; i < GlobalObject.tijiaoxianParent.transform.childCount; i++)
         {
-            GameObject temp = GlobalObject.tijiaoxianParent.transform.GetChild(i).gameObject;
+            GameObject tiJiaoXianObj = GlobalObject.tijiaoxianParent.transform.GetChild(i).gameObject;
             // Any child whose name contains the wall GUID is toggled.
-            if (temp.name.Contains(wallguid))
+            if (tiJiaoXianObj.name.Contains(wallguid))
             {
-                temp.SetActive(show);
+                tiJiaoXianObj.SetActive(show);
             }
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("setFurnitureActive 3  ");
         //顶线
         for (int i = 0; i < GlobalObject.dingxianParent.transform.childCount; i++)
         {
-            GameObject temp = GlobalObject.dingxianParent.transform.GetChild(i).gameObject;
+            GameObject dingXianObj = GlobalObject.dingxianParent.transform.GetChild(i).gameObject;
             // Any child whose name contains the wall GUID is toggled.
-            if (temp.name.Contains(wallguid))
+            if (dingXianObj.name.Contains(wallguid))
             {
-                temp.SetActive(show);
+                dingXianObj.SetActive(show);
             }
         }
 
@@ -167,17 +167,17 @@ public partial class CHouse3D : MonoBehaviour
                 // than the "skip 1" test used for products and openings.
                 if (item.DeleteStatus == 0)
                 {
-                    GameObject temp = ShareMethods.GetProduct3DGObj(item.GUID);
+                    GameObject yaoXianObj = ShareMethods.GetProduct3DGObj(item.GUID);
                     // The line and its wall texture are separate scene objects, and either may be
                     // missing.
-                    GameObject temp2 = ShareMethods.GetProduct3DGObj(item.WallTex.GUID);
-                    if (temp != null)
+                    GameObject yaoXianTexObj = ShareMethods.GetProduct3DGObj(item.WallTex.GUID);
+                    if (yaoXianObj != null)
                     {
-                        temp.SetActive(show);
+                        yaoXianObj.SetActive(show);
                     }
-                    if (temp2 != null)
+                    if (yaoXianTexObj != null)
                     {
-                        temp2.SetActive(show);
+                        yaoXianTexObj.SetActive(show);
                     }
                 }
             }
@@ -197,10 +197,10 @@ public partial class CHouse3D : MonoBehaviour
                 // sub-name and a very short string could hit an unrelated child.
                 if (item.gUID != null && item.gUID.Length > 5)
                 {
-                    GameObject tempObj3 = ShareMethods.GetSubGameObjectBySubName(GlobalObject.furniturePanel, item.gUID);
-                    if (tempObj3 != null)
+                    GameObject customImageObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.furniturePanel, item.gUID);
+                    if (customImageObj != null)
                     {
-                        tempObj3.SetActive(show);
+                        customImageObj.SetActive(show);
                     }
                 }
             }
@@ -303,14 +303,14 @@ public partial class CHouse3D : MonoBehaviour
             // only when nothing matches.
             if (FurnitureInfoList[i].furniture.name == guid)
             {
-                FurnitureInfo3D tempFurnitureInfo = FurnitureInfoList[i];
-                if (tempFurnitureInfo.parentWall.CompareTag("Wall"))
+                FurnitureInfo3D furnitureInfo = FurnitureInfoList[i];
+                if (furnitureInfo.parentWall.CompareTag("Wall"))
                 {
-                    return tempFurnitureInfo.parentWall.transform.parent.gameObject;
+                    return furnitureInfo.parentWall.transform.parent.gameObject;
                 }
                 else
                 {
-                    return tempFurnitureInfo.parentWall;
+                    return furnitureInfo.parentWall;
                 }
             }
         }
@@ -580,9 +580,9 @@ public partial class CHouse3D : MonoBehaviour
             RoomData room = new RoomData();
             room.Name = item.name;
             room.GUID = item.gUID;
-            List<ProductDtos> temp;
-            GetProductAndWuCaiList(item, out temp);
-            room.ProductsList = temp;
+            List<ProductDtos> roomProducts;
+            GetProductAndWuCaiList(item, out roomProducts);
+            room.ProductsList = roomProducts;
             data.RoomList.Add(room);
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("RequestPrintInventoryData 2  ");
@@ -612,9 +612,9 @@ public partial class CHouse3D : MonoBehaviour
             {
                 continue;
             }
-            List<ProductDtos> temp;
-            GetProductAndWuCaiList(item, out temp);
-            ProductsList.AddRange(temp);
+            List<ProductDtos> roomProducts;
+            GetProductAndWuCaiList(item, out roomProducts);
+            ProductsList.AddRange(roomProducts);
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("RequestBuyProductsData 1  ");
         List<string> pidAll = new List<string>();
@@ -633,21 +633,21 @@ public partial class CHouse3D : MonoBehaviour
         CSencesController.Instance.GetProductInfoByProducts(string.Join(",", pidAll.ToArray()), out proInfoDic);
         foreach (string item in pidAll)
         {
-            Products temp = null;
+            Products product = null;
             // The product IDs are stored as strings but must parse as integers here.
             if (proInfoDic.ContainsKey(int.Parse(item)))
             {
-                temp = proInfoDic[int.Parse(item)];
+                product = proInfoDic[int.Parse(item)];
             }
             else
             {
-                temp = CSencesController.Instance.fnGetProducts(item);
+                product = CSencesController.Instance.fnGetProducts(item);
             }
-            if (temp != null)
-                if (temp.DefaultPriceID > 0)
+            if (product != null)
+                if (product.DefaultPriceID > 0)
                 {
                     // Only a positive default price ID is collected for the price-option lookup.
-                    ppidAll.Add(temp.DefaultPriceID + string.Empty);
+                    ppidAll.Add(product.DefaultPriceID + string.Empty);
                 }
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("RequestBuyProductsData 3  ");
@@ -680,25 +680,25 @@ public partial class CHouse3D : MonoBehaviour
         {
 
             if (!item.IfShowPrice) continue;
-            Products temp = null;
+            Products product = null;
             if (proInfoDic.ContainsKey(item.productID))
             {
-                temp = proInfoDic[item.productID];
+                product = proInfoDic[item.productID];
             }
             else
             {
                 LogHelper.I(GetType().ToString(), "proInfoDic does not contain any values 4");
-                temp = CSencesController.Instance.fnGetProducts(item.productID + string.Empty);
+                product = CSencesController.Instance.fnGetProducts(item.productID + string.Empty);
             }
 
-            if (temp == null)
+            if (product == null)
             {
                 continue;
             }
             BuyProduct bp1 = new BuyProduct();
             bp1.productID = item.productID + string.Empty;
-            bp1.imageurl = temp.SmallImageURL;
-            bp1.title = temp.Name;
+            bp1.imageurl = product.SmallImageURL;
+            bp1.title = product.Name;
             bp1.priceID = item.productPriceID;
             bp1.count = item.count;
             bp1.price = item.price;
