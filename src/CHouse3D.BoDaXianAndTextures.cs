@@ -35,55 +35,55 @@ public partial class CHouse3D : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetCurrentBoDaXianLength start");
         // Needs at least two points in boDaXianPointList; the last two define the direction of the
         // segment being resized.
-        Vector2 tempLastButtomP1 = new Vector2((float)boDaXianPointList[boDaXianPointList.Count - 2].X,
+        Vector2 lastButtomP1 = new Vector2((float)boDaXianPointList[boDaXianPointList.Count - 2].X,
             (float)boDaXianPointList[boDaXianPointList.Count - 2].Y);
-        Vector2 tempLastButtomP2 = new Vector2((float)boDaXianPointList[boDaXianPointList.Count - 1].X,
+        Vector2 lastButtomP2 = new Vector2((float)boDaXianPointList[boDaXianPointList.Count - 1].X,
             (float)boDaXianPointList[boDaXianPointList.Count - 1].Y);
 
         // Angle in degrees of the last segment, used below to place the new end point at the
         // requested length from the second-to-last point.
-        float tempFloat = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(tempLastButtomP1, tempLastButtomP2);//获得角度
+        float lastSegmentAngle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(lastButtomP1, lastButtomP2);//获得角度
         float pointX = 0, pointY = 0;
-        if (((tempFloat > 135 && tempFloat < 225) || (tempFloat > 315 && tempFloat < 45)))
+        if (((lastSegmentAngle > 135 && lastSegmentAngle < 225) || (lastSegmentAngle > 315 && lastSegmentAngle < 45)))
         {
-            if (tempLastButtomP2.x < tempLastButtomP1.x)
+            if (lastButtomP2.x < lastButtomP1.x)
             {
                 // The entered length is divided by 10 before use. For example, a length of 1000
-                // moves the point 100 units along the segment direction from tempLastButtomP1.
-                pointX = tempLastButtomP1.x + length / 10f * Mathf.Cos(tempFloat * Mathf.Deg2Rad);
+                // moves the point 100 units along the segment direction from lastButtomP1.
+                pointX = lastButtomP1.x + length / 10f * Mathf.Cos(lastSegmentAngle * Mathf.Deg2Rad);
             }
             else
             {
-                pointX = tempLastButtomP1.x - length / 10f * Mathf.Cos(tempFloat * Mathf.Deg2Rad);
+                pointX = lastButtomP1.x - length / 10f * Mathf.Cos(lastSegmentAngle * Mathf.Deg2Rad);
             }
 
-            if (tempLastButtomP2.y > tempLastButtomP1.y)
+            if (lastButtomP2.y > lastButtomP1.y)
             {
-                pointY = tempLastButtomP1.y - length / 10f * Mathf.Sin(tempFloat * Mathf.Deg2Rad);
+                pointY = lastButtomP1.y - length / 10f * Mathf.Sin(lastSegmentAngle * Mathf.Deg2Rad);
             }
             else
             {
-                pointY = tempLastButtomP1.y - length / 10f * Mathf.Sin(tempFloat * Mathf.Deg2Rad);
+                pointY = lastButtomP1.y - length / 10f * Mathf.Sin(lastSegmentAngle * Mathf.Deg2Rad);
             }
         }
         else
         {
-            if (tempLastButtomP2.x > tempLastButtomP1.x)
+            if (lastButtomP2.x > lastButtomP1.x)
             {
-                pointX = tempLastButtomP1.x - length / 10f * Mathf.Cos(tempFloat * Mathf.Deg2Rad);
+                pointX = lastButtomP1.x - length / 10f * Mathf.Cos(lastSegmentAngle * Mathf.Deg2Rad);
             }
             else
             {
-                pointX = tempLastButtomP1.x - length / 10f * Mathf.Cos(tempFloat * Mathf.Deg2Rad);
+                pointX = lastButtomP1.x - length / 10f * Mathf.Cos(lastSegmentAngle * Mathf.Deg2Rad);
             }
 
-            if (tempLastButtomP2.y > tempLastButtomP1.y)
+            if (lastButtomP2.y > lastButtomP1.y)
             {
-                pointY = tempLastButtomP1.y - length / 10f * Mathf.Sin(tempFloat * Mathf.Deg2Rad);
+                pointY = lastButtomP1.y - length / 10f * Mathf.Sin(lastSegmentAngle * Mathf.Deg2Rad);
             }
             else
             {
-                pointY = tempLastButtomP1.y - length / 10f * Mathf.Sin(tempFloat * Mathf.Deg2Rad);
+                pointY = lastButtomP1.y - length / 10f * Mathf.Sin(lastSegmentAngle * Mathf.Deg2Rad);
             }
         }
         // The computed 2D point maps to x/z on the floor plane, with y fixed at 0.
@@ -93,10 +93,10 @@ public partial class CHouse3D : MonoBehaviour
         if (boDaXianWallList.Count > 0)
         {
             //删除最后画出的一面大面板
-            GameObject tempObj = getBoDaXianObj(boDaXianWallList[boDaXianWallList.Count - 1].GUID);
-            if (tempObj != null)
+            GameObject lastWallObj = getBoDaXianObj(boDaXianWallList[boDaXianWallList.Count - 1].GUID);
+            if (lastWallObj != null)
             {
-                Destroy(tempObj);
+                Destroy(lastWallObj);
             }
             // The wall entry is removed after its scene object, because the GUID lookup reads the
             // list's last element.
@@ -319,18 +319,18 @@ public partial class CHouse3D : MonoBehaviour
         // them.
         foreach (BoDaXianWallDto boDaXianWallDto in boDaXianWallList)
         {
-            GameObject tempObj = getBoDaXianObj(boDaXianWallDto.GUID);
-            if (tempObj != null)
+            GameObject boDaXianObj = getBoDaXianObj(boDaXianWallDto.GUID);
+            if (boDaXianObj != null)
             {
-                Destroy(tempObj);
+                Destroy(boDaXianObj);
             }
         }
         foreach (BoDaXianPointDto boDaXianPointDto in boDaXianPointList)
         {
-            GameObject tempObj = getBoDaXianObj(boDaXianPointDto.temporaryGUID);
-            if (tempObj != null)
+            GameObject boDaXianObj = getBoDaXianObj(boDaXianPointDto.temporaryGUID);
+            if (boDaXianObj != null)
             {
-                Destroy(tempObj);
+                Destroy(boDaXianObj);
             }
         }
         boDaXianPointList.Clear();
@@ -550,14 +550,14 @@ public partial class CHouse3D : MonoBehaviour
 		List<string> priceIDs = new List<string>();//保存家具priceID
 		// The first pass gathers distinct product and price IDs, so each lookup below runs only
 		// once.
-		foreach (RoomProductDto tempProduct in ShareMethods.currentProgramData.RoomProductDtoList)
+		foreach (RoomProductDto roomProduct in ShareMethods.currentProgramData.RoomProductDtoList)
 		{
-			if (tempProduct == null || tempProduct.DeleteStatus == 1)
+			if (roomProduct == null || roomProduct.DeleteStatus == 1)
 				continue;
-			if (!string.IsNullOrEmpty(tempProduct.productID) && !ProIDs.Contains(tempProduct.productID))
-				ProIDs.Add(tempProduct.productID);
-			if (!string.IsNullOrEmpty(tempProduct.productPriceID) && !priceIDs.Contains(tempProduct.productPriceID))
-				priceIDs.Add(tempProduct.productPriceID);
+			if (!string.IsNullOrEmpty(roomProduct.productID) && !ProIDs.Contains(roomProduct.productID))
+				ProIDs.Add(roomProduct.productID);
+			if (!string.IsNullOrEmpty(roomProduct.productPriceID) && !priceIDs.Contains(roomProduct.productPriceID))
+				priceIDs.Add(roomProduct.productPriceID);
 		}
 		List<Products> pros = new List<Products>();
 		if (ProIDs.Count > 0)
@@ -568,51 +568,51 @@ public partial class CHouse3D : MonoBehaviour
 		if (priceIDs.Count > 0)
 			CSencesController.Instance.fnGetProductPricesByPriceIDs(string.Join(",", priceIDs.ToArray()), out proPricesDic);
 
-		foreach (RoomProductDto tempProduct in ShareMethods.currentProgramData.RoomProductDtoList)
+		foreach (RoomProductDto roomProduct in ShareMethods.currentProgramData.RoomProductDtoList)
 		{
-			if (tempProduct == null || tempProduct.DeleteStatus == 1)
+			if (roomProduct == null || roomProduct.DeleteStatus == 1)
 				continue;
 			bool isNoOne = true;
 			// Rows are merged when product, room and price ID all match; each further match only
 			// raises count.
-			foreach (PrintDataproductlist tempPrint in PrintDataproductlist)
+			foreach (PrintDataproductlist printItem in PrintDataproductlist)
 			{
-				if (tempPrint.ID == tempProduct.productID && tempPrint.RoomGUID == tempProduct.RoomDtoGuid && tempPrint.PriceID == tempProduct.productPriceID)
+				if (printItem.ID == roomProduct.productID && printItem.RoomGUID == roomProduct.RoomDtoGuid && printItem.PriceID == roomProduct.productPriceID)
 				{
 					isNoOne = false;
-					tempPrint.count++;
+					printItem.count++;
 					break;
 				}
 			}
 			if (isNoOne)
 			{
 				// Products missing from the lookup result add no row.
-				foreach (Products tempPro in pros)
+				foreach (Products productInfo in pros)
 				{
-					if (tempPro.ID == tempProduct.productID)
+					if (productInfo.ID == roomProduct.productID)
 					{
 						PrintDataproductlist proPrint = new PrintDataproductlist();
-						proPrint.ID = tempProduct.productID;
-						proPrint.Name = tempPro.Name;
-						proPrint.GuiGe = tempProduct.realSize;
-						proPrint.imageurl = tempPro.SmallImageURL;
-						proPrint.unit = tempPro.Unit;
+						proPrint.ID = roomProduct.productID;
+						proPrint.Name = productInfo.Name;
+						proPrint.GuiGe = roomProduct.realSize;
+						proPrint.imageurl = productInfo.SmallImageURL;
+						proPrint.unit = productInfo.Unit;
 
 						// The price is filled only for sellable products; otherwise the row keeps
 						// its default price.
-						if (tempPro.CanSell)
+						if (productInfo.CanSell)
 						{
-							int tempInt;
-							if (int.TryParse(tempProduct.productPriceID, out tempInt) && proPricesDic.ContainsKey(tempInt))
-								proPrint.price = proPricesDic[(tempInt)];
+							int priceID;
+							if (int.TryParse(roomProduct.productPriceID, out priceID) && proPricesDic.ContainsKey(priceID))
+								proPrint.price = proPricesDic[(priceID)];
 						}
 						proPrint.count = 1;
-						proPrint.PriceID = tempProduct.productPriceID;
-						proPrint.RoomGUID = tempProduct.RoomDtoGuid;
-						RoomDto tempRoom = ShareMethods.GetRoomDtoDataByGUID(tempProduct.RoomDtoGuid);
-						if (tempRoom != null)
+						proPrint.PriceID = roomProduct.productPriceID;
+						proPrint.RoomGUID = roomProduct.RoomDtoGuid;
+						RoomDto productRoom = ShareMethods.GetRoomDtoDataByGUID(roomProduct.RoomDtoGuid);
+						if (productRoom != null)
 						{
-							proPrint.RoomName = tempRoom.romeTypeCode;
+							proPrint.RoomName = productRoom.romeTypeCode;
 						}
 						PrintDataproductlist.Add(proPrint);
 					}
@@ -694,29 +694,27 @@ public partial class CHouse3D : MonoBehaviour
                 CSencesController.Instance.fnTwoClickCloseIOSUI("3");
             }
         }
-        ChangeType tempClass = new ChangeType();
-        tempClass.methodType = string.Empty;//TwoClickGuiZaoNiShangPin3D.methodType
+        ChangeType changeType = new ChangeType();
+        changeType.methodType = string.Empty;//TwoClickGuiZaoNiShangPin3D.methodType
         // realSize must hold at least three '_'-separated parts: length, width and height.
         string[] sizeStr = product.realSize.Split('_');
-        tempClass.paramsAry.length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[0]);
-        tempClass.paramsAry.width = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[1]);
-        tempClass.paramsAry.height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[2]);
+        changeType.paramsAry.length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[0]);
+        changeType.paramsAry.width = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[1]);
+        changeType.paramsAry.height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[2]);
         // The floor margin is multiplied by 10 before it is sent.
-        tempClass.paramsAry.margin = product.marginFloor * 10;//TwoClickGuiZaoNiShangPin3D.margin
-        tempClass.paramsAry.productID = product.productID;//TwoClickGuiZaoNiShangPin3D.productID
+        changeType.paramsAry.margin = product.marginFloor * 10;//TwoClickGuiZaoNiShangPin3D.margin
+        changeType.paramsAry.productID = product.productID;//TwoClickGuiZaoNiShangPin3D.productID
         // int.Parse throws on an empty or non-numeric price ID, makeup ID or model ID, which stops
         // the call before anything is sent.
-        tempClass.paramsAry.PriceID = int.Parse(product.productPriceID);//TwoClickGuiZaoNiShangPin3D.PriceID
-        tempClass.paramsAry.isCanEdit = true;//TwoClickGuiZaoNiShangPin3D.TwoClickGuiZaoNiShangPin3D.isCanEdit
+        changeType.paramsAry.PriceID = int.Parse(product.productPriceID);//TwoClickGuiZaoNiShangPin3D.PriceID
+        changeType.paramsAry.isCanEdit = true;//TwoClickGuiZaoNiShangPin3D.TwoClickGuiZaoNiShangPin3D.isCanEdit
 
-        // MakeupID is stored in modelId and ModelID in makeupId; each still reaches the same-named
-        // field below.
-        string modelId = product.MakeupID;//_makeupValue
-        string makeupId = product.ModelID;//_modelValue
-        tempClass.paramsAry.MakeupID = int.Parse(modelId);//TwoClickGuiZaoNiShangPin3D.MakeupID
-        tempClass.paramsAry.ModelID = int.Parse(makeupId);//TwoClickGuiZaoNiShangPin3D.ModelID
+        string makeupId = product.MakeupID;//_makeupValue
+        string modelId = product.ModelID;//_modelValue
+        changeType.paramsAry.MakeupID = int.Parse(makeupId);//TwoClickGuiZaoNiShangPin3D.MakeupID
+        changeType.paramsAry.ModelID = int.Parse(modelId);//TwoClickGuiZaoNiShangPin3D.ModelID
 
-        string jsonString = JsonMapper.ToJson(tempClass);
+        string jsonString = JsonMapper.ToJson(changeType);
         CSencesController.Instance.fnUserChickEventGuiZaoNiShangPin3D(jsonString);
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("TwoClickGuiZaoNiShangPin end json =" + jsonString);
     }
@@ -734,26 +732,26 @@ public partial class CHouse3D : MonoBehaviour
                 CSencesController.Instance.fnTwoClickCloseIOSUI("3");
             }
         }
-        ChangeType tempClass = new ChangeType();
-        tempClass.methodType = string.Empty;//TwoClickGuiZaoNiShangPin3D.methodType
+        ChangeType changeType = new ChangeType();
+        changeType.methodType = string.Empty;//TwoClickGuiZaoNiShangPin3D.methodType
         string[] sizeStr = product.realSize.Split('_');
-        tempClass.paramsAry.length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[0]);
-        tempClass.paramsAry.width = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[1]);
-        tempClass.paramsAry.height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[2]);
-        tempClass.paramsAry.margin = product.marginFloor * 10;//TwoClickGuiZaoNiShangPin3D.margin
-        tempClass.paramsAry.productID = product.productID;//TwoClickGuiZaoNiShangPin3D.productID
-        tempClass.paramsAry.PriceID = int.Parse(product.productPriceID);//TwoClickGuiZaoNiShangPin3D.PriceID
+        changeType.paramsAry.length = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[0]);
+        changeType.paramsAry.width = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[1]);
+        changeType.paramsAry.height = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(sizeStr[2]);
+        changeType.paramsAry.margin = product.marginFloor * 10;//TwoClickGuiZaoNiShangPin3D.margin
+        changeType.paramsAry.productID = product.productID;//TwoClickGuiZaoNiShangPin3D.productID
+        changeType.paramsAry.PriceID = int.Parse(product.productPriceID);//TwoClickGuiZaoNiShangPin3D.PriceID
 
-        string modelId = product.MakeupID;//_makeupValue
-        string makeupId = product.ModelID;//_modelValue
-        tempClass.paramsAry.MakeupID = int.Parse(modelId);//TwoClickGuiZaoNiShangPin3D.MakeupID
-        tempClass.paramsAry.ModelID = int.Parse(makeupId);//TwoClickGuiZaoNiShangPin3D.ModelID
+        string makeupId = product.MakeupID;//_makeupValue
+        string modelId = product.ModelID;//_modelValue
+        changeType.paramsAry.MakeupID = int.Parse(makeupId);//TwoClickGuiZaoNiShangPin3D.MakeupID
+        changeType.paramsAry.ModelID = int.Parse(modelId);//TwoClickGuiZaoNiShangPin3D.ModelID
 
         // The colour comes from the stored product found by GUID. A GUID that is not found makes
         // roomPro null.
         RoomProductDto roomPro = ShareMethods.GetProductDataByGUID(product.gUID);
-        tempClass.paramsAry.color = roomPro.guiZaoNiSuCaiColor;
-        string jsonString = JsonMapper.ToJson(tempClass);
+        changeType.paramsAry.color = roomPro.guiZaoNiSuCaiColor;
+        string jsonString = JsonMapper.ToJson(changeType);
 
         CSencesController.Instance.fnUserChickEventGuiZaoNiSuCai3D(jsonString);
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("TwoClickGuiZaoNiSuCai end json =" + jsonString);
