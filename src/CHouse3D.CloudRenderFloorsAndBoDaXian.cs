@@ -97,7 +97,7 @@ public partial class CHouse3D : MonoBehaviour
                 {
                     CloudRenderBoDaXianZhuanJiaoDto zhuanjiao = new CloudRenderBoDaXianZhuanJiaoDto();
                     zhuanjiao.CenterPoint = new CloudRenderPointDto();
-                    zhuanjiao.CenterPoint.X = (float)currentPointObj.transform.localPosition.x;
+                    zhuanjiao.CenterPoint.X = currentPointObj.transform.localPosition.x;
                     zhuanjiao.CenterPoint.Y = currentPointObj.transform.localPosition.z;
                     zhuanjiao.CenterPoint.Z = currentPointObj.transform.localPosition.y;
                     zhuanjiao.ScaleX = currentPointObj.transform.localScale.x;

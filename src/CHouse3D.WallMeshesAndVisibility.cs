@@ -310,7 +310,7 @@ public partial class CHouse3D : MonoBehaviour {
             //左侧暗影条
             if (!IsHaveShadowSclie("LeftShadow_WallMeshA", wallParent))
             {
-                GameObject leftShadow = (GameObject)Instantiate(GlobalObject.shadowsclieItem);
+                GameObject leftShadow = Instantiate(GlobalObject.shadowsclieItem);
                 leftShadow.transform.parent = wallParent.transform;
 				// The strip is centred at half the room height and scaled by that height, so it
 				// runs from the floor to the ceiling.
@@ -333,7 +333,7 @@ public partial class CHouse3D : MonoBehaviour {
             //右侧暗影条
             if (!IsHaveShadowSclie("RightShadow_WallMeshA", wallParent))
             {
-                GameObject rightShadow = (GameObject)Instantiate(GlobalObject.shadowsclieItem);
+                GameObject rightShadow = Instantiate(GlobalObject.shadowsclieItem);
                 rightShadow.transform.parent = wallParent.transform;
                 rightShadow.transform.localPosition = new Vector3(vers[1].x, ShareMethods.returnRoomHeight(currentClickRoom) / 2f, vers[1].z);
                 rightShadow.transform.localScale = new Vector3(1f, ShareMethods.returnRoomHeight(currentClickRoom), 1f);
@@ -358,7 +358,7 @@ public partial class CHouse3D : MonoBehaviour {
             //左侧暗影条
             if (!IsHaveShadowSclie("LeftShadow_WallMeshB", wallParent))
             {
-                GameObject leftShadow = (GameObject)Instantiate(GlobalObject.shadowsclieItem);
+                GameObject leftShadow = Instantiate(GlobalObject.shadowsclieItem);
                 leftShadow.transform.parent = wallParent.transform;
 				leftShadow.transform.localPosition = new Vector3(vers[0].x, ShareMethods.returnRoomHeight(currentClickRoom) / 2f, vers[0].z);
                 leftShadow.transform.localScale = new Vector3(1f, ShareMethods.returnRoomHeight(currentClickRoom), 1f);
@@ -379,7 +379,7 @@ public partial class CHouse3D : MonoBehaviour {
             //右侧暗影条
             if (!IsHaveShadowSclie("RightShadow_WallMeshB", wallParent))
             {
-                GameObject rightShadow = (GameObject)Instantiate(GlobalObject.shadowsclieItem);
+                GameObject rightShadow = Instantiate(GlobalObject.shadowsclieItem);
                 rightShadow.transform.parent = wallParent.transform;
 				rightShadow.transform.localPosition = new Vector3(vers[1].x, ShareMethods.returnRoomHeight(currentClickRoom) / 2f, vers[1].z);
                 rightShadow.transform.localScale = new Vector3(1f, ShareMethods.returnRoomHeight(currentClickRoom), 1f);
@@ -597,16 +597,16 @@ public partial class CHouse3D : MonoBehaviour {
                     {
                         continue;
                     }
-                    RoomDto a = null;
-                    RoomDto b = null;
-                    ShareMethods.Get2DWallMeshInRoom(wall, out a, out b);
-                    if (a != null && a.gUID == ShareMethods.currentClickRoomGUID)
+                    RoomDto aRoomDto = null;
+                    RoomDto bRoomDto = null;
+                    ShareMethods.Get2DWallMeshInRoom(wall, out aRoomDto, out bRoomDto);
+                    if (aRoomDto != null && aRoomDto.gUID == ShareMethods.currentClickRoomGUID)
                     {
                         // Records which side of each wall faces the clicked room. When both sides
                         // qualify, "a" is kept, and a duplicate wall GUID would make Add throw.
                         refulshWallMeshInRoom.Add(wall.gUID, "a");
                     }
-                    else if (b != null && b.gUID == ShareMethods.currentClickRoomGUID)
+                    else if (bRoomDto != null && bRoomDto.gUID == ShareMethods.currentClickRoomGUID)
                     {
                         refulshWallMeshInRoom.Add(wall.gUID, "b");
                     }
