@@ -214,11 +214,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
             else
             {
                 // In 2D the coffee table goes exactly at the stored sofa position, with no offset.
-                Vector3 a = _createShaFa;
-                _createChaJi = a;
+                Vector3 sofaPos = _createShaFa;
+                _createChaJi = sofaPos;
                 GameObject parentOBJ = new GameObject();
                 parentOBJ.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                parentOBJ.transform.localPosition = a;
+                parentOBJ.transform.localPosition = sofaPos;
                 Vector3 v3World = new Vector3(parentOBJ.transform.position.x, parentOBJ.transform.position.y, parentOBJ.transform.position.z);
 
                 GameObject myFloor = GameObject.Find(cRoom.gUID + "_myFloor");
@@ -610,11 +610,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     ShareMethods.GetWallBeginAndEndPoint(bz, out oQAP, out oLQP);
                     if (oQAP != null && oLQP != null)
                     {
-                        Vector2 aaa = new Vector2((float)oQAP.x, (float)oQAP.y);
-                        Vector2 bbb = new Vector2((float)oLQP.x, (float)oLQP.y);
+                        Vector2 windowWallStart = new Vector2((float)oQAP.x, (float)oQAP.y);
+                        Vector2 windowWallEnd = new Vector2((float)oLQP.x, (float)oLQP.y);
                         // isTersect is a field that is only set to true here, so a value from an
                         // earlier call carries over.
-                        if (aaa == cCeP || cCbP == bbb)
+                        if (windowWallStart == cCeP || cCbP == windowWallEnd)
                         {
                             isTersect = true;
                         }
@@ -632,14 +632,14 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         ShareMethods.GetWallBeginAndEndPoint(wjDto, out pwjP, out ewjP);
                         if (pwjP != null && ewjP != null)
                         {
-                            Vector2 a = new Vector2((float)pwjP.x, (float)pwjP.y);
-                            Vector2 b = new Vector2((float)ewjP.x, (float)ewjP.y);
+                            Vector2 wineWallStart = new Vector2((float)pwjP.x, (float)pwjP.y);
+                            Vector2 wineWallEnd = new Vector2((float)ewjP.x, (float)ewjP.y);
                             //旧餐边柜墙要与九桂鱼背景墙相交
-                            if (b == cCbP)
+                            if (wineWallEnd == cCbP)
                             {
                                 isTersect = true;
                             }
-                            if (a == cCeP)
+                            if (wineWallStart == cCeP)
                             {
                                 isTersect = false;
                             }
