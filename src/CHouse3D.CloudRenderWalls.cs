@@ -135,8 +135,8 @@ public partial class CHouse3D : MonoBehaviour
                     }
                     // The wall's end point is only checked for presence here. The extra coordinate
                     // itself is the object's own position.
-                    RoomPointDto temp = ShareMethods.GetPointDataByGUID(_Wall.EndPointGUID);
-                    if (temp != null)
+                    RoomPointDto wallEndPoint = ShareMethods.GetPointDataByGUID(_Wall.EndPointGUID);
+                    if (wallEndPoint != null)
                     {
                         pro.AddLWinCoordinate = new CloudRenderPointDto();
                         pro.AddLWinCoordinate.X = gameObject3D.transform.localPosition.x;
@@ -395,8 +395,8 @@ public partial class CHouse3D : MonoBehaviour
                                     pro.LWinIncludedAngleScale.Y = gameObject3DIncludeAngle.transform.localScale.y;
                                     pro.LWinIncludedAngleScale.Z = gameObject3DIncludeAngle.transform.localScale.z;
                                 }
-                                RoomPointDto temp = ShareMethods.GetPointDataByGUID(_Wall.EndPointGUID);
-                                if (temp != null)
+                                RoomPointDto wallEndPoint = ShareMethods.GetPointDataByGUID(_Wall.EndPointGUID);
+                                if (wallEndPoint != null)
                                 {
                                     pro.AddLWinCoordinate = new CloudRenderPointDto();
                                     pro.AddLWinCoordinate.X = gameObject3D.transform.localPosition.x;
