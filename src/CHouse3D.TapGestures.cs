@@ -349,9 +349,9 @@ public partial class CHouse3D : MonoBehaviour
                                 CSencesController.Instance.fnHandBoDaXianComplete("0");
 
                                 ShareMethods.currentClickRoomGUID = hitObject.name;
-                                // hitPoint is in world units, and *100 converts it into the units
+                                // hitPoint is in world units, and * exceptNum converts it into the units
                                 // the moulding data uses: a hit at x = 1.25 is stored as 125.
-                                CreateBoDaXianDto(hitPoint * 100, true);
+                                CreateBoDaXianDto(hitPoint * ShareMethods.exceptNum, true);
                             }
                             else if (hitObject.CompareTag("boDaXian")
                                 || hitObject.CompareTag("boDaXianFenQu"))
@@ -362,7 +362,7 @@ public partial class CHouse3D : MonoBehaviour
                                 // carries a FurnitureInfo3D with boDaXianDto set. Otherwise this
                                 // line throws.
                                 ShareMethods.currentClickRoomGUID = ShareMethods.shareMethods.getBoDaXianInRoomByBoDaXianGUID(hitObject.GetComponent<FurnitureInfo3D>().boDaXianDto.GUID);
-                                CreateBoDaXianDto(hitPoint * 100, true);
+                                CreateBoDaXianDto(hitPoint * ShareMethods.exceptNum, true);
                             }
                         }
                     }

@@ -20,7 +20,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
         {
             // In 3D the stored _createChaJi x and z are scaled by 100 into plan x and y, so a
             // point at (1.2, 0, 3.4) becomes (120, 340, 0) before the later division by exceptNum.
-            vertor3 = new Vector3(_createChaJi.x * 100, _createChaJi.z * 100, 0);
+            vertor3 = new Vector3(_createChaJi.x * ShareMethods.exceptNum, _createChaJi.z * ShareMethods.exceptNum, 0);
         }
         else
         {
