@@ -234,9 +234,9 @@ public partial class CHouse3D : MonoBehaviour
             float selecetRoomCenterZ = 0;
             // The camera is centred on the average of the room's corner points. Missing points add
             // nothing but still count in the divisor, which pulls the centre toward the origin.
-            foreach (string t in room.PointGUIDList)
+            foreach (string pointGUID in room.PointGUIDList)
             {
-                RoomPointDto point = ShareMethods.GetPointDataByGUID(t);
+                RoomPointDto point = ShareMethods.GetPointDataByGUID(pointGUID);
                 if (point != null)
                 {
                     selecetRoomCenterX += (float)point.x / ShareMethods.exceptNum;

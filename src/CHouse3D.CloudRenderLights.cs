@@ -34,7 +34,7 @@ public partial class CHouse3D : MonoBehaviour
     ProductDtos GetProductsData(List<ProductDtos> products, string productID, bool isWallPiant)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetProductsData start  ");
-        ProductDtos tempProductInfo = null;
+        ProductDtos productInfo = null;
         // Every item is scanned, so the last match wins. With no match the result is null.
         foreach (ProductDtos pi in products)
         {
@@ -43,19 +43,19 @@ public partial class CHouse3D : MonoBehaviour
             {
                 if (pi.productID.ToString() == productID)
                 {
-                    tempProductInfo = pi;
+                    productInfo = pi;
                 }
             }
             else
             {
                 if (pi.wallpaintRGB == productID)
                 {
-                    tempProductInfo = pi;
+                    productInfo = pi;
                 }
             }
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetProductsData end  ");
-        return tempProductInfo;
+        return productInfo;
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public partial class CHouse3D : MonoBehaviour
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ProductsListContainsIsHave start");
         // The result is inverted: true means no matching product was found.
-        bool tempIsHave = true;
+        bool notFound = true;
         foreach (ProductDtos pi in products)
         {
             if (isWallPiant == false)
@@ -83,7 +83,7 @@ public partial class CHouse3D : MonoBehaviour
                     {
                         if (pi.productID.ToString() == productID)
                         {
-                            tempIsHave = false;
+                            notFound = false;
                         }
                     }
                 }
@@ -91,7 +91,7 @@ public partial class CHouse3D : MonoBehaviour
                 {
                     if (pi.productID.ToString() == productID)
                     {
-                        tempIsHave = false;
+                        notFound = false;
                     }
                 }
             }
@@ -99,12 +99,12 @@ public partial class CHouse3D : MonoBehaviour
             {
                 if (pi.wallpaintRGB == productID)
                 {
-                    tempIsHave = false;
+                    notFound = false;
                 }
             }
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ProductsListContainsIsHave end");
-        return tempIsHave;
+        return notFound;
     }
 
     /// <summary>
@@ -115,7 +115,7 @@ public partial class CHouse3D : MonoBehaviour
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkCurRoomhasWin start");
         bool isWindoor = false;
-        RoomDto tempRoom = null;
+        RoomDto curRoom = null;
         foreach (RoomDto rd in ShareMethods.currentProgramData.RoomList)
         {
             if (rd == null) { continue; }
@@ -123,12 +123,12 @@ public partial class CHouse3D : MonoBehaviour
             // the first room not deleted is used.
             if (rd.DeleteStatus == 1 && !ShareMethods.currentClickRoomGUID.Contains(rd.gUID)) { continue; }
             if (ShareMethods.currentClickRoomGUID != string.Empty && !ShareMethods.currentClickRoomGUID.Contains(rd.gUID)) { continue; }
-            tempRoom = rd;
+            curRoom = rd;
             break;
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkCurRoomhasWin 1");
         //如果场景有门窗才进行设置
-        if (tempRoom != null && tempRoom.WallGUIDList != null && tempRoom.WallGUIDList.Count > 0)
+        if (curRoom != null && curRoom.WallGUIDList != null && curRoom.WallGUIDList.Count > 0)
             if (ShareMethods.currentProgramData.WallList != null && ShareMethods.currentProgramData.WallList.Count > 0)
             {
                 foreach (RoomWallDto wall in ShareMethods.currentProgramData.WallList)
@@ -136,7 +136,7 @@ public partial class CHouse3D : MonoBehaviour
                     // Only windows on the walls of that room count, and deleted walls and windows
                     // are skipped.
                     if (wall == null || wall.DeleteStatus == 1 || wall.WallWindowList == null) { continue; }
-                    if (!tempRoom.WallGUIDList.Contains(wall.gUID)) { continue; }
+                    if (!curRoom.WallGUIDList.Contains(wall.gUID)) { continue; }
                     foreach (RoomWallWindowDto rwwd in wall.WallWindowList)
                     {
                         if (rwwd == null || rwwd.DeleteStatus == 1) { continue; }
@@ -215,11 +215,11 @@ public partial class CHouse3D : MonoBehaviour
             cRoom.sunDto = null;
             cRoom.addLightList = new List<LightDto>();
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("resetAddLight 1");
-            foreach (string str in cRoom.RoomProductDtoGUIDList)
+            foreach (string productGUID in cRoom.RoomProductDtoGUIDList)
             {
-                if (ShareMethods.currentProgramData.addedDefLightProGUID.Contains(str))
+                if (ShareMethods.currentProgramData.addedDefLightProGUID.Contains(productGUID))
                 {
-                    ShareMethods.currentProgramData.addedDefLightProGUID.Remove(str);
+                    ShareMethods.currentProgramData.addedDefLightProGUID.Remove(productGUID);
                 }
             }
             // The loop runs backwards because entries are removed from the list it walks.

@@ -280,10 +280,10 @@ public partial class CHouse3D : MonoBehaviour
                 continue;
             }
             CloudRenderPointDto yaoXianOnColumnPoint = new CloudRenderPointDto();
-            UnityEngine.Vector3 tempV = gObj.GetComponent<MeshFilter>().mesh.vertices[i];
-            yaoXianOnColumnPoint.X = tempV.x;
-            yaoXianOnColumnPoint.Y = tempV.y;
-            yaoXianOnColumnPoint.Z = tempV.z;
+            UnityEngine.Vector3 vertex = gObj.GetComponent<MeshFilter>().mesh.vertices[i];
+            yaoXianOnColumnPoint.X = vertex.x;
+            yaoXianOnColumnPoint.Y = vertex.y;
+            yaoXianOnColumnPoint.Z = vertex.z;
             result.Add(yaoXianOnColumnPoint);
         }
 

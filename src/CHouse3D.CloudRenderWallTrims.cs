@@ -73,16 +73,16 @@ public partial class CHouse3D : MonoBehaviour
             cWall.isArcWall = true;
             cWall.arcPointList = new List<CloudRenderPointDto>();
 
-            foreach (Vector3 tempVer in gWall.unityArcPoints)
+            foreach (Vector3 arcPoint in gWall.unityArcPoints)
             {
-                CloudRenderPointDto tempP = new CloudRenderPointDto();
+                CloudRenderPointDto arcPointDto = new CloudRenderPointDto();
                 // Unity is Y-up while the render data is Z-up, so Unity z becomes Y and Unity y
                 // becomes Z. Each value is also scaled down by exceptNum.
-                tempP.X = tempVer.x / ShareMethods.exceptNum;
-                tempP.Y = tempVer.z / ShareMethods.exceptNum;
-                tempP.Z = tempVer.y / ShareMethods.exceptNum;
+                arcPointDto.X = arcPoint.x / ShareMethods.exceptNum;
+                arcPointDto.Y = arcPoint.z / ShareMethods.exceptNum;
+                arcPointDto.Z = arcPoint.y / ShareMethods.exceptNum;
 
-                cWall.arcPointList.Add(tempP);
+                cWall.arcPointList.Add(arcPointDto);
             }
 
             cWall.WallHigh = ShareMethods.returnRoomHeight(_room);
@@ -332,10 +332,10 @@ public partial class CHouse3D : MonoBehaviour
                 continue;
             }
 
-            MeshFilter tempMF = gObj.GetComponent<MeshFilter>();
+            MeshFilter meshFilter = gObj.GetComponent<MeshFilter>();
 
             CloudRenderYaoXianDto crYaoXian = new CloudRenderYaoXianDto();
-            crYaoXian.points = this.GetYaoXianPoint(_roomWall, tempMF.mesh.vertices, isMeshA, (float)(yxd.MarginFloor + yxd.Width / 2));
+            crYaoXian.points = this.GetYaoXianPoint(_roomWall, meshFilter.mesh.vertices, isMeshA, (float)(yxd.MarginFloor + yxd.Width / 2));
 
             crYaoXian.SelfTextureID = CSencesController.Instance.fnGetTextureIDByProductID(yxd.YaoXianTex.ProductID);
 
@@ -355,9 +355,9 @@ public partial class CHouse3D : MonoBehaviour
                 continue;
             }
 
-            MeshFilter tempMFInner = gObjInner.GetComponent<MeshFilter>();
+            MeshFilter innerMeshFilter = gObjInner.GetComponent<MeshFilter>();
 
-            if (tempMFInner == null)
+            if (innerMeshFilter == null)
             {
                 continue;
             }
@@ -365,16 +365,16 @@ public partial class CHouse3D : MonoBehaviour
             // Vertices 3 and 2 of the inner panel give its base edge. Their height is lowered by
             // half the moulding width.
             CloudRenderPointDto crPointInner1 = new CloudRenderPointDto();
-            crPointInner1.X = tempMFInner.mesh.vertices[3].x;
-            crPointInner1.Y = tempMFInner.mesh.vertices[3].z;
-            crPointInner1.Z = tempMFInner.mesh.vertices[3].y - crYaoXian.YaoXianWidth / 2;
+            crPointInner1.X = innerMeshFilter.mesh.vertices[3].x;
+            crPointInner1.Y = innerMeshFilter.mesh.vertices[3].z;
+            crPointInner1.Z = innerMeshFilter.mesh.vertices[3].y - crYaoXian.YaoXianWidth / 2;
 
             crYaoXian.InnerPoints.Add(crPointInner1);
 
             CloudRenderPointDto crPointInner2 = new CloudRenderPointDto();
-            crPointInner2.X = tempMFInner.mesh.vertices[2].x;
-            crPointInner2.Y = tempMFInner.mesh.vertices[2].z;
-            crPointInner2.Z = tempMFInner.mesh.vertices[2].y - crYaoXian.YaoXianWidth / 2;
+            crPointInner2.X = innerMeshFilter.mesh.vertices[2].x;
+            crPointInner2.Y = innerMeshFilter.mesh.vertices[2].z;
+            crPointInner2.Z = innerMeshFilter.mesh.vertices[2].y - crYaoXian.YaoXianWidth / 2;
 
             crYaoXian.InnerPoints.Add(crPointInner2);
 
@@ -447,7 +447,7 @@ public partial class CHouse3D : MonoBehaviour
 
             crYaoXian.InnerLength = _cloudW.WallLength;
             // The inner panel's height is the edge from vertex 2 to vertex 1.
-            crYaoXian.InnerWidth = Vector3.Distance(tempMFInner.mesh.vertices[2], tempMFInner.mesh.vertices[1]);
+            crYaoXian.InnerWidth = Vector3.Distance(innerMeshFilter.mesh.vertices[2], innerMeshFilter.mesh.vertices[1]);
 
             if (_cloudW.YaoXians == null)
             {
@@ -686,19 +686,19 @@ public partial class CHouse3D : MonoBehaviour
 
             CloudRenderPointDto p2 = new CloudRenderPointDto();
 
-            Vector3 tempV = Vector3.MoveTowards(wmiB.points[2], wmiA.points[2], 0.001f);
+            Vector3 nudgedPoint = Vector3.MoveTowards(wmiB.points[2], wmiA.points[2], 0.001f);
 
-            p2.X = tempV.x;
-            p2.Y = tempV.z;
+            p2.X = nudgedPoint.x;
+            p2.Y = nudgedPoint.z;
 
             points.Add(p2);
 
             CloudRenderPointDto p3 = new CloudRenderPointDto();
 
-            tempV = Vector3.MoveTowards(wmiB.points[3], wmiA.points[3], 0.001f);
+            nudgedPoint = Vector3.MoveTowards(wmiB.points[3], wmiA.points[3], 0.001f);
 
-            p3.X = tempV.x;
-            p3.Y = tempV.z;
+            p3.X = nudgedPoint.x;
+            p3.Y = nudgedPoint.z;
 
             points.Add(p3);
         }
@@ -714,28 +714,28 @@ public partial class CHouse3D : MonoBehaviour
 
             CloudRenderPointDto p1 = new CloudRenderPointDto();
 
-            Vector3 tempV = Vector3.MoveTowards(wmiB.points[2], wmiB.points[3], 0.001f);
+            Vector3 nudgedPoint = Vector3.MoveTowards(wmiB.points[2], wmiB.points[3], 0.001f);
 
-            p1.X = tempV.x;
-            p1.Y = tempV.z;
+            p1.X = nudgedPoint.x;
+            p1.Y = nudgedPoint.z;
 
             points.Add(p1);
 
             CloudRenderPointDto p2 = new CloudRenderPointDto();
 
-            tempV = Vector3.MoveTowards(wmiA.points[2], wmiB.points[2], 0.001f);
+            nudgedPoint = Vector3.MoveTowards(wmiA.points[2], wmiB.points[2], 0.001f);
 
-            p2.X = tempV.x;
-            p2.Y = tempV.z;
+            p2.X = nudgedPoint.x;
+            p2.Y = nudgedPoint.z;
 
             points.Add(p2);
 
             CloudRenderPointDto p3 = new CloudRenderPointDto();
 
-            tempV = Vector3.MoveTowards(wmiA.points[3], wmiB.points[3], 0.001f);
+            nudgedPoint = Vector3.MoveTowards(wmiA.points[3], wmiB.points[3], 0.001f);
 
-            p3.X = tempV.x;
-            p3.Y = tempV.z;
+            p3.X = nudgedPoint.x;
+            p3.Y = nudgedPoint.z;
 
             points.Add(p3);
         }
@@ -964,9 +964,9 @@ public partial class CHouse3D : MonoBehaviour
         {
             for (int i = mm.vertices.Length - 1; i >= 0; i--)
             {
-                Vector3 tempv = mm.vertices[i];
+                Vector3 vertex = mm.vertices[i];
 
-                Vector3 worldV3 = mianGObj.transform.TransformPoint(tempv);
+                Vector3 worldV3 = mianGObj.transform.TransformPoint(vertex);
 
                 CloudRenderPointDto crp = new CloudRenderPointDto();
                 crp.X = worldV3.x;
@@ -980,9 +980,9 @@ public partial class CHouse3D : MonoBehaviour
         {
             for (int i = 0; i < mm.vertices.Length; i++)
             {
-                Vector3 tempv = mm.vertices[i];
+                Vector3 vertex = mm.vertices[i];
 
-                Vector3 worldV3 = mianGObj.transform.TransformPoint(tempv);
+                Vector3 worldV3 = mianGObj.transform.TransformPoint(vertex);
 
                 CloudRenderPointDto crp = new CloudRenderPointDto();
                 crp.X = worldV3.x;

@@ -552,22 +552,22 @@ public partial class CHouse3D : MonoBehaviour
             }
             if (_room.WallGUIDList.Contains(dto.gUID) == false)
             {
-                // flag stays true only when no other live room lists this wall. Deleted rooms and
+                // inNoOtherRoom stays true only when no other live room lists this wall. Deleted rooms and
                 // _room itself are ignored here.
-                bool flag = true;
-                foreach (RoomDto _tempRoom in ShareMethods.currentProgramData.RoomList)
+                bool inNoOtherRoom = true;
+                foreach (RoomDto otherRoom in ShareMethods.currentProgramData.RoomList)
                 {
-                    if (_tempRoom == null || _tempRoom.DeleteStatus == 1 || _tempRoom.gUID == _room.gUID)
+                    if (otherRoom == null || otherRoom.DeleteStatus == 1 || otherRoom.gUID == _room.gUID)
                     {
                         continue;
                     }
-                    if (_tempRoom.WallGUIDList.Contains(dto.gUID))
+                    if (otherRoom.WallGUIDList.Contains(dto.gUID))
                     {
-                        flag = false;
+                        inNoOtherRoom = false;
                         break;
                     }
                 }
-                if (flag == true)
+                if (inNoOtherRoom == true)
                 {
                     RoomPointDto startPoint = ShareMethods.GetPointDataByGUID(dto.BeginPointGUID);
                     RoomPointDto endPoint = ShareMethods.GetPointDataByGUID(dto.EndPointGUID);

@@ -344,8 +344,8 @@ public partial class CHouse3D : MonoBehaviour
         // rebuild. Destroy takes effect at frame end.
         if (_ceil.GetComponent<MeshCollider>() != null)
         {
-            MeshCollider[] temp = _ceil.GetComponents<MeshCollider>();
-            foreach (MeshCollider m in temp)
+            MeshCollider[] colliders = _ceil.GetComponents<MeshCollider>();
+            foreach (MeshCollider m in colliders)
             {
                 Destroy(m);
             }
@@ -466,8 +466,8 @@ public partial class CHouse3D : MonoBehaviour
         }
         if (_floor.GetComponent<MeshCollider>() != null)
         {
-            MeshCollider[] temp = _floor.GetComponents<MeshCollider>();
-            foreach (MeshCollider m in temp)
+            MeshCollider[] colliders = _floor.GetComponents<MeshCollider>();
+            foreach (MeshCollider m in colliders)
             {
                 Destroy(m);
             }

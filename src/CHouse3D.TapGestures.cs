@@ -590,9 +590,9 @@ public partial class CHouse3D : MonoBehaviour
                         // points (0,0), (400,0), (400,300) and (0,300) the box is 400 by 300
                         // before scaling. If PointGUIDList is empty, every bound stays 0 and
                         // length and width are sent as 0.
-                        foreach (string mystr in curRoom.PointGUIDList)
+                        foreach (string pointGUID in curRoom.PointGUIDList)
                         {
-                            RoomPointDto curPoint = ShareMethods.GetPointDataByGUID(mystr);
+                            RoomPointDto curPoint = ShareMethods.GetPointDataByGUID(pointGUID);
                             if (isBegin1)
                             {
                                 isBegin1 = false;

@@ -425,16 +425,16 @@ public partial class CHouse3D : MonoBehaviour
                 if (heightFromGround > 0.01)
                 {
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ModificationSingleMesh_AccurateDraw 9  ");
-                    float tempY = heightFromGround;
+                    float bandHeight = heightFromGround;
                     if (heightFromGround > roomHeight)
                     {
-                        tempY = roomHeight;
+                        bandHeight = roomHeight;
                     }
 
                     Vector3 heightPointThree = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(myVecs[3], myVecs[2], startMarginDistance);
-                    heightPointThree.y = tempY;
+                    heightPointThree.y = bandHeight;
                     Vector3 heightPointFour = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(myVecs[3], myVecs[2], endMarginDistance);
-                    heightPointFour.y = tempY;
+                    heightPointFour.y = bandHeight;
                     Vector3 heightPointTwo = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(myVecs[3], myVecs[2], endMarginDistance);
 
                     myVecs.Add(heightPointThree);
@@ -504,8 +504,8 @@ public partial class CHouse3D : MonoBehaviour
                 vecs[i].x = myVecs[i].x;
                 vecs[i].y = myVecs[i].y;
                 vecs[i].z = myVecs[i].z;
-                Vector2 temp = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(yuanBeginPointOne, yuanBeginPointTwo, new Vector2(myVecs[i].x, myVecs[i].z), out isVer);
-                float wallDu = Vector2.Distance(yuanBeginPointOne, temp);
+                Vector2 footPoint = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(yuanBeginPointOne, yuanBeginPointTwo, new Vector2(myVecs[i].x, myVecs[i].z), out isVer);
+                float wallDu = Vector2.Distance(yuanBeginPointOne, footPoint);
                 // U is the projected distance along the original wall line divided by its full
                 // length. V is height over room height, so the texture keeps its place across the
                 // cut pieces.
@@ -577,13 +577,13 @@ public partial class CHouse3D : MonoBehaviour
                         meth.points.Clear();
                     }
 
-                    List<Vector3> tempvecs = new List<Vector3>();
-                    tempvecs.Add(myVecs[0]);
-                    tempvecs.Add(myVecs[1]);
-                    tempvecs.Add(myVecs[2]);
-                    tempvecs.Add(myVecs[3]);
+                    List<Vector3> cornerVecs = new List<Vector3>();
+                    cornerVecs.Add(myVecs[0]);
+                    cornerVecs.Add(myVecs[1]);
+                    cornerVecs.Add(myVecs[2]);
+                    cornerVecs.Add(myVecs[3]);
 
-                    meth.points.AddRange(tempvecs);
+                    meth.points.AddRange(cornerVecs);
                 }
             }
         }
