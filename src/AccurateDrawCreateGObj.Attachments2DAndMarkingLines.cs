@@ -33,24 +33,24 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
         // The 2D object is named by the attachment GUID, and its render flag is cleared so that a
         // later render does not treat the GUID as already drawn.
-        GameObject dt = GameObject.Find(curDoubleFaceAttachment.GUID);
-        Object.DestroyImmediate(dt);
+        GameObject attachment2DGObj = GameObject.Find(curDoubleFaceAttachment.GUID);
+        Object.DestroyImmediate(attachment2DGObj);
         RemoveHasRender(curDoubleFaceAttachment.GUID);
 
-        GameObject dt1 = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D");
-        Object.DestroyImmediate(dt1);
+        GameObject attachment3DGObj = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D");
+        Object.DestroyImmediate(attachment3DGObj);
         // An L window has three extra 3D parts named with the "_3D1" to "_3D3" suffixes besides
         // the "_3D" one. Every part must be destroyed or it remains in the scene.
         if (current.curDoubleFaceAttachment.Type == AttachmentType.LWin)
         {
-            GameObject dt2 = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D1");
-            Object.DestroyImmediate(dt2);
+            GameObject lWin3DPart1 = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D1");
+            Object.DestroyImmediate(lWin3DPart1);
 
-            GameObject dt3 = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D2");
-            Object.DestroyImmediate(dt3);
+            GameObject lWin3DPart2 = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D2");
+            Object.DestroyImmediate(lWin3DPart2);
 
-            GameObject dt4 = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D3");
-            Object.DestroyImmediate(dt4);
+            GameObject lWin3DPart3 = GameObject.Find(curDoubleFaceAttachment.GUID + "_3D3");
+            Object.DestroyImmediate(lWin3DPart3);
         }
         RemoveHasRender3D(curDoubleFaceAttachment.GUID);
 
@@ -207,35 +207,35 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 	/// <param name="wall">Wall.</param>
     public void create2DDoubleFaceAttachments(GaiaDrawingEnginee.Attachment.DoubleFaceAttachment attachment, GaiaDrawingEnginee.GaiaWall wall)
     {
-        // Returns when the attachment or wall is null. If the type is not in the switch, dt0 stays
+        // Returns when the attachment or wall is null. If the type is not in the switch, attachmentGObj stays
         // null.
         if (attachment == null || wall == null) return;
-        GameObject dt0 = null;
+        GameObject attachmentGObj = null;
 		switch (attachment.Type){
 		case AttachmentType.Door:
-				dt0 = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawDoorPrefab);
+				attachmentGObj = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawDoorPrefab);
 				break;
 		case AttachmentType.PingKaiWin:
-			dt0 = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinPingKaiPrefab);
+			attachmentGObj = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinPingKaiPrefab);
 			break;
 		case AttachmentType.PiaoChuangWin:
-			dt0 = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinPiaoChuangPrefab);
+			attachmentGObj = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinPiaoChuangPrefab);
 			break;
 		case AttachmentType.LuoDiWin:
-			dt0 = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinLuoDiPrefab);
+			attachmentGObj = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinLuoDiPrefab);
 			break;
 		case AttachmentType.Hole:
-			dt0 = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawHolePrefab);
+			attachmentGObj = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawHolePrefab);
 			break;
 		case AttachmentType.LWin:
-			dt0 = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinLPrefab);
+			attachmentGObj = NGUITools.AddChild(accurateDraw2DParent, AccurateDrawWinLPrefab);
 			break;
 		}
         
-        DoubleFaceAttachmentData data = dt0.GetComponent<DoubleFaceAttachmentData>();
+        DoubleFaceAttachmentData data = attachmentGObj.GetComponent<DoubleFaceAttachmentData>();
         data.myDoubleFaceAttachment = attachment;
         //Position of this obj
-		dt0.name = attachment.GUID;
+		attachmentGObj.name = attachment.GUID;
 		float offsetDistenceOfAttachmentStartPointToWallStartingPoint = 0f;
         bool useTheFaceWall = true;
 
@@ -252,15 +252,15 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 		// MoveTowards stops at the wall end point, so an offset longer than the wall places the
 		// object at the wall end.
 		Vector3 pointNear = Vector3.MoveTowards( wall.StartingPoint.ToVector3(), wall.EndingPoint.ToVector3(), offsetDistenceOfAttachmentStartPointToWallStartingPoint);
-		dt0.transform.localPosition = new Vector3(pointNear.x, pointNear.z, -5);
+		attachmentGObj.transform.localPosition = new Vector3(pointNear.x, pointNear.z, -5);
 
-        Vector2 v2 = new Vector2(wall.StartingPoint.ToVector3().x, wall.StartingPoint.ToVector3().z);
-        Vector2 v3 = new Vector2(wall.EndingPoint.ToVector3().x, wall.EndingPoint.ToVector3().z);
+        Vector2 wallStartV2 = new Vector2(wall.StartingPoint.ToVector3().x, wall.StartingPoint.ToVector3().z);
+        Vector2 wallEndV2 = new Vector2(wall.EndingPoint.ToVector3().x, wall.EndingPoint.ToVector3().z);
         float eulerAngZ = 0;
 		if (useTheFaceWall) {
-			eulerAngZ = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(v2, v3);
+			eulerAngZ = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wallStartV2, wallEndV2);
 		} else {
-			eulerAngZ = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(v3, v2);
+			eulerAngZ = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wallEndV2, wallStartV2);
 		}
 
 		//是L型窗
@@ -269,47 +269,47 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 			GaiaPoint gp = wall.EndingPoint;
 			// An L window is anchored at this wall's end point and rotated to follow the wall
 			// returned by GetEndPointWall. Its sizes come from both of its specifications.
-			dt0.transform.localPosition = new Vector3(gp.ToVector2().x, gp.ToVector2().y, -5);
+			attachmentGObj.transform.localPosition = new Vector3(gp.ToVector2().x, gp.ToVector2().y, -5);
 
 			//再设置角度.
 			Vector2 L_V2 = new Vector2(gp.GetEndPointWall().StartingPoint.ToVector3().x, gp.GetEndPointWall().StartingPoint.ToVector3().z);
 			Vector2 L_V3 = new Vector2(gp.GetEndPointWall().EndingPoint.ToVector3().x, gp.GetEndPointWall().EndingPoint.ToVector3().z);
 			var L_EulerAngZ = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(L_V2, L_V3);
-			dt0.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, L_EulerAngZ + 180));
+			attachmentGObj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, L_EulerAngZ + 180));
 
-			AccurateDrawShareMathods.current.tempEditLWin(dt0, attachment.Specification, attachment.LWinBSpecification);
+			AccurateDrawShareMathods.current.tempEditLWin(attachmentGObj, attachment.Specification, attachment.LWinBSpecification);
 
 		} else {//不是L型窗
 			
-			dt0.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, eulerAngZ));
+			attachmentGObj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, eulerAngZ));
 
-			changeEntranceDoorSize(dt0, attachment.Specification.Length, attachment.Specification.Width, attachment.Specification.Height);
-			MirrorDoubleFaceAttachment (attachment.mirrorX, attachment.mirrorZ, dt0, attachment.Specification, useTheFaceWall);
+			changeEntranceDoorSize(attachmentGObj, attachment.Specification.Length, attachment.Specification.Width, attachment.Specification.Height);
+			MirrorDoubleFaceAttachment (attachment.mirrorX, attachment.mirrorZ, attachmentGObj, attachment.Specification, useTheFaceWall);
 
 			if (!attachment.IsEntrance) {
 				// The "ClosingFalngPoint" child is moved to +Width, its position is read in plan
 				// space, and the whole object is then moved there. This shifts the object across
 				// by the attachment width. The child is left at -Width afterwards.
 				if (attachment.mirrorZ && useTheFaceWall) {
-					GameObject gameOClosingFalngPoint = ShareMethods.GetSubGameObjectBySubName (dt0, "ClosingFalngPoint");
+					GameObject gameOClosingFalngPoint = ShareMethods.GetSubGameObjectBySubName (attachmentGObj, "ClosingFalngPoint");
 					gameOClosingFalngPoint.transform.localPosition = new Vector3 (gameOClosingFalngPoint.transform.localPosition.x, attachment.Specification.Width, gameOClosingFalngPoint.transform.localPosition.z);
 					Vector2 closingPositionReal = (Vector2)accurateDraw2DParent.transform.InverseTransformPoint (gameOClosingFalngPoint.transform.position);
 					gameOClosingFalngPoint.transform.localPosition = new Vector3 (gameOClosingFalngPoint.transform.localPosition.x, -attachment.Specification.Width, gameOClosingFalngPoint.transform.localPosition.z);
-					dt0.transform.localPosition = new Vector3 (closingPositionReal.x, closingPositionReal.y, -5);
+					attachmentGObj.transform.localPosition = new Vector3 (closingPositionReal.x, closingPositionReal.y, -5);
 				}else if(!attachment.mirrorZ && !useTheFaceWall){
-					GameObject gameOClosingFalngPoint = ShareMethods.GetSubGameObjectBySubName (dt0, "ClosingFalngPoint");
+					GameObject gameOClosingFalngPoint = ShareMethods.GetSubGameObjectBySubName (attachmentGObj, "ClosingFalngPoint");
 					gameOClosingFalngPoint.transform.localPosition = new Vector3 (gameOClosingFalngPoint.transform.localPosition.x, attachment.Specification.Width, gameOClosingFalngPoint.transform.localPosition.z);
 					Vector2 closingPositionReal = (Vector2)accurateDraw2DParent.transform.InverseTransformPoint (gameOClosingFalngPoint.transform.position);
 					gameOClosingFalngPoint.transform.localPosition = new Vector3 (gameOClosingFalngPoint.transform.localPosition.x, -attachment.Specification.Width, gameOClosingFalngPoint.transform.localPosition.z);
-					dt0.transform.localPosition = new Vector3 (closingPositionReal.x, closingPositionReal.y, -5);
+					attachmentGObj.transform.localPosition = new Vector3 (closingPositionReal.x, closingPositionReal.y, -5);
 				}
 			} else {
 				if (attachment.mirrorZ) {
-					GameObject gameOClosingFalngPoint = ShareMethods.GetSubGameObjectBySubName (dt0, "ClosingFalngPoint");
+					GameObject gameOClosingFalngPoint = ShareMethods.GetSubGameObjectBySubName (attachmentGObj, "ClosingFalngPoint");
 					gameOClosingFalngPoint.transform.localPosition = new Vector3 (gameOClosingFalngPoint.transform.localPosition.x, attachment.Specification.Width, gameOClosingFalngPoint.transform.localPosition.z);
 					Vector2 closingPositionReal = (Vector2)accurateDraw2DParent.transform.InverseTransformPoint (gameOClosingFalngPoint.transform.position);
 					gameOClosingFalngPoint.transform.localPosition = new Vector3 (gameOClosingFalngPoint.transform.localPosition.x, -attachment.Specification.Width, gameOClosingFalngPoint.transform.localPosition.z);
-					dt0.transform.localPosition = new Vector3 (closingPositionReal.x, closingPositionReal.y, -5);
+					attachmentGObj.transform.localPosition = new Vector3 (closingPositionReal.x, closingPositionReal.y, -5);
 				}
 			}
 
@@ -317,7 +317,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 			if (attachment.Type == AttachmentType.Door)
 			{
 				// The entrance-door decoration is shown only on doors flagged IsEntrance.
-				GameObject  ruHuDoor = ShareMethods.GetSubGameObjectBySubName(dt0, "RuHuMen");
+				GameObject  ruHuDoor = ShareMethods.GetSubGameObjectBySubName(attachmentGObj, "RuHuMen");
 				if (ruHuDoor != null)
 				{
 					if (attachment.IsEntrance)
@@ -338,7 +338,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 			{
 				// The left "BeginPoint" barrier is hidden when the face wall GUID is longer than 5
 				// characters, or when ProviderType is 1.
-				GameObject  leftpoint = ShareMethods.GetSubGameObjectBySubName(dt0, "leftpoint");
+				GameObject  leftpoint = ShareMethods.GetSubGameObjectBySubName(attachmentGObj, "leftpoint");
 				if (leftpoint != null)
 				{
 					GameObject  barrier = ShareMethods.GetSubGameObjectBySubName(leftpoint, "BeginPoint");
