@@ -332,11 +332,11 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 						tempCenterObj.transform.parent = GlobalObject.camera2D.transform;
 						Vector3 worldPos = tempCenterObj.transform.localPosition;
 						Destroy(tempCenterObj);
-						Vector3 d = worldPos - pointVector3;
+						Vector3 offset = worldPos - pointVector3;
 						// The anchor moves by the difference between the wall center and the
 						// screen-center hit, which brings the wall center to the middle of the
 						// view.
-						Vector3 finalyPos = GlobalObject.houseAnchor.transform.localPosition - d;
+						Vector3 finalyPos = GlobalObject.houseAnchor.transform.localPosition - offset;
 						SetWallPosV3 = finalyPos;
 						isSetWallPos = true;
 						// One move is started for each BG hit; each started move works toward the
