@@ -311,9 +311,9 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
         ShareMethods.GetWallBeginAndEndPoint(hostWallData, out startPoint, out endPoint);
         if (startPoint != null && endPoint != null)
         {
-            Vector2 temp1 = new Vector2((float)startPoint.x, (float)startPoint.y);
-            Vector2 temp2 = new Vector2((float)endPoint.x, (float)endPoint.y);
-            float angleR = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(temp1, temp2);
+            Vector2 hostWallStartV2 = new Vector2((float)startPoint.x, (float)startPoint.y);
+            Vector2 hostWallEndV2 = new Vector2((float)endPoint.x, (float)endPoint.y);
+            float angleR = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(hostWallStartV2, hostWallEndV2);
 
             // realSize is expected as three underscore-separated numbers: length, depth, then
             // height. A failed parse leaves that value at 0, and fewer than three parts throws at
@@ -348,7 +348,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 
             // MoveTowards stops at the end point, so an offset larger than the wall length puts
             // the model at the wall's end rather than past it.
-            Vector2 newP = Vector2.MoveTowards(temp1, temp2, (float)distanceFromStart);
+            Vector2 newP = Vector2.MoveTowards(hostWallStartV2, hostWallEndV2, (float)distanceFromStart);
             my3D.name = guid + "_3D";
             my3D.transform.localPosition = new Vector3(newP.x / ShareMethods.exceptNum, my3Dy, newP.y / ShareMethods.exceptNum);
             // The wall angle is negated because Unity's Y rotation runs clockwise seen from above
