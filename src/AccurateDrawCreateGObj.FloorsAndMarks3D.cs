@@ -742,13 +742,13 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         tempObject.transform.localPosition = wallMark.Position / ShareMethods.exceptNum;
         //旋转
         //强制显示墙面,因为UNITY显示墙面的时候逆时针的
-        Vector2 tempV3 = new Vector2(wallMark.Wall.StartingPoint.ToVector3().x,
+        Vector2 wallStartV2 = new Vector2(wallMark.Wall.StartingPoint.ToVector3().x,
             wallMark.Wall.StartingPoint.ToVector3().z);
-        Vector2 tempV2 = new Vector2(wallMark.Wall.EndingPoint.ToVector3().x,
+        Vector2 wallEndV2 = new Vector2(wallMark.Wall.EndingPoint.ToVector3().x,
             wallMark.Wall.EndingPoint.ToVector3().z);
         // The angle comes from the wall direction in the X/Z plane, from its start point to its
         // end point.
-        float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(tempV3, tempV2);
+        float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wallStartV2, wallEndV2);
         //因为顺时针和逆时针方向不一样,逆时针为正,顺时针为负
         tempObject.transform.localRotation = Quaternion.Euler(new Vector3(0, -angle, 0));
         tempObject.transform.localScale = new Vector3(scLegth, scHeight, scWidth);
