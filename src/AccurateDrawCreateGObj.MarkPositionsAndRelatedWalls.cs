@@ -656,8 +656,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 			{
 				curGameObj.transform.localPosition = new Vector3(value.BoxPoint.x, value.BoxPoint.z, gObj.transform.localPosition.z);
 				// Points are divided by 100 to go from engine units to scene units.
-				Vector3 pointBox = new Vector3(value.BoxPoint.x, 0, value.BoxPoint.z) / 100f;
-				Vector3 pointLine = new Vector3(value.LinePoint.x, 0, value.LinePoint.z) / 100f;
+				Vector3 pointBox = new Vector3(value.BoxPoint.x, 0, value.BoxPoint.z) / ShareMethods.exceptNum;
+				Vector3 pointLine = new Vector3(value.LinePoint.x, 0, value.LinePoint.z) / ShareMethods.exceptNum;
 				float lenth = UnityEngine.Vector3.Distance(pointBox, pointLine);
 				if (lenth < 0.01) {
 					curGameObj.SetActive(false);
