@@ -30,50 +30,50 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         for (int i = 0; i < getRelatedWallsResult.Results.Count; i++)
         {
             BoxPointToLine info = getRelatedWallsResult.Results[i];
-            GameObject gobj = null;
+            GameObject guideLine = null;
             switch (i)
             {
                 case 0:
-                    gobj = Marking3DLineUp;
+                    guideLine = Marking3DLineUp;
                     break;
                 case 1:
-                    gobj = Marking3DLineDown;
+                    guideLine = Marking3DLineDown;
                     break;
                 case 2:
-                    gobj = Marking3DLineLeft;
+                    guideLine = Marking3DLineLeft;
                     break;
                 case 3:
-                    gobj = Marking3DLineRight;
+                    guideLine = Marking3DLineRight;
                     break;
             }
-            if (gobj != null)
+            if (guideLine != null)
             {
-                gobj.transform.localPosition = new Vector3(info.BoxPoint.x, info.BoxPoint.z, gObj.transform.localPosition.z);
+                guideLine.transform.localPosition = new Vector3(info.BoxPoint.x, info.BoxPoint.z, gObj.transform.localPosition.z);
                 // Both ends are lifted to room height and divided by 100 to turn centimetres into
                 // scene units. For example, a box point at x=250 and a wall point at x=400 give a
                 // distance of 1.5.
-                Vector3 p1 = new Vector3(info.BoxPoint.x, ShareMethods.returnRoomHeight(roomDto), info.BoxPoint.z) / 100;
-                Vector3 p2 = new Vector3(info.LinePoint.x, ShareMethods.returnRoomHeight(roomDto), info.LinePoint.z) / 100;
-                float dis = Vector3.Distance(p1, p2);
+                Vector3 boxPoint = new Vector3(info.BoxPoint.x, ShareMethods.returnRoomHeight(roomDto), info.BoxPoint.z) / ShareMethods.exceptNum;
+                Vector3 linePoint = new Vector3(info.LinePoint.x, ShareMethods.returnRoomHeight(roomDto), info.LinePoint.z) / ShareMethods.exceptNum;
+                float dis = Vector3.Distance(boxPoint, linePoint);
                 // If the beam face is within 0.01 scene units (1 cm) of the wall, the guide is
                 // hidden instead of drawn as a zero-length line.
                 if (dis < 0.01f)
                 {
-                    gobj.SetActive(false);
+                    guideLine.SetActive(false);
                     continue;
                 }
-                Vector3 c = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(p1, p2);
-                float distance = Mathf.Abs(Vector3.Distance(p1, p2));
+                Vector3 midPoint = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(boxPoint, linePoint);
+                float distance = Mathf.Abs(Vector3.Distance(boxPoint, linePoint));
                 //鏄剧ず鍑烘潵
-                gobj.SetActive(true);
-                gobj.transform.localPosition = new Vector3(c.x, gObj.transform.localPosition.y, c.z);
+                guideLine.SetActive(true);
+                guideLine.transform.localPosition = new Vector3(midPoint.x, gObj.transform.localPosition.y, midPoint.z);
                 // The X scale stretches the guide prefab to the measured length, relative to its
                 // default size. Y is kept thin at 0.05.
-                gobj.transform.localScale = new Vector3(distance * ShareMethods.exceptNum / default3DMarkLineSize, 0.05f, 1);
-                float z = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(p1, p2);
+                guideLine.transform.localScale = new Vector3(distance * ShareMethods.exceptNum / default3DMarkLineSize, 0.05f, 1);
+                float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(boxPoint, linePoint);
                 // The 180 degree offset makes the guide point from the box point toward the wall.
-                gobj.transform.localRotation = Quaternion.Euler(new Vector3(0, z + 180, 0));
-                LineJoint line = new LineJoint(p1, p2, true);
+                guideLine.transform.localRotation = Quaternion.Euler(new Vector3(0, angle + 180, 0));
+                LineJoint line = new LineJoint(boxPoint, linePoint, true);
                 // The size overlay reads these lines, and it was turned on before the loop.
                 DrawWallSizeInfo.wallSizeLines.Add(line);
             }
