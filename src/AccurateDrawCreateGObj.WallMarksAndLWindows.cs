@@ -164,21 +164,21 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
     /// <param name="_gaiaRoom"></param>
     public void cereateOnDoubleTapWallMarkGO3DFloor(GaiaDrawingEnginee.GaiaRoom _gaiaRoom, bool isDiBan = false)
     {
-        List<Vector2> tempList = new List<Vector2>();
+        List<Vector2> floorOutline = new List<Vector2>();
         RoomDto roomdto = ShareMethods.GetRoomDtoDataByGUID(_gaiaRoom.GUID);
         foreach (GaiaWall wall in _gaiaRoom.GetWalls())
         {
             // Engine coordinates are divided by exceptNum to get scene units. Arc points below
             // read y, not z, as the second plan axis.
-            tempList.Add(new Vector2(wall.StartingPoint.X / ShareMethods.exceptNum, wall.StartingPoint.Z / ShareMethods.exceptNum));
+            floorOutline.Add(new Vector2(wall.StartingPoint.X / ShareMethods.exceptNum, wall.StartingPoint.Z / ShareMethods.exceptNum));
             if (wall.isArcWall && wall.unityArcPoints != null && wall.unityArcPoints.Count > 0)
             {
                 // j runs from 1 to Count-2, so the first and last arc points are skipped. The
                 // wall's start point has already been added just above.
                 for (int j = 1; j < wall.unityArcPoints.Count - 1; j++)
                 {
-                    Vector3 temp = wall.unityArcPoints[j];
-                    tempList.Add(new Vector2(temp.x / ShareMethods.exceptNum, temp.y / ShareMethods.exceptNum));
+                    Vector3 arcPoint = wall.unityArcPoints[j];
+                    floorOutline.Add(new Vector2(arcPoint.x / ShareMethods.exceptNum, arcPoint.y / ShareMethods.exceptNum));
                 }
 
             }
@@ -224,7 +224,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         }
 
         // Rebuilds the mesh from the outline collected above.
-        ShareMethods.RefreshFloor(oldfloor3dGO, tempList, true);
+        ShareMethods.RefreshFloor(oldfloor3dGO, floorOutline, true);
         if (isold3dfloorAlive == true)//重新规划，恢复元数据
         {
             if (oldfloor3dGO.GetComponent<Renderer>().material.mainTexture != null)
@@ -280,18 +280,18 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
     /// <param name="_gaiaRoom"></param>
     public void cereateOnDoubleTapWallMarkGO3DCeil(GaiaDrawingEnginee.GaiaRoom _gaiaRoom, bool isDiBan = false)
     {
-        List<Vector2> tempList = new List<Vector2>();
+        List<Vector2> ceilingOutline = new List<Vector2>();
         RoomDto roomdto = ShareMethods.GetRoomDtoDataByGUID(_gaiaRoom.GUID);
         foreach (GaiaWall wall in _gaiaRoom.GetWalls())
         {
-            tempList.Add(new Vector2(wall.StartingPoint.X / ShareMethods.exceptNum,
+            ceilingOutline.Add(new Vector2(wall.StartingPoint.X / ShareMethods.exceptNum,
                                     wall.StartingPoint.Z / ShareMethods.exceptNum));
             if (wall.isArcWall && wall.unityArcPoints != null && wall.unityArcPoints.Count > 0)
             {
                 for (int j = 1; j < wall.unityArcPoints.Count - 1; j++)
                 {
-                    Vector3 temp = wall.unityArcPoints[j];
-                    tempList.Add(new Vector2(temp.x / ShareMethods.exceptNum, temp.y / ShareMethods.exceptNum));
+                    Vector3 arcPoint = wall.unityArcPoints[j];
+                    ceilingOutline.Add(new Vector2(arcPoint.x / ShareMethods.exceptNum, arcPoint.y / ShareMethods.exceptNum));
                 }
 
             }
@@ -326,7 +326,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
             ceilingGo.GetComponent<Renderer>().material = GlobalObject.defFloorColorMat;
         }
         ShareMethods.shareMethods.AddLogStrMessage("Create3DCeilAndFloor RefreshFloor");
-        ShareMethods.RefreshFloor(ceilingGo, tempList, true);
+        ShareMethods.RefreshFloor(ceilingGo, ceilingOutline, true);
 
         // Removes existing colliders so that only the one added next, built from the new mesh,
         // remains. Destroy takes effect at the end of the frame.
