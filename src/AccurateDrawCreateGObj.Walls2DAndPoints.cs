@@ -126,10 +126,10 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 {
                     foreach (DoubleFaceAttachment df in dlList)
                     {
-                        GameObject df1 = ShareMethods.GetSubGameObjectBySubName(accurateDraw2DParent, df.GUID);
-                        if (df1 != null)
+                        GameObject attachmentGObj = ShareMethods.GetSubGameObjectBySubName(accurateDraw2DParent, df.GUID);
+                        if (attachmentGObj != null)
                         {
-                            GameObject.DestroyImmediate(df1);
+                            GameObject.DestroyImmediate(attachmentGObj);
                         }
                         RemoveHasRender(df.GUID);
                     }
@@ -348,21 +348,21 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 GameObject wallObj = AccurateDrawShareMathods.current.get2DWallGObjByName(wall.GUID);
                 if (wallObj != null)
                 {
-                    GameObject sprite1 = wallObj.transform.Find("Sprite_B").gameObject;
+                    GameObject spriteB = wallObj.transform.Find("Sprite_B").gameObject;
                     if (wall.Room.IsClosed)
                     {
                         if (!wall.isSetted)
                         {
-                            sprite1.SetActive(false);
+                            spriteB.SetActive(false);
                         }
                         else
                         {
-                            sprite1.SetActive(true);
+                            spriteB.SetActive(true);
                         }
                     }
                     if (ShareMethods.currentProgramData.ProviderType == 1 && ShareMethods.currentProgramData.basicsProviderType == 2)
                     {
-                        sprite1.SetActive(true);
+                        spriteB.SetActive(true);
                     }
                 }
 
@@ -373,10 +373,10 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 if (walls.Count >= 3)
                 {
                     string guid = walls[walls.Count - 3].GUID;
-                    GameObject wallObj1 = AccurateDrawShareMathods.current.get2DWallGObjByName(guid);
-                    if (wallObj1 != null)
+                    GameObject thirdLastWallObj = AccurateDrawShareMathods.current.get2DWallGObjByName(guid);
+                    if (thirdLastWallObj != null)
                     {
-                        GameObject point = wallObj1.transform.Find("Point").gameObject;
+                        GameObject point = thirdLastWallObj.transform.Find("Point").gameObject;
                         point.SetActive(false);
                     }
                 }
@@ -388,14 +388,14 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                     GaiaWall wall = walls[walls.Count - 1];
                     if (wall != null)
                     {
-                        GameObject obj = ShareMethods.GetSubGameObjectBySubName(accurateDraw2DParent, wall.GUID);
-                        if (obj != null)
+                        GameObject lastWallObj = ShareMethods.GetSubGameObjectBySubName(accurateDraw2DParent, wall.GUID);
+                        if (lastWallObj != null)
                         {
-                            GameObject po = ShareMethods.GetSubGameObjectBySubName(obj, "Point");
-                            po.SetActive(true);
+                            GameObject lastWallPoint = ShareMethods.GetSubGameObjectBySubName(lastWallObj, "Point");
+                            lastWallPoint.SetActive(true);
                             // In an open room the end marker sits 5 units before the end of the
                             // last wall and 10 below it; a wall 300 long puts it at (295, -10).
-                            po.transform.localPosition = new Vector2(wall.GetWallRealDistance() - 5, -10);
+                            lastWallPoint.transform.localPosition = new Vector2(wall.GetWallRealDistance() - 5, -10);
                         }
                     }
                 }
