@@ -17,9 +17,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// </summary>
     public GameObject get2DDoubleFaceAttachmentGObjByGUID(string guid)
     {
-        GameObject go = null;
-        go = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, guid);
-        return go;
+        return ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, guid);
     }
 
     #endregion
@@ -28,7 +26,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// </summary>
     public GameObject get2DWallPoint(string guid)
     {
-        GameObject go = null;
+        GameObject pointGObj = null;
         // Checks only the direct children of the 2D parent and returns the first one whose name
         // matches exactly, or null.
         for (int i = 0; i < (AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.childCount); i++)
@@ -36,11 +34,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             GameObject subGameObj = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.GetChild(i).gameObject;
             if (subGameObj != null && subGameObj.name == guid)
             {
-                go = subGameObj;
+                pointGObj = subGameObj;
                 break;
             }
         }
-        return go;
+        return pointGObj;
     }
 
     /// <summary>
@@ -63,22 +61,22 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         }
 
         GaiaRoom _room = AccurateDrawCreateGObj.current.getCurRoom();
-        Vector3 v3 = Vector3.zero;
+        Vector3 closingPoint = Vector3.zero;
         if (biHeBtn.name == "biheBtn")
         {
-            v3 = new Vector3(AccurateDrawCreateGObj.current.biheBtnPos1.x, 0, AccurateDrawCreateGObj.current.biheBtnPos1.y);
+            closingPoint = new Vector3(AccurateDrawCreateGObj.current.biheBtnPos1.x, 0, AccurateDrawCreateGObj.current.biheBtnPos1.y);
         }
         else if (biHeBtn.name == "biheBtn1")
         {
-            v3 = new Vector3(AccurateDrawCreateGObj.current.biheBtnPos2.x, 0, AccurateDrawCreateGObj.current.biheBtnPos2.y);
+            closingPoint = new Vector3(AccurateDrawCreateGObj.current.biheBtnPos2.x, 0, AccurateDrawCreateGObj.current.biheBtnPos2.y);
         }
         else if (biHeBtn.name == "biheBtn3")
         {
-            v3 = new Vector3(AccurateDrawCreateGObj.current.biheBtnPos3.x, 0, AccurateDrawCreateGObj.current.biheBtnPos3.y);
+            closingPoint = new Vector3(AccurateDrawCreateGObj.current.biheBtnPos3.x, 0, AccurateDrawCreateGObj.current.biheBtnPos3.y);
         }
         // Closes the current room from its last point to the position of the button that was
         // tapped. An unrecognized button name closes to the origin.
-        GaiaDrawingEnginee.ActionResults.CommonActionResult commonActionResult = AccurateDrawCreateGObj.current.drawingEnginee.CloseRoom(_room, _room.GetLastPoint(), v3);
+        GaiaDrawingEnginee.ActionResults.CommonActionResult commonActionResult = AccurateDrawCreateGObj.current.drawingEnginee.CloseRoom(_room, _room.GetLastPoint(), closingPoint);
         if (!commonActionResult.IsSuccess)
         {
 
@@ -107,8 +105,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             {
                 PromptData data = new PromptData();
                 List<GaiaWall> _wallList = _roomList[0].GetWalls();
-                GameObject go = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _wallList[1].GUID);
-                GameObject sprite_b = ShareMethods.GetSubGameObjectBySubName(go, "Sprite_B");
+                GameObject secondWallGObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _wallList[1].GUID);
+                GameObject sprite_b = ShareMethods.GetSubGameObjectBySubName(secondWallGObj, "Sprite_B");
                 if (sprite_b != null)
                 {
                     UILabel label = sprite_b.GetComponentInChildren<UILabel>();
@@ -130,12 +128,12 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 }
                 CSencesController.Instance.fnJingZhunQiangBiaoDiBiaoToast3DToIOS(data);
 
-                PromptData data1 = new PromptData();
-                data1.x = 60;
-                data1.y = 90;
-                data1.message = "点开硬装素材从这里拖进房间";
-                data1.arrowDirection = "left";
-                CSencesController.Instance.fnJingZhunQiangBiaoDiBiaoToast3DToIOS(data1);
+                PromptData materialPrompt = new PromptData();
+                materialPrompt.x = 60;
+                materialPrompt.y = 90;
+                materialPrompt.message = "点开硬装素材从这里拖进房间";
+                materialPrompt.arrowDirection = "left";
+                CSencesController.Instance.fnJingZhunQiangBiaoDiBiaoToast3DToIOS(materialPrompt);
 
             }
 
@@ -174,16 +172,16 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         GaiaRoom _room = AccurateDrawCreateGObj.current.getCurRoom();
         // The 2D input's y becomes the plan's z, because the engine works on the x/z plane with y
         // set to 0.
-        Vector3 vv3 = new Vector3(v3.x, 0, v3.y);
+        Vector3 planPoint = new Vector3(v3.x, 0, v3.y);
 
         // Points closer than 10 units to the previous point are ignored. This stops a double tap
         // from adding a zero-length wall.
-        if (Vector3.Distance(vv3, _room.GetLastPoint().ToVector3()) < 10f)
+        if (Vector3.Distance(planPoint, _room.GetLastPoint().ToVector3()) < 10f)
         {
             return;
         }
 
-        GaiaDrawingEnginee.ActionResults.AddPointToLineActionResult result = AccurateDrawCreateGObj.current.drawingEnginee.AddPointToRoom(_room, _room.GetLastPoint(), vv3);
+        GaiaDrawingEnginee.ActionResults.AddPointToLineActionResult result = AccurateDrawCreateGObj.current.drawingEnginee.AddPointToRoom(_room, _room.GetLastPoint(), planPoint);
         if (!result.IsSuccess)
         {
 
@@ -296,10 +294,10 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         {
                             if (gw.isSetted)
                             {
-                                List<DoubleFaceAttachment> df1 = gw.GetDoubleFaceAttachments();
-                                if (df1 != null && df1.Count > 0)
+                                List<DoubleFaceAttachment> wallAttachments = gw.GetDoubleFaceAttachments();
+                                if (wallAttachments != null && wallAttachments.Count > 0)
                                 {
-                                    foreach (DoubleFaceAttachment df in df1)
+                                    foreach (DoubleFaceAttachment df in wallAttachments)
                                     {
                                         if (df == null)
                                         {
