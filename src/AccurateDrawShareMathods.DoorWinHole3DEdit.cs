@@ -11,9 +11,9 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         float DoorHeight = 1;
         float DoorWidth = 1;
 
-        float DoorLength2 = 1;
-        float DoorHeight2 = 1;
-        float DoorWidth2 = 1;
+        float Lwin2Length = 1;
+        float Lwin2Height = 1;
+        float Lwin2Width = 1;
 
         float Lwin3Length = 1;
         float Lwin3Height = 1;
@@ -29,7 +29,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         EditViewHoleGObj.SetActive(false);
         EditViewFloor.SetActive(false);
 
-        GameObject obj = null;
+        GameObject previewGObj = null;
         switch (attachment.Type)
         {
             case AttachmentType.Door:
@@ -40,28 +40,28 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 DoorHeight = (float)attachment.Specification.Height / AccurateDrawCreateGObj.current.my3DDoorHeight;
                 DoorWidth = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.my3DDoorWidth;
                 EditViewDoorGObj.SetActive(true);
-                obj = EditViewDoorGObj;
+                previewGObj = EditViewDoorGObj;
                 break;
             case AttachmentType.pingkaichuang:
                 DoorLength = (float)attachment.Specification.Length / AccurateDrawCreateGObj.current.my3DwinPingkaiChuangLength;
                 DoorHeight = (float)attachment.Specification.Height / AccurateDrawCreateGObj.current.my3DwinPingkaiChuangHeight;
                 DoorWidth = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.my3DwinPingkaiChuangWidth;
                 EditViewPingKaiGObj.SetActive(true);
-                obj = EditViewPingKaiGObj;
+                previewGObj = EditViewPingKaiGObj;
                 break;
             case AttachmentType.tuilachuang:
                 DoorLength = (float)attachment.Specification.Length / AccurateDrawCreateGObj.current.my3DwinLuoDiChuangLength;
                 DoorHeight = (float)attachment.Specification.Height / AccurateDrawCreateGObj.current.my3DwinLuoDiChuangHeight;
                 DoorWidth = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.my3DwinLuoDiChuangWidth;
                 EditViewTuiLaGObj.SetActive(true);
-                obj = EditViewTuiLaGObj;
+                previewGObj = EditViewTuiLaGObj;
                 break;
             case AttachmentType.piaochuang:
                 DoorLength = (float)attachment.Specification.Length / AccurateDrawCreateGObj.current.my3DwinPiaoChuangLength;
                 DoorHeight = (float)attachment.Specification.Height / AccurateDrawCreateGObj.current.my3DwinPiaoChuangHeight;
                 DoorWidth = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.my3DwinPiaoChuangWidth;
                 EditViewPiaoGObj.SetActive(true);
-                obj = EditViewPiaoGObj;
+                previewGObj = EditViewPiaoGObj;
                 break;
             case AttachmentType.hole_Door:
                 // A wall opening uses the door's reference sizes but shows the hole prefab.
@@ -69,7 +69,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 DoorHeight = (float)attachment.Specification.Height / AccurateDrawCreateGObj.current.my3DDoorHeight;
                 DoorWidth = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.my3DDoorWidth;
                 EditViewHoleGObj.SetActive(true);
-                obj = EditViewHoleGObj;
+                previewGObj = EditViewHoleGObj;
                 break;
             case AttachmentType.Lchuang:
                 // The L-shaped window is three prefab pieces scaled separately. Piece 1 takes its
@@ -82,42 +82,42 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                 // Piece 2 mixes both specifications: its length comes from Specification.Width and
                 // its depth from LWinBSpecification.Width.
-                DoorLength2 = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.Lwin2Length;
-                DoorHeight2 = (float)attachment.Specification.Height / AccurateDrawCreateGObj.current.Lwin2Height;
-                DoorWidth2 = (float)attachment.LWinBSpecification.Width / AccurateDrawCreateGObj.current.Lwin2Width;
+                Lwin2Length = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.Lwin2Length;
+                Lwin2Height = (float)attachment.Specification.Height / AccurateDrawCreateGObj.current.Lwin2Height;
+                Lwin2Width = (float)attachment.LWinBSpecification.Width / AccurateDrawCreateGObj.current.Lwin2Width;
 
                 Lwin3Length = (float)attachment.Specification.Length / AccurateDrawCreateGObj.current.Lwin3Length;
                 Lwin3Height = (float)attachment.LWinBSpecification.Height / AccurateDrawCreateGObj.current.Lwin3Height;
                 Lwin3Width = (float)attachment.Specification.Width / AccurateDrawCreateGObj.current.Lwin3Width;
                 EditViewLwinGObj.SetActive(true);
-                obj = EditViewLwinGObj;
+                previewGObj = EditViewLwinGObj;
                 break;
         }
 
-        // Every AttachmentType handled by the switch assigns obj; any other type leaves it null,
+        // Every AttachmentType handled by the switch assigns previewGObj; any other type leaves it null,
         // and this call then throws before any scaling is done.
-        obj.SetActive(true);
+        previewGObj.SetActive(true);
         if (attachment.Type == AttachmentType.Lchuang)
         {
-            GameObject lwin1GObj = obj.transform.Find("AccurateLpiaochuang1")
+            GameObject lwin1GObj = previewGObj.transform.Find("AccurateLpiaochuang1")
                 .gameObject;
-            GameObject lwin2GObj = obj.transform.Find("AccurateLpiaochuang2")
+            GameObject lwin2GObj = previewGObj.transform.Find("AccurateLpiaochuang2")
                 .gameObject;
-            GameObject lwin3GObj = obj.transform.Find("AccurateLpiaochuang3")
+            GameObject lwin3GObj = previewGObj.transform.Find("AccurateLpiaochuang3")
                 .gameObject;
 
             lwin1GObj.transform.localScale = new Vector3(DoorLength, DoorHeight, DoorWidth);
-            lwin2GObj.transform.localScale = new Vector3(DoorLength2, DoorHeight2, DoorWidth2);
+            lwin2GObj.transform.localScale = new Vector3(Lwin2Length, Lwin2Height, Lwin2Width);
             lwin3GObj.transform.localScale = new Vector3(Lwin3Length, Lwin3Height, Lwin3Width);
 
-            obj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0)); ;
+            previewGObj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0)); ;
 
-            Vector3 tempvec = new Vector3(obj.transform.localPosition.x,
-                obj.transform.localPosition.y,
-                obj.transform.localPosition.z);
+            Vector3 previewPosition = new Vector3(previewGObj.transform.localPosition.x,
+                previewGObj.transform.localPosition.y,
+                previewGObj.transform.localPosition.z);
 
-            EditViewLengthLine.transform.localPosition =tempvec;
-            EditViewLengthTxT.transform.localPosition = tempvec;
+            EditViewLengthLine.transform.localPosition =previewPosition;
+            EditViewLengthTxT.transform.localPosition = previewPosition;
             // Dimension lines are scaled by size/20 on their long axis, while offsets divide by
             // ShareMethods.exceptNum. The 20 divisor is tied to the line mesh, so change both
             // together.
@@ -127,8 +127,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             EditViewLengthLine.transform.Translate(Vector3.right * (float)((float)attachment.Specification.Length / ShareMethods.exceptNum / 2f));
             EditViewLengthLine.transform.Translate(Vector3.forward * 0.03f);
 
-            EditViewWidthLine.transform.localPosition = tempvec;
-            EditViewWidthTxT.transform.localPosition = tempvec;
+            EditViewWidthLine.transform.localPosition = previewPosition;
+            EditViewWidthTxT.transform.localPosition = previewPosition;
             EditViewWidthLine.transform.localScale = new Vector3(((float)attachment.Specification.Width / 20f), 2f, 0.2f);
             EditViewWidthLine.transform.Translate(Vector3.back * (float)((float)attachment.Specification.Width / ShareMethods.exceptNum / 2f));
             // The width line is moved to the far end of the length plus 0.02, then rotated 90°
@@ -137,31 +137,31 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             EditViewWidthLine.transform.Translate(Vector3.right * (((float)attachment.Specification.Length) / ShareMethods.exceptNum + 0.02f));
             EditViewWidthLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
 
-            EditViewHeightLine.transform.localPosition = tempvec;
-            EditViewHeightTxT.transform.localPosition = tempvec;
+            EditViewHeightLine.transform.localPosition = previewPosition;
+            EditViewHeightTxT.transform.localPosition = previewPosition;
             EditViewHeightLine.transform.localScale = new Vector3(((float)attachment.Specification.Height / 20f), 2f, 0.2f);
             EditViewHeightLine.transform.Translate(Vector3.up * (float)(((float)attachment.Specification.Height) / ShareMethods.exceptNum / 2f));
             EditViewHeightLine.transform.Translate(Vector3.forward * 0.03f);
             EditViewHeightLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
 
-            EditViewWidth2Line.transform.localPosition = tempvec;
+            EditViewWidth2Line.transform.localPosition = previewPosition;
             // This L-window branch does not reset rotations before translating. It therefore
             // relies on closeEditDoorWinHole3DView having zeroed them on the previous close.
-            EditViewWidthTxT.transform.localPosition = tempvec;
+            EditViewWidthTxT.transform.localPosition = previewPosition;
             EditViewWidth2Line.transform.localScale = new Vector3(((float)attachment.LWinBSpecification.Width / 20f), 2f, 0.2f);
             EditViewWidth2Line.transform.Translate(Vector3.forward * (float)(((float)attachment.LWinBSpecification.Length) / ShareMethods.exceptNum + 0.03f));
             EditViewWidth2Line.transform.Translate(Vector3.left * (float)((float)attachment.LWinBSpecification.Width / ShareMethods.exceptNum / 2f));
             EditViewWidth2Line.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
 
-            EditViewLength2Line.transform.localPosition = tempvec;
-            EditViewLengthTxT.transform.localPosition = tempvec;
+            EditViewLength2Line.transform.localPosition = previewPosition;
+            EditViewLengthTxT.transform.localPosition = previewPosition;
             EditViewLength2Line.transform.localScale = new Vector3(((float)attachment.LWinBSpecification.Length / 20f), 2f, 0.2f);
             EditViewLength2Line.transform.Translate(Vector3.forward * (float)((float)attachment.LWinBSpecification.Length / ShareMethods.exceptNum / 2f));
             EditViewLength2Line.transform.Translate(Vector3.right * 0.03f);
             EditViewLength2Line.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
 
-            EditViewMarginLine.transform.localPosition = tempvec;
-            EditViewMarginTxT.transform.localPosition = tempvec;
+            EditViewMarginLine.transform.localPosition = previewPosition;
+            EditViewMarginTxT.transform.localPosition = previewPosition;
             EditViewMarginLine.transform.localScale = new Vector3(((float)attachment.HeightFromGround.Value / 20f), 2f, 0.2f);
             EditViewMarginLine.transform.Translate(Vector3.down * (float)((float)attachment.HeightFromGround.Value / ShareMethods.exceptNum / 2f));
             // Only the margin label is moved here. The length, width and height labels stay at the
@@ -171,15 +171,15 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         }
         else
         {
-            obj.transform.localScale = new Vector3(DoorLength, DoorHeight, DoorWidth);
+            previewGObj.transform.localScale = new Vector3(DoorLength, DoorHeight, DoorWidth);
             // A non-positive height from the ground puts the object on the floor instead of below
             // it.
             if (attachment.HeightFromGround.Value > 0)
             {
-                obj.transform.localPosition = new Vector3(0, ((float)attachment.HeightFromGround.Value / ShareMethods.exceptNum), 0);
+                previewGObj.transform.localPosition = new Vector3(0, ((float)attachment.HeightFromGround.Value / ShareMethods.exceptNum), 0);
             }
             else {
-                obj.transform.localPosition = new Vector3(0, 0, 0);
+                previewGObj.transform.localPosition = new Vector3(0, 0, 0);
             }
             EditViewFloor.SetActive(true);
             float floorthickness = 0.1f;
@@ -190,16 +190,16 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
             EditViewFloor.transform.localScale = new Vector3(floorlength, floorthickness, floorwidth);
 
-            Vector3 tempvec = new Vector3(obj.transform.localPosition.x,
-                obj.transform.localPosition.y,
-                obj.transform.localPosition.z);
+            Vector3 previewPosition = new Vector3(previewGObj.transform.localPosition.x,
+                previewGObj.transform.localPosition.y,
+                previewGObj.transform.localPosition.z);
 
             // Rotation is reset before each line is repositioned. Otherwise the rotation left from
             // the previous preview would turn the following local-space translations.
             EditViewLengthLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
             EditViewLengthLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-            EditViewLengthLine.transform.localPosition =tempvec;
-            EditViewLengthTxT.transform.localPosition = tempvec;
+            EditViewLengthLine.transform.localPosition =previewPosition;
+            EditViewLengthTxT.transform.localPosition = previewPosition;
             EditViewLengthLine.transform.localScale = new Vector3(((float)attachment.Specification.Length / 20f), 2f, 0.2f);
             // Bay windows (piaochuang) are not pushed forward by half their width. Their width
             // line is pushed back instead, matching how that prefab is positioned relative to its
@@ -212,8 +212,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
             EditViewWidthLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
             EditViewWidthTxT.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-            EditViewWidthLine.transform.localPosition = tempvec;
-            EditViewWidthTxT.transform.localPosition = tempvec;
+            EditViewWidthLine.transform.localPosition = previewPosition;
+            EditViewWidthTxT.transform.localPosition = previewPosition;
             EditViewWidthLine.transform.localScale = new Vector3(((float)attachment.Specification.Width / 20f), 2f, 0.2f);
             EditViewWidthLine.transform.Translate(Vector3.right * (float)((float)attachment.Specification.Length / ShareMethods.exceptNum / 2f));
             EditViewWidthTxT.transform.Translate(Vector3.right * (float)((float)attachment.Specification.Length / ShareMethods.exceptNum / 2f));
@@ -228,8 +228,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
             EditViewHeightLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
             EditViewHeightTxT.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-            EditViewHeightLine.transform.localPosition = tempvec;
-            EditViewHeightTxT.transform.localPosition = tempvec;
+            EditViewHeightLine.transform.localPosition = previewPosition;
+            EditViewHeightTxT.transform.localPosition = previewPosition;
             EditViewHeightLine.transform.localScale = new Vector3(((float)attachment.Specification.Height / 20f), 2f, 0.2f);
             EditViewHeightLine.transform.Translate(Vector3.right * (float)((float)attachment.Specification.Length / ShareMethods.exceptNum / 2f));
             EditViewHeightLine.transform.Translate(Vector3.up * (float)((float)attachment.Specification.Height / ShareMethods.exceptNum / 2f));
@@ -244,8 +244,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
             EditViewMarginLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
             EditViewMarginTxT.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-            EditViewMarginLine.transform.localPosition = tempvec;
-            EditViewMarginTxT.transform.localPosition = tempvec;
+            EditViewMarginLine.transform.localPosition = previewPosition;
+            EditViewMarginTxT.transform.localPosition = previewPosition;
             // With no height above the ground, the margin line is collapsed to zero scale and is
             // not hidden. setCurChangeDoorWinHoleSizeLine controls whether it is active.
             if (attachment.HeightFromGround.Value > 0)
