@@ -391,14 +391,14 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         if (AccurateDrawCreateGObj.current.cur2DDragObj.name == "right")
                         {
                             ShareMethods.shareMethods.AddLogStrMessage("accurateDrawOnDragEnd 000");
-                            Specification3 dsta3 = new Specification3();
+                            Specification3 draggedSpecification = new Specification3();
                             // The engine specification is taken in cm, and the displayed one is 10
                             // times that in mm. For example, a margin of 90 gives Length 90 for
                             // the engine and 900 for display.
-                            dsta3.Length = GetRighLwinAndRightSanJiaoMargin();//决定内部值的变化 输入的 mm 必须为cm 1cm=10mm
-                            dsta3.Width = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Width;
-                            dsta3.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height;
-                            Specification3 dragPosSpecification = dsta3;
+                            draggedSpecification.Length = GetRighLwinAndRightSanJiaoMargin();//决定内部值的变化 输入的 mm 必须为cm 1cm=10mm
+                            draggedSpecification.Width = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Width;
+                            draggedSpecification.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height;
+                            Specification3 dragPosSpecification = draggedSpecification;
                             Specification3 showPosSpecification = new Specification3();
                             // Once the opening has been set and has a display specification, its
                             // width and height are used as they stand, already in display units.
@@ -416,10 +416,10 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                                 showPosSpecification.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height * 10;
                             }
 
-                            ManagerDoubleFaceAttachment result3 = AccurateDrawCreateGObj.current.drawingEnginee.DragEndUpdateDoubleFaceattachmentLWinSpeication(AccurateDrawCreateGObj.current.curDoubleFaceAttachment, dragPosSpecification, showPosSpecification, false);
+                            ManagerDoubleFaceAttachment updateResult = AccurateDrawCreateGObj.current.drawingEnginee.DragEndUpdateDoubleFaceattachmentLWinSpeication(AccurateDrawCreateGObj.current.curDoubleFaceAttachment, dragPosSpecification, showPosSpecification, false);
                             // Both outcomes redraw, so a rejected resize puts the handles back at
                             // the engine's stored size.
-                            if (!result3.IsSuccess)
+                            if (!updateResult.IsSuccess)
                             {
                                 AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                             }
@@ -432,11 +432,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         {
                             ShareMethods.shareMethods.AddLogStrMessage("accurateDrawOnDragEnd aaa");
 
-                            Specification3 dsta3 = new Specification3();
-                            dsta3.Length = GetLeftLwinAndRightSanJiaoMargin();//决定内部值的变化 输入的 mm 必须为cm 1cm=10mm
-                            dsta3.Width = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Width;
-                            dsta3.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height;
-                            Specification3 dragPosSpecification = dsta3;
+                            Specification3 draggedSpecification = new Specification3();
+                            draggedSpecification.Length = GetLeftLwinAndRightSanJiaoMargin();//决定内部值的变化 输入的 mm 必须为cm 1cm=10mm
+                            draggedSpecification.Width = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Width;
+                            draggedSpecification.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height;
+                            Specification3 dragPosSpecification = draggedSpecification;
                             Specification3 showPosSpecification = new Specification3();
                             if (AccurateDrawCreateGObj.current.curDoubleFaceAttachment.displaySpecification != null && AccurateDrawCreateGObj.current.curDoubleFaceAttachment.isSetted)
                             {
@@ -450,8 +450,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                                 showPosSpecification.Width = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Width*10;
                                 showPosSpecification.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height*10;
                             }
-                            ManagerDoubleFaceAttachment result3 = AccurateDrawCreateGObj.current.drawingEnginee.DragEndUpdateDoubleFaceattachmentLWinSpeication(AccurateDrawCreateGObj.current.curDoubleFaceAttachment, dragPosSpecification, showPosSpecification, true);
-                            if (!result3.IsSuccess)
+                            ManagerDoubleFaceAttachment updateResult = AccurateDrawCreateGObj.current.drawingEnginee.DragEndUpdateDoubleFaceattachmentLWinSpeication(AccurateDrawCreateGObj.current.curDoubleFaceAttachment, dragPosSpecification, showPosSpecification, true);
+                            if (!updateResult.IsSuccess)
                             {
                                 AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(true);
                             }
@@ -465,11 +465,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                     {
                         ShareMethods.shareMethods.AddLogStrMessage("accurateDrawOnDragEnd bbb");
 
-                        Specification3 dsta3 = new Specification3();
-                        dsta3.Length = GetLeftAndRightSanJiaoMargin();//决定内部值的变化 输入的 mm 必须为cm 1cm=10mm
-                        dsta3.Width = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Width;
-                        dsta3.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height;
-                        Specification3 dragPosSpecification = dsta3;
+                        Specification3 draggedSpecification = new Specification3();
+                        draggedSpecification.Length = GetLeftAndRightSanJiaoMargin();//决定内部值的变化 输入的 mm 必须为cm 1cm=10mm
+                        draggedSpecification.Width = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Width;
+                        draggedSpecification.Height = AccurateDrawCreateGObj.current.curDoubleFaceAttachment.Specification.Height;
+                        Specification3 dragPosSpecification = draggedSpecification;
                         Specification3 showPosSpecification = new Specification3();
                         if (AccurateDrawCreateGObj.current.curDoubleFaceAttachment.displaySpecification != null && AccurateDrawCreateGObj.current.curDoubleFaceAttachment.isSetted)
                         {
@@ -491,9 +491,9 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         {
                             isLeft = true;
                         }
-                        ManagerDoubleFaceAttachment result3 = AccurateDrawCreateGObj.current.drawingEnginee.DragEndUpdateDoubleFaceattachmentSpeication(AccurateDrawCreateGObj.current.curDoubleFaceAttachment, dragPosSpecification, showPosSpecification, isLeft);
+                        ManagerDoubleFaceAttachment updateResult = AccurateDrawCreateGObj.current.drawingEnginee.DragEndUpdateDoubleFaceattachmentSpeication(AccurateDrawCreateGObj.current.curDoubleFaceAttachment, dragPosSpecification, showPosSpecification, isLeft);
                         // Unlike the L-window case, a failed resize here does not redraw the room.
-                        if (!result3.IsSuccess)
+                        if (!updateResult.IsSuccess)
                         {
                   
                         }
