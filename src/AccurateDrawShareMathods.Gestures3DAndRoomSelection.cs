@@ -130,10 +130,10 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
                 {
                     // The 2D object is found by the part of the hit parent's name before the first
                     // underscore.
-                    var obj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, hit.transform.parent.name.Split('_')[0]);
-                    if (obj!=null && obj.GetComponent<DoubleFaceAttachmentData>()!=null)
+                    var attachment2DObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, hit.transform.parent.name.Split('_')[0]);
+                    if (attachment2DObj!=null && attachment2DObj.GetComponent<DoubleFaceAttachmentData>()!=null)
                     {
-                        var myDoorData = obj.GetComponent<DoubleFaceAttachmentData>().myDoubleFaceAttachment;
+                        var myDoorData = attachment2DObj.GetComponent<DoubleFaceAttachmentData>().myDoubleFaceAttachment;
                     }
                 }
                 break;
@@ -142,10 +142,10 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
             {
                 if (ShareMethods.currentProgramData.ProviderType == 1)
                 {
-                    var obj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, hit.transform.parent.name.Split('_')[0]);
-                    if (obj != null && obj.GetComponent<DoubleFaceAttachmentData>() != null)
+                    var attachment2DObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, hit.transform.parent.name.Split('_')[0]);
+                    if (attachment2DObj != null && attachment2DObj.GetComponent<DoubleFaceAttachmentData>() != null)
                     {
-                        var myDoorData = obj.GetComponent<DoubleFaceAttachmentData>().myDoubleFaceAttachment;
+                        var myDoorData = attachment2DObj.GetComponent<DoubleFaceAttachmentData>().myDoubleFaceAttachment;
                     }
                 }
                 break;
@@ -154,10 +154,10 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
             {
                 if (ShareMethods.currentProgramData.ProviderType == 1)
                 {
-                    var obj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, hit.transform.parent.name.Split('_')[0]);
-                    if (obj != null && obj.GetComponent<DoubleFaceAttachmentData>() != null)
+                    var attachment2DObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, hit.transform.parent.name.Split('_')[0]);
+                    if (attachment2DObj != null && attachment2DObj.GetComponent<DoubleFaceAttachmentData>() != null)
                     {
-                        var myDoorData = obj.GetComponent<DoubleFaceAttachmentData>().myDoubleFaceAttachment;
+                        var myDoorData = attachment2DObj.GetComponent<DoubleFaceAttachmentData>().myDoubleFaceAttachment;
                     }
                 }
                 break;
@@ -234,8 +234,8 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
                 // Local position is scaled by ShareMethods.exceptNum into the drawing engine's
                 // units before asking the engine about it. MoveMark and MoveBeam get the same
                 // scaling.
-                var vector3 = (AccurateDrawCreateGObj.current.cur3DDragMarkObj.transform.localPosition * ShareMethods.exceptNum);
-                var isPointInRoomResult = AccurateDrawCreateGObj.current.drawingEnginee.IsPointInRoom(AccurateDrawCreateGObj.current.curfloorMark.Room, vector3);
+                var enginePosition = (AccurateDrawCreateGObj.current.cur3DDragMarkObj.transform.localPosition * ShareMethods.exceptNum);
+                var isPointInRoomResult = AccurateDrawCreateGObj.current.drawingEnginee.IsPointInRoom(AccurateDrawCreateGObj.current.curfloorMark.Room, enginePosition);
 				// When the engine check itself fails, the move is kept as is; only a definite "not
 				// in room" result undoes it.
 				if (!isPointInRoomResult.IsSuccess)
@@ -256,8 +256,8 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
             }
             else if (AccurateDrawCreateGObj.current.curBeam != null)
             {
-                var vector3 = (AccurateDrawCreateGObj.current.cur3DDragMarkObj.transform.localPosition * ShareMethods.exceptNum);
-                var isPointInRoomResult = AccurateDrawCreateGObj.current.drawingEnginee.IsPointInRoom(AccurateDrawCreateGObj.current.curBeam.Room, vector3);
+                var enginePosition = (AccurateDrawCreateGObj.current.cur3DDragMarkObj.transform.localPosition * ShareMethods.exceptNum);
+                var isPointInRoomResult = AccurateDrawCreateGObj.current.drawingEnginee.IsPointInRoom(AccurateDrawCreateGObj.current.curBeam.Room, enginePosition);
 				if(!isPointInRoomResult.IsSuccess){
 				}
 				else if(!isPointInRoomResult.IsInRoom)
@@ -386,15 +386,15 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
                     var walls = item.GetWalls();
                     foreach (var wall in walls)
                     {
-                        var obj = current.get2DWallGObjByName(wall.GUID);
-                        if (obj!=null)
+                        var wallObj = current.get2DWallGObjByName(wall.GUID);
+                        if (wallObj!=null)
                         {
-                            obj.transform.GetComponent<UITexture>().color = Color.green;
-                            var MidSprite_B = obj.transform.Find("Sprite_B").gameObject;
+                            wallObj.transform.GetComponent<UITexture>().color = Color.green;
+                            var MidSprite_B = wallObj.transform.Find("Sprite_B").gameObject;
                             // Find returns null when Sprite_B is missing, and .gameObject then
                             // throws before this check runs.
-                            if (MidSprite_B != null) obj.GetComponent<UITexture>().GetComponent<UIWidget>().height = 8;
-                            var txt = obj.GetComponentInChildren<UILabel>();
+                            if (MidSprite_B != null) wallObj.GetComponent<UITexture>().GetComponent<UIWidget>().height = 8;
+                            var txt = wallObj.GetComponentInChildren<UILabel>();
                             if (txt != null)
                             {
                                 txt.transform.localScale  = new Vector3(DrawRoomScript.drawRoomScript.numScale * 2, DrawRoomScript.drawRoomScript.numScale * 2, DrawRoomScript.drawRoomScript.numScale * 2);
@@ -408,7 +408,7 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
                             endWallPoint.GetComponent<UISprite>().color = Color.green;
                             if (wall.isArcWall)
                             {
-                                obj.GetComponent<Renderer>().material.color = Color.green;
+                                wallObj.GetComponent<Renderer>().material.color = Color.green;
                             }
                         }
                     }
@@ -528,11 +528,11 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
                 var walls = item.GetWalls();
 				foreach (var wall in walls)
 				{
-					var obj = current.get2DWallGObjByName(wall.GUID);
-					if (obj == null) continue;
+					var wallObj = current.get2DWallGObjByName(wall.GUID);
+					if (wallObj == null) continue;
 
-					obj.GetComponent<UITexture>().GetComponent<UIWidget>().height = 8;
-					var txt = obj.GetComponentInChildren<UILabel>();
+					wallObj.GetComponent<UITexture>().GetComponent<UIWidget>().height = 8;
+					var txt = wallObj.GetComponentInChildren<UILabel>();
 					if (txt != null)
 					{
 						txt.transform.localScale = new Vector3(DrawRoomScript.drawRoomScript.numScale, DrawRoomScript.drawRoomScript.numScale, DrawRoomScript.drawRoomScript.numScale);
@@ -545,11 +545,11 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
                     {
                         if (wall.isArcWall)
                         {
-                            obj.GetComponent<Renderer>().material.color = DrawRoomScript.drawRoomScript.defaultWallColor;
+                            wallObj.GetComponent<Renderer>().material.color = DrawRoomScript.drawRoomScript.defaultWallColor;
                         }
                         else
                         {
-                            obj.GetComponent<UITexture>().color = DrawRoomScript.drawRoomScript.defaultWallColor;
+                            wallObj.GetComponent<UITexture>().color = DrawRoomScript.drawRoomScript.defaultWallColor;
                         }
                     }
                     else
@@ -558,22 +558,22 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
                         {
                             if (wall.isArcWall)
                             {
-                                obj.GetComponent<Renderer>().material.color = new Color(255 / 255.0f, 102 / 255.0f, 0 / 255.0f);
+                                wallObj.GetComponent<Renderer>().material.color = new Color(255 / 255.0f, 102 / 255.0f, 0 / 255.0f);
                             }
                             else
                             {
-                                obj.GetComponent<UITexture>().color = new Color(255/255.0f, 102/255.0f, 0/255.0f);
+                                wallObj.GetComponent<UITexture>().color = new Color(255/255.0f, 102/255.0f, 0/255.0f);
                             }
                         }
                         else
                         {
                             if (wall.isArcWall)
                             {
-                                obj.GetComponent<Renderer>().material.color = DrawRoomScript.drawRoomScript.defaultWallColor;
+                                wallObj.GetComponent<Renderer>().material.color = DrawRoomScript.drawRoomScript.defaultWallColor;
                             }
                             else
                             {
-                                obj.GetComponent<UITexture>().color = DrawRoomScript.drawRoomScript.defaultWallColor;
+                                wallObj.GetComponent<UITexture>().color = DrawRoomScript.drawRoomScript.defaultWallColor;
                             }
                         }
                     }
@@ -635,10 +635,10 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
 		GameObject ret = null;
 		for (int i = 0; i < AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.childCount; i++)
 		{
-			var obj = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.GetChild(i).gameObject;
-			if (obj != null && obj.name == guid)
+			var child = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.GetChild(i).gameObject;
+			if (child != null && child.name == guid)
 			{
-				ret = obj;
+				ret = child;
 				break;
 			}
 		}
