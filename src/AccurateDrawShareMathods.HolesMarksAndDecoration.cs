@@ -54,25 +54,25 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         // those pairs.
         Vector3 theDropPointOfTheAccuarteDrawWorld2DCamera = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(V3);
 
-        int tmpwidth = 0;
-        tmpwidth = wall.GetComponent<UITexture>().GetComponent<UIWidget>().width;
+        int wallWidth = 0;
+        wallWidth = wall.GetComponent<UITexture>().GetComponent<UIWidget>().width;
         // An opening longer than the wall's drawn width is shrunk and centred on the wall.
         // Example: width 80 gives length 70 placed 40 from the start; width 300 gives length 260
         // placed 150 from the start.
-        if (markData.Length > tmpwidth)
+        if (markData.Length > wallWidth)
         {
-            if (tmpwidth < 100)
+            if (wallWidth < 100)
             {
-                markData.Length = tmpwidth - 10;
-                theDropPointOfTheAccuarteDrawWorld2DCamera = Vector3.MoveTowards(TheCurrentSelectionOfWall.StartingPoint.ToVector3(), TheCurrentSelectionOfWall.EndingPoint.ToVector3(), tmpwidth / 2);
+                markData.Length = wallWidth - 10;
+                theDropPointOfTheAccuarteDrawWorld2DCamera = Vector3.MoveTowards(TheCurrentSelectionOfWall.StartingPoint.ToVector3(), TheCurrentSelectionOfWall.EndingPoint.ToVector3(), wallWidth / 2);
                 // MoveTowards works in x/z, so x and z are folded back into the 2D x and y the
                 // adsorb step expects.
                 theDropPointOfTheAccuarteDrawWorld2DCamera = new Vector3(theDropPointOfTheAccuarteDrawWorld2DCamera.x,theDropPointOfTheAccuarteDrawWorld2DCamera.z);
             }
-            else if (tmpwidth >= 100)
+            else if (wallWidth >= 100)
             {
-                markData.Length = tmpwidth - 40;
-                theDropPointOfTheAccuarteDrawWorld2DCamera = Vector3.MoveTowards(TheCurrentSelectionOfWall.StartingPoint.ToVector3(), TheCurrentSelectionOfWall.EndingPoint.ToVector3(), tmpwidth / 2);
+                markData.Length = wallWidth - 40;
+                theDropPointOfTheAccuarteDrawWorld2DCamera = Vector3.MoveTowards(TheCurrentSelectionOfWall.StartingPoint.ToVector3(), TheCurrentSelectionOfWall.EndingPoint.ToVector3(), wallWidth / 2);
                 theDropPointOfTheAccuarteDrawWorld2DCamera = new Vector3(theDropPointOfTheAccuarteDrawWorld2DCamera.x, theDropPointOfTheAccuarteDrawWorld2DCamera.z);
             }
         }
@@ -429,21 +429,21 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 }
             }
 
-            GaiaWall tmpHitWall = null;
+            GaiaWall adjoiningWall = null;
 
             float distance = Vector2.Distance(theCalculateTheProjectedPoint, new Vector2(hitWall.StartingPoint.ToVector3().x, hitWall.StartingPoint.ToVector3().z));
-            float distance2 = Vector2.Distance(theCalculateTheProjectedPoint, new Vector2(hitWall.EndingPoint.ToVector3().x, hitWall.EndingPoint.ToVector3().z));
+            float distanceToEnd = Vector2.Distance(theCalculateTheProjectedPoint, new Vector2(hitWall.EndingPoint.ToVector3().x, hitWall.EndingPoint.ToVector3().z));
             bool isPedestal = false;
             bool isRight = false;
             bool isBegin = false;
             // Within half the length plus 10 of a wall end, the fixture is treated as a corner
             // piece and the nearer end is recorded.
-            if (distance > distance2 && distance2 <= 10 + WallMarkSpec.Length / 2)
+            if (distance > distanceToEnd && distanceToEnd <= 10 + WallMarkSpec.Length / 2)
             {
                 isPedestal = true;
                 isBegin = false;
             }
-            else if (distance < distance2 && distance <= 10 + WallMarkSpec.Length / 2)
+            else if (distance < distanceToEnd && distance <= 10 + WallMarkSpec.Length / 2)
             {
                 isPedestal = true;
                 isBegin = true;
@@ -451,7 +451,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             if (isPedestal)
             {
                 //2d渲染出墙饰 计算墙饰的旋转角度和位置，是否能够形成直角 计算该墙饰镜像位置
-                AccurateDrawCreateGObj.current.JudgeWhetherTheTwoWallsAreRightAngles(hitWall, theCalculateTheProjectedPoint, out tmpHitWall, out isRight);
+                AccurateDrawCreateGObj.current.JudgeWhetherTheTwoWallsAreRightAngles(hitWall, theCalculateTheProjectedPoint, out adjoiningWall, out isRight);
                 if (isRight)
                 {
                     GameObject hole2DGameObject = NGUITools.AddChild(AccurateDrawCreateGObj.current.accurateDraw2DParent, AccurateDrawCreateGObj.current.WallMark_2DPrefab);
@@ -468,7 +468,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                     //新墙饰的2D位置
                     bool isExituintyPoint = false;
-                    Vector2 newWallMark2DPos = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(tmpHitWall.StartingPoint.ToVector2(), tmpHitWall.EndingPoint.ToVector2(), new Vector2(HoleCloseGameObject_2DtoWolrd.x, HoleCloseGameObject_2DtoWolrd.y), out isExituintyPoint);
+                    Vector2 newWallMark2DPos = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(adjoiningWall.StartingPoint.ToVector2(), adjoiningWall.EndingPoint.ToVector2(), new Vector2(HoleCloseGameObject_2DtoWolrd.x, HoleCloseGameObject_2DtoWolrd.y), out isExituintyPoint);
                     // With a foot found, the fixture is pushed flush into the corner at the chosen
                     // end; otherwise no adjoining wall is passed to the engine.
                     if (isExituintyPoint)
@@ -486,12 +486,12 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                     }
                     else
                     {
-                        tmpHitWall = null;
+                        adjoiningWall = null;
                     }
                 }
                 else
                 {
-                    tmpHitWall = null;
+                    adjoiningWall = null;
                 }
             }
 
@@ -518,7 +518,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 // failure the error is shown and the room is rendered again as it was.
                 AccurateDrawCreateGObj.current.ClearAllAndRenderRoom(false);
 
-                var status = AccurateDrawCreateGObj.current.drawingEnginee.AddWallMark(hitWall, wallMarkType, V3Final, WallMarkSpec, tmpHitWall);
+                var status = AccurateDrawCreateGObj.current.drawingEnginee.AddWallMark(hitWall, wallMarkType, V3Final, WallMarkSpec, adjoiningWall);
                 if (!status.IsSuccess)
                 {
                     CSencesController.Instance.fnNewAlertCommonToast3DToIOS(status.ErrorMessage);
