@@ -340,9 +340,9 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 // If neither GUID qualifies, _wallGuid stays null. Any failure from here on, such
                 // as a missing wall or 3D child, ends the whole loop through the catch below,
                 // leaving the remaining attachments untouched.
-                GaiaWall _tempGaiaWall = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetWall(_wallGuid);
-                Vector2 beginV2 = new Vector2(_tempGaiaWall.StartingPoint.X, _tempGaiaWall.StartingPoint.Z);
-                Vector2 endV2 = new Vector2(_tempGaiaWall.EndingPoint.X, _tempGaiaWall.EndingPoint.Z);
+                GaiaWall attachedWall = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetWall(_wallGuid);
+                Vector2 beginV2 = new Vector2(attachedWall.StartingPoint.X, attachedWall.StartingPoint.Z);
+                Vector2 endV2 = new Vector2(attachedWall.EndingPoint.X, attachedWall.EndingPoint.Z);
                 int isHuTiao = (int)DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(beginV2, endV2);
                 GameObject _wall = ShareMethods.GetWall3DGObjByWallGUID(_wallGuid);
                 GameObject _doorwinobj = ShareMethods.GetSubGameObjectBySubName(_wall, _item.GUID + "_3D");
@@ -510,11 +510,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 GameObject _valueLablezuo = ShareMethods.GetSubGameObjectBySubName(zuoobj, "closingfalngpoint");
                 _valueLablezuo.transform.localPosition = new Vector3(0, -20, 0);
 
-                Vector2 vector2 = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(_valueLablezuo.transform.position);
+                Vector2 offsetPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(_valueLablezuo.transform.position);
                 Destroy(zuoobj);
                 bool isTuck = false;
                 // isTuck is true when the perpendicular from that offset point lands on wall2.
-                Vector2 intersectionVector2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(wall2.StartingPoint.ToVector2(), wall2.EndingPoint.ToVector2(), vector2, out isTuck);
+                Vector2 intersectionVector2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(wall2.StartingPoint.ToVector2(), wall2.EndingPoint.ToVector2(), offsetPoint, out isTuck);
                 if (isTuck)
                 {
                     isPedal = isTuck;
