@@ -338,16 +338,16 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// </summary>
     public RoomFloorMark GetRoomFloorMarkByGUID(string guid)
     {
-        RoomFloorMark tempFloorMark = null;
-        List<RoomFloorMark> tempRoomFloorMarks = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetRoomFloorMarks();
-        foreach (RoomFloorMark tmpRFM in tempRoomFloorMarks)
+        RoomFloorMark foundFloorMark = null;
+        List<RoomFloorMark> floorMarks = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetRoomFloorMarks();
+        foreach (RoomFloorMark floorMark in floorMarks)
         {
-            if (tmpRFM.GUID == guid)
+            if (floorMark.GUID == guid)
             {
-                tempFloorMark = tmpRFM;
+                foundFloorMark = floorMark;
             }
         }
-        return tempFloorMark;
+        return foundFloorMark;
     }
 
     /// <summary>
@@ -355,16 +355,16 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// </summary>
     public Beam GetBeamDataByGUID(string guid)
     {
-        Beam tempBeam = null;
-        List<Beam> tempBeams = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetBeams();
-        foreach (Beam tmpB in tempBeams)
+        Beam foundBeam = null;
+        List<Beam> beams = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetBeams();
+        foreach (Beam beam in beams)
         {
-            if (tmpB.GUID == guid)
+            if (beam.GUID == guid)
             {
-                tempBeam = tmpB;
+                foundBeam = beam;
             }
         }
-        return tempBeam;
+        return foundBeam;
     }
 
     public GameObject temLWinGobj;
