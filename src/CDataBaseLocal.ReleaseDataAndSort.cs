@@ -25,15 +25,15 @@ public partial class CDataBaseLocal
     {
         // The where clause limits results to rows with both CategoryID and ImageURL set; a product
         // missing either is treated as not found.
-        string empty = "select Products.*,DownloadManagerList.DownloadStatus from Products left join DownloadManagerList on Products.ID = DownloadManagerList.ID where Products.CategoryID is not null and Products.ImageURL is not null and Products.ID = @value";
-        bool flag = false;
+        string productQuery = "select Products.*,DownloadManagerList.DownloadStatus from Products left join DownloadManagerList on Products.ID = DownloadManagerList.ID where Products.CategoryID is not null and Products.ImageURL is not null and Products.ID = @value";
+        bool productFound = false;
         // dbCmd and reader are shared fields reused by every query in this class, so calls must
         // not interleave, and each reader must be closed before the next ExecuteReader.
         if (dbCmd == null)
         {
             dbCmd = dbConn.CreateCommand();
         }
-        dbCmd.CommandText = empty;
+        dbCmd.CommandText = productQuery;
         fnSetQueryParameter(strProductID);
         reader = dbCmd.ExecuteReader();
         Products products = new Products();
@@ -41,7 +41,7 @@ public partial class CDataBaseLocal
         // row's values win.
         while (reader.Read())
         {
-            flag = true;
+            productFound = true;
             products.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
             // DefaultFinallyPrice is only read when DefaultPriceID is present, so a price row with
             // a null ID yields 0 for both.
@@ -130,7 +130,7 @@ public partial class CDataBaseLocal
         }
         reader.Close();
         dbCmd.Parameters.Clear();
-        if (!flag)
+        if (!productFound)
         {
             return products;
         }
@@ -227,24 +227,24 @@ public partial class CDataBaseLocal
             // Builds an SQL IN list from the model IDs, e.g. IDs 42 and 57 give "(42,57)". The IDs
             // come from GetInt32, so they are always digits; this list is concatenated into the
             // SQL rather than passed as a parameter.
-            string text5 = "(";
+            string modelIdList = "(";
             for (int i = 0; i < products.ModelList.Count; i++)
             {
                 ProductModels productModels2 = products.ModelList[i];
                 if (i == products.ModelList.Count - 1)
                 {
-                    text5 = text5 + productModels2.ID + ")";
+                    modelIdList = modelIdList + productModels2.ID + ")";
                 }
                 else
                 {
-                    text5 = text5 + productModels2.ID + ",";
+                    modelIdList = modelIdList + productModels2.ID + ",";
                 }
             }
             if (products.ModelList.Count > 0)
             {
                 // No parameter is bound here; the earlier Parameters.Clear() leaves the command
                 // with none, and the IN list is already part of the text.
-                string text6 = "select * from ProductModelTextures where ProductModelTextures.ModelID in " + text5;
+                string text6 = "select * from ProductModelTextures where ProductModelTextures.ModelID in " + modelIdList;
                 dbCmd.CommandText = text6;
                 reader = dbCmd.ExecuteReader();
                 while (reader.Read())
@@ -394,7 +394,7 @@ public partial class CDataBaseLocal
                     }
                 }
                 reader.Close();
-                string text7 = "select * from ProductModelMaterials where ModelID in " + text5;
+                string text7 = "select * from ProductModelMaterials where ModelID in " + modelIdList;
                 dbCmd.CommandText = text7;
                 reader = dbCmd.ExecuteReader();
                 while (reader.Read())
@@ -434,10 +434,10 @@ public partial class CDataBaseLocal
                 }
                 reader.Close();
             }
-            // text8 collects texture IDs in the same "(a,b)" form, but only flag2 is used
+            // textureIdList collects texture IDs in the same "(a,b)" form, but only hasTexture is used
             // afterwards; sub-groups are only queried when at least one texture exists.
-            string text8 = "(";
-            bool flag2 = false;
+            string textureIdList = "(";
+            bool hasTexture = false;
             for (int l = 0; l < products.ModelList.Count; l++)
             {
                 ProductModels productModels5 = products.ModelList[l];
@@ -446,19 +446,19 @@ public partial class CDataBaseLocal
                     ProductModelTextures productModelTextures2 = productModels5.ModelMakeUPList[m];
                     if (l == products.ModelList.Count - 1 && m == productModels5.ModelMakeUPList.Count - 1)
                     {
-                        flag2 = true;
-                        text8 = text8 + productModelTextures2.ID + ")";
+                        hasTexture = true;
+                        textureIdList = textureIdList + productModelTextures2.ID + ")";
                     }
                     else
                     {
-                        flag2 = true;
-                        text8 = text8 + productModelTextures2.ID + ",";
+                        hasTexture = true;
+                        textureIdList = textureIdList + productModelTextures2.ID + ",";
                     }
                 }
             }
-            if (flag2)
+            if (hasTexture)
             {
-                string text9 = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in " + text5;
+                string text9 = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in " + modelIdList;
                 dbCmd.CommandText = text9;
                 reader = dbCmd.ExecuteReader();
                 while (reader.Read())
@@ -490,7 +490,7 @@ public partial class CDataBaseLocal
                     {
                         productModelSubGroups.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
                     }
-                    bool flag3 = false;
+                    bool subGroupAttached = false;
                     // Sub-groups are matched to textures by ProductID, not by texture ID. Every
                     // sub-group therefore lands on the first texture whose ProductID equals the
                     // row's ProductID.
@@ -504,11 +504,11 @@ public partial class CDataBaseLocal
                             if (productModelTextures3.ProductID == productID2)
                             {
                                 productModelTextures3.TextureList.Add(productModelSubGroups);
-                                flag3 = true;
+                                subGroupAttached = true;
                                 break;
                             }
                         }
-                        if (flag3)
+                        if (subGroupAttached)
                         {
                             break;
                         }
