@@ -369,10 +369,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             }
             else
             {
-                _tempGobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                _tempGobj.transform.localScale = new Vector3(1, 1, 1);
-                _tempGobj.transform.position = curHitPoint;
-                doorPoint = new Vector2(_tempGobj.transform.localPosition.x, _tempGobj.transform.localPosition.y);
+                _localPointHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                _localPointHelper.transform.localScale = new Vector3(1, 1, 1);
+                _localPointHelper.transform.position = curHitPoint;
+                doorPoint = new Vector2(_localPointHelper.transform.localPosition.x, _localPointHelper.transform.localPosition.y);
             }
             if (bPoint != null)
             {
@@ -422,7 +422,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         wallDoorDto.distanceFromStart = (float)doorLength / ShareMethods.furnitureScale / 2;
                     }
                     doorPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(bPointV2, ePointV2, (float)wallDoorDto.distanceFromStart);
-                    _tempGobj.transform.localPosition = new Vector3(doorPoint.x, doorPoint.y, -10);
+                    _localPointHelper.transform.localPosition = new Vector3(doorPoint.x, doorPoint.y, -10);
                 }
             }
             // The record is added to the wall before the undo step so undo sees it as part of the

@@ -175,10 +175,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
           // In 2D the hit point is in world space. It is converted to houseParent-local x/y by
           // moving the shared temporary object under houseParent at scale 1. This happens without
           // exceptNum scaling, unlike the 3D branch.
-          _tempGobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-          _tempGobj.transform.localScale = new Vector3(1, 1, 1);
-          _tempGobj.transform.position = curHitPoint;
-          coordinate = new Vector2(_tempGobj.transform.localPosition.x, _tempGobj.transform.localPosition.y);
+          _localPointHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+          _localPointHelper.transform.localScale = new Vector3(1, 1, 1);
+          _localPointHelper.transform.position = curHitPoint;
+          coordinate = new Vector2(_localPointHelper.transform.localPosition.x, _localPointHelper.transform.localPosition.y);
       }
       // Stored as "x_y". CreateProLoadingBox and CreateProLoadingBoxIn2D split on '_' and parse
       // index 0 and 1, so both parts must stay numeric.

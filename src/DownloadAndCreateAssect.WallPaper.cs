@@ -369,9 +369,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                 {
                     if (cRoomProductDto.ProductFloor.ProductID != null && cRoomProductDto.ProductFloor.ProductID != "0" && cRoomProductDto.ProductFloor.ProductID.Length > 1)
                     {
-                        // The previously applied product is looked up and kept in tempProDto
+                        // The previously applied product is looked up and kept in previousWallProDto
                         // before the saved floor product is overwritten.
-                        tempProDto = CSencesController.Instance.fnGetProducts(cRoomProductDto.ProductFloor.ProductID);
+                        previousWallProDto = CSencesController.Instance.fnGetProducts(cRoomProductDto.ProductFloor.ProductID);
                     }
                     cRoomProductDto.ProductFloor.ProductID = proDto.ID;
                     cRoomProductDto.ProductFloor.ProductTexURL = proDto.FloorTexturedownloadURL;

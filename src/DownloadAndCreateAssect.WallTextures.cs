@@ -223,7 +223,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
             //判断是否要修改墙的材质，如果修改，要根据墙的贴图尺寸再修改
 
-            ShareMethods.Refresh3DWallMeshSGX(fenquObj, texture, proLocal, tempProDto);
+            ShareMethods.Refresh3DWallMeshSGX(fenquObj, texture, proLocal, previousWallProDto);
 
             // The owner is found by the grandparent's name, so the object must sit two levels
             // below a product named by its GUID.

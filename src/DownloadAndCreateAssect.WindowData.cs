@@ -322,12 +322,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                 // since the plan uses x/y while the 3D floor lies in x/z.
                 newHitPoint = new Vector2((float)curHitPoint.x * ShareMethods.exceptNum, (float)curHitPoint.z * ShareMethods.exceptNum);
             } else {
-                // In 2D the hit point is in world space; parenting _tempGobj under houseParent
+                // In 2D the hit point is in world space; parenting _localPointHelper under houseParent
                 // with unit scale gives it in the plan's local coordinates.
-                _tempGobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                _tempGobj.transform.localScale = new Vector3(1, 1, 1);
-                _tempGobj.transform.position = curHitPoint;
-                newHitPoint = new Vector2((float)_tempGobj.transform.localPosition.x, (float)_tempGobj.transform.localPosition.y);
+                _localPointHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                _localPointHelper.transform.localScale = new Vector3(1, 1, 1);
+                _localPointHelper.transform.position = curHitPoint;
+                newHitPoint = new Vector2((float)_localPointHelper.transform.localPosition.x, (float)_localPointHelper.transform.localPosition.y);
             }
             // This distance uses the raw hit point and is overwritten below when the window is too
             // wide or overhangs an end.
@@ -370,7 +370,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                     newHitPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(bPoint, ePoint, (float)defaultWinDto.distanceFromStart);
                     // The placeholder object is moved to the corrected point as well, with z -10
                     // keeping it in front of the 2D plan.
-                    _tempGobj.transform.localPosition = new Vector3(newHitPoint.x, newHitPoint.y, -10);
+                    _localPointHelper.transform.localPosition = new Vector3(newHitPoint.x, newHitPoint.y, -10);
                 }
             }
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateWinData 12");

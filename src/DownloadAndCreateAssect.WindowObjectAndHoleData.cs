@@ -668,10 +668,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             {
                 // The reusable helper object converts the world hit point into the house's local
                 // plan coordinates.
-                _tempGobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                _tempGobj.transform.localScale = new Vector3(1, 1, 1);
-                _tempGobj.transform.position = curHitPoint;
-                realPoints = new Vector2(_tempGobj.transform.localPosition.x, _tempGobj.transform.localPosition.y);
+                _localPointHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                _localPointHelper.transform.localScale = new Vector3(1, 1, 1);
+                _localPointHelper.transform.position = curHitPoint;
+                realPoints = new Vector2(_localPointHelper.transform.localPosition.x, _localPointHelper.transform.localPosition.y);
             }
             yakongDto.distanceFromStart = Vector2.Distance(new Vector2((float)beginPoint.x, (float)beginPoint.y), realPoints);
             float wallLengthTemp = 0;
@@ -716,7 +716,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         yakongDto.distanceFromStart = (float)(tWallFullLength / ShareMethods.furnitureScale / 2);
                     }
                     realPoints = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(tgBeginPoint, tgEndPoint, (float)yakongDto.distanceFromStart);
-                    _tempGobj.transform.localPosition = new Vector3(realPoints.x, realPoints.y, -10f);
+                    _localPointHelper.transform.localPosition = new Vector3(realPoints.x, realPoints.y, -10f);
                 }
             }
             // WallDoorList is initialised above, but WallHoleList is assumed to exist already.

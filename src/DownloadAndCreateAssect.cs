@@ -11,8 +11,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
     [HideInInspector]
     public string       currentChooseBox;// 记录当前选择的box的名称.
-    private GameObject  _tempGobj;
-    private Products     tempProDto;
+    private GameObject  _localPointHelper;
+    private Products     previousWallProDto;
     public static DownloadAndCreateAssect downloadAndCreateAssect;
     [HideInInspector]
     public Dictionary<string,string> waitingLoadDic = new Dictionary<string, string>();  // 后台存储的 需要创建的商品GameObject 的字典.
@@ -48,7 +48,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     {
         downloadAndCreateAssect = this;
 
-        _tempGobj = new GameObject();
+        _localPointHelper = new GameObject();
     }
 
     public Products boDaXianProductDto;
