@@ -26,7 +26,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 
         // The check runs against a copy, because waitingLoadDic is changed below and by other
         // coroutines while this one is suspended.
-        Dictionary<string,string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string,string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
 
         // Walls are gathered here and their meshes rebuilt only after the yields at the end, so
         // the wall opening is cut once the door objects exist.
@@ -37,7 +37,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // Only the latest request for this placeholder key builds the model: the key must still be
         // waiting and map to this product ID, so a stale or replaced request falls through and
         // does nothing.
-        if(temp.ContainsKey(waitingGUID) && temp[_gGUID] == proDto.ID){
+        if(waitingLoadCopy.ContainsKey(waitingGUID) && waitingLoadCopy[_gGUID] == proDto.ID){
             // The key is removed before any yield, so a second callback for the same key fails the
             // check above and cannot build the door twice.
             waitingLoadDic.Remove(_gGUID);
@@ -322,7 +322,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // Once a key is rejected at the top, this list is empty and no mesh is rebuilt.
         _reloadWalls = null;
 
-        temp = null;
+        waitingLoadCopy = null;
 
         ShareMethods.shareMethods.AddLogStrMessage("CreateDoorGobj end");
     }

@@ -15,10 +15,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
         // Iterate over a copy because matching entries are removed from waitingLoadDic inside the
         // loop, and changing the live dictionary would break the enumeration.
-        Dictionary<string, string> tempDic = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         Dictionary<string, RoomWallDto> _reloadWalls = new Dictionary<string, RoomWallDto>();
 
-        foreach (var key in tempDic.Keys)
+        foreach (var key in waitingLoadCopy.Keys)
         { 
             // Keys containing "_3D" belong to the 3D pass, which CreateDoorWinGobjIn3D handles.
             // They are skipped here so the 3D entry stays queued.
@@ -28,7 +28,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             }
             // The match is on product ID, not on key. One finished download can therefore place
             // every waiting 2D box that uses the same product in a single call.
-            if (tempDic[key] == proDto.ID)
+            if (waitingLoadCopy[key] == proDto.ID)
             {
                 // Removing the key here means that a later call for the same product does not
                 // place this box a second time.
@@ -326,7 +326,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
         _reloadWalls = null;
 
-        tempDic = null;
+        waitingLoadCopy = null;
 
         ShareMethods.shareMethods.AddLogStrMessage("createDoorWinIn2D end");  
     }

@@ -209,7 +209,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
         // The loop below removes entries from waitingLoadDic, so it iterates over this copy
         // instead.
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
 
         // The zone object may already have been destroyed or replaced before the download
         // finishes. In that case the pending entries are left as they are.
@@ -232,9 +232,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
         // Every pending key waiting on the same product ID is settled by this one texture, so
         // several zones sharing a product are filled by a single download.
-        foreach (string key in temp.Keys)
+        foreach (string key in waitingLoadCopy.Keys)
         {
-            if (temp[key] == proDto.ID)
+            if (waitingLoadCopy[key] == proDto.ID)
             {
                 waitingLoadDic.Destroy(key);
 
@@ -312,14 +312,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
         // The iteration works on a copy of waitingLoadDic so that entries can be removed from the
         // live dictionary without invalidating the enumeration.
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         if (texture != null)
         {
             ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture texture != null");
             // The texture is applied only while the pending entry for waitingGUID still names this
             // product. If another product has been dropped on the same surface in the meantime,
             // the key maps to the newer ID and this late result is ignored.
-            if (waitingGUID != null && temp.ContainsKey(waitingGUID) && temp[waitingGUID] == proDto.ID)
+            if (waitingGUID != null && waitingLoadCopy.ContainsKey(waitingGUID) && waitingLoadCopy[waitingGUID] == proDto.ID)
             {
                 ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture temp[key] == proDto.ID");
                 GameObject _2DBox = null;
@@ -462,7 +462,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             // If no texture is available, the placeholder and the pending entry are still removed,
             // so the box does not spin forever. This applies only if the request is still current.
-            if (waitingGUID != null && temp.ContainsKey(waitingGUID) && temp[waitingGUID] == proDto.ID)
+            if (waitingGUID != null && waitingLoadCopy.ContainsKey(waitingGUID) && waitingLoadCopy[waitingGUID] == proDto.ID)
             {
                 _2DLoadingBoxDic.Destroy(waitingGUID);
                 _3DLoadingBoxDic.Destroy(waitingGUID);
@@ -473,7 +473,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             }
         }
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture end");
     }
 

@@ -148,14 +148,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateHoleGobjIn3D start");
         // The pending map is copied so that entries can be removed from waitingLoadDic while
         // reading.
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         Dictionary<string, RoomWallDto> _reloadWalls = new Dictionary<string, RoomWallDto>();
         string key_3D = waitingGUID;
-        if (temp.ContainsKey(key_3D))
+        if (waitingLoadCopy.ContainsKey(key_3D))
         {
             // This relies on hole GUIDs containing no underscore. "abc_3D" gives "abc".
             string key = key_3D.Split('_')[0];
-            if (temp[key_3D] == proDto.ID)
+            if (waitingLoadCopy[key_3D] == proDto.ID)
             {
                 waitingLoadDic.Remove(key_3D);
                 // Indexing throws if no 3D box was stored for this key, for example when the
@@ -401,7 +401,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
 
         _reloadWalls = null;
-        temp = null;
+        waitingLoadCopy = null;
 
 
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateHoleGobjIn3D end");

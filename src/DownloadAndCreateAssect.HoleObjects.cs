@@ -13,19 +13,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 		
 		// This snapshot is taken before waitingLoadDic is changed, so the ID comparison below
 		// still sees the entry being removed.
-		Dictionary<string, string> temp = new Dictionary<string, string> (waitingLoadDic);
+		Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string> (waitingLoadDic);
 		
 		Dictionary<string, RoomWallDto> _reloadWalls = new Dictionary<string, RoomWallDto> ();
 		
 		string key = waitingGUID;
 		
 		
-		if (temp.ContainsKey (key)) {
+		if (waitingLoadCopy.ContainsKey (key)) {
 			waitingLoadDic.Remove (key);
 			// Only the request that is still waiting for this product ID is handled. The
 			// waitingLoadDic entry is already removed above even when the ID or loading box does
 			// not match, so a stale download is dropped rather than retried.
-			if (temp [key] == proDto.ID && _2DLoadingBoxDic.ContainsKey (key)) {
+			if (waitingLoadCopy [key] == proDto.ID && _2DLoadingBoxDic.ContainsKey (key)) {
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("CreateHoleGobj 1");
 				GameObject _2DBox = _2DLoadingBoxDic [key];
 				_2DBox.AfterDownloaded ();
@@ -236,7 +236,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 		}
 		
 		_reloadWalls = null;
-		temp = null;
+		waitingLoadCopy = null;
 		ShareMethods.shareMethods.AddLogStrMessage ("CreateHoleGobj end");
 	
 	}
@@ -437,13 +437,13 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("downloadAssetEnd 1");
 			CSencesController.Instance.fnNewAlertCommonToast3DToIOS ("产品下载失败", 0);
 			
-			Dictionary<string, string> temp = new Dictionary<string, string> (waitingLoadDic);
+			Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string> (waitingLoadDic);
 			string key = waitingGUID;
 			// A failed entry may be stored under the plain key or under key + "_3D", so both are
 			// checked. Only the first that matches is removed.
-			if (temp.ContainsKey (key) && temp [key] == proDto.ID) {
+			if (waitingLoadCopy.ContainsKey (key) && waitingLoadCopy [key] == proDto.ID) {
 				waitingLoadDic.Remove (key);
-			}else if (temp.ContainsKey (key+"_3D") && temp [key+"_3D"] == proDto.ID) { //下载失败
+			}else if (waitingLoadCopy.ContainsKey (key+"_3D") && waitingLoadCopy [key+"_3D"] == proDto.ID) { //下载失败
 				waitingLoadDic.Remove (key+"_3D");
 			}			
 			//***销毁方框***

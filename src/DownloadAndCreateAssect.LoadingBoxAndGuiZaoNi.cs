@@ -536,7 +536,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     public IEnumerator CreateGuiZaoNiShangPin3DGobj(Products proDto, string waitingGUID)
     {
         ShareMethods.shareMethods.AddLogStrMessage("CreateGuiZaoNiShangPin3DGobj begin");
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         if (proDto != null)
         {
             // 1000 x 1000 is used when the controller does not supply a texture size.
@@ -784,7 +784,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
 
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj end");
         // Runs once, after every record for this product has been handled.
         ShareMethods.CheckZuHeBtnShowOrHidden();

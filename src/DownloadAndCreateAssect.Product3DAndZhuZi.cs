@@ -24,9 +24,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
 		// Reads go to a copy of waitingLoadDic, so the entry can be removed from the live
 		// dictionary while other coroutines keep queueing during this one's yields.
-		Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);		
+		Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);		
 		string key_3D = waitingGUID;
-		if(proDto != null && temp.ContainsKey(key_3D))
+		if(proDto != null && waitingLoadCopy.ContainsKey(key_3D))
 		{
             // The part before the first '_' is the product GUID. The loading-box dictionary and
             // the room data are keyed by this, not by the full waiting key. For example, "abc_3"
@@ -34,7 +34,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             string key = key_3D.Split('_')[0];
 			// Both checks must pass. A waiting key that now maps to a different product ID, or
 			// whose box has gone, is left alone.
-			if(temp[key_3D] == proDto.ID && _3DLoadingBoxDic.ContainsKey(key))
+			if(waitingLoadCopy[key_3D] == proDto.ID && _3DLoadingBoxDic.ContainsKey(key))
 			{                
                 RoomProductDto _roomProDto = ShareMethods.GetProductDataByGUID(key);
                 if (_roomProDto != null)
@@ -500,7 +500,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 }
 			}
 		}
-		temp = null;
+		waitingLoadCopy = null;
         // Runs on every call, including calls that created nothing.
         CHouse3D.cHouse3D.ShowModelMeshList();
         ShareMethods.shareMethods.AddLogStrMessage("createProductGobjIn3D end");

@@ -15,7 +15,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 	public IEnumerator CreateProductGobj(Products proDto, string waitingGUID)
 	{
         ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj begin");
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
 		if (proDto != null)
 		{					
 			string key = waitingGUID;
@@ -757,7 +757,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             yield return 0;
         }
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj end");
         ShareMethods.CheckZuHeBtnShowOrHidden();
     }

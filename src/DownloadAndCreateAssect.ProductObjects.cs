@@ -13,11 +13,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // The loop iterates over a copy of waitingLoadDic because entries are removed from
         // waitingLoadDic inside it. Removing from the dictionary that is being enumerated would
         // throw.
-        Dictionary<string, string> tempDic = new Dictionary<string, string>(waitingLoadDic);
-        foreach (string _proGUID in tempDic.Keys) {
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
+        foreach (string _proGUID in waitingLoadCopy.Keys) {
             // One downloaded product can satisfy several waiting placements. Every key whose value
             // equals this product ID and that still has a 2D placeholder is handled in this pass.
-            if (tempDic[_proGUID] == proDto.ID && _2DLoadingBoxDic.ContainsKey(_proGUID)) {
+            if (waitingLoadCopy[_proGUID] == proDto.ID && _2DLoadingBoxDic.ContainsKey(_proGUID)) {
                 waitingLoadDic.Remove(_proGUID);
                 GameObject boxObj = _2DLoadingBoxDic[_proGUID];
                 RoomProductDto _roomProDto = ShareMethods.GetProductDataByGUID(_proGUID);
@@ -185,7 +185,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                 }
             }
         }
-        tempDic = null;
+        waitingLoadCopy = null;
         proDto = null;
         ShareMethods.shareMethods.AddLogStrMessage("createProductGobjIn2D end");
         ShareMethods.CheckZuHeBtnShowOrHidden();

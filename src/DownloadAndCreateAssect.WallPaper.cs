@@ -16,16 +16,16 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 
         // Iterate a snapshot so removing entries from waitingLoadDic below cannot disturb the
         // lookup; the removals still go to the live dictionary.
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         ShareMethods.shareMethods.AddLogStrMessage("ModificationCellingTexture begin 11");
         string key = waitingGUID;
-        if (temp.ContainsKey(key))
+        if (waitingLoadCopy.ContainsKey(key))
         {
             ShareMethods.shareMethods.AddLogStrMessage("ModificationCellingTexture begin 22");
             // Apply only if this key still waits for this same product. A newer pick on the
             // surface replaces the value, so a late download of an older product is dropped here
             // without touching the surface.
-            if (temp[key] == proDto.ID && _3DLoadingBoxDic.ContainsKey(key))
+            if (waitingLoadCopy[key] == proDto.ID && _3DLoadingBoxDic.ContainsKey(key))
             {
                 ShareMethods.shareMethods.AddLogStrMessage("ModificationCellingTexture begin 33");
                 GameObject _3DLoadBox = _3DLoadingBoxDic[key];
@@ -131,7 +131,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // The work above runs synchronously on the first step; this single yield only ends the
         // coroutine one frame later.
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture end");
     }
     /// <summary>

@@ -18,13 +18,13 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         ShareMethods.shareMethods.AddLogStrMessage("CreateWinGobj begin");
         // Work from a snapshot so the waiting dictionary can be modified inside the loop body
         // without breaking the check against the product ID.
-        var temp = new Dictionary<string, string>(waitingLoadDic);
+        var waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         Dictionary<string, RoomWallDto> _reloadWalls = new Dictionary<string, RoomWallDto>();//重新创建门洞和窗洞断开的墙
 
         string key = waitingGUID;
         // The product must still be waiting under this GUID and match the downloaded ID; a stale
         // or replaced request falls through to the mesh rebuild with nothing queued.
-        if (temp.ContainsKey(key) && temp[key] == proDto.ID)
+        if (waitingLoadCopy.ContainsKey(key) && waitingLoadCopy[key] == proDto.ID)
         {
             waitingLoadDic.Remove(key);
             // Both loading boxes are looked up by the same key, so a missing 2D or 3D entry throws
@@ -298,7 +298,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
         #endregion
         _reloadWalls = null;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("CreateWinGobj end");
     }
     #endregion
