@@ -44,7 +44,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         // This offsets the face's base edge by cOffsetWallFront on both sides. The side whose
         // midpoint lies farther from the wall centre line is chosen below, so the band sits on the
         // outside of the face.
-        Vector2[] temp = DrawRoomScript.drawRoomScript.shareMathD.getp(new Vector2(hitBegin.x, hitBegin.z), new Vector2(hitEnd.x, hitEnd.z), cOffsetWallFront);
+        Vector2[] offsetSides = DrawRoomScript.drawRoomScript.shareMathD.getp(new Vector2(hitBegin.x, hitBegin.z), new Vector2(hitEnd.x, hitEnd.z), cOffsetWallFront);
 
         RoomPointDto bpoint = null;
         RoomPointDto epoint = null;
@@ -52,17 +52,17 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         ShareMethods.GetWallBeginAndEndPoint(_wall, out bpoint, out epoint);
         Vector2 wallBP = new Vector2((float)bpoint.x / ShareMethods.exceptNum, (float)bpoint.y / ShareMethods.exceptNum);
         Vector2 wallEP = new Vector2((float)epoint.x / ShareMethods.exceptNum, (float)epoint.y / ShareMethods.exceptNum);
-        Vector2 temp1 = (temp[0] + temp[1]) / 2;
-        Vector2 temp2 = (temp[3] + temp[2]) / 2;
-        if (DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wallBP, wallEP, temp1) > DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wallBP, wallEP, temp2))
+        Vector2 firstSideMid = (offsetSides[0] + offsetSides[1]) / 2;
+        Vector2 secondSideMid = (offsetSides[3] + offsetSides[2]) / 2;
+        if (DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wallBP, wallEP, firstSideMid) > DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wallBP, wallEP, secondSideMid))
         {
-            hitBegin = new Vector3(temp[0].x, 0, temp[0].y);
-            hitEnd = new Vector3(temp[1].x, 0, temp[1].y);
+            hitBegin = new Vector3(offsetSides[0].x, 0, offsetSides[0].y);
+            hitEnd = new Vector3(offsetSides[1].x, 0, offsetSides[1].y);
         }
         else
         {
-            hitBegin = new Vector3(temp[2].x, 0, temp[2].y);
-            hitEnd = new Vector3(temp[3].x, 0, temp[3].y);
+            hitBegin = new Vector3(offsetSides[2].x, 0, offsetSides[2].y);
+            hitEnd = new Vector3(offsetSides[3].x, 0, offsetSides[3].y);
         }
         // y is the band bottom in scene units. MarginFloor and Width are stored values that must
         // be divided by exceptNum and furnitureScale.
@@ -97,12 +97,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             }
 
 
-            Vector3 tempTrans = curMesh.GetComponent<MeshFilter>().mesh.vertices[0];
+            Vector3 faceFirstVertex = curMesh.GetComponent<MeshFilter>().mesh.vertices[0];
             Vector3 mbegin = new Vector3(hitBegin.x, ceilingHeight, hitBegin.z);
             Vector3 mend = new Vector3(hitEnd.x, ceilingHeight, hitEnd.z);
             // The vertex order follows the face's own vertex 0, so the band keeps the face's
             // winding and orientation. Corners are top-left, top-right, bottom-right, bottom-left.
-            if (Vector3.Distance(tempTrans, mbegin) < Vector3.Distance(tempTrans, mend))
+            if (Vector3.Distance(faceFirstVertex, mbegin) < Vector3.Distance(faceFirstVertex, mend))
             {
                 VertexList.Add(mbegin);
                 VertexList.Add(mend);
@@ -140,7 +140,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             }
         }
 
-        bool flag2 = false;
+        bool isCutByOpenings = false;
         if ((_wall.WallDoorList != null && _wall.WallDoorList.Count > 0) || (_wall.WallWindowList != null && _wall.WallWindowList.Count > 0)
             || (_wall.WallHoleList != null && _wall.WallHoleList.Count > 0))
         {
@@ -176,7 +176,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             // rectangles.
             if (isFenQu && lis != null && lis.Count > 0)
             {
-                flag2 = true;
+                isCutByOpenings = true;
                 for (int i = 0; i < lis.Count; i++)
                 {
                     MyDoorWinInWallPoints mp = lis[i];
@@ -191,7 +191,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 for (int i = 0; i < lis.Count; i++)
                 {
                     MyDoorWinInWallPoints mp = lis[i];
-                    bool flag11 = true;
+                    bool hasNextOpening = true;
                     // The first opening joins to the left edge of the band. For example, with 5
                     // outline points these are the triangles (0, 4, 8) and (0, 8, 3), which span
                     // from corner 0 and corner 3 to that opening's first and last points.
@@ -207,7 +207,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     if (i == lis.Count - 1)
                     {
                         // The last opening closes against the right edge of the band, corners 1
-                        // and 2. flag11 is then cleared because there is no following opening to
+                        // and 2. hasNextOpening is then cleared because there is no following opening to
                         // stitch to.
                         topIndex = bottomIndex + 1;
                         bottomIndex = bottomIndex + mp.pointsAndRelation.Count;
@@ -217,9 +217,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         indexList.Add(topIndex);
                         indexList.Add(2);
                         indexList.Add(bottomIndex);
-                        flag11 = false;
+                        hasNextOpening = false;
                     }
-                    if (flag11)
+                    if (hasNextOpening)
                     {
                         // Fans triangles between this opening's outline and the next opening's
                         // outline. The index en carries across j, so each point of the next
@@ -340,7 +340,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 // marginLeft - width/2 and marginLeft + width/2 along the top and bottom edges.
                 for (int i = 0; i < doorwinlist.Count; i++)
                 {
-                    flag2 = true;
+                    isCutByOpenings = true;
                     MyDoorWinInWall mydoorwin = doorwinlist[i];
                     float cWL = 0;
                     float cWW = 0;
@@ -368,18 +368,18 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     }
 
                     // A band that lies entirely below or above an opening is not cut by it.
-                    // Clearing flag2 lets the plain quad be drawn if no later opening cuts the
+                    // Clearing isCutByOpenings lets the plain quad be drawn if no later opening cuts the
                     // band.
                     if (!isFenQu)//腰线的判断
                     {
                         if (y < cMarginFloor)//腰线在门窗洞底部以下
                         {
-                            flag2 = false;
+                            isCutByOpenings = false;
                             continue;
                         }
                         else if (y > cMarginFloor + cWW)//腰线超过门窗洞顶部
                         {
-                            flag2 = false;
+                            isCutByOpenings = false;
                             continue;
                         }
                     }
@@ -420,7 +420,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     // band.
                     if (isFenQu)
                     {
-                        bool flag1 = true;
+                        bool noFillAroundOpening = true;
                         //门窗上方有空白的坐标
                         if (cWW + cMarginFloor > y)
                         {
@@ -438,7 +438,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                 indexList.Add(VertexList.Count - 4);
                                 indexList.Add(VertexList.Count - 2);
                             }
-                            flag1 = false;
+                            noFillAroundOpening = false;
                         }
                         if (cMarginFloor > y)
                         {
@@ -456,11 +456,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                 indexList.Add(bottomIndex);
                                 indexList.Add(finishpoint2Index);
                             }
-                            flag1 = false;
+                            noFillAroundOpening = false;
                         }
                         if (cWW + cMarginFloor < y || cWW + cMarginFloor > ceilingHeight)//在门窗下方
                         {
-                            if (flag1)
+                            if (noFillAroundOpening)
                             {
                                 if (Vector3.Distance(VertexList[finishpoint1Index], VertexList[topIndex]) > 0.01f)
                                 {
@@ -496,7 +496,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
 
         //腰线无门窗
-        if (!flag2)
+        if (!isCutByOpenings)
         {
             // With no cut applied, the band is a single quad from the four corners in order
             // 0-1-2-3.
