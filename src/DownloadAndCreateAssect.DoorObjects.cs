@@ -801,17 +801,17 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 			
 			float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(_SP, _EP);
 			
-			int tempa = 0;
-			RoomDto retemp=null;
+			int containingRoomCount = 0;
+			RoomDto containingRoom=null;
 			
-			// tempa and retemp only count and remember the rooms that contain this wall. Nothing
+			// containingRoomCount and containingRoom only count and remember the rooms that contain this wall. Nothing
 			// below reads them.
 			foreach (var item in ShareMethods.currentProgramData.RoomList)
 			{
 				if (item.WallGUIDList.Contains(_wall.gUID))
 				{
-					tempa++;
-					retemp=item;
+					containingRoomCount++;
+					containingRoom=item;
 				}
 			}
 			
