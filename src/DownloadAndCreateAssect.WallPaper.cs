@@ -548,11 +548,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             Vector3 loadWinAndDoorBoxsize = new Vector3(_posX, _posY, _posZ);
             gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation) as GameObject;
             gaBox3D.transform.localScale = loadWinAndDoorBoxsize;
-            Vector3 tempV = CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.localEulerAngles;
+            Vector3 boxPrefabAngles = CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.localEulerAngles;
             BoxCollider gbBoxCollider = gaBox3D.AddComponent<BoxCollider>();
             gbBoxCollider.size = loadWinAndDoorBoxsize;
 
-            string temp = string.Empty;
+            string wallSide = string.Empty;
             if (parentnumber == 2)
             {
                 if (curHitObj != null)
@@ -563,10 +563,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         {
                             loadingBoxs.Add(cWall.gUID + "_B", "wall_b");
                         }
-                        temp = "B";
+                        wallSide = "B";
                         // Side B faces the opposite way, so the box turns a further 180 degrees
                         // from the wall angle.
-                        gaBox3D.transform.Rotate(tempV.x, -(ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name) + 180), tempV.z);
+                        gaBox3D.transform.Rotate(boxPrefabAngles.x, -(ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name) + 180), boxPrefabAngles.z);
                     }
                     else if (curHitObj.name.ToLower().Contains("_a"))
                     {
@@ -574,8 +574,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         {
                             loadingBoxs.Add(cWall.gUID + "_A", "wall_a");
                         }
-                        temp = "A";
-                        gaBox3D.transform.Rotate(tempV.x, -ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name), tempV.z);
+                        wallSide = "A";
+                        gaBox3D.transform.Rotate(boxPrefabAngles.x, -ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name), boxPrefabAngles.z);
                     }
                 }
             }
@@ -597,7 +597,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             // The name is the wall GUID, "_", and the side, e.g. "guid_A"; other paths give
             // "guid_". This name is the key used by waitingLoadDic, _3DLoadingBoxDic and the
             // completion callback.
-            gaBox3D.name = cWall.gUID + "_" + temp;
+            gaBox3D.name = cWall.gUID + "_" + wallSide;
             if (curHitObj != null)
             {
                 gaBox3D.transform.parent = curHitObj.transform;
