@@ -267,8 +267,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			// width 240 give a size of (125, 29).
 			ActualObj.GetComponent<BoxCollider> ().size = new Vector3 (length / 10 + 5, width / 10 + 5, -10);
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "ChuangHu");
-				temp.transform.localPosition = new Vector3 (0, 0, 0);
+				GameObject chuangHuObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "ChuangHu");
+				chuangHuObj.transform.localPosition = new Vector3 (0, 0, 0);
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
 				}
@@ -288,8 +288,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			}			
 			ActualObj.GetComponent<BoxCollider> ().size = new Vector3 (length / 10 + 5, width / 10 + 5, -10);
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "LuoDiChuang");
-				temp.transform.localPosition = new Vector3 (0, 0, 0);
+				GameObject luoDiChuangObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "LuoDiChuang");
+				luoDiChuangObj.transform.localPosition = new Vector3 (0, 0, 0);
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
 				}
@@ -312,8 +312,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			ActualObj.GetComponent<BoxCollider> ().size = new Vector3 (length / 10 + 5, 40, -10);
 			ActualObj.GetComponent<BoxCollider> ().center = new Vector3 (0, 20, 0);
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "PiaoChuang");
-				temp.transform.localPosition = new Vector3 (0, 0, 0);
+				GameObject piaoChuangObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "PiaoChuang");
+				piaoChuangObj.transform.localPosition = new Vector3 (0, 0, 0);
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
 				}
@@ -410,12 +410,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			}			
 			ActualObj.GetComponent<BoxCollider>().size = new Vector3 (length / 10 + 5, width / 10 + 5, -10);	
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "TuiLaMen");
+				GameObject tuiLaMenObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "TuiLaMen");
 				// Only this branch checks the named child for null. The other branches expect
 				// their prefab to contain it.
-				if(temp != null)
+				if(tuiLaMenObj != null)
 				{
-					temp.transform.localPosition = new Vector3 (0, 0, 0);	
+					tuiLaMenObj.transform.localPosition = new Vector3 (0, 0, 0);	
 				}
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
