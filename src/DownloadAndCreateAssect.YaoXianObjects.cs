@@ -517,30 +517,30 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         // per side. Four corners yield the 16 vertices the fixed triangle list expects.
         for (int j = resultMainPoints.Count - 1; j >= 0; j--)
         {
-            Vector3 curTemP2 = resultMainPoints[j] / 1000;
+            Vector3 cornerPoint = resultMainPoints[j] / 1000;
 
             //一个是腰线         a1Point
-            originPointsX.Add(new Vector3(curTemP2.x, yaoxianHeight, curTemP2.z));
-            originPointsX.Add(new Vector3(curTemP2.x, yaoxianHeight + yaoxinWidth, curTemP2.z));
+            originPointsX.Add(new Vector3(cornerPoint.x, yaoxianHeight, cornerPoint.z));
+            originPointsX.Add(new Vector3(cornerPoint.x, yaoxianHeight + yaoxinWidth, cornerPoint.z));
 
-            originPointsY.Add(new Vector3(curTemP2.x, yaoxianHeight + yaoxinWidth, curTemP2.z));
-            originPointsY.Add(new Vector3(curTemP2.x, yaoxianHeight + fenQuHeight, curTemP2.z));
+            originPointsY.Add(new Vector3(cornerPoint.x, yaoxianHeight + yaoxinWidth, cornerPoint.z));
+            originPointsY.Add(new Vector3(cornerPoint.x, yaoxianHeight + fenQuHeight, cornerPoint.z));
 
             // 墙     a1Point
-            Vector3 tempP2 = Vector3.zero;
+            Vector3 previousCorner = Vector3.zero;
             if (j == 0)
             {
-                tempP2 = resultMainPoints[resultMainPoints.Count - 1] / 1000;
+                previousCorner = resultMainPoints[resultMainPoints.Count - 1] / 1000;
             }
             else
             {
-                tempP2 = resultMainPoints[j - 1] / 1000;
+                previousCorner = resultMainPoints[j - 1] / 1000;
             }
-            originPointsX.Add(new Vector3(tempP2.x, yaoxianHeight, tempP2.z));
-            originPointsX.Add(new Vector3(tempP2.x, yaoxianHeight + yaoxinWidth, tempP2.z));
+            originPointsX.Add(new Vector3(previousCorner.x, yaoxianHeight, previousCorner.z));
+            originPointsX.Add(new Vector3(previousCorner.x, yaoxianHeight + yaoxinWidth, previousCorner.z));
 
-            originPointsY.Add(new Vector3(tempP2.x, yaoxianHeight + yaoxinWidth, tempP2.z));
-            originPointsY.Add(new Vector3(tempP2.x, yaoxianHeight + fenQuHeight, tempP2.z));
+            originPointsY.Add(new Vector3(previousCorner.x, yaoxianHeight + yaoxinWidth, previousCorner.z));
+            originPointsY.Add(new Vector3(previousCorner.x, yaoxianHeight + fenQuHeight, previousCorner.z));
         }
 
         // isNewCreate from the trim object also decides whether the panel is registered in
