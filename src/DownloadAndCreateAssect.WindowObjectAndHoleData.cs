@@ -147,39 +147,39 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 {
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateWinGobj 5");
                     //创建3D
-                    GameObject tempWinObj = Instantiate<GameObject>((GameObject)ShareMethods.shareMethods.loaderObjectDic[downloand3DStr]);
+                    GameObject window3DObj = Instantiate<GameObject>((GameObject)ShareMethods.shareMethods.loaderObjectDic[downloand3DStr]);
                     
-                    ShareMethods.ModificationObjCollider(tempWinObj, proDto.isMiniVersion);
+                    ShareMethods.ModificationObjCollider(window3DObj, proDto.isMiniVersion);
 
                     // The 3D instance and the 2D window carry matching FurnitureInfo3D data that
                     // point to the same 3D object, so selecting either one resolves to the same
                     // product and wall.
-                    FurnitureInfo3D tempScript1 = tempWinObj.GetComponentInChildren<FurnitureInfo3D>();
-                    tempScript1.myType = 2;
-                    tempScript1.myProGUID = winDto.gUID;
-                    tempScript1.myProSort = proDto.proSort;
-                    tempScript1.furniture = tempWinObj;
-                    tempScript1.dtoParms = proDto;
-                    tempScript1.parentWall = ShareMethods.GetWallGObj(wallDto);
+                    FurnitureInfo3D window3DInfo = window3DObj.GetComponentInChildren<FurnitureInfo3D>();
+                    window3DInfo.myType = 2;
+                    window3DInfo.myProGUID = winDto.gUID;
+                    window3DInfo.myProSort = proDto.proSort;
+                    window3DInfo.furniture = window3DObj;
+                    window3DInfo.dtoParms = proDto;
+                    window3DInfo.parentWall = ShareMethods.GetWallGObj(wallDto);
 
-                    FurnitureInfo3D tempScript2 = window.AddComponent<FurnitureInfo3D>();
-                    tempScript2.myType = 2;
-                    tempScript2.myProGUID = winDto.gUID;
-                    tempScript2.myProSort = proDto.proSort;
-                    tempScript2.furniture = tempWinObj;
-                    tempScript2.dtoParms = proDto;
-                    tempScript2.parentWall = tempScript1.parentWall;
+                    FurnitureInfo3D window2DInfo = window.AddComponent<FurnitureInfo3D>();
+                    window2DInfo.myType = 2;
+                    window2DInfo.myProGUID = winDto.gUID;
+                    window2DInfo.myProSort = proDto.proSort;
+                    window2DInfo.furniture = window3DObj;
+                    window2DInfo.dtoParms = proDto;
+                    window2DInfo.parentWall = window3DInfo.parentWall;
 
 
-                    tempWinObj.transform.localPosition = _3DBox.transform.localPosition;
-                    tempWinObj.name = winDto.gUID + "_3D";
+                    window3DObj.transform.localPosition = _3DBox.transform.localPosition;
+                    window3DObj.name = winDto.gUID + "_3D";
                     // The 3D wall parent is matched by a substring of its name, so the first
                     // parent whose name contains the wall GUID wins.
                     foreach (var item in CHouse3D.all3DWallParent)
                     {
                         if (item != null && item.name.Contains(winDto.wallGUID))
                         {
-                            tempWinObj.transform.parent = item.transform;
+                            window3DObj.transform.parent = item.transform;
                             break;
                         }
                     }
@@ -187,9 +187,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     float floorHeight = (float)winDto.marginFloor;
                     // marginFloor is in plan units; dividing by exceptNum converts it to the 3D
                     // local height above the wall parent.
-                    tempWinObj.transform.localPosition = new Vector3(tempWinObj.transform.localPosition.x, floorHeight / ShareMethods.exceptNum, tempWinObj.transform.localPosition.z);
+                    window3DObj.transform.localPosition = new Vector3(window3DObj.transform.localPosition.x, floorHeight / ShareMethods.exceptNum, window3DObj.transform.localPosition.z);
 
-                    tempWinObj.transform.localEulerAngles = new Vector3(0f, -rotateAngle, 0f);
+                    window3DObj.transform.localEulerAngles = new Vector3(0f, -rotateAngle, 0f);
 
                     int flipX = 1, flipY = 1;
                     ChangeDoorWin.changeDoorWin.GetFlipStatus(winDto.FlipStatus, out flipX, out flipY);
@@ -197,7 +197,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     // The scale is the ratio of real to original size on X and on the height axis;
                     // flipX and flipY mirror the model. For example, a real width of 1500 against
                     // an original of 1000 gives X scale 1.5.
-                    tempWinObj.transform.localScale = new Vector3(float.Parse(realSizeParts[0]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(originalSizeParts[0]) * flipX,
+                    window3DObj.transform.localScale = new Vector3(float.Parse(realSizeParts[0]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(originalSizeParts[0]) * flipX,
                                                                   float.Parse(realSizeParts[2]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(originalSizeParts[2]) * 1,
                                                                   flipY);
                     if (ShareMethods.currentProgramData.ProviderVersion == 2)
@@ -214,23 +214,23 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                 // The model is pushed half the wall depth toward the front face,
                                 // in world units: depth / exceptNum / Scale / 2.
                                 float translateToFront = float.Parse(realSizeParts[1]) / ShareMethods.exceptNum / (float)ShareMethods.currentProgramData.Scale / 2;
-                                tempWinObj.transform.position += tempWinObj.transform.TransformDirection(Vector3.forward * -translateToFront);
+                                window3DObj.transform.position += window3DObj.transform.TransformDirection(Vector3.forward * -translateToFront);
                             }
                         }
                         else if (winDto.wallGUID != null && winDto.wallGUID.Length > 5)//锚着别的墙
                         {
                             float translateToBack = float.Parse(realSizeParts[1]) / ShareMethods.exceptNum / (float)ShareMethods.currentProgramData.Scale / 2;
-                            tempWinObj.transform.position += tempWinObj.transform.TransformDirection(Vector3.forward * translateToBack);
+                            window3DObj.transform.position += window3DObj.transform.TransformDirection(Vector3.forward * translateToBack);
                         }
                         else
                         {
                             float translateToFront = float.Parse(realSizeParts[1]) / ShareMethods.exceptNum / (float)ShareMethods.currentProgramData.Scale / 2;
-                            tempWinObj.transform.position += tempWinObj.transform.TransformDirection(Vector3.forward * -translateToFront);
+                            window3DObj.transform.position += window3DObj.transform.TransformDirection(Vector3.forward * -translateToFront);
                         }
 
                         if (ShareMethods.currentProgramData.basicsProviderType == 2)
                         {
-                            GameObject qunTouObj = ShareMethods.GetSubGameObjectBySubName(tempWinObj.transform.GetChild(0).gameObject, "Furniture_XNT");
+                            GameObject qunTouObj = ShareMethods.GetSubGameObjectBySubName(window3DObj.transform.GetChild(0).gameObject, "Furniture_XNT");
                         }
 
 
@@ -238,19 +238,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                     if (proDto.isMiniVersion)
                     {
-                        CHouse3D_DragObject.current.SetMiniVersion3DProTexture(tempWinObj, proDto);
+                        CHouse3D_DragObject.current.SetMiniVersion3DProTexture(window3DObj, proDto);
                     }
                     else
                     {
                         // Full versions load textures asynchronously, so materials may appear
                         // after this coroutine has finished.
-                        StartCoroutine(CHouse3D.cHouse3D.DownLoadTexture(tempWinObj, proDto));//3D这个 窗口和门都加载并且赋值材质修改。
+                        StartCoroutine(CHouse3D.cHouse3D.DownLoadTexture(window3DObj, proDto));//3D这个 窗口和门都加载并且赋值材质修改。
                     }
 
                     if (proDto.proSort == ProduceSortList.defultYangTai && ShareMethods.currentProgramData.ProviderVersion == 1)//3d版阳台。 2d版的弥补3d版本结构上的缺陷
                     {
                         // Version 1 balconies get a fixed extra 0.06 forward offset.
-                        tempWinObj.transform.position += tempWinObj.transform.TransformDirection(Vector3.forward * 0.06f);
+                        window3DObj.transform.position += window3DObj.transform.TransformDirection(Vector3.forward * 0.06f);
                     }
 
                     if (ShareMethods.is3D && proDto != null)
@@ -700,14 +700,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 float hitLength = Vector2.Distance(new Vector2((float)beginPoint.x, (float)beginPoint.y), realPoints);
                 // These are the opening's two edges along the wall line; an edge beyond a wall end
                 // makes begin + end distance exceed the wall length.
-                Vector2 tempBeginPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(tgBeginPoint, tgEndPoint, hitLength - (float)(tWallFullLength / ShareMethods.furnitureScale / 2));
-                Vector2 tempEndPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(tgBeginPoint, tgEndPoint, hitLength + (float)(tWallFullLength / ShareMethods.furnitureScale / 2));
+                Vector2 openingBeginPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(tgBeginPoint, tgEndPoint, hitLength - (float)(tWallFullLength / ShareMethods.furnitureScale / 2));
+                Vector2 openingEndPoint = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPointTo2D(tgBeginPoint, tgEndPoint, hitLength + (float)(tWallFullLength / ShareMethods.furnitureScale / 2));
                 // The 5-unit tolerance absorbs float error; beyond it, the opening is slid inward
                 // so it touches the nearer wall end.
-                if (Mathf.Abs(wallLengthTemp - Vector2.Distance(tgBeginPoint, tempBeginPoint) - Vector2.Distance(tgEndPoint, tempBeginPoint)) > 5f
-                    || Mathf.Abs(wallLengthTemp - Vector2.Distance(tgBeginPoint, tempEndPoint) - Vector2.Distance(tgEndPoint, tempEndPoint)) > 5f)
+                if (Mathf.Abs(wallLengthTemp - Vector2.Distance(tgBeginPoint, openingBeginPoint) - Vector2.Distance(tgEndPoint, openingBeginPoint)) > 5f
+                    || Mathf.Abs(wallLengthTemp - Vector2.Distance(tgBeginPoint, openingEndPoint) - Vector2.Distance(tgEndPoint, openingEndPoint)) > 5f)
                 {
-                    if (Vector2.Distance(tgBeginPoint, tempBeginPoint) > Vector2.Distance(tgEndPoint, tempEndPoint))
+                    if (Vector2.Distance(tgBeginPoint, openingBeginPoint) > Vector2.Distance(tgEndPoint, openingEndPoint))
                     {
                         yakongDto.distanceFromStart = wallLengthTemp - (float)(tWallFullLength / ShareMethods.furnitureScale / 2);
                     }
