@@ -92,9 +92,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
           productDto.angle = 0;
           if (beginPoint != null && endPoint != null)
           {
-              Vector2 v1 = new Vector2((float)beginPoint.x, (float)beginPoint.y);
-              Vector2 v2 = new Vector2((float)endPoint.x, (float)endPoint.y);
-              float angleForZ = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(v1, v2);
+              Vector2 wallBegin = new Vector2((float)beginPoint.x, (float)beginPoint.y);
+              Vector2 wallEnd = new Vector2((float)endPoint.x, (float)endPoint.y);
+              float angleForZ = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wallBegin, wallEnd);
               productDto.angle = angleForZ; // 放墙上，记录方向
           }
           if (proDto.proSort == ProduceSortList.defaultZaoXinQiang)
@@ -401,10 +401,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
               {
                   continue;
               }
-              Vector2 v2 = new Vector2(coordinate.x, coordinate.y);                 
+              Vector2 coordinate2D = new Vector2(coordinate.x, coordinate.y);                 
               // coordinate is the houseParent-local position worked out above, not the stored
               // string. For defaultZaoXinQiang it is not the centred wall position.
-              if(!ShareMethods.TriangleInPolygonOuter(roomDto_Ps.WallGUIDList,v2))
+              if(!ShareMethods.TriangleInPolygonOuter(roomDto_Ps.WallGUIDList,coordinate2D))
               {
                   productDto.RoomDtoGuid = roomDto_Ps.gUID;
                   if (!roomDto_Ps.RoomProductDtoGUIDList.Contains(productDto.gUID))
@@ -508,10 +508,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     loadingBoxs.Add(_proData.gUID, "product");
                 }
                      
-                Vector2 v2=new Vector2(gaBox2D.transform.localPosition.x, gaBox2D.transform.localPosition.y); 
+                Vector2 boxPosition=new Vector2(gaBox2D.transform.localPosition.x, gaBox2D.transform.localPosition.y); 
                 // The 3D box is placed at the 2D box's local x/y and at marginFloor, and is named
                 // after the same GUID.
-                CHouse2D.cHouse2D.fnStartLoadBoxIn3D(proDto, v2, null, out gaBox3D, gaBox2D.name, (float)_proData.marginFloor);
+                CHouse2D.cHouse2D.fnStartLoadBoxIn3D(proDto, boxPosition, null, out gaBox3D, gaBox2D.name, (float)_proData.marginFloor);
                 BoxCollider gaBox3DBox = gaBox3D.AddComponent<BoxCollider>();
                 gaBox3DBox.size = new Vector3(1, 1, 1);
                 if (!_2DLoadingBoxDic.ContainsKey(_proData.gUID))
@@ -599,7 +599,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 loadingBoxs.Add(_proData.gUID, "product");
             }
 
-            Vector2 v2 = new Vector2(gaBox2D.transform.localPosition.x, gaBox2D.transform.localPosition.y);
+            Vector2 boxPosition = new Vector2(gaBox2D.transform.localPosition.x, gaBox2D.transform.localPosition.y);
             // The product is queued in waitingLoadDic only when its 2D box is newly registered. A
             // duplicate GUID is not queued twice.
             if (!_2DLoadingBoxDic.ContainsKey(_proData.gUID))
@@ -647,7 +647,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     loadingBoxs.Add(_proData.gUID, "product");
                 }
 
-                Vector2 v2 = new Vector2(gaBox2D.transform.localPosition.x, gaBox2D.transform.localPosition.y);
+                Vector2 boxPosition = new Vector2(gaBox2D.transform.localPosition.x, gaBox2D.transform.localPosition.y);
                 if (!_2DLoadingBoxDic.ContainsKey(_proData.gUID))
                 {
                     _2DLoadingBoxDic.Add(_proData.gUID, gaBox2D);
