@@ -259,10 +259,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     // The perpendicular distance from a room point to a wall it is not on, halved
                     // and scaled by furnitureScale. It is roughly how far a border can be inset
                     // before it meets the opposite wall. Values of 1 or less are dropped.
-                    float tmpV = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(beginPoint, endPoint, tmpPoint) / 2.0f * ShareMethods.furnitureScale;
-                    if (tmpV > 1)
+                    float insetDistance = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(beginPoint, endPoint, tmpPoint) / 2.0f * ShareMethods.furnitureScale;
+                    if (insetDistance > 1)
                     {
-                        distances.Add(tmpV);
+                        distances.Add(insetDistance);
                     }
 
                 }
@@ -366,12 +366,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             after = new Vector2(kzs[i + 2].x, kzs[i + 2].z);
                         }
 
-                        float tmp = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(before, p, after);
+                        float cornerAngle = DrawRoomScript.drawRoomScript.shareMathD.GetThreePointAngel(before, p, after);
                         // An angle within 2 degrees of 0 or 180 (mod 180) means the corner is
                         // almost straight, so the middle point adds no shape. Its index i+1 (0 after
                         // the last point) is recorded, not i, because the angle is measured at p
                         // between the next two points.
-                        if (tmp % 180f < 2 || Mathf.Abs(180 - tmp % 180f) < 2)
+                        if (cornerAngle % 180f < 2 || Mathf.Abs(180 - cornerAngle % 180f) < 2)
                         {
                             //过于接近平角，需要移除点
                             removeIndex.Add((i + 1) % kzs.Count);
@@ -747,10 +747,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 GameObject boDaxianPointGo2D = ShareMethods.GetSubGameObjectBySubName(GlobalObject.BoDaXianParent_2D, boDto.BoDaXianPoints[i].GUID);
                 if (boDaxianPointGo2D != null)
                 {
-                    float xx = (float)boDto.BoDaXianPoints[i].X;
-                    float yy = (float)boDto.BoDaXianPoints[i].Y;
+                    float pointX = (float)boDto.BoDaXianPoints[i].X;
+                    float pointY = (float)boDto.BoDaXianPoints[i].Y;
 
-                    boDaxianPointGo2D.transform.localPosition = new Vector3(xx, yy, boDaxianPointGo2D.transform.localPosition.z);
+                    boDaxianPointGo2D.transform.localPosition = new Vector3(pointX, pointY, boDaxianPointGo2D.transform.localPosition.z);
                 }
             }
 
