@@ -431,7 +431,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         yaoxian.WallTex = new MyTextureDto();
         yaoxian.WallTex.GUID = Guid.NewGuid().ToString();
 
-        HouseUsedCustomImage tmpHC = null;
+        HouseUsedCustomImage bandCustomImage = null;
         if (isWallMesh_A)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("NewYaoXianDto 2");
@@ -453,24 +453,24 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             // band's WallTex GUID. The image is tagged "yaoxianfenqu" and appended to the list
             // being iterated. The break right after the Add is what prevents an invalid-enumerator
             // exception on the next iteration.
-            foreach (var tmpHouse in ShareMethods.currentProgramData.HouseUsedCustomImage)
+            foreach (var wallCustomImage in ShareMethods.currentProgramData.HouseUsedCustomImage)
             {
-                if (tmpHouse == null || tmpHouse.State == 1)
+                if (wallCustomImage == null || wallCustomImage.State == 1)
                     continue; //代表找到赋值完了
 
-                if (tmpHouse.WallGUID == wall.gUID)
+                if (wallCustomImage.WallGUID == wall.gUID)
                 {
-                    if (tmpHouse.gUID != null && tmpHouse.gUID.Length > 5)
+                    if (wallCustomImage.gUID != null && wallCustomImage.gUID.Length > 5)
                     {
-                        if (tmpHouse.WallMeshName.ToLower().Contains("a"))
+                        if (wallCustomImage.WallMeshName.ToLower().Contains("a"))
                         {
                             //直接赋值Image
                             //产生临时的tmpHouseCustomImage 再赋值
-                            tmpHC = tmpHouse.Clone();
-                            tmpHC.gUID = Guid.NewGuid().ToString();
-                            tmpHC.WallGUID = yaoxian.WallTex.GUID;
-                            tmpHC.BelongCategory = "yaoxianfenqu";
-                            ShareMethods.currentProgramData.HouseUsedCustomImage.Add(tmpHC);
+                            bandCustomImage = wallCustomImage.Clone();
+                            bandCustomImage.gUID = Guid.NewGuid().ToString();
+                            bandCustomImage.WallGUID = yaoxian.WallTex.GUID;
+                            bandCustomImage.BelongCategory = "yaoxianfenqu";
+                            ShareMethods.currentProgramData.HouseUsedCustomImage.Add(bandCustomImage);
                             break;
                         }
                     }
@@ -498,24 +498,24 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 }
             }
 
-            foreach (var tmpHouse in ShareMethods.currentProgramData.HouseUsedCustomImage)
+            foreach (var wallCustomImage in ShareMethods.currentProgramData.HouseUsedCustomImage)
             {
-                if (tmpHouse == null || tmpHouse.State == 1)
+                if (wallCustomImage == null || wallCustomImage.State == 1)
                     continue; //代表找到赋值完了
 
-                if (tmpHouse.WallGUID == wall.gUID)
+                if (wallCustomImage.WallGUID == wall.gUID)
                 {
-                    if (tmpHouse.gUID != null && tmpHouse.gUID.Length > 5)
+                    if (wallCustomImage.gUID != null && wallCustomImage.gUID.Length > 5)
                     {
-                        if (tmpHouse.WallMeshName.ToLower().Contains("b"))
+                        if (wallCustomImage.WallMeshName.ToLower().Contains("b"))
                         {
                             //直接赋值Image
                             //产生临时的tmpHouseCustomImage 再赋值
-                            tmpHC = tmpHouse.Clone();
-                            tmpHC.gUID = Guid.NewGuid().ToString();
-                            tmpHC.WallGUID = yaoxian.WallTex.GUID;
-                            tmpHC.BelongCategory = "yaoxianfenqu";
-                            ShareMethods.currentProgramData.HouseUsedCustomImage.Add(tmpHC);
+                            bandCustomImage = wallCustomImage.Clone();
+                            bandCustomImage.gUID = Guid.NewGuid().ToString();
+                            bandCustomImage.WallGUID = yaoxian.WallTex.GUID;
+                            bandCustomImage.BelongCategory = "yaoxianfenqu";
+                            ShareMethods.currentProgramData.HouseUsedCustomImage.Add(bandCustomImage);
                             break;
                         }
                     }
