@@ -329,11 +329,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     }
                     else if (info.myProSort == ProduceSortList.defaultZhuZi)
                     {
-                        Vector2[] vector2 = new Vector2[4];
-                        vector2[0] = new Vector2(0, 0);
-                        vector2[1] = new Vector2(0, 1);
-                        vector2[2] = new Vector2(1, 1);
-                        vector2[3] = new Vector2(1, 0);
+                        Vector2[] columnUVs = new Vector2[4];
+                        columnUVs[0] = new Vector2(0, 0);
+                        columnUVs[1] = new Vector2(0, 1);
+                        columnUVs[2] = new Vector2(1, 1);
+                        columnUVs[3] = new Vector2(1, 0);
                         // Column UVs map height over texture height and width or depth over
                         // texture width. For example, a 2800 height over 300 gives 9.33.
                         float z = _z / txHeight;
@@ -343,19 +343,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         {//墙纸柱子
                             if (furObj.name.ToLower() == "furniture01" || furObj.name.ToLower() == "furniture02")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(x2, z);
-                                vector2[3] = new Vector2(x2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(x2, z);
+                                columnUVs[3] = new Vector2(x2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture03" || furObj.name.ToLower() == "furniture04")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(y2, z);
-                                vector2[3] = new Vector2(y2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(y2, z);
+                                columnUVs[3] = new Vector2(y2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture05" || furObj.name.ToLower() == "furniture06")
                             {
@@ -369,19 +369,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         { //墙砖柱子
                             if (furObj.name.ToLower() == "furniture01" || furObj.name.ToLower() == "furniture02")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(x2, z);
-                                vector2[3] = new Vector2(x2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(x2, z);
+                                columnUVs[3] = new Vector2(x2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture03" || furObj.name.ToLower() == "furniture04")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(y2, z);
-                                vector2[3] = new Vector2(y2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(y2, z);
+                                columnUVs[3] = new Vector2(y2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture05" || furObj.name.ToLower() == "furniture06")
                             {
@@ -512,9 +512,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                                 // Swapping in the shared default wall material would reset tiling,
                                 // so the old scale is saved and restored.
-                                Vector2 tempScaleV2 = curWallObj.GetComponent<Renderer>().material.mainTextureScale;
+                                Vector2 savedTextureScale = curWallObj.GetComponent<Renderer>().material.mainTextureScale;
                                 curWallObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                                curWallObj.GetComponent<Renderer>().material.mainTextureScale = tempScaleV2;
+                                curWallObj.GetComponent<Renderer>().material.mainTextureScale = savedTextureScale;
 
                                 //修改后对应的通用设置
                                 if (!isNewAndProgram)
