@@ -246,7 +246,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // back by furnitureScale, then divided by the default texture width. The extra halving
         // means one texture repeat spans two default widths. For example, if the scaled length
         // equals 4 default widths, mainTextureScale.x is 2.
-        float UVW = ((float)cLineLength * ShareMethods.furnitureScale) / (float)ShareMethods.boDaXianDefUVW;
+        float UVW = ((float)cLineLength * ShareMethods.furnitureScale) / ShareMethods.boDaXianDefUVW;
         float UVH = 1;
         float citiao = 2;
         boLineObj.GetComponent<Renderer>().material.mainTextureScale = new Vector2(UVW / citiao, UVH);
@@ -388,7 +388,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                 Destroy(boLineObj.GetComponent<BoxCollider>());
                 boLineObj.AddComponent<BoxCollider>();
             }
-            float UVW = ((float)cLineLength * ShareMethods.furnitureScale) / (float)ShareMethods.boDaXianDefUVW;
+            float UVW = ((float)cLineLength * ShareMethods.furnitureScale) / ShareMethods.boDaXianDefUVW;
             float UVH = 1;
             float citiao = 2;
             boLineObj.GetComponent<Renderer>().material.mainTextureScale = new Vector2(UVW/citiao, UVH);

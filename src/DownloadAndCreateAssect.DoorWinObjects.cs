@@ -230,7 +230,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                 // move up by half of hh minus 10.
                                 if (_2DGameObj.CompareTag("Hole"))//洞口
                                 {
-                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + (int)hh / 2, -10);
+                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + hh / 2, -10);
                                 }
                                 //6020 7325 是主门
                                 if (proDto.CategoryID == 6020 || proDto.CategoryID == 7325)
@@ -244,25 +244,25 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                                         doorFrameGbj = _2DGameObj.transform.Find("ChuangHu").gameObject;
                                         if (doorFrameGbj != null)
                                         {
-                                            _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + (int)hh / 2, -10);
+                                            _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + hh / 2, -10);
                                         }
                                     } 
                                 }
                                 else if (proDto.CategoryID == 7320) //阳台门
                                 {
-                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + (int)hh / 2, -10);
+                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + hh / 2, -10);
                                 }
                                 else if (proDto.CategoryID == 7342) //暗门
                                 {
-                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + (int)hh / 2, -10);
+                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + hh / 2, -10);
                                 }
                                 else if (proDto.CategoryID == 7305)  //普通窗户
                                 {
-                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + (int)hh / 2 - 10, -10);
+                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + hh / 2 - 10, -10);
                                 }
                                 else if (proDto.CategoryID == 7310)//平开窗
                                 {
-                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + (int)hh / 2 - 10, -10);
+                                    _2DGameObj.transform.localPosition = new Vector3(_2DGameObj.transform.localPosition.x, _2DGameObj.transform.localPosition.y + hh / 2 - 10, -10);
                                 }
 
 
@@ -752,12 +752,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             float _x = _vector2.x;
                             float _y = _vector2.y;
                             float _z = 0;
-                            if (isDoor && cDoorDto != null) { _z = (float)cDoorDto.marginFloor / (float)ShareMethods.exceptNum; }
-                            else if (!isDoor && cWinDto != null) { _z = (float)cWinDto.marginFloor / (float)ShareMethods.exceptNum; }
+                            if (isDoor && cDoorDto != null) { _z = (float)cDoorDto.marginFloor / ShareMethods.exceptNum; }
+                            else if (!isDoor && cWinDto != null) { _z = (float)cWinDto.marginFloor / ShareMethods.exceptNum; }
 
                             // The plan's x and y become scene x and z, and y carries the height
                             // above the floor. All three are divided by exceptNum.
-                            Vector3 _cPoint = new Vector3(_x / (float)ShareMethods.exceptNum, _z, _y / (float)ShareMethods.exceptNum);
+                            Vector3 _cPoint = new Vector3(_x / ShareMethods.exceptNum, _z, _y / ShareMethods.exceptNum);
                             _3DGObj.transform.localPosition = _cPoint;
                     }
 

@@ -655,7 +655,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             // Converts the texture pixel size to millimetres against 2800.
                             // originalSize becomes "width_1000_height".
                             ShareMethods.shareMethods.getTextureWidthAndHeightToMillimeter(null, (int)imgW, (int)imgH, 2800, out _texWidth, out _texHeight);
-                            _roomProDto.originalSize = (int)_texWidth + "_" + 1000 + "_" + (int)_texHeight;
+                            _roomProDto.originalSize = _texWidth + "_" + 1000 + "_" + _texHeight;
 
                             allWallGuiZaoNiChanPin.Remove(_roomProDto);
 
@@ -673,9 +673,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             }
                             else
                             {
-                                oldLenthF = (int)_texWidth;
+                                oldLenthF = _texWidth;
                                 oldWidthF = 1000;
-                                oldHeightF = (int)_texHeight;
+                                oldHeightF = _texHeight;
                             }
 
                             // Sizes in millimetres become scale factors. For example 2800 gives

@@ -320,14 +320,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             if (is3D) {
                 // In 3D the hit point's x and z are scaled by exceptNum into plan coordinates,
                 // since the plan uses x/y while the 3D floor lies in x/z.
-                newHitPoint = new Vector2((float)curHitPoint.x * ShareMethods.exceptNum, (float)curHitPoint.z * ShareMethods.exceptNum);
+                newHitPoint = new Vector2(curHitPoint.x * ShareMethods.exceptNum, curHitPoint.z * ShareMethods.exceptNum);
             } else {
                 // In 2D the hit point is in world space; parenting _localPointHelper under houseParent
                 // with unit scale gives it in the plan's local coordinates.
                 _localPointHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
                 _localPointHelper.transform.localScale = new Vector3(1, 1, 1);
                 _localPointHelper.transform.position = curHitPoint;
-                newHitPoint = new Vector2((float)_localPointHelper.transform.localPosition.x, (float)_localPointHelper.transform.localPosition.y);
+                newHitPoint = new Vector2(_localPointHelper.transform.localPosition.x, _localPointHelper.transform.localPosition.y);
             }
             // This distance uses the raw hit point and is overwritten below when the window is too
             // wide or overhangs an end.
