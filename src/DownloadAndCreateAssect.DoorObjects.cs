@@ -680,7 +680,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         Vector3 d3Scale = new Vector3(d3length, d3width, d3height);
                         Vector3 d3Position = new Vector3(hitPXValue / ShareMethods.exceptNum, cMarginFloor / ShareMethods.exceptNum, hitPZValue / ShareMethods.exceptNum);
                         
-                        GameObject gaBox2DClone = Instantiate(CHouse2D.cHouse2D.ga2DBox, d3Position, CHouse2D.cHouse2D.ga2DBox.transform.rotation) as GameObject;
+                        GameObject gaBox2DClone = Instantiate(CHouse2D.cHouse2D.ga2DBox, d3Position, CHouse2D.cHouse2D.ga2DBox.transform.rotation);
                         gaBox2DClone.transform.localScale = d3Scale;
                         BoxCollider _BoxCollider = gaBox2DClone.AddComponent<BoxCollider>();
                         // The collider size is set to the scale, so the collider's world size is

@@ -41,7 +41,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         // The room center is in 2D units, and dividing by exceptNum converts it to 3D world units.
         // The y value of 0.01 lifts the box just above the floor.
         Vector3 vecPoint = new Vector3(boxPosIn2D.x / ShareMethods.exceptNum, 0.01f, boxPosIn2D.y / ShareMethods.exceptNum);
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = _2DBox.name + "_3D";
         _3DBox.transform.localScale = new Vector3(1, 1, 0.01f);
 
@@ -163,7 +163,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         List<Vector2> points = getBoDaXianPointsVec(cBoDto.BoDaXianPoints, true);
         Vector2 boxPosIn2D = ShareMethods.GetPointsCenter(points);
         Vector3 vecPoint = new Vector3(boxPosIn2D.x / ShareMethods.exceptNum, 0.01f, boxPosIn2D.y / ShareMethods.exceptNum);
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = cBoDto.GUID;
         _3DBox.transform.localScale = new Vector3(1, 1, 0.01f);
 
@@ -487,7 +487,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         string name = fInfo.myProGUID + "_LiangZhuTexture";
         // The box is placed at the position of the model's grandparent. For beams it is lowered by
         // 0.5 so that it sits under the beam.
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, xntObj.transform.parent.parent.localPosition, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, xntObj.transform.parent.parent.localPosition, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = name;
         _3DBox.transform.localScale = new Vector3(1, 1, 1);
 
@@ -652,7 +652,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         string name = cRoom.gUID + "_Celling_3D";
 
         Vector3 vecPoint = new Vector3(boxPosIn2D.x / ShareMethods.exceptNum, height, boxPosIn2D.y / ShareMethods.exceptNum);
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = name;
         _3DBox.transform.localScale = new Vector3(1, 1, 0.01f);
 

@@ -74,7 +74,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         // Plan X and Y become 3D X and Z, and marginFloor becomes height. All
                         // three are divided by exceptNum so plan units map to scene units.
                         Vector3 pos3D = new Vector3(x3D / ShareMethods.exceptNum, _holeData.marginFloor / ShareMethods.exceptNum, y3D / ShareMethods.exceptNum);
-                        GameObject boxIn3D = GameObject.Instantiate(CHouse2D.cHouse2D.ga2DBox, pos3D, CHouse2D.cHouse2D.ga2DBox.transform.rotation) as GameObject;
+                        GameObject boxIn3D = GameObject.Instantiate(CHouse2D.cHouse2D.ga2DBox, pos3D, CHouse2D.cHouse2D.ga2DBox.transform.rotation);
                         boxIn3D.transform.localScale = proBoxScale;
                         if (!_holeDtoDic.ContainsKey(_holeData.gUID))
                         {
@@ -102,7 +102,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         if (proDto.proSort == ProduceSortList.defaultMenID || proDto.proSort == ProduceSortList.defaultLuoDiChuangID || proDto.proSort == ProduceSortList.defaultWallHole)
                             boxIn3D.transform.position = new Vector3(boxIn3D.transform.position.x,0, boxIn3D.transform.position.z);
                         
-                        gaBox3D = boxIn3D as GameObject;
+                        gaBox3D = boxIn3D;
                         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateHoleLoadingBoxIn3D 3");
                         gaBox3D.name = _holeData.gUID + "_3D";
                         // The key is the hole GUID without a suffix, because the callback recovers
@@ -234,7 +234,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             proGO = GameObject.Instantiate(ShareMethods.shareMethods.loaderObjectDic[_assetBundleName]) as GameObject;
 							ShareMethods.ModificationObjCollider(proGO,proDto.isMiniVersion);
                             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateHoleGobjIn3D 4");
-                            FurnitureInfo3D temFur3DInfo = proGO.GetComponentInChildren<FurnitureInfo3D>() as FurnitureInfo3D;
+                            FurnitureInfo3D temFur3DInfo = proGO.GetComponentInChildren<FurnitureInfo3D>();
                             temFur3DInfo.myType = 3;
                             temFur3DInfo.myProGUID = holeDto.gUID;
                             temFur3DInfo.myProSort = proDto.proSort;
@@ -454,7 +454,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         Vector2 ePV2 = new Vector2(eP.x, eP.y);
         Vector2 newPoint = Vector2.MoveTowards(bPV2, ePV2, distanceFromStart);
         //=====2.create loading box
-        gaBox2D = NGUITools.AddChild(DrawRoomScript.drawRoomScript.houseParent, CHouse2D.cHouse2D.ga2DBox) as GameObject;
+        gaBox2D = NGUITools.AddChild(DrawRoomScript.drawRoomScript.houseParent, CHouse2D.cHouse2D.ga2DBox);
 
         // Layer 20 is set on the box's first child only.
         gaBox2D.transform.GetChild(0).gameObject.layer = 20;

@@ -623,7 +623,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     RoomWallDto _roomWall = ShareMethods.GetWallDataByGUID(_roomProDto.wallGUID);
                     // Each record gets its own copy of the coating prefab. The prefab, its first
                     // child and "Furniture_XNT" are set to layer 23 with the tag "Furniture".
-                    GameObject _3DGObj = (GameObject)Instantiate(GlobalObject.GuiZaoNiSuCai);
+                    GameObject _3DGObj = Instantiate(GlobalObject.GuiZaoNiSuCai);
                     _3DGObj.layer = 23;
                     GameObject subObj = _3DGObj.transform.GetChild(0).gameObject;
                     GameObject xnt = subObj.transform.Find("Furniture_XNT").transform.gameObject;

@@ -59,7 +59,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         else if (proDto.proSort == ProduceSortList.defaultGuiZaoNiSuCai || proDto.proSort == ProduceSortList.defaultGuiZaoNiChanPin)
                         {
                             ShareMethods.shareMethods.AddLogStrMessage("createProductGobjIn3D guizaoni");
-                            _3DGObj = (GameObject)GameObject.Instantiate(GlobalObject.GuiZaoNiSuCai);
+                            _3DGObj = GameObject.Instantiate(GlobalObject.GuiZaoNiSuCai);
                             ShareMethods.ModificationObjCollider(_3DGObj, proDto.isMiniVersion);
                             FurnitureInfo3D _furInfo3D = _3DGObj.GetComponentInChildren<FurnitureInfo3D>();
                             if (_furInfo3D != null)

@@ -58,7 +58,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             if (ShareMethods.shareMethods.textureAssetDic.ContainsKey(modelTwoDImageUrl))
                             {
                                 ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj create 2D 1111");
-                                pro = NGUITools.AddChild(DrawRoomScript.drawRoomScript.houseParent, CHouse2D.cHouse2D._2DTopImage) as GameObject;
+                                pro = NGUITools.AddChild(DrawRoomScript.drawRoomScript.houseParent, CHouse2D.cHouse2D._2DTopImage);
                                 pro.tag = "Furniture";
                                 pro.name = _roomProDto.gUID;
                                 pro.transform.localScale = new Vector3(1, 1, 1);

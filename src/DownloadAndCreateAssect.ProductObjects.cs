@@ -417,7 +417,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                     Vector3 current_size = new Vector3(_roomProductLength, _roomProductWeigth, _roomProductHeight);
 
                     Vector3 center = new Vector3(angle / ShareMethods.exceptNum, (float)cProductDto.marginFloor / ShareMethods.exceptNum, posZ / ShareMethods.exceptNum);
-                    GameObject curWallBox = (GameObject)Instantiate(CHouse2D.cHouse2D.ga2DBox, center, CHouse2D.cHouse2D.ga2DBox.transform.rotation);
+                    GameObject curWallBox = Instantiate(CHouse2D.cHouse2D.ga2DBox, center, CHouse2D.cHouse2D.ga2DBox.transform.rotation);
                     curWallBox.transform.localScale = current_size;
                     Vector3 lastBoxRo = CHouse2D.cHouse2D.ga2DBox.transform.localEulerAngles;
                     // The box prefab is tipped by -90 on x so the size axes line up upright.
@@ -441,7 +441,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         float current_width = 0.1f;
                         Vector3 current_size = new Vector3(current_length, current_height, current_width);
                         Vector3 center = new Vector3(angle / ShareMethods.exceptNum, (float)cProductDto.marginFloor / ShareMethods.exceptNum, posZ / ShareMethods.exceptNum);
-                        GameObject curWallBox = (GameObject)Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
+                        GameObject curWallBox = Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
                         gaProBox = curWallBox;
                     }
                 } else if (CHouse2D.cHouse2D.gaLoadingBox && proDto.ModelList != null && proDto.ModelList.Count > 0) {
@@ -450,7 +450,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                     float _roomProductHeight = (float)proDto.ModelList[0].Height / 1000;
                     Vector3 current_size = new Vector3(_roomProductLength, _roomProductWeigth, _roomProductHeight);
                     Vector3 center = new Vector3(angle / ShareMethods.exceptNum, (float)cProductDto.marginFloor / ShareMethods.exceptNum, posZ / ShareMethods.exceptNum);
-                    GameObject curWallBox = (GameObject)Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
+                    GameObject curWallBox = Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
                     curWallBox.transform.localScale = current_size;
                     gaProBox = curWallBox;
                 }

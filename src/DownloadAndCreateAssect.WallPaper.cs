@@ -546,7 +546,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             float _posY = 0.05f;
             float _posZ = 1;
             Vector3 loadWinAndDoorBoxsize = new Vector3(_posX, _posY, _posZ);
-            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation) as GameObject;
+            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
             gaBox3D.transform.localScale = loadWinAndDoorBoxsize;
             Vector3 boxPrefabAngles = CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.localEulerAngles;
             BoxCollider gbBoxCollider = gaBox3D.AddComponent<BoxCollider>();

@@ -53,7 +53,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             Vector3 scale = new Vector3(scalex, scaley, scalez);
             // The box copies the template's rotation. It is then flattened to 1 x 0.05 x 1, and
             // the collider size is set to the same values.
-            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation) as GameObject;
+            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
             gaBox3D.transform.localScale = scale;
             // The template's Euler angles are read here and reused further down when turning the
             // box to face an A-side wall.

@@ -469,7 +469,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         go2DBox.name = Guid.NewGuid().ToString();
         // The 3D box is cloned from the 2D box, which carries its child layer and rotation. Its
         // scale is then reset to 1.
-        go3DBox = Instantiate(go2DBox, curHitPoint, go2DBox.transform.rotation) as GameObject;
+        go3DBox = Instantiate(go2DBox, curHitPoint, go2DBox.transform.rotation);
         go3DBox.transform.localScale = new Vector3(1f, 1f, 1f);
         //---------------旋转至竖直方向
         Vector3 go2DEular = go2DBox.transform.localEulerAngles;
