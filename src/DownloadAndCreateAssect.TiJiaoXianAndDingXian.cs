@@ -256,22 +256,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 	public static Vector3 AccurateDecimalSecond(Vector3 _vec){
 		// Each component is rounded to two decimals through double, e.g. 1.235f gives roughly
 		// 1.24, though float storage may alter the last digit.
-		Vector3 res = new Vector3 ((float)System.Math.Round (_vec.x, 2), (float)System.Math.Round (_vec.y, 2), (float)System.Math.Round (_vec.z, 2));
-		return res;
+		return new Vector3 ((float)System.Math.Round (_vec.x, 2), (float)System.Math.Round (_vec.y, 2), (float)System.Math.Round (_vec.z, 2));
 	}
 
 	//保留小数点后两位
 	public static Vector2 AccurateDecimalSecond(Vector2 _vec){
-		Vector2 res = new Vector2 ((float)System.Math.Round (_vec.x, 2), (float)System.Math.Round (_vec.y, 2));
-		return res;
+		return new Vector2 ((float)System.Math.Round (_vec.x, 2), (float)System.Math.Round (_vec.y, 2));
 	}
 
 	/// <summary>
 	/// Rounds a single value to two decimal places.
 	/// </summary>
 	public static float AccurateDecimalSecond(float _vec){
-		float res = (float)System.Math.Round (_vec, 2);
-		return res;
+		return (float)System.Math.Round (_vec, 2);
 	}
 
 	//计算点击对象的角度
