@@ -97,8 +97,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             var cStr = points[i].Split('_');
             // For example, with exceptNum 1000, "2500_-300" becomes (2.5, -0.3).
-            var vector2 = new Vector2(float.Parse(cStr[0]) / ShareMethods.exceptNum, float.Parse(cStr[1]) / ShareMethods.exceptNum);
-            cList.Add(vector2);
+            cList.Add(new Vector2(float.Parse(cStr[0]) / ShareMethods.exceptNum, float.Parse(cStr[1]) / ShareMethods.exceptNum));
         }
         return cList;
     }
