@@ -148,7 +148,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
             ShareMethods.shareMethods.AddLogStrMessage("CreateYaoXianOrFenQuMesh have door win");
             List<MyDoorWinInWall> doorwinlist = null;
-            List<MyDoorWinInWallPoints> lis = null;
+            List<MyDoorWinInWallPoints> openingOutlines = null;
             // Openings are clipped to the band's vertical span, from its bottom corner to its top
             // corner.
             float qingHeight = VertexList[3].y;
@@ -156,14 +156,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             if (cYaoXianDto.WallMeshName.Contains("a"))
             {
                 CHouse3D.cHouse3D.GetDoorWinListByWall(_wall, out doorwinlist, true);
-                CHouse3D.cHouse3D.GetDoorWinListByWall_new(_wall, qingHeight, ziding, out lis, true);
+                CHouse3D.cHouse3D.GetDoorWinListByWall_new(_wall, qingHeight, ziding, out openingOutlines, true);
             }
             else if (cYaoXianDto.WallMeshName.Contains("b"))
             {
                 CHouse3D.cHouse3D.GetDoorWinListByWall(_wall, out doorwinlist, false);
                 // Both faces pass true for the outline query. Only the plain opening list uses the
                 // face-specific flag.
-                CHouse3D.cHouse3D.GetDoorWinListByWall_new(_wall, qingHeight, ziding, out lis, true);
+                CHouse3D.cHouse3D.GetDoorWinListByWall_new(_wall, qingHeight, ziding, out openingOutlines, true);
             }
             Vector3 firstTop = VertexList[0];
             Vector3 qingJia = VertexList[3];
@@ -174,12 +174,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
             // A zone is triangulated around the outlines of the openings instead of being cut into
             // rectangles.
-            if (isFenQu && lis != null && lis.Count > 0)
+            if (isFenQu && openingOutlines != null && openingOutlines.Count > 0)
             {
                 isCutByOpenings = true;
-                for (int i = 0; i < lis.Count; i++)
+                for (int i = 0; i < openingOutlines.Count; i++)
                 {
-                    MyDoorWinInWallPoints mp = lis[i];
+                    MyDoorWinInWallPoints mp = openingOutlines[i];
                     foreach (MyDoorWinInWallPointAndRelation ma in mp.pointsAndRelation)
                     {
                         VertexList.Add(ma.point);
@@ -188,9 +188,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 // Walks the openings in order and stitches each one to the next. topIndex and
                 // bottomIndex always point at the first and last outline vertex of the current
                 // opening, starting from corners 0 and 3.
-                for (int i = 0; i < lis.Count; i++)
+                for (int i = 0; i < openingOutlines.Count; i++)
                 {
-                    MyDoorWinInWallPoints mp = lis[i];
+                    MyDoorWinInWallPoints mp = openingOutlines[i];
                     bool hasNextOpening = true;
                     // The first opening joins to the left edge of the band. For example, with 5
                     // outline points these are the triangles (0, 4, 8) and (0, 8, 3), which span
@@ -204,7 +204,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         indexList.Add(bottomIndex + mp.pointsAndRelation.Count);
                         indexList.Add(bottomIndex);
                     }
-                    if (i == lis.Count - 1)
+                    if (i == openingOutlines.Count - 1)
                     {
                         // The last opening closes against the right edge of the band, corners 1
                         // and 2. hasNextOpening is then cleared because there is no following opening to
@@ -224,7 +224,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         // Fans triangles between this opening's outline and the next opening's
                         // outline. The index en carries across j, so each point of the next
                         // outline is consumed at most once.
-                        MyDoorWinInWallPoints mpb = lis[i + 1];
+                        MyDoorWinInWallPoints mpb = openingOutlines[i + 1];
                         bool dingEnd = false;
                         int en = 0;
                         float prviousPointY = ceilingHeight;//上一个顶点y
