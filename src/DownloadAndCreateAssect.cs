@@ -11,8 +11,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
     [HideInInspector]
     public string       currentChooseBox;// 记录当前选择的box的名称.
-    private GameObject  _tempGobj;
-    private Products     tempProDto;
+    private GameObject  _localPointHelper;
+    private Products     previousWallProDto;
     public static DownloadAndCreateAssect downloadAndCreateAssect;
     [HideInInspector]
     public Dictionary<string,string> waitingLoadDic = new Dictionary<string, string>();  // 后台存储的 需要创建的商品GameObject 的字典.
@@ -48,7 +48,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     {
         downloadAndCreateAssect = this;
 
-        _tempGobj = new GameObject();
+        _localPointHelper = new GameObject();
     }
 
     public Products boDaXianProductDto;
@@ -469,7 +469,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         go2DBox.name = Guid.NewGuid().ToString();
         // The 3D box is cloned from the 2D box, which carries its child layer and rotation. Its
         // scale is then reset to 1.
-        go3DBox = Instantiate(go2DBox, curHitPoint, go2DBox.transform.rotation) as GameObject;
+        go3DBox = Instantiate(go2DBox, curHitPoint, go2DBox.transform.rotation);
         go3DBox.transform.localScale = new Vector3(1f, 1f, 1f);
         //---------------旋转至竖直方向
         Vector3 go2DEular = go2DBox.transform.localEulerAngles;

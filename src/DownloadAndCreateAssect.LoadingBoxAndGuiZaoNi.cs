@@ -536,7 +536,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
     public IEnumerator CreateGuiZaoNiShangPin3DGobj(Products proDto, string waitingGUID)
     {
         ShareMethods.shareMethods.AddLogStrMessage("CreateGuiZaoNiShangPin3DGobj begin");
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         if (proDto != null)
         {
             // 1000 x 1000 is used when the controller does not supply a texture size.
@@ -623,7 +623,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     RoomWallDto _roomWall = ShareMethods.GetWallDataByGUID(_roomProDto.wallGUID);
                     // Each record gets its own copy of the coating prefab. The prefab, its first
                     // child and "Furniture_XNT" are set to layer 23 with the tag "Furniture".
-                    GameObject _3DGObj = (GameObject)Instantiate(GlobalObject.GuiZaoNiSuCai);
+                    GameObject _3DGObj = Instantiate(GlobalObject.GuiZaoNiSuCai);
                     _3DGObj.layer = 23;
                     GameObject subObj = _3DGObj.transform.GetChild(0).gameObject;
                     GameObject xnt = subObj.transform.Find("Furniture_XNT").transform.gameObject;
@@ -655,7 +655,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             // Converts the texture pixel size to millimetres against 2800.
                             // originalSize becomes "width_1000_height".
                             ShareMethods.shareMethods.getTextureWidthAndHeightToMillimeter(null, (int)imgW, (int)imgH, 2800, out _texWidth, out _texHeight);
-                            _roomProDto.originalSize = (int)_texWidth + "_" + 1000 + "_" + (int)_texHeight;
+                            _roomProDto.originalSize = _texWidth + "_" + 1000 + "_" + _texHeight;
 
                             allWallGuiZaoNiChanPin.Remove(_roomProDto);
 
@@ -673,9 +673,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             }
                             else
                             {
-                                oldLenthF = (int)_texWidth;
+                                oldLenthF = _texWidth;
                                 oldWidthF = 1000;
-                                oldHeightF = (int)_texHeight;
+                                oldHeightF = _texHeight;
                             }
 
                             // Sizes in millimetres become scale factors. For example 2800 gives
@@ -784,7 +784,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
 
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj end");
         // Runs once, after every record for this product has been handled.
         ShareMethods.CheckZuHeBtnShowOrHidden();

@@ -53,7 +53,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             Vector3 scale = new Vector3(scalex, scaley, scalez);
             // The box copies the template's rotation. It is then flattened to 1 x 0.05 x 1, and
             // the collider size is set to the same values.
-            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation) as GameObject;
+            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
             gaBox3D.transform.localScale = scale;
             // The template's Euler angles are read here and reused further down when turning the
             // box to face an A-side wall.
@@ -223,7 +223,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
             //判断是否要修改墙的材质，如果修改，要根据墙的贴图尺寸再修改
 
-            ShareMethods.Refresh3DWallMeshSGX(fenquObj, texture, proLocal, tempProDto);
+            ShareMethods.Refresh3DWallMeshSGX(fenquObj, texture, proLocal, previousWallProDto);
 
             // The owner is found by the grandparent's name, so the object must sit two levels
             // below a product named by its GUID.
@@ -329,11 +329,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     }
                     else if (info.myProSort == ProduceSortList.defaultZhuZi)
                     {
-                        Vector2[] vector2 = new Vector2[4];
-                        vector2[0] = new Vector2(0, 0);
-                        vector2[1] = new Vector2(0, 1);
-                        vector2[2] = new Vector2(1, 1);
-                        vector2[3] = new Vector2(1, 0);
+                        Vector2[] columnUVs = new Vector2[4];
+                        columnUVs[0] = new Vector2(0, 0);
+                        columnUVs[1] = new Vector2(0, 1);
+                        columnUVs[2] = new Vector2(1, 1);
+                        columnUVs[3] = new Vector2(1, 0);
                         // Column UVs map height over texture height and width or depth over
                         // texture width. For example, a 2800 height over 300 gives 9.33.
                         float z = _z / txHeight;
@@ -343,19 +343,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         {//墙纸柱子
                             if (furObj.name.ToLower() == "furniture01" || furObj.name.ToLower() == "furniture02")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(x2, z);
-                                vector2[3] = new Vector2(x2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(x2, z);
+                                columnUVs[3] = new Vector2(x2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture03" || furObj.name.ToLower() == "furniture04")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(y2, z);
-                                vector2[3] = new Vector2(y2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(y2, z);
+                                columnUVs[3] = new Vector2(y2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture05" || furObj.name.ToLower() == "furniture06")
                             {
@@ -369,19 +369,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                         { //墙砖柱子
                             if (furObj.name.ToLower() == "furniture01" || furObj.name.ToLower() == "furniture02")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(x2, z);
-                                vector2[3] = new Vector2(x2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(x2, z);
+                                columnUVs[3] = new Vector2(x2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture03" || furObj.name.ToLower() == "furniture04")
                             {
-                                vector2[0] = new Vector2(0, 0);
-                                vector2[1] = new Vector2(0, z);
-                                vector2[2] = new Vector2(y2, z);
-                                vector2[3] = new Vector2(y2, 0);
-                                furObj.GetComponent<MeshFilter>().mesh.uv = vector2;
+                                columnUVs[0] = new Vector2(0, 0);
+                                columnUVs[1] = new Vector2(0, z);
+                                columnUVs[2] = new Vector2(y2, z);
+                                columnUVs[3] = new Vector2(y2, 0);
+                                furObj.GetComponent<MeshFilter>().mesh.uv = columnUVs;
                             }
                             else if (furObj.name.ToLower() == "furniture05" || furObj.name.ToLower() == "furniture06")
                             {
@@ -512,9 +512,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
                                 // Swapping in the shared default wall material would reset tiling,
                                 // so the old scale is saved and restored.
-                                Vector2 tempScaleV2 = curWallObj.GetComponent<Renderer>().material.mainTextureScale;
+                                Vector2 savedTextureScale = curWallObj.GetComponent<Renderer>().material.mainTextureScale;
                                 curWallObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                                curWallObj.GetComponent<Renderer>().material.mainTextureScale = tempScaleV2;
+                                curWallObj.GetComponent<Renderer>().material.mainTextureScale = savedTextureScale;
 
                                 //修改后对应的通用设置
                                 if (!isNewAndProgram)

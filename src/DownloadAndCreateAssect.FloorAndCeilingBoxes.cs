@@ -41,7 +41,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         // The room center is in 2D units, and dividing by exceptNum converts it to 3D world units.
         // The y value of 0.01 lifts the box just above the floor.
         Vector3 vecPoint = new Vector3(boxPosIn2D.x / ShareMethods.exceptNum, 0.01f, boxPosIn2D.y / ShareMethods.exceptNum);
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = _2DBox.name + "_3D";
         _3DBox.transform.localScale = new Vector3(1, 1, 0.01f);
 
@@ -163,7 +163,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         List<Vector2> points = getBoDaXianPointsVec(cBoDto.BoDaXianPoints, true);
         Vector2 boxPosIn2D = ShareMethods.GetPointsCenter(points);
         Vector3 vecPoint = new Vector3(boxPosIn2D.x / ShareMethods.exceptNum, 0.01f, boxPosIn2D.y / ShareMethods.exceptNum);
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = cBoDto.GUID;
         _3DBox.transform.localScale = new Vector3(1, 1, 0.01f);
 
@@ -209,7 +209,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 
         // The loop below removes entries from waitingLoadDic, so it iterates over this copy
         // instead.
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
 
         // The zone object may already have been destroyed or replaced before the download
         // finishes. In that case the pending entries are left as they are.
@@ -232,9 +232,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
         // Every pending key waiting on the same product ID is settled by this one texture, so
         // several zones sharing a product are filled by a single download.
-        foreach (string key in temp.Keys)
+        foreach (string key in waitingLoadCopy.Keys)
         {
-            if (temp[key] == proDto.ID)
+            if (waitingLoadCopy[key] == proDto.ID)
             {
                 waitingLoadDic.Destroy(key);
 
@@ -312,14 +312,14 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         }
         // The iteration works on a copy of waitingLoadDic so that entries can be removed from the
         // live dictionary without invalidating the enumeration.
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         if (texture != null)
         {
             ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture texture != null");
             // The texture is applied only while the pending entry for waitingGUID still names this
             // product. If another product has been dropped on the same surface in the meantime,
             // the key maps to the newer ID and this late result is ignored.
-            if (waitingGUID != null && temp.ContainsKey(waitingGUID) && temp[waitingGUID] == proDto.ID)
+            if (waitingGUID != null && waitingLoadCopy.ContainsKey(waitingGUID) && waitingLoadCopy[waitingGUID] == proDto.ID)
             {
                 ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture temp[key] == proDto.ID");
                 GameObject _2DBox = null;
@@ -462,7 +462,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             // If no texture is available, the placeholder and the pending entry are still removed,
             // so the box does not spin forever. This applies only if the request is still current.
-            if (waitingGUID != null && temp.ContainsKey(waitingGUID) && temp[waitingGUID] == proDto.ID)
+            if (waitingGUID != null && waitingLoadCopy.ContainsKey(waitingGUID) && waitingLoadCopy[waitingGUID] == proDto.ID)
             {
                 _2DLoadingBoxDic.Destroy(waitingGUID);
                 _3DLoadingBoxDic.Destroy(waitingGUID);
@@ -473,7 +473,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             }
         }
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture end");
     }
 
@@ -487,7 +487,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         string name = fInfo.myProGUID + "_LiangZhuTexture";
         // The box is placed at the position of the model's grandparent. For beams it is lowered by
         // 0.5 so that it sits under the beam.
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, xntObj.transform.parent.parent.localPosition, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, xntObj.transform.parent.parent.localPosition, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = name;
         _3DBox.transform.localScale = new Vector3(1, 1, 1);
 
@@ -652,7 +652,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         string name = cRoom.gUID + "_Celling_3D";
 
         Vector3 vecPoint = new Vector3(boxPosIn2D.x / ShareMethods.exceptNum, height, boxPosIn2D.y / ShareMethods.exceptNum);
-        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation) as GameObject;
+        _3DBox = GameObject.Instantiate(CHouse2D.cHouse2D.gaLoadingBox, vecPoint, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
         _3DBox.name = name;
         _3DBox.transform.localScale = new Vector3(1, 1, 0.01f);
 

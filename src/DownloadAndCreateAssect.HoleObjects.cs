@@ -13,19 +13,19 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 		
 		// This snapshot is taken before waitingLoadDic is changed, so the ID comparison below
 		// still sees the entry being removed.
-		Dictionary<string, string> temp = new Dictionary<string, string> (waitingLoadDic);
+		Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string> (waitingLoadDic);
 		
 		Dictionary<string, RoomWallDto> _reloadWalls = new Dictionary<string, RoomWallDto> ();
 		
 		string key = waitingGUID;
 		
 		
-		if (temp.ContainsKey (key)) {
+		if (waitingLoadCopy.ContainsKey (key)) {
 			waitingLoadDic.Remove (key);
 			// Only the request that is still waiting for this product ID is handled. The
 			// waitingLoadDic entry is already removed above even when the ID or loading box does
 			// not match, so a stale download is dropped rather than retried.
-			if (temp [key] == proDto.ID && _2DLoadingBoxDic.ContainsKey (key)) {
+			if (waitingLoadCopy [key] == proDto.ID && _2DLoadingBoxDic.ContainsKey (key)) {
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("CreateHoleGobj 1");
 				GameObject _2DBox = _2DLoadingBoxDic [key];
 				_2DBox.AfterDownloaded ();
@@ -236,7 +236,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 		}
 		
 		_reloadWalls = null;
-		temp = null;
+		waitingLoadCopy = null;
 		ShareMethods.shareMethods.AddLogStrMessage ("CreateHoleGobj end");
 	
 	}
@@ -267,8 +267,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			// width 240 give a size of (125, 29).
 			ActualObj.GetComponent<BoxCollider> ().size = new Vector3 (length / 10 + 5, width / 10 + 5, -10);
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "ChuangHu");
-				temp.transform.localPosition = new Vector3 (0, 0, 0);
+				GameObject chuangHuObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "ChuangHu");
+				chuangHuObj.transform.localPosition = new Vector3 (0, 0, 0);
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
 				}
@@ -288,8 +288,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			}			
 			ActualObj.GetComponent<BoxCollider> ().size = new Vector3 (length / 10 + 5, width / 10 + 5, -10);
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "LuoDiChuang");
-				temp.transform.localPosition = new Vector3 (0, 0, 0);
+				GameObject luoDiChuangObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "LuoDiChuang");
+				luoDiChuangObj.transform.localPosition = new Vector3 (0, 0, 0);
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
 				}
@@ -312,8 +312,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			ActualObj.GetComponent<BoxCollider> ().size = new Vector3 (length / 10 + 5, 40, -10);
 			ActualObj.GetComponent<BoxCollider> ().center = new Vector3 (0, 20, 0);
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "PiaoChuang");
-				temp.transform.localPosition = new Vector3 (0, 0, 0);
+				GameObject piaoChuangObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "PiaoChuang");
+				piaoChuangObj.transform.localPosition = new Vector3 (0, 0, 0);
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
 				}
@@ -410,12 +410,12 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			}			
 			ActualObj.GetComponent<BoxCollider>().size = new Vector3 (length / 10 + 5, width / 10 + 5, -10);	
 			if (ShareMethods.currentProgramData.ProviderVersion == 2) {
-				GameObject temp = ShareMethods.GetSubGameObjectBySubName (ActualObj, "TuiLaMen");
+				GameObject tuiLaMenObj = ShareMethods.GetSubGameObjectBySubName (ActualObj, "TuiLaMen");
 				// Only this branch checks the named child for null. The other branches expect
 				// their prefab to contain it.
-				if(temp != null)
+				if(tuiLaMenObj != null)
 				{
-					temp.transform.localPosition = new Vector3 (0, 0, 0);	
+					tuiLaMenObj.transform.localPosition = new Vector3 (0, 0, 0);	
 				}
 				if (mySprite != null) {
 					mySprite.height = width / 10;			
@@ -437,13 +437,13 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 			ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("downloadAssetEnd 1");
 			CSencesController.Instance.fnNewAlertCommonToast3DToIOS ("产品下载失败", 0);
 			
-			Dictionary<string, string> temp = new Dictionary<string, string> (waitingLoadDic);
+			Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string> (waitingLoadDic);
 			string key = waitingGUID;
 			// A failed entry may be stored under the plain key or under key + "_3D", so both are
 			// checked. Only the first that matches is removed.
-			if (temp.ContainsKey (key) && temp [key] == proDto.ID) {
+			if (waitingLoadCopy.ContainsKey (key) && waitingLoadCopy [key] == proDto.ID) {
 				waitingLoadDic.Remove (key);
-			}else if (temp.ContainsKey (key+"_3D") && temp [key+"_3D"] == proDto.ID) { //下载失败
+			}else if (waitingLoadCopy.ContainsKey (key+"_3D") && waitingLoadCopy [key+"_3D"] == proDto.ID) { //下载失败
 				waitingLoadDic.Remove (key+"_3D");
 			}			
 			//***销毁方框***

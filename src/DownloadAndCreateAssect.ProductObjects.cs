@@ -13,11 +13,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // The loop iterates over a copy of waitingLoadDic because entries are removed from
         // waitingLoadDic inside it. Removing from the dictionary that is being enumerated would
         // throw.
-        Dictionary<string, string> tempDic = new Dictionary<string, string>(waitingLoadDic);
-        foreach (string _proGUID in tempDic.Keys) {
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
+        foreach (string _proGUID in waitingLoadCopy.Keys) {
             // One downloaded product can satisfy several waiting placements. Every key whose value
             // equals this product ID and that still has a 2D placeholder is handled in this pass.
-            if (tempDic[_proGUID] == proDto.ID && _2DLoadingBoxDic.ContainsKey(_proGUID)) {
+            if (waitingLoadCopy[_proGUID] == proDto.ID && _2DLoadingBoxDic.ContainsKey(_proGUID)) {
                 waitingLoadDic.Remove(_proGUID);
                 GameObject boxObj = _2DLoadingBoxDic[_proGUID];
                 RoomProductDto _roomProDto = ShareMethods.GetProductDataByGUID(_proGUID);
@@ -185,7 +185,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                 }
             }
         }
-        tempDic = null;
+        waitingLoadCopy = null;
         proDto = null;
         ShareMethods.shareMethods.AddLogStrMessage("createProductGobjIn2D end");
         ShareMethods.CheckZuHeBtnShowOrHidden();
@@ -417,7 +417,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                     Vector3 current_size = new Vector3(_roomProductLength, _roomProductWeigth, _roomProductHeight);
 
                     Vector3 center = new Vector3(angle / ShareMethods.exceptNum, (float)cProductDto.marginFloor / ShareMethods.exceptNum, posZ / ShareMethods.exceptNum);
-                    GameObject curWallBox = (GameObject)Instantiate(CHouse2D.cHouse2D.ga2DBox, center, CHouse2D.cHouse2D.ga2DBox.transform.rotation);
+                    GameObject curWallBox = Instantiate(CHouse2D.cHouse2D.ga2DBox, center, CHouse2D.cHouse2D.ga2DBox.transform.rotation);
                     curWallBox.transform.localScale = current_size;
                     Vector3 lastBoxRo = CHouse2D.cHouse2D.ga2DBox.transform.localEulerAngles;
                     // The box prefab is tipped by -90 on x so the size axes line up upright.
@@ -441,7 +441,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         float current_width = 0.1f;
                         Vector3 current_size = new Vector3(current_length, current_height, current_width);
                         Vector3 center = new Vector3(angle / ShareMethods.exceptNum, (float)cProductDto.marginFloor / ShareMethods.exceptNum, posZ / ShareMethods.exceptNum);
-                        GameObject curWallBox = (GameObject)Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
+                        GameObject curWallBox = Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
                         gaProBox = curWallBox;
                     }
                 } else if (CHouse2D.cHouse2D.gaLoadingBox && proDto.ModelList != null && proDto.ModelList.Count > 0) {
@@ -450,7 +450,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                     float _roomProductHeight = (float)proDto.ModelList[0].Height / 1000;
                     Vector3 current_size = new Vector3(_roomProductLength, _roomProductWeigth, _roomProductHeight);
                     Vector3 center = new Vector3(angle / ShareMethods.exceptNum, (float)cProductDto.marginFloor / ShareMethods.exceptNum, posZ / ShareMethods.exceptNum);
-                    GameObject curWallBox = (GameObject)Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
+                    GameObject curWallBox = Instantiate(CHouse2D.cHouse2D.gaLoadingBox, center, CHouse2D.cHouse2D.gaLoadingBox.transform.rotation);
                     curWallBox.transform.localScale = current_size;
                     gaProBox = curWallBox;
                 }

@@ -26,7 +26,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 
         // The check runs against a copy, because waitingLoadDic is changed below and by other
         // coroutines while this one is suspended.
-        Dictionary<string,string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string,string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
 
         // Walls are gathered here and their meshes rebuilt only after the yields at the end, so
         // the wall opening is cut once the door objects exist.
@@ -37,7 +37,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // Only the latest request for this placeholder key builds the model: the key must still be
         // waiting and map to this product ID, so a stale or replaced request falls through and
         // does nothing.
-        if(temp.ContainsKey(waitingGUID) && temp[_gGUID] == proDto.ID){
+        if(waitingLoadCopy.ContainsKey(waitingGUID) && waitingLoadCopy[_gGUID] == proDto.ID){
             // The key is removed before any yield, so a second callback for the same key fails the
             // check above and cannot build the door twice.
             waitingLoadDic.Remove(_gGUID);
@@ -322,7 +322,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // Once a key is rejected at the top, this list is empty and no mesh is rebuilt.
         _reloadWalls = null;
 
-        temp = null;
+        waitingLoadCopy = null;
 
         ShareMethods.shareMethods.AddLogStrMessage("CreateDoorGobj end");
     }
@@ -680,7 +680,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         Vector3 d3Scale = new Vector3(d3length, d3width, d3height);
                         Vector3 d3Position = new Vector3(hitPXValue / ShareMethods.exceptNum, cMarginFloor / ShareMethods.exceptNum, hitPZValue / ShareMethods.exceptNum);
                         
-                        GameObject gaBox2DClone = Instantiate(CHouse2D.cHouse2D.ga2DBox, d3Position, CHouse2D.cHouse2D.ga2DBox.transform.rotation) as GameObject;
+                        GameObject gaBox2DClone = Instantiate(CHouse2D.cHouse2D.ga2DBox, d3Position, CHouse2D.cHouse2D.ga2DBox.transform.rotation);
                         gaBox2DClone.transform.localScale = d3Scale;
                         BoxCollider _BoxCollider = gaBox2DClone.AddComponent<BoxCollider>();
                         // The collider size is set to the scale, so the collider's world size is
@@ -801,17 +801,17 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 			
 			float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(_SP, _EP);
 			
-			int tempa = 0;
-			RoomDto retemp=null;
+			int containingRoomCount = 0;
+			RoomDto containingRoom=null;
 			
-			// tempa and retemp only count and remember the rooms that contain this wall. Nothing
+			// containingRoomCount and containingRoom only count and remember the rooms that contain this wall. Nothing
 			// below reads them.
 			foreach (var item in ShareMethods.currentProgramData.RoomList)
 			{
 				if (item.WallGUIDList.Contains(_wall.gUID))
 				{
-					tempa++;
-					retemp=item;
+					containingRoomCount++;
+					containingRoom=item;
 				}
 			}
 			

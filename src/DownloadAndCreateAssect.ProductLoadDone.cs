@@ -15,7 +15,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
 	public IEnumerator CreateProductGobj(Products proDto, string waitingGUID)
 	{
         ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj begin");
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
 		if (proDto != null)
 		{					
 			string key = waitingGUID;
@@ -58,7 +58,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                             if (ShareMethods.shareMethods.textureAssetDic.ContainsKey(modelTwoDImageUrl))
                             {
                                 ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj create 2D 1111");
-                                pro = NGUITools.AddChild(DrawRoomScript.drawRoomScript.houseParent, CHouse2D.cHouse2D._2DTopImage) as GameObject;
+                                pro = NGUITools.AddChild(DrawRoomScript.drawRoomScript.houseParent, CHouse2D.cHouse2D._2DTopImage);
                                 pro.tag = "Furniture";
                                 pro.name = _roomProDto.gUID;
                                 pro.transform.localScale = new Vector3(1, 1, 1);
@@ -757,7 +757,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             yield return 0;
         }
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("CreateProductGobj end");
         ShareMethods.CheckZuHeBtnShowOrHidden();
     }

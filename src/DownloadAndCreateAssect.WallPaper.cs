@@ -16,16 +16,16 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
 
         // Iterate a snapshot so removing entries from waitingLoadDic below cannot disturb the
         // lookup; the removals still go to the live dictionary.
-        Dictionary<string, string> temp = new Dictionary<string, string>(waitingLoadDic);
+        Dictionary<string, string> waitingLoadCopy = new Dictionary<string, string>(waitingLoadDic);
         ShareMethods.shareMethods.AddLogStrMessage("ModificationCellingTexture begin 11");
         string key = waitingGUID;
-        if (temp.ContainsKey(key))
+        if (waitingLoadCopy.ContainsKey(key))
         {
             ShareMethods.shareMethods.AddLogStrMessage("ModificationCellingTexture begin 22");
             // Apply only if this key still waits for this same product. A newer pick on the
             // surface replaces the value, so a late download of an older product is dropped here
             // without touching the surface.
-            if (temp[key] == proDto.ID && _3DLoadingBoxDic.ContainsKey(key))
+            if (waitingLoadCopy[key] == proDto.ID && _3DLoadingBoxDic.ContainsKey(key))
             {
                 ShareMethods.shareMethods.AddLogStrMessage("ModificationCellingTexture begin 33");
                 GameObject _3DLoadBox = _3DLoadingBoxDic[key];
@@ -131,7 +131,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
         // The work above runs synchronously on the first step; this single yield only ends the
         // coroutine one frame later.
         yield return 0;
-        temp = null;
+        waitingLoadCopy = null;
         ShareMethods.shareMethods.AddLogStrMessage("ModificationFloorTexture end");
     }
     /// <summary>
@@ -369,9 +369,9 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                 {
                     if (cRoomProductDto.ProductFloor.ProductID != null && cRoomProductDto.ProductFloor.ProductID != "0" && cRoomProductDto.ProductFloor.ProductID.Length > 1)
                     {
-                        // The previously applied product is looked up and kept in tempProDto
+                        // The previously applied product is looked up and kept in previousWallProDto
                         // before the saved floor product is overwritten.
-                        tempProDto = CSencesController.Instance.fnGetProducts(cRoomProductDto.ProductFloor.ProductID);
+                        previousWallProDto = CSencesController.Instance.fnGetProducts(cRoomProductDto.ProductFloor.ProductID);
                     }
                     cRoomProductDto.ProductFloor.ProductID = proDto.ID;
                     cRoomProductDto.ProductFloor.ProductTexURL = proDto.FloorTexturedownloadURL;
@@ -546,13 +546,13 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             float _posY = 0.05f;
             float _posZ = 1;
             Vector3 loadWinAndDoorBoxsize = new Vector3(_posX, _posY, _posZ);
-            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation) as GameObject;
+            gaBox3D = Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, _pos, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
             gaBox3D.transform.localScale = loadWinAndDoorBoxsize;
-            Vector3 tempV = CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.localEulerAngles;
+            Vector3 boxPrefabAngles = CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.localEulerAngles;
             BoxCollider gbBoxCollider = gaBox3D.AddComponent<BoxCollider>();
             gbBoxCollider.size = loadWinAndDoorBoxsize;
 
-            string temp = string.Empty;
+            string wallSide = string.Empty;
             if (parentnumber == 2)
             {
                 if (curHitObj != null)
@@ -563,10 +563,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         {
                             loadingBoxs.Add(cWall.gUID + "_B", "wall_b");
                         }
-                        temp = "B";
+                        wallSide = "B";
                         // Side B faces the opposite way, so the box turns a further 180 degrees
                         // from the wall angle.
-                        gaBox3D.transform.Rotate(tempV.x, -(ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name) + 180), tempV.z);
+                        gaBox3D.transform.Rotate(boxPrefabAngles.x, -(ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name) + 180), boxPrefabAngles.z);
                     }
                     else if (curHitObj.name.ToLower().Contains("_a"))
                     {
@@ -574,8 +574,8 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
                         {
                             loadingBoxs.Add(cWall.gUID + "_A", "wall_a");
                         }
-                        temp = "A";
-                        gaBox3D.transform.Rotate(tempV.x, -ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name), tempV.z);
+                        wallSide = "A";
+                        gaBox3D.transform.Rotate(boxPrefabAngles.x, -ShareMethods.GetWallAngle(null, curHitObj.transform.parent.name), boxPrefabAngles.z);
                     }
                 }
             }
@@ -597,7 +597,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour {
             // The name is the wall GUID, "_", and the side, e.g. "guid_A"; other paths give
             // "guid_". This name is the key used by waitingLoadDic, _3DLoadingBoxDic and the
             // completion callback.
-            gaBox3D.name = cWall.gUID + "_" + temp;
+            gaBox3D.name = cWall.gUID + "_" + wallSide;
             if (curHitObj != null)
             {
                 gaBox3D.transform.parent = curHitObj.transform;
