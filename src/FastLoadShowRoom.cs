@@ -209,18 +209,18 @@ public class FastLoadShowRoom : MonoBehaviour
                     roomWallDto.WallMeshATex = roomGroupWallDtoDefault.wallTex;
                     roomWallDto.WallmeshATextureID = roomGroupWallDtoDefault.wallTex.ProductID;
                 }
-                foreach (HouseUsedCustomImage item1 in ShareMethods.currentProgramData.HouseUsedCustomImage)
+                foreach (HouseUsedCustomImage customImage in ShareMethods.currentProgramData.HouseUsedCustomImage)
                 {
-                    if (item1.State == 1)
+                    if (customImage.State == 1)
                     {
                         continue;
                     }
                     // The mesh side is matched by a lower-cased substring, so any WallMeshName
                     // containing "a" counts as side A.
-                    if (item1.WallGUID == item && item1.WallMeshName.ToLower().Contains("a"))
+                    if (customImage.WallGUID == item && customImage.WallMeshName.ToLower().Contains("a"))
                     {
-                        item1.State = 1;
-                        GameObject subObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.furniturePanel, item1.gUID);
+                        customImage.State = 1;
+                        GameObject subObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.furniturePanel, customImage.gUID);
                         if (subObj != null)
                         {
                             Destroy(subObj);
@@ -266,16 +266,16 @@ public class FastLoadShowRoom : MonoBehaviour
                     roomWallDto.WallMeshBTex = roomGroupWallDtoDefault.wallTex;
                     roomWallDto.WallmeshBTextureID = roomGroupWallDtoDefault.wallTex.ProductID;
                 }
-                foreach (HouseUsedCustomImage item1 in ShareMethods.currentProgramData.HouseUsedCustomImage)
+                foreach (HouseUsedCustomImage customImage in ShareMethods.currentProgramData.HouseUsedCustomImage)
                 {
-                    if (item1.State == 1)
+                    if (customImage.State == 1)
                     {
                         continue;
                     }
-                    if (item1.WallGUID == item && item1.WallMeshName.ToLower().Contains("b"))
+                    if (customImage.WallGUID == item && customImage.WallMeshName.ToLower().Contains("b"))
                     {
-                        item1.State = 1;
-                        GameObject subObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.furniturePanel, item1.gUID);
+                        customImage.State = 1;
+                        GameObject subObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.furniturePanel, customImage.gUID);
                         if (subObj != null)
                         {
                             Destroy(subObj);
@@ -558,15 +558,15 @@ public class FastLoadShowRoom : MonoBehaviour
                 wallDto.WallMeshATiJiaoXianHeight = 0;
                 wallDto.WallMeshADingXianID = string.Empty;
                 wallDto.WallMeshADingXianHeight = 0;
-                foreach (YaoXianDto item1 in wallDto.YaoXianList)
+                foreach (YaoXianDto yaoXian in wallDto.YaoXianList)
                 {
-                    if (item1.DeleteStatus == 1)
+                    if (yaoXian.DeleteStatus == 1)
                     {
                         continue;
                     }
-                    if (item1.WallMeshName.Contains("a"))
+                    if (yaoXian.WallMeshName.Contains("a"))
                     {
-                        DownloadAndCreateAssect.downloadAndCreateAssect.deleteYaoXian(item1);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.deleteYaoXian(yaoXian);
                     }
                 }
                 if (wallMeshA != null)
@@ -603,15 +603,15 @@ public class FastLoadShowRoom : MonoBehaviour
                 wallDto.WallMeshBTiJiaoXianHeight = 0;
                 wallDto.WallMeshBDingXianID = string.Empty;
                 wallDto.WallMeshBDingXianHeight = 0;
-                foreach (YaoXianDto item1 in wallDto.YaoXianList)
+                foreach (YaoXianDto yaoXian in wallDto.YaoXianList)
                 {
-                    if (item1.DeleteStatus == 1)
+                    if (yaoXian.DeleteStatus == 1)
                     {
                         continue;
                     }
-                    if (item1.WallMeshName.Contains("b"))
+                    if (yaoXian.WallMeshName.Contains("b"))
                     {
-                        DownloadAndCreateAssect.downloadAndCreateAssect.deleteYaoXian(item1);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.deleteYaoXian(yaoXian);
                     }
                 }
                 if (wallMeshB != null)
@@ -797,14 +797,14 @@ public class FastLoadShowRoom : MonoBehaviour
         }
         else
         {
-            RoomDto room2 = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
+            RoomDto rayRoomDto = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
             foreach (HouseGroupProduct g in ShareMethods.currentProgramData.groupProductList)
             {
                 if (g.DeleteStatus == 1)
                 {
                     continue;
                 }
-                if (g.RoomDtoGUID == room2.gUID)
+                if (g.RoomDtoGUID == rayRoomDto.gUID)
                 {
                     string[] proArray = g.Products.Split(',');
                     if (proArray.Length > 0)
@@ -840,14 +840,14 @@ public class FastLoadShowRoom : MonoBehaviour
         }
         else
         {
-            RoomDto room2 = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
+            RoomDto rayRoomDto = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
             foreach (HouseGroupProduct g in ShareMethods.currentProgramData.groupProductList)
             {
                 if (g.DeleteStatus == 1)
                 {
                     continue;
                 }
-                if (g.RoomDtoGUID == room2.gUID)
+                if (g.RoomDtoGUID == rayRoomDto.gUID)
                 {
                     string[] proArray = g.Products.Split(',');
                     if (proArray.Length > 0)
@@ -885,13 +885,13 @@ public class FastLoadShowRoom : MonoBehaviour
                 if (g.Products != null && g.Products.Split(',').Length > 0)
                 {
                     string[] proStrs = g.Products.Split(',');
-                    foreach (string item1 in proStrs)
+                    foreach (string productGUID in proStrs)
                     {
-                        if (!currentRoom.RoomProductDtoGUIDList.Contains(item1))
+                        if (!currentRoom.RoomProductDtoGUIDList.Contains(productGUID))
                         {
-                            currentRoom.RoomProductDtoGUIDList.Add(item1);
+                            currentRoom.RoomProductDtoGUIDList.Add(productGUID);
                         }
-                        RoomProductDto roomProDto = ShareMethods.GetProductDataByGUID(item1);
+                        RoomProductDto roomProDto = ShareMethods.GetProductDataByGUID(productGUID);
                         if (roomProDto != null)
                         {
                             roomProDto.RoomDtoGuid = currentRoom.gUID;
@@ -928,8 +928,8 @@ public class FastLoadShowRoom : MonoBehaviour
                 {
                     GameObject pro3DObj = ShareMethods.GetProduct3DGObj(item.gUID);
                     HouseGroupProduct group=null;
-                    HouseGroupProduct group1 = null;
-                    ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(item.gUID, out group, out group1);
+                    HouseGroupProduct level1Group = null;
+                    ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(item.gUID, out group, out level1Group);
                     if (group != null)
                     {
                         if(ShareMethods.shareMethods.getGroupNodeObjIn3D(group.GUID) == null)
@@ -995,14 +995,14 @@ public class FastLoadShowRoom : MonoBehaviour
         }
         else
         {
-            RoomDto room2 = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
+            RoomDto rayRoomDto = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
             foreach (HouseGroupProduct g in ShareMethods.currentProgramData.groupProductList)
             {
                 if (g.DeleteStatus == 1)
                 {
                     continue;
                 }
-                if (g.RoomDtoGUID == room2.gUID)
+                if (g.RoomDtoGUID == rayRoomDto.gUID)
                 {
                     if (g.Products == null || g.Products.Length == 0)
                     {
@@ -1058,11 +1058,11 @@ public class FastLoadShowRoom : MonoBehaviour
             if (ShareMethods.shareMethods.isOnlyCreateIn3D(item.categoryID))
             {
                 RoomGroupProductDto roomGroupProductDto=null;
-                foreach (RoomGroupProductDto item1 in roomGroupDto.RoomGroupProductDtoList)
+                foreach (RoomGroupProductDto groupProduct in roomGroupDto.RoomGroupProductDtoList)
                 {
-                    if (item1.GUID==item.gUID)
+                    if (groupProduct.GUID==item.gUID)
                     {
-                        roomGroupProductDto = item1;
+                        roomGroupProductDto = groupProduct;
                         break;
                     }
                 }
@@ -1081,9 +1081,9 @@ public class FastLoadShowRoom : MonoBehaviour
                     float prY = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(productXYStr[1]);
                     // The four corners of the product footprint at that spot. The two midpoints
                     // are the centres of opposite edges.
-                    List<Vector2> vv2 = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex(prX / ShareMethods.furnitureScale, prY / ShareMethods.furnitureScale, new Vector2(localPoint.x, localPoint.y), Mathf.Deg2Rad * (float)item.angle);
-                    Vector2 recedingPoint = (vv2[0] + vv2[1]) / 2f;
-                    Vector2 recedingPoint1 = (vv2[2] + vv2[3]) / 2f;
+                    List<Vector2> vertices = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex(prX / ShareMethods.furnitureScale, prY / ShareMethods.furnitureScale, new Vector2(localPoint.x, localPoint.y), Mathf.Deg2Rad * (float)item.angle);
+                    Vector2 recedingPoint = (vertices[0] + vertices[1]) / 2f;
+                    Vector2 recedingPoint1 = (vertices[2] + vertices[3]) / 2f;
                     // A far point at distance 10000, built from the two midpoints. The segment
                     // from recedingPoint1 to it is cast against each wall of the room to find the
                     // wall the product backs onto.
@@ -1100,10 +1100,10 @@ public class FastLoadShowRoom : MonoBehaviour
                     }
                     if (room != null)
                     {
-                        foreach (string item1 in room.WallGUIDList)
+                        foreach (string roomWallGUID in room.WallGUIDList)
                         {
                             ShareMethods.shareMethods.AddLogStrMessage("QuickCopyShowroomChangeComplete 22222");
-                            RoomWallDto roomWallDto = ShareMethods.GetWallDataByGUID(item1);
+                            RoomWallDto roomWallDto = ShareMethods.GetWallDataByGUID(roomWallGUID);
                             if (roomWallDto != null)
                             {
                                 RoomPointDto roomPointDtoBegin = null;
@@ -1250,9 +1250,9 @@ public class FastLoadShowRoom : MonoBehaviour
     {
         ShareMethods.shareMethods.AddLogStrMessage("LoadQuickCopyOtherObject2D start");
         RoomDto currentRoom = ShareMethods.GetRoomDtoDataByGUID(rayRoom);
-        foreach (string item2 in currentRoom.WallGUIDList)
+        foreach (string wallGUID in currentRoom.WallGUIDList)
         {
-            RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(item2);
+            RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
             if (wallDto.DeleteStatus == 1)
             {
                 continue;
@@ -1338,18 +1338,18 @@ public class FastLoadShowRoom : MonoBehaviour
                     }
                     Products pr = CSencesController.Instance.fnGetProducts(wallDto.YaoXianList[i].YaoXianTex.ProductID);
                     DownloadManage.downloadManage.downloadButtonImageUrl(pr.ButtonImageUrl, pr);
-                    Products pr1 = CSencesController.Instance.fnGetProducts(wallDto.YaoXianList[i].WallTex.ProductID);
-                    if (pr1 != null)
+                    Products wallTexProduct = CSencesController.Instance.fnGetProducts(wallDto.YaoXianList[i].WallTex.ProductID);
+                    if (wallTexProduct != null)
                     {
-                        DownloadManage.downloadManage.downloadButtonImageUrl(pr1.ButtonImageUrl, pr1);
+                        DownloadManage.downloadManage.downloadButtonImageUrl(wallTexProduct.ButtonImageUrl, wallTexProduct);
                     }
                 }
             }
         }
-        Products pr2 = CSencesController.Instance.fnGetProducts(currentRoom.floorTextureID);
-        if (pr2.FloorTexturedownloadURL != null && pr2.FloorTexturedownloadURL.Length > 0)
+        Products floorProduct = CSencesController.Instance.fnGetProducts(currentRoom.floorTextureID);
+        if (floorProduct.FloorTexturedownloadURL != null && floorProduct.FloorTexturedownloadURL.Length > 0)
         {
-            DownloadManage.downloadManage.downloadButtonImageUrl(pr2.ButtonImageUrl, pr2);
+            DownloadManage.downloadManage.downloadButtonImageUrl(floorProduct.ButtonImageUrl, floorProduct);
             DownloadAndCreateAssect.downloadAndCreateAssect.CreateFloorLoadingBoxIn2D(currentRoom, null);
         }
         if (currentRoom.BoDaXianList != null && currentRoom.BoDaXianList.Count > 0)
@@ -1360,12 +1360,12 @@ public class FastLoadShowRoom : MonoBehaviour
                 {
                     continue;
                 }
-                Products pr3 = CSencesController.Instance.fnGetProducts(item.BoDaXianTex.ProductID);
-                DownloadManage.downloadManage.downloadButtonImageUrl(pr3.ButtonImageUrl, pr3);
-                Products pr4 = CSencesController.Instance.fnGetProducts(item.FloorTex.ProductID);
-                if (pr4 != null)
+                Products boDaXianProduct = CSencesController.Instance.fnGetProducts(item.BoDaXianTex.ProductID);
+                DownloadManage.downloadManage.downloadButtonImageUrl(boDaXianProduct.ButtonImageUrl, boDaXianProduct);
+                Products boDaXianFloorProduct = CSencesController.Instance.fnGetProducts(item.FloorTex.ProductID);
+                if (boDaXianFloorProduct != null)
                 {
-                    DownloadManage.downloadManage.downloadButtonImageUrl(pr4.ButtonImageUrl, pr4);
+                    DownloadManage.downloadManage.downloadButtonImageUrl(boDaXianFloorProduct.ButtonImageUrl, boDaXianFloorProduct);
                 }
                 DownloadAndCreateAssect.downloadAndCreateAssect.CreateBoDaXianObj(item, false);
             }
@@ -1386,9 +1386,9 @@ public class FastLoadShowRoom : MonoBehaviour
         }
         Load2DQuickCopyShowRoom(false);
         List<RoomWallDto> setTexWall = new List<RoomWallDto>();
-        foreach (string item2 in currentRoom.WallGUIDList)
+        foreach (string wallGUID in currentRoom.WallGUIDList)
         {
-            RoomWallDto wallDtoN = ShareMethods.GetWallDataByGUID(item2);
+            RoomWallDto wallDtoN = ShareMethods.GetWallDataByGUID(wallGUID);
             if (wallDtoN != null && wallDtoN.DeleteStatus == 0)
             {
                 setTexWall.Add(wallDtoN);
@@ -1511,22 +1511,22 @@ public class FastLoadShowRoom : MonoBehaviour
         foreach (HouseGroupProduct item in roomGroupDto.groupList)
         {
             string item_NewGUID = System.Guid.NewGuid().ToString();
-            foreach (RoomProductDto item1 in roomGroupDto.groupProList)
+            foreach (RoomProductDto product in roomGroupDto.groupProList)
             {
-                if (item1.GroupGUID == item.GUID)
+                if (product.GroupGUID == item.GUID)
                 {
-                    item1.GroupGUID = item_NewGUID;
+                    product.GroupGUID = item_NewGUID;
                 }
             }
-            foreach(HouseGroupProduct item1 in roomGroupDto.groupList)
+            foreach(HouseGroupProduct otherGroup in roomGroupDto.groupList)
             {
-                if (item1.ParentGUID == item.GUID)
+                if (otherGroup.ParentGUID == item.GUID)
                 {
-                    item1.ParentGUID = item_NewGUID;
+                    otherGroup.ParentGUID = item_NewGUID;
                 }
-                if (item1.key.Contains(item.GUID))
+                if (otherGroup.key.Contains(item.GUID))
                 {
-                    item1.key = item1.key.Replace(item.GUID, item_NewGUID);
+                    otherGroup.key = otherGroup.key.Replace(item.GUID, item_NewGUID);
                 }
             }
             item.GUID = item_NewGUID;
@@ -1535,28 +1535,28 @@ public class FastLoadShowRoom : MonoBehaviour
         foreach (RoomProductDto item in roomGroupDto.groupProList)
         {
             string item_NewGUID = System.Guid.NewGuid().ToString();
-            foreach (RoomProductDto item1 in roomGroupDto.groupProList)
+            foreach (RoomProductDto otherProduct in roomGroupDto.groupProList)
             {
-                if (item1.UpProductGUID != null && item1.UpProductGUID == item.gUID)
+                if (otherProduct.UpProductGUID != null && otherProduct.UpProductGUID == item.gUID)
                 {
-                    item1.UpProductGUID = item_NewGUID;
+                    otherProduct.UpProductGUID = item_NewGUID;
                 }
-                if (item1.OnProductsGUID != null && item1.OnProductsGUID.Contains(item.gUID))
+                if (otherProduct.OnProductsGUID != null && otherProduct.OnProductsGUID.Contains(item.gUID))
                 {
-                    item1.OnProductsGUID = item1.OnProductsGUID.Replace(item.gUID, item_NewGUID);
+                    otherProduct.OnProductsGUID = otherProduct.OnProductsGUID.Replace(item.gUID, item_NewGUID);
                 }
-                if (item1.BeddingGUID != null && item1.BeddingGUID.Contains(item.gUID))
+                if (otherProduct.BeddingGUID != null && otherProduct.BeddingGUID.Contains(item.gUID))
                 {
                     // Unlike the fields above it, a BeddingGUID that contains the old GUID is
                     // overwritten whole with the new one.
-                    item1.BeddingGUID = item_NewGUID;
+                    otherProduct.BeddingGUID = item_NewGUID;
                 }
             }
-            foreach (RoomGroupProductDto item1 in roomGroupDto.RoomGroupProductDtoList)
+            foreach (RoomGroupProductDto groupProduct in roomGroupDto.RoomGroupProductDtoList)
             {
-                if (item1.GUID==item.gUID)
+                if (groupProduct.GUID==item.gUID)
                 {
-                    item1.GUID = item_NewGUID;
+                    groupProduct.GUID = item_NewGUID;
                 }
             }
             foreach (HouseGroupProduct d in roomGroupDto.groupList)
@@ -1578,46 +1578,46 @@ public class FastLoadShowRoom : MonoBehaviour
             item.boDaXian.FloorTex.GUID = floor_NewGUID;
             // Border wall begin and end points are renamed together with the point itself, so the
             // walls still refer to their points.
-            foreach (BoDaXianPointDto item1 in item.boDaXian.BoDaXianPoints)
+            foreach (BoDaXianPointDto point in item.boDaXian.BoDaXianPoints)
             {
-                string item1_NewGUID = System.Guid.NewGuid().ToString();
-                foreach (RoomGroupBoDaXianPointDto item2 in item.RoomGroupBoDaXianPointDtoList)
+                string pointNewGUID = System.Guid.NewGuid().ToString();
+                foreach (RoomGroupBoDaXianPointDto groupPoint in item.RoomGroupBoDaXianPointDtoList)
                 {
-                    if (item1.GUID == item2.GUID)
+                    if (point.GUID == groupPoint.GUID)
                     {
-                        item2.GUID = item1_NewGUID;
+                        groupPoint.GUID = pointNewGUID;
                         break;
                     }
                 }
-                foreach (BoDaXianWallDto item2 in item.boDaXian.BoDaXianWalls)
+                foreach (BoDaXianWallDto borderWall in item.boDaXian.BoDaXianWalls)
                 {
-                    if (item2.BeginPointGUID == item1.GUID)
+                    if (borderWall.BeginPointGUID == point.GUID)
                     {
-                        item2.BeginPointGUID = item1_NewGUID;
+                        borderWall.BeginPointGUID = pointNewGUID;
                     }
-                    if (item2.EndPointGUID == item1.GUID)
+                    if (borderWall.EndPointGUID == point.GUID)
                     {
-                        item2.EndPointGUID = item1_NewGUID;
+                        borderWall.EndPointGUID = pointNewGUID;
                     }
                 }
-                item1.GUID = item1_NewGUID;
+                point.GUID = pointNewGUID;
             }
         }
         #region 门窗洞
-        foreach (RoomGroupWallDoorDto item2 in roomGroupDto.RoomGroupWallDoorDtoList)
+        foreach (RoomGroupWallDoorDto groupDoor in roomGroupDto.RoomGroupWallDoorDtoList)
         {
             string gUID = System.Guid.NewGuid().ToString();
-            item2.roomWallDoorDto.gUID = gUID;
+            groupDoor.roomWallDoorDto.gUID = gUID;
         }
-        foreach (RoomGroupWallWindowDto item2 in roomGroupDto.RoomGroupWallWindowDtoList)
+        foreach (RoomGroupWallWindowDto groupWindow in roomGroupDto.RoomGroupWallWindowDtoList)
         {
             string gUID = System.Guid.NewGuid().ToString();
-            item2.roomWallWindowDto.gUID = gUID;
+            groupWindow.roomWallWindowDto.gUID = gUID;
         }
-        foreach (RoomGroupWallHoleDto item2 in roomGroupDto.RoomGroupWallHoleDtoList)
+        foreach (RoomGroupWallHoleDto groupHole in roomGroupDto.RoomGroupWallHoleDtoList)
         {
             string gUID = System.Guid.NewGuid().ToString();
-            item2.roomWallHoleDto.gUID = gUID;
+            groupHole.roomWallHoleDto.gUID = gUID;
         }
         #endregion
     }
