@@ -401,13 +401,13 @@ public class DrawHouseImage : MonoBehaviour
 					continue;
 				}
 				
-				Vector2 temp1 = new Vector2((float)p.x, (float)p.y);
-				Vector2 temp2 = new Vector2((float)DrawRoomScript.drawRoomScript._lastPoint.x, (float)DrawRoomScript.drawRoomScript._lastPoint.y);
+				Vector2 pointPos = new Vector2((float)p.x, (float)p.y);
+				Vector2 lastPointPos = new Vector2((float)DrawRoomScript.drawRoomScript._lastPoint.x, (float)DrawRoomScript.drawRoomScript._lastPoint.y);
 				
 				// The three distances add up (within 5) only when point p lies on the new wall
 				// between its ends. Such a wall would run through p, so nothing is added.
-				if (Mathf.Abs(Vector2.Distance(temp2, new Vector2(_x , _y)) - Vector2.Distance(temp1, new Vector2(_x, _y))
-					- Vector2.Distance(temp2, temp1)) < 5)
+				if (Mathf.Abs(Vector2.Distance(lastPointPos, new Vector2(_x , _y)) - Vector2.Distance(pointPos, new Vector2(_x, _y))
+					- Vector2.Distance(lastPointPos, pointPos)) < 5)
 				{
 					return;
 				}
@@ -909,53 +909,53 @@ public class DrawHouseImage : MonoBehaviour
 		
 		if (DrawRoomScript.drawRoomScript._lastPoint != null && DrawRoomScript.drawRoomScript._lastPoint.DeleteStatus != 1)
 		{
-			RoomWallDto _newWall1 = new RoomWallDto();
-			_newWall1.gUID = System.Guid.NewGuid().ToString();
+			RoomWallDto _newWall = new RoomWallDto();
+			_newWall.gUID = System.Guid.NewGuid().ToString();
 			
-			_newWall1.BeginPointGUID = DrawRoomScript.drawRoomScript._lastPoint.gUID;
-			_newWall1.EndPointGUID = _dP.gUID;
+			_newWall.BeginPointGUID = DrawRoomScript.drawRoomScript._lastPoint.gUID;
+			_newWall.EndPointGUID = _dP.gUID;
 			
-			_newWall1.DeleteStatus = 0;
+			_newWall.DeleteStatus = 0;
 			
-			_newWall1.thickness = ShareMethods.lineWidth;
+			_newWall.thickness = ShareMethods.lineWidth;
 			
-			ShareMethods.currentProgramData.WallList.Add(_newWall1);
+			ShareMethods.currentProgramData.WallList.Add(_newWall);
 			
-			relationWalls.Add(_newWall1);
+			relationWalls.Add(_newWall);
 		}
 		
 		if (_newlastPoint != null && _newlastPoint.DeleteStatus != 1)
 		{
-			RoomWallDto _newWall1 = new RoomWallDto();
-			_newWall1.gUID = System.Guid.NewGuid().ToString();
+			RoomWallDto _newWall = new RoomWallDto();
+			_newWall.gUID = System.Guid.NewGuid().ToString();
 			
-			_newWall1.BeginPointGUID = _newlastPoint.gUID;
-			_newWall1.EndPointGUID = _dP.gUID;
+			_newWall.BeginPointGUID = _newlastPoint.gUID;
+			_newWall.EndPointGUID = _dP.gUID;
 			
-			_newWall1.DeleteStatus = 0;
+			_newWall.DeleteStatus = 0;
 			
-			_newWall1.thickness = ShareMethods.lineWidth;
+			_newWall.thickness = ShareMethods.lineWidth;
 			
-			ShareMethods.currentProgramData.WallList.Add(_newWall1);
+			ShareMethods.currentProgramData.WallList.Add(_newWall);
 			
-			relationWalls.Add(_newWall1);
+			relationWalls.Add(_newWall);
 		}
 		
 		if (_newnextPoint != null && _newnextPoint.DeleteStatus != 1)
 		{
-			RoomWallDto _newWall1 = new RoomWallDto();
-			_newWall1.gUID = System.Guid.NewGuid().ToString();
+			RoomWallDto _newWall = new RoomWallDto();
+			_newWall.gUID = System.Guid.NewGuid().ToString();
 			
-			_newWall1.BeginPointGUID = _dP.gUID;
-			_newWall1.EndPointGUID = _newnextPoint.gUID;
+			_newWall.BeginPointGUID = _dP.gUID;
+			_newWall.EndPointGUID = _newnextPoint.gUID;
 			
-			_newWall1.DeleteStatus = 0;
+			_newWall.DeleteStatus = 0;
 			
-			_newWall1.thickness = ShareMethods.lineWidth;
+			_newWall.thickness = ShareMethods.lineWidth;
 			
-			ShareMethods.currentProgramData.WallList.Add(_newWall1);
+			ShareMethods.currentProgramData.WallList.Add(_newWall);
 			
-			relationWalls.Add(_newWall1);
+			relationWalls.Add(_newWall);
 		}
 		
 		// With setLastPoint, the point becomes the chain start only if no chain exists yet. In
@@ -1555,47 +1555,47 @@ public class DrawHouseImage : MonoBehaviour
 			// than two walls pushes the closing vertex one index further.
 			if (isDirection)//顺时针方向算外墙
 			{
-				Vector2 first1 = v2[0];
+				Vector2 sideStart = v2[0];
 				
-				Vector2 first2 = new Vector2(0, 0);
+				Vector2 sideEnd = new Vector2(0, 0);
 				if (endW > 2)
 				{
 					if (beginW > 2)
 					{
-						first2 = v2[5];
+						sideEnd = v2[5];
 					}
 					else
 					{
-						first2 = v2[4];
+						sideEnd = v2[4];
 					}
 				}
 				else if (beginW > 2)
 				{
-					first2 = v2[4];
+					sideEnd = v2[4];
 				}
 				else
 				{
-					first2 = v2[3];
+					sideEnd = v2[3];
 				}
 
-				length = Vector2.Distance(first1, first2);
+				length = Vector2.Distance(sideStart, sideEnd);
 			}
 			else
 			{
-				Vector2 second1 = new Vector2(0, 0);
-				Vector2 second2 = new Vector2(0, 0);
+				Vector2 sideStart = new Vector2(0, 0);
+				Vector2 sideEnd = new Vector2(0, 0);
 				if (beginW > 2)
 				{
-					second1 = v2[2];
-					second2 = v2[3];
+					sideStart = v2[2];
+					sideEnd = v2[3];
 				}
 				else
 				{
-					second1 = v2[1];
-					second2 = v2[2];
+					sideStart = v2[1];
+					sideEnd = v2[2];
 				}
 				
-				length = Vector2.Distance(second1,second2);
+				length = Vector2.Distance(sideStart,sideEnd);
 			}
 		}
 
@@ -1641,15 +1641,15 @@ public class DrawHouseImage : MonoBehaviour
 				{
 					if (oldWalls.ContainsKey(w.gUID))
 					{
-						OldWallPointDto w2 = oldWalls[w.gUID];
+						OldWallPointDto oldWall = oldWalls[w.gUID];
 						// The cache entry matches only if the same endpoints give the same vertex
 						// count, and every vertex is within 0.01 of its cached position.
-						if (w2.wallGUID == w.gUID && w2.startGUID == w.BeginPointGUID && w2.endGUID == w.EndPointGUID && w2.v2.Count == v2s.Count)
+						if (oldWall.wallGUID == w.gUID && oldWall.startGUID == w.BeginPointGUID && oldWall.endGUID == w.EndPointGUID && oldWall.v2.Count == v2s.Count)
 						{
 							int count = 0;
 							for (int i = 0; i < v2s.Count; i++)
 							{
-								if (Vector2.Distance(v2s[i], w2.v2[i]) < 0.01f)
+								if (Vector2.Distance(v2s[i], oldWall.v2[i]) < 0.01f)
 								{
 									count++;
 								}
@@ -1789,12 +1789,12 @@ public class DrawHouseImage : MonoBehaviour
 
 			if (p1 != null && p2 != null)
 			{
-				Vector3 bt3 = (Vector3)DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(p1.MyV2(), p2.MyV2());
-				bt3 = new Vector3(bt3.x, bt3.y, -15f);
+				Vector3 midPoint = (Vector3)DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(p1.MyV2(), p2.MyV2());
+				midPoint = new Vector3(midPoint.x, midPoint.y, -15f);
 				
 				// The label is placed 20 units from the wall's midpoint, on the room side.
 				Vector2 rp = GetStartPointExtendPointInRoom(_w,
-					new Vector2(bt3.x, bt3.y),
+					new Vector2(midPoint.x, midPoint.y),
 					p1.MyV2(), 20);
 				
 				if (!float.IsNaN(rp.x) && !float.IsNaN(rp.y))
@@ -1839,9 +1839,9 @@ public class DrawHouseImage : MonoBehaviour
 
 			// The distance is truncated to int, so walls shorter than 1 unit are skipped. The
 			// comment above this check gives the reason.
-			double l1 = (int)(DrawRoomScript.drawRoomScript.shareMathD.GetLineDistanceByDoubleNum(
+			double pointDistance = (int)(DrawRoomScript.drawRoomScript.shareMathD.GetLineDistanceByDoubleNum(
 				beginP.x, beginP.y, endP.x, endP.y));
-			if(l1 < 1)
+			if(pointDistance < 1)
 			{
 				return;
 			}
@@ -2086,7 +2086,7 @@ public class DrawHouseImage : MonoBehaviour
 				{
 					continue;
 				}
-				List<Vector2> tempVector2 = new List<Vector2>();
+				List<Vector2> floorPoints = new List<Vector2>();
 				
 				foreach (string pString in rd.PointGUIDList)
 				{
@@ -2105,13 +2105,13 @@ public class DrawHouseImage : MonoBehaviour
 						continue;
 					}
 					
-					tempVector2.Add(new Vector2((float)wa.x, (float)wa.y));
+					floorPoints.Add(new Vector2((float)wa.x, (float)wa.y));
 				}
 				
 				GameObject cg = ShareMethods.GetFloorGObj(rd.gUID);
 				if (cg != null)
 				{
-					ShareMethods.RefreshFloor(cg, tempVector2, false);
+					ShareMethods.RefreshFloor(cg, floorPoints, false);
 				}
 			}
 
@@ -2376,11 +2376,11 @@ public class DrawHouseImage : MonoBehaviour
 				// New rooms start with a white ceiling colour and no ceiling light.
 				_tempRoom.ceilingTextureColor = "1_1_1";
 				
-				foreach (string s1 in rm_RelationPointGUID)
+				foreach (string pointGUID in rm_RelationPointGUID)
 				{
-					if (!_tempRoom.PointGUIDList.Contains(s1))
+					if (!_tempRoom.PointGUIDList.Contains(pointGUID))
 					{
-						_tempRoom.PointGUIDList.Add(s1);
+						_tempRoom.PointGUIDList.Add(pointGUID);
 					}
 				}
 				
@@ -2642,14 +2642,14 @@ public class DrawHouseImage : MonoBehaviour
 					{
 						allUpdateWalls.Add(theW);
 						
-						RoomPointDto beginName1 = null;
-						RoomPointDto endName2 = null;
-						ShareMethods.GetWallBeginAndEndPoint(theW, out beginName1, out endName2);
+						RoomPointDto beginPoint = null;
+						RoomPointDto endPoint = null;
+						ShareMethods.GetWallBeginAndEndPoint(theW, out beginPoint, out endPoint);
 					
 						GameObject csSP_B = ShareMethods.GetSubGameObjectBySubName(myWallGO, "Sprite_B");
 						
-						Vector2 beginP = new Vector2((float)beginName1.x, (float)beginName1.y);
-						Vector2 endP = new Vector2((float)endName2.x, (float)endName2.y);
+						Vector2 beginP = new Vector2((float)beginPoint.x, (float)beginPoint.y);
+						Vector2 endP = new Vector2((float)endPoint.x, (float)endPoint.y);
 	
 						// The wall's label goes to the midpoint of its live endpoints.
 						Vector2 newPos = Vector2.MoveTowards(beginP, endP, Vector2.Distance(beginP, endP) / 2);
@@ -2928,8 +2928,8 @@ public class DrawHouseImage : MonoBehaviour
 			RoomDto tempRoom = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentProgramData.RoomList[chooseRoomNum].gUID);
 			
 			DrawRoomScript.drawRoomScript.UnselectedRoom();
-			GameObject myFloorGObj1 = ShareMethods.GetFloorGObj(tempRoom.gUID);
-			DrawRoomScript.drawRoomScript.currentChooseRoom = myFloorGObj1;
+			GameObject myFloorGObj = ShareMethods.GetFloorGObj(tempRoom.gUID);
+			DrawRoomScript.drawRoomScript.currentChooseRoom = myFloorGObj;
 			DrawRoomScript.drawRoomScript.TapSelectRoom(tempRoom);
 			DORBERIX.DrawRoom.ClearLastPoint();
 			
@@ -2997,17 +2997,17 @@ public class DrawHouseImage : MonoBehaviour
 				{
 					foreach (string p in r.PointGUIDList)
 					{
-						bool index1 = false;
+						bool isAmongNewPoints = false;
 						foreach (RoomPointDto _p in _newPoints)
 						{
 							if (_p.gUID == p)
 							{
-								index1 = true;
+								isAmongNewPoints = true;
 								break;
 							}
 						}
 
-						if (index1)
+						if (isAmongNewPoints)
 						{
 							continue;
 						}
