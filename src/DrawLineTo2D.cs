@@ -253,31 +253,31 @@ public class DrawLineTo2D : MonoBehaviour
             // The helper is placed at the object and then parented, so its local position starts
             // at the object's own origin. Corners are set in the parent's local space and read
             // back as world positions, which applies the object's rotation and scale.
-            GameObject p1 = new GameObject();
-            p1.transform.position = currentDrawLine2DProductObj.transform.position;
-            p1.transform.parent = currentDrawLine2DProductObj.transform;
+            GameObject probe = new GameObject();
+            probe.transform.position = currentDrawLine2DProductObj.transform.position;
+            probe.transform.parent = currentDrawLine2DProductObj.transform;
             // The int division drops a half unit on odd sizes. A width of 101 gives offsets of 50.
-            p1point = new Vector2(p1.transform.localPosition.x - width / 2, p1.transform.localPosition.y - height / 2);
-            p2point = new Vector2(p1.transform.localPosition.x + width / 2, p1.transform.localPosition.y - height / 2);
-            p3point = new Vector2(p1.transform.localPosition.x + width / 2, p1.transform.localPosition.y + height / 2);
-            p4point = new Vector2(p1.transform.localPosition.x - width / 2, p1.transform.localPosition.y + height / 2);
-            p1.transform.localPosition = p1point;
-            proP1Position = p1.transform.position;
-            p1.transform.localPosition = p2point;
-            proP2Position = p1.transform.position;
-            p1.transform.localPosition = p3point;
-            proP3Position = p1.transform.position;
-            p1.transform.localPosition = p4point;
-            proP4Position = p1.transform.position;
+            p1point = new Vector2(probe.transform.localPosition.x - width / 2, probe.transform.localPosition.y - height / 2);
+            p2point = new Vector2(probe.transform.localPosition.x + width / 2, probe.transform.localPosition.y - height / 2);
+            p3point = new Vector2(probe.transform.localPosition.x + width / 2, probe.transform.localPosition.y + height / 2);
+            p4point = new Vector2(probe.transform.localPosition.x - width / 2, probe.transform.localPosition.y + height / 2);
+            probe.transform.localPosition = p1point;
+            proP1Position = probe.transform.position;
+            probe.transform.localPosition = p2point;
+            proP2Position = probe.transform.position;
+            probe.transform.localPosition = p3point;
+            proP3Position = probe.transform.position;
+            probe.transform.localPosition = p4point;
+            proP4Position = probe.transform.position;
             // The midpoint of corners 1 and 2 (bottom edge) anchors the length label. The midpoint
             // of corners 2 and 3 (right edge) anchors the width label.
             Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(p1point, p2point);
-            p1.transform.localPosition = centerPoint;
-            proLengthCenter = p1.transform.position;
+            probe.transform.localPosition = centerPoint;
+            proLengthCenter = probe.transform.position;
             centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(p2point, p3point);
-            p1.transform.localPosition = centerPoint;
-            proWidthCenter = p1.transform.position;
-            Destroy(p1);
+            probe.transform.localPosition = centerPoint;
+            proWidthCenter = probe.transform.position;
+            Destroy(probe);
         }
     }
 
@@ -632,8 +632,8 @@ public class DrawLineTo2D : MonoBehaviour
                             for (int i = 0; i < groupGUIDS.Count; i++)
                             {
                                 GameObject tempObj = ShareMethods.GetProductGObj(groupGUIDS[i]);
-                                RoomProductDto curRoomProductDto2 = ShareMethods.GetProductDataByGUID(groupGUIDS[i]);
-                                if (curRoomProductDto2 == null)
+                                RoomProductDto memberProductDto = ShareMethods.GetProductDataByGUID(groupGUIDS[i]);
+                                if (memberProductDto == null)
                                     continue;
                                 if (tempObj != null)
                                 {
@@ -646,9 +646,9 @@ public class DrawLineTo2D : MonoBehaviour
                                 // OnProductsGUID is a comma-separated GUID list. Values of five
                                 // characters or fewer are treated as empty. Hidden objects are not
                                 // added.
-                                if (curRoomProductDto2.OnProductsGUID != null && curRoomProductDto2.OnProductsGUID != string.Empty && curRoomProductDto2.OnProductsGUID.Length > 5)
+                                if (memberProductDto.OnProductsGUID != null && memberProductDto.OnProductsGUID != string.Empty && memberProductDto.OnProductsGUID.Length > 5)
                                 {
-                                    string[] onpros = curRoomProductDto2.OnProductsGUID.Split(',');
+                                    string[] onpros = memberProductDto.OnProductsGUID.Split(',');
                                     for (int j = 0; j < onpros.Length; j++)
                                     {
                                         GameObject insideObj = ShareMethods.GetProductGObj(onpros[j]);
@@ -659,9 +659,9 @@ public class DrawLineTo2D : MonoBehaviour
                                     }
                                 }
                                 // The bedding object is added only once, even when shared.
-                                if (curRoomProductDto2.BeddingGUID != null && curRoomProductDto2.BeddingGUID != string.Empty && curRoomProductDto2.BeddingGUID.Length > 5)
+                                if (memberProductDto.BeddingGUID != null && memberProductDto.BeddingGUID != string.Empty && memberProductDto.BeddingGUID.Length > 5)
                                 {
-                                    GameObject insideObj = ShareMethods.GetProductGObj(curRoomProductDto2.BeddingGUID);
+                                    GameObject insideObj = ShareMethods.GetProductGObj(memberProductDto.BeddingGUID);
                                     if (insideObj != null && !ShareMethods.shareMethods.currentGroupObjs.Contains(insideObj))
                                     {
                                         ShareMethods.shareMethods.currentGroupObjs.Add(insideObj);
@@ -1600,9 +1600,9 @@ public class DrawLineTo2D : MonoBehaviour
                             // For a single object the size is taken from its collider bounds in
                             // house-anchor space, so rotation in world space does not alter the
                             // x/y extents used for the line starts.
-                            float cd2 = Mathf.Abs(realsize_fMinL.x - realsize_fMaxL.x);
-                            float cd3 = Mathf.Abs(realsize_fMinL.y - realsize_fMaxL.y);
-                            proportion = new Vector3(cd2, cd3, 1);
+                            float sizeX = Mathf.Abs(realsize_fMinL.x - realsize_fMaxL.x);
+                            float sizeY = Mathf.Abs(realsize_fMinL.y - realsize_fMaxL.y);
+                            proportion = new Vector3(sizeX, sizeY, 1);
                         }
                         //计算封底 或者 天花板与墙体交点
                         Vector3 upPoint = curObj.transform.localPosition + new Vector3(0, 10000, 0);
@@ -2394,74 +2394,74 @@ public class DrawLineTo2D : MonoBehaviour
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("输入的间距距离不合法", 0);
             return;
         }
-        GameObject temp1 = ShareMethods.GetProductGObj(dld.SelectGUID);
+        GameObject movingObj = ShareMethods.GetProductGObj(dld.SelectGUID);
         // The line data must hold exactly one entry besides the selected product. Single throws
         // otherwise.
-        string tempId = dld.LineData.Single(t => !t.GUID.Equals(dld.SelectGUID)).GUID;
-        GameObject temp2 = null;
-        if (temp2 == null)
+        string otherGUID = dld.LineData.Single(t => !t.GUID.Equals(dld.SelectGUID)).GUID;
+        GameObject otherObj = null;
+        if (otherObj == null)
         {
-            temp2 = ShareMethods.GetProductGObj(tempId);
+            otherObj = ShareMethods.GetProductGObj(otherGUID);
         }
-        RoomProductDto temp1Pro = ShareMethods.GetProductDataByGUID(temp1.name);
-        RoomProductDto temp2Pro = ShareMethods.GetProductDataByGUID(temp2.name);
-        float temp2X = 0;
-        float temp2Y = 0;
-        ZFTools.ReCaculateFurnitureSize(temp2, out temp2X, out temp2Y);
-        float temp1X = 0;
-        float temp1Y = 0;
-        ZFTools.ReCaculateFurnitureSize(temp1, out temp1X, out temp1Y);
-        float temp1Position_x = 0;
-        float temp1Position_y = 0;
-        float temp1Local_x = temp1.transform.localPosition.x;
-        float temp2Local_x = temp2.transform.localPosition.x;
-        float temp1Local_y = temp1.transform.localPosition.y;
-        float temp2Local_y = temp2.transform.localPosition.y;
+        RoomProductDto movingPro = ShareMethods.GetProductDataByGUID(movingObj.name);
+        RoomProductDto otherPro = ShareMethods.GetProductDataByGUID(otherObj.name);
+        float otherSizeX = 0;
+        float otherSizeY = 0;
+        ZFTools.ReCaculateFurnitureSize(otherObj, out otherSizeX, out otherSizeY);
+        float movingSizeX = 0;
+        float movingSizeY = 0;
+        ZFTools.ReCaculateFurnitureSize(movingObj, out movingSizeX, out movingSizeY);
+        float movingPosition_x = 0;
+        float movingPosition_y = 0;
+        float movingLocal_x = movingObj.transform.localPosition.x;
+        float otherLocal_x = otherObj.transform.localPosition.x;
+        float movingLocal_y = movingObj.transform.localPosition.y;
+        float otherLocal_y = otherObj.transform.localPosition.y;
         // Direction 2 moves along x, anything else along y. The moving object's centre is set at
         // half of each size plus the gap from the other centre. Widths 60 and 40 with gap 10 put
         // the centres 60/2+10+40/2 = 60 apart.
         if (direction == 2)//x轴计算出center
         {
-            temp1Position_y = temp1.transform.localPosition.y;
-            float tempX = (float)(temp2X / 2 + distance + temp1X / 2);
+            movingPosition_y = movingObj.transform.localPosition.y;
+            float centreDistance = (float)(otherSizeX / 2 + distance + movingSizeX / 2);
             // The moving object stays on the side of the other object it was already on. Only the
             // gap changes.
-            if (temp1Local_x > temp2Local_x)
+            if (movingLocal_x > otherLocal_x)
             {
-                temp1Position_x = temp2.transform.localPosition.x + tempX;
+                movingPosition_x = otherObj.transform.localPosition.x + centreDistance;
             }
             else
             {
-                temp1Position_x = temp2.transform.localPosition.x - tempX;
+                movingPosition_x = otherObj.transform.localPosition.x - centreDistance;
             }
         }
         else
         {
-            temp1Position_x = temp1.transform.localPosition.x;
-            float tempY = (float)(temp2Y / 2 + distance + temp1Y / 2);
-            if (temp1Local_y > temp2Local_y)
+            movingPosition_x = movingObj.transform.localPosition.x;
+            float centreDistance = (float)(otherSizeY / 2 + distance + movingSizeY / 2);
+            if (movingLocal_y > otherLocal_y)
             {
-                temp1Position_y = temp2.transform.localPosition.y + tempY;
+                movingPosition_y = otherObj.transform.localPosition.y + centreDistance;
             }
             else
             {
-                temp1Position_y = temp2.transform.localPosition.y - tempY;
+                movingPosition_y = otherObj.transform.localPosition.y - centreDistance;
             }
         }
-        RoomDto roomDtoThrough = ShareMethods.GetRoomDtoDataByGUID(temp1Pro.RoomDtoGuid);
+        RoomDto roomDtoThrough = ShareMethods.GetRoomDtoDataByGUID(movingPro.RoomDtoGuid);
         // If the new centre would lie outside the room, nothing moves and the original data is
         // sent back so the input UI can restore it.
-        bool z = ShareMethods.TriangleInPolygonOuter(roomDtoThrough.WallGUIDList, new Vector2(temp1Position_x, temp1Position_y));
+        bool z = ShareMethods.TriangleInPolygonOuter(roomDtoThrough.WallGUIDList, new Vector2(movingPosition_x, movingPosition_y));
         if (z)
         {
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("输入距离过大，导致产品在房间外，请重新输入", 0);
             CSencesController.Instance.fnSendMeasureMentData(jsonValue);
             return;
         }
-        temp1.transform.localPosition = new Vector3(temp1Position_x, temp1Position_y, temp1.transform.localPosition.z);
+        movingObj.transform.localPosition = new Vector3(movingPosition_x, movingPosition_y, movingObj.transform.localPosition.z);
         // Rulers touching the moved object are rebuilt at the new spot before the selection is
         // cleared.
-        refreshMoveObjBiaoChi(temp1);
+        refreshMoveObjBiaoChi(movingObj);
         CSencesController.Instance.fnTwoClickCloseIOSUI("2");
         current.currentDrawLine2DProductObj = null;
     }
