@@ -737,7 +737,7 @@ public class CustomDetailsPanel : UIView {
         //样板间
         for (int i = solutionButonPool.Count; i < count; i++)
         {
-            GameObject go = Instantiate(solutionPrefab) as GameObject;
+            GameObject go = Instantiate(solutionPrefab);
             // Solution and render slots are named from 1, while quotation slots below are named
             // from 0.
             go.name = (i + 1).ToString();
@@ -775,7 +775,7 @@ public class CustomDetailsPanel : UIView {
         //效果图
         for (int i = renderButtonPool.Count; i < count; i++)
         {
-            GameObject go = Instantiate(renderImagePrefab) as GameObject;
+            GameObject go = Instantiate(renderImagePrefab);
             go.name = (i + 1).ToString();
             Transform t = go.transform;
             t.SetParent(renderParent, true);
@@ -792,7 +792,7 @@ public class CustomDetailsPanel : UIView {
         //订单
         for (int i = quotaionButtonPool.Count; i < count; i++)
         {
-            GameObject go = Instantiate(quotationPrefab) as GameObject;
+            GameObject go = Instantiate(quotationPrefab);
             // ClickQuotation and the delete handler parse this name back as the index into
             // ordersDataItems, so it must stay zero-based.
             go.name = i.ToString();
@@ -1130,7 +1130,7 @@ public class CustomDetailsPanel : UIView {
         data.HouseName = clientDetailsData.HouseName;
         data.HouseAddress = buildingInput.text;
         double area;
-        data.HouseAreaSquareMeter = double.TryParse(buildAreaInput.text, out area) ? (int)Math.Round(area) : (int)clientDetailsData.HouseAreaSquareMeter;
+        data.HouseAreaSquareMeter = double.TryParse(buildAreaInput.text, out area) ? (int)Math.Round(area) : clientDetailsData.HouseAreaSquareMeter;
         data.HouseType = houseTypeInput.text;
         data.WeiXin = wqInput.text;
         data.PhoneNumber = telephoneInput.text;

@@ -170,7 +170,7 @@ public class DownloadManage : MonoBehaviour
 							bool isDisplay = true;
 							if(userInfoDic.ContainsKey("isDisplay"))
 							{
-								object isDisplayObj = userInfoDic["isDisplay"] as object;
+								object isDisplayObj = userInfoDic["isDisplay"];
 								isDisplay = bool.Parse(isDisplayObj.ToString());
 							}
 							
@@ -395,7 +395,7 @@ public class DownloadManage : MonoBehaviour
 					
 				if(dic[keyStr] == 2 && userInfoDic.ContainsKey("isDisplay"))
 				{
-					object isDisplayObj = userInfoDic["isDisplay"] as object;
+					object isDisplayObj = userInfoDic["isDisplay"];
 					bool isDisplay = bool.Parse(isDisplayObj.ToString());
 
 					if(isDisplay && keyStr == urlStr)
@@ -467,7 +467,7 @@ public class DownloadManage : MonoBehaviour
 							bool isDisplay = true;
 							if(userInfoDic.ContainsKey("isDisplay"))
 							{
-								object isDisplayObj = userInfoDic["isDisplay"] as object;
+								object isDisplayObj = userInfoDic["isDisplay"];
 								isDisplay = bool.Parse(isDisplayObj.ToString());
 							}
 
@@ -514,7 +514,7 @@ public class DownloadManage : MonoBehaviour
 						// positioned on the floor plane. The 2D furniture location supplies x and
 						// z, and y is 0.
 						object obj = ShareMethods.shareMethods.loaderObjectDic[urlStr];
-						GameObject	go = Instantiate(obj as GameObject) as GameObject;
+						GameObject	go = Instantiate(obj as GameObject);
 						go.transform.position = new Vector3(furD.furLocation.x, 0, furD.furLocation.y);
 						go.name = furD.GUID + "_3D";
 						
@@ -782,7 +782,7 @@ public class DownloadManage : MonoBehaviour
 		string url = downloadDic["URLStr"] as string;
 		downloadByURLCallBack urlCallBack = downloadDic["myCallBack"] as downloadByURLCallBack;
 		Dictionary<string, object>	userInfoDic = downloadDic["UserInfo"] as Dictionary<string, object>;
-		object resourceSizeStr = userInfoDic["ResourceSize"] as object;
+		object resourceSizeStr = userInfoDic["ResourceSize"];
 		// "ResourceSize" must be present and parse as an int. Otherwise this throws before any
 		// download starts.
 		int resourceSize = int.Parse(resourceSizeStr.ToString());
@@ -940,7 +940,7 @@ public class DownloadManage : MonoBehaviour
 				{
 					if(userInfoDic.ContainsKey("isDisplay"))
 					{
-						object isDisplayObj = userInfoDic["isDisplay"] as object;
+						object isDisplayObj = userInfoDic["isDisplay"];
 						bool isDisplay = bool.Parse(isDisplayObj.ToString());
 						
 						if(isDisplay && keyStr == urlStr)
@@ -1033,7 +1033,7 @@ public class DownloadManage : MonoBehaviour
 							bool isDisplay = true;
 							if(userInfoDic.ContainsKey("isDisplay"))
 							{
-								object isDisplayObj = userInfoDic["isDisplay"] as object;
+								object isDisplayObj = userInfoDic["isDisplay"];
 								isDisplay = bool.Parse(isDisplayObj.ToString());
 							}
 
@@ -1149,7 +1149,7 @@ public class DownloadManage : MonoBehaviour
 		Byte[] encryptedData = null;
 		Dictionary<string, int>	dic = userInfoDic["DownloadStatus"] as Dictionary<string, int>;
 		string urlStr = userInfoDic["UrlStr"] as string;
-		object resourceSizeStr = userInfoDic["ResourceSize"] as object;
+		object resourceSizeStr = userInfoDic["ResourceSize"];
 		int resourceSize = int.Parse(resourceSizeStr.ToString());
 		bool isError = true;
 		long localFileSize = 0;
@@ -1293,7 +1293,7 @@ public class DownloadManage : MonoBehaviour
 
 		string	UrlType = userInfoDic ["UrlType"] as string;
 		string urlStr = userInfoDic ["UrlStr"] as string;
-		object resourceSizeStr = userInfoDic ["ResourceSize"] as object;
+		object resourceSizeStr = userInfoDic ["ResourceSize"];
 		int resourceSize = int.Parse (resourceSizeStr.ToString ());
 		Products	proLocal = null;
 		ProductModels	modelLocal = null;
@@ -1324,7 +1324,7 @@ public class DownloadManage : MonoBehaviour
 					}
 					
 					// These two types require "isDisplay" in the request. Its absence throws here.
-					object isDisplayObj = userInfoDic["isDisplay"] as object;
+					object isDisplayObj = userInfoDic["isDisplay"];
 					isDisplay = bool.Parse(isDisplayObj.ToString());
 				}
 				break;
@@ -1333,7 +1333,7 @@ public class DownloadManage : MonoBehaviour
 					proLocal = userInfoDic ["ProDto"] as Products;
 					localURL = userInfoDic ["localURLStr"] as string;
 					
-					object isDisplayObj = userInfoDic["isDisplay"] as object;
+					object isDisplayObj = userInfoDic["isDisplay"];
 					isDisplay = bool.Parse(isDisplayObj.ToString());
 				}
 				break;
@@ -2517,7 +2517,7 @@ public class DownloadManage : MonoBehaviour
 			//没有进下载块的话，从内存中把资料读取出来
 			object obj = ShareMethods.shareMethods.loaderObjectDic[url];
 			
-			GameObject	go = Instantiate(obj as GameObject) as GameObject;
+			GameObject	go = Instantiate(obj as GameObject);
 			go.transform.position = new Vector3(furData.furLocation.x, 0, furData.furLocation.y);
 			go.name = furData.GUID + "_3D";
 			
@@ -2809,7 +2809,7 @@ public class DownloadManage : MonoBehaviour
 		{
 			foreach(string guid in DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic.Keys)
 			{
-				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic[guid] as GameObject;
+				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic[guid];
 				if(sunYuanBoxObj != null)
 				{
 					Destroy(sunYuanBoxObj);
@@ -2824,7 +2824,7 @@ public class DownloadManage : MonoBehaviour
 		{
 			foreach(string guid in DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Keys)
 			{
-				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic[guid] as GameObject;
+				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic[guid];
 				if(sunYuanBoxObj != null)
 				{
 					Destroy(sunYuanBoxObj);

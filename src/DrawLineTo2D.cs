@@ -1691,7 +1691,7 @@ public class DrawLineTo2D : MonoBehaviour
             }
             Vector2 startPoint = new Vector2((float)bp.x, (float)bp.y);
             Vector2 endPoint = new Vector2((float)ep.x, (float)ep.y);
-            Vector2 nd = (Vector2)Vector2.zero;
+            Vector2 nd = Vector2.zero;
             //check intersecton to check availablity of linepoint and joint point is intersect or not
             int intersect_result = DrawRoomScript.drawRoomScript.shareMathD.GetIntersections(startPoint, endPoint, new Vector2(proStartV3.x, proStartV3.y), new Vector2(proEndV3.x, proEndV3.y), out nd);
             float kd = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(startPoint, endPoint);

@@ -1205,7 +1205,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         // make-up entry was found. Otherwise the drop leaves no data behind.
         if (productModelTextures != null)
         {
-            GameObject tempGA = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation) as GameObject;
+            GameObject tempGA = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
             tempGA.transform.localScale = new Vector3(1, 1, 0.01f);
             tempGA.transform.localEulerAngles = new Vector3(0, 0, 0);
             // The loading box is keyed by the record GUID. myDownloadGuiZaoNiSuCaiCallBack and
@@ -1485,7 +1485,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
             {
                 ShareMethods.currentProgramData.roomProSubTexs.Add(temp);
             }
-            GameObject tempGA = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation) as GameObject;
+            GameObject tempGA = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
             tempGA.transform.localScale = new Vector3(1, 1, 0.01f);
             tempGA.transform.localEulerAngles = new Vector3(0, 0, 0);
             // Base-layer loading boxes use the key productGUID_subName rather than the record

@@ -676,7 +676,7 @@ public class FastLoadShowRoom : MonoBehaviour
             GameObject floorObj2D = ShareMethods.GetFloorGObj(item.gUID);
             if (floorObj2D != null)
             {
-                GameObject culling = Instantiate(floorObj2D) as GameObject;
+                GameObject culling = Instantiate(floorObj2D);
                 if (culling != null)
                 {
                     culling.name += "-Culling";

@@ -735,7 +735,7 @@ public class HouseChick3DEventPanel : UIBase
         for (int i = 0; i < PriceOptions.Count; i++)
         {
             ServiceResponseProductPriceOptionData priceOption = PriceOptions[i];
-            GameObject title = GameObject.Instantiate(titlePrefab) as GameObject;
+            GameObject title = GameObject.Instantiate(titlePrefab);
             title.name = priceOption.Title;
             title.transform.localEulerAngles = Vector3.zero;
             title.transform.localScale = Vector3.one;
@@ -743,7 +743,7 @@ public class HouseChick3DEventPanel : UIBase
             title.GetComponent<Text>().text = priceOption.Title;
             title.transform.SetParent(priceParent);
 
-            GameObject content = GameObject.Instantiate(setContentPrefab) as GameObject;
+            GameObject content = GameObject.Instantiate(setContentPrefab);
 
             if (priceOption.DisplayType == PriceOptionDto.PriceOptionDtoText)
             {
@@ -770,11 +770,11 @@ public class HouseChick3DEventPanel : UIBase
                     GameObject tGameObject = null;
                     if (priceOptionDetail.DisplayType == PriceOptionDto.PriceOptionDtoText)
                     {
-                        tGameObject = GameObject.Instantiate(contentTitlePrefab) as GameObject;
+                        tGameObject = GameObject.Instantiate(contentTitlePrefab);
                     }
                     else
                     {
-                        tGameObject = GameObject.Instantiate(contentPrefab) as GameObject;
+                        tGameObject = GameObject.Instantiate(contentPrefab);
 
                     }
                     tGameObject.name = priceOptionDetail.Title;

@@ -102,7 +102,7 @@ public class MenuListManger : UIBase {
         for (int i = 0; i < count; i++)
         {
             // Resources.Load returns null for a missing path, and Instantiate then throws.
-            GameObject go = GameObject.Instantiate(LoadPrefab(previouseMenuMixPrefab)) as GameObject;
+            GameObject go = GameObject.Instantiate(LoadPrefab(previouseMenuMixPrefab));
             go.transform.SetParent(previousParent);
             go.transform.localEulerAngles = Vector3.zero;
             go.transform.localScale = Vector3.one;
