@@ -450,8 +450,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadTestureAsset2":
-					DownLoadTextureCallBack	callback2 = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
-					if (callback2 != null && userInfoDic.ContainsKey("ProDto")
+					DownLoadTextureCallBack	textureCallback = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
+					if (textureCallback != null && userInfoDic.ContainsKey("ProDto")
 					    && userInfoDic.ContainsKey("TextureGObj")
 					    && userInfoDic.ContainsKey("isDisplay"))
 					{
@@ -473,7 +473,7 @@ public class DownloadManage : MonoBehaviour
 
 							if(isDisplay)
 							{
-								callback2(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, proDto, urlStr);
+								textureCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, proDto, urlStr);
 								textureReturned = true;
 							}
 						}
@@ -485,21 +485,21 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadLinMoTestureAsset":
-					DownLoadTextureCallBack	callback3 = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
-					if (callback3 != null && userInfoDic.ContainsKey("TextureGObj"))
+					DownLoadTextureCallBack	linMoCallback = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
+					if (linMoCallback != null && userInfoDic.ContainsKey("TextureGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadLinMoTestureAsset");
 
 						GameObject	obj = userInfoDic["TextureGObj"] as GameObject;
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
 						{
-							callback3(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, null, urlStr);
+							linMoCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, null, urlStr);
 						}
 					}
 					break;
 				case "downloadModelAssetCallBackTo":
-					DownLoadModelCallBackTo	callback4 = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
-					if (callback4 != null && userInfoDic.ContainsKey("ProDto")
+					DownLoadModelCallBackTo	modelCallback = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
+					if (modelCallback != null && userInfoDic.ContainsKey("ProDto")
 					    && userInfoDic.ContainsKey("FurData")
 					    && userInfoDic.ContainsKey("FurInfo3D")
 					    && ShareMethods.shareMethods.loaderObjectDic.ContainsKey(urlStr))
@@ -526,27 +526,27 @@ public class DownloadManage : MonoBehaviour
 						ShareMethods.ModificationObjCollider(go, isMiniVersion);
 
 						//回调方法
-						callback4(proDto, go, furD, furInfo3D, proDto);
+						modelCallback(proDto, go, furD, furInfo3D, proDto);
 						textureReturned = true;
 					}
 					break;
 				case "downloadShaderAsset":
-					DownLoadShaderCallBack	callback5 = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
-					if (callback5 != null && userInfoDic.ContainsKey("ShaderGObj"))
+					DownLoadShaderCallBack	shaderCallback = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
+					if (shaderCallback != null && userInfoDic.ContainsKey("ShaderGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadShaderAsset");
 
 						GameObject	obj = userInfoDic["ShaderGObj"] as GameObject;
 						if(ShareMethods.loadedMaterial.ContainsKey(urlStr))
 						{
-							callback5(ShareMethods.loadedMaterial[urlStr], obj, urlStr);
+							shaderCallback(ShareMethods.loadedMaterial[urlStr], obj, urlStr);
 						}
 					}
 					break;
 				case "downloadPanoramaAsset":
-					DownLoadPanoramaCallBack	callback6 = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
+					DownLoadPanoramaCallBack	panoramaCallback = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
 					
-					if (callback6 != null && userInfoDic.ContainsKey("PanoramaGObj"))
+					if (panoramaCallback != null && userInfoDic.ContainsKey("PanoramaGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadPanoramaAsset");
 
@@ -554,14 +554,14 @@ public class DownloadManage : MonoBehaviour
 
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
 						{
-							callback6(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
+							panoramaCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
 						}
 
 					}
 					break;
 				case "downloadCustomTestureAsset2":
-					DownLoadCustomTextureCallBack	callback7 = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
-					if (callback7 != null && userInfoDic.ContainsKey("CustomGObj"))
+					DownLoadCustomTextureCallBack	customTextureCallback = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
+					if (customTextureCallback != null && userInfoDic.ContainsKey("CustomGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadCustomTestureAsset2");
 
@@ -569,14 +569,14 @@ public class DownloadManage : MonoBehaviour
 
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
 						{
-							callback7(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
+							customTextureCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
 						}
 					}
 					break;
 				case "DownloadGuiZaoNiSuCai":
 
-					DownloadGuiZaoNiSuCaiCallBack	callback8 = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
-					if (callback8 != null && userInfoDic.ContainsKey("SubTex")
+					DownloadGuiZaoNiSuCaiCallBack	guiZaoNiSuCaiCallback = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
+					if (guiZaoNiSuCaiCallback != null && userInfoDic.ContainsKey("SubTex")
 					    && userInfoDic.ContainsKey("SubObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end DownloadGuiZaoNiSuCai");
@@ -585,7 +585,7 @@ public class DownloadManage : MonoBehaviour
 						RoomProductSubTexture subTex = userInfoDic["SubTex"] as RoomProductSubTexture;
 						Products proDto = userInfoDic["ProDto"] as Products;
 
-						callback8(proDto, obj, subTex);
+						guiZaoNiSuCaiCallback(proDto, obj, subTex);
 					}
 					break;
 				}
@@ -1021,8 +1021,8 @@ public class DownloadManage : MonoBehaviour
 				// really reached the cache. Product requests are queued regardless, so their
 				// callback can report isError.
 				case "downloadLinMoTestureAsset":
-					DownLoadTextureCallBack	callback2 = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
-					if (callback2 != null && !isError && userInfoDic.ContainsKey("ProDto")
+					DownLoadTextureCallBack	textureCallback = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
+					if (textureCallback != null && !isError && userInfoDic.ContainsKey("ProDto")
 						&& userInfoDic.ContainsKey("TextureGObj") )
 					{
 						Products	proDto = userInfoDic["ProDto"] as Products;
@@ -1045,8 +1045,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadModelAssetCallBackTo":
-					DownLoadModelCallBackTo	callback4 = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
-					if (callback4 != null && userInfoDic.ContainsKey("ProDto")
+					DownLoadModelCallBackTo	modelCallback = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
+					if (modelCallback != null && userInfoDic.ContainsKey("ProDto")
 						&& userInfoDic.ContainsKey("FurData")
 						&& userInfoDic.ContainsKey("FurInfo3D"))
 					{
@@ -1054,8 +1054,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadShaderAsset":
-					DownLoadShaderCallBack	callback5 = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
-					if (callback5 != null && userInfoDic.ContainsKey("ShaderGObj"))
+					DownLoadShaderCallBack	shaderCallback = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
+					if (shaderCallback != null && userInfoDic.ContainsKey("ShaderGObj"))
 					{
 						GameObject	obj = userInfoDic["ShaderGObj"] as GameObject;
 						if(ShareMethods.loadedMaterial.ContainsKey(urlStr))
@@ -1065,9 +1065,9 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadPanoramaAsset":
-					DownLoadPanoramaCallBack	callback6 = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
+					DownLoadPanoramaCallBack	panoramaCallback = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
 
-					if (callback6 != null && !isError && userInfoDic.ContainsKey("PanoramaGObj"))
+					if (panoramaCallback != null && !isError && userInfoDic.ContainsKey("PanoramaGObj"))
 					{
 						GameObject	obj = userInfoDic["PanoramaGObj"] as GameObject;
 						
@@ -1080,8 +1080,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadCustomTestureAsset2":
-					DownLoadCustomTextureCallBack	callback7 = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
-					if (callback7 != null && !isError && userInfoDic.ContainsKey("CustomGObj"))
+					DownLoadCustomTextureCallBack	customTextureCallback = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
+					if (customTextureCallback != null && !isError && userInfoDic.ContainsKey("CustomGObj"))
 					{
 						GameObject	obj = userInfoDic["CustomGObj"] as GameObject;
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
@@ -1091,8 +1091,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "DownloadGuiZaoNiSuCai":
-					DownloadGuiZaoNiSuCaiCallBack	callback8 = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
-					if (callback8 != null && !isError && userInfoDic.ContainsKey("SubTex")
+					DownloadGuiZaoNiSuCaiCallBack	guiZaoNiSuCaiCallback = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
+					if (guiZaoNiSuCaiCallback != null && !isError && userInfoDic.ContainsKey("SubTex")
 					    && userInfoDic.ContainsKey("SubObj"))
 					{
 						// Several files share this request, so a duplicate enqueue is guarded
@@ -1426,8 +1426,8 @@ public class DownloadManage : MonoBehaviour
 				//全景图需要把原始的下载缓存
 				if(functionType == "downloadPanoramaAsset" && !string.IsNullOrEmpty(originalLocalURL))
 				{
-					FileInfo t1 = new FileInfo (originalLocalURL.Replace ("file://", string.Empty));
-					if (!t1.Exists)
+					FileInfo originalFile = new FileInfo (originalLocalURL.Replace ("file://", string.Empty));
+					if (!originalFile.Exists)
 					{
 						ShareMethods.CreateAssetsFile(originalLocalURL.Replace("file://", string.Empty), encryptedData, encryptedData.Length);
 					}
@@ -1721,8 +1721,7 @@ public class DownloadManage : MonoBehaviour
 				downloadStatus[urlStr] = 2;
 			}
 			
-			string urlStr1 = userInfoDic["UrlStr"] as string;
-			ShareMethods.downloadedURL.Remove(urlStr1);
+			ShareMethods.downloadedURL.Remove(urlStr);
 
 			string wwwLoaderURL = null;
 
@@ -2011,12 +2010,12 @@ public class DownloadManage : MonoBehaviour
 		    && proDto.ModelList.Count > 0
 		    )
 		{
-			foreach(ProductModels product1 in proDto.ModelList)
+			foreach(ProductModels model in proDto.ModelList)
 			{
-						if (product1.ModelMakeUPList != null
-						    && product1.ModelMakeUPList.Count > 0)
+						if (model.ModelMakeUPList != null
+						    && model.ModelMakeUPList.Count > 0)
 						{
-							foreach (ProductModelTextures tex in product1.ModelMakeUPList)
+							foreach (ProductModelTextures tex in model.ModelMakeUPList)
 							{
 								if (tex.NormalU3DUrl != null && tex.NormalU3DUrl.Length > 5 && !urlList.Contains(tex.NormalU3DUrl))
 								{
