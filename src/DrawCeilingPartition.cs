@@ -149,13 +149,13 @@ public class DrawCeilingPartition :MonoBehaviour{
 		{
 			return;
 		}
-		Vector2 f1 = new Vector2((float)drawCeilingDto.CeilingPartitionPointList[0].x, (float)drawCeilingDto.CeilingPartitionPointList[0].y);
-		Vector2 f2 = new Vector2((float)drawCeilingDto.CeilingPartitionPointList[1].x, (float)drawCeilingDto.CeilingPartitionPointList[1].y);
-		Vector2 f3 = new Vector2((float)drawCeilingDto.CeilingPartitionPointList[2].x, (float)drawCeilingDto.CeilingPartitionPointList[2].y);
+		Vector2 firstCorner = new Vector2((float)drawCeilingDto.CeilingPartitionPointList[0].x, (float)drawCeilingDto.CeilingPartitionPointList[0].y);
+		Vector2 secondCorner = new Vector2((float)drawCeilingDto.CeilingPartitionPointList[1].x, (float)drawCeilingDto.CeilingPartitionPointList[1].y);
+		Vector2 thirdCorner = new Vector2((float)drawCeilingDto.CeilingPartitionPointList[2].x, (float)drawCeilingDto.CeilingPartitionPointList[2].y);
 
-		float sideFirstLenDistance = Vector2.Distance(f1, f2);
+		float sideFirstLenDistance = Vector2.Distance(firstCorner, secondCorner);
 
-		float sideSecondLenDistance = Vector2.Distance(f2, f3);
+		float sideSecondLenDistance = Vector2.Distance(secondCorner, thirdCorner);
 
 		// A side shorter than 0.05 discards the shape and its objects. For example, a click with
 		// no drag gives both sides length 0.
@@ -286,13 +286,13 @@ public class DrawCeilingPartition :MonoBehaviour{
 
 			gobj.GetComponent<Renderer>().material.color = DrawRoomScript.drawRoomScript.defaultWallColor;
 
-			Vector2 guid1 = new Vector2((float)cpData.x, (float)cpData.y);
-			boLine[i] = guid1;
-			Vector2 guid2 = new Vector2((float)cpAfterDta.x, (float)cpAfterDta.y);
+			Vector2 edgeStart = new Vector2((float)cpData.x, (float)cpData.y);
+			boLine[i] = edgeStart;
+			Vector2 edgeEnd = new Vector2((float)cpAfterDta.x, (float)cpAfterDta.y);
 
 			float marginDistance = 0.05f;
 
-			Vector2[] pPoints = DrawRoomScript.drawRoomScript.shareMathD.getp(guid1, guid2, marginDistance);
+			Vector2[] pPoints = DrawRoomScript.drawRoomScript.shareMathD.getp(edgeStart, edgeEnd, marginDistance);
 
 			Vector2[] transformationPoints = new Vector2[4];
 			// The offset strip from getp is lengthened by marginDistance on one side and shortened
@@ -580,8 +580,8 @@ public class DrawCeilingPartition :MonoBehaviour{
 			//用绑定点guid，查找选中的点属于哪个dto
 			CeilingPartitionDto ceilingPartitionDto = null;
 
-			CeilingPartitionPointDto cpp1 = null;
-			CeilingPartitionPointDto cpp2 = null;
+			CeilingPartitionPointDto edgeStartPoint = null;
+			CeilingPartitionPointDto edgeEndPoint = null;
 
 			// The selected edge is found by its start point's GUID. Its end point is the next
 			// point in the list, wrapping from 3 to 0.
@@ -593,14 +593,14 @@ public class DrawCeilingPartition :MonoBehaviour{
 					if (currentObj.name == cp.GUID)
 					{
 						ceilingPartitionDto = currentCPD;
-						cpp1 = cp;
+						edgeStartPoint = cp;
 						if (i == 3)
 						{
-							cpp2 = currentCPD.CeilingPartitionPointList[0];
+							edgeEndPoint = currentCPD.CeilingPartitionPointList[0];
 						}
 						else
 						{
-							cpp2 = currentCPD.CeilingPartitionPointList[i + 1];
+							edgeEndPoint = currentCPD.CeilingPartitionPointList[i + 1];
 						}
 						break;
 					}
@@ -611,7 +611,7 @@ public class DrawCeilingPartition :MonoBehaviour{
 				}
 			}
 
-			if (ceilingPartitionDto == null || cpp1==null|| cpp2 ==null)
+			if (ceilingPartitionDto == null || edgeStartPoint==null|| edgeEndPoint ==null)
 			{
 				return;
 			}
@@ -623,10 +623,10 @@ public class DrawCeilingPartition :MonoBehaviour{
 				CeilingPartitionPointDto cp = ceilingPartitionDto.CeilingPartitionPointList[i];
 				// Both endpoints of the edge move together, so the edge stays parallel and the two
 				// neighbouring edges stretch.
-				if (cp.GUID == cpp1.GUID || cpp2.GUID == cp.GUID)
+				if (cp.GUID == edgeStartPoint.GUID || edgeEndPoint.GUID == cp.GUID)
 				{
-						Vector2 start = new Vector2((float)cpp1.x, (float)cpp1.y);
-						Vector2 end = new Vector2((float)cpp2.x, (float)cpp2.y);
+						Vector2 start = new Vector2((float)edgeStartPoint.x, (float)edgeStartPoint.y);
+						Vector2 end = new Vector2((float)edgeEndPoint.x, (float)edgeEndPoint.y);
 						float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(start, end);
 						
 						float x = (float)cp.x;
@@ -653,20 +653,20 @@ public class DrawCeilingPartition :MonoBehaviour{
 			bool isHave = ISContainsCeilingPartitions(ceilingPartitionDto, currentRoom, list);
 			if (!isHave)
 			{
-				if (cpp1 != null)
+				if (edgeStartPoint != null)
                 {
-					Vector2 start = new Vector2((float)cpp1.x, (float)cpp1.y);
-					Vector2 end = new Vector2((float)cpp2.x, (float)cpp2.y);
+					Vector2 start = new Vector2((float)edgeStartPoint.x, (float)edgeStartPoint.y);
+					Vector2 end = new Vector2((float)edgeEndPoint.x, (float)edgeEndPoint.y);
 					float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(start, end);
 
 					if (angle < 45 || (angle < 225 && angle > 135) || angle > 315)
 					{
-						cpp1.y = cpp1.y + cNewVec.z;
-						cpp2.y = cpp2.y + cNewVec.z;
+						edgeStartPoint.y = edgeStartPoint.y + cNewVec.z;
+						edgeEndPoint.y = edgeEndPoint.y + cNewVec.z;
 					} else
 					{
-                        cpp1.x = cpp1.x + cNewVec.x;
-						cpp2.x = cpp2.x + cNewVec.x;
+                        edgeStartPoint.x = edgeStartPoint.x + cNewVec.x;
+						edgeEndPoint.x = edgeEndPoint.x + cNewVec.x;
 					}
 
 					RefreshCeilingPartitionMesh(ceilingPartitionDto);
