@@ -392,12 +392,12 @@ public class DrawWallSizeInfo : MonoBehaviour {
             // GetCenterPoint returns a Vector2, so assigning it to localPosition drops z to 0. The
             // length and width labels therefore sit on the local plane z = 0, not on the bottom
             // face.
-            Vector2 center2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(P1Position, P2Position);
-            tmpObj.transform.localPosition = center2;
+            Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(P1Position, P2Position);
+            tmpObj.transform.localPosition = centerPoint;
             proLengthCenter = tmpObj.transform.position;
 
-            center2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(P2Position, P3Position);
-            tmpObj.transform.localPosition = center2;
+            centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(P2Position, P3Position);
+            tmpObj.transform.localPosition = centerPoint;
             proWidthCenter = tmpObj.transform.position;
 
             // Midpoint of the vertical edge from P2 to P6, taken in world space. For a 0.8 m tall
@@ -529,11 +529,11 @@ public class DrawWallSizeInfo : MonoBehaviour {
             }
             HouseGroupProduct xxStyleProduct = getFirstGroup(LoadingBOX);
 
-            Vector3 objboundsmin2 = Vector3.zero;
-            Vector3 objboundsmax2 = Vector3.zero;
-            objboundsmin2 = LoadingBOX.GetComponent<BoxCollider>().bounds.min;
-            objboundsmax2 = LoadingBOX.GetComponent<BoxCollider>().bounds.max;
-            drawLine(objboundsmin2, objboundsmax2);
+            Vector3 objboundsmin = Vector3.zero;
+            Vector3 objboundsmax = Vector3.zero;
+            objboundsmin = LoadingBOX.GetComponent<BoxCollider>().bounds.min;
+            objboundsmax = LoadingBOX.GetComponent<BoxCollider>().bounds.max;
+            drawLine(objboundsmin, objboundsmax);
             setPro3DSizePoint();
             if (lastDrawLine2DProductObj == null) {
                 lastDrawLine2DProductObj = LoadingBOX;
@@ -545,9 +545,9 @@ public class DrawWallSizeInfo : MonoBehaviour {
 
         // The selected light is outlined by the BoxCollider of its first child.
         if (isLightDrawLine && CHouse3D.cHouse3D.curTapOneSelectLight != null && CHouse3D.cHouse3D.curTapOneSelectLight.transform != null) {
-            Vector3 objboundsmin2 = CHouse3D.cHouse3D.curTapOneSelectLight.transform.GetChild(0).GetComponent<BoxCollider>().bounds.min;
-            Vector3 objboundsmax2 = CHouse3D.cHouse3D.curTapOneSelectLight.transform.GetChild(0).GetComponent<BoxCollider>().bounds.max;
-            drawLine(objboundsmin2, objboundsmax2);
+            Vector3 objboundsmin = CHouse3D.cHouse3D.curTapOneSelectLight.transform.GetChild(0).GetComponent<BoxCollider>().bounds.min;
+            Vector3 objboundsmax = CHouse3D.cHouse3D.curTapOneSelectLight.transform.GetChild(0).GetComponent<BoxCollider>().bounds.max;
+            drawLine(objboundsmin, objboundsmax);
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnPostRender  end");
     }
@@ -773,9 +773,9 @@ public class DrawWallSizeInfo : MonoBehaviour {
                             if (xxWallDto != null) {
                                 GameObject cWallObj = ShareMethods.GetWall3DGObj(xxWallDto);
                                 if (cWallObj != null) {
-                                    Transform cCWall2 = cWallObj.transform.Find("WallMesh_A");//保险起见如果Find不到则另外找，原理同上一逐步替换掉之前找到的父对象
-                                    if (cCWall2 != null) {
-                                        parentWall = cCWall2.gameObject;
+                                    Transform wallMeshA = cWallObj.transform.Find("WallMesh_A");//保险起见如果Find不到则另外找，原理同上一逐步替换掉之前找到的父对象
+                                    if (wallMeshA != null) {
+                                        parentWall = wallMeshA.gameObject;
                                     }
                                 }
                             }
