@@ -46,14 +46,14 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         LayerMask layer = ~(1 << (int)DrawCeilingPartition.LayerList.productMorenceZhuoMianGaiWu);
         if (DrawCeilingPartition.current.isDrawCeilingState)
             layer = 1 << (int)DrawCeilingPartition.LayerList.productMorenceZhuoMianGaiWu;
-        RaycastHit hit1;
-        if (Physics.Raycast(ray, out hit1, 10000, layer))
+        RaycastHit hit;
+        if (Physics.Raycast(ray, out hit, 10000, layer))
         {         
             //设置权限
-            if (hit1.transform.gameObject.layer == (int)CHouse3D.currSceneLayer.productWallZhuiJiaXian)
+            if (hit.transform.gameObject.layer == (int)CHouse3D.currSceneLayer.productWallZhuiJiaXian)
                 return;
 
-            if (hit1.collider.tag == "Furniture")
+            if (hit.collider.tag == "Furniture")
             {                
                
             }
@@ -68,13 +68,13 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         LayerMask layer = ~(1 << (int)DrawCeilingPartition.LayerList.productMorenceZhuoMianGaiWu);
         if (DrawCeilingPartition.current.isDrawCeilingState)
             layer = 1 << (int)DrawCeilingPartition.LayerList.productMorenceZhuoMianGaiWu;
-        RaycastHit hit1;
-        if (Physics.Raycast(ray, out hit1, 10000, layer))
+        RaycastHit hit;
+        if (Physics.Raycast(ray, out hit, 10000, layer))
         {
             //设置权限
-            if (hit1.transform.gameObject.layer == (int)CHouse3D.currSceneLayer.productWallZhuiJiaXian)
+            if (hit.transform.gameObject.layer == (int)CHouse3D.currSceneLayer.productWallZhuiJiaXian)
                 return;
-            if (hit1.collider.tag == "Furniture")
+            if (hit.collider.tag == "Furniture")
             {
                 List<ClickSubTexture> clickSubTexList = new List<ClickSubTexture>();
                 if (isEditGuiZaoNiShangPin == true)
@@ -104,7 +104,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
                     // More than one record can match when a sub-mesh has several layers. On
                     // platforms other than iOS, each match becomes the current edit in turn, so
                     // the last match wins.
-                    if (curEditGObj.name.Contains(subTex.roomProductGUID) && hit1.collider.name == subTex.subName)  //GUID
+                    if (curEditGObj.name.Contains(subTex.roomProductGUID) && hit.collider.name == subTex.subName)  //GUID
                     {
                         ClickSubTexture clickSubTex = new ClickSubTexture();
                         clickSubTex.gUID = subTex.gUID;
