@@ -73,25 +73,25 @@ public class FacsimilePanel : UIBase
         }
         // json is expected to hold the local image url and its target width and height.
         path = json;
-        FacsimileRealScaleEndReturnData tempData = JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(json);
+        FacsimileRealScaleEndReturnData imageData = JsonMapper.ToObject<FacsimileRealScaleEndReturnData>(json);
 
-        string extension = Path.GetExtension(tempData.url);
-        byte[] bytes = File.ReadAllBytes(tempData.url);
+        string extension = Path.GetExtension(imageData.url);
+        byte[] bytes = File.ReadAllBytes(imageData.url);
 
         // The texture is resized to the reported dimensions and re-encoded as JPG before upload,
         // while the original file extension is still sent.
-        Texture2D tex = new Texture2D((int)tempData.width, (int)tempData.height);
+        Texture2D tex = new Texture2D((int)imageData.width, (int)imageData.height);
         tex.LoadImage(bytes);
-        Texture2D tex1 = ShareMethods.shareMethods.ScaleTexture(tex, (int)tempData.width, (int)tempData.height);
-        byte[] bytes1 = tex1.EncodeToJPG();
-        PCController.pcController.personUploadFiles(bytes1, extension, (n, tempData1) =>
+        Texture2D scaledTex = ShareMethods.shareMethods.ScaleTexture(tex, (int)imageData.width, (int)imageData.height);
+        byte[] jpgBytes = scaledTex.EncodeToJPG();
+        PCController.pcController.personUploadFiles(jpgBytes, extension, (n, uploadResult) =>
         {
-            if (n && tempData1.IsOperationSuccess)//上传成功
+            if (n && uploadResult.IsOperationSuccess)//上传成功
             {
                 // With an empty result, no scan starts and the loading panel is left as it is.
-                if (tempData1.Result.Count > 0)
+                if (uploadResult.Result.Count > 0)
                 {
-                    scanPath = tempData1.Result[0].ServerPathInfo;
+                    scanPath = uploadResult.Result[0].ServerPathInfo;
 
                     ZFTools.OpenLoadingPanel("正在扫描");
                     PCController.pcController.personScanHouseLayoutDiagram(scanPath, scaninIndex, ScanHouseLaoutCallback);
@@ -99,7 +99,7 @@ public class FacsimilePanel : UIBase
             }
             else
             {
-                CSencesController.Instance.fnNewAlertCommonToast3DToIOS(tempData1.ErrorMessage, 0);
+                CSencesController.Instance.fnNewAlertCommonToast3DToIOS(uploadResult.ErrorMessage, 0);
                 UIBaseManger.Instance.Open();
             }
         });
