@@ -126,15 +126,15 @@ namespace DORBERIX
 		if (wall1.GUID == wall2.GUID)
 			return false;
 
-		float dis1 = 0f;
-		float dis2 = 0f;
+		float startDistance = 0f;
+		float endDistance = 0f;
 
-		getMinDis(wall1, wall2, out dis1, out dis2);
+		getMinDis(wall1, wall2, out startDistance, out endDistance);
 		
 
 		// Example: distances 3 and 4 merge; distances 3 and 14 do not, because 14 - 3 is not less
 		// than 10.
-		if ((Math.Abs(dis1 - dis2) < 10.0) && (Math.Max(Math.Abs(dis1), Math.Abs(dis2)) < 10.0) ) {
+		if ((Math.Abs(startDistance - endDistance) < 10.0) && (Math.Max(Math.Abs(startDistance), Math.Abs(endDistance)) < 10.0) ) {
 			// Both originals are removed before the replacement pieces are added; pieces shorter
 			// than 10 units are never created.
 			DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(wall1);
@@ -143,11 +143,11 @@ namespace DORBERIX
 				// same way and the chain becomes wall2.start to wall1.start to wall1.end to
 				// wall2.end.
 				if (Vector2.Distance(wall1.StartingPointData.toVector2(), wall2.StartingPointData.toVector2()) < Vector2.Distance(wall1.EndingPointData.toVector2(), wall2.StartingPointData.toVector2())) {
-					AthenaWall wall3 = FromPointToDo.addAthenaWalls(wall2.StartingPointData, wall1.StartingPointData);
-					AthenaWall wall4 = FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall1.EndingPointData);
-					AthenaWall wall5 = FromPointToDo.addAthenaWalls(wall1.EndingPointData, wall2.EndingPointData);
-					if (wall4 == null && wall5 == null) {
-						wall3.setStartAndEndPoint(wall2.StartingPointData, wall1.EndingPointData);
+					AthenaWall startPiece = FromPointToDo.addAthenaWalls(wall2.StartingPointData, wall1.StartingPointData);
+					AthenaWall middlePiece = FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall1.EndingPointData);
+					AthenaWall endPiece = FromPointToDo.addAthenaWalls(wall1.EndingPointData, wall2.EndingPointData);
+					if (middlePiece == null && endPiece == null) {
+						startPiece.setStartAndEndPoint(wall2.StartingPointData, wall1.EndingPointData);
 					}
 
 					return true;
@@ -165,11 +165,9 @@ namespace DORBERIX
 	/// Distance from each end of wall1 to the segment wall2, as shareMathD's GetMinDistance
 	/// measures it.
 	/// </summary>
-	public static void getMinDis(AthenaWall wall1, AthenaWall wall2, out float dis_1, out float dis_2) {
-		float point_1 = DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.StartingPointData.toVector2());
-		float point_2 = DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.EndingPointData.toVector2());
-		dis_1 = point_1;
-		dis_2 = point_2;
+	public static void getMinDis(AthenaWall wall1, AthenaWall wall2, out float startDistance, out float endDistance) {
+		startDistance = DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.StartingPointData.toVector2());
+		endDistance = DrawRoomScript.drawRoomScript.shareMathD.GetMinDistance(wall2.StartingPointData.toVector2(), wall2.EndingPointData.toVector2(), wall1.EndingPointData.toVector2());
 	}
 	}
 }
