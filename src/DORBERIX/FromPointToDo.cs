@@ -44,13 +44,13 @@ namespace DORBERIX
                             continue;
 
                     bool _isAds = false;
-                    var temp = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(item.StartingPointData.toVector2(), item.EndingPointData.toVector2(), screenPoint, out _isAds);
+                    var foot = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(item.StartingPointData.toVector2(), item.EndingPointData.toVector2(), screenPoint, out _isAds);
 
                     // The foot must be within 15 units of the input point and inside the segment;
                     // the first such wall in list order wins, not the nearest.
-                    if (Vector2.Distance(temp, AdsorbPoint) < 15f && _isAds)
+                    if (Vector2.Distance(foot, AdsorbPoint) < 15f && _isAds)
                     {
-                        AdsorbPoint = temp;
+                        AdsorbPoint = foot;
                         ReturnBool = true;
                         break;
                     }
@@ -78,12 +78,12 @@ namespace DORBERIX
                 {
                     if (item == null || item.StartingPointData == null || item.EndingPointData == null)
                         continue;
-                    Vector2 temp = Vector2.zero;
+                    Vector2 snapPoint = Vector2.zero;
                     DrawRoomScript.drawRoomScript.shareMathD.GetPointIsAdsorbsSegment(
-                        item.StartingPointData.toVector2(), item.EndingPointData.toVector2(), screenPoint, AdsorbRange, out temp, out isAds);
+                        item.StartingPointData.toVector2(), item.EndingPointData.toVector2(), screenPoint, AdsorbRange, out snapPoint, out isAds);
                     if (isAds)
                     {
-                        AdsorbPoint = temp;
+                        AdsorbPoint = snapPoint;
                         wall = item;
                         return true;
                     }
@@ -100,8 +100,8 @@ namespace DORBERIX
 		/// walls meeting at that point.
 		/// </summary>
 		public static void JudgePointToWall() {
-			AthenaPoint point1 = null;
-			AthenaPoint point2 = null;
+			AthenaPoint wallStart = null;
+			AthenaPoint wallEnd = null;
 			// Walls.Count is read on every pass, so walls added by the split are visited again
 			// later in this same loop.
 			for (int i = 0; i < DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Count; i++) {
@@ -111,8 +111,8 @@ namespace DORBERIX
 					continue;
 				if (DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i].EndingPointData == null)
 					continue;
-				point1 = DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i].StartingPointData;
-				point2 = DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i].EndingPointData;
+				wallStart = DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i].StartingPointData;
+				wallEnd = DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i].EndingPointData;
 
 				for (int j = 0; j < DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points.Count; j++) {
 					if (DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j] == null)
@@ -124,16 +124,16 @@ namespace DORBERIX
 
 					// The distance can be signed, hence the test on both sides of zero: -5 < d <
 					// 5.
-					if (DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(point1.toVector2(),point2.toVector2(), DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2()) < 5f)
-						if (DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(point1.toVector2(),point2.toVector2(), DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2()) > -5f)
-						if (Vector2.Dot(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2() - point1.toVector2(), point2.toVector2() - point1.toVector2()) > 0f
-							&& Vector2.Dot(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2() - point2.toVector2(), point1.toVector2() - point2.toVector2()) > 0f)
+					if (DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(wallStart.toVector2(),wallEnd.toVector2(), DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2()) < 5f)
+						if (DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance(wallStart.toVector2(),wallEnd.toVector2(), DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2()) > -5f)
+						if (Vector2.Dot(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2() - wallStart.toVector2(), wallEnd.toVector2() - wallStart.toVector2()) > 0f
+							&& Vector2.Dot(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j].toVector2() - wallEnd.toVector2(), wallStart.toVector2() - wallEnd.toVector2()) > 0f)
 					{
 						// After this removal Walls[i] refers to the next wall, so the inner loop
 						// stops and i steps back so that wall is visited next.
 						DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls[i]);
-						addAthenaWalls(point1, DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j]);
-						addAthenaWalls(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j], point2);
+						addAthenaWalls(wallStart, DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j]);
+						addAthenaWalls(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points[j], wallEnd);
 						i--;
 						break;
 					}
@@ -210,38 +210,38 @@ namespace DORBERIX
             return false;
         }
         /// <summary>
-        /// Moves every wall of point2 onto adsorbpoint, then drops point2; it needs a match left by
+        /// Moves every wall of fusedPoint onto adsorbpoint, then drops fusedPoint; it needs a match left by
         /// TestFusePoint and always clears adsorbpoint afterwards.
         /// </summary>
-        public static void fusePoint(AthenaPoint point2)
+        public static void fusePoint(AthenaPoint fusedPoint)
         {
             if (adsorbpoint != null)
             {
-                if (adsorbpoint.GUID == point2.GUID)
+                if (adsorbpoint.GUID == fusedPoint.GUID)
                     return;
 
                 // Snapshot the wall lists before the loops, because the loops remove walls from
                 // Walls.
-                point2.setStartPointWall(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls);
-                point2.setEndPointWall(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls);
+                fusedPoint.setStartPointWall(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls);
+                fusedPoint.setEndPointWall(DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls);
 
-                foreach (var item in point2.startPointWall)
+                foreach (var item in fusedPoint.startPointWall)
                 {
                     DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(item);
                     // addAthenaWalls returns null for a wall shorter than 10 units, so a wall
-                    // joining point2 to a point right next to adsorbpoint disappears instead of
+                    // joining fusedPoint to a point right next to adsorbpoint disappears instead of
                     // being rebuilt.
                     addAthenaWalls(adsorbpoint, item.EndingPointData);
                 }
-                foreach (var item in point2.endPointWall)
+                foreach (var item in fusedPoint.endPointWall)
                 {
                     DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(item);
                     addAthenaWalls(item.StartingPointData, adsorbpoint);
                 }
 
-                point2.clearPointWall();
+                fusedPoint.clearPointWall();
 
-                DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points.Remove(point2);
+                DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points.Remove(fusedPoint);
             }
             adsorbpoint = null;
         }
