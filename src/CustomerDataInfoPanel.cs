@@ -378,10 +378,10 @@ public class CustomerDataInfoPanel : UIView {
 		yield return www;
 		if(string.IsNullOrEmpty(www.error) && www.isDone)
 		{
-			Transform trans1 = iamge.transform.Find("loadingMask");
-			if(trans1 != null && trans1.gameObject.activeSelf)
+			Transform loadingMask = iamge.transform.Find("loadingMask");
+			if(loadingMask != null && loadingMask.gameObject.activeSelf)
 			{
-				trans1.gameObject.SetActive(false);
+				loadingMask.gameObject.SetActive(false);
 			}
 			iamge.texture = www.texture;
 		}
