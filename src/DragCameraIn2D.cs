@@ -133,14 +133,14 @@ public class DragCameraIn2D : MonoBehaviour
             Bounds b = NGUIMath.CalculateAbsoluteWidgetBounds(target);
             // Converts the widget's world bounds to a screen-space size so the clamp keeps the
             // whole widget on screen, not just its center.
-            Vector3 v2 = new Vector3(target.position.x - b.size.x / 2, target.position.y - b.size.y / 2, 0.0f);
-            Vector3 v2Screen = cam.WorldToScreenPoint(v2);
-            Vector3 v1 = new Vector3(target.position.x + b.size.x / 2, target.position.y + b.size.y / 2, 0.0f);
-            Vector3 v1Screen = cam.WorldToScreenPoint(v1);
-            float w = v1Screen.x - v2Screen.x;
-            float er = v1Screen.y - v2Screen.y;
-            Vector3 min = new Vector3(w / 2, er / 2, 0f);
-            Vector3 max = new Vector3(Screen.width - w / 2, Screen.height - er / 2, 0f);
+            Vector3 bottomLeft = new Vector3(target.position.x - b.size.x / 2, target.position.y - b.size.y / 2, 0.0f);
+            Vector3 bottomLeftScreen = cam.WorldToScreenPoint(bottomLeft);
+            Vector3 topRight = new Vector3(target.position.x + b.size.x / 2, target.position.y + b.size.y / 2, 0.0f);
+            Vector3 topRightScreen = cam.WorldToScreenPoint(topRight);
+            float widgetWidth = topRightScreen.x - bottomLeftScreen.x;
+            float widgetHeight = topRightScreen.y - bottomLeftScreen.y;
+            Vector3 min = new Vector3(widgetWidth / 2, widgetHeight / 2, 0f);
+            Vector3 max = new Vector3(Screen.width - widgetWidth / 2, Screen.height - widgetHeight / 2, 0f);
             Vector3 v = cam.WorldToScreenPoint(pos);
             v.x = Mathf.Clamp(v.x, min.x, max.x);
             v.y = Mathf.Clamp(v.y, min.y, max.y);
