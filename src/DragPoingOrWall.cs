@@ -245,15 +245,15 @@ public class DragPoingOrWall : MonoBehaviour {
                             RoomPointDto endPointDto = null;
                             ShareMethods.GetWallBeginAndEndPoint(wallDto, out beginPointDto, out endPointDto);
                             if (beginPointDto != null && endPointDto != null) {
-                                Vector2[] temp = DrawRoomScript.drawRoomScript.shareMathD.getp(new Vector2(beginPointDto.x, beginPointDto.y), new Vector2(endPointDto.x, endPointDto.y), wallDto.thickness);
+                                Vector2[] wallOutline = DrawRoomScript.drawRoomScript.shareMathD.getp(new Vector2(beginPointDto.x, beginPointDto.y), new Vector2(endPointDto.x, endPointDto.y), wallDto.thickness);
                                 if (rightMeshDto != null && rightMeshDto.gUID == enty.RoomDtoGuid
-                                    && !(float.IsNaN(temp[2].x) || float.IsNaN(temp[2].y) || float.IsNaN(temp[3].x) || float.IsNaN(temp[3].y))) {
-                                    newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, temp[2], temp[3]);
+                                    && !(float.IsNaN(wallOutline[2].x) || float.IsNaN(wallOutline[2].y) || float.IsNaN(wallOutline[3].x) || float.IsNaN(wallOutline[3].y))) {
+                                    newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, wallOutline[2], wallOutline[3]);
                                     enty.coordinate = newPosition.x + "_" + newPosition.y;
 
                                 } else if (leftMeshDto != null && leftMeshDto.gUID == enty.RoomDtoGuid
-                                    && !(float.IsNaN(temp[0].x) || float.IsNaN(temp[0].y) || float.IsNaN(temp[1].x) || float.IsNaN(temp[1].y))) {
-                                    newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, temp[0], temp[1]);
+                                    && !(float.IsNaN(wallOutline[0].x) || float.IsNaN(wallOutline[0].y) || float.IsNaN(wallOutline[1].x) || float.IsNaN(wallOutline[1].y))) {
+                                    newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, wallOutline[0], wallOutline[1]);
                                     enty.coordinate = newPosition.x + "_" + newPosition.y;
                                 }
                                 // The product angle follows the wall direction even when neither
@@ -310,7 +310,7 @@ public class DragPoingOrWall : MonoBehaviour {
         // position for this frame.
         if (LimitCurrentPointAngleByV2(new Vector2(worldPoint.x, worldPoint.y)) && (!isEdge)) {
             LastTargetPos = currentObj.transform.localPosition;
-            Vector3 temp = curMouse - LastTargetPos;
+            Vector3 mouseOffset = curMouse - LastTargetPos;
             // The early return comes after LastTargetPos has been updated, so even a frame without
             // user control moves the reference position.
             if (!DrawRoomScript.drawRoomScript.IsUserCntrol) {
@@ -758,15 +758,15 @@ public class DragPoingOrWall : MonoBehaviour {
                         RoomPointDto endPointDto = null;
                         ShareMethods.GetWallBeginAndEndPoint(wallDto, out beginPointDto, out endPointDto);
                         if (beginPointDto != null && endPointDto != null) {
-                            Vector2[] temp = DrawRoomScript.drawRoomScript.shareMathD.getp(new Vector2(beginPointDto.x, beginPointDto.y), new Vector2(endPointDto.x, endPointDto.y), wallDto.thickness);
+                            Vector2[] wallOutline = DrawRoomScript.drawRoomScript.shareMathD.getp(new Vector2(beginPointDto.x, beginPointDto.y), new Vector2(endPointDto.x, endPointDto.y), wallDto.thickness);
                             if (rightMeshDto != null && rightMeshDto.gUID == enty.RoomDtoGuid
-                                && !(float.IsNaN(temp[2].x) || float.IsNaN(temp[2].y) || float.IsNaN(temp[3].x) || float.IsNaN(temp[3].y))) {
-                                newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, temp[2], temp[3]);
+                                && !(float.IsNaN(wallOutline[2].x) || float.IsNaN(wallOutline[2].y) || float.IsNaN(wallOutline[3].x) || float.IsNaN(wallOutline[3].y))) {
+                                newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, wallOutline[2], wallOutline[3]);
                                 enty.coordinate = newPosition.x + "_" + newPosition.y;
 
                             } else if (leftMeshDto != null && leftMeshDto.gUID == enty.RoomDtoGuid
-                                && !(float.IsNaN(temp[0].x) || float.IsNaN(temp[0].y) || float.IsNaN(temp[1].x) || float.IsNaN(temp[1].y))) {
-                                newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, temp[0], temp[1]);
+                                && !(float.IsNaN(wallOutline[0].x) || float.IsNaN(wallOutline[0].y) || float.IsNaN(wallOutline[1].x) || float.IsNaN(wallOutline[1].y))) {
+                                newPosition = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(newPosition, wallOutline[0], wallOutline[1]);
                                 enty.coordinate = newPosition.x + "_" + newPosition.y;
 
                             }
@@ -879,9 +879,9 @@ public class DragPoingOrWall : MonoBehaviour {
     void createTempLine(GameObject tempGObj, Vector2 startV2, Vector2 endV2) {
         // The guide line is drawn as a wall mesh 5 units thick. Its length is cut to a whole
         // number before it is shown.
-        Vector2[] temp = DrawRoomScript.drawRoomScript.shareMathD.getp(startV2, endV2, 5f);
+        Vector2[] lineOutline = DrawRoomScript.drawRoomScript.shareMathD.getp(startV2, endV2, 5f);
         double wallLong = (int)DrawRoomScript.drawRoomScript.shareMathD.GetLineDistanceByDoubleNum(startV2.x, startV2.y, endV2.x, endV2.y);
-        DrawHouseImage.current.changeWallGobjMesh(tempGObj, temp, startV2, endV2, wallLong);
+        DrawHouseImage.current.changeWallGobjMesh(tempGObj, lineOutline, startV2, endV2, wallLong);
     }
 
     /// <summary>
