@@ -148,12 +148,12 @@ public class GeneratingPdf {
                 cell = new PdfPCell();
                 cell.Colspan = 9;
                 var count = string.Format("小计:￥{0}\n ", total);
-                Paragraph content2 = new Paragraph(count, cellCeneerFont);
+                Paragraph subtotalParagraph = new Paragraph(count, cellCeneerFont);
 
                 // A large left indent pushes the subtotal toward the right side of the page.
-                content2.IndentationLeft = 1380;
-                content2.Alignment = 0;
-                cell.AddElement(content2);
+                subtotalParagraph.IndentationLeft = 1380;
+                subtotalParagraph.Alignment = 0;
+                cell.AddElement(subtotalParagraph);
                 table.AddCell(cell);
             }
         }
@@ -217,24 +217,24 @@ public class GeneratingPdf {
         cell = new PdfPCell();
         cell.MinimumHeight = minHeight;
 
-        var value1 = new Paragraph(value, cellCeneerFont);
+        var paragraph = new Paragraph(value, cellCeneerFont);
         if (state) {
             cell.PaddingRight = cell.PaddingLeft = cell.PaddingTop = cell.Padding = 0;
-            value1.Alignment = 0;
+            paragraph.Alignment = 0;
         } else {
-            value1.Alignment = 1;
+            paragraph.Alignment = 1;
             table.DefaultCell.SetLeading(0, 0);
             // Leading is half the minimum height, e.g. 200 → 100. This pushes a single line down
             // toward the middle of the row.
-            value1.SetLeading(cell.MinimumHeight / 2, 0);
+            paragraph.SetLeading(cell.MinimumHeight / 2, 0);
 
         }
-        value1.Alignment = 1;
-        cell.AddElement(value1);
+        paragraph.Alignment = 1;
+        cell.AddElement(paragraph);
         table.AddCell(cell);
         if (state) {
-            value1.MultipliedLeading = 0;
-            value1.IndentationLeft = 0;
+            paragraph.MultipliedLeading = 0;
+            paragraph.IndentationLeft = 0;
             cell.NoWrap = false;
         }
 
