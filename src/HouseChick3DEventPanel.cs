@@ -1009,7 +1009,7 @@ public class HouseChick3DEventPanel : UIBase
     ServiceResponseProductPriceData PriceByProductPriceOptionDetails(List<ServiceResponseProductPriceOptionDetailData> PriceOptionDetails, ServiceResponseProductPriceOptionDetailData btnCanChoosedOptionDetail)
     {
         ServiceResponseProductPriceData price = null;
-        ServiceResponseProductPriceData price1 = null;//用来临时保存如果没查找到合适的价格就返回第一个包含能选择的选项
+        ServiceResponseProductPriceData fallbackPrice = null;//用来临时保存如果没查找到合适的价格就返回第一个包含能选择的选项
         bool isTrue = false;//标志位
 
         //判断传入的价格选项中是否包含所有的价格选项结构
@@ -1031,7 +1031,7 @@ public class HouseChick3DEventPanel : UIBase
                     thePriceOptionDetailIDs.Add(tPriceDetails[j].PriceOptionDetailID);
                     if (tCheckPriceOption.PriceOptionDetailID == btnCanChoosedOptionDetail.ID)
                     {
-                        price1 = tPrice;
+                        fallbackPrice = tPrice;
                     }
                 }
 
@@ -1053,7 +1053,7 @@ public class HouseChick3DEventPanel : UIBase
                     price = tPrice;
                     break;
                 }
-                price = price1;
+                price = fallbackPrice;
             }
 
 
