@@ -865,23 +865,23 @@ public class RoomDto
     {
         // Order follows PointGUIDList, so the polygon's winding is the order the GUIDs were stored
         // in.
-        List<Vector2> v2 = new List<Vector2>();
+        List<Vector2> pointV2s = new List<Vector2>();
         foreach (string p in PointGUIDList)
         {
             // The lookup goes through the global plan, so the result depends on the currently
             // loaded data.
-            RoomPointDto p1 = ShareMethods.GetPointDataByGUID(p);
+            RoomPointDto point = ShareMethods.GetPointDataByGUID(p);
             // Missing and deleted points are dropped without a placeholder. The result can be
             // shorter than PointGUIDList, or empty.
-            if (p1 == null || p1.DeleteStatus == 1)
+            if (point == null || point.DeleteStatus == 1)
             {
                 continue;
             }
             // Narrowing to float loses precision for very large coordinates.
-            Vector2 v = new Vector2((float)p1.x, (float)p1.y);
-            v2.Add(v);
+            Vector2 v = new Vector2((float)point.x, (float)point.y);
+            pointV2s.Add(v);
         }
-        return v2;
+        return pointV2s;
     }
     /// <summary>
     /// Both id and gUID are kept. GUID lists elsewhere in the plan use gUID.
