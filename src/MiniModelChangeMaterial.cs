@@ -288,8 +288,8 @@ public class MiniModelChangeMaterial
             }
             Color changeColor = new Color(colorR / 255f, colorG / 255f, colorB / 255f);
 
-            GameObject resObj2 = miniModelGObj.transform.GetChild(0).gameObject;
-            Renderer[] rendList = resObj2.GetComponentsInChildren<Renderer>();
+            GameObject modelRoot = miniModelGObj.transform.GetChild(0).gameObject;
+            Renderer[] rendList = modelRoot.GetComponentsInChildren<Renderer>();
             foreach (Renderer _rend in rendList)
             {
                 foreach (Material _mat in _rend.materials)
@@ -439,8 +439,8 @@ public class MiniModelChangeMaterial
         List<Material> changeMatList = new List<Material>();
         if (curSelectGObj != null && curSelectGObj.transform.GetChild(0) != null)
         {
-            GameObject resObj2 = curSelectGObj.transform.GetChild(0).gameObject;
-            Renderer[] rendList = resObj2.GetComponentsInChildren<Renderer>();
+            GameObject modelRoot = curSelectGObj.transform.GetChild(0).gameObject;
+            Renderer[] rendList = modelRoot.GetComponentsInChildren<Renderer>();
             foreach (Renderer _rend in rendList)
             {
                 foreach (Material _mat in _rend.materials)
@@ -470,9 +470,9 @@ public class MiniModelChangeMaterial
                 {
                     products.miniModelChangeMat = new List<RoomProductMiniModelChangeMat>();
                 }
-                List<RoomProductMiniModelChangeMat> changeMatList2 = products.miniModelChangeMat;
+                List<RoomProductMiniModelChangeMat> productChangeMats = products.miniModelChangeMat;
                 RoomProductMiniModelChangeMat tempChangeMatData = null;
-                foreach (RoomProductMiniModelChangeMat productChangeMat in changeMatList2)
+                foreach (RoomProductMiniModelChangeMat productChangeMat in productChangeMats)
                 {
                     if (productChangeMat.subModelMatName == mat.name)
                     {
@@ -526,7 +526,7 @@ public class MiniModelChangeMaterial
                 {
                     setMatSizeAndOffsetAndAngle(_mat, defSize, size, offset, angle);
                 }
-                foreach (RoomProductMiniModelChangeMat productChangeMat in changeMatList2)
+                foreach (RoomProductMiniModelChangeMat productChangeMat in productChangeMats)
                 {
                     if (productChangeMat.subModelMatName == mat.name && matdata != null)
                     {
