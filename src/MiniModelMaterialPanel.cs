@@ -425,22 +425,22 @@ public class MiniModelMaterialPanel : MonoBehaviour
     bool enterWidthSlider = false;
     bool enterLengthSlider = false;
 
-    void EnterWidthSlider(GameObject g0)
+    void EnterWidthSlider(GameObject go)
     {
         enterWidthSlider = true;
     }
 
-    void ExitWidthSlider(GameObject g0)
+    void ExitWidthSlider(GameObject go)
     {
       
     }
 
-    void EnterlengthSlider(GameObject g0)
+    void EnterlengthSlider(GameObject go)
     {
         enterLengthSlider = true;
     }
 
-    void ExitlengthSlider(GameObject g0)
+    void ExitlengthSlider(GameObject go)
     {
       
     }

@@ -361,18 +361,18 @@ public class MobileMiniPanel : MonoBehaviour
             }
         });
     }
-    void EnterWidthSlider(GameObject g0)
+    void EnterWidthSlider(GameObject go)
     {
         enterWidthSlider = true;
     }
-    void ExitWidthSlider(GameObject g0)
+    void ExitWidthSlider(GameObject go)
     {
     }
-    void EnterlengthSlider(GameObject g0)
+    void EnterlengthSlider(GameObject go)
     {
         enterLengthSlider = true;
     }
-    void ExitlengthSlider(GameObject g0)
+    void ExitlengthSlider(GameObject go)
     {
     }
     void CallBack(bool state)
