@@ -107,14 +107,14 @@ public class HouseClickTiJiaoXian3DPanel : UIBase
         // Favourite state is fetched after Initialized, because the id is read there.
         ZFTools.GetProductFavrioutState(id.ToString(), (n) =>
         {
-            bool b = false;
+            bool isFavorite = false;
             switch (n)
             {
                 case ZFTools.FavroutType.isFavorite:
-                    b = true;
+                    isFavorite = true;
                     break;
                 case ZFTools.FavroutType.isNotFavorite:
-                    b = false;
+                    isFavorite = false;
                     break;
                 case ZFTools.FavroutType.Error:
                     // On Error the sprite and the flag keep their previous values.
@@ -122,9 +122,9 @@ public class HouseClickTiJiaoXian3DPanel : UIBase
                 default:
                     break;
             }
-            ChangeFavrioutSprite.sprite = b == true ? favrioutSprite : unFavrioutSprite;
+            ChangeFavrioutSprite.sprite = isFavorite == true ? favrioutSprite : unFavrioutSprite;
             // Sets the field directly so no favourite request goes back to the server.
-            favrioutSate = b;
+            favrioutSate = isFavorite;
         });
     }
 

@@ -108,14 +108,14 @@ public class HouseClickYaoXian3DPanel : UIBase
 
         ZFTools.GetProductFavrioutState(CType.paramsAry.productID, (n) =>
         {
-            bool b = false;
+            bool isFavorite = false;
             switch (n)
             {
                 case ZFTools.FavroutType.isFavorite:
-                    b = true;
+                    isFavorite = true;
                     break;
                 case ZFTools.FavroutType.isNotFavorite:
-                    b = false;
+                    isFavorite = false;
                     break;
                 case ZFTools.FavroutType.Error:
                     // On Error the sprite and the flag keep their previous values.
@@ -123,8 +123,8 @@ public class HouseClickYaoXian3DPanel : UIBase
                 default:
                     break;
             }
-            ChangeFavrioutSprite.sprite = b == true ? favrioutSprite : unFavrioutSprite;
-            favrioutSate = b;
+            ChangeFavrioutSprite.sprite = isFavorite == true ? favrioutSprite : unFavrioutSprite;
+            favrioutSate = isFavorite;
         });
     }
 
