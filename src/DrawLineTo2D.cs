@@ -115,7 +115,7 @@ public class DrawLineTo2D : MonoBehaviour
     {
         get
         {
-            bool b = false;
+            bool canDraw = false;
             if (HitColliderGame != null)
             {
                 FurnitureInfo3D fi = HitColliderGame.GetComponent<FurnitureInfo3D>();
@@ -123,10 +123,10 @@ public class DrawLineTo2D : MonoBehaviour
                 {
                     int curFiType = fi.myType;
                     if (curFiType == 0)
-                        b = true;
+                        canDraw = true;
                 }
             }
-            return b;
+            return canDraw;
         }
     }
 
@@ -2451,8 +2451,8 @@ public class DrawLineTo2D : MonoBehaviour
         RoomDto roomDtoThrough = ShareMethods.GetRoomDtoDataByGUID(movingPro.RoomDtoGuid);
         // If the new centre would lie outside the room, nothing moves and the original data is
         // sent back so the input UI can restore it.
-        bool z = ShareMethods.TriangleInPolygonOuter(roomDtoThrough.WallGUIDList, new Vector2(movingPosition_x, movingPosition_y));
-        if (z)
+        bool isOutside = ShareMethods.TriangleInPolygonOuter(roomDtoThrough.WallGUIDList, new Vector2(movingPosition_x, movingPosition_y));
+        if (isOutside)
         {
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("输入距离过大，导致产品在房间外，请重新输入", 0);
             CSencesController.Instance.fnSendMeasureMentData(jsonValue);
