@@ -1422,7 +1422,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         GameObject goHitTotal = curHitObj.transform.parent.parent.gameObject;
         // furniture3D is not used after this point.
         FurnitureInfo3D furniture3D = goHitTotal.GetComponentInChildren<FurnitureInfo3D>();
-        RoomProductSubTexture temp = null;
+        RoomProductSubTexture baseSubTex = null;
         foreach (RoomProductSubTexture subTex in ShareMethods.currentProgramData.roomProSubTexs)
         {
             // Looks up an existing base-layer record for the hit sub-mesh so that it is reused
@@ -1431,33 +1431,33 @@ public class EditSculptureFurredCeiling : MonoBehaviour
                 continue;
             if (goHitTotal.name.Contains(subTex.roomProductGUID) && subTex.subName == curHitObj.name && subTex.myLayer == 0 && !subTex.subName.ToLower().Contains("_xnt"))//GUID
             {
-                temp = subTex;
+                baseSubTex = subTex;
                 break;
             }
         }
         bool isAdd = false;
-        if (temp == null)
+        if (baseSubTex == null)
         {
             isAdd = true;
-            temp = new RoomProductSubTexture();
-            temp.gUID = System.Guid.NewGuid().ToString();
+            baseSubTex = new RoomProductSubTexture();
+            baseSubTex.gUID = System.Guid.NewGuid().ToString();
         }      
-        temp.DeleteStatus = 0;
-        temp.subName = curHitObj.name;
-        temp.roomProductGUID = goHitTotal.name.Split('_')[0];
-        temp.roomGUID = ShareMethods.currentClickRoomGUID;
-        temp.myLayer = 0;
-        temp.productID = proDto.ID;
-        temp.categoryID = proDto.CategoryID;
-        temp.productPriceID = string.Concat(proDto.DefaultPriceID );
-        temp.price = proDto.DefaultFinallyPrice;
-        temp.originalSize = string.Empty;
-        temp.ModelID = "0";
-        temp.MakeupID = "0";
-        temp.TexTilingX = 1;
-        temp.TexTilingY = 1;
-        temp.TexOffsetX = 0;
-        temp.TexOffsetY = 0;
+        baseSubTex.DeleteStatus = 0;
+        baseSubTex.subName = curHitObj.name;
+        baseSubTex.roomProductGUID = goHitTotal.name.Split('_')[0];
+        baseSubTex.roomGUID = ShareMethods.currentClickRoomGUID;
+        baseSubTex.myLayer = 0;
+        baseSubTex.productID = proDto.ID;
+        baseSubTex.categoryID = proDto.CategoryID;
+        baseSubTex.productPriceID = string.Concat(proDto.DefaultPriceID );
+        baseSubTex.price = proDto.DefaultFinallyPrice;
+        baseSubTex.originalSize = string.Empty;
+        baseSubTex.ModelID = "0";
+        baseSubTex.MakeupID = "0";
+        baseSubTex.TexTilingX = 1;
+        baseSubTex.TexTilingY = 1;
+        baseSubTex.TexOffsetX = 0;
+        baseSubTex.TexOffsetY = 0;
         //预设值
         ProductModelTextures productModelTextures = null;
         if (proDto.ModelList.Count > 0)
@@ -1467,15 +1467,15 @@ public class EditSculptureFurredCeiling : MonoBehaviour
             {
                 ProductModelTextures _modelLoc = modelLocal.ModelMakeUPList[0];
                 productModelTextures = _modelLoc;
-                temp.realSize = productModelTextures.Width + "_" + productModelTextures.Height;
-                temp.originalSize = productModelTextures.Width + "_" + productModelTextures.Height;
+                baseSubTex.realSize = productModelTextures.Width + "_" + productModelTextures.Height;
+                baseSubTex.originalSize = productModelTextures.Width + "_" + productModelTextures.Height;
                 if (modelLocal.ID != null)
                 {
-                    temp.ModelID = modelLocal.ID.ToString();
+                    baseSubTex.ModelID = modelLocal.ID.ToString();
                 }
                 if (productModelTextures.ID != null)
                 {
-                    temp.MakeupID = productModelTextures.ID.ToString();
+                    baseSubTex.MakeupID = productModelTextures.ID.ToString();
                 }
             }
         }
@@ -1483,7 +1483,7 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         {
             if (isAdd)
             {
-                ShareMethods.currentProgramData.roomProSubTexs.Add(temp);
+                ShareMethods.currentProgramData.roomProSubTexs.Add(baseSubTex);
             }
             GameObject tempGA = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
             tempGA.transform.localScale = new Vector3(1, 1, 0.01f);
@@ -1491,8 +1491,8 @@ public class EditSculptureFurredCeiling : MonoBehaviour
             // Base-layer loading boxes use the key productGUID_subName rather than the record
             // GUID. DownLoadGuiZaoNiShangPinAndCaiZhiCallBacks rebuilds this key from the object
             // hierarchy.
-            if (!DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.ContainsKey(temp.roomProductGUID + "_" + temp.subName))
-                DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Add(temp.roomProductGUID + "_" + temp.subName, tempGA);
+            if (!DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.ContainsKey(baseSubTex.roomProductGUID + "_" + baseSubTex.subName))
+                DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Add(baseSubTex.roomProductGUID + "_" + baseSubTex.subName, tempGA);
             DownloadManage.downloadManage.downloadTestureAsset2(productModelTextures.ImageU3DUrl, productModelTextures.ImageU3DFileResourceSize, productModelTextures.smallImageU3DUrl, productModelTextures.smallImageU3DUrlResourceSize,
                 productModelTextures.NormalU3DUrl, productModelTextures.NormalU3DFileSizeByte, new DownloadManage.DownLoadTextureCallBack(DownLoadGuiZaoNiShangPinAndCaiZhiCallBacks), curHitObj, proDto);
         }
