@@ -157,9 +157,9 @@ public class DragFurnitureOrDoorWin : MonoBehaviour {
 		// The same calls with false after the drop use these positions to carry them along.
 		if(myType == 0 && currentObj != null)
 		{
-			GameObject temp=ShareMethods.GetProduct3DGObj(currentObj.name);
+			GameObject product3D=ShareMethods.GetProduct3DGObj(currentObj.name);
 			//记录通电物品各自的相对距离
-			CHouse2D_API.RecordOnProductsRelativePos(temp, true, false);
+			CHouse2D_API.RecordOnProductsRelativePos(product3D, true, false);
 			CHouse2D_API.recordOnProductsRelativePosInDrag2D(ShareMethods.GetProductDataByGUID(myProGUID), true, false);
 		}
 		DrawLineTo2D.current.isGroupAndShowDeleteBtn=true;
@@ -215,13 +215,13 @@ public class DragFurnitureOrDoorWin : MonoBehaviour {
 			}
 			if(ShareMethods.shareMethods.getGroupNodeObjIn3D(currentClickHouseLeve1Group.GUID)!=null)
 			{
-				string[] temp=currentClickHouseLeve1Group.coordinate.Split(new Char[] { '_' });
-				GameObject temp3d=ShareMethods.shareMethods.getGroupNodeObjIn3D(currentClickHouseLeve1Group.GUID);
+				string[] coordinateStr=currentClickHouseLeve1Group.coordinate.Split(new Char[] { '_' });
+				GameObject groupNode3D=ShareMethods.shareMethods.getGroupNodeObjIn3D(currentClickHouseLeve1Group.GUID);
 				// Needs both parts of "x_y" before parsing. float.Parse throws on a non-numeric
 				// part.
-				if(temp.Length>1)
+				if(coordinateStr.Length>1)
 				{
-					temp3d.transform.localPosition=new Vector3(float.Parse(temp[0])/ShareMethods.exceptNum,0f,float.Parse(temp[1])/ShareMethods.exceptNum);
+					groupNode3D.transform.localPosition=new Vector3(float.Parse(coordinateStr[0])/ShareMethods.exceptNum,0f,float.Parse(coordinateStr[1])/ShareMethods.exceptNum);
 				}
 			}
 			ShareMethods.shareMethods.setHouseAroundMainPro(currentClickHouseLeve1Group);
@@ -353,13 +353,13 @@ public class DragFurnitureOrDoorWin : MonoBehaviour {
 					if(currentObj.GetComponent<FurnitureInfo3D>()!=null&&currentObj.GetComponent<FurnitureInfo3D>().myProSort==ProduceSortList.defaultShiPinID)
 					{
 						
-						string[] temp=cDragDtoData.realSize.Split(new Char[] { '_' });
+						string[] realSizeStr=cDragDtoData.realSize.Split(new Char[] { '_' });
 						float width,height;
 						width=0;height=0;
-						if(temp.Length>1)
+						if(realSizeStr.Length>1)
 						{
-							width=float.Parse(temp[0]);
-							height=float.Parse(temp[1]);
+							width=float.Parse(realSizeStr[0]);
+							height=float.Parse(realSizeStr[1]);
 						}
 						RoomProductDto everOverlapProduct=null;
 						List<RoomProductDto> overLapList = new List<RoomProductDto>();
