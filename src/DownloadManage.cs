@@ -821,8 +821,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					
 					//遍历dontDownloadList中的文件，也把该url做下载异常处理
-					List <Dictionary<string, object>> temp = new List<Dictionary<string, object>>(dontDownloadList);
-					foreach(Dictionary<string, object> dontDownload in temp)
+					List <Dictionary<string, object>> snapshot = new List<Dictionary<string, object>>(dontDownloadList);
+					foreach(Dictionary<string, object> dontDownload in snapshot)
 					{
 						string dontDownloadurl = dontDownload["URLStr"] as string;
 						Dictionary<string, object>	dontDownloadUserInfoDic = dontDownload["UserInfo"] as Dictionary<string, object>;
@@ -965,8 +965,8 @@ public class DownloadManage : MonoBehaviour
 				// reference to the same userInfoDic.
 				if(dontDownloadList.Count > 0)
 				{
-					List <Dictionary<string, object>> temp = new List<Dictionary<string, object>>(dontDownloadList);
-					foreach(Dictionary<string, object> dontDownload in temp)
+					List <Dictionary<string, object>> snapshot = new List<Dictionary<string, object>>(dontDownloadList);
+					foreach(Dictionary<string, object> dontDownload in snapshot)
 					{
 						Dictionary<string, object>	dontDownloadUserInfoDic = dontDownload["UserInfo"] as Dictionary<string, object>;
 						if(dontDownloadUserInfoDic == userInfoDic)
