@@ -383,19 +383,19 @@ public class FastLoadShowRoom : MonoBehaviour
         // 1.
         foreach (BoDaXianDto item in room.BoDaXianList)
         {
-            List<GameObject> temp = DownloadAndCreateAssect.downloadAndCreateAssect.getBoDaXianGroupObjs(item, false);
-            for (int i = 0; i < temp.Count; i++)
+            List<GameObject> boDaXianObjs = DownloadAndCreateAssect.downloadAndCreateAssect.getBoDaXianGroupObjs(item, false);
+            for (int i = 0; i < boDaXianObjs.Count; i++)
             {
-                if (temp[i] == null)
+                if (boDaXianObjs[i] == null)
                 {
                     continue;
                 }
-                if (temp[i].GetComponent<Renderer>() != null)
+                if (boDaXianObjs[i].GetComponent<Renderer>() != null)
                 {
-                    temp[i].GetComponent<Renderer>().material.mainTexture = null;
+                    boDaXianObjs[i].GetComponent<Renderer>().material.mainTexture = null;
                 }
                
-                Destroy(temp[i]);
+                Destroy(boDaXianObjs[i]);
             }
             List<GameObject> temp2D = DownloadAndCreateAssect.downloadAndCreateAssect.getBoDaXianGroupObjs2D(item, false);
             for (int i = 0; i < temp2D.Count; i++)
@@ -442,16 +442,16 @@ public class FastLoadShowRoom : MonoBehaviour
                 {
                     for (int i = 0; i < pro3D.transform.GetChild(0).childCount; i++)
                     {
-                        GameObject temp=pro3D.transform.GetChild(0).GetChild(i).gameObject;
+                        GameObject child=pro3D.transform.GetChild(0).GetChild(i).gameObject;
                         // Children whose name contains "xnt" keep their texture. All others have
                         // mainTexture cleared before the model is destroyed.
-                        if (temp.name.ToLower().Contains("xnt"))
+                        if (child.name.ToLower().Contains("xnt"))
                         {
                             continue;
                         }
-                        if (temp.GetComponent<Renderer>() != null)
+                        if (child.GetComponent<Renderer>() != null)
                         {
-                            temp.GetComponent<Renderer>().material.mainTexture = null;
+                            child.GetComponent<Renderer>().material.mainTexture = null;
                         }
                     }
                 }
@@ -683,10 +683,10 @@ public class FastLoadShowRoom : MonoBehaviour
                     culling.transform.parent = roomOcclusionCulling.transform;
                     for (int i = 0; i < culling.transform.childCount; i++)
                     {
-                        GameObject temp = culling.transform.GetChild(i).gameObject;
+                        GameObject child = culling.transform.GetChild(i).gameObject;
                         // The copy's children are hidden so that labels and items under the floor
                         // are not duplicated.
-                        temp.SetActive(false);
+                        child.SetActive(false);
                     }
                     culling.transform.localScale = new Vector3(1f, 1f, 1f);
                     culling.tag = "Untagged";
