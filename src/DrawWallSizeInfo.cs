@@ -429,15 +429,15 @@ public class DrawWallSizeInfo : MonoBehaviour {
 
             // A picked part of a group gets a box around the whole group. It merges the world
             // bounds of every MeshCollider under the group node.
-            HouseGroupProduct xxStyleProduct = getFirstGroup(currentXNT);
-            if (xxStyleProduct != null) {
+            HouseGroupProduct firstGroup = getFirstGroup(currentXNT);
+            if (firstGroup != null) {
                 if (lastDrawLine2DProductObj == null) {
                     lastDrawLine2DProductObj = currentXNT;
                 }
                 setGroupObjsColor(currentXNT, ShareMethods.shareMethods.currentClickGroupColor);
 
                 //这部分是组合模型的边界线显示
-                GameObject groupProductObj = ShareMethods.shareMethods.getGroupNodeObjIn3D(xxStyleProduct.GUID);
+                GameObject groupProductObj = ShareMethods.shareMethods.getGroupNodeObjIn3D(firstGroup.GUID);
                 if (groupProductObj != null) {
                     MeshCollider[] meshColliders = groupProductObj.GetComponentsInChildren<MeshCollider>();
                     float cxmin = 0;
@@ -488,7 +488,7 @@ public class DrawWallSizeInfo : MonoBehaviour {
                         }
                     }
 
-                    string[] realSizeArr = xxStyleProduct.realSize.Split('_');
+                    string[] realSizeArr = firstGroup.realSize.Split('_');
                     // The group box is drawn only when the group's realSize has at least two
                     // parts.
                     if (realSizeArr.Length >= 2) {
@@ -527,7 +527,7 @@ public class DrawWallSizeInfo : MonoBehaviour {
                 setGroupObjsColor(lastDrawLine2DProductObj, Color.white);
                 lastDrawLine2DProductObj = null;
             }
-            HouseGroupProduct xxStyleProduct = getFirstGroup(LoadingBOX);
+            HouseGroupProduct firstGroup = getFirstGroup(LoadingBOX);
 
             Vector3 objboundsmin = Vector3.zero;
             Vector3 objboundsmax = Vector3.zero;
@@ -558,8 +558,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
     /// </summary>
     public void setCurrentXNTNull() {
         if (currentXNT != null) {
-            HouseGroupProduct xxStyleProduct = getFirstGroup(currentXNT);
-            if (xxStyleProduct != null) {
+            HouseGroupProduct firstGroup = getFirstGroup(currentXNT);
+            if (firstGroup != null) {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("setCurrentXNTNull");
                 setGroupObjsColor(currentXNT, Color.white);
             }
@@ -578,12 +578,12 @@ public class DrawWallSizeInfo : MonoBehaviour {
         if (cObj != null) {
             // Searches the children as well, so a group root or wrapper resolves to a part's
             // product.
-            FurnitureInfo3D xxFurInfo = cObj.GetComponentInChildren<FurnitureInfo3D>();
-            if (xxFurInfo != null && xxFurInfo.myProGUID != null) {
-                RoomProductDto xxDto = ShareMethods.GetProductDataByGUID(xxFurInfo.myProGUID);
+            FurnitureInfo3D furInfo = cObj.GetComponentInChildren<FurnitureInfo3D>();
+            if (furInfo != null && furInfo.myProGUID != null) {
+                RoomProductDto productDto = ShareMethods.GetProductDataByGUID(furInfo.myProGUID);
                 HouseGroupProduct cHouseGroup = null;
-                if (xxDto != null) {
-                    ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(xxDto.gUID, out cHouseGroup, out ui);
+                if (productDto != null) {
+                    ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(productDto.gUID, out cHouseGroup, out ui);
                 }
             }
         }
@@ -695,8 +695,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
                 && (hitGObj.CompareTag("3DDefaultYaKouTag") || hitGObj.CompareTag("3DDefaultWinTag") || hitGObj.CompareTag("3DDefaultDoorTag")))) {
                 ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin Furniture");
                 if (hitGObj.GetComponent<FurnitureInfo3D>() != null) {
-                    FurnitureInfo3D xxFurInfo = hitGObj.GetComponent<FurnitureInfo3D>();
-                    RoomProductDto xxDto = ShareMethods.GetProductDataByGUID(xxFurInfo.myProGUID);
+                    FurnitureInfo3D furInfo = hitGObj.GetComponent<FurnitureInfo3D>();
+                    RoomProductDto productDto = ShareMethods.GetProductDataByGUID(furInfo.myProGUID);
                     HouseGroupProduct cHouseLeve1Group = getFirstGroup(hitGObj);
                     // A part of a group selects the group node as currentObj, and the tapped part
                     // stays as currentXNT.
@@ -707,7 +707,7 @@ public class DrawWallSizeInfo : MonoBehaviour {
                         currentXNT = hitGObj;
                         parentWall = currentXNT;
                         ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin cHouseLeve1Group!=null end");
-                    } else if (ShareMethods.shareMethods.CheckRoomProductIsPinHua(xxDto)) {
+                    } else if (ShareMethods.shareMethods.CheckRoomProductIsPinHua(productDto)) {
                         ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin is pinhua ");
                         // For these products the tapped object itself is the selection root, so
                         // selection is matched on its own name.
@@ -768,10 +768,10 @@ public class DrawWallSizeInfo : MonoBehaviour {
                         }
 
                         //对于天花板，门，窗户，摆设父对象是空，或者改了父对象为空
-                        if (xxDto != null && xxDto.wallGUID != null && xxDto.wallGUID != string.Empty) {
-                            RoomWallDto xxWallDto = ShareMethods.GetWallDataByGUID(xxDto.wallGUID);
-                            if (xxWallDto != null) {
-                                GameObject cWallObj = ShareMethods.GetWall3DGObj(xxWallDto);
+                        if (productDto != null && productDto.wallGUID != null && productDto.wallGUID != string.Empty) {
+                            RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(productDto.wallGUID);
+                            if (wallDto != null) {
+                                GameObject cWallObj = ShareMethods.GetWall3DGObj(wallDto);
                                 if (cWallObj != null) {
                                     Transform wallMeshA = cWallObj.transform.Find("WallMesh_A");//保险起见如果Find不到则另外找，原理同上一逐步替换掉之前找到的父对象
                                     if (wallMeshA != null) {
@@ -817,8 +817,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
                 ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin else");
                 // Hitting anything not selectable clears the pick, but leaves the distance lines
                 // and flags as they are.
-                HouseGroupProduct xxStyleProduct = getFirstGroup(currentXNT);
-                if (xxStyleProduct != null) {
+                HouseGroupProduct firstGroup = getFirstGroup(currentXNT);
+                if (firstGroup != null) {
                     setGroupObjsColor(currentXNT, Color.white);
                 }
                 currentXNT = null;
@@ -829,8 +829,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
             ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin dont hit");
             if (currentXNT != null) {
                 ShareMethods.shareMethods.AddLogStrMessage("on Tap Choose Begin currentXNT != null");
-                HouseGroupProduct xxStyleProduct = getFirstGroup(currentXNT);
-                if (xxStyleProduct != null) {
+                HouseGroupProduct firstGroup = getFirstGroup(currentXNT);
+                if (firstGroup != null) {
                     setGroupObjsColor(currentXNT, Color.white);
                 }
                 currentXNT = null;
@@ -951,13 +951,13 @@ public class DrawWallSizeInfo : MonoBehaviour {
             if (hitGObj != null) {
                 if (hitGObj.CompareTag("Furniture")) {
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnDragMoveBegin 4");
-                    FurnitureInfo3D xxFurInfo = hitGObj.GetComponent<FurnitureInfo3D>();
-                    RoomProductDto xxDto = null;
-                    if (xxFurInfo != null) {
-                        xxDto = ShareMethods.GetProductDataByGUID(xxFurInfo.myProGUID);
+                    FurnitureInfo3D furInfo = hitGObj.GetComponent<FurnitureInfo3D>();
+                    RoomProductDto productDto = null;
+                    if (furInfo != null) {
+                        productDto = ShareMethods.GetProductDataByGUID(furInfo.myProGUID);
                     }
-                    if (xxDto != null) {
-                        ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(xxDto.gUID, out cDragObjHouseGroup, out cDragObjHouseGroupLeve1);
+                    if (productDto != null) {
+                        ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(productDto.gUID, out cDragObjHouseGroup, out cDragObjHouseGroupLeve1);
                     }
 
                     if (cDragObjHouseGroupLeve1 != null) {
@@ -965,8 +965,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
                             showObjectBounds = true;
                             showWallSize = true;
                         }
-                    } else if (xxDto != null) {
-                        if (ShareMethods.shareMethods.CheckRoomProductIsPinHua(xxDto)) {
+                    } else if (productDto != null) {
+                        if (ShareMethods.shareMethods.CheckRoomProductIsPinHua(productDto)) {
                             if (currentObj != null && currentObj.name == hitGObj.transform.name) {
                                 showObjectBounds = true;
                                 showWallSize = true;
@@ -1049,8 +1049,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
             }
             return;
         }
-        HouseGroupProduct xxStyleProduct = getFirstGroup(currentXNT);
-        if (xxStyleProduct != null) {
+        HouseGroupProduct firstGroup = getFirstGroup(currentXNT);
+        if (firstGroup != null) {
             setGroupObjsColor(currentXNT, Color.white);
         }
         showWallSize = false;
