@@ -377,12 +377,12 @@ public class HouseClickMessagePanel : UIBase
         });
 
         int index = DCPType.RoomProduct.categoryID;
-        ProductCategoryABCs abc = PCDatabase.pcDatabase.GetProductCatogory(index);
-        if (abc != null)
+        ProductCategoryABCs category = PCDatabase.pcDatabase.GetProductCatogory(index);
+        if (category != null)
         {
             // The chair button is shown only for the meeting-table category. An unknown category
             // leaves the button as it is, and Close hides it.
-            if (!string.IsNullOrEmpty(abc.Value) && abc.Value.Equals("会议桌"))
+            if (!string.IsNullOrEmpty(category.Value) && category.Value.Equals("会议桌"))
             {
                 putChiarBtn.gameObject.SetActive(true);
             }
