@@ -170,7 +170,7 @@ public class DownloadManage : MonoBehaviour
 							bool isDisplay = true;
 							if(userInfoDic.ContainsKey("isDisplay"))
 							{
-								object isDisplayObj = userInfoDic["isDisplay"] as object;
+								object isDisplayObj = userInfoDic["isDisplay"];
 								isDisplay = bool.Parse(isDisplayObj.ToString());
 							}
 							
@@ -395,7 +395,7 @@ public class DownloadManage : MonoBehaviour
 					
 				if(dic[keyStr] == 2 && userInfoDic.ContainsKey("isDisplay"))
 				{
-					object isDisplayObj = userInfoDic["isDisplay"] as object;
+					object isDisplayObj = userInfoDic["isDisplay"];
 					bool isDisplay = bool.Parse(isDisplayObj.ToString());
 
 					if(isDisplay && keyStr == urlStr)
@@ -450,8 +450,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadTestureAsset2":
-					DownLoadTextureCallBack	callback2 = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
-					if (callback2 != null && userInfoDic.ContainsKey("ProDto")
+					DownLoadTextureCallBack	textureCallback = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
+					if (textureCallback != null && userInfoDic.ContainsKey("ProDto")
 					    && userInfoDic.ContainsKey("TextureGObj")
 					    && userInfoDic.ContainsKey("isDisplay"))
 					{
@@ -467,13 +467,13 @@ public class DownloadManage : MonoBehaviour
 							bool isDisplay = true;
 							if(userInfoDic.ContainsKey("isDisplay"))
 							{
-								object isDisplayObj = userInfoDic["isDisplay"] as object;
+								object isDisplayObj = userInfoDic["isDisplay"];
 								isDisplay = bool.Parse(isDisplayObj.ToString());
 							}
 
 							if(isDisplay)
 							{
-								callback2(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, proDto, urlStr);
+								textureCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, proDto, urlStr);
 								textureReturned = true;
 							}
 						}
@@ -485,21 +485,21 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadLinMoTestureAsset":
-					DownLoadTextureCallBack	callback3 = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
-					if (callback3 != null && userInfoDic.ContainsKey("TextureGObj"))
+					DownLoadTextureCallBack	linMoCallback = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
+					if (linMoCallback != null && userInfoDic.ContainsKey("TextureGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadLinMoTestureAsset");
 
 						GameObject	obj = userInfoDic["TextureGObj"] as GameObject;
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
 						{
-							callback3(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, null, urlStr);
+							linMoCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj, null, urlStr);
 						}
 					}
 					break;
 				case "downloadModelAssetCallBackTo":
-					DownLoadModelCallBackTo	callback4 = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
-					if (callback4 != null && userInfoDic.ContainsKey("ProDto")
+					DownLoadModelCallBackTo	modelCallback = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
+					if (modelCallback != null && userInfoDic.ContainsKey("ProDto")
 					    && userInfoDic.ContainsKey("FurData")
 					    && userInfoDic.ContainsKey("FurInfo3D")
 					    && ShareMethods.shareMethods.loaderObjectDic.ContainsKey(urlStr))
@@ -514,7 +514,7 @@ public class DownloadManage : MonoBehaviour
 						// positioned on the floor plane. The 2D furniture location supplies x and
 						// z, and y is 0.
 						object obj = ShareMethods.shareMethods.loaderObjectDic[urlStr];
-						GameObject	go = Instantiate(obj as GameObject) as GameObject;
+						GameObject	go = Instantiate(obj as GameObject);
 						go.transform.position = new Vector3(furD.furLocation.x, 0, furD.furLocation.y);
 						go.name = furD.GUID + "_3D";
 						
@@ -526,27 +526,27 @@ public class DownloadManage : MonoBehaviour
 						ShareMethods.ModificationObjCollider(go, isMiniVersion);
 
 						//回调方法
-						callback4(proDto, go, furD, furInfo3D, proDto);
+						modelCallback(proDto, go, furD, furInfo3D, proDto);
 						textureReturned = true;
 					}
 					break;
 				case "downloadShaderAsset":
-					DownLoadShaderCallBack	callback5 = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
-					if (callback5 != null && userInfoDic.ContainsKey("ShaderGObj"))
+					DownLoadShaderCallBack	shaderCallback = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
+					if (shaderCallback != null && userInfoDic.ContainsKey("ShaderGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadShaderAsset");
 
 						GameObject	obj = userInfoDic["ShaderGObj"] as GameObject;
 						if(ShareMethods.loadedMaterial.ContainsKey(urlStr))
 						{
-							callback5(ShareMethods.loadedMaterial[urlStr], obj, urlStr);
+							shaderCallback(ShareMethods.loadedMaterial[urlStr], obj, urlStr);
 						}
 					}
 					break;
 				case "downloadPanoramaAsset":
-					DownLoadPanoramaCallBack	callback6 = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
+					DownLoadPanoramaCallBack	panoramaCallback = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
 					
-					if (callback6 != null && userInfoDic.ContainsKey("PanoramaGObj"))
+					if (panoramaCallback != null && userInfoDic.ContainsKey("PanoramaGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadPanoramaAsset");
 
@@ -554,14 +554,14 @@ public class DownloadManage : MonoBehaviour
 
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
 						{
-							callback6(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
+							panoramaCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
 						}
 
 					}
 					break;
 				case "downloadCustomTestureAsset2":
-					DownLoadCustomTextureCallBack	callback7 = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
-					if (callback7 != null && userInfoDic.ContainsKey("CustomGObj"))
+					DownLoadCustomTextureCallBack	customTextureCallback = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
+					if (customTextureCallback != null && userInfoDic.ContainsKey("CustomGObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end downloadCustomTestureAsset2");
 
@@ -569,14 +569,14 @@ public class DownloadManage : MonoBehaviour
 
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
 						{
-							callback7(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
+							customTextureCallback(ShareMethods.shareMethods.textureAssetDic[urlStr], obj);
 						}
 					}
 					break;
 				case "DownloadGuiZaoNiSuCai":
 
-					DownloadGuiZaoNiSuCaiCallBack	callback8 = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
-					if (callback8 != null && userInfoDic.ContainsKey("SubTex")
+					DownloadGuiZaoNiSuCaiCallBack	guiZaoNiSuCaiCallback = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
+					if (guiZaoNiSuCaiCallback != null && userInfoDic.ContainsKey("SubTex")
 					    && userInfoDic.ContainsKey("SubObj"))
 					{
 				ShareMethods.shareMethods.AddDiagnosisLogStrMessage("downLoadProductDtoAsset end DownloadGuiZaoNiSuCai");
@@ -585,7 +585,7 @@ public class DownloadManage : MonoBehaviour
 						RoomProductSubTexture subTex = userInfoDic["SubTex"] as RoomProductSubTexture;
 						Products proDto = userInfoDic["ProDto"] as Products;
 
-						callback8(proDto, obj, subTex);
+						guiZaoNiSuCaiCallback(proDto, obj, subTex);
 					}
 					break;
 				}
@@ -782,7 +782,7 @@ public class DownloadManage : MonoBehaviour
 		string url = downloadDic["URLStr"] as string;
 		downloadByURLCallBack urlCallBack = downloadDic["myCallBack"] as downloadByURLCallBack;
 		Dictionary<string, object>	userInfoDic = downloadDic["UserInfo"] as Dictionary<string, object>;
-		object resourceSizeStr = userInfoDic["ResourceSize"] as object;
+		object resourceSizeStr = userInfoDic["ResourceSize"];
 		// "ResourceSize" must be present and parse as an int. Otherwise this throws before any
 		// download starts.
 		int resourceSize = int.Parse(resourceSizeStr.ToString());
@@ -821,8 +821,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					
 					//遍历dontDownloadList中的文件，也把该url做下载异常处理
-					List <Dictionary<string, object>> temp = new List<Dictionary<string, object>>(dontDownloadList);
-					foreach(Dictionary<string, object> dontDownload in temp)
+					List <Dictionary<string, object>> snapshot = new List<Dictionary<string, object>>(dontDownloadList);
+					foreach(Dictionary<string, object> dontDownload in snapshot)
 					{
 						string dontDownloadurl = dontDownload["URLStr"] as string;
 						Dictionary<string, object>	dontDownloadUserInfoDic = dontDownload["UserInfo"] as Dictionary<string, object>;
@@ -940,7 +940,7 @@ public class DownloadManage : MonoBehaviour
 				{
 					if(userInfoDic.ContainsKey("isDisplay"))
 					{
-						object isDisplayObj = userInfoDic["isDisplay"] as object;
+						object isDisplayObj = userInfoDic["isDisplay"];
 						bool isDisplay = bool.Parse(isDisplayObj.ToString());
 						
 						if(isDisplay && keyStr == urlStr)
@@ -965,8 +965,8 @@ public class DownloadManage : MonoBehaviour
 				// reference to the same userInfoDic.
 				if(dontDownloadList.Count > 0)
 				{
-					List <Dictionary<string, object>> temp = new List<Dictionary<string, object>>(dontDownloadList);
-					foreach(Dictionary<string, object> dontDownload in temp)
+					List <Dictionary<string, object>> snapshot = new List<Dictionary<string, object>>(dontDownloadList);
+					foreach(Dictionary<string, object> dontDownload in snapshot)
 					{
 						Dictionary<string, object>	dontDownloadUserInfoDic = dontDownload["UserInfo"] as Dictionary<string, object>;
 						if(dontDownloadUserInfoDic == userInfoDic)
@@ -1021,8 +1021,8 @@ public class DownloadManage : MonoBehaviour
 				// really reached the cache. Product requests are queued regardless, so their
 				// callback can report isError.
 				case "downloadLinMoTestureAsset":
-					DownLoadTextureCallBack	callback2 = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
-					if (callback2 != null && !isError && userInfoDic.ContainsKey("ProDto")
+					DownLoadTextureCallBack	textureCallback = userInfoDic["DownloadCallBack"] as DownLoadTextureCallBack;
+					if (textureCallback != null && !isError && userInfoDic.ContainsKey("ProDto")
 						&& userInfoDic.ContainsKey("TextureGObj") )
 					{
 						Products	proDto = userInfoDic["ProDto"] as Products;
@@ -1033,7 +1033,7 @@ public class DownloadManage : MonoBehaviour
 							bool isDisplay = true;
 							if(userInfoDic.ContainsKey("isDisplay"))
 							{
-								object isDisplayObj = userInfoDic["isDisplay"] as object;
+								object isDisplayObj = userInfoDic["isDisplay"];
 								isDisplay = bool.Parse(isDisplayObj.ToString());
 							}
 
@@ -1045,8 +1045,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadModelAssetCallBackTo":
-					DownLoadModelCallBackTo	callback4 = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
-					if (callback4 != null && userInfoDic.ContainsKey("ProDto")
+					DownLoadModelCallBackTo	modelCallback = userInfoDic["DownloadCallBack"] as DownLoadModelCallBackTo;
+					if (modelCallback != null && userInfoDic.ContainsKey("ProDto")
 						&& userInfoDic.ContainsKey("FurData")
 						&& userInfoDic.ContainsKey("FurInfo3D"))
 					{
@@ -1054,8 +1054,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadShaderAsset":
-					DownLoadShaderCallBack	callback5 = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
-					if (callback5 != null && userInfoDic.ContainsKey("ShaderGObj"))
+					DownLoadShaderCallBack	shaderCallback = userInfoDic["DownloadCallBack"] as DownLoadShaderCallBack;
+					if (shaderCallback != null && userInfoDic.ContainsKey("ShaderGObj"))
 					{
 						GameObject	obj = userInfoDic["ShaderGObj"] as GameObject;
 						if(ShareMethods.loadedMaterial.ContainsKey(urlStr))
@@ -1065,9 +1065,9 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadPanoramaAsset":
-					DownLoadPanoramaCallBack	callback6 = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
+					DownLoadPanoramaCallBack	panoramaCallback = userInfoDic["DownloadCallBack"] as DownLoadPanoramaCallBack;
 
-					if (callback6 != null && !isError && userInfoDic.ContainsKey("PanoramaGObj"))
+					if (panoramaCallback != null && !isError && userInfoDic.ContainsKey("PanoramaGObj"))
 					{
 						GameObject	obj = userInfoDic["PanoramaGObj"] as GameObject;
 						
@@ -1080,8 +1080,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "downloadCustomTestureAsset2":
-					DownLoadCustomTextureCallBack	callback7 = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
-					if (callback7 != null && !isError && userInfoDic.ContainsKey("CustomGObj"))
+					DownLoadCustomTextureCallBack	customTextureCallback = userInfoDic["DownloadCallBack"] as DownLoadCustomTextureCallBack;
+					if (customTextureCallback != null && !isError && userInfoDic.ContainsKey("CustomGObj"))
 					{
 						GameObject	obj = userInfoDic["CustomGObj"] as GameObject;
 						if(ShareMethods.shareMethods.textureAssetDic.ContainsKey(urlStr))
@@ -1091,8 +1091,8 @@ public class DownloadManage : MonoBehaviour
 					}
 					break;
 				case "DownloadGuiZaoNiSuCai":
-					DownloadGuiZaoNiSuCaiCallBack	callback8 = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
-					if (callback8 != null && !isError && userInfoDic.ContainsKey("SubTex")
+					DownloadGuiZaoNiSuCaiCallBack	guiZaoNiSuCaiCallback = userInfoDic["DownloadCallBack"] as DownloadGuiZaoNiSuCaiCallBack;
+					if (guiZaoNiSuCaiCallback != null && !isError && userInfoDic.ContainsKey("SubTex")
 					    && userInfoDic.ContainsKey("SubObj"))
 					{
 						// Several files share this request, so a duplicate enqueue is guarded
@@ -1149,7 +1149,7 @@ public class DownloadManage : MonoBehaviour
 		Byte[] encryptedData = null;
 		Dictionary<string, int>	dic = userInfoDic["DownloadStatus"] as Dictionary<string, int>;
 		string urlStr = userInfoDic["UrlStr"] as string;
-		object resourceSizeStr = userInfoDic["ResourceSize"] as object;
+		object resourceSizeStr = userInfoDic["ResourceSize"];
 		int resourceSize = int.Parse(resourceSizeStr.ToString());
 		bool isError = true;
 		long localFileSize = 0;
@@ -1293,7 +1293,7 @@ public class DownloadManage : MonoBehaviour
 
 		string	UrlType = userInfoDic ["UrlType"] as string;
 		string urlStr = userInfoDic ["UrlStr"] as string;
-		object resourceSizeStr = userInfoDic ["ResourceSize"] as object;
+		object resourceSizeStr = userInfoDic ["ResourceSize"];
 		int resourceSize = int.Parse (resourceSizeStr.ToString ());
 		Products	proLocal = null;
 		ProductModels	modelLocal = null;
@@ -1324,7 +1324,7 @@ public class DownloadManage : MonoBehaviour
 					}
 					
 					// These two types require "isDisplay" in the request. Its absence throws here.
-					object isDisplayObj = userInfoDic["isDisplay"] as object;
+					object isDisplayObj = userInfoDic["isDisplay"];
 					isDisplay = bool.Parse(isDisplayObj.ToString());
 				}
 				break;
@@ -1333,7 +1333,7 @@ public class DownloadManage : MonoBehaviour
 					proLocal = userInfoDic ["ProDto"] as Products;
 					localURL = userInfoDic ["localURLStr"] as string;
 					
-					object isDisplayObj = userInfoDic["isDisplay"] as object;
+					object isDisplayObj = userInfoDic["isDisplay"];
 					isDisplay = bool.Parse(isDisplayObj.ToString());
 				}
 				break;
@@ -1426,8 +1426,8 @@ public class DownloadManage : MonoBehaviour
 				//全景图需要把原始的下载缓存
 				if(functionType == "downloadPanoramaAsset" && !string.IsNullOrEmpty(originalLocalURL))
 				{
-					FileInfo t1 = new FileInfo (originalLocalURL.Replace ("file://", string.Empty));
-					if (!t1.Exists)
+					FileInfo originalFile = new FileInfo (originalLocalURL.Replace ("file://", string.Empty));
+					if (!originalFile.Exists)
 					{
 						ShareMethods.CreateAssetsFile(originalLocalURL.Replace("file://", string.Empty), encryptedData, encryptedData.Length);
 					}
@@ -1721,8 +1721,7 @@ public class DownloadManage : MonoBehaviour
 				downloadStatus[urlStr] = 2;
 			}
 			
-			string urlStr1 = userInfoDic["UrlStr"] as string;
-			ShareMethods.downloadedURL.Remove(urlStr1);
+			ShareMethods.downloadedURL.Remove(urlStr);
 
 			string wwwLoaderURL = null;
 
@@ -2011,12 +2010,12 @@ public class DownloadManage : MonoBehaviour
 		    && proDto.ModelList.Count > 0
 		    )
 		{
-			foreach(ProductModels product1 in proDto.ModelList)
+			foreach(ProductModels model in proDto.ModelList)
 			{
-						if (product1.ModelMakeUPList != null
-						    && product1.ModelMakeUPList.Count > 0)
+						if (model.ModelMakeUPList != null
+						    && model.ModelMakeUPList.Count > 0)
 						{
-							foreach (ProductModelTextures tex in product1.ModelMakeUPList)
+							foreach (ProductModelTextures tex in model.ModelMakeUPList)
 							{
 								if (tex.NormalU3DUrl != null && tex.NormalU3DUrl.Length > 5 && !urlList.Contains(tex.NormalU3DUrl))
 								{
@@ -2517,7 +2516,7 @@ public class DownloadManage : MonoBehaviour
 			//没有进下载块的话，从内存中把资料读取出来
 			object obj = ShareMethods.shareMethods.loaderObjectDic[url];
 			
-			GameObject	go = Instantiate(obj as GameObject) as GameObject;
+			GameObject	go = Instantiate(obj as GameObject);
 			go.transform.position = new Vector3(furData.furLocation.x, 0, furData.furLocation.y);
 			go.name = furData.GUID + "_3D";
 			
@@ -2809,7 +2808,7 @@ public class DownloadManage : MonoBehaviour
 		{
 			foreach(string guid in DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic.Keys)
 			{
-				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic[guid] as GameObject;
+				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic[guid];
 				if(sunYuanBoxObj != null)
 				{
 					Destroy(sunYuanBoxObj);
@@ -2824,7 +2823,7 @@ public class DownloadManage : MonoBehaviour
 		{
 			foreach(string guid in DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Keys)
 			{
-				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic[guid] as GameObject;
+				GameObject sunYuanBoxObj = DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic[guid];
 				if(sunYuanBoxObj != null)
 				{
 					Destroy(sunYuanBoxObj);

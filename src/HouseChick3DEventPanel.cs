@@ -735,7 +735,7 @@ public class HouseChick3DEventPanel : UIBase
         for (int i = 0; i < PriceOptions.Count; i++)
         {
             ServiceResponseProductPriceOptionData priceOption = PriceOptions[i];
-            GameObject title = GameObject.Instantiate(titlePrefab) as GameObject;
+            GameObject title = GameObject.Instantiate(titlePrefab);
             title.name = priceOption.Title;
             title.transform.localEulerAngles = Vector3.zero;
             title.transform.localScale = Vector3.one;
@@ -743,7 +743,7 @@ public class HouseChick3DEventPanel : UIBase
             title.GetComponent<Text>().text = priceOption.Title;
             title.transform.SetParent(priceParent);
 
-            GameObject content = GameObject.Instantiate(setContentPrefab) as GameObject;
+            GameObject content = GameObject.Instantiate(setContentPrefab);
 
             if (priceOption.DisplayType == PriceOptionDto.PriceOptionDtoText)
             {
@@ -770,11 +770,11 @@ public class HouseChick3DEventPanel : UIBase
                     GameObject tGameObject = null;
                     if (priceOptionDetail.DisplayType == PriceOptionDto.PriceOptionDtoText)
                     {
-                        tGameObject = GameObject.Instantiate(contentTitlePrefab) as GameObject;
+                        tGameObject = GameObject.Instantiate(contentTitlePrefab);
                     }
                     else
                     {
-                        tGameObject = GameObject.Instantiate(contentPrefab) as GameObject;
+                        tGameObject = GameObject.Instantiate(contentPrefab);
 
                     }
                     tGameObject.name = priceOptionDetail.Title;
@@ -1009,7 +1009,7 @@ public class HouseChick3DEventPanel : UIBase
     ServiceResponseProductPriceData PriceByProductPriceOptionDetails(List<ServiceResponseProductPriceOptionDetailData> PriceOptionDetails, ServiceResponseProductPriceOptionDetailData btnCanChoosedOptionDetail)
     {
         ServiceResponseProductPriceData price = null;
-        ServiceResponseProductPriceData price1 = null;//用来临时保存如果没查找到合适的价格就返回第一个包含能选择的选项
+        ServiceResponseProductPriceData fallbackPrice = null;//用来临时保存如果没查找到合适的价格就返回第一个包含能选择的选项
         bool isTrue = false;//标志位
 
         //判断传入的价格选项中是否包含所有的价格选项结构
@@ -1031,7 +1031,7 @@ public class HouseChick3DEventPanel : UIBase
                     thePriceOptionDetailIDs.Add(tPriceDetails[j].PriceOptionDetailID);
                     if (tCheckPriceOption.PriceOptionDetailID == btnCanChoosedOptionDetail.ID)
                     {
-                        price1 = tPrice;
+                        fallbackPrice = tPrice;
                     }
                 }
 
@@ -1053,7 +1053,7 @@ public class HouseChick3DEventPanel : UIBase
                     price = tPrice;
                     break;
                 }
-                price = price1;
+                price = fallbackPrice;
             }
 
 
