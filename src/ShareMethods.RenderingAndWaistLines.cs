@@ -304,14 +304,14 @@ public partial class ShareMethods : MonoBehaviour {
         Mesh mesh = currentObj.GetComponent<MeshFilter>().mesh;
 
         // With no underscore the array has one element and none of the branches run.
-        string[] aa = cValue.Split('_');
+        string[] valueArr = cValue.Split('_');
 
         //平移贴图
-        if (aa[0] == "0" && aa.Length>=3)
+        if (valueArr[0] == "0" && valueArr.Length>=3)
         {
             shareMethods.AddLogStrMessage("SetYaoxianUVMeshChange 11");
-            float x = float.Parse(aa[1]);
-            float y = float.Parse(aa[2]);
+            float x = float.Parse(valueArr[1]);
+            float y = float.Parse(valueArr[2]);
             if (float.IsInfinity(x) || float.IsInfinity(y)) {
                 return;
             }
@@ -332,9 +332,9 @@ public partial class ShareMethods : MonoBehaviour {
                 float wallmeshTexOffsetY = 0;
                 if (_YaoXianDto.WallTex.TexOffset != null && _YaoXianDto.WallTex.TexOffset.Length > 0)
                 {
-                    string[] bb = _YaoXianDto.WallTex.TexOffset.Split('_');
-                    wallmeshTexOffsetX = float.Parse(bb[0]);
-                    wallmeshTexOffsetY = float.Parse(bb[1]);
+                    string[] nums = _YaoXianDto.WallTex.TexOffset.Split('_');
+                    wallmeshTexOffsetX = float.Parse(nums[0]);
+                    wallmeshTexOffsetY = float.Parse(nums[1]);
                 }
                 // Offsets accumulate: a stored "0.2_0.1" plus x 0.3 and y 0 is saved as "0.5_0.1".
                 // The stored value must stay in "x_y" form because it is split on '_' and both
@@ -352,9 +352,9 @@ public partial class ShareMethods : MonoBehaviour {
                 {
                     if (_curWall.WallMeshATex.TexOffset != null && _curWall.WallMeshATex.TexOffset.Length > 0)
                     {
-                        string[] bb = _curWall.WallMeshATex.TexOffset.Split('_');
-                        wallmeshTexOffsetX = float.Parse(bb[0]);
-                        wallmeshTexOffsetY = float.Parse(bb[1]);
+                        string[] nums = _curWall.WallMeshATex.TexOffset.Split('_');
+                        wallmeshTexOffsetX = float.Parse(nums[0]);
+                        wallmeshTexOffsetY = float.Parse(nums[1]);
                     }
                     _curWall.WallMeshATex.TexOffset = (x + wallmeshTexOffsetX) + "_" + (y + wallmeshTexOffsetY);
                 }
@@ -362,9 +362,9 @@ public partial class ShareMethods : MonoBehaviour {
                 {
                     if (_curWall.WallMeshBTex.TexOffset != null && _curWall.WallMeshBTex.TexOffset.Length > 0)
                     {
-                        string[] bb = _curWall.WallMeshBTex.TexOffset.Split('_');
-                        wallmeshTexOffsetX = float.Parse(bb[0]);
-                        wallmeshTexOffsetY = float.Parse(bb[1]);
+                        string[] nums = _curWall.WallMeshBTex.TexOffset.Split('_');
+                        wallmeshTexOffsetX = float.Parse(nums[0]);
+                        wallmeshTexOffsetY = float.Parse(nums[1]);
                     }
                     _curWall.WallMeshBTex.TexOffset = (x + wallmeshTexOffsetX) + "_" + (y + wallmeshTexOffsetY);
                 }
@@ -378,18 +378,18 @@ public partial class ShareMethods : MonoBehaviour {
                 RoomProductDto _curFloorpp = GetProductDataByGUID(currentObj.transform.parent.parent.name);
                 if (_curFloorpp.ProductFloor.TexOffset != null && _curFloorpp.ProductFloor.TexOffset.Length > 0)
                 {
-                    string[] bb = _curFloorpp.ProductFloor.TexOffset.Split('_');
-                    floorTexOffsetX = float.Parse(bb[0]);
-                    floorTexOffsetY = float.Parse(bb[1]);
+                    string[] nums = _curFloorpp.ProductFloor.TexOffset.Split('_');
+                    floorTexOffsetX = float.Parse(nums[0]);
+                    floorTexOffsetY = float.Parse(nums[1]);
                 }
                 _curFloorpp.ProductFloor.TexOffset = (x + floorTexOffsetX) + "_" + (y + floorTexOffsetY);
             }
         }
-        else if (aa[0] == "1" && aa.Length >= 3)
+        else if (valueArr[0] == "1" && valueArr.Length >= 3)
         {
             shareMethods.AddLogStrMessage("SetYaoxianUVMeshChange 22");
-            float w = float.Parse(aa[1]);
-            float h = float.Parse(aa[2]);
+            float w = float.Parse(valueArr[1]);
+            float h = float.Parse(valueArr[2]);
             RoomWallDto _curWall = null;
             float maxWallMeshHeight = 0;
             if (currentObj.CompareTag("yaoxianfenqu"))
@@ -482,7 +482,7 @@ public partial class ShareMethods : MonoBehaviour {
                 // A fourth part marks initialisation from a floor material package. A different
                 // size resets the offset to "0_0"; an unchanged size returns without rebuilding,
                 // so the existing offset and mesh stay as they are.
-                if (aa.Length>3) {//说明初始化是一个地面材质包材质
+                if (valueArr.Length>3) {//说明初始化是一个地面材质包材质
                     if (_curFloorpp.ProductFloor.TexSize != ((int)w) + "_" + ((int)h))
                     {
                         _curFloorpp.ProductFloor.TexOffset = "0_0";
@@ -499,11 +499,11 @@ public partial class ShareMethods : MonoBehaviour {
         }
         // This is a separate if rather than else-if, but the first part cannot match two codes, so
         // only one operation runs per call.
-        if (aa[0] == "2" && aa.Length >= 2)
+        if (valueArr[0] == "2" && valueArr.Length >= 2)
         {
             shareMethods.AddLogStrMessage("SetYaoxianUVMeshChange 33");
             // Degrees become radians for the shader, e.g. 90 gives about 1.5708.
-            float rotateDegress = (float.Parse(aa[1]) / 180.0f) * 3.1415927f;
+            float rotateDegress = (float.Parse(valueArr[1]) / 180.0f) * 3.1415927f;
             // The texture scale is read before the shader is replaced and written back afterwards,
             // so the tiling set by a resize is carried over to the RotateUVs shader.
             Vector2 scale = currentObj.GetComponent<Renderer>().material.mainTextureScale;
@@ -517,24 +517,24 @@ public partial class ShareMethods : MonoBehaviour {
             {
                 YaoXianDto _YaoXianDto = currentObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
                 // The angle is stored in degrees, as given, not in radians.
-                _YaoXianDto.WallTex.TexAngle = float.Parse(aa[1]);
+                _YaoXianDto.WallTex.TexAngle = float.Parse(valueArr[1]);
             }
             else if (currentObj.CompareTag("Wall"))//这里至墙体本体的材质进行操作
             {
                 _curWall = GetWallDataByGUID(currentObj.transform.parent.name);
                 if (currentObj.name.Contains("A"))
                 {
-                    _curWall.WallMeshATex.TexAngle = float.Parse(aa[1]);
+                    _curWall.WallMeshATex.TexAngle = float.Parse(valueArr[1]);
                 }
                 else if (currentObj.name.Contains("B"))
                 {
-                    _curWall.WallMeshBTex.TexAngle = float.Parse(aa[1]);
+                    _curWall.WallMeshBTex.TexAngle = float.Parse(valueArr[1]);
                 }
             }
             else if (currentObj.CompareTag("SGXFloor"))//这里只针对地面贴图进行操作,暂时应该也只需要进行这个地面操作
             {
                 RoomProductDto _curFloorpp = GetProductDataByGUID(currentObj.transform.parent.parent.name);
-                _curFloorpp.ProductFloor.TexAngle = float.Parse(aa[1]);
+                _curFloorpp.ProductFloor.TexAngle = float.Parse(valueArr[1]);
             }
             currentObj.GetComponent<Renderer>().material.mainTextureScale = scale;
         }
@@ -554,14 +554,14 @@ public partial class ShareMethods : MonoBehaviour {
         cValue = cValue.Replace("Infinity", "0");//修复Infinity
         Mesh mesh = currentObj.GetComponent<MeshFilter>().mesh;
 
-        string[] aa = cValue.Split('_');
+        string[] valueArr = cValue.Split('_');
 
         //平移贴图
-        if (aa[0] == "0" && aa.Length >= 3)
+        if (valueArr[0] == "0" && valueArr.Length >= 3)
         {
             shareMethods.AddDiagnosisLogStrMessage("SetYaoxianOnZhuZiUVMeshChange 111");
-            float x = float.Parse(aa[1]);
-            float y = float.Parse(aa[2]);
+            float x = float.Parse(valueArr[1]);
+            float y = float.Parse(valueArr[2]);
             if (float.IsInfinity(x) || float.IsInfinity(y))
             {
                 return;
@@ -581,9 +581,9 @@ public partial class ShareMethods : MonoBehaviour {
                 float wallmeshTexOffsetY = 0;
                 if (_YaoXianDto.WallTex.TexOffset != null && _YaoXianDto.WallTex.TexOffset.Length > 0)
                 {
-                    string[] bb = _YaoXianDto.WallTex.TexOffset.Split('_');
-                    wallmeshTexOffsetX = float.Parse(bb[0]);
-                    wallmeshTexOffsetY = float.Parse(bb[1]);
+                    string[] nums = _YaoXianDto.WallTex.TexOffset.Split('_');
+                    wallmeshTexOffsetX = float.Parse(nums[0]);
+                    wallmeshTexOffsetY = float.Parse(nums[1]);
                 }
                 _YaoXianDto.WallTex.TexOffset = (x + wallmeshTexOffsetX) + "_" + (y + wallmeshTexOffsetY);
             }
@@ -596,9 +596,9 @@ public partial class ShareMethods : MonoBehaviour {
                 {
                     if (_curWall.WallMeshATex.TexOffset != null && _curWall.WallMeshATex.TexOffset.Length > 0)
                     {
-                        string[] bb = _curWall.WallMeshATex.TexOffset.Split('_');
-                        wallmeshTexOffsetX = float.Parse(bb[0]);
-                        wallmeshTexOffsetY = float.Parse(bb[1]);
+                        string[] nums = _curWall.WallMeshATex.TexOffset.Split('_');
+                        wallmeshTexOffsetX = float.Parse(nums[0]);
+                        wallmeshTexOffsetY = float.Parse(nums[1]);
                     }
                     // Offsets add onto the stored "x_y" value, the same as for walls and trims in
                     // SetYaoxianUVMeshChange.
@@ -608,9 +608,9 @@ public partial class ShareMethods : MonoBehaviour {
                 {
                     if (_curWall.WallMeshBTex.TexOffset != null && _curWall.WallMeshBTex.TexOffset.Length > 0)
                     {
-                        string[] bb = _curWall.WallMeshBTex.TexOffset.Split('_');
-                        wallmeshTexOffsetX = float.Parse(bb[0]);
-                        wallmeshTexOffsetY = float.Parse(bb[1]);
+                        string[] nums = _curWall.WallMeshBTex.TexOffset.Split('_');
+                        wallmeshTexOffsetX = float.Parse(nums[0]);
+                        wallmeshTexOffsetY = float.Parse(nums[1]);
                     }
                     _curWall.WallMeshBTex.TexOffset = (x + wallmeshTexOffsetX) + "_" + (y + wallmeshTexOffsetY);
                 }
@@ -622,18 +622,18 @@ public partial class ShareMethods : MonoBehaviour {
                 RoomProductDto _curFloorpp = GetProductDataByGUID(currentObj.transform.parent.parent.name);
                 if (_curFloorpp.ProductFloor.TexOffset != null && _curFloorpp.ProductFloor.TexOffset.Length > 0)
                 {
-                    string[] bb = _curFloorpp.ProductFloor.TexOffset.Split('_');
-                    floorTexOffsetX = float.Parse(bb[0]);
-                    floorTexOffsetY = float.Parse(bb[1]);
+                    string[] nums = _curFloorpp.ProductFloor.TexOffset.Split('_');
+                    floorTexOffsetX = float.Parse(nums[0]);
+                    floorTexOffsetY = float.Parse(nums[1]);
                 }
                 _curFloorpp.ProductFloor.TexOffset = (x + floorTexOffsetX) + "_" + (y + floorTexOffsetY);
             }
         }
-        else if (aa[0] == "1" && aa.Length >= 3)
+        else if (valueArr[0] == "1" && valueArr.Length >= 3)
         {
             shareMethods.AddDiagnosisLogStrMessage("SetYaoxianOnZhuZiUVMeshChange 22");
-            float w = float.Parse(aa[1]);
-            float h = float.Parse(aa[2]);
+            float w = float.Parse(valueArr[1]);
+            float h = float.Parse(valueArr[2]);
             RoomWallDto _curWall = null;
             float maxWallMeshHeight = 0;
             if (currentObj.CompareTag("yaoxianfenqu"))
@@ -711,7 +711,7 @@ public partial class ShareMethods : MonoBehaviour {
                 RoomProductDto _curFloorpp = GetProductDataByGUID(currentObj.transform.parent.parent.name);
                 // A fourth part marks initialisation from a floor material package. A new size
                 // resets the offset to "0_0", and the same size leaves everything unchanged.
-                if (aa.Length > 3)
+                if (valueArr.Length > 3)
                 {//说明初始化是一个地面材质包材质
                     if (_curFloorpp.ProductFloor.TexSize != ((int)w) + "_" + ((int)h))
                     {
@@ -727,12 +727,12 @@ public partial class ShareMethods : MonoBehaviour {
                 Refresh3DWallMeshBaseLWSGX(currentObj, w, h);
             }
         }
-        if (aa[0] == "2" && aa.Length >= 2)
+        if (valueArr[0] == "2" && valueArr.Length >= 2)
         {
             shareMethods.AddDiagnosisLogStrMessage("SetYaoxianOnZhuZiUVMeshChange 333");
             // Degrees become radians, e.g. 180 gives about 3.1416. The scale is saved and restored
             // around the shader change, as in SetYaoxianUVMeshChange.
-            float rotateDegress = (float.Parse(aa[1]) / 180.0f) * 3.1415927f;
+            float rotateDegress = (float.Parse(valueArr[1]) / 180.0f) * 3.1415927f;
             Vector2 scale = currentObj.GetComponent<Renderer>().material.mainTextureScale;
             Texture t = currentObj.GetComponent<Renderer>().material.mainTexture;
             currentObj.GetComponent<Renderer>().material.shader = Resources.Load("UnityCore/RotateUVs") as Shader;
@@ -741,24 +741,24 @@ public partial class ShareMethods : MonoBehaviour {
             if (currentObj.CompareTag("yaoxianfenqu"))
             {
                 YaoXianDto _YaoXianDto = currentObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
-                _YaoXianDto.WallTex.TexAngle = float.Parse(aa[1]);
+                _YaoXianDto.WallTex.TexAngle = float.Parse(valueArr[1]);
             }
             else if (currentObj.CompareTag("Wall"))//这里至墙体本体的材质进行操作
             {
                 _curWall = GetWallDataByGUID(currentObj.transform.parent.name);
                 if (currentObj.name.Contains("A"))
                 {
-                    _curWall.WallMeshATex.TexAngle = float.Parse(aa[1]);
+                    _curWall.WallMeshATex.TexAngle = float.Parse(valueArr[1]);
                 }
                 else if (currentObj.name.Contains("B"))
                 {
-                    _curWall.WallMeshBTex.TexAngle = float.Parse(aa[1]);
+                    _curWall.WallMeshBTex.TexAngle = float.Parse(valueArr[1]);
                 }
             }
             else if (currentObj.CompareTag("SGXFloor"))//这里只针对地面贴图进行操作,暂时应该也只需要进行这个地面操作
             {
                 RoomProductDto _curFloorpp = GetProductDataByGUID(currentObj.transform.parent.parent.name);
-                _curFloorpp.ProductFloor.TexAngle = float.Parse(aa[1]);
+                _curFloorpp.ProductFloor.TexAngle = float.Parse(valueArr[1]);
             }
             currentObj.GetComponent<Renderer>().material.mainTextureScale = scale;
         }
