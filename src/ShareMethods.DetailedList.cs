@@ -1071,7 +1071,7 @@ public partial class ShareMethods : MonoBehaviour {
         for (int px = 0; px < rpixels.Length; px++)
         {
             rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),
-                                           incY * ((float)Mathf.Floor(px / targetWidth)));
+                                           incY * (Mathf.Floor(px / targetWidth)));
         }
 
         result.SetPixels(rpixels, 0);

@@ -334,8 +334,8 @@ public partial class ShareMethods : MonoBehaviour
 			int intHeight = (int)height;
 			// The repeat count here is extent × furnitureScale ÷ tile size. exceptNum is not
 			// applied in 2D.
-			float meshWidth = (float)vertLenx / ((float)intWidth / ShareMethods.furnitureScale);
-			float meshHeight = (float)verLeny / ((float)intHeight / ShareMethods.furnitureScale);
+			float meshWidth = vertLenx / ((float)intWidth / ShareMethods.furnitureScale);
+			float meshHeight = verLeny / ((float)intHeight / ShareMethods.furnitureScale);
 			for (int i = 0; i < vers.Length; i++)
 			{
 				shareMethods.AddDiagnosisLogStrMessage("Refresh2DFloorMesh vers[i] = " + vers[i]);

@@ -840,16 +840,16 @@ public partial class ShareMethods : MonoBehaviour
         // Corners are returned in the order top-left, top-right, bottom-left, bottom-right, with y
         // pointing up. Example: point (10,20) with length 4 gives (8,22), (12,22), (8,18),
         // (12,18).
-        Vector2 v1 = new Vector2(point.x - ((float)_lengthj / 2f), point.y + ((float)_lengthj / 2f));
+        Vector2 v1 = new Vector2(point.x - (_lengthj / 2f), point.y + (_lengthj / 2f));
         re.Add(v1);
 
-        Vector2 v2 = new Vector2(point.x + ((float)_lengthj / 2f), point.y + ((float)_lengthj / 2f));
+        Vector2 v2 = new Vector2(point.x + (_lengthj / 2f), point.y + (_lengthj / 2f));
         re.Add(v2);
 
-        Vector2 v3 = new Vector2(point.x - ((float)_lengthj / 2f), point.y - ((float)_lengthj / 2f));
+        Vector2 v3 = new Vector2(point.x - (_lengthj / 2f), point.y - (_lengthj / 2f));
         re.Add(v3);
 
-        Vector2 v4 = new Vector2(point.x + ((float)_lengthj / 2f), point.y - ((float)_lengthj / 2f));
+        Vector2 v4 = new Vector2(point.x + (_lengthj / 2f), point.y - (_lengthj / 2f));
         re.Add(v4);
 
         return re;
@@ -862,16 +862,16 @@ public partial class ShareMethods : MonoBehaviour
 
         // Here _lengthj sets the x extent and wide sets the y extent, and the corner order matches
         // the square overload.
-        Vector2 v1 = new Vector2(point.x - ((float)_lengthj / 2f), point.y + ((float)wide / 2f));
+        Vector2 v1 = new Vector2(point.x - (_lengthj / 2f), point.y + (wide / 2f));
         re.Add(v1);
 
-        Vector2 v2 = new Vector2(point.x + ((float)_lengthj / 2f), point.y + ((float)wide / 2f));
+        Vector2 v2 = new Vector2(point.x + (_lengthj / 2f), point.y + (wide / 2f));
         re.Add(v2);
 
-        Vector2 v3 = new Vector2(point.x - ((float)_lengthj / 2f), point.y - ((float)wide / 2f));
+        Vector2 v3 = new Vector2(point.x - (_lengthj / 2f), point.y - (wide / 2f));
         re.Add(v3);
 
-        Vector2 v4 = new Vector2(point.x + ((float)_lengthj / 2f), point.y - ((float)wide / 2f));
+        Vector2 v4 = new Vector2(point.x + (_lengthj / 2f), point.y - (wide / 2f));
         re.Add(v4);
 
         return re;

@@ -741,7 +741,7 @@ public partial class ShareMethods : MonoBehaviour
             {
                 if (cRoomDto.floorTextureID != null && cRoomDto.floorTextureID.Length > 0 && cRoomDto.floorTextureID != "0")
                 {
-                    Products cProducts = CSencesController.Instance.fnGetProducts(cRoomDto.floorTextureID) as Products;
+                    Products cProducts = CSencesController.Instance.fnGetProducts(cRoomDto.floorTextureID);
                     if(cProducts.proSort == ProduceSortList.defaultDiBanID)
                     {
                         if (!is3D)
