@@ -207,8 +207,7 @@ public partial class ShareMethods : MonoBehaviour
 		shareMethods.AddDiagnosisLogStrMessage ("kuoZhanV3");
 		// The polygon is expanded outward by kuoZhanNum through CadDrawHelp.
 		CadDrawHelp dataDraw = new CadDrawHelp(null, kuoZhanNum);
-		List<Vector3> v3s = dataDraw.KuozhanDuoBianXing(curV3s);
-		return v3s;
+		return dataDraw.KuozhanDuoBianXing(curV3s);
 	}
 
 	public bool checkGuiZaoNiShangPinPuMan(RoomWallDto wallDto,RoomProductDto guiZaoNiShangPin){

@@ -805,8 +805,7 @@ public partial class ShareMethods : MonoBehaviour {
         // centre can lie outside the room.
         float cx = minx + (maxx - minx) / 2;
         float cy = miny + (maxy - miny) / 2;
-        Vector2 retvalue = new Vector2(cx, cy);
-        return retvalue;
+        return new Vector2(cx, cy);
     }
     
     /// <summary>
@@ -878,7 +877,6 @@ public partial class ShareMethods : MonoBehaviour {
 		}
 		float cx = minx + (maxx - minx) / 2;
 		float cy = miny + (maxy - miny) / 2;
-		Vector2 retvalue = new Vector2(cx, cy);
-		return retvalue;
+		return new Vector2(cx, cy);
 	}
 }

@@ -358,8 +358,7 @@ public partial class ShareMethods : MonoBehaviour
             this.diagnosisFolderName = "LogFile";// 默认日志文件夹名称
         }
 
-        string path = Application.persistentDataPath + "/APP/" + this.diagnosisFolderName + "/" + this.diagnosisFileName;
-        return path;
+        return Application.persistentDataPath + "/APP/" + this.diagnosisFolderName + "/" + this.diagnosisFileName;
     }
 
     /// <summary>

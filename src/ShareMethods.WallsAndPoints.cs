@@ -350,8 +350,7 @@ public partial class ShareMethods : MonoBehaviour
 
     public static RoomPointDto GetPointDataByGUID(string GUID)
     {
-        RoomPointDto data = ShareMethods.currentProgramData.PointList.FirstOrDefault(t => t.gUID == GUID);
-        return data;
+        return ShareMethods.currentProgramData.PointList.FirstOrDefault(t => t.gUID == GUID);
     }
 
     public static RoomPointDto GetPointDataByGUIDAndPointList(List<RoomPointDto> points, string GUID)
@@ -889,8 +888,7 @@ public partial class ShareMethods : MonoBehaviour
 
         // The 180 added to anglefromLine shifts the angle so it is measured from the opposite
         // direction of the wall.
-        float angel = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(V2AB, V2CD) + 180;
-        return angel;
+        return DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(V2AB, V2CD) + 180;
     }
 
     //通过回退和前进查找墙体的起始点和终止点
