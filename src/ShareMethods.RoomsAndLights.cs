@@ -122,23 +122,23 @@ public partial class ShareMethods : MonoBehaviour
 
             if (wall.YaoXianList != null && wall.YaoXianList.Count > 0)
             {
-                foreach (YaoXianDto item2 in wall.YaoXianList)
+                foreach (YaoXianDto yaoXian in wall.YaoXianList)
                 {
-                    if (item2 == null || item2.DeleteStatus == (int)DataStatus.Deleted)
+                    if (yaoXian == null || yaoXian.DeleteStatus == (int)DataStatus.Deleted)
                     {
                         continue;
                     }
-                    if (item2.YaoXianTex != null && item2.YaoXianTex.ProductID != null &&
-                        item2.YaoXianTex.ProductID != string.Empty
-                        && item2.YaoXianTex.ProductID != "0")
+                    if (yaoXian.YaoXianTex != null && yaoXian.YaoXianTex.ProductID != null &&
+                        yaoXian.YaoXianTex.ProductID != string.Empty
+                        && yaoXian.YaoXianTex.ProductID != "0")
                     {
-                        re.Add(item2.YaoXianTex.ProductID);
+                        re.Add(yaoXian.YaoXianTex.ProductID);
                     }
-                    if (item2.WallTex != null && item2.WallTex.ProductID != null
-                        && item2.WallTex.ProductID != string.Empty
-                        && item2.WallTex.ProductID != "0")
+                    if (yaoXian.WallTex != null && yaoXian.WallTex.ProductID != null
+                        && yaoXian.WallTex.ProductID != string.Empty
+                        && yaoXian.WallTex.ProductID != "0")
                     {
-                        re.Add(item2.WallTex.ProductID);
+                        re.Add(yaoXian.WallTex.ProductID);
                     }
                 }
             }
@@ -241,10 +241,10 @@ public partial class ShareMethods : MonoBehaviour
                     // while it is being walked.
                     for (int k = item.addLightList.Count - 1; k >= 0; k--)
                     {
-                        LightDto item2 = item.addLightList[k];
-                        if (item2.productGUID != null && item2.productGUID == proGUID)
+                        LightDto light = item.addLightList[k];
+                        if (light.productGUID != null && light.productGUID == proGUID)
                         {
-                            item.addLightList.Remove(item2);
+                            item.addLightList.Remove(light);
 
                             // Both the plain product GUID and the form "productGUID_roomGUID" are
                             // removed from addedDefLightProGUID, so either key style is cleared.
@@ -324,29 +324,29 @@ public partial class ShareMethods : MonoBehaviour
 
             bool isGuiZaoNiPingGai = false;
             Vector3 siGuiZaoNiPoint = Vector3.zero;
-            foreach (RaycastHit item2 in results)
+            foreach (RaycastHit hit in results)
             {
-                if (item2.collider.CompareTag("Furniture"))
+                if (hit.collider.CompareTag("Furniture"))
                 {
                     // The object is snapped to every furniture hit, even one that is then
                     // rejected. If no accepted hit follows, isBackUp stays true and the restore
                     // step below puts it back.
-                    _3DGObj.transform.position = item2.point;
-                    if (item2.transform.parent != null && item2.transform.parent.parent != null)
+                    _3DGObj.transform.position = hit.point;
+                    if (hit.transform.parent != null && hit.transform.parent.parent != null)
                     {
                         bool isGaing = false;
-                        foreach (string item3 in zaoXinQiangProGUID)
+                        foreach (string zaoXinQiangGUID in zaoXinQiangProGUID)
                         {
-                            if (item2.transform.parent.parent.name.Contains(item3))
+                            if (hit.transform.parent.parent.name.Contains(zaoXinQiangGUID))
                             {
                                 // A furniture hit counts only if it belongs to another product on
                                 // the same wall and faces the same way. The parent's y rotation
                                 // must exactly equal this object's y rotation.
-                                if (item2.transform.parent.parent.localRotation.eulerAngles.y == _3DGObj.transform.localRotation.eulerAngles.y)
+                                if (hit.transform.parent.parent.localRotation.eulerAngles.y == _3DGObj.transform.localRotation.eulerAngles.y)
                                 {
                                     isGaing = true;
                                     isBackUp = false;
-                                    if (item2.transform.GetComponent<FurnitureInfo3D>() != null && item2.transform.GetComponent<FurnitureInfo3D>().myProSort == ProduceSortList.defaultGuiZaoNiChanPin)
+                                    if (hit.transform.GetComponent<FurnitureInfo3D>() != null && hit.transform.GetComponent<FurnitureInfo3D>().myProSort == ProduceSortList.defaultGuiZaoNiChanPin)
                                     {
                                         isGuiZaoNiPingGai = true;
                                     }
@@ -361,13 +361,13 @@ public partial class ShareMethods : MonoBehaviour
                         }
                     }
                 }
-                else if (item2.collider.CompareTag("Wall"))
+                else if (hit.collider.CompareTag("Wall"))
                 {
                     // Only the product's own wall is accepted. Hits on other walls are passed over
                     // and the search goes on.
-                    if (item2.collider.transform.parent.name == _roomProDto.wallGUID)
+                    if (hit.collider.transform.parent.name == _roomProDto.wallGUID)
                     {
-                        _3DGObj.transform.position = item2.point;
+                        _3DGObj.transform.position = hit.point;
                         isBackUp = false;
                         break;
                     }
@@ -648,26 +648,26 @@ public partial class ShareMethods : MonoBehaviour
 
             shareMethods.AddDiagnosisLogStrMessage("getNy3DAllProducts 222");
 
-            List<RoomWallDto> wallLLL = shareMethods.getCurrentRoomAllWallData(currentRoomDto);
-            if (wallLLL != null)
+            List<RoomWallDto> roomWalls = shareMethods.getCurrentRoomAllWallData(currentRoomDto);
+            if (roomWalls != null)
             {
-                for (int i = 0; i < wallLLL.Count; i++)
+                for (int i = 0; i < roomWalls.Count; i++)
                 {
 
 
-                    if (wallLLL[i].WallDoorList != null && wallLLL[i].WallDoorList.Count > 0)
+                    if (roomWalls[i].WallDoorList != null && roomWalls[i].WallDoorList.Count > 0)
                     {
-                        for (int k = 0; k < wallLLL[i].WallDoorList.Count; k++)
+                        for (int k = 0; k < roomWalls[i].WallDoorList.Count; k++)
                         {
-                            RoomWallDoorDto item2 = wallLLL[i].WallDoorList[k];
-                            if (item2 == null || item2.DeleteStatus == (int)DataStatus.Deleted)
+                            RoomWallDoorDto door = roomWalls[i].WallDoorList[k];
+                            if (door == null || door.DeleteStatus == (int)DataStatus.Deleted)
                             {
                                 continue;
                             }
 
                             // Default doors, windows and holes from the drawing engine are not
                             // counted as separate 3D loads.
-                            if(item2.isGaiaDefault)
+                            if(door.isGaiaDefault)
                             {
                                 continue;
                             }
@@ -679,17 +679,17 @@ public partial class ShareMethods : MonoBehaviour
                     }
 
 
-                    if (wallLLL[i].WallWindowList != null && wallLLL[i].WallWindowList.Count > 0)
+                    if (roomWalls[i].WallWindowList != null && roomWalls[i].WallWindowList.Count > 0)
                     {
-                        for (int k = 0; k < wallLLL[i].WallWindowList.Count; k++)
+                        for (int k = 0; k < roomWalls[i].WallWindowList.Count; k++)
                         {
-                            RoomWallWindowDto item2 = wallLLL[i].WallWindowList[k];
-                            if (item2 == null || item2.DeleteStatus == (int)DataStatus.Deleted)
+                            RoomWallWindowDto window = roomWalls[i].WallWindowList[k];
+                            if (window == null || window.DeleteStatus == (int)DataStatus.Deleted)
                             {
                                 continue;
                             }
 
-                            if (item2.isGaiaDefault)
+                            if (window.isGaiaDefault)
                             {
                                 continue;
                             }
@@ -698,17 +698,17 @@ public partial class ShareMethods : MonoBehaviour
                         }
                     }
 
-                    if (wallLLL[i].WallHoleList != null && wallLLL[i].WallHoleList.Count > 0)
+                    if (roomWalls[i].WallHoleList != null && roomWalls[i].WallHoleList.Count > 0)
                     {
-                        for (int k = 0; k < wallLLL[i].WallHoleList.Count; k++)
+                        for (int k = 0; k < roomWalls[i].WallHoleList.Count; k++)
                         {
-                            RoomWallHoleDto item2 = wallLLL[i].WallHoleList[k];
-                            if (item2 == null || item2.DeleteStatus == (int)DataStatus.Deleted)
+                            RoomWallHoleDto hole = roomWalls[i].WallHoleList[k];
+                            if (hole == null || hole.DeleteStatus == (int)DataStatus.Deleted)
                             {
                                 continue;
                             }
 
-                            if (item2.isGaiaDefault)
+                            if (hole.isGaiaDefault)
                             {
                                 continue;
                             }
@@ -716,16 +716,16 @@ public partial class ShareMethods : MonoBehaviour
                             my3DProductAmount = my3DProductAmount + 1;
                         }
                     }
-                    foreach (HouseUsedCustomImage item2 in currentProgramData.HouseUsedCustomImage)
+                    foreach (HouseUsedCustomImage customImage in currentProgramData.HouseUsedCustomImage)
                     {
-                        if (item2 == null || item2.State == (int)DataStatus.Deleted)
+                        if (customImage == null || customImage.State == (int)DataStatus.Deleted)
                         {
                             continue;
                         }
 
                         // A custom image counts toward its wall only when its GUID is longer than
                         // 5 characters.
-                        if (item2.WallGUID == wallLLL[i].gUID && item2.gUID != null && item2.gUID.Length > 5)
+                        if (customImage.WallGUID == roomWalls[i].gUID && customImage.gUID != null && customImage.gUID.Length > 5)
                         {
                             my3DProductAmount = my3DProductAmount + 1;
                         }
