@@ -302,27 +302,27 @@ public partial class ShareMethods : MonoBehaviour {
 
             DetailedRoom dr = new DetailedRoom();//建立房间的空类
             dr.RoomTypeCode = croom.romeTypeCode;//把房间的类型赋值给这个类的房间类型code
-            double AA1 = 0;
-            AA1 = getWallmeshAArea(croom);//获得墙的面积
+            double wallArea = 0;
+            wallArea = getWallmeshAArea(croom);//获得墙的面积
             // Each area is rounded to two decimals before it is added, so the totals equal the sum
             // of the shown room values.
-            AA1 = double.Parse(AA1.ToString("0.00"));
-            dr.WallArea = AA1;//给墙的数据类赋值
+            wallArea = double.Parse(wallArea.ToString("0.00"));
+            dr.WallArea = wallArea;//给墙的数据类赋值
 
 
 
-            detailedList.AllWallArea = detailedList.AllWallArea + AA1;//给总数赋值 
-            double AA = 0;
-            AA = getroomArea(croom);//获得房间地面天花的面积
-            AA = double.Parse(AA.ToString("0.00"));
-            dr.CeilArea = AA;
-            dr.FloorArea = AA;
+            detailedList.AllWallArea = detailedList.AllWallArea + wallArea;//给总数赋值 
+            double roomArea = 0;
+            roomArea = getroomArea(croom);//获得房间地面天花的面积
+            roomArea = double.Parse(roomArea.ToString("0.00"));
+            dr.CeilArea = roomArea;
+            dr.FloorArea = roomArea;
             // Floor and ceiling share the label area, since both cover the room's footprint.
-            dr.FloorData.Area = AA;
-            dr.CeilData.Area = AA;
+            dr.FloorData.Area = roomArea;
+            dr.CeilData.Area = roomArea;
 
-            detailedList.AllCeilArea = detailedList.AllCeilArea + AA;
-            detailedList.AllFloorArea = detailedList.AllFloorArea + AA;
+            detailedList.AllCeilArea = detailedList.AllCeilArea + roomArea;
+            detailedList.AllFloorArea = detailedList.AllFloorArea + roomArea;
 
             dr.WallDataList = getDetaiedListWallDataList(croom);//获得墙
 
@@ -333,7 +333,7 @@ public partial class ShareMethods : MonoBehaviour {
                 Products cproducts = CSencesController.Instance.fnGetProducts(croom.floorTextureID);//通过地板ID 获得地板的产品
 
                 dr.FloorData.Specification = croom.FloorTex.TexSize;
-                dr.FloorData.Area = AA;
+                dr.FloorData.Area = roomArea;
                 // TexSize is "width_height" in millimetres. For example, 600x600 is 0.36 m² per
                 // tile, so 18 m² / 0.36 gives 50.
                 string[] spec = dr.FloorData.Specification.Split('_');//地板的规格
@@ -364,11 +364,11 @@ public partial class ShareMethods : MonoBehaviour {
 
                 }
 
-                float J = (specW / (float)1000) * (specH / (float)1000);
-                float JJ = (float)AA / J;  //计算地板的数量
+                float specArea = (specW / (float)1000) * (specH / (float)1000);
+                float pieceCount = (float)roomArea / specArea;  //计算地板的数量
                 // The cast truncates, so a partial tile is not counted: 18.2 m² / 0.36 = 50.55
                 // gives 50.
-                dr.FloorData.Count = (int)JJ;
+                dr.FloorData.Count = (int)pieceCount;
 
 
 
@@ -385,7 +385,7 @@ public partial class ShareMethods : MonoBehaviour {
                 Products cCproducts = CSencesController.Instance.fnGetProducts(croom.ceilingTextureID);
 
                 dr.CeilData.Specification = croom.CeilingTex.TexSize;
-                dr.CeilData.Area = AA;
+                dr.CeilData.Area = roomArea;
 
                 string[] spec = dr.CeilData.Specification.Split('_');
                 float specW = float.Parse(spec[0]);
@@ -404,9 +404,9 @@ public partial class ShareMethods : MonoBehaviour {
                     }
                 }
 
-                float J = (specW / (float)1000) * (specH / (float)1000);
-                float JJ = (float)AA / J;  //计算天花的数量
-                dr.CeilData.Count = (int)JJ;
+                float specArea = (specW / (float)1000) * (specH / (float)1000);
+                float pieceCount = (float)roomArea / specArea;  //计算天花的数量
+                dr.CeilData.Count = (int)pieceCount;
 
             }
             else
@@ -462,16 +462,16 @@ public partial class ShareMethods : MonoBehaviour {
 
             if (cWallDto != null)
             {
-                RoomPointDto PoaAA = null;
-                RoomPointDto PoaBB = null;
+                RoomPointDto beginPoint = null;
+                RoomPointDto endPoint = null;
 
-                GetWallBeginAndEndPoint(cWallDto, out PoaAA, out PoaBB);
-                if (PoaAA != null && PoaBB != null)
+                GetWallBeginAndEndPoint(cWallDto, out beginPoint, out endPoint);
+                if (beginPoint != null && endPoint != null)
                 {
-                    Vector2 AA = new Vector2((float)PoaAA.x, (float)PoaAA.y);
-                    Vector2 BB = new Vector2((float)PoaBB.x, (float)PoaBB.y);
+                    Vector2 beginV2 = new Vector2((float)beginPoint.x, (float)beginPoint.y);
+                    Vector2 endV2 = new Vector2((float)endPoint.x, (float)endPoint.y);
 
-                    roomRengDu = Vector2.Distance(AA, BB);//获得墙的长度
+                    roomRengDu = Vector2.Distance(beginV2, endV2);//获得墙的长度
                 }
 
 
@@ -510,8 +510,8 @@ public partial class ShareMethods : MonoBehaviour {
                         windows.Count = cWallDto.WallWindowList.Count + 1;
                         // The space above the opening is house height × 100 minus the height and
                         // the margin from the floor, then scaled by 10 after rounding.
-                        float a = ((float)currentProgramData.houseHeight * 100) - windowSizeD - (float)windowItem.marginFloor;
-                        windows.Up = double.Parse(a.ToString("0.00")) * 10;
+                        float spaceAbove = ((float)currentProgramData.houseHeight * 100) - windowSizeD - (float)windowItem.marginFloor;
+                        windows.Up = double.Parse(spaceAbove.ToString("0.00")) * 10;
                         windows.Down = double.Parse(windowItem.marginFloor.ToString("0.00"));
                         // distanceFromStart marks the opening's centre, so half the width is taken
                         // off to get its left edge.
@@ -558,8 +558,8 @@ public partial class ShareMethods : MonoBehaviour {
                         doors.CategoryName = cDoorPro.categoryName;
                         doors.Specification = doorItem.realSize;
                         doors.Count = cWallDto.WallDoorList.Count + 1;
-                        float a = ((float)currentProgramData.houseHeight * 100) - doorSizeD - (float)doorItem.marginFloor;
-                        doors.Up = double.Parse(a.ToString("0.00")) * 10;
+                        float spaceAbove = ((float)currentProgramData.houseHeight * 100) - doorSizeD - (float)doorItem.marginFloor;
+                        doors.Up = double.Parse(spaceAbove.ToString("0.00")) * 10;
                         doors.Down = double.Parse(doorItem.marginFloor.ToString("0.00"));
                         double left = ((float)doorItem.distanceFromStart * 10) - doorSizeW * 10 / 2;
                         doors.Left = double.Parse(left.ToString("0.00"));
@@ -601,8 +601,8 @@ public partial class ShareMethods : MonoBehaviour {
                         holes.CategoryName = cholerPro.categoryName;
                         holes.Specification = holeItem.realSize;
                         holes.Count = cWallDto.WallHoleList.Count + 1;
-                        float a = ((float)currentProgramData.houseHeight * 100) - holeSizeD - (float)holeItem.marginFloor;
-                        holes.Up = double.Parse(a.ToString("0.00")) * 10;
+                        float spaceAbove = ((float)currentProgramData.houseHeight * 100) - holeSizeD - (float)holeItem.marginFloor;
+                        holes.Up = double.Parse(spaceAbove.ToString("0.00")) * 10;
                         holes.Down = double.Parse(holeItem.marginFloor.ToString("0.00"));
                         double left = ((float)holeItem.distanceFromStart * 10) - holeSizeW * 10 / 2;
                         holes.Left = double.Parse(left.ToString("0.00"));
@@ -627,28 +627,28 @@ public partial class ShareMethods : MonoBehaviour {
                 {
                     if (aWallgameObj != null && aWallgameObj.GetComponent<Renderer>() != null)
                     {
-                        Vector3 A = aWallgameObj.GetComponent<Renderer>().bounds.min;
-                        Vector3 B = aWallgameObj.GetComponent<Renderer>().bounds.max;
-                        float AB = Vector2.Distance(new Vector2(A.x, A.z), new Vector2(B.x, B.z));
-                        double AA = (AB * (float)currentProgramData.houseHeight) - MeditAntiExtinction;
-                        cWallDto.WallmeshAArea = double.Parse(AA.ToString("0.00"));
+                        Vector3 boundsMin = aWallgameObj.GetComponent<Renderer>().bounds.min;
+                        Vector3 boundsMax = aWallgameObj.GetComponent<Renderer>().bounds.max;
+                        float wallLength = Vector2.Distance(new Vector2(boundsMin.x, boundsMin.z), new Vector2(boundsMax.x, boundsMax.z));
+                        double wallArea = (wallLength * (float)currentProgramData.houseHeight) - MeditAntiExtinction;
+                        cWallDto.WallmeshAArea = double.Parse(wallArea.ToString("0.00"));
                     }
                 }
                 else
                 {
-                    RoomPointDto PoaACC = null;
-                    RoomPointDto PoaBCC = null;
+                    RoomPointDto wallBeginPoint = null;
+                    RoomPointDto wallEndPoint = null;
 
-                    GetWallBeginAndEndPoint(cWallDto, out PoaACC, out PoaBCC);
-                    if (PoaACC != null && PoaBB != null)
+                    GetWallBeginAndEndPoint(cWallDto, out wallBeginPoint, out wallEndPoint);
+                    if (wallBeginPoint != null && endPoint != null)
                     {
-                        Vector2 AA = new Vector2((float)PoaACC.x, (float)PoaACC.y);
-                        Vector2 BB = new Vector2((float)PoaBCC.x, (float)PoaBCC.y);
+                        Vector2 beginV2 = new Vector2((float)wallBeginPoint.x, (float)wallBeginPoint.y);
+                        Vector2 endV2 = new Vector2((float)wallEndPoint.x, (float)wallEndPoint.y);
 
-                        float AB = Vector2.Distance(AA, BB);
-                        AB = AB / 100f;
-                        double AAA = AB * (float)currentProgramData.houseHeight - MeditAntiExtinction;
-                        cWallDto.WallmeshAArea = double.Parse(AAA.ToString("0.00"));
+                        float wallLength = Vector2.Distance(beginV2, endV2);
+                        wallLength = wallLength / 100f;
+                        double wallArea = wallLength * (float)currentProgramData.houseHeight - MeditAntiExtinction;
+                        cWallDto.WallmeshAArea = double.Parse(wallArea.ToString("0.00"));
                     }
                 }
 
@@ -682,10 +682,10 @@ public partial class ShareMethods : MonoBehaviour {
                         newWallData.Specification = "800_800";
                     }
 
-                    float J = (specW / (float)1000) * (specH / (float)1000);
-                    float JJ = (float)newWallData.Area / J;  //计算墙面产品的数量
+                    float specArea = (specW / (float)1000) * (specH / (float)1000);
+                    float pieceCount = (float)newWallData.Area / specArea;  //计算墙面产品的数量
 
-                    newWallData.Count = (int)JJ;
+                    newWallData.Count = (int)pieceCount;
                 }
                 else
                 {
@@ -804,27 +804,27 @@ public partial class ShareMethods : MonoBehaviour {
 
                     if (aWallgameObj != null && aWallgameObj.GetComponent<Renderer>() != null)
                     {
-                        Vector3 A = aWallgameObj.GetComponent<Renderer>().bounds.min;
-                        Vector3 B = aWallgameObj.GetComponent<Renderer>().bounds.max;
-                        float AB = Vector2.Distance(new Vector2(A.x, A.z), new Vector2(B.x, B.z));
-                        cWallDto.WallmeshAArea = AB * (float)currentProgramData.houseHeight - antiExtinction;
+                        Vector3 boundsMin = aWallgameObj.GetComponent<Renderer>().bounds.min;
+                        Vector3 boundsMax = aWallgameObj.GetComponent<Renderer>().bounds.max;
+                        float wallLength = Vector2.Distance(new Vector2(boundsMin.x, boundsMin.z), new Vector2(boundsMax.x, boundsMax.z));
+                        cWallDto.WallmeshAArea = wallLength * (float)currentProgramData.houseHeight - antiExtinction;
                         TotalArea = TotalArea + (float)cWallDto.WallmeshAArea;
                     }
                 }
                 else
                 {
-                    RoomPointDto PoaACC = null;
-                    RoomPointDto PoaBCC = null;
+                    RoomPointDto beginPoint = null;
+                    RoomPointDto endPoint = null;
 
-                    GetWallBeginAndEndPoint(cWallDto, out PoaACC, out PoaBCC);
-                    if (PoaACC != null && PoaBCC != null)
+                    GetWallBeginAndEndPoint(cWallDto, out beginPoint, out endPoint);
+                    if (beginPoint != null && endPoint != null)
                     {
-                        Vector2 AA = new Vector2((float)PoaACC.x, (float)PoaACC.y);
-                        Vector2 BB = new Vector2((float)PoaBCC.x, (float)PoaBCC.y);
+                        Vector2 beginV2 = new Vector2((float)beginPoint.x, (float)beginPoint.y);
+                        Vector2 endV2 = new Vector2((float)endPoint.x, (float)endPoint.y);
 
-                        float AB = Vector2.Distance(AA, BB);
-                        AB = AB / 100f;
-                        cWallDto.WallmeshAArea = AB * (float)currentProgramData.houseHeight - antiExtinction;
+                        float wallLength = Vector2.Distance(beginV2, endV2);
+                        wallLength = wallLength / 100f;
+                        cWallDto.WallmeshAArea = wallLength * (float)currentProgramData.houseHeight - antiExtinction;
                         TotalArea = TotalArea + (float)cWallDto.WallmeshAArea;
                     }
                 }
@@ -1021,16 +1021,16 @@ public partial class ShareMethods : MonoBehaviour {
                         Mytext.transform.localScale = new Vector3(1, 1, 1);
 
                         //计算墙的长度
-                        RoomPointDto PoaAA = null;
-                        RoomPointDto PoaBB = null;
+                        RoomPointDto beginPoint = null;
+                        RoomPointDto endPoint = null;
 
-                        GetWallBeginAndEndPoint(warllDto, out PoaAA, out PoaBB);
-                        if (PoaAA != null && PoaBB != null)
+                        GetWallBeginAndEndPoint(warllDto, out beginPoint, out endPoint);
+                        if (beginPoint != null && endPoint != null)
                         {
-                            Vector2 AA = new Vector2((float)PoaAA.x, (float)PoaAA.y);
-                            Vector2 BB = new Vector2((float)PoaBB.x, (float)PoaBB.y);
+                            Vector2 beginV2 = new Vector2((float)beginPoint.x, (float)beginPoint.y);
+                            Vector2 endV2 = new Vector2((float)endPoint.x, (float)endPoint.y);
 
-                            float wallRengdu = Vector2.Distance(AA, BB);
+                            float wallRengdu = Vector2.Distance(beginV2, endV2);
 
                             // Both factors are truncated before they are multiplied. For example,
                             // 350.7 and 1.9 give 350 × 1 = 350.
