@@ -38,13 +38,13 @@ public partial class ShareMethods : MonoBehaviour
             float l = float.Parse(size[2]) / 1000;
             float h = 1;
 
-            GameObject gameObjectG = GetSubGameObjectBySubName(_3dObj.transform.GetChild(0).gameObject, "Furniture_XNT");
-            gameObjectG.transform.localScale = new Vector3(w, h, l);
+            GameObject xntGObj = GetSubGameObjectBySubName(_3dObj.transform.GetChild(0).gameObject, "Furniture_XNT");
+            xntGObj.transform.localScale = new Vector3(w, h, l);
 
-            GameObject gameObject0 = GetSubGameObjectBySubName(_3dObj.transform.GetChild(0).gameObject, "FurnitureDefault");
-            gameObject0.transform.localScale = new Vector3(w, h, l);
+            GameObject defaultGObj = GetSubGameObjectBySubName(_3dObj.transform.GetChild(0).gameObject, "FurnitureDefault");
+            defaultGObj.transform.localScale = new Vector3(w, h, l);
 
-            Mesh mesh = gameObject0.GetComponent<MeshFilter>().mesh;
+            Mesh mesh = defaultGObj.GetComponent<MeshFilter>().mesh;
 
 
             List<Vector3> vlist = new List<Vector3>();
@@ -52,8 +52,8 @@ public partial class ShareMethods : MonoBehaviour
             {
                 Vector3 v = mesh.vertices[i];
                 CloudRenderPointDto cvp = new CloudRenderPointDto();
-                Vector3 vector3_2 = gameObject0.transform.TransformPoint(v);
-                Vector3 realPosition = GlobalObject.furniturePanel.transform.InverseTransformPoint(vector3_2);
+                Vector3 worldPoint = defaultGObj.transform.TransformPoint(v);
+                Vector3 realPosition = GlobalObject.furniturePanel.transform.InverseTransformPoint(worldPoint);
                 // The first four mesh vertices are reordered so that vertex 2 sits at index 1,
                 // then the list is reversed below. The index math that follows depends on the
                 // result: 0 to 1 is the top edge and 3 to 2 is the bottom edge.
@@ -91,7 +91,7 @@ public partial class ShareMethods : MonoBehaviour
                 meshFilter = gameObject.AddComponent<MeshFilter>();
                 MeshRenderer meshRenderer = gameObject.AddComponent<MeshRenderer>();
 
-                gameObject.GetComponent<Renderer>().material = gameObject0.GetComponent<Renderer>().material;
+                gameObject.GetComponent<Renderer>().material = defaultGObj.GetComponent<Renderer>().material;
             }
             else
             {
@@ -161,20 +161,20 @@ public partial class ShareMethods : MonoBehaviour
             {
                 float mHouseHeight = (float)currentProgramData.houseHeight;
                 List<MyDoorWinInWall> dwList = null;
-                RoomDto LLLRoom = null;
-                RoomDto RRRRoom = null;
+                RoomDto meshARoom = null;
+                RoomDto meshBRoom = null;
                 GameObject wall = GetWall3DGObj(wallDto);
                 GameObject glwall = null;
 
-                Get2DWallMeshInRoom(wallDto, out LLLRoom, out RRRRoom);
+                Get2DWallMeshInRoom(wallDto, out meshARoom, out meshBRoom);
 
-                if (LLLRoom != null && LLLRoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
+                if (meshARoom != null && meshARoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
                 {
                     CHouse3D.cHouse3D.GetDoorWinListByWall(wallDto, out dwList, true);
 
                     glwall = GetSubGameObjectBySubName(wall, "WallMesh_A");
                 }
-                else if (RRRRoom != null && RRRRoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
+                else if (meshBRoom != null && meshBRoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
                 {
                     CHouse3D.cHouse3D.GetDoorWinListByWall(wallDto, out dwList, false);
 
@@ -240,11 +240,11 @@ public partial class ShareMethods : MonoBehaviour
                     // side and the right end for the B side.
                     if (!isTongChui)
                     {
-                        if (LLLRoom != null && LLLRoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
+                        if (meshARoom != null && meshARoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
                         {
                             extendw = Vector2.Distance(touqiuTou, v1) * 2;
                         }
-                        else if (RRRRoom != null && RRRRoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
+                        else if (meshBRoom != null && meshBRoom.gUID == guiZaoNiShangPin.RoomDtoGuid)
                         {
                             extendw = Vector2.Distance(touqiuTou, v2) * 2;
                         }
@@ -445,7 +445,7 @@ public partial class ShareMethods : MonoBehaviour
             gameObject.transform.parent = _3dObj.transform.GetChild(0).transform;
             _3dObj.transform.GetChild(0).localScale = new Vector3(1, 1, 1);
 
-            MeshRenderer glDoorM = gameObject0.GetComponent<MeshRenderer>();
+            MeshRenderer glDoorM = defaultGObj.GetComponent<MeshRenderer>();
             // The default mesh is hidden because Furniture01 now draws the panel.
             glDoorM.enabled = false;
             _3dObj.transform.localPosition = wallGuiZaoNiQingXiePos;
