@@ -1167,38 +1167,38 @@ public partial class ShareMethods : MonoBehaviour
 
                     if (wall.YaoXianList != null && wall.YaoXianList.Count > 0)
                     {
-                        foreach (var tuajia in wall.YaoXianList)
+                        foreach (var yaoXian in wall.YaoXianList)
                         {
 
-                            if (tuajia != null)
+                            if (yaoXian != null)
                             {
-                                if (tuajia.DeleteStatus == 1)
+                                if (yaoXian.DeleteStatus == 1)
                                 {
                                     continue;
                                 }
                                 // YaoXianTex is not checked for null, unlike WallTex just below
                                 // it.
-                                if (tuajia.YaoXianTex.ProductID != null && tuajia.YaoXianTex.ProductID != string.Empty && tuajia.YaoXianTex.ProductID != "0")
+                                if (yaoXian.YaoXianTex.ProductID != null && yaoXian.YaoXianTex.ProductID != string.Empty && yaoXian.YaoXianTex.ProductID != "0")
                                 {
                                     if (isCreate)
                                     {
-                                        shareMethods.createProToUsed(tuajia.YaoXianTex.ProductID);
+                                        shareMethods.createProToUsed(yaoXian.YaoXianTex.ProductID);
                                     }
                                     else
                                     {
-                                        shareMethods.removeProToUsed(tuajia.YaoXianTex.ProductID);
+                                        shareMethods.removeProToUsed(yaoXian.YaoXianTex.ProductID);
                                     }
                                 }
 
-                                if (tuajia.WallTex != null && tuajia.WallTex.ProductID != null && tuajia.WallTex.ProductID != string.Empty && tuajia.WallTex.ProductID != "0")
+                                if (yaoXian.WallTex != null && yaoXian.WallTex.ProductID != null && yaoXian.WallTex.ProductID != string.Empty && yaoXian.WallTex.ProductID != "0")
                                 {
                                     if (isCreate)
                                     {
-                                        shareMethods.createProToUsed(tuajia.WallTex.ProductID);
+                                        shareMethods.createProToUsed(yaoXian.WallTex.ProductID);
                                     }
                                     else
                                     {
-                                        shareMethods.removeProToUsed(tuajia.WallTex.ProductID);
+                                        shareMethods.removeProToUsed(yaoXian.WallTex.ProductID);
                                     }
                                 }
                             }

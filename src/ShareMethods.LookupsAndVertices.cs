@@ -17,12 +17,12 @@ public partial class ShareMethods : MonoBehaviour {
         GameObject tempObj = null;
         for (int i = 0; i < GlobalObject.houseAnchor.transform.childCount; i++)
         {
-            GameObject tempOBJ23D = GlobalObject.houseAnchor.transform.GetChild(i).gameObject;
+            GameObject anchorChild = GlobalObject.houseAnchor.transform.GetChild(i).gameObject;
             // The containment runs from productName to the child name, so the first child in
             // hierarchy order whose name appears in productName wins.
-            if (productName.Contains(tempOBJ23D.name))
+            if (productName.Contains(anchorChild.name))
             {
-                tempObj = tempOBJ23D;
+                tempObj = anchorChild;
                 break;
             }
         }
@@ -46,10 +46,10 @@ public partial class ShareMethods : MonoBehaviour {
                     {
                         for (int i = 0; i < pobj.transform.childCount; i++)
                         {
-                            GameObject tempOBJ23D = pobj.transform.GetChild(i).gameObject;
-                            if (productName.Contains(tempOBJ23D.name))
+                            GameObject child = pobj.transform.GetChild(i).gameObject;
+                            if (productName.Contains(child.name))
                             {
-                                tempObj = tempOBJ23D;
+                                tempObj = child;
                                 break;
                             }
                         }
@@ -73,12 +73,12 @@ public partial class ShareMethods : MonoBehaviour {
         {
             for (int k = 0; k < wall.transform.childCount; k++)
             {
-                GameObject tempOBJ23D = wall.transform.GetChild(k).gameObject;
+                GameObject wallChild = wall.transform.GetChild(k).gameObject;
                 // Unlike GetProductGObj, the containment here runs from the child name to _2dname,
                 // so a 3D child whose name embeds the 2D name matches.
-                if (tempOBJ23D.name.Contains(_2dname))
+                if (wallChild.name.Contains(_2dname))
                 {
-                    tempObj = tempOBJ23D;
+                    tempObj = wallChild;
                     break;
                 }
             }

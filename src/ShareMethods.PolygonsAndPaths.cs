@@ -525,7 +525,7 @@ public partial class ShareMethods : MonoBehaviour {
 
         bool inside = false;
         bool go = true;
-        int Ringi = 0;
+        int loopCount = 0;
         while (go)
         {
             go = false;
@@ -588,8 +588,8 @@ public partial class ShareMethods : MonoBehaviour {
                     }
                 }
             }
-            Ringi++;
-            if (Ringi > 1000)
+            loopCount++;
+            if (loopCount > 1000)
             {
                 break;
             }
@@ -603,7 +603,7 @@ public partial class ShareMethods : MonoBehaviour {
 
         bool inside = false;
         bool go = true;
-        int Ringi = 0;
+        int loopCount = 0;
         while (go)
         {
             go = false;
@@ -666,8 +666,8 @@ public partial class ShareMethods : MonoBehaviour {
                     }
                 }
             }
-            Ringi++;
-            if (Ringi > 1000)
+            loopCount++;
+            if (loopCount > 1000)
             {
                 break;
             }
@@ -842,35 +842,35 @@ public partial class ShareMethods : MonoBehaviour {
             {
                 for (int i = 0; i < productObj.transform.GetChild(0).childCount; i++)
                 {
-                    GameObject tempChild1 = productObj.transform.GetChild(0).GetChild(i).gameObject;
-                    if (!tempChild1.name.Contains("XNT") && isMiniVersion == true)
+                    GameObject child = productObj.transform.GetChild(0).GetChild(i).gameObject;
+                    if (!child.name.Contains("XNT") && isMiniVersion == true)
                     {
-                        tempChild1.layer = 23;
+                        child.layer = 23;
                     }
-                    if (tempChild1.GetComponent<BoxCollider>() != null && !tempChild1.name.Contains("XNT"))
+                    if (child.GetComponent<BoxCollider>() != null && !child.name.Contains("XNT"))
                     {
-                        UnityEngine.Object.Destroy(tempChild1.GetComponent<BoxCollider>());
+                        UnityEngine.Object.Destroy(child.GetComponent<BoxCollider>());
                     }
-                    else if (tempChild1.name.Contains("XNT"))
+                    else if (child.name.Contains("XNT"))
                     {
-                        if (tempChild1.GetComponent<MeshRenderer>() != null)
+                        if (child.GetComponent<MeshRenderer>() != null)
                         {
-                            tempChild1.GetComponent<MeshRenderer>().enabled = false;
+                            child.GetComponent<MeshRenderer>().enabled = false;
                         }
-                        if (tempChild1.GetComponent<BoxCollider>() == null)
+                        if (child.GetComponent<BoxCollider>() == null)
                         {
 
-                            tempChild1.AddComponent<BoxCollider>();
+                            child.AddComponent<BoxCollider>();
                         }
-                        tempChild1.GetComponent<BoxCollider>().enabled = false;
+                        child.GetComponent<BoxCollider>().enabled = false;
 
-                        if (tempChild1.GetComponent<MeshCollider>() == null)
+                        if (child.GetComponent<MeshCollider>() == null)
                         {
-                            tempChild1.AddComponent<MeshCollider>();
+                            child.AddComponent<MeshCollider>();
                         }
-                        tempChild1.tag = "Furniture";
+                        child.tag = "Furniture";
 
-                        FurnitureInfo3D tempInfo = tempChild1.AddComponent<FurnitureInfo3D>();
+                        FurnitureInfo3D tempInfo = child.AddComponent<FurnitureInfo3D>();
                         string curName = productObj.name;
                         if (productObj.name.Contains("_"))
                         {

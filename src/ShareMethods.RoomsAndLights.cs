@@ -622,8 +622,8 @@ public partial class ShareMethods : MonoBehaviour
 
                 if (item.wallGUID != null && item.wallGUID.Length > 5)
                 {
-                    string wallGUIDty = item.wallGUID.Split('_')[0];
-                    if (currentRoomDto.WallGUIDList.Contains(wallGUIDty))
+                    string productWallGUID = item.wallGUID.Split('_')[0];
+                    if (currentRoomDto.WallGUIDList.Contains(productWallGUID))
                     {
                         isCurrentRoomPro = true;
                     }
@@ -981,14 +981,14 @@ public partial class ShareMethods : MonoBehaviour
                         Vector2 p2 = new Vector2((float)rp2.x, (float)rp2.y);
 
                         float d = Vector2.Distance(p1, p2);
-                        int temjdjd =Mathf.CeilToInt(d * furnitureScale);
+                        int lengthFromPoints =Mathf.CeilToInt(d * furnitureScale);
                         // If the wall is not in the drawing, the length is rebuilt from its saved
                         // points. The stored value is kept unless it differs by more than 10.
                         // Example: if ceil(d * furnitureScale) is 3201, a stored 3195 (off by 6)
                         // is kept, while a stored 3180 (off by 21) becomes 3201.
-                        if (Mathf.Abs(re-temjdjd)>10)
+                        if (Mathf.Abs(re-lengthFromPoints)>10)
                         {
-                            re=temjdjd;
+                            re=lengthFromPoints;
                         }
                     }
                 }

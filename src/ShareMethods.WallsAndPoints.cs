@@ -666,10 +666,10 @@ public partial class ShareMethods : MonoBehaviour
                 // duplicate wall.
                 if (ShareMethods.getWallObjectByGUID(item.gUID) != null)
                 {
-                    GameObject eWallTemp = ShareMethods.getWallObjectByGUID(item.gUID);
-                    if (eWallTemp != null)
+                    GameObject wallObj = ShareMethods.getWallObjectByGUID(item.gUID);
+                    if (wallObj != null)
                     {
-                        eWallTemp.SetActive(false);
+                        wallObj.SetActive(false);
                     }
                 }
             }
@@ -1066,12 +1066,12 @@ public partial class ShareMethods : MonoBehaviour
             {
                 for (int i = 0; i < GlobalObject.lines.transform.childCount; i++)
                 {
-                    GameObject eWallTemp = GlobalObject.lines.transform.GetChild(i).gameObject;
-                    if (eWallTemp != null && wall != null)
+                    GameObject lineObj = GlobalObject.lines.transform.GetChild(i).gameObject;
+                    if (lineObj != null && wall != null)
                     {
-                        if (eWallTemp.name == wall.gUID)
+                        if (lineObj.name == wall.gUID)
                         {
-                            gObj = eWallTemp;
+                            gObj = lineObj;
                             break;
 
                         }
