@@ -417,7 +417,7 @@ public partial class ShareMethods : MonoBehaviour
 							// The test point is scaled by 100 to match the units of the wall's
 							// extended rectangle. A tile inside that strip gets an extra push of
 							// layer/230.
-							bool isInPoly = square.ContainsSimple(new Vector2(curProGobj.transform.localPosition.x * 100, curProGobj.transform.localPosition.z * 100));
+							bool isInPoly = square.ContainsSimple(new Vector2(curProGobj.transform.localPosition.x * exceptNum, curProGobj.transform.localPosition.z * exceptNum));
 							if (isInPoly) {
 								curProGobj.transform.Translate (Vector3.forward * (pro.GuiZaoNiLayer / 230.0f));
 							}

@@ -396,14 +396,14 @@ public partial class ShareMethods : MonoBehaviour
                 switch (pPro.proSort)
                 {
                     case ProduceSortList.defaultZaoXinQiang:
-                        diyigedegaodu = ((float)pPro.ModelList[0].Weight / ShareMethods.exceptNum) / 10f / 2f;
+                        diyigedegaodu = ((float)pPro.ModelList[0].Weight / ShareMethods.exceptNum) / ShareMethods.furnitureScale / 2f;
                         break;
                     case ProduceSortList.default3DWallParentID:
                     case ProduceSortList.defaultShiGaoXian:
                         diyigedegaodu = 0;
                         break;
                     case ProduceSortList.defaultChuangLianID:
-                        diyigedegaodu = ((float)pPro.ModelList[0].Weight / ShareMethods.exceptNum) / 10f / 2f;
+                        diyigedegaodu = ((float)pPro.ModelList[0].Weight / ShareMethods.exceptNum) / ShareMethods.furnitureScale / 2f;
                         break;
                     case ProduceSortList.defaultJiaYing:
                         diyigedegaodu = 0.01f;
