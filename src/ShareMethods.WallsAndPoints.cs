@@ -350,8 +350,7 @@ public partial class ShareMethods : MonoBehaviour
 
     public static RoomPointDto GetPointDataByGUID(string GUID)
     {
-        RoomPointDto data = ShareMethods.currentProgramData.PointList.FirstOrDefault(t => t.gUID == GUID);
-        return data;
+        return ShareMethods.currentProgramData.PointList.FirstOrDefault(t => t.gUID == GUID);
     }
 
     public static RoomPointDto GetPointDataByGUIDAndPointList(List<RoomPointDto> points, string GUID)
@@ -667,10 +666,10 @@ public partial class ShareMethods : MonoBehaviour
                 // duplicate wall.
                 if (ShareMethods.getWallObjectByGUID(item.gUID) != null)
                 {
-                    GameObject eWallTemp = ShareMethods.getWallObjectByGUID(item.gUID);
-                    if (eWallTemp != null)
+                    GameObject wallObj = ShareMethods.getWallObjectByGUID(item.gUID);
+                    if (wallObj != null)
                     {
-                        eWallTemp.SetActive(false);
+                        wallObj.SetActive(false);
                     }
                 }
             }
@@ -889,8 +888,7 @@ public partial class ShareMethods : MonoBehaviour
 
         // The 180 added to anglefromLine shifts the angle so it is measured from the opposite
         // direction of the wall.
-        float angel = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(V2AB, V2CD) + 180;
-        return angel;
+        return DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(V2AB, V2CD) + 180;
     }
 
     //通过回退和前进查找墙体的起始点和终止点
@@ -1068,12 +1066,12 @@ public partial class ShareMethods : MonoBehaviour
             {
                 for (int i = 0; i < GlobalObject.lines.transform.childCount; i++)
                 {
-                    GameObject eWallTemp = GlobalObject.lines.transform.GetChild(i).gameObject;
-                    if (eWallTemp != null && wall != null)
+                    GameObject lineObj = GlobalObject.lines.transform.GetChild(i).gameObject;
+                    if (lineObj != null && wall != null)
                     {
-                        if (eWallTemp.name == wall.gUID)
+                        if (lineObj.name == wall.gUID)
                         {
-                            gObj = eWallTemp;
+                            gObj = lineObj;
                             break;
 
                         }

@@ -207,8 +207,7 @@ public partial class ShareMethods : MonoBehaviour
 		shareMethods.AddDiagnosisLogStrMessage ("kuoZhanV3");
 		// The polygon is expanded outward by kuoZhanNum through CadDrawHelp.
 		CadDrawHelp dataDraw = new CadDrawHelp(null, kuoZhanNum);
-		List<Vector3> v3s = dataDraw.KuozhanDuoBianXing(curV3s);
-		return v3s;
+		return dataDraw.KuozhanDuoBianXing(curV3s);
 	}
 
 	public bool checkGuiZaoNiShangPinPuMan(RoomWallDto wallDto,RoomProductDto guiZaoNiShangPin){
@@ -418,7 +417,7 @@ public partial class ShareMethods : MonoBehaviour
 							// The test point is scaled by 100 to match the units of the wall's
 							// extended rectangle. A tile inside that strip gets an extra push of
 							// layer/230.
-							bool isInPoly = square.ContainsSimple(new Vector2(curProGobj.transform.localPosition.x * 100, curProGobj.transform.localPosition.z * 100));
+							bool isInPoly = square.ContainsSimple(new Vector2(curProGobj.transform.localPosition.x * exceptNum, curProGobj.transform.localPosition.z * exceptNum));
 							if (isInPoly) {
 								curProGobj.transform.Translate (Vector3.forward * (pro.GuiZaoNiLayer / 230.0f));
 							}
