@@ -20,20 +20,17 @@ public class CameraSettingPanel : UIBase
         // The prefix of the message selects the setting: 0 is field of view, 1 is clipping, 2 is
         // distance, and 3_0 is sent on reset.
         fovSlider.onValueChanged.AddListener(delegate (float value) {
-            var temp = string.Format("{0}_{1}",0,value);
-            CSencesController.Instance.fnSetCloudPerspective(temp);
+            CSencesController.Instance.fnSetCloudPerspective(string.Format("{0}_{1}",0,value));
             fovText.text = string.Format("{0:F0}°", value);
         });
 
         clipSlider.onValueChanged.AddListener(delegate (float value) {
-            var temp = string.Format("{0}_{1}", 1, value);
-            CSencesController.Instance.fnSetCloudPerspective(temp);
+            CSencesController.Instance.fnSetCloudPerspective(string.Format("{0}_{1}", 1, value));
             clipText.text = string.Format("{0:F1}m", value);
         });
 
         disSlider.onValueChanged.AddListener(delegate (float value) {
-            var temp = string.Format("{0}_{1}", 2, value);
-            CSencesController.Instance.fnSetCloudPerspective(temp);
+            CSencesController.Instance.fnSetCloudPerspective(string.Format("{0}_{1}", 2, value));
             disText.text = string.Format("{0:F1}m", value);
         });
 
@@ -52,19 +49,19 @@ public class CameraSettingPanel : UIBase
     public override void Open(string str)
     {
         base.Open(str);
-        var temp = string.Format("{0}_{1}", 0, fovSlider.value);
+        var fovSetting = string.Format("{0}_{1}", 0, fovSlider.value);
         fovText.text = string.Format("{0:F0}°", fovSlider.value);
-        CSencesController.Instance.fnSetCloudPerspective(temp);
+        CSencesController.Instance.fnSetCloudPerspective(fovSetting);
 
         // Clip and distance are sent rounded to one decimal here, while the change handlers send
         // the raw slider value.
-        var temp2 = string.Format("{0}_{1:F1}", 1, clipSlider.value);
+        var clipSetting = string.Format("{0}_{1:F1}", 1, clipSlider.value);
         clipText.text = string.Format("{0:F1}m", clipSlider.value);
-        CSencesController.Instance.fnSetCloudPerspective(temp2);
+        CSencesController.Instance.fnSetCloudPerspective(clipSetting);
 
-        var temp3 = string.Format("{0}_{1:F1}", 2, disSlider.value);
+        var distanceSetting = string.Format("{0}_{1:F1}", 2, disSlider.value);
         disText.text = string.Format("{0:F1}m", disSlider.value);
-        CSencesController.Instance.fnSetCloudPerspective(temp3);
+        CSencesController.Instance.fnSetCloudPerspective(distanceSetting);
         
     }
 
