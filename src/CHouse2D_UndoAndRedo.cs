@@ -1322,7 +1322,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 AthenaPoint lastPoint = AthenaPoint.getAthenaPointByGUID(_data.drawRoomLastPointGUID);
                 if (lastPoint != null)
                 {
-                    DORBERIX.DrawRoom.RecordLastPoint((AthenaPoint)lastPoint);
+                    DORBERIX.DrawRoom.RecordLastPoint(lastPoint);
                     if (DrawRoomScript.drawRoomScript.gaOrigenPoint != null)
                     {
                         DrawHouseImage.current.setPointSelectedStatus(DrawRoomScript.drawRoomScript.gaOrigenPoint, false);

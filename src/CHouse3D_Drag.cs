@@ -1772,7 +1772,7 @@ public class CHouse3D_Drag : MonoBehaviour
                 else if (fi.myProSort == ProduceSortList.defaultWallHole)
                 {
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("setDoorTransform  fi.myProSort == ProduceSortList.defaultWallHole");
-                    currentObj.transform.position = new Vector3(currentObj.transform.position.x, (float)ShareMethods.zeroY, currentObj.transform.position.z);
+                    currentObj.transform.position = new Vector3(currentObj.transform.position.x, ShareMethods.zeroY, currentObj.transform.position.z);
                     RoomPointDto wallstar = null;
                     RoomPointDto wallend = null;
                     ShareMethods.GetWallBeginAndEndPoint(_curWall, out wallstar, out wallend);

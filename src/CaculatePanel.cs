@@ -181,8 +181,8 @@ public class CaculatePanel : MonoBehaviour
 
     void Initialize()
     {
-        rootTrans = transform.Find("CaculatePanel") as Transform;
-        rightBottomPoint = transform.Find("rigthBottomPoint") as Transform;
+        rootTrans = transform.Find("CaculatePanel");
+        rightBottomPoint = transform.Find("rigthBottomPoint");
         selectBtn = selectTxt.GetComponent<Button>();
         input.gameObject.SetActive(false);
         var sizeDelta = rootTrans.GetComponent<RectTransform>().sizeDelta;

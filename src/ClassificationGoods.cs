@@ -101,11 +101,11 @@ public class ClassificationGoods : UIView
         //第一级
         for (int i = 0; i < tempNode.Count; i++)
         {
-            GameObject content = (GameObject)Instantiate(contentPrefab);
+            GameObject content = Instantiate(contentPrefab);
             content.transform.SetParent(parent, true);
             content.transform.localScale = Vector3.one;
             Transform top = content.transform.Find("top").transform;
-            GameObject title = (GameObject)Instantiate(titlePrefab);
+            GameObject title = Instantiate(titlePrefab);
             title.transform.SetParent(top);
             title.transform.localScale = Vector3.one;
             title.transform.Find("Text").GetComponent<Text>().text = tempNode[i].key;
@@ -130,15 +130,15 @@ public class ClassificationGoods : UIView
             //第二级
             for (int j = 0; j < tempNode[i].item.Count; j++)
             {
-                GameObject childParent = (GameObject)Instantiate(itemParentPrefab);
+                GameObject childParent = Instantiate(itemParentPrefab);
                 childParent.transform.SetParent(content.transform, true);
                 childParent.transform.localScale = Vector3.one;
-                GameObject childNode = (GameObject)Instantiate(itemChildPrefab);
+                GameObject childNode = Instantiate(itemChildPrefab);
                 childNode.transform.SetParent(childParent.transform, true);
                 // Keeps the first row above any rows added later under the same parent.
                 childNode.transform.SetSiblingIndex(0);
                 childNode.transform.localScale = Vector3.one;
-                GameObject item = (GameObject)Instantiate(itemPrefab);
+                GameObject item = Instantiate(itemPrefab);
                 item.transform.SetParent(childNode.transform);
                 item.transform.localScale = Vector3.one;
                 Text text = item.GetComponent<Text>();
@@ -160,7 +160,7 @@ public class ClassificationGoods : UIView
                 tempNode[i].node.item = SetFilterThridKey(tempNode[i].item[j].ID, data);
                 foreach (ProductCategoryABCs category in tempNode[i].node.item)
                 {
-                    item = (GameObject)Instantiate(itemPrefab);
+                    item = Instantiate(itemPrefab);
                     item.transform.SetParent(childNode.transform, true);
                     item.transform.localScale = Vector3.one;
                     text = item.GetComponent<Text>();
@@ -181,7 +181,7 @@ public class ClassificationGoods : UIView
                     // content width, later items go into a fresh row at the end.
                     if (childWidth + 30 > width)
                     {
-                        childNode = (GameObject)Instantiate(itemChildPrefab);
+                        childNode = Instantiate(itemChildPrefab);
                         childNode.transform.SetParent(childParent.transform, true);
                         childNode.transform.localScale = Vector3.one;
                     }
