@@ -281,8 +281,8 @@ public class ClickMianGuangPanel : UIBase {
         // Exactly the toggle whose label matches the light's current brightness name is switched
         // on; if no label matches, all stay off.
         foreach(var v in lightToggle) {
-            string str1 = v.transform.Find("Label").GetComponent<Text>().text;
-            if(str1.Equals(RoomStyleAndType.Instance.GetLightTypeBrightName(DType.clickLight.brightness, DType.clickLight.lightType))) {
+            string labelText = v.transform.Find("Label").GetComponent<Text>().text;
+            if(labelText.Equals(RoomStyleAndType.Instance.GetLightTypeBrightName(DType.clickLight.brightness, DType.clickLight.lightType))) {
                 v.isOn = true;
             } else {
                 v.isOn = false;
@@ -305,8 +305,8 @@ public class ClickMianGuangPanel : UIBase {
     void BrightLightChange(bool state) {
         foreach(Toggle toggle in lightBrightGroup.ActiveToggles()) {
             if(toggle.isOn) {
-                string str1 = toggle.transform.Find("Label").GetComponent<Text>().text;
-                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(str1, DType.clickLight.lightType);
+                string labelText = toggle.transform.Find("Label").GetComponent<Text>().text;
+                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(labelText, DType.clickLight.lightType);
             }
         }
     }
@@ -325,8 +325,7 @@ public class ClickMianGuangPanel : UIBase {
         // This is the shared cldto instance, so ChangeType set here persists into later sends.
         ChangeLightDto dto = cldto;
         dto.ChangeType = type;
-        string str = JsonMapper.ToJson(dto);
-        CUserInterface.userInterface.fnChangeLight(str);     
+        CUserInterface.userInterface.fnChangeLight(JsonMapper.ToJson(dto));     
     }
 
     /// <summary>
@@ -343,19 +342,17 @@ public class ClickMianGuangPanel : UIBase {
         Color c = image.color;
         // Converts 0–1 channels back to the 0–255 "r_g_b" form read in Open; for example 0.502
         // gives 128.
-        string str1 = string.Format("{0:F0}_{1:F0}_{2:F0}", c.r * 255, c.g * 255, c.b * 255);
-        dto.color = str1;
+        dto.color = string.Format("{0:F0}_{1:F0}_{2:F0}", c.r * 255, c.g * 255, c.b * 255);
         // If more than one toggle is on, the last one wins; if none is on, the previous
         // brightIndex is sent.
         foreach(var v in lightToggle) {
             if(v.isOn) {
-                string str = v.transform.Find("Label").GetComponent<Text>().text;
-                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(str, DType.clickLight.lightType);
+                string labelText = v.transform.Find("Label").GetComponent<Text>().text;
+                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(labelText, DType.clickLight.lightType);
             }
         }
         dto.brightness = brightIndex;
-        string str3 = JsonMapper.ToJson(dto);
-        CUserInterface.userInterface.fnChangeLight(str3);
+        CUserInterface.userInterface.fnChangeLight(JsonMapper.ToJson(dto));
     }
 
     /// <summary>
@@ -394,7 +391,6 @@ public class ClickMianGuangPanel : UIBase {
                 return;
             }
         }
-        string str2 = JsonMapper.ToJson(wDto);
-        CUserInterface.userInterface.fnWeiTiaoLight(str2);
+        CUserInterface.userInterface.fnWeiTiaoLight(JsonMapper.ToJson(wDto));
     }
 }

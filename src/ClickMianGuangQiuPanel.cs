@@ -207,8 +207,8 @@ public class ClickMianGuangQiuPanel : UIBase {
         disInput.text = $"{DType.clickLight.marginFloor:F0}";
 
         foreach(var v in lightToggle) {
-            string str1 = v.transform.Find("Label").GetComponent<Text>().text;
-            if(str1.Equals(RoomStyleAndType.Instance.GetLightTypeBrightName(DType.clickLight.brightness, DType.clickLight.lightType))) {
+            string labelText = v.transform.Find("Label").GetComponent<Text>().text;
+            if(labelText.Equals(RoomStyleAndType.Instance.GetLightTypeBrightName(DType.clickLight.brightness, DType.clickLight.lightType))) {
                 v.isOn = true;
             } else {
                 v.isOn = false;
@@ -228,8 +228,8 @@ public class ClickMianGuangQiuPanel : UIBase {
     void BrightLightChange(bool state) {
         foreach(Toggle toggle in lightBrightGroup.ActiveToggles()) {
             if(toggle.isOn) {
-                string str1 = toggle.transform.Find("Label").GetComponent<Text>().text;
-                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(str1, DType.clickLight.lightType);
+                string labelText = toggle.transform.Find("Label").GetComponent<Text>().text;
+                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(labelText, DType.clickLight.lightType);
             }
         }
     }
@@ -246,8 +246,7 @@ public class ClickMianGuangQiuPanel : UIBase {
     void DeletAndCopy(string type) {
         ChangeLightDto dto = cldto;
         dto.ChangeType = type;
-        string str = JsonMapper.ToJson(dto);
-        CUserInterface.userInterface.fnChangeLight(str);
+        CUserInterface.userInterface.fnChangeLight(JsonMapper.ToJson(dto));
     }
 
     /// <summary>
@@ -262,17 +261,15 @@ public class ClickMianGuangQiuPanel : UIBase {
 
         Color c = image.color;
         // Converts the colour back to 0–255 "r_g_b" so it round-trips with Open.
-        string str1 = string.Format("{0:F0}_{1:F0}_{2:F0}", c.r * 255, c.g * 255, c.b * 255);
-        dto.color = str1;
+        dto.color = string.Format("{0:F0}_{1:F0}_{2:F0}", c.r * 255, c.g * 255, c.b * 255);
         foreach(var v in lightToggle) {
             if(v.isOn) {
-                string str = v.transform.Find("Label").GetComponent<Text>().text;
-                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(str, DType.clickLight.lightType);
+                string labelText = v.transform.Find("Label").GetComponent<Text>().text;
+                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(labelText, DType.clickLight.lightType);
             }
         }
         dto.brightness = brightIndex;
-        string str3 = JsonMapper.ToJson(dto);
-        CUserInterface.userInterface.fnChangeLight(str3);
+        CUserInterface.userInterface.fnChangeLight(JsonMapper.ToJson(dto));
     }
 
     /// <summary>
@@ -300,7 +297,6 @@ public class ClickMianGuangQiuPanel : UIBase {
                 return;
             }
         }
-        string str2 = JsonMapper.ToJson(wDto);
-        CUserInterface.userInterface.fnWeiTiaoLight(str2);
+        CUserInterface.userInterface.fnWeiTiaoLight(JsonMapper.ToJson(wDto));
     }
 }

@@ -142,8 +142,7 @@ public class ClickWindowAndDoor : UIBase {
     /// </summary>
     void CombineMethod(string str, ChangeType ct) {
         ct.methodType = str;
-        string str1 = LitJson.JsonMapper.ToJson(ct);
-        CUserInterface.userInterface.fnModify2DWall(str1);
+        CUserInterface.userInterface.fnModify2DWall(LitJson.JsonMapper.ToJson(ct));
     }
 
     ChangeType CType => LitJson.JsonMapper.ToObject<ChangeType>(JsonValue);
