@@ -537,7 +537,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
                         // point has several walls, the pair is rejected only if the new corners
                         // coincide, within 0.01, with both ends of another wall at that point. In
                         // that case the next sorted candidate is tried.
-                        bool test2 = true;
+                        bool acceptNeighbour = true;
                         if (checkIsExistFuse)
                         {
                             if (tempStartWall.Count > 1)
@@ -566,12 +566,12 @@ public partial class Athena2DFingerScript : MonoBehaviour
                                     if (DrawRoomScript.drawRoomScript.shareMathD.GetTwoLineIntersectionPoint(point1_, point2_, point3_, point4_, out insPoint_) &&
                                     Vector2.Distance(point1_, insPoint_) < 0.01f && Vector2.Distance(point2_, insPoint_) < 0.01f && Vector2.Distance(point3_, insPoint_) < 0.01f && Vector2.Distance(point4_, insPoint_) < 0.01f)
                                     {
-                                        test2 = false;
+                                        acceptNeighbour = false;
                                         break;
                                     }
                                 }
                             }
-                            if (test2)
+                            if (acceptNeighbour)
                             {
                                 break;
                             }
@@ -604,12 +604,12 @@ public partial class Athena2DFingerScript : MonoBehaviour
                                     if (DrawRoomScript.drawRoomScript.shareMathD.GetTwoLineIntersectionPoint(point1_, point2_, point3_, point4_, out insPoint_) &&
                                     Vector2.Distance(point1_, insPoint_) < 0.01f && Vector2.Distance(point2_, insPoint_) < 0.01f && Vector2.Distance(point3_, insPoint_) < 0.01f && Vector2.Distance(point4_, insPoint_) < 0.01f)
                                     {
-                                        test2 = false;
+                                        acceptNeighbour = false;
                                         break;
                                     }
                                 }
                             }
-                            if (test2)
+                            if (acceptNeighbour)
                             {
                                 break;
                             }
@@ -865,7 +865,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
                             otherX = tempOffsetEndPoint.x;
                             otherY = tempOffsetEndPoint.y;
                         }
-                        bool test1 = true;
+                        bool acceptNeighbour = true;
                         if (tempStartWall.Count > 1)
                         {
                             List<AthenaWall> tempChangeWall = _thisStartPoint.getRelationWalls();
@@ -892,12 +892,12 @@ public partial class Athena2DFingerScript : MonoBehaviour
                                 if (DrawRoomScript.drawRoomScript.shareMathD.GetTwoLineIntersectionPoint(point1, point2, point3, point4, out insertPoint) &&
                                 Vector2.Distance(point1, insertPoint) < 0.01f && Vector2.Distance(point2, insertPoint) < 0.01f && Vector2.Distance(point3, insertPoint) < 0.01f && Vector2.Distance(point4, insertPoint) < 0.01f)
                                 {
-                                    test1 = false;
+                                    acceptNeighbour = false;
                                     break;
                                 }
                             }
                         }
-                        if (test1)
+                        if (acceptNeighbour)
                         {
                             skipEndWall = true;
                             break;
@@ -1093,7 +1093,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
                                 otherX = tempOffsetEndPoint.x;
                                 otherY = tempOffsetEndPoint.y;
                             }
-                            bool test1 = true;
+                            bool acceptNeighbour = true;
                             if (tempEndWall.Count > 1)
                             {
                                 List<AthenaWall> tempChangeWall = _thisStartPoint.getRelationWalls();
@@ -1120,12 +1120,12 @@ public partial class Athena2DFingerScript : MonoBehaviour
                                     if (DrawRoomScript.drawRoomScript.shareMathD.GetTwoLineIntersectionPoint(point1, point2, point3, point4, out insertPoint) &&
                                     Vector2.Distance(point1, insertPoint) < 0.01f && Vector2.Distance(point2, insertPoint) < 0.01f && Vector2.Distance(point3, insertPoint) < 0.01f && Vector2.Distance(point4, insertPoint) < 0.01f)
                                     {
-                                        test1 = false;
+                                        acceptNeighbour = false;
                                         break;
                                     }
                                 }
                             }
-                            if (test1)
+                            if (acceptNeighbour)
                             {
                                 break;
                             }
@@ -1210,13 +1210,13 @@ public partial class Athena2DFingerScript : MonoBehaviour
     /// <summary>
     /// 拖拽添加房间
     /// </summary>
-    /// <param name="v2"></param>
+    /// <param name="position"></param>
     /// <param name="otherPoint"></param>
     /// <param name="createIsWallStartPoint"></param>
-    private AthenaPoint dragCreatePointAndWall(Vector2 v2, AthenaPoint otherPoint, bool createIsWallStartPoint, bool checkPointInWall, List<AthenaWall> checkWalls)
+    private AthenaPoint dragCreatePointAndWall(Vector2 position, AthenaPoint otherPoint, bool createIsWallStartPoint, bool checkPointInWall, List<AthenaWall> checkWalls)
     {
         //先创建个点
-        AthenaPoint thisPoinit = AthenaPoint.CreatePoint(new Vector3(v2.x, 0, v2.y));
+        AthenaPoint thisPoinit = AthenaPoint.CreatePoint(new Vector3(position.x, 0, position.y));
         DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points.Add(thisPoinit);
         RoomPointDto p1Dto = DrawHouseV2SenseController.Instance.APointDtoFromAthenaPoint(thisPoinit);
         ShareMethods.currentProgramData.PointList.Add(p1Dto);
@@ -1233,9 +1233,9 @@ public partial class Athena2DFingerScript : MonoBehaviour
                 {
                     continue;
                 }
-                // Only the first wall containing v2 is split. The dragged wall is skipped so that
+                // Only the first wall containing position is split. The dragged wall is skipped so that
                 // it is never split by its own new end.
-                if (DrawRoomScript.drawRoomScript.shareMathD.CheckPointInSegment(aw.StartingPointData.toVector2(), aw.EndingPointData.toVector2(), v2))
+                if (DrawRoomScript.drawRoomScript.shareMathD.CheckPointInSegment(aw.StartingPointData.toVector2(), aw.EndingPointData.toVector2(), position))
                 {
                     checkAddWall = false;
                     AthenaPoint splitStartPoint = aw.StartingPointData;
@@ -1340,7 +1340,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
                     }
                     AthenaWall Athenawall = AthenaWall.CreateWall(otherPointA, otherPointB);   //根据常见点的位置不同，创建中间的墙
                     DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Add(Athenawall);
-                    bool test2 = false;
+                    bool wallSplit = false;
                     foreach (var p in DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls)
                     {
                         if (p != null && p.GUID != _thisWall.GUID)
@@ -1348,12 +1348,12 @@ public partial class Athena2DFingerScript : MonoBehaviour
                             if (p.pointInWall(_startPoint.toVector2()))
                             {
                                 p.SplitWallByPoint(_startPoint);
-                                test2 = true;
+                                wallSplit = true;
                                 break;
                             }
                         }
                     }
-                    if (!test2)
+                    if (!wallSplit)
                     {
                         if (Vector2.Distance(_startPoint.toVector2(), otherPointA.toVector2()) > Vector2.Distance(_startPoint.toVector2(), otherPointB.toVector2()))
                         {
@@ -1447,7 +1447,7 @@ public partial class Athena2DFingerScript : MonoBehaviour
                     }
                     AthenaWall Athenawall = AthenaWall.CreateWall(otherPointA, otherPointB);   //根据常见点的位置不同，创建中间的墙
                     DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Add(Athenawall);
-                    bool test2 = false;
+                    bool wallSplit = false;
                     foreach (var p in DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls)
                     {
                         if (p != null && p.GUID != _thisWall.GUID)
@@ -1455,12 +1455,12 @@ public partial class Athena2DFingerScript : MonoBehaviour
                             if (p.pointInWall(_endPoint.toVector2()))
                             {
                                 p.SplitWallByPoint(_endPoint);
-                                test2 = true;
+                                wallSplit = true;
                                 break;
                             }
                         }
                     }
-                    if (!test2)
+                    if (!wallSplit)
                     {
                         if (Vector2.Distance(_endPoint.toVector2(), otherPointA.toVector2()) > Vector2.Distance(_endPoint.toVector2(), otherPointB.toVector2()))
                         {
