@@ -846,7 +846,6 @@ public class CHouse3D_Drag : MonoBehaviour
                     // The ceiling delta is the ray point now minus the ray point from the previous
                     // frame.
                     Vector3 change = l2 - mouseOffset;
-                    Vector3 change1 = change;
                     if (DrawCeilingPartition.current.isDrawCeilingState && !DrawCeilingPartition.current.isBeginDrawCeiling)
                     {
                         RoomDto cRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
@@ -879,7 +878,7 @@ public class CHouse3D_Drag : MonoBehaviour
                                     // The moved outline is tested in data units (times exceptNum).
                                     // The points are changed only when ISContainsCeilingPartitions
                                     // returns false for it.
-                                    pannelPointList.Add((new Vector2((float)cCeilingPartitionPointDto.x + change1.x, (float)cCeilingPartitionPointDto.y + change1.z)) * ShareMethods.exceptNum);
+                                    pannelPointList.Add((new Vector2((float)cCeilingPartitionPointDto.x + change.x, (float)cCeilingPartitionPointDto.y + change.z)) * ShareMethods.exceptNum);
                                 }
                                 bool isCon = DrawCeilingPartition.current.ISContainsCeilingPartitions(curCeilingPartitionDto, cRoomDto, pannelPointList);
                                 if (!isCon)
@@ -887,8 +886,8 @@ public class CHouse3D_Drag : MonoBehaviour
                                     for (int i = 0; i < curCeilingPartitionDto.CeilingPartitionPointList.Count; i++)
                                     {
                                         CeilingPartitionPointDto cCeilingPartitionPointDto = curCeilingPartitionDto.CeilingPartitionPointList[i];
-                                        cCeilingPartitionPointDto.x += change1.x;
-                                        cCeilingPartitionPointDto.y += change1.z;
+                                        cCeilingPartitionPointDto.x += change.x;
+                                        cCeilingPartitionPointDto.y += change.z;
                                     }
                                     DrawCeilingPartition.current.RefreshCeilingPartitionMesh(curCeilingPartitionDto);
                                 }
@@ -960,11 +959,11 @@ public class CHouse3D_Drag : MonoBehaviour
                                         // edge shifts sideways along with its neighbour point.
                                         if (angle < 45 || (angle < 225 && angle > 135) || angle > 315)
                                         {
-                                            chaY = (float)cCeilingPartitionPointDto.y + change1.z;
+                                            chaY = (float)cCeilingPartitionPointDto.y + change.z;
                                         }
                                         else
                                         {
-                                            chaX = (float)cCeilingPartitionPointDto.x + change1.x;
+                                            chaX = (float)cCeilingPartitionPointDto.x + change.x;
                                         }
                                         pannelPointList.Add((new Vector2(chaX, chaY)) * ShareMethods.exceptNum);
 
@@ -983,13 +982,13 @@ public class CHouse3D_Drag : MonoBehaviour
                                         float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(curBeginPointLocation, curEndPointLocation);
                                         if (angle < 45 || (angle < 225 && angle > 135) || angle > 315)
                                         {
-                                            currentCeilingPartitionPoint.y = currentCeilingPartitionPoint.y + change1.z;
-                                            dragNextCeilingPartitionPoint.y = dragNextCeilingPartitionPoint.y + change1.z;
+                                            currentCeilingPartitionPoint.y = currentCeilingPartitionPoint.y + change.z;
+                                            dragNextCeilingPartitionPoint.y = dragNextCeilingPartitionPoint.y + change.z;
                                         }
                                         else
                                         {
-                                            currentCeilingPartitionPoint.x = currentCeilingPartitionPoint.x + change1.x;
-                                            dragNextCeilingPartitionPoint.x = dragNextCeilingPartitionPoint.x + change1.x;
+                                            currentCeilingPartitionPoint.x = currentCeilingPartitionPoint.x + change.x;
+                                            dragNextCeilingPartitionPoint.x = dragNextCeilingPartitionPoint.x + change.x;
                                         }
                                         DrawCeilingPartition.current.RefreshCeilingPartitionMesh(curCeilingPartitionDto);
                                     }
