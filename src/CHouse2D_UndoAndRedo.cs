@@ -2075,17 +2075,14 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 // under the accurate-draw parent by GUID, other openings by GUID plus "_3D".
                 if (_rDDto.isGaiaDefault)
                 {
-                    var g0 = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _data.doorDto.gUID);
-                    Destroy(g0);
+                    Destroy(ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _data.doorDto.gUID));
                 }
                 else
                 {
-                    var g0 = ShareMethods.GetWinAndDoor2DGObj(_dGUID);
-                    Destroy(g0);
+                    Destroy(ShareMethods.GetWinAndDoor2DGObj(_dGUID));
                 }
 
-                var g1 = GameObject.Find(_dGUID);
-                Destroy(g1);
+                Destroy(GameObject.Find(_dGUID));
 
                 // The new visual is chosen by the new state: a double-face attachment for default
                 // openings, a loading box for the stored product otherwise.
@@ -2137,11 +2134,9 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 _cDDto.isGaiaDefault = _data.winDto.isGaiaDefault;
                 _cDDto.originalSize = _data.winDto.originalSize;
                 string _wGUID = _data.winDto.gUID + "_3D";
-                var g0 = ShareMethods.GetWinAndDoor2DGObj(_wGUID);
-                Destroy(g0);
+                Destroy(ShareMethods.GetWinAndDoor2DGObj(_wGUID));
 
-                var g1 = GameObject.Find(_wGUID);
-                Destroy(g1);
+                Destroy(GameObject.Find(_wGUID));
 
                 if (_cDDto.isGaiaDefault)
                 {
@@ -2191,11 +2186,9 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 _cDDto.originalSize = _data.holeDto.originalSize;
 
                 string _dGUID = _data.holeDto.gUID + "_3D";
-                var g0 = ShareMethods.GetWinAndDoor2DGObj(_dGUID);
-                Destroy(g0);
+                Destroy(ShareMethods.GetWinAndDoor2DGObj(_dGUID));
 
-                var g1 = GameObject.Find(_dGUID);
-                Destroy(g1);
+                Destroy(GameObject.Find(_dGUID));
 
                 if (_cDDto.isGaiaDefault)
                 {
@@ -2254,17 +2247,14 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 string _dGUID = _data.doorDto.gUID + "_3D";
                 if (_rDDto.isGaiaDefault)
                 {
-                    var g0 = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _data.doorDto.gUID);
-                    Destroy(g0);
+                    Destroy(ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _data.doorDto.gUID));
                 }
                 else
                 {
-                    var g0 = ShareMethods.GetWinAndDoor2DGObj(_dGUID);
-                    Destroy(g0);
+                    Destroy(ShareMethods.GetWinAndDoor2DGObj(_dGUID));
                 }
 
-                var g1 = GameObject.Find(_dGUID);
-                Destroy(g1);
+                Destroy(GameObject.Find(_dGUID));
 
                 if (_cDDto.isGaiaDefault)
                 {
@@ -2315,17 +2305,14 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 string _wGUID = _data.winDto.gUID + "_3D";
                 if (_rDDto.isGaiaDefault)
                 {
-                    var g0 = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _data.winDto.gUID);
-                    Destroy(g0);
+                    Destroy(ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, _data.winDto.gUID));
                 }
                 else
                 {
-                    var g0 = ShareMethods.GetWinAndDoor2DGObj(_wGUID);
-                    Destroy(g0);
+                    Destroy(ShareMethods.GetWinAndDoor2DGObj(_wGUID));
                 }
 
-                var g1 = GameObject.Find(_wGUID);
-                Destroy(g1);
+                Destroy(GameObject.Find(_wGUID));
 
                 if (_cDDto.isGaiaDefault)
                 {
@@ -2375,11 +2362,9 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 _cDDto.originalSize = _data.holeDto.originalSize;
 
                 string _dGUID = _data.holeDto.gUID + "_3D";
-                var g0 = ShareMethods.GetWinAndDoor2DGObj(_dGUID);
-                Destroy(g0);
+                Destroy(ShareMethods.GetWinAndDoor2DGObj(_dGUID));
 
-                var g1 = GameObject.Find(_dGUID);
-                Destroy(g1);
+                Destroy(GameObject.Find(_dGUID));
 
                 if (_cDDto.isGaiaDefault)
                 {
@@ -3008,12 +2993,12 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
             {
                 float newX = (float)oldPoint1.x + moveDistance.x;
                 float newY = (float)oldPoint1.y + moveDistance.y;
-                List<RoomWallDto> tem1 = null;
-                List<RoomWallDto> tem2 = null;
-                ShareMethods.GetWallsByPoint(oldPoint1, out tem1, out tem2);
-                ___addOrRemoveWalls.AddRange(tem1);
-                ___addOrRemoveWalls.AddRange(tem2);
-                foreach (RoomWallDto _wDto in tem1)
+                List<RoomWallDto> beginPointWalls = null;
+                List<RoomWallDto> endPointWalls = null;
+                ShareMethods.GetWallsByPoint(oldPoint1, out beginPointWalls, out endPointWalls);
+                ___addOrRemoveWalls.AddRange(beginPointWalls);
+                ___addOrRemoveWalls.AddRange(endPointWalls);
+                foreach (RoomWallDto _wDto in beginPointWalls)
                 {
                     RoomPointDto end1 = ShareMethods.GetPointDataByGUID(_wDto.EndPointGUID);
                     var distances = Vector2.Distance(new Vector2(newX, newY), new Vector2((float)end1.x, (float)end1.y));
@@ -3025,7 +3010,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 }
                 if (isPointOut)
                 {
-                    foreach (RoomWallDto _wDto in tem2)
+                    foreach (RoomWallDto _wDto in endPointWalls)
                     {
                         RoomPointDto begin = ShareMethods.GetPointDataByGUID(_wDto.BeginPointGUID);
                         var distances = Vector2.Distance(new Vector2(newX, newY), new Vector2((float)begin.x, (float)begin.y));
@@ -3051,12 +3036,12 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                     float newX = (float)oldPoint2.x + moveDistance.x;
                     float newY = (float)oldPoint2.y + moveDistance.y;
 
-                    List<RoomWallDto> tem1 = null;
-                    List<RoomWallDto> tem2 = null;
-                    ShareMethods.GetWallsByPoint(oldPoint2, out tem1, out tem2);
-                    ___addOrRemoveWalls.AddRange(tem1);
-                    ___addOrRemoveWalls.AddRange(tem2);
-                    foreach (RoomWallDto _wDto in tem1)
+                    List<RoomWallDto> beginPointWalls = null;
+                    List<RoomWallDto> endPointWalls = null;
+                    ShareMethods.GetWallsByPoint(oldPoint2, out beginPointWalls, out endPointWalls);
+                    ___addOrRemoveWalls.AddRange(beginPointWalls);
+                    ___addOrRemoveWalls.AddRange(endPointWalls);
+                    foreach (RoomWallDto _wDto in beginPointWalls)
                     {
                         RoomPointDto end1 = ShareMethods.GetPointDataByGUID(_wDto.EndPointGUID);
                         var distances = Vector2.Distance(new Vector2(newX, newY), new Vector2((float)end1.x, (float)end1.y));
@@ -3068,7 +3053,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                     }
                     if (isPointOut)
                     {
-                        foreach (RoomWallDto _wDto in tem2)
+                        foreach (RoomWallDto _wDto in endPointWalls)
                         {
                             RoomPointDto begin = ShareMethods.GetPointDataByGUID(_wDto.BeginPointGUID);
                             var distances = Vector2.Distance(new Vector2(newX, newY), new Vector2((float)begin.x, (float)begin.y));
