@@ -2977,10 +2977,10 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
         List<RoomWallDto> ___addOrRemoveWalls = new List<RoomWallDto>();
         if (curMoveWallDto != null)
         {
-            RoomPointDto oldPoint1 = null;
-            RoomPointDto oldPoint2 = null;
+            RoomPointDto oldBeginPoint = null;
+            RoomPointDto oldEndPoint = null;
 
-            ShareMethods.GetWallBeginAndEndPoint_UndoAndRedo(curMoveWallDto, out oldPoint1, out oldPoint2);
+            ShareMethods.GetWallBeginAndEndPoint_UndoAndRedo(curMoveWallDto, out oldBeginPoint, out oldEndPoint);
 
             //变化的坐标点的位置之后，点在墙内的就移到外部，点在墙外的则移到新位置上
             bool isPointOut = true;
@@ -2989,13 +2989,13 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
             // at (112, 0) is 12 units away, so the move is refused.
             float miDistance = 20f;
 
-            if (oldPoint1 != null)
+            if (oldBeginPoint != null)
             {
-                float newX = (float)oldPoint1.x + moveDistance.x;
-                float newY = (float)oldPoint1.y + moveDistance.y;
+                float newX = (float)oldBeginPoint.x + moveDistance.x;
+                float newY = (float)oldBeginPoint.y + moveDistance.y;
                 List<RoomWallDto> beginPointWalls = null;
                 List<RoomWallDto> endPointWalls = null;
-                ShareMethods.GetWallsByPoint(oldPoint1, out beginPointWalls, out endPointWalls);
+                ShareMethods.GetWallsByPoint(oldBeginPoint, out beginPointWalls, out endPointWalls);
                 ___addOrRemoveWalls.AddRange(beginPointWalls);
                 ___addOrRemoveWalls.AddRange(endPointWalls);
                 foreach (RoomWallDto _wDto in beginPointWalls)
@@ -3028,17 +3028,17 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
                 // skipped.
                 isPointOut = false;
             }
-            if (oldPoint2 != null)
+            if (oldEndPoint != null)
             {
                 if (isPointOut)
                 {
 
-                    float newX = (float)oldPoint2.x + moveDistance.x;
-                    float newY = (float)oldPoint2.y + moveDistance.y;
+                    float newX = (float)oldEndPoint.x + moveDistance.x;
+                    float newY = (float)oldEndPoint.y + moveDistance.y;
 
                     List<RoomWallDto> beginPointWalls = null;
                     List<RoomWallDto> endPointWalls = null;
-                    ShareMethods.GetWallsByPoint(oldPoint2, out beginPointWalls, out endPointWalls);
+                    ShareMethods.GetWallsByPoint(oldEndPoint, out beginPointWalls, out endPointWalls);
                     ___addOrRemoveWalls.AddRange(beginPointWalls);
                     ___addOrRemoveWalls.AddRange(endPointWalls);
                     foreach (RoomWallDto _wDto in beginPointWalls)
@@ -3070,23 +3070,23 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
             {
                 isPointOut = false;
             }
-            if (isPointOut && oldPoint1 != null && oldPoint2 != null)
+            if (isPointOut && oldBeginPoint != null && oldEndPoint != null)
             {
 
-                GameObject startPointGObj = ShareMethods.GetPointGObj(oldPoint1);
-                oldPoint1.x = oldPoint1.x + moveDistance.x;
-                oldPoint1.y = oldPoint1.y + moveDistance.y;
+                GameObject startPointGObj = ShareMethods.GetPointGObj(oldBeginPoint);
+                oldBeginPoint.x = oldBeginPoint.x + moveDistance.x;
+                oldBeginPoint.y = oldBeginPoint.y + moveDistance.y;
                 if (startPointGObj != null)
                 {
-                    startPointGObj.transform.localPosition = new Vector3((float)oldPoint1.x, (float)oldPoint1.y, -15f);
+                    startPointGObj.transform.localPosition = new Vector3((float)oldBeginPoint.x, (float)oldBeginPoint.y, -15f);
                 }
 
-                GameObject endPointGObj = ShareMethods.GetPointGObj(oldPoint2);
-                oldPoint2.x = oldPoint2.x + moveDistance.x;
-                oldPoint2.y = oldPoint2.y + moveDistance.y;
+                GameObject endPointGObj = ShareMethods.GetPointGObj(oldEndPoint);
+                oldEndPoint.x = oldEndPoint.x + moveDistance.x;
+                oldEndPoint.y = oldEndPoint.y + moveDistance.y;
                 if (endPointGObj != null)
                 {
-                    endPointGObj.transform.localPosition = new Vector3((float)oldPoint2.x, (float)oldPoint2.y, -15f);
+                    endPointGObj.transform.localPosition = new Vector3((float)oldEndPoint.x, (float)oldEndPoint.y, -15f);
                 }
             }
             ShareMethods.shareMethods.AddLogStrMessage("MoveWall_Undo RefreshDoorAndWinLocationTo2D");
@@ -3105,9 +3105,9 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
     void CheckWallOverlap_UndoAndRedo(GameObject curMoverWallGObj, List<RoomDto> currentRooms)
     {
         RoomWallDto curMoveWallDto = ShareMethods.GetWallDataByGUID_UndoAndRedo(curMoverWallGObj.name);
-        RoomPointDto oldPoint1 = null;
-        RoomPointDto oldPoint2 = null;
-        ShareMethods.GetWallBeginAndEndPoint_UndoAndRedo(curMoveWallDto, out oldPoint1, out oldPoint2);
+        RoomPointDto oldBeginPoint = null;
+        RoomPointDto oldEndPoint = null;
+        ShareMethods.GetWallBeginAndEndPoint_UndoAndRedo(curMoveWallDto, out oldBeginPoint, out oldEndPoint);
         List<string> curWallRelationallwalls = new List<string>();
         foreach (RoomDto _r in ShareMethods.currentProgramData.RoomList)
         {
@@ -3125,7 +3125,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
         List<string> oldDataRelationRoom = new List<string>();
         for (int i = 0; i < ShareMethods.currentProgramData.RoomList.Count; i++)
         {
-            if (oldPoint1 != null && ShareMethods.currentProgramData.RoomList[i].DeleteStatus == 0 && ShareMethods.currentProgramData.RoomList[i].PointGUIDList.Contains(oldPoint1.gUID))
+            if (oldBeginPoint != null && ShareMethods.currentProgramData.RoomList[i].DeleteStatus == 0 && ShareMethods.currentProgramData.RoomList[i].PointGUIDList.Contains(oldBeginPoint.gUID))
             {
                 oldDataRelationRoom.Add(ShareMethods.currentProgramData.RoomList[i].gUID);
             }
@@ -3149,13 +3149,13 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
         if (needRelationRoom != string.Empty)
         {
             RoomDto _cRoom = ShareMethods.GetRoomDtoDataByGUID(needRelationRoom);
-            if (_cRoom.PointGUIDList.Contains(oldPoint1.gUID))
+            if (_cRoom.PointGUIDList.Contains(oldBeginPoint.gUID))
             {
-                _cRoom.PointGUIDList.Remove(oldPoint1.gUID);
+                _cRoom.PointGUIDList.Remove(oldBeginPoint.gUID);
             }
-            if (_cRoom.PointGUIDList.Contains(oldPoint2.gUID))
+            if (_cRoom.PointGUIDList.Contains(oldEndPoint.gUID))
             {
-                _cRoom.PointGUIDList.Remove(oldPoint2.gUID);
+                _cRoom.PointGUIDList.Remove(oldEndPoint.gUID);
             }
         }
     }
@@ -3425,11 +3425,11 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
 
         ShareMethods.shareMethods.AddLogStrMessage("UndoSplitWall start!!!!!");
 
-        List<RoomWallDto> _list1;
-        List<RoomWallDto> _list2;
-        ShareMethods.GetWallsByPoint(_point, out _list1, out _list2);
+        List<RoomWallDto> beginPointWalls;
+        List<RoomWallDto> endPointWalls;
+        ShareMethods.GetWallsByPoint(_point, out beginPointWalls, out endPointWalls);
 
-        foreach (RoomWallDto _wallItem in _list1)
+        foreach (RoomWallDto _wallItem in beginPointWalls)
         {
             GameObject _wallObj = ShareMethods.GetWallGObj(_wallItem);
             DrawRoomScript.drawRoomScript.DeleteWall(_wallObj, false,false);
@@ -3438,7 +3438,7 @@ public class CHouse2D_UndoAndRedo : MonoBehaviour
 
         ShareMethods.shareMethods.AddLogStrMessage("UndoSplitWall !!!!!");
 
-        foreach (RoomWallDto _wallItem in _list2)
+        foreach (RoomWallDto _wallItem in endPointWalls)
         {
             GameObject _wallObj = ShareMethods.GetWallGObj(_wallItem);
             DrawRoomScript.drawRoomScript.DeleteWall(_wallObj, false, false);
