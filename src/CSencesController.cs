@@ -1186,27 +1186,27 @@ public class CSencesController : MonoBehaviour
     {
         HouseGroupProduct group = JsonMapper.ToObject<HouseGroupProduct>(jsonvalue);
         HouseGroupProduct groupProductInGroup = null;
-        HouseGroupProduct group111 = null;
+        HouseGroupProduct topLevelGroup = null;
         
         // The 3D branch runs only when 3D is active and something is selected. Otherwise the 2D
         // selection is used, even in 3D mode.
         if (ShareMethods.is3D && CHouse3D.cHouse3D.currentChooseProduct != null)
         {
-            ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(CHouse3D.cHouse3D.currentChooseProduct.name, out groupProductInGroup, out group111);
-            if (group111 != null)
+            ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(CHouse3D.cHouse3D.currentChooseProduct.name, out groupProductInGroup, out topLevelGroup);
+            if (topLevelGroup != null)
             {
                 // A non-empty favourite GUID from the shell is attached to the selection's
                 // top-level group. An empty or missing one detaches the group's old favourite GUID
                 // from every group in the house that shares it.
                 if (jsonvalue != null && jsonvalue != String.Empty && group != null && group.FavoriteGroupGUID != String.Empty)
                 {
-                    group111.FavoriteGroupGUID = group.FavoriteGroupGUID;
+                    topLevelGroup.FavoriteGroupGUID = group.FavoriteGroupGUID;
                 }
                 else
                 {
-                    // The GUID is read before the loop clears it, because group111 itself is in
+                    // The GUID is read before the loop clears it, because topLevelGroup itself is in
                     // the list and would lose it first.
-                    string guid = group111.FavoriteGroupGUID;
+                    string guid = topLevelGroup.FavoriteGroupGUID;
                     for (int i = 0; i < ShareMethods.currentProgramData.groupProductList.Count; i++)
                     {
                         HouseGroupProduct childGroup = ShareMethods.currentProgramData.groupProductList[i];
@@ -1220,16 +1220,16 @@ public class CSencesController : MonoBehaviour
         }
         else if (Draw2D.currentChooseProduct != null)
         {
-            ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(Draw2D.currentChooseProduct.name, out groupProductInGroup, out group111);
-            if (group111 != null)
+            ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(Draw2D.currentChooseProduct.name, out groupProductInGroup, out topLevelGroup);
+            if (topLevelGroup != null)
             {
                 if (jsonvalue != null && jsonvalue != String.Empty && group != null && group.FavoriteGroupGUID != String.Empty)
                 {
-                    group111.FavoriteGroupGUID = group.FavoriteGroupGUID;
+                    topLevelGroup.FavoriteGroupGUID = group.FavoriteGroupGUID;
                 }
                 else
                 {
-                    string guid = group111.FavoriteGroupGUID;
+                    string guid = topLevelGroup.FavoriteGroupGUID;
                     for (int i = 0; i < ShareMethods.currentProgramData.groupProductList.Count; i++)
                     {
                         HouseGroupProduct childGroup = ShareMethods.currentProgramData.groupProductList[i];
@@ -3286,21 +3286,21 @@ public class CSencesController : MonoBehaviour
                     if (infoScript3D.myProSort == ProduceSortList.defaultZaoXinQiang)
                     {
                         changeOne.methodType = "delete_3DZaoxingQiang";
-                        string changedString1 = LitJson.JsonMapper.ToJson(changeOne);
-                        CHouse3D.cHouse3D.Modification3DHouseParams(changedString1);
+                        string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                        CHouse3D.cHouse3D.Modification3DHouseParams(changedString);
                     }
                     else
                     {
                         changeOne.methodType = "delete_3DProduct";
-                        string changedString1 = LitJson.JsonMapper.ToJson(changeOne);
-                        CHouse3D.cHouse3D.Modification3DHouseParams(changedString1);
+                        string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                        CHouse3D.cHouse3D.Modification3DHouseParams(changedString);
                     }
                 }
                 else if (infoScript3D.myType == 1 || infoScript3D.myType == 2 || infoScript3D.myType == 3)
                 {
                     changeOne.methodType = "delete_3DDoorAndWindow";
-                    string changedString1 = LitJson.JsonMapper.ToJson(changeOne);
-                    CHouse3D.cHouse3D.Modification3DHouseWinDoor(changedString1);
+                    string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                    CHouse3D.cHouse3D.Modification3DHouseWinDoor(changedString);
                 }
             }
         }
@@ -3313,8 +3313,8 @@ public class CSencesController : MonoBehaviour
                 if (infoScript3D.myType == 0)
                 {
                     changeOne.methodType = "delete_2DProduct";
-                    string changedString1 = LitJson.JsonMapper.ToJson(changeOne);
-                    Draw2D.Modification2DHouseParams(changedString1);
+                    string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                    Draw2D.Modification2DHouseParams(changedString);
                 }
                 else if (infoScript3D.myType == 1 || infoScript3D.myType == 2 || infoScript3D.myType == 3)
                 {
@@ -3371,8 +3371,8 @@ public class CSencesController : MonoBehaviour
                         changeOne.methodType = "mirror_2DProduct";
                         changeOne.paramsAry = new Params();
                         changeOne.paramsAry.MirrorValue = cValue;
-                        string changedString1 = LitJson.JsonMapper.ToJson(changeOne);
-                        Draw2D.Modification2DHouseParams(changedString1);
+                        string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                        Draw2D.Modification2DHouseParams(changedString);
                     }
                     else if (infoScript3D.myType == 1 || infoScript3D.myType == 2 || infoScript3D.myType == 3)
                     {
@@ -3410,8 +3410,8 @@ public class CSencesController : MonoBehaviour
                 changeOne.methodType = "rotation_2DProduct";
                 changeOne.paramsAry = new Params();
                 changeOne.paramsAry.angle = angleValueVerify;
-                string changedString1 = LitJson.JsonMapper.ToJson(changeOne);
-                Draw2D.Modification2DHouseParams(changedString1);
+                string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                Draw2D.Modification2DHouseParams(changedString);
             }
         }
     }
