@@ -1138,37 +1138,37 @@ public class CHouse2D : MonoBehaviour {
 
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkFurnitureIsAdsorbentWall  2 ");
             // get new room data
-            string isInRoomGuid1 = ShareMethods.GetLoactionInRoomInside_lantavia(bmin);
-            string isInRoomGuid2 = ShareMethods.GetLoactionInRoomInside_lantavia(bmax);
-            string isInRoomGuid3 = ShareMethods.GetLoactionInRoomInside_lantavia(topLeftPos);
-            string isInRoomGuid4 = ShareMethods.GetLoactionInRoomInside_lantavia(bottomRightPos);
+            string minCornerRoomGuid = ShareMethods.GetLoactionInRoomInside_lantavia(bmin);
+            string maxCornerRoomGuid = ShareMethods.GetLoactionInRoomInside_lantavia(bmax);
+            string topLeftRoomGuid = ShareMethods.GetLoactionInRoomInside_lantavia(topLeftPos);
+            string bottomRightRoomGuid = ShareMethods.GetLoactionInRoomInside_lantavia(bottomRightPos);
 
             // The first corner found in a room becomes the product's room, checked in the order
             // min, max, top-left, bottom-right.
             if (referFinalRoomDto == null)
             {
-                if (isInRoomGuid1 != null || isInRoomGuid2 != null || isInRoomGuid3 != null || isInRoomGuid4 != null)
+                if (minCornerRoomGuid != null || maxCornerRoomGuid != null || topLeftRoomGuid != null || bottomRightRoomGuid != null)
                 {
                     // set room data
-                    if (isInRoomGuid1 != null)
+                    if (minCornerRoomGuid != null)
                     {
-                        cProductDto.RoomDtoGuid = isInRoomGuid1;
-                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(isInRoomGuid1);
+                        cProductDto.RoomDtoGuid = minCornerRoomGuid;
+                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(minCornerRoomGuid);
                     }
-                    else if (isInRoomGuid2 != null)
+                    else if (maxCornerRoomGuid != null)
                     {
-                        cProductDto.RoomDtoGuid = isInRoomGuid2;
-                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(isInRoomGuid2);
+                        cProductDto.RoomDtoGuid = maxCornerRoomGuid;
+                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(maxCornerRoomGuid);
                     }
-                    else if (isInRoomGuid3 != null)
+                    else if (topLeftRoomGuid != null)
                     {
-                        cProductDto.RoomDtoGuid = isInRoomGuid3;
-                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(isInRoomGuid3);
+                        cProductDto.RoomDtoGuid = topLeftRoomGuid;
+                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(topLeftRoomGuid);
                     }
-                    else if (isInRoomGuid4 != null)
+                    else if (bottomRightRoomGuid != null)
                     {
-                        cProductDto.RoomDtoGuid = isInRoomGuid4;
-                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(isInRoomGuid4);
+                        cProductDto.RoomDtoGuid = bottomRightRoomGuid;
+                        referFinalRoomDto = ShareMethods.GetRoomDtoDataByGUID(bottomRightRoomGuid);
                     }
                 }
             }
@@ -1263,9 +1263,9 @@ public class CHouse2D : MonoBehaviour {
 
                 // All four corners lie in the reference room, so the item is fully inside.
                 // Subtracting half the size turns the centre-to-wall gap into an edge-to-wall gap.
-                if (isInRoomGuid4 != null && isInRoomGuid3 != null && isInRoomGuid2 != null && isInRoomGuid1 != null &&
-                    isInRoomGuid1 == referFinalRoomDto.gUID && isInRoomGuid2 == referFinalRoomDto.gUID && 
-                    isInRoomGuid3 == referFinalRoomDto.gUID && isInRoomGuid4 == referFinalRoomDto.gUID)
+                if (bottomRightRoomGuid != null && topLeftRoomGuid != null && maxCornerRoomGuid != null && minCornerRoomGuid != null &&
+                    minCornerRoomGuid == referFinalRoomDto.gUID && maxCornerRoomGuid == referFinalRoomDto.gUID && 
+                    topLeftRoomGuid == referFinalRoomDto.gUID && bottomRightRoomGuid == referFinalRoomDto.gUID)
                 {
                     distanceMinX -= entityLength / 2;
                     distanceMinY -= entityWidth / 2;
@@ -1337,7 +1337,7 @@ public class CHouse2D : MonoBehaviour {
                         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkFurnitureIsAdsorbentWall  6 ");
                     }
                 }
-                else if (isInRoomGuid1 != null && isInRoomGuid3 != null && isInRoomGuid1 == referFinalRoomDto.gUID && isInRoomGuid3 == referFinalRoomDto.gUID)
+                else if (minCornerRoomGuid != null && topLeftRoomGuid != null && minCornerRoomGuid == referFinalRoomDto.gUID && topLeftRoomGuid == referFinalRoomDto.gUID)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1353,7 +1353,7 @@ public class CHouse2D : MonoBehaviour {
 
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkFurnitureIsAdsorbentWall  7 ");
                 }
-                else if (isInRoomGuid2 != null && isInRoomGuid4 != null && isInRoomGuid2 == referFinalRoomDto.gUID && isInRoomGuid4 == referFinalRoomDto.gUID)
+                else if (maxCornerRoomGuid != null && bottomRightRoomGuid != null && maxCornerRoomGuid == referFinalRoomDto.gUID && bottomRightRoomGuid == referFinalRoomDto.gUID)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1369,7 +1369,7 @@ public class CHouse2D : MonoBehaviour {
 
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkFurnitureIsAdsorbentWall  8 ");
                 }
-                else if (isInRoomGuid1 != null && isInRoomGuid4 != null && isInRoomGuid1 == referFinalRoomDto.gUID && isInRoomGuid4 == referFinalRoomDto.gUID)
+                else if (minCornerRoomGuid != null && bottomRightRoomGuid != null && minCornerRoomGuid == referFinalRoomDto.gUID && bottomRightRoomGuid == referFinalRoomDto.gUID)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1386,7 +1386,7 @@ public class CHouse2D : MonoBehaviour {
 
                     ShareMethods.shareMethods.AddDiagnosisLogStrMessage("checkFurnitureIsAdsorbentWall  9 ");
                 }
-                else if (isInRoomGuid2 != null && isInRoomGuid3 != null && isInRoomGuid2 == referFinalRoomDto.gUID && isInRoomGuid3 == referFinalRoomDto.gUID)
+                else if (maxCornerRoomGuid != null && topLeftRoomGuid != null && maxCornerRoomGuid == referFinalRoomDto.gUID && topLeftRoomGuid == referFinalRoomDto.gUID)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1402,7 +1402,7 @@ public class CHouse2D : MonoBehaviour {
                     }
 
                 }
-                else if (isInRoomGuid1 != null)
+                else if (minCornerRoomGuid != null)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1417,7 +1417,7 @@ public class CHouse2D : MonoBehaviour {
                     }
 
                 }
-                else if (isInRoomGuid4 != null)
+                else if (bottomRightRoomGuid != null)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1430,7 +1430,7 @@ public class CHouse2D : MonoBehaviour {
                     }
 
                 }
-                else if (isInRoomGuid3 != null)
+                else if (topLeftRoomGuid != null)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1443,7 +1443,7 @@ public class CHouse2D : MonoBehaviour {
                     }
 
                 }
-                else if (isInRoomGuid2 != null)
+                else if (maxCornerRoomGuid != null)
                 {
                     string centerInRoom = ShareMethods.GetLoactionInRoomInside(cEntityPos);
                     if (centerInRoom != null && centerInRoom == referFinalRoomDto.gUID)
@@ -1750,27 +1750,27 @@ public class CHouse2D : MonoBehaviour {
 		float length = (float)Convert.ToDouble (nameParam [0]);
 		float width = (float)Convert.ToDouble (nameParam [1]);
 
-		List<Vector2> v2_1 = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex (length / ShareMethods.furnitureScale, width / ShareMethods.furnitureScale,
+		List<Vector2> movedCorners = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex (length / ShareMethods.furnitureScale, width / ShareMethods.furnitureScale,
 			new Vector2(coorX, coorY), (Mathf.Deg2Rad * (360 - (float)firstProDto.angle)));
 
 		//最小最大的坐标
-		float minX = v2_1 [0].x;
-		float maxX = v2_1 [0].x;
-		float minY = v2_1 [0].y;
-		float maxY = v2_1 [0].y;
-		foreach (Vector2 v2 in v2_1) {
-			if (v2.x > maxX) {
-				maxX = v2.x;
+		float minX = movedCorners [0].x;
+		float maxX = movedCorners [0].x;
+		float minY = movedCorners [0].y;
+		float maxY = movedCorners [0].y;
+		foreach (Vector2 corner in movedCorners) {
+			if (corner.x > maxX) {
+				maxX = corner.x;
 			}
-			if (v2.x < minX) {
-				minX = v2.x;
+			if (corner.x < minX) {
+				minX = corner.x;
 			}
 
-			if (v2.y > maxY) {
-				maxY = v2.y;
+			if (corner.y > maxY) {
+				maxY = corner.y;
 			}
-			if (v2.y < minY) {
-				minY = v2.y;
+			if (corner.y < minY) {
+				minY = corner.y;
 			}
 		}
 
@@ -1785,57 +1785,57 @@ public class CHouse2D : MonoBehaviour {
 
 		// The reference rectangle is grown by the moved item's full axis-aligned extent. Its edges
 		// then mark where the moved item's centre may sit so that the two touch without crossing.
-		List<Vector2> v2_2 = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex (length2 / ShareMethods.furnitureScale + Mathf.Abs(maxX - minX), 
+		List<Vector2> referenceCorners = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex (length2 / ShareMethods.furnitureScale + Mathf.Abs(maxX - minX), 
 			width2 / ShareMethods.furnitureScale + Mathf.Abs(maxY - minY),
 			new Vector2(coorX2, coorY2), (Mathf.Deg2Rad * (360 - (float)intersectReferDto.angle)));
 
 
-		float minX2 = v2_2 [0].x;
-		float maxX2 = v2_2 [0].x;
-		float minY2 = v2_2 [0].y;
-		float maxY2 = v2_2 [0].y;
-		foreach (Vector2 v2 in v2_2) {
-			if (v2.x > maxX2) {
-				maxX2 = v2.x;
+		float minX2 = referenceCorners [0].x;
+		float maxX2 = referenceCorners [0].x;
+		float minY2 = referenceCorners [0].y;
+		float maxY2 = referenceCorners [0].y;
+		foreach (Vector2 corner in referenceCorners) {
+			if (corner.x > maxX2) {
+				maxX2 = corner.x;
 			}
-			if (v2.x < minX2) {
-				minX2 = v2.x;
+			if (corner.x < minX2) {
+				minX2 = corner.x;
 			}
 
-			if (v2.y > maxY2) {
-				maxY2 = v2.y;
+			if (corner.y > maxY2) {
+				maxY2 = corner.y;
 			}
-			if (v2.y < minY2) {
-				minY2 = v2.y;
+			if (corner.y < minY2) {
+				minY2 = corner.y;
 			}
 		}
 
 		//矩形4个点坐标
-		List<Vector2> newv2 = new List<Vector2>();
-		newv2.Add (new Vector2(minX2, minY2));
-		newv2.Add (new Vector2(minX2, maxY2));
-		newv2.Add (new Vector2(maxX2, maxY2));
-		newv2.Add (new Vector2(maxX2, minY2));
+		List<Vector2> boxCorners = new List<Vector2>();
+		boxCorners.Add (new Vector2(minX2, minY2));
+		boxCorners.Add (new Vector2(minX2, maxY2));
+		boxCorners.Add (new Vector2(maxX2, maxY2));
+		boxCorners.Add (new Vector2(maxX2, minY2));
 
 		// The moved centre is projected onto the nearest edge of the grown box, the smallest shift
 		// that ends the overlap. For example, with the centre 3 from the left edge and 10 from the
 		// others, it moves 3 to the left.
 		float currentMinD = 1000000.0f;
 		Vector2 newPos = new Vector2();
-		for (int i = 0; i < newv2.Count; i++) {
-			Vector2 v2 = newv2 [i];
-			Vector2 v22 = new Vector2 ();
-			if (i == newv2.Count - 1) {
-				v22 = newv2 [0];
+		for (int i = 0; i < boxCorners.Count; i++) {
+			Vector2 edgeStart = boxCorners [i];
+			Vector2 edgeEnd = new Vector2 ();
+			if (i == boxCorners.Count - 1) {
+				edgeEnd = boxCorners [0];
 			} else {
-				v22 = newv2 [i + 1];
+				edgeEnd = boxCorners [i + 1];
 			}
-			float tempDis = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance (v2, v22, new Vector2 (coorX, coorY));
+			float tempDis = DrawRoomScript.drawRoomScript.shareMathD.GetPointToLineDistance (edgeStart, edgeEnd, new Vector2 (coorX, coorY));
 			if(tempDis < currentMinD)
 			{
 				currentMinD = tempDis;
 				bool isOutSegment = false;
-				newPos = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPointExtensionCord (v2, v22, new Vector2 (coorX, coorY),
+				newPos = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPointExtensionCord (edgeStart, edgeEnd, new Vector2 (coorX, coorY),
 					out isOutSegment);
 			}
 		}
@@ -2179,7 +2179,7 @@ public class CHouse2D : MonoBehaviour {
                                             }
                                         }
                                         //床垫的尺寸跟随床
-                                        string[] nameParam1 = cProductDto.realSize.Split('_');
+                                        string[] realParam = cProductDto.realSize.Split('_');
 
                                         string[] originalParm = cProductDto.originalSize.Split('_');
 
@@ -2188,13 +2188,13 @@ public class CHouse2D : MonoBehaviour {
                                         // its own height, and its 3D scale is realSize divided by
                                         // originalSize. A zero original height leaves y scale at
                                         // 1.
-                                        nameParam1[0] = currParam[0];
-                                        nameParam1[1] = currParam[1];
+                                        realParam[0] = currParam[0];
+                                        realParam[1] = currParam[1];
 
                                         GameObject _2dObj = ShareMethods.GetProductGObj(cProductDto.gUID);
 
-                                        int proLength = (int)(float.Parse(nameParam1[0]) / ShareMethods.furnitureScale);
-                                        int proWidth = (int)(float.Parse(nameParam1[1]) / ShareMethods.furnitureScale);
+                                        int proLength = (int)(float.Parse(realParam[0]) / ShareMethods.furnitureScale);
+                                        int proWidth = (int)(float.Parse(realParam[1]) / ShareMethods.furnitureScale);
 
                                         _2dObj.GetComponent<UITexture>().GetComponent<UIWidget>().width = proLength;
                                         _2dObj.GetComponent<UITexture>().GetComponent<UIWidget>().height = proWidth;
@@ -2203,19 +2203,19 @@ public class CHouse2D : MonoBehaviour {
 
                                         _2dObj.transform.localEulerAngles = new Vector3(0, 0, (float)cProductDto.angle);
 
-                                        float xScale = float.Parse(nameParam1[0]) / float.Parse(originalParm[0]);
+                                        float xScale = float.Parse(realParam[0]) / float.Parse(originalParm[0]);
                                         float yScale = 1;
                                         if (originalParm[2] != "0")
                                         {
-                                            yScale = float.Parse(nameParam1[2]) / float.Parse(originalParm[2]);
+                                            yScale = float.Parse(realParam[2]) / float.Parse(originalParm[2]);
                                         }
 
-                                        float zScale = float.Parse(nameParam1[1]) / float.Parse(originalParm[1]);
+                                        float zScale = float.Parse(realParam[1]) / float.Parse(originalParm[1]);
 
                                         bedding3D.transform.GetChild(0).localScale = new Vector3(xScale, yScale, zScale);
                                         bedding3D.transform.GetChild(0).localEulerAngles = new Vector3(0f, -(float)cProductDto.angle + 180f, 0f);
 
-                                        cProductDto.realSize = nameParam1[0] + "_" + nameParam1[1] + "_" + nameParam1[2];
+                                        cProductDto.realSize = realParam[0] + "_" + realParam[1] + "_" + realParam[2];
 
                                         GameObject parObj = bedHit.transform.parent.gameObject;
                                         for (int k = 0; k < parObj.transform.childCount; k++)
