@@ -703,8 +703,8 @@ public class AccurateDrawRoom : MonoBehaviour
 			if (startingPoint.IsSuccess == true) {
 
 				PromptData promptData = new PromptData ();
-				GameObject t1 = ShareMethods.GetSubGameObjectBySubName (entranceDoor, "leftpoint");
-				if (t1 != null) {
+				GameObject leftPointMarker = ShareMethods.GetSubGameObjectBySubName (entranceDoor, "leftpoint");
+				if (leftPointMarker != null) {
 					promptData.x = 200;
 					promptData.y = 609;
 					promptData.message = "顺时针确认墙角点，逐步完成画房间";
@@ -779,10 +779,10 @@ public class AccurateDrawRoom : MonoBehaviour
 			CSencesController.Instance.fnNewAlertCommonToast3DToIOS (result.ErrorMessage, 0);
 		} else {
 			DrawRoomScript.drawRoomScript.isDrawRoom = true;
-			GameObject t1 = ShareMethods.GetSubGameObjectBySubName (leftPointGObj, "BeginPoint");
+			GameObject beginPointMarker = ShareMethods.GetSubGameObjectBySubName (leftPointGObj, "BeginPoint");
 			// BeginPoint is hidden once a room starts from this attachment, so the start marker is
 			// not tapped again.
-			t1.SetActive (false);
+			beginPointMarker.SetActive (false);
 			clearEntranceDoor ();
 			AccurateDrawCreateGObj.current.RenderCurrentRoom ();
 		}

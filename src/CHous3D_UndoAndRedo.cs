@@ -854,10 +854,10 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                 pg.SetActive(true);
             }
             // The 3D counterpart is found by the same GUID with "_3D" added.
-            GameObject pg1 = ShareMethods.GetWinAndDoor2DGObj(_doorDto.gUID + "_3D");
-            if (pg1 != null)
+            GameObject pg3D = ShareMethods.GetWinAndDoor2DGObj(_doorDto.gUID + "_3D");
+            if (pg3D != null)
             {
-                pg1.SetActive(true);
+                pg3D.SetActive(true);
             }
         }
         else if (_winDto != null)
@@ -870,10 +870,10 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
             {
                 pg.SetActive(true);
             }
-            GameObject pg1 = ShareMethods.GetWinAndDoor2DGObj(_winDto.gUID + "_3D");
-            if (pg1 != null)
+            GameObject pg3D = ShareMethods.GetWinAndDoor2DGObj(_winDto.gUID + "_3D");
+            if (pg3D != null)
             {
-                pg1.SetActive(true);
+                pg3D.SetActive(true);
             }
         }
         else if (_holeDto != null)
@@ -911,8 +911,8 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
             currentDoor.DeleteStatus = 0;
             GameObject pg = ShareMethods.GetWinAndDoor2DGObj(_doorDto.gUID);
             pg.SetActive(true);
-            GameObject pg1 = ShareMethods.GetWinAndDoor2DGObj(_doorDto.gUID + "_3D");
-            pg1.SetActive(true);
+            GameObject pg3D = ShareMethods.GetWinAndDoor2DGObj(_doorDto.gUID + "_3D");
+            pg3D.SetActive(true);
         }
         else if (_winDto != null)
         {
@@ -921,8 +921,8 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
             currentWin.DeleteStatus = 0;
             GameObject pg = ShareMethods.GetWinAndDoor2DGObj(_winDto.gUID);
             pg.SetActive(true);
-            GameObject pg1 = ShareMethods.GetWinAndDoor2DGObj(_winDto.gUID + "_3D");
-            pg1.SetActive(true);
+            GameObject pg3D = ShareMethods.GetWinAndDoor2DGObj(_winDto.gUID + "_3D");
+            pg3D.SetActive(true);
         }
         else if (_holeDto != null)
         {
