@@ -144,14 +144,14 @@ public class ClassificationGoods : UIView
                 Text text = item.GetComponent<Text>();
                 EventTriggerListener.Get(item).onClick = OnClick;
                 text.text = string.Format("<color=black>{0}</color>", tempNode[i].item[j].Value + "  |");
-                ItemClassficationNode body = text.GetComponent<ItemClassficationNode>();
+                ItemClassficationNode secondLevelNode = text.GetComponent<ItemClassficationNode>();
                 // The ID and Name are set only when the component is newly added, so a prefab that
                 // already carries one keeps the prefab's values.
-                if (body == null)
+                if (secondLevelNode == null)
                 {
-                    body = text.gameObject.AddComponent<ItemClassficationNode>();
-                    body.Name = tempNode[i].item[j].Value;
-                    body.ID = tempNode[i].item[j].ID;
+                    secondLevelNode = text.gameObject.AddComponent<ItemClassficationNode>();
+                    secondLevelNode.Name = tempNode[i].item[j].Value;
+                    secondLevelNode.ID = tempNode[i].item[j].ID;
 
                 }
                 text.fontStyle = FontStyle.Bold;
@@ -167,12 +167,12 @@ public class ClassificationGoods : UIView
                     text.fontStyle = FontStyle.Normal;
                     text.text = "  " + category.Value + "   |";
                     EventTriggerListener.Get(item).onClick = OnClick;
-                    ItemClassficationNode body1 = text.GetComponent<ItemClassficationNode>();
-                    if (body1 == null)
+                    ItemClassficationNode thirdLevelNode = text.GetComponent<ItemClassficationNode>();
+                    if (thirdLevelNode == null)
                     {
-                        body1 = text.gameObject.AddComponent<ItemClassficationNode>();
-                        body1.Name = category.Value;
-                        body1.ID = category.ID;
+                        thirdLevelNode = text.gameObject.AddComponent<ItemClassficationNode>();
+                        thirdLevelNode.Name = category.Value;
+                        thirdLevelNode.ID = category.ID;
                     }
 
                     //如果子类的长度+新的item的长度比父类的长度大，则创建新的一行
