@@ -3250,15 +3250,15 @@ public class ChangeProduct : MonoBehaviour {
         GameObject tmpWallObj = ShareMethods.getWallObjectByGUID(wallGUID);
           
         RoomWallDto _wallData = ShareMethods.GetWallDataByGUID(wallGUID);
-        RoomDto tmpRoom = null;
-        RoomDto tmpRoom1 = null;
-        GameObject tmpObjChild = null;
-        GameObject tmpObjChild1 = null;
+        RoomDto roomA = null;
+        RoomDto roomB = null;
+        GameObject meshA = null;
+        GameObject meshB = null;
         if (tmpWallObj != null)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("getWallMeshName 1");
-            tmpObjChild = ShareMethods.GetSubGameObjectBySubName(tmpWallObj, "WallMesh_A");
-            tmpObjChild1 = ShareMethods.GetSubGameObjectBySubName(tmpWallObj, "WallMesh_B");
+            meshA = ShareMethods.GetSubGameObjectBySubName(tmpWallObj, "WallMesh_A");
+            meshB = ShareMethods.GetSubGameObjectBySubName(tmpWallObj, "WallMesh_B");
 
             // An exact-name child lookup overrides the substring lookup above when a child with
             // that exact name exists.
@@ -3266,7 +3266,7 @@ public class ChangeProduct : MonoBehaviour {
             {
                 if (tmpWallObj.transform.GetChild(jj).name == "WallMesh_A")
                 {
-                    tmpObjChild = tmpWallObj.transform.GetChild(jj).gameObject;
+                    meshA = tmpWallObj.transform.GetChild(jj).gameObject;
                     break;
                 }
             }
@@ -3274,19 +3274,19 @@ public class ChangeProduct : MonoBehaviour {
             {
                 if (tmpWallObj.transform.GetChild(jj).name == "WallMesh_B")
                 {
-                    tmpObjChild1 = tmpWallObj.transform.GetChild(jj).gameObject;
+                    meshB = tmpWallObj.transform.GetChild(jj).gameObject;
                     break;
                 }
             }
 
-            tmpRoom = ShareMethods.GetWallMeshInRoom(_wallData, tmpObjChild);
-            tmpRoom1 = ShareMethods.GetWallMeshInRoom(_wallData, tmpObjChild1);
+            roomA = ShareMethods.GetWallMeshInRoom(_wallData, meshA);
+            roomB = ShareMethods.GetWallMeshInRoom(_wallData, meshB);
         }
-        if (tmpRoom != null && tmpRoom.gUID == cRoomGUID)
+        if (roomA != null && roomA.gUID == cRoomGUID)
         {
             result = "a";
         }
-        else if (tmpRoom1 != null && tmpRoom1.gUID == cRoomGUID)
+        else if (roomB != null && roomB.gUID == cRoomGUID)
         {
             result = "b";
         }
