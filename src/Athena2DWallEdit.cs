@@ -211,10 +211,10 @@ public class Athena2DWallEdit : MonoBehaviour
 
             DragPoingOrWall.current.athena2DFingerScript.beginDragUIPoint = StartPoint;
             DragPoingOrWall.current.isDrag = true;
-            UnityEngine.Vector2 tempV21 = UnityEngine.Vector2.zero;
-            UnityEngine.Vector2 tempV22 = UnityEngine.Vector2.zero;
+            UnityEngine.Vector2 newStart = UnityEngine.Vector2.zero;
+            UnityEngine.Vector2 newEnd = UnityEngine.Vector2.zero;
             // Intersect gives the new ends of the clicked wall after the simulated drag.
-            DragPoingOrWall.current.athena2DFingerScript.Intersect(EndPoint.x, EndPoint.y, out tempV21, out tempV22);
+            DragPoingOrWall.current.athena2DFingerScript.Intersect(EndPoint.x, EndPoint.y, out newStart, out newEnd);
 
 
 
@@ -228,11 +228,11 @@ public class Athena2DWallEdit : MonoBehaviour
                 // clearCurChooseWall still run below.
                 if (DrawRoomScript.drawRoomScript.IsUserCntrol)
                 {
-                    Vector2 tempV23new = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(tempV21, tempV22);
+                    Vector2 newCenter = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(newStart, newEnd);
 
-                    Vector2 tempV23old = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(tempSPoint.MyV2(), tempEPoint.MyV2());
+                    Vector2 oldCenter = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(tempSPoint.MyV2(), tempEPoint.MyV2());
 
-                    DrawRoomScript.drawRoomScript.MoveWall_Athena(tempwallGo, tempV21, tempV22);
+                    DrawRoomScript.drawRoomScript.MoveWall_Athena(tempwallGo, newStart, newEnd);
 
                     // z -8 places the wall object at a fixed depth relative to the others.
                     tempwallGo.transform.localPosition = new Vector3(0, 0, -8);
