@@ -41,8 +41,7 @@ public class AIRoomBoss : AIRoomBuilderBase
             {
                 continue;
             }
-            Vector2 v2 = new Vector2((float)pDto.x, (float)pDto.y);
-            curRoomPoints.Add(v2);
+            curRoomPoints.Add(new Vector2((float)pDto.x, (float)pDto.y));
         }
     }
 
@@ -613,21 +612,21 @@ public class AIRoomBoss : AIRoomBuilderBase
 
             Vector2 dist = Vector2.zero;
 
-            float len2 = Vector2.Distance(bHeart, eHeart);
-            len2 = len2 * 10;
+            float sofaWallLength = Vector2.Distance(bHeart, eHeart);
+            sofaWallLength = sofaWallLength * 10;
             Boolean twoChaJi = false;
-            // len2 is the usable sofa-wall length in stored units. If it fits the tea table and
+            // sofaWallLength is in stored units. If it fits the tea table and
             // one sofa but not two sofas, only one sofa is placed and the tea table is pushed
             // toward the start. For example, with a table of 1000 and a sofa of 2000, any length
             // between 3000 and 5000 gives one sofa.
-            if (len2 < (chajiHouDu + shafaHouDu * 2) && len2 > (chajiHouDu + shafaHouDu))
+            if (sofaWallLength < (chajiHouDu + shafaHouDu * 2) && sofaWallLength > (chajiHouDu + shafaHouDu))
             {
                 twoChaJi = true;
             }
 
             // If the wall cannot fit even one sofa beside the tea table, the method returns here,
             // after the desk group has already been created, so only the sofa group is skipped.
-            if (len2 < (chajiHouDu + shafaHouDu))
+            if (sofaWallLength < (chajiHouDu + shafaHouDu))
             {
                 return;
             }
