@@ -1380,7 +1380,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
 
     void UndoOrRedoChangeSizeZaoXingQiang(calvovik3DUndoAndRedoData _data)
     {
-        GameObject a = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
+        GameObject product3D = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
         string[] prere = _data.productDto.originalSize.Split('_');
         string[] curre = _data.productDto.realSize.Split('_');
         foreach (RoomProductDto item in ShareMethods.currentProgramData.RoomProductDtoList)
@@ -1398,9 +1398,9 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
         // Scale is realSize over originalSize on x and z, and the fixed 1 keeps depth. Example:
         // originalSize "1000_50_2400" and realSize "2000_50_2400" give (2, 1, 1). prere and curre
         // are read before the swap loop, so they hold the values being restored.
-        a.transform.localScale = new Vector3(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[0]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[0]),
+        product3D.transform.localScale = new Vector3(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[0]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[0]),
             DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[2]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[2]), 1);
-        GameObject xnt = CHouse3D_Drag.getXNT(a);
+        GameObject xnt = CHouse3D_Drag.getXNT(product3D);
         FurnitureInfo3D info3D = xnt.GetComponent<FurnitureInfo3D>();
         // The middle size component is taken from originalSize, since depth is never rescaled
         // here.
@@ -1409,7 +1409,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
 
     void UndoOrRedoChangeSizeDiaoDing(calvovik3DUndoAndRedoData _data)
     {
-        GameObject a = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
+        GameObject product3D = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
         string[] prere = _data.productDto.originalSize.Split('_');
         string[] curre = _data.productDto.realSize.Split('_');
         string[] coords = _data.productDto.coordinate.Split('_');
@@ -1429,11 +1429,11 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
         // The vertical scale stays 1, and size x and the middle size component drive scale x and
         // z. Position is restored too, so a resize that moved the item comes back to the same
         // place.
-        a.transform.localScale = new Vector3(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[0]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[0]),
+        product3D.transform.localScale = new Vector3(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[0]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[0]),
             1, DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[1]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[1]));
-        a.transform.localPosition = new Vector3(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coords[0]) / ShareMethods.exceptNum, a.transform.localPosition.y,
+        product3D.transform.localPosition = new Vector3(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coords[0]) / ShareMethods.exceptNum, product3D.transform.localPosition.y,
            DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coords[1]) / ShareMethods.exceptNum);
-        GameObject xnt = CHouse3D_Drag.getXNT(a);
+        GameObject xnt = CHouse3D_Drag.getXNT(product3D);
         FurnitureInfo3D info3D = xnt.GetComponent<FurnitureInfo3D>();
         RoomProductDto pro = info3D.GetMyProductDto();
         pro.realSize = curre[0] + "_" + curre[1] + "_" + curre[2];
@@ -1443,7 +1443,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
     void UndoOrRedoChangeSizeSuCai(calvovik3DUndoAndRedoData _data)
     {
         RoomProductDto pr = _data.productDto;
-        GameObject a = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
+        GameObject product3D = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
         string[] prere = _data.productDto.originalSize.Split('_');
         string[] curre = _data.productDto.realSize.Split('_');
         double marginF = _data.productDto.marginFloor;
@@ -1462,7 +1462,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
         }
         // The height is divided by furnitureScale and then by exceptNum. The other position
         // conversions here only divide by exceptNum.
-        a.transform.localPosition = new Vector3(a.transform.localPosition.x, (float)marginF / ShareMethods.furnitureScale / ShareMethods.exceptNum, a.transform.localPosition.z);
+        product3D.transform.localPosition = new Vector3(product3D.transform.localPosition.x, (float)marginF / ShareMethods.furnitureScale / ShareMethods.exceptNum, product3D.transform.localPosition.z);
         float numMultiX = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[0]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[0]);
         // The y scale comes from size index 2, and the z scale from size index 1.
         float numMultiY = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(curre[2]) / DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(prere[2]);
@@ -1473,43 +1473,43 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
         {
             // An existing negative scale marks the item as mirrored, so the new factor keeps that
             // sign and the mirror is not lost.
-            if (a.transform.localScale.x < 0)
+            if (product3D.transform.localScale.x < 0)
             {
                 numMultiX = -numMultiX;
             }
-            if (a.transform.localScale.z < 0)
+            if (product3D.transform.localScale.z < 0)
             {
                 numMultiZ = -numMultiZ;
             }
-            a.transform.localScale = new Vector3(numMultiX, numMultiY, numMultiZ);
+            product3D.transform.localScale = new Vector3(numMultiX, numMultiY, numMultiZ);
         }
         else if (pr.categoryID == 7333)
         {
-            if (a.transform.localScale.x < 0)
+            if (product3D.transform.localScale.x < 0)
             {
                 numMultiX = -numMultiX;
             }
-            if (a.transform.localScale.z < 0)
+            if (product3D.transform.localScale.z < 0)
             {
                 numMultiZ = -numMultiZ;
             }
-            a.transform.localScale = new Vector3(numMultiX, numMultiY, numMultiZ);
+            product3D.transform.localScale = new Vector3(numMultiX, numMultiY, numMultiZ);
 
         }
         else
         {
-            if (a.transform.GetChild(0).localScale.x < 0)
+            if (product3D.transform.GetChild(0).localScale.x < 0)
             {
                 numMultiX = -numMultiX;
             }
-            if (a.transform.GetChild(0).localScale.z < 0)
+            if (product3D.transform.GetChild(0).localScale.z < 0)
             {
                 numMultiZ = -numMultiZ;
             }
-            a.transform.GetChild(0).localScale = new Vector3(numMultiX, numMultiY, numMultiZ);
+            product3D.transform.GetChild(0).localScale = new Vector3(numMultiX, numMultiY, numMultiZ);
         }
 
-        GameObject xnt = CHouse3D_Drag.getXNT(a);
+        GameObject xnt = CHouse3D_Drag.getXNT(product3D);
         FurnitureInfo3D info3D = xnt.GetComponent<FurnitureInfo3D>();
         info3D.GetMyProductDto().realSize = curre[0] + "_" + curre[1] + "_" + curre[2];
         info3D.GetMyProductDto().marginFloor = marginF;
