@@ -635,7 +635,7 @@ public abstract class AIRoomBuilderBase
         }
         else
         {
-            floorHeight = (float)ShareMethods.currentProgramData.houseHeight * 100;
+            floorHeight = (float)ShareMethods.currentProgramData.houseHeight * ShareMethods.exceptNum;
         }
         if (defDDList.Count > 0)
         {
@@ -1009,7 +1009,7 @@ public abstract class AIRoomBuilderBase
         }
         else
         {
-            floorHeight = (float)ShareMethods.currentProgramData.houseHeight * 100;
+            floorHeight = (float)ShareMethods.currentProgramData.houseHeight * ShareMethods.exceptNum;
         }
         List<YaoXianDto> yaoXianListOriginal = null;
         MyTextureDto qiangZhiTexDto = null;
