@@ -101,11 +101,11 @@ public class ClassificationGoods : UIView
         //第一级
         for (int i = 0; i < tempNode.Count; i++)
         {
-            GameObject content = (GameObject)Instantiate(contentPrefab);
+            GameObject content = Instantiate(contentPrefab);
             content.transform.SetParent(parent, true);
             content.transform.localScale = Vector3.one;
             Transform top = content.transform.Find("top").transform;
-            GameObject title = (GameObject)Instantiate(titlePrefab);
+            GameObject title = Instantiate(titlePrefab);
             title.transform.SetParent(top);
             title.transform.localScale = Vector3.one;
             title.transform.Find("Text").GetComponent<Text>().text = tempNode[i].key;
@@ -130,28 +130,28 @@ public class ClassificationGoods : UIView
             //第二级
             for (int j = 0; j < tempNode[i].item.Count; j++)
             {
-                GameObject childParent = (GameObject)Instantiate(itemParentPrefab);
+                GameObject childParent = Instantiate(itemParentPrefab);
                 childParent.transform.SetParent(content.transform, true);
                 childParent.transform.localScale = Vector3.one;
-                GameObject childNode = (GameObject)Instantiate(itemChildPrefab);
+                GameObject childNode = Instantiate(itemChildPrefab);
                 childNode.transform.SetParent(childParent.transform, true);
                 // Keeps the first row above any rows added later under the same parent.
                 childNode.transform.SetSiblingIndex(0);
                 childNode.transform.localScale = Vector3.one;
-                GameObject item = (GameObject)Instantiate(itemPrefab);
+                GameObject item = Instantiate(itemPrefab);
                 item.transform.SetParent(childNode.transform);
                 item.transform.localScale = Vector3.one;
                 Text text = item.GetComponent<Text>();
                 EventTriggerListener.Get(item).onClick = OnClick;
                 text.text = string.Format("<color=black>{0}</color>", tempNode[i].item[j].Value + "  |");
-                ItemClassficationNode body = text.GetComponent<ItemClassficationNode>();
+                ItemClassficationNode secondLevelNode = text.GetComponent<ItemClassficationNode>();
                 // The ID and Name are set only when the component is newly added, so a prefab that
                 // already carries one keeps the prefab's values.
-                if (body == null)
+                if (secondLevelNode == null)
                 {
-                    body = text.gameObject.AddComponent<ItemClassficationNode>();
-                    body.Name = tempNode[i].item[j].Value;
-                    body.ID = tempNode[i].item[j].ID;
+                    secondLevelNode = text.gameObject.AddComponent<ItemClassficationNode>();
+                    secondLevelNode.Name = tempNode[i].item[j].Value;
+                    secondLevelNode.ID = tempNode[i].item[j].ID;
 
                 }
                 text.fontStyle = FontStyle.Bold;
@@ -160,19 +160,19 @@ public class ClassificationGoods : UIView
                 tempNode[i].node.item = SetFilterThridKey(tempNode[i].item[j].ID, data);
                 foreach (ProductCategoryABCs category in tempNode[i].node.item)
                 {
-                    item = (GameObject)Instantiate(itemPrefab);
+                    item = Instantiate(itemPrefab);
                     item.transform.SetParent(childNode.transform, true);
                     item.transform.localScale = Vector3.one;
                     text = item.GetComponent<Text>();
                     text.fontStyle = FontStyle.Normal;
                     text.text = "  " + category.Value + "   |";
                     EventTriggerListener.Get(item).onClick = OnClick;
-                    ItemClassficationNode body1 = text.GetComponent<ItemClassficationNode>();
-                    if (body1 == null)
+                    ItemClassficationNode thirdLevelNode = text.GetComponent<ItemClassficationNode>();
+                    if (thirdLevelNode == null)
                     {
-                        body1 = text.gameObject.AddComponent<ItemClassficationNode>();
-                        body1.Name = category.Value;
-                        body1.ID = category.ID;
+                        thirdLevelNode = text.gameObject.AddComponent<ItemClassficationNode>();
+                        thirdLevelNode.Name = category.Value;
+                        thirdLevelNode.ID = category.ID;
                     }
 
                     //如果子类的长度+新的item的长度比父类的长度大，则创建新的一行
@@ -181,7 +181,7 @@ public class ClassificationGoods : UIView
                     // content width, later items go into a fresh row at the end.
                     if (childWidth + 30 > width)
                     {
-                        childNode = (GameObject)Instantiate(itemChildPrefab);
+                        childNode = Instantiate(itemChildPrefab);
                         childNode.transform.SetParent(childParent.transform, true);
                         childNode.transform.localScale = Vector3.one;
                     }
