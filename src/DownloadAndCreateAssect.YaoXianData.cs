@@ -96,7 +96,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         for (int i = 0; i < points.Count; i++)
         {
             var cStr = points[i].Split('_');
-            // For example, with exceptNum 1000, "2500_-300" becomes (2.5, -0.3).
+            // For example, with exceptNum 100, "250_-30" becomes (2.5, -0.3).
             cList.Add(new Vector2(float.Parse(cStr[0]) / ShareMethods.exceptNum, float.Parse(cStr[1]) / ShareMethods.exceptNum));
         }
         return cList;
@@ -307,7 +307,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
             if (cLineDto[0] != null)
             {
                 // MarginFloor is stored in exceptNum × furnitureScale units, while curHitPoint.y
-                // is in scene units. For example, with exceptNum 1000 and scale 1, a MarginFloor
+                // is in scene units. For example, with exceptNum 100 and furnitureScale 10, a MarginFloor
                 // of 1200 is compared against y = 1.2.
                 if (cLineDto[0].MarginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale > curHitPoint.y)
                     jiaojiLiDiMian = (float)(cLineDto[0].MarginFloor) / 2;
