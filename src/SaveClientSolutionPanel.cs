@@ -113,11 +113,11 @@ public class SaveClientSolutionPanel : UIBase
         // Init fills the dropdowns with the first province and its first city; a province change
         // rebuilds the city and county lists, and a city change rebuilds the county list.
         RefreshProvinceAndCity();
-        province.onValueChanged.AddListener((int a) =>
+        province.onValueChanged.AddListener((int index) =>
         {
             RefreshCity();
         });
-        city.onValueChanged.AddListener((int a) =>
+        city.onValueChanged.AddListener((int index) =>
         {
             RefreshCountry();
         });
@@ -396,12 +396,12 @@ public class SaveClientSolutionPanel : UIBase
         Dictionary<string, Dictionary<string, List<string>>> data = RoomStyleAndType.Instance.proviceDic;
         //刷新省份
         province.ClearOptions();
-        List<string> temp = new List<string>();
+        List<string> provinceNames = new List<string>();
         foreach (string value in data.Keys)
         {
-            temp.Add(value);
+            provinceNames.Add(value);
         }
-        province.AddOptions(temp);
+        province.AddOptions(provinceNames);
 
         RefreshCity();
     }
@@ -410,12 +410,12 @@ public class SaveClientSolutionPanel : UIBase
     {
         Dictionary<string, Dictionary<string, List<string>>> data = RoomStyleAndType.Instance.proviceDic;
         city.ClearOptions();
-        List<string> temp1 = new List<string>();
+        List<string> cityNames = new List<string>();
         foreach (KeyValuePair<string, List<string>> valuePair in data[province.captionText.text])
         {
-            temp1.Add(valuePair.Key);
+            cityNames.Add(valuePair.Key);
         }
-        city.AddOptions(temp1);
+        city.AddOptions(cityNames);
         RefreshCountry();
     }
     private void RefreshCountry()
