@@ -122,11 +122,11 @@ public class UnityDownloadTexture : MonoBehaviour
 				for (int index = waitingLoadList.Count - 1; index >= 0; index--) {
 					
 					Dictionary<string,object> dic = waitingLoadList [index];
-					string url2 = dic ["URLStr"] as string;
-					downloadTextureByURLCallback urlCallBack2 = dic ["MyCallBack"] as downloadTextureByURLCallback;
-					GameObject textureGObj2 = dic ["TextureGObj"] as GameObject;
-					if (url2 == url) {
-						Report (urlCallBack2, url2, false, downloadedTexture [url2], textureGObj2);
+					string waitingUrl = dic ["URLStr"] as string;
+					downloadTextureByURLCallback waitingCallBack = dic ["MyCallBack"] as downloadTextureByURLCallback;
+					GameObject waitingTextureGObj = dic ["TextureGObj"] as GameObject;
+					if (waitingUrl == url) {
+						Report (waitingCallBack, waitingUrl, false, downloadedTexture [waitingUrl], waitingTextureGObj);
 						waitingLoadList.RemoveAt (index);
 					}
 				}			
