@@ -257,21 +257,21 @@ public class VipPanel : MonoBehaviour
 
     IEnumerator GetTexture(string url, RawImage image)
     {
-        Transform trans = image.transform.Find("loadingMask");
+        Transform loadingMask = image.transform.Find("loadingMask");
         // A child named loadingMask is optional. It is shown while the avatar downloads and hidden
         // only on success, so after a failed download it stays visible.
-        if (trans != null && !trans.gameObject.activeSelf)
+        if (loadingMask != null && !loadingMask.gameObject.activeSelf)
         {
-            trans.gameObject.SetActive(true);
+            loadingMask.gameObject.SetActive(true);
         }
         WWW www = new WWW(url);
         yield return www;
         if (string.IsNullOrEmpty(www.error) && www.isDone)
         {
-            Transform trans2 = image.transform.Find("loadingMask");
-            if (trans2 != null && trans2.gameObject.activeSelf)
+            Transform loadingMaskAfterDownload = image.transform.Find("loadingMask");
+            if (loadingMaskAfterDownload != null && loadingMaskAfterDownload.gameObject.activeSelf)
             {
-                trans2.gameObject.SetActive(false);
+                loadingMaskAfterDownload.gameObject.SetActive(false);
             }
             image.texture = www.texture;
         }

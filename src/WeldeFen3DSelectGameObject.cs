@@ -128,11 +128,11 @@ public class WeldeFen3DSelectGameObject
                 else if (i + 1 < results.Count)
                 {
                     //并且是两个家具重叠的情况
-                    RaycastHit Hit1 = results[i + 1];
-                    //计算与 光线 Hit Hit1中的特定物体是否相交
-                    if (Hit.transform.gameObject != null && Hit1.transform.gameObject != null)
+                    RaycastHit nextHit = results[i + 1];
+                    //计算与 光线 Hit nextHit中的特定物体是否相交
+                    if (Hit.transform.gameObject != null && nextHit.transform.gameObject != null)
                     {
-                        if (Hit.transform.gameObject.CompareTag("Furniture") && Hit1.transform.gameObject.CompareTag("Furniture"))
+                        if (Hit.transform.gameObject.CompareTag("Furniture") && nextHit.transform.gameObject.CompareTag("Furniture"))
                         {
                             // Furniture hit first and furniture hit next: the first wins only if
                             // its real meshes lie between the two hit points. Otherwise its outer
@@ -144,7 +144,7 @@ public class WeldeFen3DSelectGameObject
                                 //计算与射线相交的外围碰撞盒的根物所有的网格信息
                                 MeshFilter[] meshFilters = furniture.GetComponentsInChildren<MeshFilter>();
                                 //计算该射线被选中的家具的射入点与 外围碰撞盒被射线射中的第二个家具之间的射线上是否有单个家具碰到另一个家具的情况
-                                bool check = checkSegmentIntersectionFurnitureGObj(meshFilters, Hit.point, Hit1.point);
+                                bool check = checkSegmentIntersectionFurnitureGObj(meshFilters, Hit.point, nextHit.point);
                                 if (check)
                                 {
                                     isgo = true;

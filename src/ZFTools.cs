@@ -595,29 +595,29 @@ public class ZFTools
 
         //省份
         proviceList.ClearOptions();
-        List<string> nameInList = new List<string>();
+        List<string> provinceNames = new List<string>();
         foreach (var pNames in addressDic.Keys)
         {
-            nameInList.Add(pNames);
+            provinceNames.Add(pNames);
         }
-        proviceList.AddOptions(nameInList);
+        proviceList.AddOptions(provinceNames);
 
         //市
         cityList.ClearOptions();
-        List<string> nameInList1 = new List<string>();
+        List<string> cityNames = new List<string>();
         // The city and district lists are filled from whatever option each dropdown shows after
         // being refilled, usually the first one. A province with no cities throws on the district
         // lookup.
         foreach (var pNames in addressDic[proviceList.captionText.text])
         {
-            nameInList1.Add(pNames.Key);
+            cityNames.Add(pNames.Key);
         }
-        cityList.AddOptions(nameInList1);
+        cityList.AddOptions(cityNames);
 
         //区
-        List<string> nameInList2 = addressDic[proviceList.captionText.text][cityList.captionText.text];
+        List<string> districtNames = addressDic[proviceList.captionText.text][cityList.captionText.text];
         countryList.ClearOptions();
-        countryList.AddOptions(nameInList2);
+        countryList.AddOptions(districtNames);
     }
 
     /// <summary>
@@ -715,27 +715,27 @@ public class ZFTools
     /// </summary>
     public static bool ChangeInputTxt(string value)
     {
-        bool flag = false;
+        bool isInvalid = false;
         // True means the input is invalid: empty or not an integer. Integers, including zero and
         // negatives, give false.
         if (string.IsNullOrEmpty(value))
         {
-            flag = true;
-            return flag;
+            isInvalid = true;
+            return isInvalid;
         }
         int result;
         if (int.TryParse(value, out result))
         {
             if (result > 0)
             {
-                flag = false;
+                isInvalid = false;
             }
         }
         else
         {
-            flag = true;
+            isInvalid = true;
         }
-        return flag;
+        return isInvalid;
     }
 
     /// <summary>
@@ -1027,8 +1027,8 @@ public class ZFTools
                         groupData.groupList[0].FavoriteGroupGUID = item.GroupGUID;
                     }
                 }
-                string jsonValue2 = LitJson.JsonMapper.ToJson(groupData.groupList[0]);
-                CUserInterface.userInterface.fnFavoriteGroupEnd(jsonValue2);
+                string firstGroupJson = LitJson.JsonMapper.ToJson(groupData.groupList[0]);
+                CUserInterface.userInterface.fnFavoriteGroupEnd(firstGroupJson);
                 CSencesController.Instance.fnNewAlertCommonToast3DToIOS("收藏组合成功");
             }
             else
@@ -1093,16 +1093,16 @@ public class ZFTools
     /// <returns></returns>
     public static bool isExit(string path)
     {
-        bool flag = false;
+        bool exists = false;
         if (File.Exists(path))
         {
-            flag = true;
+            exists = true;
         }
         else
         {
-            flag = false;
+            exists = false;
         }
-        return flag;
+        return exists;
     }
 
     /// <summary>
@@ -1182,7 +1182,7 @@ public class ZFTools
         texture = new Texture2D(2, 2);
         // If the data cannot be decoded, the texture is still returned, not null, and the result
         // of LoadImage is ignored.
-        bool v = texture.LoadImage(imageData);
+        bool loaded = texture.LoadImage(imageData);
         texture.Apply();
         return texture;
     }
