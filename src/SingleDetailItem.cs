@@ -279,7 +279,7 @@ public class SingleDetailItem : UIView
                 }
                 else
                 {
-                    GetPriceID = (int)mchoosedPrice.ID;
+                    GetPriceID = mchoosedPrice.ID;
                 }
             }
             UpdateDetailInfoPanle();
@@ -493,13 +493,13 @@ public class SingleDetailItem : UIView
         }
         for (int i = listNode.Count; i < count; i++)
         {
-            GameObject temp = GameObject.Instantiate(priceCellPrefab);
-            temp.transform.SetParent(mBottomParent, true);
-            temp.transform.localScale = Vector3.one;
-            PriceDetailNode node = temp.GetComponent<PriceDetailNode>();
+            GameObject priceCell = GameObject.Instantiate(priceCellPrefab);
+            priceCell.transform.SetParent(mBottomParent, true);
+            priceCell.transform.localScale = Vector3.one;
+            PriceDetailNode node = priceCell.GetComponent<PriceDetailNode>();
             if (node == null)
             {
-                node = temp.AddComponent<PriceDetailNode>();
+                node = priceCell.AddComponent<PriceDetailNode>();
             }
             listNode.Add(node);
         }
@@ -672,35 +672,35 @@ public class SingleDetailItem : UIView
                     contentTitlePrefabClone.transform.localScale = Vector3.one;
                     contentTitlePrefabClone.transform.SetParent(setContentPrefabClone.transform);
 
-                    PriceOptionButtonNode temp = contentTitlePrefabClone.GetComponent<PriceOptionButtonNode>();
-                    if (temp == null)
+                    PriceOptionButtonNode optionButton = contentTitlePrefabClone.GetComponent<PriceOptionButtonNode>();
+                    if (optionButton == null)
                     {
-                        temp = contentTitlePrefabClone.AddComponent<PriceOptionButtonNode>();
+                        optionButton = contentTitlePrefabClone.AddComponent<PriceOptionButtonNode>();
                     }
 
 
-                    temp.priceOptionDetailData = itemOptionDetail;
+                    optionButton.priceOptionDetailData = itemOptionDetail;
                     // A button is enabled only if swapping it into the current combination still
                     // matches some price.
-                    temp.GetComponent<Button>().interactable = CanChoosed(temp.priceOptionDetailData);
-                    temp.SelectState = isChoosed(temp.priceOptionDetailData);
+                    optionButton.GetComponent<Button>().interactable = CanChoosed(optionButton.priceOptionDetailData);
+                    optionButton.SelectState = isChoosed(optionButton.priceOptionDetailData);
 
                     if (itemOptionDetail.DisplayType == 0)
                     {
-                        temp.ContextTitle = itemOptionDetail.Title;
+                        optionButton.ContextTitle = itemOptionDetail.Title;
                     }
                     else
                     {
-                        temp.ContextTitle = itemOptionDetail.Title;
-                        StartCoroutine(LoadSprite(itemOptionDetail.TitleImageURL, temp.ContentImage));
+                        optionButton.ContextTitle = itemOptionDetail.Title;
+                        StartCoroutine(LoadSprite(itemOptionDetail.TitleImageURL, optionButton.ContentImage));
                     }
 
-                    selectButtonList.Add(temp);
+                    selectButtonList.Add(optionButton);
 
                     // Removing before adding keeps one subscription even if the same component is
                     // handled twice.
-                    temp.CallBack -= OptionButtonCallBack;
-                    temp.CallBack += OptionButtonCallBack;
+                    optionButton.CallBack -= OptionButtonCallBack;
+                    optionButton.CallBack += OptionButtonCallBack;
                 }
             }
         }
@@ -708,15 +708,15 @@ public class SingleDetailItem : UIView
 
     private void OptionButtonCallBack(GameObject go)
     {
-        PriceOptionButtonNode temp = go.GetComponent<PriceOptionButtonNode>();
-        if (temp != null)
+        PriceOptionButtonNode optionButton = go.GetComponent<PriceOptionButtonNode>();
+        if (optionButton != null)
         {
             try
             {
                 // The new combination is resolved first, then GetPriceID; both are needed before
                 // the selected states are refreshed.
-                mchoosedPrice = changeChoosePrice(temp.priceOptionDetailData);
-                GetPriceID = PriceID(temp.priceOptionDetailData);
+                mchoosedPrice = changeChoosePrice(optionButton.priceOptionDetailData);
+                GetPriceID = PriceID(optionButton.priceOptionDetailData);
 
                 for (int i = 0; i < selectButtonList.Count; i++)
                 {
