@@ -103,9 +103,9 @@ public class MultipleFurniturePanel : UIBase
 
     void DestroyParentChild()
     {
-        int a = parent.childCount;
+        int childCount = parent.childCount;
         // Stops at 1 so the template at index 0 is kept.
-        for (int i = a - 1; i >= 1; i--)
+        for (int i = childCount - 1; i >= 1; i--)
         {
             DestroyObject(parent.GetChild(i).gameObject);
         }

@@ -337,7 +337,7 @@ public class PictureLibraryPanel:UIBase
 
                 // These locals keep the last render in renderImage whose CloudRenderID matches, so
                 // the node update below copies the IDs of that record.
-                int temp = 0;
+                int renderType = 0;
                 string roomImageId = string.Empty;
                 string roomImgId = string.Empty;
                 string solutionImgId = string.Empty;
@@ -348,7 +348,7 @@ public class PictureLibraryPanel:UIBase
                         render.CloudRenderProgress = 100;
                         render.imagepath = setData.ImageURL;
                         render.SmallImageUrl = setData.SmallImageURL;
-                        temp = render.Type;
+                        renderType = render.Type;
                         roomImageId = render.imageID;
                         roomImgId = render.RoomGUID;
                         solutionImgId = render.HouseGUID;
@@ -364,7 +364,7 @@ public class PictureLibraryPanel:UIBase
                         picNode.soltionGuid = solutionImgId;
                         StartCoroutine(LoadSprite(setData.SmallImageURL, picNode.ImageShow));
                         //这里查看是否有3为图片
-                        if ((int)ProgramType.treeView != temp)
+                        if ((int)ProgramType.treeView != renderType)
                         {
                             // Renders finished during this session are appended here without the
                             // duplicate check Create uses. A later Refresh clears and rebuilds the
@@ -721,10 +721,10 @@ public class PutChairGroupPanel : UIBase
         rightBtn.onClick.AddListener(() => {
             FineTurning("right");
         });
-        arroundSlider.onValueChanged.AddListener((a) =>
+        arroundSlider.onValueChanged.AddListener((value) =>
         {
-            double b = arroundSlider.value;
-            CUserInterface.userInterface.fnChangeAroundRadian(b.ToString());
+            double aroundRadian = arroundSlider.value;
+            CUserInterface.userInterface.fnChangeAroundRadian(aroundRadian.ToString());
         });
         delBtn.onClick.AddListener(() => {
             CombineMethod("delete", new ChangeType());

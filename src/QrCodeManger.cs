@@ -98,9 +98,9 @@ public class QrCodeManger : MonoBehaviour {
 
                 float pos_x = mix_pos.x * tex_base.width - tex_code.width + i;
                 float pos_y = mix_pos.y * tex_base.height - tex_code.height + j;
-                var va = tex_to.GetPixel((int)pos_x, (int)pos_y);
-                var va1 = tex_code.GetPixel(i, j);
-                tex_to.SetPixel((int)pos_x, (int)pos_y, va1);
+                var basePixel = tex_to.GetPixel((int)pos_x, (int)pos_y);
+                var codePixel = tex_code.GetPixel(i, j);
+                tex_to.SetPixel((int)pos_x, (int)pos_y, codePixel);
             }
         }
         tex_to.Apply();
