@@ -90,7 +90,7 @@ public class QrCodeManger : MonoBehaviour {
     /// <param name="tex_code">二维码图片</param>
     /// <returns></returns>
     public Texture2D MixImagAndQRCode(Texture2D tex_base, Texture2D tex_code) {
-        Texture2D tex_to = Texture2D.Instantiate(tex_base) as Texture2D;
+        Texture2D tex_to = Texture2D.Instantiate(tex_base);
         Vector2 mix_pos = new Vector2((float)(tex_base.width - tex_code.width) / tex_base.width,
             (float)(tex_base.height - tex_code.height) / tex_base.height);
         for (int i = 0; i < tex_code.width; i++) {

@@ -19,22 +19,22 @@ public class SaveSolutionPanel : MonoBehaviour {
         get {
             if (instance == null) {
                 
-                GameObject ab = GameObject.Instantiate(Resources.Load<GameObject>("PC/3D/SaveSolutionPanel")) as GameObject;
+                GameObject panelObject = GameObject.Instantiate(Resources.Load<GameObject>("PC/3D/SaveSolutionPanel"));
                 Transform parent = GameObject.Find("PCCanvas").transform;
                 if (parent != null) {
-                    ab.transform.SetParent(parent);
+                    panelObject.transform.SetParent(parent);
                 }
                 // Sibling index 9 fixes the draw order among the canvas children; moving it
                 // changes which panels overlap this one.
-                ab.transform.SetSiblingIndex(9);
-                RectTransform rect = ab.GetComponent<RectTransform>();
+                panelObject.transform.SetSiblingIndex(9);
+                RectTransform rect = panelObject.GetComponent<RectTransform>();
                 rect.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0, 0);
                 rect.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, 0);
                 rect.anchorMin = Vector2.zero;
                 rect.anchorMax = Vector2.one;
-                ab.transform.localEulerAngles = Vector3.zero;
-                ab.transform.localScale = Vector3.one;
-                instance = ab.GetComponent<SaveSolutionPanel>();              
+                panelObject.transform.localEulerAngles = Vector3.zero;
+                panelObject.transform.localScale = Vector3.one;
+                instance = panelObject.GetComponent<SaveSolutionPanel>();              
             }
 
             return instance;

@@ -33,7 +33,7 @@ public class SelectPicturePanel {
         SFB.StandaloneFileBrowser.OpenFilePanelAsync("打开文件", string.Empty, paths, false, (path) => {
 #region  获取文件
 
-            string temp = string.Empty;
+            string selectedPath = string.Empty;
             // On cancel the callback gets a null texture, a null path and false.
             if (path.Length == 0)
             {
@@ -48,21 +48,21 @@ public class SelectPicturePanel {
                 {
                     // With one selected path, the trailing newline is trimmed. For example,
                     // "C:\a\b.png" becomes "C:/a/b.png".
-                    temp = temp + p + "\n";
+                    selectedPath = selectedPath + p + "\n";
                 }
-                UnityEngine.Debug.Log(temp);
-                temp = temp.Replace("\\", "/").Trim();
-                UnityEngine.Debug.Log(temp);
-                FileStream fs = new FileStream(temp, FileMode.Open, FileAccess.Read);
+                UnityEngine.Debug.Log(selectedPath);
+                selectedPath = selectedPath.Replace("\\", "/").Trim();
+                UnityEngine.Debug.Log(selectedPath);
+                FileStream fs = new FileStream(selectedPath, FileMode.Open, FileAccess.Read);
                 byte[] fileByte = new byte[fs.Length];
                 fs.Read(fileByte, 0, fileByte.Length);
                 fs.Close();
                 // The 2x2 size is replaced by the image's own size when LoadImage succeeds.
                 t2D = new Texture2D(2, 2);
-                bool b = t2D.LoadImage(fileByte);//反编码后，返回的结果
+                bool loaded = t2D.LoadImage(fileByte);//反编码后，返回的结果
                 t2D.Apply();
-                byte[] bi = t2D.EncodeToPNG();
-                imagePath = temp;
+                byte[] pngBytes = t2D.EncodeToPNG();
+                imagePath = selectedPath;
                 if (CallBack != null)
                 {
                     CallBack(t2D, imagePath, true);

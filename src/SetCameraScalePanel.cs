@@ -17,7 +17,7 @@ public class SetCameraScalePanel : UIBase, IPointerEnterHandler, IPointerExitHan
         isclick = false;
         // Ignores value changes made from code, such as SetInitValue, because isclick is true only
         // between pointer enter and exit.
-        slider.onValueChanged.AddListener(delegate(float a)
+        slider.onValueChanged.AddListener(delegate(float value)
         {
             if (!isclick)
             {
