@@ -25,10 +25,10 @@ public class WallCenterLineDrawScript : MonoBehaviour
 	void Update () {
 		
 	}
-	public void clearSelectWallRelationWallStatus(GameObject selectWall,int a){
+	public void clearSelectWallRelationWallStatus(GameObject selectWall,int colorState){
 		if (selectWall != null) {
 			// Walls are looked up by the game object's name, which is used as the wall GUID. The
-			// colour state a is applied to every editable neighbour's label.
+			// colour state colorState is applied to every editable neighbour's label.
 			List<AthenaWall> relationWalls = WallCenterLineDrawScript.current.athena2DWallEdit.getCanBeModifiyWalls (AthenaWall.GetAthenaWallByGUID (selectWall.name));
 			if (relationWalls.Count > 0) {
 				foreach (AthenaWall athenaWall in relationWalls) {
@@ -39,7 +39,7 @@ public class WallCenterLineDrawScript : MonoBehaviour
 							UISprite sprite = spriteG.GetComponent<UISprite> ();
 							if (sprite != null) {
 								UILabel label = sprite.GetComponentInChildren<UILabel> ();
-								WallSizeController.Instance.SetUITextureColor (label,a);
+								WallSizeController.Instance.SetUITextureColor (label,colorState);
 							}
 						}
 					}

@@ -168,16 +168,16 @@ public class WallSizeController
         }
     }
 
-    public void SetUITextureColor(UILabel label, int a)
+    public void SetUITextureColor(UILabel label, int colorState)
     {
         UITexture tempTexture = label.GetComponentInChildren<UITexture>();
-        switch (a)
+        switch (colorState)
         {
             case 0:
-                tempTexture.color = new Color(1, 1, 1, a);
+                tempTexture.color = new Color(1, 1, 1, colorState);
                 break;
             case 1:
-                tempTexture.color = new Color(0, 0, 0, a);
+                tempTexture.color = new Color(0, 0, 0, colorState);
                 break;
         }
     }
