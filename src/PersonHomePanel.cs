@@ -458,28 +458,28 @@ public class PersonHomePanel : UIView {
             // 初始化客户管理子界面item
             item.name = (i + 1).ToString();
             // 设置父级
-            Transform obj = item.transform;
-            obj.SetParent(viewParent, true);
+            Transform itemTransform = item.transform;
+            itemTransform.SetParent(viewParent, true);
             // 重载item
-            obj.localEulerAngles = Vector3.zero;
-            obj.localScale = Vector3.one;
+            itemTransform.localEulerAngles = Vector3.zero;
+            itemTransform.localScale = Vector3.one;
 
             // item的各个Text控件
             // 导入
-            Text import = obj.Find("import").GetComponent<Text>();
+            Text import = itemTransform.Find("import").GetComponent<Text>();
             // 姓名
-            Text name = obj.Find("name").GetComponent<Text>();
+            Text name = itemTransform.Find("name").GetComponent<Text>();
             // 电话
-            Text phone = obj.Find("phone").GetComponent<Text>();
+            Text phone = itemTransform.Find("phone").GetComponent<Text>();
             // 地址
-            Text build = obj.Find("build").GetComponent<Text>();
+            Text build = itemTransform.Find("build").GetComponent<Text>();
             // 类型
-            Text type = obj.Find("type").GetComponent<Text>();
+            Text type = itemTransform.Find("type").GetComponent<Text>();
             // 时间
-            Text timer = obj.Find("timer").GetComponent<Text>();
+            Text timer = itemTransform.Find("timer").GetComponent<Text>();
 
             // item子界面的整体按钮
-            Button _button = obj.GetComponent<Button>();
+            Button _button = itemTransform.GetComponent<Button>();
             // The pool position i is stored in the node and later passed to OnCallBack as the
             // index into Items.
             ButtonNode buttonNode = new ButtonNode(item, _button, import, name, phone, build, type, timer, i);

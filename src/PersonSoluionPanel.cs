@@ -320,9 +320,9 @@ public class PersonSoluionPanel : MonoBehaviour
     /// Called by a row with its pool index when its tick changes; the same index can be added more
     /// than once.
     /// </summary>
-    public void SelectCallBack(int index, bool flag)
+    public void SelectCallBack(int index, bool isSelected)
     {
-        if (flag)
+        if (isSelected)
         {
             solutionIndex.Add(index);
         }
@@ -331,9 +331,9 @@ public class PersonSoluionPanel : MonoBehaviour
             solutionIndex.Remove(index);
         }
     }
-    IEnumerator GetSprite(string str,Image image)
+    IEnumerator GetSprite(string url,Image image)
     {
-        WWW www = new WWW(str);
+        WWW www = new WWW(url);
         yield return www;
         // The row may have been destroyed while the download ran; a Unity null check guards that
         // case.
@@ -341,13 +341,13 @@ public class PersonSoluionPanel : MonoBehaviour
         {
             if (string.IsNullOrEmpty(www.error) && www.isDone)
             {
-                Texture2D t = www.texture;
-                Sprite aa = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
-                RectTransform ttt = (RectTransform)image.transform;
+                Texture2D texture = www.texture;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                RectTransform imageRect = (RectTransform)image.transform;
                 // Each thumbnail is forced to the same 285 x 215.65 box, whatever the texture
                 // size.
-                ttt.sizeDelta = new Vector2(285, 215.65f);
-                image.sprite = aa;
+                imageRect.sizeDelta = new Vector2(285, 215.65f);
+                image.sprite = sprite;
             }
             else
             {
