@@ -277,11 +277,11 @@ public class QuotationOrderPanel : MonoBehaviour {
 
         });
         disInput.onEndEdit.AddListener((n) => {
-            double x;
-            if (double.TryParse(n, out x)) {
+            double enteredDiscount;
+            if (double.TryParse(n, out enteredDiscount)) {
                 // Only discounts from 0.1 to 1 inclusive are kept. Out-of-range input clears the
                 // field, while unparsable text is left as typed.
-                if (x >= 0.1 && x <= 1) {
+                if (enteredDiscount >= 0.1 && enteredDiscount <= 1) {
                     disInput.text = n;
                 } else {
                     disInput.text = string.Empty;
@@ -498,8 +498,7 @@ public class QuotationOrderPanel : MonoBehaviour {
 
         }
         //排序完成后
-        var temp = sortData[0];
-        var roomGUID = temp.RoomGUID;
+        var roomGUID = sortData[0].RoomGUID;
         if (string.IsNullOrEmpty(roomGUID) && string.IsNullOrEmpty(sortData[sortData.Count - 1].RoomGUID)) {
             dic.Add("Item", returnData.ProductList);
         } else {
@@ -596,7 +595,7 @@ public class QuotationOrderPanel : MonoBehaviour {
 
         // The value is expected to be "ID_PriceID". A product is removed only when both parts
         // match.
-        var temp = value.Split('_');
+        var idParts = value.Split('_');
         dic.Clear();
         // The draft is saved before the rebuild, while the nodes still reflect the deletion, so
         // the reopen reads back the updated file.
@@ -608,7 +607,7 @@ public class QuotationOrderPanel : MonoBehaviour {
             if (orderItem == null) {
                 returnData = JsonMapper.ToObject<returnPrintData>(JsonValue);
                 for (int i = 0; i < returnData.ProductList.Count; i++) {
-                    if (returnData.ProductList[i].ID.Equals(temp[0]) && returnData.ProductList[i].PriceID.Equals(temp[1])) {
+                    if (returnData.ProductList[i].ID.Equals(idParts[0]) && returnData.ProductList[i].PriceID.Equals(idParts[1])) {
                         returnData.ProductList.RemoveAt(i);
                     }
                 }
@@ -678,14 +677,14 @@ public class QuotationOrderPanel : MonoBehaviour {
         // Existing nodes are reused. New nodes are added only past the current pool size, so the
         // pool never shrinks here.
         for (int i = productNode.Count; i < count; i++) {
-            var temp = Instantiate(productContainer);
-            temp.name = (i + 1).ToString();
-            temp.transform.SetParent(containerTransform);
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localEulerAngles = Vector3.zero;
-            var item = temp.GetComponent<QuotationProductNode>();
+            var container = Instantiate(productContainer);
+            container.name = (i + 1).ToString();
+            container.transform.SetParent(containerTransform);
+            container.transform.localScale = Vector3.one;
+            container.transform.localEulerAngles = Vector3.zero;
+            var item = container.GetComponent<QuotationProductNode>();
             if (item != null) {
-                item.item = temp;
+                item.item = container;
             }
 
             productNode.Add(item);
@@ -796,29 +795,29 @@ public class QuotationOrderPanel : MonoBehaviour {
             if (returnData == null) {
                 return null;
             } else {
-                ExportData temp = new ExportData();
-                temp.companyName = companyInput.text;
-                temp.userName = userName.text;
-                temp.userPhone = userNumber.text;
-                temp.clientName = clientName.text;
-                temp.clientContanctName = clientContactName.text;
-                temp.clientPhone = clientNumber.text;
+                ExportData exportData = new ExportData();
+                exportData.companyName = companyInput.text;
+                exportData.userName = userName.text;
+                exportData.userPhone = userNumber.text;
+                exportData.clientName = clientName.text;
+                exportData.clientContanctName = clientContactName.text;
+                exportData.clientPhone = clientNumber.text;
                 if (productNode != null && productNode.Count > 0) {
                     for (int i = 0; i < productNode.Count; i++) {
                         if (productNode[i].gameObject.activeSelf) {
                             // The node index is appended to the title so that two rooms with the
                             // same display name do not collide as dictionary keys.
-                            temp.dicProducts.Add(productNode[i].title.text + i, productNode[i].TempData);
+                            exportData.dicProducts.Add(productNode[i].title.text + i, productNode[i].TempData);
                         }
                     }
                 }
                 //总价
                 var efficeintDiscount = tempDiscount == -1 ? 1 : tempDiscount;
-                temp.totalCount = (TotalCount * efficeintDiscount).ToString();
-                temp.remindCount = string.Format("{0:F2}", TotalCount * efficeintDiscount * 0.70f);
-                temp.disCount = string.Format("{0:F2}", TotalCount * efficeintDiscount * 0.30f);
-                temp.dis = DisTipsMessage;
-                return temp;
+                exportData.totalCount = (TotalCount * efficeintDiscount).ToString();
+                exportData.remindCount = string.Format("{0:F2}", TotalCount * efficeintDiscount * 0.70f);
+                exportData.disCount = string.Format("{0:F2}", TotalCount * efficeintDiscount * 0.30f);
+                exportData.dis = DisTipsMessage;
+                return exportData;
             }
         }
     }
