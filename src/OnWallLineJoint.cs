@@ -26,46 +26,46 @@ public class OnWallLineJoint
     /// </summary>
     public bool upInBounds()
     {
-        bool flag = onWall ? (up.begin.y < up.end.y) : (up.begin.z < up.end.z);
-        up.isShow = flag;
-        return flag;
+        bool show = onWall ? (up.begin.y < up.end.y) : (up.begin.z < up.end.z);
+        up.isShow = show;
+        return show;
     }
 
     public bool downInBounds()
     {
-        bool flag = onWall ? (down.begin.y > down.end.y) : (down.begin.z > down.end.z);
-        down.isShow = flag;
-        return flag;
+        bool show = onWall ? (down.begin.y > down.end.y) : (down.begin.z > down.end.z);
+        down.isShow = show;
+        return show;
     }
 
     public bool leftInBounds()
     {
-        bool flag = false;
+        bool show = false;
         if (onWall)
         {
-            flag = true;
+            show = true;
         }
         else
         {
-            flag = left.begin.x > left.end.x;
+            show = left.begin.x > left.end.x;
         }
-        left.isShow = flag;
-        return flag;
+        left.isShow = show;
+        return show;
     }
 
     public bool rightInBounds()
     {
-        bool flag = false;
+        bool show = false;
         if (onWall)
         {
-            flag = true;
+            show = true;
         }
         else
         {
-            flag = right.begin.x < right.end.x;
+            show = right.begin.x < right.end.x;
         }
-        right.isShow = flag;
-        return flag;
+        right.isShow = show;
+        return show;
     }
 }
 public class LineJoint

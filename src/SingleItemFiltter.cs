@@ -313,8 +313,8 @@ public class SingleItemFiltter : UIView
         }
 
         //方向改变
-        bool flag = go.transform.Find ("Image").transform.localEulerAngles.z == 180 ? true : false;
-        if (flag) {
+        bool isOpening = go.transform.Find ("Image").transform.localEulerAngles.z == 180 ? true : false;
+        if (isOpening) {
             go.transform.Find ("Image").transform.localEulerAngles = new Vector3 (0, 0, 90);
         } else {
             go.transform.Find ("Image").transform.localEulerAngles = new Vector3 (0, 0, 180);
@@ -329,7 +329,7 @@ public class SingleItemFiltter : UIView
         }
 
         contentParent.SetParent (titleParent);
-        contentParent.gameObject.SetActive (flag);
+        contentParent.gameObject.SetActive (isOpening);
 
         //创建子物体
         CreateContent (go.name);
@@ -347,15 +347,15 @@ public class SingleItemFiltter : UIView
     {
         // True when nothing was clicked before or the same title is clicked again; only a
         // different title returns false.
-        bool flag = false;
+        bool isSame = false;
         if (clickTitleName == -1) {
-            flag = true;
+            isSame = true;
         } else if (clickTitleName != index) {
-            flag = false;
+            isSame = false;
         } else {
-            flag = true;
+            isSame = true;
         }
-        return flag;
+        return isSame;
     }
 
 
@@ -367,9 +367,9 @@ public class SingleItemFiltter : UIView
         // These five names hold List<string> values; any other title is an extra attribute with an
         // ExtraData value.
         if (name.Equals ("材质") || name.Equals ("风格") || name.Equals ("品牌") || name.Equals ("系列") || name.Equals ("价格区间")) {
-            List<string> l = table [name] as List<string>;
-            for (int i = 0; i < l.Count; i++) {
-                CreateContentGame (l [i]);
+            List<string> values = table [name] as List<string>;
+            for (int i = 0; i < values.Count; i++) {
+                CreateContentGame (values [i]);
             }
         } else {
             ExtraData extra = table [name] as ExtraData;
