@@ -313,18 +313,18 @@ public class PutTheChairPanel : UIBase
         EventTriggerListener.Get(chairSpaceInput.gameObject).onSelect = OnSelectSpace;
         chairNumInput.onEndEdit.AddListener(n =>
         {
-            int ret;
+            int chairCount;
             // Text that does not parse is cleared silently. Negative numbers are cleared with a
             // warning, and zero passes through to the setter.
-            if (int.TryParse(n, out ret))
+            if (int.TryParse(n, out chairCount))
             {
-                if (ret < 0)
+                if (chairCount < 0)
                 {
                     chairNumInput.text = string.Empty;
                     PCController.pcController.showAlertMessage("请输入一个大于0的数", 3f);
                     return;
                 }
-                m_ChairCount = ret;
+                m_ChairCount = chairCount;
             }
             else
             {
@@ -333,16 +333,16 @@ public class PutTheChairPanel : UIBase
         });
         chairSpaceInput.onEndEdit.AddListener(n =>
         {
-            double ret;
-            if (double.TryParse(n, out ret))
+            double chairSpace;
+            if (double.TryParse(n, out chairSpace))
             {
-                if (ret < 0)
+                if (chairSpace < 0)
                 {
                     chairSpaceInput.text = string.Empty;
                     PCController.pcController.showAlertMessage("请输入一个大于0的数", 3f);
                     return;
                 }
-                m_ChairSpace = ret;
+                m_ChairSpace = chairSpace;
                 // The input is made interactable again after a valid spacing is entered.
                 chairSpaceInput.interactable = true;
             }
@@ -355,19 +355,19 @@ public class PutTheChairPanel : UIBase
         // 0..1000, so the second pass leaves it unchanged.
         deskSpaceInput.onValueChanged.AddListener(n =>
         {
-            double ret;
-            if (double.TryParse(n, out ret))
+            double deskSpace;
+            if (double.TryParse(n, out deskSpace))
             {
-                if (ret > 1000)
+                if (deskSpace > 1000)
                 {
-                    ret = 1000;
+                    deskSpace = 1000;
                     PCController.pcController.showAlertMessage("桌椅间距超过1000", 3f);
                 }
-                if (ret <= 0)
+                if (deskSpace <= 0)
                 {
-                    ret = 0;
+                    deskSpace = 0;
                 }
-                deskSpaceInput.text = string.Format("{0}", ret);
+                deskSpaceInput.text = string.Format("{0}", deskSpace);
             }
             else
             {
