@@ -61,14 +61,14 @@ public class WeldeFen3DSelectGameObject
     /// <summary>
     /// 获取单击拖动平面场景中的目标物体信息
     /// </summary>
-    /// <param name="v3"></param>
+    /// <param name="screenPosition"></param>
     /// <param name="hitGObj"></param>
     /// <param name="curHitPoint"></param>
-    public static void Get3DHitGameObject(Vector3 v3, out GameObject hitGObj, out Vector3 curHitPoint)
+    public static void Get3DHitGameObject(Vector3 screenPosition, out GameObject hitGObj, out Vector3 curHitPoint)
     {
         hitGObj = null;
         curHitPoint = Vector3.zero;
-        Ray inputRay = GlobalObject.camera3D.ScreenPointToRay(v3);
+        Ray inputRay = GlobalObject.camera3D.ScreenPointToRay(screenPosition);
         //无吊顶模式
         LayerMask raylayers = (LayerMask)(~(1 << 22));
         // Layer 22 is the only layer tested while drawing ceilings and is excluded at all other
