@@ -20,7 +20,7 @@ public class NewBuildPanel : UIBase
         {
             var str = "ClearView";
             // Both paths set saveStatus to 0 before the clear call.
-            PCController.saveStatus = 0;
+            PCController.saveStatus = (int)SaveType.FastSave;
             if(PCController.backExitDesign)
             {
                 str = "QuitUnity";
@@ -43,10 +43,10 @@ public class NewBuildPanel : UIBase
             {
                 str = "QuitUnity";
             }
-            PCController.saveStatus = 0;
+            PCController.saveStatus = (int)SaveType.FastSave;
             // The save request goes out before the clear call, so it carries the design that is
             // about to be cleared.
-            SaveDataBaseDto s = new SaveDataBaseDto(0, 1);
+            SaveDataBaseDto s = new SaveDataBaseDto((int)SaveType.FastSave, 1);
             CUserInterface.userInterface.fnModifySaveDataBase(s.toJsonStr());
             CUserInterface.userInterface.fnClearCurrentProgramData(str);
             if (PCController.backExitDesign)

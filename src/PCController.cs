@@ -60,7 +60,7 @@ public class PCController : MonoBehaviour
     /// 保存的状态码 为4时 跳转到自定义分图保存
     /// </summary>
     [HideInInspector]
-    public static int saveStatus = 0;
+    public static int saveStatus = (int)SaveType.FastSave;
     [HideInInspector]
     public static bool IsMember = true;
     [HideInInspector]
@@ -1822,7 +1822,7 @@ public class PCController : MonoBehaviour
         {
             //方案类型
             #region  区分方案状态选择
-            if (saveStatus == 1 && ZFTools.IsCurrentScene(SceneType.HouseLayout))
+            if (saveStatus == (int)SaveType.Noraml && ZFTools.IsCurrentScene(SceneType.HouseLayout))
             {
                 var win = UIBaseManger.GetWindow<SaveClientSolutionPanel>();
                 if (win != null)

@@ -146,8 +146,8 @@ public class RightBottomBase : MonoBehaviour
         });
         saveBtn.onClick.AddListener(() =>
         {
-            PCController.saveStatus = 1;
-            var t = new SaveDataBaseDto(1, 1);
+            PCController.saveStatus = (int)SaveType.Noraml;
+            var t = new SaveDataBaseDto((int)SaveType.Noraml, 1);
             CUserInterface.userInterface.fnModifySaveDataBase(t.toJsonStr());
         });
 

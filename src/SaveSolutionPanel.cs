@@ -102,7 +102,7 @@ public class SaveSolutionPanel : MonoBehaviour {
             PCController.isNewBuildBtnClick = false;
             PCController.isDesignBtnClick = false;
             if (ShareMethods.curDeviceType == MyDeviceType.Windows) {
-                PCController.saveStatus = 0;
+                PCController.saveStatus = (int)SaveType.FastSave;
                 PCController.backExitDesign = true;
             }
             // Leaving the save form also leaves design mode; on Windows the save status is reset

@@ -142,8 +142,8 @@ public class TopOpratePanel : UIBase
     public void saveBtnAction()
     {
         setSaveBtnStatus(false);
-        PCController.saveStatus = 1;
-        CUserInterface.userInterface.fnModifySaveDataBase(new SaveDataBaseDto(1, 1).toJsonStr());
+        PCController.saveStatus = (int)SaveType.Noraml;
+        CUserInterface.userInterface.fnModifySaveDataBase(new SaveDataBaseDto((int)SaveType.Noraml, 1).toJsonStr());
     }
 
     public void setSaveBtnStatus(bool state)

@@ -115,7 +115,7 @@ public class UIBaseManger : MonoBehaviour {
             }
             else
             {
-                SaveDataBaseDto m_saveDataBaseDto = new SaveDataBaseDto(0, 1);
+                SaveDataBaseDto m_saveDataBaseDto = new SaveDataBaseDto((int)SaveType.FastSave, 1);
                 CUserInterface.userInterface.fnModifySaveDataBase(m_saveDataBaseDto.toJsonStr());
                 Updater.Instance.AddFun((timer) =>
                 {

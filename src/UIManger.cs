@@ -251,7 +251,7 @@ public class UIManger : MonoBehaviour
             PCController.backExitDesign = false;
             isFirstOpen = false;
             PCController.isDesignBtnClick = false;
-            PCController.saveStatus = 0;
+            PCController.saveStatus = (int)SaveType.FastSave;
             CloseAll();
             OpenPanel<PersonHomePanel>().Open();
             

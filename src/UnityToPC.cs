@@ -727,7 +727,7 @@ public class UnityToPC : MonoBehaviour
 			// opens, unless backExitDesign is set. Otherwise, with a selected client, the layout
 			// is saved against that client and loading stays open. With no client, saveStatus is
 			// set to 1 and the panel opens at once.
-			if (PCController.saveStatus == 1)
+			if (PCController.saveStatus == (int)SaveType.Noraml)
 			{
 				ZFTools.CloseLoadingPanel();
 				if (!PCController.backExitDesign)
@@ -753,7 +753,7 @@ public class UnityToPC : MonoBehaviour
 				}
 				else
 				{
-					PCController.saveStatus = 1;
+					PCController.saveStatus = (int)SaveType.Noraml;
 					ZFTools.CloseLoadingPanel();
 					if (ZFTools.PersonIdentity == CustomerIdentity.YeZhu)
 					{
