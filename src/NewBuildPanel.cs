@@ -46,8 +46,8 @@ public class NewBuildPanel : UIBase
             PCController.saveStatus = (int)SaveType.FastSave;
             // The save request goes out before the clear call, so it carries the design that is
             // about to be cleared.
-            SaveDataBaseDto s = new SaveDataBaseDto((int)SaveType.FastSave, 1);
-            CUserInterface.userInterface.fnModifySaveDataBase(s.toJsonStr());
+            SaveDataBaseDto saveData = new SaveDataBaseDto((int)SaveType.FastSave, 1);
+            CUserInterface.userInterface.fnModifySaveDataBase(saveData.toJsonStr());
             CUserInterface.userInterface.fnClearCurrentProgramData(str);
             if (PCController.backExitDesign)
             {

@@ -147,8 +147,8 @@ public class RightBottomBase : MonoBehaviour
         saveBtn.onClick.AddListener(() =>
         {
             PCController.saveStatus = (int)SaveType.Noraml;
-            var t = new SaveDataBaseDto((int)SaveType.Noraml, 1);
-            CUserInterface.userInterface.fnModifySaveDataBase(t.toJsonStr());
+            var saveData = new SaveDataBaseDto((int)SaveType.Noraml, 1);
+            CUserInterface.userInterface.fnModifySaveDataBase(saveData.toJsonStr());
         });
 
 

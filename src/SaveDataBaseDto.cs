@@ -28,8 +28,7 @@ public class SaveDataBaseDto
     public static SaveDataBaseDto toObject(string json) {
         // A null argument throws, and the JSON text "null" returns null. Callers must handle both
         // cases.
-        SaveDataBaseDto obj = JsonConvert.DeserializeObject<SaveDataBaseDto>(json);
-        return obj;
+        return JsonConvert.DeserializeObject<SaveDataBaseDto>(json);
     }
 
     /// <summary>

@@ -89,8 +89,8 @@ public class UIBaseManger : MonoBehaviour {
     }
 
     public void CloseAll () {
-        int l = uIBases.Length;
-        for (int i = 0; i < l; i++)
+        int count = uIBases.Length;
+        for (int i = 0; i < count; i++)
         {
             uIBases[i].Close();
         }
