@@ -586,8 +586,7 @@ public class PutTheChairPanel : UIBase
     public List<string> GetBrands<T>(int categoryID, List<BrandNamesData> data, Dropdown downList)
     {
         // Single throws if no entry or more than one entry has this CategoryID.
-        List<string> list = data.Single(t => t.CategoryID == categoryID).Names;
-        return list;
+        return data.Single(t => t.CategoryID == categoryID).Names;
     }
 
     public void SetSize(RoomProductDto dct)

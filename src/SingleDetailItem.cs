@@ -960,8 +960,7 @@ public class SingleDetailItem : UIView
         {
             optiondetailIDs.Add(priceDetails[i].PriceOptionDetailID);
         }
-        List<ServiceResponseProductPriceOptionDetailData> priceOptionDetails = PriceOptiondetailsByPriceOptiondetailIDs(optiondetailIDs);
-        return priceOptionDetails;
+        return PriceOptiondetailsByPriceOptiondetailIDs(optiondetailIDs);
     }
 
     /// <summary>
@@ -1031,8 +1030,7 @@ public class SingleDetailItem : UIView
                 priceOptionDetails[i] = btnCanChoosedPriceOptionDetail;
             }
         }
-        ServiceResponseProductPriceData tempPrice = PriceByProductPriceOptionDetails(priceOptionDetails, btnCanChoosedPriceOptionDetail);
-        return tempPrice;
+        return PriceByProductPriceOptionDetails(priceOptionDetails, btnCanChoosedPriceOptionDetail);
     }
 
 
@@ -1205,8 +1203,7 @@ public class SingleDetailItem : UIView
     {
         if (System.IO.File.Exists(TxtPath))
         {
-            string filText = System.IO.File.ReadAllText(TxtPath, Encoding.UTF8);
-            return filText;
+            return System.IO.File.ReadAllText(TxtPath, Encoding.UTF8);
         }
         else
         {

@@ -124,8 +124,7 @@ public class TCPScriptV2 : MonoBehaviour
     //获取Socket连接组消息
     private Socket GetSocket(TcpClient cln)
     {
-        Socket socket = cln.Client;
-        return socket;
+        return cln.Client;
     }
     //初始化消息监听
     private void _InitLicensers()

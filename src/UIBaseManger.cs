@@ -57,8 +57,7 @@ public class UIBaseManger : MonoBehaviour {
     {
         // Throws KeyNotFoundException for a type that is not a child, and fails before Start has
         // run.
-        var item = _instance.dict[typeof(T)] as T;
-        return item;
+        return _instance.dict[typeof(T)] as T;
     }
 
     public void Open() {

@@ -190,8 +190,7 @@ public class ZFTools
     /// <returns></returns>
     public static string GetDeviceID()
     {
-        string key = PlayerPrefs.GetString("DeviceIDStr");
-        return key;
+        return PlayerPrefs.GetString("DeviceIDStr");
     }
 
     #endregion 设备唯一标识
