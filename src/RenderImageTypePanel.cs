@@ -108,7 +108,7 @@ public class RenderImageTypePanel : UIBase
                     {
                         // Type 3 is routed to the panorama setter and every other type to the
                         // cloud render status.
-                        if (type != 3)
+                        if (type != (int)Dto.ProgramType.treeView)
                         {
                             CUserInterface.userInterface.fnSetCloudRenderStatus("1");
                         }

@@ -130,7 +130,7 @@ public class StartRenderPanel : UIBase {
         renderBtn.image.color = new Color(0.2f, 0.2f, 0.2f);
         base.Open(str);
         // Type 3 is the 360 image, where the camera position setting is hidden.
-        if (imageType == 3)
+        if (imageType == (int)Dto.ProgramType.treeView)
         {
             //当场景设置为360图的时候 机位设置不能打开
             cameraBtn.gameObject.SetActive(false);
@@ -349,7 +349,7 @@ public class StartRenderPanel : UIBase {
         CUserInterface.userInterface.fnSetCloudRenderStatus("0");
         CameraState = false;
 
-        if (imageType == 3)
+        if (imageType == (int)Dto.ProgramType.treeView)
         {
             CSencesController.Instance.fnSetCurCloudPanorama("0");
         }
