@@ -318,13 +318,13 @@ public class PictureDetailPanel : UIBase
         yield return www;
         if (string.IsNullOrEmpty(www.error) && www.isDone == true)
         {
-            var tempT = www.texture;
+            var texture = www.texture;
             if (picTextureDic.ContainsKey(url))
             {
                 // Only the first finished download for a URL is stored.
                 if (picTextureDic[url] == null)
                 {
-                    picTextureDic[url] = tempT;
+                    picTextureDic[url] = texture;
                 }
             }
             // Redraws the current page once its picture is there; the TempIndex check keeps this
@@ -345,12 +345,12 @@ public class PictureDetailPanel : UIBase
         yield return www;
         if (string.IsNullOrEmpty(www.error) && www.isDone == true)
         {
-            var tempT = www.texture;
+            var texture = www.texture;
             if (renderTextureDic.ContainsKey(url))
             {
                 if (renderTextureDic[url] == null)
                 {
-                    renderTextureDic[url] = tempT;
+                    renderTextureDic[url] = texture;
                 }
             }
             if (PageIndex < renderList.Count && renderTextureDic[renderList[PageIndex]] != null)

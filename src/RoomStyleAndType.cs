@@ -223,10 +223,10 @@ public class RoomStyleAndType : MonoBehaviour
         get
         {
             // Reads the scope on every access and builds a new list each time.
-            int tempType = PCController.CurrentRangeType;
+            int rangeType = PCController.CurrentRangeType;
             // Entries with SolutionRangeType 2 are listed in every scope. Others appear only when
             // they equal the current scope.
-            var result = from m in RoomTypeList where m.SolutionRangeType == 2 || m.SolutionRangeType == tempType select m.Name;
+            var result = from m in RoomTypeList where m.SolutionRangeType == 2 || m.SolutionRangeType == rangeType select m.Name;
             return result.ToList();
         }
     }
@@ -237,8 +237,8 @@ public class RoomStyleAndType : MonoBehaviour
     {
         get
         {
-            int tempType = PCController.CurrentRangeType;
-            var result = from m in RoomStyleList where m.SolutionRangeType == 2 || m.SolutionRangeType == tempType select m.Name;
+            int rangeType = PCController.CurrentRangeType;
+            var result = from m in RoomStyleList where m.SolutionRangeType == 2 || m.SolutionRangeType == rangeType select m.Name;
             return result.ToList();
         }
     }

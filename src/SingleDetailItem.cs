@@ -186,14 +186,14 @@ public class SingleDetailItem : UIView
     {
         // Does nothing until a price is resolved, because ReturnProductPrice is null while
         // GetPriceID is negative.
-        ServiceResponseProductPriceData tempPrice = ReturnProductPrice;
+        ServiceResponseProductPriceData price = ReturnProductPrice;
 
-        if (tempPrice != null)
+        if (price != null)
         {
             priceIDTxt.text = string.Format("[{0}]", ItemData.ID);
-            priceStockCountTxt.text = String.Format("库存:{0}", tempPrice.StockCount);
-            priceFinallyPriceTxt.text = String.Format("价格：￥<color=red>{0:F2}</color>", tempPrice.FinallyPrice);
-            priceCrossedPriceTxt.text = String.Format("￥{0:F2}", tempPrice.CrossedPrice);
+            priceStockCountTxt.text = String.Format("库存:{0}", price.StockCount);
+            priceFinallyPriceTxt.text = String.Format("价格：￥<color=red>{0:F2}</color>", price.FinallyPrice);
+            priceCrossedPriceTxt.text = String.Format("￥{0:F2}", price.CrossedPrice);
         }
     }
 

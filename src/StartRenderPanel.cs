@@ -215,19 +215,19 @@ public class StartRenderPanel : UIBase {
     /// Stops polling and shows the message; on failure the screenshot and its library entry are
     /// deleted first.
     /// </summary>
-    private void renderAlert(string alertMessage,bool flag)
+    private void renderAlert(string alertMessage,bool succeeded)
     {
         //渲染失败或中断  删除截图
-        if (!flag) {
+        if (!succeeded) {
             CUserInterface.userInterface.fnDeleteSolutionTexture(tempGUID);
 
             if (!string.IsNullOrEmpty(tempGUID))
             {
-                List<string> tempList = new List<string>();
+                List<string> deletedGuids = new List<string>();
 
-                tempList.Add(tempGUID);
+                deletedGuids.Add(tempGUID);
 
-                UIBaseManger.GetWindow<PictureLibraryPanel>().DeleteCallBack(tempList, 1);
+                UIBaseManger.GetWindow<PictureLibraryPanel>().DeleteCallBack(deletedGuids, 1);
                 tempGUID = string.Empty;
             }
         }

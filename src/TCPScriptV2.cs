@@ -207,15 +207,13 @@ public class TCPScriptV2 : MonoBehaviour
                 catch (Exception ex)
                 {
                     DrawRoomScript.drawRoomScript.readScanningStatusStr = "_StartClient 6";
-                    string myEX = ex.Message;
-                    _tcpSendMessage(false, myEX);
+                    _tcpSendMessage(false, ex.Message);
                 }
             }
         }
         catch (Exception ex)
         {
-            string myEX = ex.Message;
-            _tcpSendMessage(false, myEX);
+            _tcpSendMessage(false, ex.Message);
         }
     }
 
