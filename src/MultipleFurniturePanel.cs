@@ -87,8 +87,8 @@ public class MultipleFurniturePanel : UIBase
         if(www.isDone && string.IsNullOrEmpty(www.error))
         {
             Texture2D texture = www.texture;
-            Sprite mySpr = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            image.sprite = mySpr;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            image.sprite = sprite;
         }
     }
 

@@ -552,22 +552,22 @@ public class WallCenterLineDrawScript : MonoBehaviour
 			}
 	}
 	private void createWallSelectAlertGObjs(GameObject pointGObj){
-		GameObject mycube =NGUITools.AddChild(GlobalObject.lines, DrawRoomScript.drawRoomScript.wallSelectAlertAnimationPrefab);
-		mycube.transform.position = pointGObj.transform.position;
-		mycube.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
+		GameObject alertGObj =NGUITools.AddChild(GlobalObject.lines, DrawRoomScript.drawRoomScript.wallSelectAlertAnimationPrefab);
+		alertGObj.transform.position = pointGObj.transform.position;
+		alertGObj.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 		// Dividing by the parent's x scale cancels the house zoom, so the alert keeps the same
 		// on-screen size; at a parent scale of 0.5 the factor is 2. A parent scale of 0 would
 		// divide by zero.
 		float _myKScale=1/DrawRoomScript.drawRoomScript.houseAnParent.localScale.x;
 		// The y scale is negated on top of the zoom factor, which mirrors the alert vertically
 		// under its parent.
-		mycube.transform.localScale = new Vector3(_myKScale,-1f * _myKScale,_myKScale);
-		mycube.GetComponent<UIWidget>().width = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
-		mycube.GetComponent<UIWidget>().height = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
+		alertGObj.transform.localScale = new Vector3(_myKScale,-1f * _myKScale,_myKScale);
+		alertGObj.GetComponent<UIWidget>().width = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
+		alertGObj.GetComponent<UIWidget>().height = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
 		// The alpha setting is on a 0 to 255 scale and Color takes 0 to 1, so a setting of 128
 		// gives an alpha of about 0.5.
-		mycube.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, PlatformDefaultValue.wallSelectAlertAlphaNum/255f);
-		wallSelectAlertGObjs.Add (mycube);
+		alertGObj.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, PlatformDefaultValue.wallSelectAlertAlphaNum/255f);
+		wallSelectAlertGObjs.Add (alertGObj);
 
 	}
 	private void clearWallSelectAlertGObjs(){
