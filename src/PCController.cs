@@ -1836,26 +1836,26 @@ public class PCController : MonoBehaviour
             // "_s" for the small one. These are the same keys GetSaveRoomSolutionData sent.
             for (int i = 0; i < data.Result.UploadedFileUrls.Count; i++)
             {
-                SaveRoomSolutionFileUrlsData np = data.Result.UploadedFileUrls[i];
+                SaveRoomSolutionFileUrlsData uploadedFile = data.Result.UploadedFileUrls[i];
 
                 //修改方案效果图
                 for (var j = 0; j < ShareMethods.currentProgramData.solutionTextures.Count; j++)
                 {
-                    D3ProductScreenshotRelationshipDto td = ShareMethods.currentProgramData.solutionTextures[j];
+                    D3ProductScreenshotRelationshipDto solutionTexture = ShareMethods.currentProgramData.solutionTextures[j];
                     // Null entries in the current program's texture list are skipped rather than
                     // compared.
-                    if (td == null)
+                    if (solutionTexture == null)
                     {
                         continue;
                     }
-                    if (np.Key == td.gUID && !String.IsNullOrEmpty(np.Url))
+                    if (uploadedFile.Key == solutionTexture.gUID && !String.IsNullOrEmpty(uploadedFile.Url))
                     {
                         //本地保存、请求
-                        string _filePath=ShareMethods.ReturnPanoramaChoosePath(td.downLoadAllUrl, ShareMethods.currentProgramData.id + string.Empty);
+                        string _filePath=ShareMethods.ReturnPanoramaChoosePath(solutionTexture.downLoadAllUrl, ShareMethods.currentProgramData.id + string.Empty);
                        System.IO.FileInfo file=new System.IO.FileInfo(_filePath.Replace("file://", string.Empty));
                         if (file.Exists) {
                             //修改，并且刷新资源
-                            string newFileName = System.IO.Path.GetFileName(np.Url);
+                            string newFileName = System.IO.Path.GetFileName(uploadedFile.Url);
                             string oldFileName=System.IO.Path.GetFileName(_filePath);
                             string oldPath = _filePath;
                             // The cached file is renamed to the uploaded file's name, so a later
@@ -1868,26 +1868,26 @@ public class PCController : MonoBehaviour
                         }
                         // Both URL fields are set to the server address, so the next save sees
                         // "http" and sends the URL instead of uploading again.
-                        td.downLoadAllUrl =np.Url;
-                        td.downLoadUrl = np.Url;
+                        solutionTexture.downLoadAllUrl =uploadedFile.Url;
+                        solutionTexture.downLoadUrl = uploadedFile.Url;
                        
                         // One uploaded entry matches at most one texture. The break moves on to
                         // the next uploaded URL.
                         break;
                     }
-                    else if (np.Key == td.gUID + "_s" && !String.IsNullOrEmpty(np.Url))
+                    else if (uploadedFile.Key == solutionTexture.gUID + "_s" && !String.IsNullOrEmpty(uploadedFile.Url))
                     {
-                        string _filePath=ShareMethods.ReturnPanoramaChoosePath(td.SmallImageUrl, ShareMethods.currentProgramData.id + string.Empty);
+                        string _filePath=ShareMethods.ReturnPanoramaChoosePath(solutionTexture.SmallImageUrl, ShareMethods.currentProgramData.id + string.Empty);
                         System.IO.FileInfo file=new System.IO.FileInfo(_filePath.Replace("file://", string.Empty));
                         if (file.Exists) {
                             //修改，并且刷新资源
-                            string newFileName = System.IO.Path.GetFileName(np.Url);
+                            string newFileName = System.IO.Path.GetFileName(uploadedFile.Url);
                             string oldFileName=System.IO.Path.GetFileName(_filePath);
                             string oldPath = _filePath;
                             string newPath = _filePath.Replace(oldFileName, newFileName);
                             System.IO.File.Move(oldPath, newPath);
                         }
-                        td.SmallImageUrl =np.Url;
+                        solutionTexture.SmallImageUrl =uploadedFile.Url;
                         break;
                     }
                 }
@@ -2031,61 +2031,61 @@ public class PCController : MonoBehaviour
         // Unlike the loop above, this loop sends every room in RoomList, including deleted ones.
         foreach (RoomDto room in dto.RoomList)
         {
-            SaveRoomRequestRoomsData rd = new SaveRoomRequestRoomsData();
-            rd.GUID = room.gUID;
-            rd.StyleID = room.roomStyleID;
-            rd.ProductIDs = room.Products;
-            rd.ProductGroups = new List<SaveRoomRequestProductGroupsData>();
-            rd.Images = new List<SaveRoomRequesImagesData>();
+            SaveRoomRequestRoomsData roomData = new SaveRoomRequestRoomsData();
+            roomData.GUID = room.gUID;
+            roomData.StyleID = room.roomStyleID;
+            roomData.ProductIDs = room.Products;
+            roomData.ProductGroups = new List<SaveRoomRequestProductGroupsData>();
+            roomData.Images = new List<SaveRoomRequesImagesData>();
             foreach (D3ProductScreenshotRelationshipDto relationship in dto.solutionTextures)
             {
-                if (relationship.RoomGUID == rd.GUID)
+                if (relationship.RoomGUID == roomData.GUID)
                 {
-                    SaveRoomRequesImagesData tp = new SaveRoomRequesImagesData();
-                    tp.CloudRenderProgress = relationship.CloudRenderProgress;
-                    tp.GUID = relationship.gUID;
-                    tp.IsMainImage = relationship.isMainPhoto;
-                    if (tp.IsMainImage)
+                    SaveRoomRequesImagesData imageData = new SaveRoomRequesImagesData();
+                    imageData.CloudRenderProgress = relationship.CloudRenderProgress;
+                    imageData.GUID = relationship.gUID;
+                    imageData.IsMainImage = relationship.isMainPhoto;
+                    if (imageData.IsMainImage)
                     {
                         haveMainPhoto = true;
                     }
-                    tp.Type = relationship.Type;
-                    tp.CloudRenderID = relationship.CloudRenderID;
+                    imageData.Type = relationship.Type;
+                    imageData.CloudRenderID = relationship.CloudRenderID;
                     int indexpng = relationship.downLoadUrl.ToLower().IndexOf("http");//不含http 
                     if (indexpng != 0 && !string.IsNullOrEmpty(relationship.downLoadUrl))
                     {
-                        tp.ImageFileKey = relationship.gUID;
-                        tp.ImageUrl = string.Empty;
+                        imageData.ImageFileKey = relationship.gUID;
+                        imageData.ImageUrl = string.Empty;
                     }
                     else
                     {
-                        tp.ImageFileKey = string.Empty;
-                        tp.ImageUrl = relationship.downLoadUrl;
+                        imageData.ImageFileKey = string.Empty;
+                        imageData.ImageUrl = relationship.downLoadUrl;
                     }
                     //小图
                     int indexsmallpng = relationship.SmallImageUrl.ToLower().IndexOf("http");//不含http 
                     if (indexsmallpng != 0 && !string.IsNullOrEmpty(relationship.SmallImageUrl))
                     {
-                        tp.SmallImageFileKey = relationship.gUID + "_s";
-                        tp.SmallImageUrl = string.Empty;
+                        imageData.SmallImageFileKey = relationship.gUID + "_s";
+                        imageData.SmallImageUrl = string.Empty;
                     }
                     else
                     {
-                        tp.SmallImageFileKey = string.Empty;
-                        tp.SmallImageUrl = relationship.SmallImageUrl;
+                        imageData.SmallImageFileKey = string.Empty;
+                        imageData.SmallImageUrl = relationship.SmallImageUrl;
                     }
 
-                    rd.Images.Add(tp);
+                    roomData.Images.Add(imageData);
                 }
             }
             // haveMainPhoto carries over between rooms, so only the first room reached with images
             // and no main photo so far gets a forced main image.
-            if (!haveMainPhoto && rd.Images.Count > 0)
+            if (!haveMainPhoto && roomData.Images.Count > 0)
             {
                 haveMainPhoto = true;
-                rd.Images[0].IsMainImage = true;
+                roomData.Images[0].IsMainImage = true;
             }
-            rd.UploadTextureColorsReplacementResults = new List<SaveRoomRequesTextrueResultData>();
+            roomData.UploadTextureColorsReplacementResults = new List<SaveRoomRequesTextrueResultData>();
             // Every room gets the full list of texture replacements, not only its own. A MakeupID
             // that does not parse leaves TextureID as 0.
             foreach (RoomProductSubTexture rpst in dto.roomProSubTexs)
@@ -2094,12 +2094,12 @@ public class PCController : MonoBehaviour
                 result.GUID = rpst.gUID;
                 result.TargetGUIDs = rpst.roomProductGUID;
                 int.TryParse(rpst.MakeupID, out result.TextureID);
-                rd.UploadTextureColorsReplacementResults.Add(result);
+                roomData.UploadTextureColorsReplacementResults.Add(result);
             }
-            rd.Products = new List<SaveRoomRequestProductsData>();
+            roomData.Products = new List<SaveRoomRequestProductsData>();
             foreach (ProductDtos pd in dto.ProductsList)
             {
-                if (pd.RoomGUID == rd.GUID)
+                if (pd.RoomGUID == roomData.GUID)
                 {
                     SaveRoomRequestProductsData spd = new SaveRoomRequestProductsData();
                     spd.Count = pd.count;
@@ -2117,19 +2117,19 @@ public class PCController : MonoBehaviour
                         spd.PriceID = null;
                     }
                     spd.ProductID = pd.productID;
-                    rd.Products.Add(spd);
+                    roomData.Products.Add(spd);
 
                 }
             }
-            rd.Name = room.name;
+            roomData.Name = room.name;
             // Rooms without a name are sent as "未命名".
-            if (String.IsNullOrEmpty(rd.Name))
+            if (String.IsNullOrEmpty(roomData.Name))
             {
-                rd.Name = "未命名";
+                roomData.Name = "未命名";
             }
-            rd.GUID = room.gUID;
-            rd.JsonFileKey = string.Empty;
-            data.Rooms.Add(rd);
+            roomData.GUID = room.gUID;
+            roomData.JsonFileKey = string.Empty;
+            data.Rooms.Add(roomData);
         }
         data.AIRooms = new List<SaveRoomRequestAIRoomsData>();
         // The AI room entries are only created in this loop.
@@ -2138,11 +2138,11 @@ public class PCController : MonoBehaviour
             foreach (AIRoomS aiRoomS in dto.houseAIRoomData.AIRoomS)
             {
 
-                SaveRoomRequestAIRoomsData da = new SaveRoomRequestAIRoomsData();
-                da.GUID = aiRoomS.GUID;
-                da.StyleID = aiRoomS.StyleID;
-                da.Products = new List<int>();
-                data.AIRooms.Add(da);
+                SaveRoomRequestAIRoomsData aiRoomData = new SaveRoomRequestAIRoomsData();
+                aiRoomData.GUID = aiRoomS.GUID;
+                aiRoomData.StyleID = aiRoomS.StyleID;
+                aiRoomData.Products = new List<int>();
+                data.AIRooms.Add(aiRoomData);
 
             }
         }
