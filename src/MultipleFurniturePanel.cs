@@ -87,8 +87,8 @@ public class MultipleFurniturePanel : UIBase
         if(www.isDone && string.IsNullOrEmpty(www.error))
         {
             Texture2D texture = www.texture;
-            Sprite mySpr = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            image.sprite = mySpr;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            image.sprite = sprite;
         }
     }
 
@@ -103,9 +103,9 @@ public class MultipleFurniturePanel : UIBase
 
     void DestroyParentChild()
     {
-        int a = parent.childCount;
+        int childCount = parent.childCount;
         // Stops at 1 so the template at index 0 is kept.
-        for (int i = a - 1; i >= 1; i--)
+        for (int i = childCount - 1; i >= 1; i--)
         {
             DestroyObject(parent.GetChild(i).gameObject);
         }

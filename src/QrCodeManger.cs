@@ -90,7 +90,7 @@ public class QrCodeManger : MonoBehaviour {
     /// <param name="tex_code">二维码图片</param>
     /// <returns></returns>
     public Texture2D MixImagAndQRCode(Texture2D tex_base, Texture2D tex_code) {
-        Texture2D tex_to = Texture2D.Instantiate(tex_base) as Texture2D;
+        Texture2D tex_to = Texture2D.Instantiate(tex_base);
         Vector2 mix_pos = new Vector2((float)(tex_base.width - tex_code.width) / tex_base.width,
             (float)(tex_base.height - tex_code.height) / tex_base.height);
         for (int i = 0; i < tex_code.width; i++) {
@@ -98,9 +98,9 @@ public class QrCodeManger : MonoBehaviour {
 
                 float pos_x = mix_pos.x * tex_base.width - tex_code.width + i;
                 float pos_y = mix_pos.y * tex_base.height - tex_code.height + j;
-                var va = tex_to.GetPixel((int)pos_x, (int)pos_y);
-                var va1 = tex_code.GetPixel(i, j);
-                tex_to.SetPixel((int)pos_x, (int)pos_y, va1);
+                var basePixel = tex_to.GetPixel((int)pos_x, (int)pos_y);
+                var codePixel = tex_code.GetPixel(i, j);
+                tex_to.SetPixel((int)pos_x, (int)pos_y, codePixel);
             }
         }
         tex_to.Apply();

@@ -146,9 +146,9 @@ public class RightBottomBase : MonoBehaviour
         });
         saveBtn.onClick.AddListener(() =>
         {
-            PCController.saveStatus = 1;
-            var t = new SaveDataBaseDto(1, 1);
-            CUserInterface.userInterface.fnModifySaveDataBase(t.toJsonStr());
+            PCController.saveStatus = (int)SaveType.Noraml;
+            var saveData = new SaveDataBaseDto((int)SaveType.Noraml, 1);
+            CUserInterface.userInterface.fnModifySaveDataBase(saveData.toJsonStr());
         });
 
 

@@ -130,7 +130,7 @@ public class StartRenderPanel : UIBase {
         renderBtn.image.color = new Color(0.2f, 0.2f, 0.2f);
         base.Open(str);
         // Type 3 is the 360 image, where the camera position setting is hidden.
-        if (imageType == 3)
+        if (imageType == (int)Dto.ProgramType.treeView)
         {
             //当场景设置为360图的时候 机位设置不能打开
             cameraBtn.gameObject.SetActive(false);
@@ -215,19 +215,19 @@ public class StartRenderPanel : UIBase {
     /// Stops polling and shows the message; on failure the screenshot and its library entry are
     /// deleted first.
     /// </summary>
-    private void renderAlert(string alertMessage,bool flag)
+    private void renderAlert(string alertMessage,bool succeeded)
     {
         //渲染失败或中断  删除截图
-        if (!flag) {
+        if (!succeeded) {
             CUserInterface.userInterface.fnDeleteSolutionTexture(tempGUID);
 
             if (!string.IsNullOrEmpty(tempGUID))
             {
-                List<string> tempList = new List<string>();
+                List<string> deletedGuids = new List<string>();
 
-                tempList.Add(tempGUID);
+                deletedGuids.Add(tempGUID);
 
-                UIBaseManger.GetWindow<PictureLibraryPanel>().DeleteCallBack(tempList, 1);
+                UIBaseManger.GetWindow<PictureLibraryPanel>().DeleteCallBack(deletedGuids, 1);
                 tempGUID = string.Empty;
             }
         }
@@ -349,7 +349,7 @@ public class StartRenderPanel : UIBase {
         CUserInterface.userInterface.fnSetCloudRenderStatus("0");
         CameraState = false;
 
-        if (imageType == 3)
+        if (imageType == (int)Dto.ProgramType.treeView)
         {
             CSencesController.Instance.fnSetCurCloudPanorama("0");
         }

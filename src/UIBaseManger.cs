@@ -57,8 +57,7 @@ public class UIBaseManger : MonoBehaviour {
     {
         // Throws KeyNotFoundException for a type that is not a child, and fails before Start has
         // run.
-        var item = _instance.dict[typeof(T)] as T;
-        return item;
+        return _instance.dict[typeof(T)] as T;
     }
 
     public void Open() {
@@ -89,8 +88,8 @@ public class UIBaseManger : MonoBehaviour {
     }
 
     public void CloseAll () {
-        int l = uIBases.Length;
-        for (int i = 0; i < l; i++)
+        int count = uIBases.Length;
+        for (int i = 0; i < count; i++)
         {
             uIBases[i].Close();
         }
@@ -115,7 +114,7 @@ public class UIBaseManger : MonoBehaviour {
             }
             else
             {
-                SaveDataBaseDto m_saveDataBaseDto = new SaveDataBaseDto(0, 1);
+                SaveDataBaseDto m_saveDataBaseDto = new SaveDataBaseDto((int)SaveType.FastSave, 1);
                 CUserInterface.userInterface.fnModifySaveDataBase(m_saveDataBaseDto.toJsonStr());
                 Updater.Instance.AddFun((timer) =>
                 {

@@ -25,10 +25,10 @@ public class WallCenterLineDrawScript : MonoBehaviour
 	void Update () {
 		
 	}
-	public void clearSelectWallRelationWallStatus(GameObject selectWall,int a){
+	public void clearSelectWallRelationWallStatus(GameObject selectWall,int colorState){
 		if (selectWall != null) {
 			// Walls are looked up by the game object's name, which is used as the wall GUID. The
-			// colour state a is applied to every editable neighbour's label.
+			// colour state colorState is applied to every editable neighbour's label.
 			List<AthenaWall> relationWalls = WallCenterLineDrawScript.current.athena2DWallEdit.getCanBeModifiyWalls (AthenaWall.GetAthenaWallByGUID (selectWall.name));
 			if (relationWalls.Count > 0) {
 				foreach (AthenaWall athenaWall in relationWalls) {
@@ -39,7 +39,7 @@ public class WallCenterLineDrawScript : MonoBehaviour
 							UISprite sprite = spriteG.GetComponent<UISprite> ();
 							if (sprite != null) {
 								UILabel label = sprite.GetComponentInChildren<UILabel> ();
-								WallSizeController.Instance.SetUITextureColor (label,a);
+								WallSizeController.Instance.SetUITextureColor (label,colorState);
 							}
 						}
 					}
@@ -552,22 +552,22 @@ public class WallCenterLineDrawScript : MonoBehaviour
 			}
 	}
 	private void createWallSelectAlertGObjs(GameObject pointGObj){
-		GameObject mycube =NGUITools.AddChild(GlobalObject.lines, DrawRoomScript.drawRoomScript.wallSelectAlertAnimationPrefab);
-		mycube.transform.position = pointGObj.transform.position;
-		mycube.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
+		GameObject alertGObj =NGUITools.AddChild(GlobalObject.lines, DrawRoomScript.drawRoomScript.wallSelectAlertAnimationPrefab);
+		alertGObj.transform.position = pointGObj.transform.position;
+		alertGObj.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 		// Dividing by the parent's x scale cancels the house zoom, so the alert keeps the same
 		// on-screen size; at a parent scale of 0.5 the factor is 2. A parent scale of 0 would
 		// divide by zero.
 		float _myKScale=1/DrawRoomScript.drawRoomScript.houseAnParent.localScale.x;
 		// The y scale is negated on top of the zoom factor, which mirrors the alert vertically
 		// under its parent.
-		mycube.transform.localScale = new Vector3(_myKScale,-1f * _myKScale,_myKScale);
-		mycube.GetComponent<UIWidget>().width = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
-		mycube.GetComponent<UIWidget>().height = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
+		alertGObj.transform.localScale = new Vector3(_myKScale,-1f * _myKScale,_myKScale);
+		alertGObj.GetComponent<UIWidget>().width = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
+		alertGObj.GetComponent<UIWidget>().height = PlatformDefaultValue.wallLabelSelectedFontSize* 4;
 		// The alpha setting is on a 0 to 255 scale and Color takes 0 to 1, so a setting of 128
 		// gives an alpha of about 0.5.
-		mycube.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, PlatformDefaultValue.wallSelectAlertAlphaNum/255f);
-		wallSelectAlertGObjs.Add (mycube);
+		alertGObj.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, PlatformDefaultValue.wallSelectAlertAlphaNum/255f);
+		wallSelectAlertGObjs.Add (alertGObj);
 
 	}
 	private void clearWallSelectAlertGObjs(){
