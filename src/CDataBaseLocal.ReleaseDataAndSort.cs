@@ -118,8 +118,8 @@ public partial class CDataBaseLocal
                 {
                     try
                     {
-                        int ordinal = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
-                        products.isMiniVersion = ((ordinal == 0) ? false : true);
+                        int miniVersionValue = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
+                        products.isMiniVersion = ((miniVersionValue == 0) ? false : true);
                     }
                     catch
                     {
@@ -136,8 +136,8 @@ public partial class CDataBaseLocal
         }
         // This query only tests whether any model row exists. With no rows, ModelList stays empty
         // and the texture, material and sub-group steps are skipped.
-        string text2 = "select * from ProductModels where ProductModels.ProductID = @value";
-        dbCmd.CommandText = text2;
+        string modelCheckQuery = "select * from ProductModels where ProductModels.ProductID = @value";
+        dbCmd.CommandText = modelCheckQuery;
         fnSetQueryParameter(strProductID);
         reader = dbCmd.ExecuteReader();
         bool hasModels = false;
@@ -149,8 +149,8 @@ public partial class CDataBaseLocal
         dbCmd.Parameters.Clear();
         if (hasModels)
         {
-            string text3 = "select * from Products inner join ProductModels on Products.ID = ProductModels.ProductID and Products.ID = @value";
-            dbCmd.CommandText = text3;
+            string modelQuery = "select * from Products inner join ProductModels on Products.ID = ProductModels.ProductID and Products.ID = @value";
+            dbCmd.CommandText = modelQuery;
             fnSetQueryParameter(strProductID);
             reader = dbCmd.ExecuteReader();
             ProductModels productModels = new ProductModels();
@@ -210,8 +210,8 @@ public partial class CDataBaseLocal
             dbCmd.Parameters.Clear();
             // The model ID is fetched by a separate query with no ORDER BY, so it need not come
             // from the same row that supplied the dimensions above.
-            string text4 = "select * from ProductModels where ProductModels.ProductID = @value";
-            dbCmd.CommandText = text4;
+            string modelIdQuery = "select * from ProductModels where ProductModels.ProductID = @value";
+            dbCmd.CommandText = modelIdQuery;
             fnSetQueryParameter(strProductID);
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
@@ -230,22 +230,22 @@ public partial class CDataBaseLocal
             string modelIdList = "(";
             for (int i = 0; i < products.ModelList.Count; i++)
             {
-                ProductModels productModels2 = products.ModelList[i];
+                ProductModels listedModel = products.ModelList[i];
                 if (i == products.ModelList.Count - 1)
                 {
-                    modelIdList = modelIdList + productModels2.ID + ")";
+                    modelIdList = modelIdList + listedModel.ID + ")";
                 }
                 else
                 {
-                    modelIdList = modelIdList + productModels2.ID + ",";
+                    modelIdList = modelIdList + listedModel.ID + ",";
                 }
             }
             if (products.ModelList.Count > 0)
             {
                 // No parameter is bound here; the earlier Parameters.Clear() leaves the command
                 // with none, and the IN list is already part of the text.
-                string text6 = "select * from ProductModelTextures where ProductModelTextures.ModelID in " + modelIdList;
-                dbCmd.CommandText = text6;
+                string textureQuery = "select * from ProductModelTextures where ProductModelTextures.ModelID in " + modelIdList;
+                dbCmd.CommandText = textureQuery;
                 reader = dbCmd.ExecuteReader();
                 while (reader.Read())
                 {
@@ -382,20 +382,20 @@ public partial class CDataBaseLocal
                     productModelTextures.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
                     // The ModelID column is matched against each model's string ID; a texture
                     // whose ModelID matches no model is read but dropped.
-                    string productID = reader.GetInt32(reader.GetOrdinal("ModelID")).ToString();
+                    string textureModelID = reader.GetInt32(reader.GetOrdinal("ModelID")).ToString();
                     for (int j = 0; j < products.ModelList.Count; j++)
                     {
-                        ProductModels productModels3 = products.ModelList[j];
-                        if (productModels3.ID == productID)
+                        ProductModels ownerModel = products.ModelList[j];
+                        if (ownerModel.ID == textureModelID)
                         {
-                            productModels3.ModelMakeUPList.Add(productModelTextures);
+                            ownerModel.ModelMakeUPList.Add(productModelTextures);
                             break;
                         }
                     }
                 }
                 reader.Close();
-                string text7 = "select * from ProductModelMaterials where ModelID in " + modelIdList;
-                dbCmd.CommandText = text7;
+                string materialQuery = "select * from ProductModelMaterials where ModelID in " + modelIdList;
+                dbCmd.CommandText = materialQuery;
                 reader = dbCmd.ExecuteReader();
                 while (reader.Read())
                 {
@@ -420,14 +420,14 @@ public partial class CDataBaseLocal
                     string id = productMaterial.ModelID.ToString();
                     for (int k = 0; k < products.ModelList.Count; k++)
                     {
-                        ProductModels productModels4 = products.ModelList[k];
-                        if (productModels4.ID == id)
+                        ProductModels materialModel = products.ModelList[k];
+                        if (materialModel.ID == id)
                         {
-                            if (productModels4.ModelMaterialList == null)
+                            if (materialModel.ModelMaterialList == null)
                             {
-                                productModels4.ModelMaterialList = new List<ProductMaterial>();
+                                materialModel.ModelMaterialList = new List<ProductMaterial>();
                             }
-                            productModels4.ModelMaterialList.Add(productMaterial);
+                            materialModel.ModelMaterialList.Add(productMaterial);
                             break;
                         }
                     }
@@ -440,26 +440,26 @@ public partial class CDataBaseLocal
             bool hasTexture = false;
             for (int l = 0; l < products.ModelList.Count; l++)
             {
-                ProductModels productModels5 = products.ModelList[l];
-                for (int m = 0; m < productModels5.ModelMakeUPList.Count; m++)
+                ProductModels textureModel = products.ModelList[l];
+                for (int m = 0; m < textureModel.ModelMakeUPList.Count; m++)
                 {
-                    ProductModelTextures productModelTextures2 = productModels5.ModelMakeUPList[m];
-                    if (l == products.ModelList.Count - 1 && m == productModels5.ModelMakeUPList.Count - 1)
+                    ProductModelTextures texture = textureModel.ModelMakeUPList[m];
+                    if (l == products.ModelList.Count - 1 && m == textureModel.ModelMakeUPList.Count - 1)
                     {
                         hasTexture = true;
-                        textureIdList = textureIdList + productModelTextures2.ID + ")";
+                        textureIdList = textureIdList + texture.ID + ")";
                     }
                     else
                     {
                         hasTexture = true;
-                        textureIdList = textureIdList + productModelTextures2.ID + ",";
+                        textureIdList = textureIdList + texture.ID + ",";
                     }
                 }
             }
             if (hasTexture)
             {
-                string text9 = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in " + modelIdList;
-                dbCmd.CommandText = text9;
+                string subGroupQuery = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in " + modelIdList;
+                dbCmd.CommandText = subGroupQuery;
                 reader = dbCmd.ExecuteReader();
                 while (reader.Read())
                 {
@@ -494,16 +494,16 @@ public partial class CDataBaseLocal
                     // Sub-groups are matched to textures by ProductID, not by texture ID. Every
                     // sub-group therefore lands on the first texture whose ProductID equals the
                     // row's ProductID.
-                    string productID2 = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+                    string subGroupProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
                     for (int n = 0; n < products.ModelList.Count; n++)
                     {
-                        ProductModels productModels6 = products.ModelList[n];
-                        for (int num = 0; num < productModels6.ModelMakeUPList.Count; num++)
+                        ProductModels subGroupModel = products.ModelList[n];
+                        for (int textureIndex = 0; textureIndex < subGroupModel.ModelMakeUPList.Count; textureIndex++)
                         {
-                            ProductModelTextures productModelTextures3 = productModels6.ModelMakeUPList[num];
-                            if (productModelTextures3.ProductID == productID2)
+                            ProductModelTextures subGroupTexture = subGroupModel.ModelMakeUPList[textureIndex];
+                            if (subGroupTexture.ProductID == subGroupProductID)
                             {
-                                productModelTextures3.TextureList.Add(productModelSubGroups);
+                                subGroupTexture.TextureList.Add(productModelSubGroups);
                                 subGroupAttached = true;
                                 break;
                             }
@@ -519,8 +519,8 @@ public partial class CDataBaseLocal
         }
         // CategoryID is an int, so quoting it is harmless; the query text stays free of caller
         // input.
-        string text11 = "select * from D3ProductCategory where id = '" + products.CategoryID + "'";
-        dbCmd.CommandText = text11;
+        string categoryQuery = "select * from D3ProductCategory where id = '" + products.CategoryID + "'";
+        dbCmd.CommandText = categoryQuery;
         reader = dbCmd.ExecuteReader();
         while (reader.Read())
         {
@@ -547,15 +547,15 @@ public partial class CDataBaseLocal
         // fnGetProductSort reuses dbCmd and reader, so it must run after the reader above is
         // closed.
         products.proSort = fnGetProductSort(strProductID);
-        int iResourceSize = 0;
-        int iResourceSize2 = 0;
-        string downloadURL = null;
-        string downloadURL2 = null;
-        fnGetFloorTextureDownLoadUrl(strProductID, out downloadURL, out iResourceSize, out downloadURL2, out iResourceSize2);
-        products.FloorTexturedownloadURL = downloadURL;
-        products.FloorTextureResourceSize = iResourceSize;
-        products.AroundCornerURL = downloadURL2;
-        products.AroundCornerResourceSize = iResourceSize2;
+        int floorTextureSize = 0;
+        int aroundCornerSize = 0;
+        string floorTextureUrl = null;
+        string aroundCornerUrl = null;
+        fnGetFloorTextureDownLoadUrl(strProductID, out floorTextureUrl, out floorTextureSize, out aroundCornerUrl, out aroundCornerSize);
+        products.FloorTexturedownloadURL = floorTextureUrl;
+        products.FloorTextureResourceSize = floorTextureSize;
+        products.AroundCornerURL = aroundCornerUrl;
+        products.AroundCornerResourceSize = aroundCornerSize;
         return products;
     }
 
@@ -644,14 +644,14 @@ public partial class CDataBaseLocal
         reader = dbCmd.ExecuteReader();
         // Stays 0 when the product is missing or has no category; 0 then passes through to
         // fnGetProductSortOnID("0").
-        long num = 0L;
+        long categoryID = 0L;
         while (reader.Read())
         {
-            num = reader.GetInt32(reader.GetOrdinal("CategoryID"));
+            categoryID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
         }
         reader.Close();
         dbCmd.Parameters.Clear();
-        if (string.Equals(num.ToString(), "3315"))
+        if (string.Equals(categoryID.ToString(), "3315"))
         {
             return ProduceSortList.defaultWallDengID;
         }
@@ -661,43 +661,43 @@ public partial class CDataBaseLocal
         {
             return ProduceSortList.defaultZhengQiang;
         }
-        if (string.Equals(num.ToString(), "7342"))
+        if (string.Equals(categoryID.ToString(), "7342"))
         {
             return ProduceSortList.defultYangTai;
         }
-        if (string.Equals(num.ToString(), "3180"))
+        if (string.Equals(categoryID.ToString(), "3180"))
         {
             return ProduceSortList.defaultDiTanID;
         }
-        if (string.Equals(num.ToString(), "7390"))
+        if (string.Equals(categoryID.ToString(), "7390"))
         {
             return ProduceSortList.defaultPinHua;
         }
-        if (string.Equals(num.ToString(), "7375"))
+        if (string.Equals(categoryID.ToString(), "7375"))
         {
             return ProduceSortList.defaultWallHole;
         }
-        if (string.Equals(num.ToString(), "7392"))
+        if (string.Equals(categoryID.ToString(), "7392"))
         {
             return ProduceSortList.defaultYaoXian;
         }
-        if (string.Equals(num.ToString(), "7391"))
+        if (string.Equals(categoryID.ToString(), "7391"))
         {
             return ProduceSortList.defaultBoDaXian;
         }
-        if (string.Equals(num.ToString(), "22260"))
+        if (string.Equals(categoryID.ToString(), "22260"))
         {
             return ProduceSortList.defaultGuiZaoNiChanPin;
         }
-        if (string.Equals(num.ToString(), "22270"))
+        if (string.Equals(categoryID.ToString(), "22270"))
         {
             return ProduceSortList.defaultGuiZaoNiSuCai;
         }
-        if (string.Equals(num.ToString(), "22800"))
+        if (string.Equals(categoryID.ToString(), "22800"))
         {
             return ProduceSortList.defaultGuiZaoNiCaiZhi;
         }
         // Any category not listed above is resolved by fnGetProductSortOnID.
-        return fnGetProductSortOnID(num.ToString());
+        return fnGetProductSortOnID(categoryID.ToString());
     }
 }
