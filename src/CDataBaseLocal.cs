@@ -103,8 +103,8 @@ public partial class CDataBaseLocal
             // at most one Furnitures_single entry from this path.
             bool isInDownloadManagerTable = false;
 
-            string queryString1 = "select Name from DownloadManagerList where DownloadType = 'Furnitures_single' and ID = @p0";
-            fnSetCommandText(queryString1, strProductID);
+            string existsQueryString = "select Name from DownloadManagerList where DownloadType = 'Furnitures_single' and ID = @p0";
+            fnSetCommandText(existsQueryString, strProductID);
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
             {
@@ -112,20 +112,20 @@ public partial class CDataBaseLocal
             }
             reader.Close();
 
-            string queryString2 = null;
+            string writeQueryString = null;
             string downloadStatus = strRenew;
 
             if (isInDownloadManagerTable)
             {
-                queryString2 = "update DownloadManagerList set DownloadStatus = @p0 where DownloadType = 'Furnitures_single' and ID = @p1";
-                fnSetCommandText(queryString2, downloadStatus, strProductID);
+                writeQueryString = "update DownloadManagerList set DownloadStatus = @p0 where DownloadType = 'Furnitures_single' and ID = @p1";
+                fnSetCommandText(writeQueryString, downloadStatus, strProductID);
             }
             else
             {
-                queryString2 = "INSERT INTO DownloadManagerList (ID ,Name ,DownloadUrl ,DownloadType ,DownloadStatus,FinishTime,resourceSize) VALUES (@p0,@p1,@p2,'Furnitures_single',@p3,@p4,0)";
+                writeQueryString = "INSERT INTO DownloadManagerList (ID ,Name ,DownloadUrl ,DownloadType ,DownloadStatus,FinishTime,resourceSize) VALUES (@p0,@p1,@p2,'Furnitures_single',@p3,@p4,0)";
                 // FinishTime is stored as local time in "yyyy-MM-dd HH:mm:ss" format, and
                 // resourceSize starts at 0.
-                fnSetCommandText(queryString2, strProductID, productName, productImageUrl, downloadStatus, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                fnSetCommandText(writeQueryString, strProductID, productName, productImageUrl, downloadStatus, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             }
             // The update or insert runs through ExecuteReader. The reader it returns is closed at
             // once so that the next command is not blocked.
@@ -198,8 +198,8 @@ public partial class CDataBaseLocal
         //只有所有SKU数目，数据库有记录下载状态"2"(SourcesLoadStatus.DownloadComplete)才更新Othe step按钮为活动状态
         if (countRecord == ShareMethods.currentProgramData.houseLayoutProIDs.Count && ShareMethods.currentProgramData.originalGUID != null && ShareMethods.currentProgramData.originalGUID != string.Empty && ShareMethods.currentProgramData.originalGUID.Length>0)
         {
-            string queryString2 = "update HouseLayoutSolutionDto set statusLoad = '1' where gUID = @p0";
-            fnSetCommandText(queryString2, ShareMethods.currentProgramData.originalGUID);
+            string updateStatusQueryString = "update HouseLayoutSolutionDto set statusLoad = '1' where gUID = @p0";
+            fnSetCommandText(updateStatusQueryString, ShareMethods.currentProgramData.originalGUID);
             reader = dbCmd.ExecuteReader();
             reader.Close();   // 记得更新完数据要CLOSE不然以后无法使用
         }
@@ -208,36 +208,36 @@ public partial class CDataBaseLocal
 
     public UserCustomImage fnGetUserCustomImageData(string customID)
     {
-        string queryString1 = "select * from UserCustomImage where GUID = @p0";
+        string queryString = "select * from UserCustomImage where GUID = @p0";
         if (dbCmd == null)
         {
             dbCmd = dbConn.CreateCommand();
         }
-        fnSetCommandText(queryString1, customID);
+        fnSetCommandText(queryString, customID);
         reader = dbCmd.ExecuteReader();
         // Always returns an object. When no row matches, GUID stays unset and the other fields
         // keep their defaults.
-        UserCustomImage uc = new UserCustomImage();
+        UserCustomImage customImage = new UserCustomImage();
 
         while (reader.Read())
         {
-            uc.GUID = customID;
+            customImage.GUID = customID;
             // The integer ID is stored as a string, for example 42 becomes "42".
-            uc.ID = reader.GetInt32(reader.GetOrdinal("ID"))+"";
-            uc.DownloadUrl = reader.GetString(reader.GetOrdinal("DownloadUrl"));
-            uc.State = reader.GetInt32(reader.GetOrdinal("State"));
-            uc.DefaultWidth = reader.GetDouble(reader.GetOrdinal("DefaultWidth"));
-            uc.DefaultHeight = reader.GetDouble(reader.GetOrdinal("DefaultHeight"));
+            customImage.ID = reader.GetInt32(reader.GetOrdinal("ID"))+"";
+            customImage.DownloadUrl = reader.GetString(reader.GetOrdinal("DownloadUrl"));
+            customImage.State = reader.GetInt32(reader.GetOrdinal("State"));
+            customImage.DefaultWidth = reader.GetDouble(reader.GetOrdinal("DefaultWidth"));
+            customImage.DefaultHeight = reader.GetDouble(reader.GetOrdinal("DefaultHeight"));
         }
         reader.Close();// 记得更新完数据要CLOSE不然以后无法使用
 
         // 确保返回的对象不能是空引用
-        return uc;
+        return customImage;
     }
 
-    public string fnGetD3ProductTexDownloadNameByProID(long strProductID)
+    public string fnGetD3ProductTexDownloadNameByProID(long productID)
     {
-        string queryString = "select ProductModelTextures.ImageU3DUrl from ProductModelTextures where ModelID = (SELECT ProductModels.ID FROM ProductModels WHERE ProductID =  '"+ strProductID+"')";
+        string queryString = "select ProductModelTextures.ImageU3DUrl from ProductModelTextures where ModelID = (SELECT ProductModels.ID FROM ProductModels WHERE ProductID =  '"+ productID+"')";
         if (dbCmd == null)
         {
             dbCmd = dbConn.CreateCommand();
@@ -389,12 +389,12 @@ public partial class CDataBaseLocal
     /// <param name="groupGUID"></param>
     public void fnGroupDownloadedUpdateDB(string groupGUID)
     {
-        string truquery = "update FavoriteGroupRelation set allProIsDownloaded = '1' where GUID = @p0";
+        string query = "update FavoriteGroupRelation set allProIsDownloaded = '1' where GUID = @p0";
         if (dbCmd == null)
         {
             dbCmd = dbConn.CreateCommand();
         }
-        fnSetCommandText(truquery, groupGUID);
+        fnSetCommandText(query, groupGUID);
         // Closing right away releases the reader held by the shared command before the next query.
         reader = dbCmd.ExecuteReader();
         reader.Close();
@@ -488,12 +488,12 @@ public partial class CDataBaseLocal
                 query_GUID_String += "@p" + i + ",";
             }
         }
-        string queryStringUpdate = "delete from D3ProductScreenshotRelationshipDto where HouseLayoutSolutionDtoGUID in ("+ query_GUID_String + ")";
+        string queryStringDelete = "delete from D3ProductScreenshotRelationshipDto where HouseLayoutSolutionDtoGUID in ("+ query_GUID_String + ")";
         if (dbCmd == null)
         {
             dbCmd = dbConn.CreateCommand();
         }
-        fnSetCommandText(queryStringUpdate, guids.ToArray());
+        fnSetCommandText(queryStringDelete, guids.ToArray());
         // The delete runs through ExecuteReader, and the reader is closed immediately so the
         // shared command can be reused.
         reader = dbCmd.ExecuteReader();
