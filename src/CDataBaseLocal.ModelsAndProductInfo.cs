@@ -60,191 +60,191 @@ public partial class CDataBaseLocal
         fnSetParameter("@ID", strModelID);
         reader = dbCmd.ExecuteReader();
 
-        ProductModels data = new ProductModels();
-        bool readerFlag = false;
+        ProductModels model = new ProductModels();
+        bool modelFound = false;
         while (reader.Read())
         {
-            readerFlag = true;
+            modelFound = true;
 
-            data.ID = strModelID;
+            model.ID = strModelID;
 
             // The type-name check guards GetString, so a URL stored as a non-text value comes back
             // as an empty string.
             if (reader.IsDBNull(reader.GetOrdinal("U3DFileUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("U3DFileUrl")).ToLower() == "text")
-                data.U3DFileUrl = reader.GetString(reader.GetOrdinal("U3DFileUrl"));
+                model.U3DFileUrl = reader.GetString(reader.GetOrdinal("U3DFileUrl"));
             else
-                data.U3DFileUrl = string.Empty;
+                model.U3DFileUrl = string.Empty;
 
             if (reader.IsDBNull(reader.GetOrdinal("PlanformUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("PlanformUrl")).ToLower() == "text")
-                data.PlanformUrl = reader.GetString(reader.GetOrdinal("PlanformUrl"));
+                model.PlanformUrl = reader.GetString(reader.GetOrdinal("PlanformUrl"));
             else
-                data.PlanformUrl = string.Empty;
+                model.PlanformUrl = string.Empty;
 
             // The integer sizes are seeded from the same Length, Width and Height columns. They
             // are then replaced below only when the Product* columns hold a value.
-            data.Length = reader.GetFloat(reader.GetOrdinal("Length"));
-            data.Weight = reader.GetFloat(reader.GetOrdinal("Width"));
-            data.Height = reader.GetFloat(reader.GetOrdinal("Height"));
-            data.ProductLength = reader.GetInt32(reader.GetOrdinal("Length"));
-            data.ProductWeight = reader.GetInt32(reader.GetOrdinal("Width"));
-            data.ProductHeight = reader.GetInt32(reader.GetOrdinal("Height"));
+            model.Length = reader.GetFloat(reader.GetOrdinal("Length"));
+            model.Weight = reader.GetFloat(reader.GetOrdinal("Width"));
+            model.Height = reader.GetFloat(reader.GetOrdinal("Height"));
+            model.ProductLength = reader.GetInt32(reader.GetOrdinal("Length"));
+            model.ProductWeight = reader.GetInt32(reader.GetOrdinal("Width"));
+            model.ProductHeight = reader.GetInt32(reader.GetOrdinal("Height"));
 
             // A null ProductLength, ProductWidth or ProductHeight leaves the value taken from the
             // model dimension above.
             if (!reader.IsDBNull(reader.GetOrdinal("ProductLength")))
-                data.ProductLength = reader.GetInt32(reader.GetOrdinal("ProductLength"));
+                model.ProductLength = reader.GetInt32(reader.GetOrdinal("ProductLength"));
             if (!reader.IsDBNull(reader.GetOrdinal("ProductWidth")))
-                data.ProductWeight = reader.GetInt32(reader.GetOrdinal("ProductWidth"));
+                model.ProductWeight = reader.GetInt32(reader.GetOrdinal("ProductWidth"));
             if (!reader.IsDBNull(reader.GetOrdinal("ProductHeight")))
-                data.ProductHeight = reader.GetInt32(reader.GetOrdinal("ProductHeight"));
+                model.ProductHeight = reader.GetInt32(reader.GetOrdinal("ProductHeight"));
 
             if (reader.IsDBNull(reader.GetOrdinal("U3DFileResourceSize")) == false)
-                data.U3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("U3DFileResourceSize"));
+                model.U3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("U3DFileResourceSize"));
             else
-                data.U3DFileResourceSize = 0;
+                model.U3DFileResourceSize = 0;
         }
         reader.Close();
 
         // Runs only when the model row exists, so a missing model never gets texture or material
         // lists.
-        if (readerFlag)
+        if (modelFound)
         {
             // @ID is still bound from fnSetParameter above. This clause matches a single value.
-            string sqlomd = "select * from ProductModelTextures where ProductModelTextures.ModelID in (@ID)";
-            dbCmd.CommandText = sqlomd;
+            string textureSql = "select * from ProductModelTextures where ProductModelTextures.ModelID in (@ID)";
+            dbCmd.CommandText = textureSql;
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
             {
-                ProductModelTextures omd = new ProductModelTextures();
-                omd.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+                ProductModelTextures texture = new ProductModelTextures();
+                texture.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
 
                 //贴图资源Url------
                 if (reader.IsDBNull(reader.GetOrdinal("ImageU3DUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("ImageU3DUrl")).ToLower() == "text")
-                    omd.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
+                    texture.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
                 else
-                    omd.ImageU3DUrl = string.Empty;
+                    texture.ImageU3DUrl = string.Empty;
 
                 if (reader.IsDBNull(reader.GetOrdinal("ImageU3DFileResourceSize")))
-                    omd.ImageU3DFileResourceSize = 0;
+                    texture.ImageU3DFileResourceSize = 0;
                 else
-                    omd.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
+                    texture.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
 
                 //小贴图的Url-----------
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("SmallImageU3DUrl")).ToLower() == "text")
-                    omd.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
+                    texture.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
                 else
-                    omd.smallImageU3DUrl = string.Empty;
+                    texture.smallImageU3DUrl = string.Empty;
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DFileRescourceSize")))
-                    omd.smallImageU3DUrlResourceSize = 0;
+                    texture.smallImageU3DUrlResourceSize = 0;
                 else
-                    omd.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
+                    texture.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
 
                 //平滑资源Url-----------
                 if (reader.IsDBNull(reader.GetOrdinal("NormalU3DUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("NormalU3DUrl")).ToLower() == "text")
-                    omd.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
+                    texture.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
                 else
-                    omd.NormalU3DUrl = string.Empty;
+                    texture.NormalU3DUrl = string.Empty;
 
                 if (reader.IsDBNull(reader.GetOrdinal("NormalU3DFileSizeByte")))
-                    omd.NormalU3DFileSizeByte = 0;
+                    texture.NormalU3DFileSizeByte = 0;
                 else
-                    omd.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
+                    texture.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
                 #region 贴图硬盘文件CacheKey--------------------
                 if (reader.IsDBNull(reader.GetOrdinal("ImageTexureUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("ImageTexureUrl")).ToLower() == "text")
-                    omd.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
+                    texture.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
                 else
-                    omd.ImageTextureUrl = string.Empty;
+                    texture.ImageTextureUrl = string.Empty;
                 if (reader.IsDBNull(reader.GetOrdinal("ImageTextureFileResourceSize")))
-                    omd.ImageTextureFileSizeByte = 0;
+                    texture.ImageTextureFileSizeByte = 0;
                 else
-                    omd.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
+                    texture.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("SmallImageTexureUrl")).ToLower() == "text")
-                    omd.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
+                    texture.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
                 else
-                    omd.SmallImageTextureUrl = string.Empty;
+                    texture.SmallImageTextureUrl = string.Empty;
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureFileRescourceSize")))
-                    omd.SmallImageTextureFileSizeByte = 0;
+                    texture.SmallImageTextureFileSizeByte = 0;
                 else
-                    omd.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
+                    texture.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
                 #endregion
                 #region 外壳文件CacheKey
                 if (reader.IsDBNull(reader.GetOrdinal("WrapperUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("WrapperUrl")).ToLower() == "text")
-                    omd.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
+                    texture.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
                 else
-                    omd.WrapperUrl = string.Empty;
+                    texture.WrapperUrl = string.Empty;
                 if (reader.IsDBNull(reader.GetOrdinal("WrapperFileResourceSize")))
-                    omd.WrapperFileSizeByte = 0;
+                    texture.WrapperFileSizeByte = 0;
                 else
-                    omd.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
+                    texture.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("SmallWrapperUrl")).ToLower() == "text")
-                    omd.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
+                    texture.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
                 else
-                    omd.SmallWrapperUrl = string.Empty;
+                    texture.SmallWrapperUrl = string.Empty;
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperFileResourceSize")))
-                    omd.SmallWrapperFileSizeByte = 0;
+                    texture.SmallWrapperFileSizeByte = 0;
                 else
-                    omd.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
+                    texture.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
                 #endregion
 
                 if (reader.IsDBNull(reader.GetOrdinal("Width")))
-                    omd.Width = 0;
+                    texture.Width = 0;
                 else
-                    omd.Width = reader.GetInt32(reader.GetOrdinal("Width"));
+                    texture.Width = reader.GetInt32(reader.GetOrdinal("Width"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("Height")))
-                    omd.Height = 0;
+                    texture.Height = 0;
                 else
-                    omd.Height = reader.GetInt32(reader.GetOrdinal("Height"));
+                    texture.Height = reader.GetInt32(reader.GetOrdinal("Height"));
 
-                omd.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+                texture.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
 
                 // The list is created lazily, so it stays null when a model has no textures.
-                if (data.ModelMakeUPList == null)
-                    data.ModelMakeUPList = new System.Collections.Generic.List<ProductModelTextures>();
-                data.ModelMakeUPList.Add(omd);
+                if (model.ModelMakeUPList == null)
+                    model.ModelMakeUPList = new System.Collections.Generic.List<ProductModelTextures>();
+                model.ModelMakeUPList.Add(texture);
             }
             reader.Close();
 
             //获取材质信息
-            string sqlmd = "select * from ProductModelMaterials where ModelID in (@ID)";
-            dbCmd.CommandText = sqlmd;
+            string materialSql = "select * from ProductModelMaterials where ModelID in (@ID)";
+            dbCmd.CommandText = materialSql;
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
             {
-                ProductMaterial md = new ProductMaterial();
+                ProductMaterial material = new ProductMaterial();
 
-                md.ID = reader.GetInt32(reader.GetOrdinal("ID"));
-                md.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID"));
-                md.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
+                material.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+                material.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID"));
+                material.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
 
-                md.Name = reader.GetString(reader.GetOrdinal("Name"));
+                material.Name = reader.GetString(reader.GetOrdinal("Name"));
 
                 // A null or non-integer ModelTextureID becomes 0 instead of aborting the whole
                 // load.
                 try
                 {
-                    md.ModelTextureID = reader.GetInt32(reader.GetOrdinal("ModelTextureID"));
+                    material.ModelTextureID = reader.GetInt32(reader.GetOrdinal("ModelTextureID"));
                 }
                 catch
-                { md.ModelTextureID = 0; }
+                { material.ModelTextureID = 0; }
 
-                md.RGBAColor = reader.GetString(reader.GetOrdinal("RGBAColor"));
+                material.RGBAColor = reader.GetString(reader.GetOrdinal("RGBAColor"));
 
                 // The list is created lazily, so it stays null when a model has no materials.
-                if (data.ModelMaterialList == null)
-                    data.ModelMaterialList = new System.Collections.Generic.List<ProductMaterial>();
-                data.ModelMaterialList.Add(md);
+                if (model.ModelMaterialList == null)
+                    model.ModelMaterialList = new System.Collections.Generic.List<ProductMaterial>();
+                model.ModelMaterialList.Add(material);
             }
             reader.Close();
         }
         // Cleared only now because all three queries shared the @ID binding.
         dbCmd.Parameters.Clear();
 
-        return data;
+        return model;
     }
 
     /// <summary>
@@ -253,95 +253,95 @@ public partial class CDataBaseLocal
     /// </summary>
     public ProductModelTextures fnGetProductModelTextures(string strMakeUPID)
     {
-        string sqlmu = "select * from ProductModelTextures where ID = @ID";
+        string textureSql = "select * from ProductModelTextures where ID = @ID";
         if (dbCmd == null)
             dbCmd = dbConn.CreateCommand();
-        dbCmd.CommandText = sqlmu;
+        dbCmd.CommandText = textureSql;
         fnSetParameter("@ID", strMakeUPID);
         reader = dbCmd.ExecuteReader();
 
-        bool readerFlag = false;
+        bool textureFound = false;
         int nModelID = 0;
-        ProductModelTextures omu = new ProductModelTextures();
+        ProductModelTextures texture = new ProductModelTextures();
         if (reader.Read())
         {
-            readerFlag = true;
+            textureFound = true;
             // The model ID is kept so the shader-group query below can run after this reader is
             // closed.
             nModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
-            omu.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+            texture.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
 
             //贴图资源Url------
-            omu.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
+            texture.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
 
             if (reader.IsDBNull(reader.GetOrdinal("ImageU3DFileResourceSize")))
-                omu.ImageU3DFileResourceSize = 0;
+                texture.ImageU3DFileResourceSize = 0;
             else
-                omu.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
+                texture.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
 
             //小贴图的Url-----------
             if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("SmallImageU3DUrl")).ToLower() == "text")
-                omu.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
+                texture.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
             else
-                omu.smallImageU3DUrl = string.Empty;
+                texture.smallImageU3DUrl = string.Empty;
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DFileRescourceSize")))
-                omu.smallImageU3DUrlResourceSize = 0;
+                texture.smallImageU3DUrlResourceSize = 0;
             else
-                omu.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
+                texture.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
 
             //平滑资源Url-----------
             if (reader.IsDBNull(reader.GetOrdinal("NormalU3DUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("NormalU3DUrl")).ToLower() == "text")
-                omu.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
+                texture.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
             else
-                omu.NormalU3DUrl = string.Empty;
+                texture.NormalU3DUrl = string.Empty;
 
             if (reader.IsDBNull(reader.GetOrdinal("NormalU3DFileSizeByte")))
-                omu.NormalU3DFileSizeByte = 0;
+                texture.NormalU3DFileSizeByte = 0;
             else
-                omu.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
+                texture.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
 
             #region 贴图硬盘文件CacheKey--------------------
             if (reader.IsDBNull(reader.GetOrdinal("ImageTexureUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("ImageTexureUrl")).ToLower() == "text")
-                omu.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
+                texture.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
             else
-                omu.ImageTextureUrl = string.Empty;
+                texture.ImageTextureUrl = string.Empty;
 
             if (reader.IsDBNull(reader.GetOrdinal("ImageTextureFileResourceSize")))
-                omu.ImageTextureFileSizeByte = 0;
+                texture.ImageTextureFileSizeByte = 0;
             else
-                omu.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
+                texture.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("SmallImageTexureUrl")).ToLower() == "text")
-                omu.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
+                texture.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
             else
-                omu.SmallImageTextureUrl = string.Empty;
+                texture.SmallImageTextureUrl = string.Empty;
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureFileRescourceSize")))
-                omu.SmallImageTextureFileSizeByte = 0;
+                texture.SmallImageTextureFileSizeByte = 0;
             else
-                omu.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
+                texture.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
             #endregion
             #region 外壳文件CacheKey
             if (reader.IsDBNull(reader.GetOrdinal("WrapperUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("WrapperUrl")).ToLower() == "text")
-                omu.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
+                texture.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
             else
-                omu.WrapperUrl = string.Empty;
+                texture.WrapperUrl = string.Empty;
 
             if (reader.IsDBNull(reader.GetOrdinal("WrapperFileResourceSize")))
-                omu.WrapperFileSizeByte = 0;
+                texture.WrapperFileSizeByte = 0;
             else
-                omu.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
+                texture.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("SmallWrapperUrl")).ToLower() == "text")
-                omu.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
+                texture.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
             else
-                omu.SmallWrapperUrl = string.Empty;
+                texture.SmallWrapperUrl = string.Empty;
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperFileResourceSize")))
-                omu.SmallWrapperFileSizeByte = 0;
+                texture.SmallWrapperFileSizeByte = 0;
             else
-                omu.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
+                texture.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
             #endregion
         }
         reader.Close();
@@ -349,40 +349,40 @@ public partial class CDataBaseLocal
         // ID inline.
         dbCmd.Parameters.Clear();
 
-        if (readerFlag)
+        if (textureFound)
         {
             //加载材质Shader
-            string sqlomd = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID = '" + nModelID + "'";
-            dbCmd.CommandText = sqlomd;
+            string subGroupSql = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID = '" + nModelID + "'";
+            dbCmd.CommandText = subGroupSql;
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
             {
-                ProductModelSubGroups smd = new ProductModelSubGroups();
+                ProductModelSubGroups subGroup = new ProductModelSubGroups();
                 // Code is read only when stored as text. Any other type, NULL included, becomes an
                 // empty string.
                 if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
-                    smd.Code = reader.GetString(reader.GetOrdinal("Code"));
+                    subGroup.Code = reader.GetString(reader.GetOrdinal("Code"));
                 else
-                    smd.Code = string.Empty;
+                    subGroup.Code = string.Empty;
 
                 if (reader.IsDBNull(reader.GetOrdinal("ShaderUrl")) == false && reader.GetDataTypeName(reader.GetOrdinal("ShaderUrl")).ToLower() == "text")
-                    smd.ShaderUrl = reader.GetString(reader.GetOrdinal("ShaderUrl"));
+                    subGroup.ShaderUrl = reader.GetString(reader.GetOrdinal("ShaderUrl"));
                 else
-                    smd.ShaderUrl = string.Empty;
+                    subGroup.ShaderUrl = string.Empty;
 
                 if (reader.IsDBNull(reader.GetOrdinal("ShaderFileResourceSize")))
-                    smd.ShaderFileResourceSize = 0;
+                    subGroup.ShaderFileResourceSize = 0;
                 else
-                    smd.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
+                    subGroup.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
 
                 // TextureList is used without a null check, so ProductModelTextures must provide
                 // it already created.
-                omu.TextureList.Add(smd);
+                texture.TextureList.Add(subGroup);
             }
             reader.Close();
         }
 
-        return omu;
+        return texture;
     }
 
     /// <summary>
@@ -401,35 +401,35 @@ public partial class CDataBaseLocal
         reader = dbCmd.ExecuteReader();
         while (reader.Read())
         {
-            Products sk = new Products();
-            sk.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
-            sk.ProductCompanyID = reader.GetInt32(reader.GetOrdinal("ProductCompanyID"));
-            sk.CategoryID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
-            sk.Name = reader.GetString(reader.GetOrdinal("Name"));
-            sk.ImageURL = reader.GetString(reader.GetOrdinal("ImageURL"));
-            sk.SmallImageURL = reader.GetString(reader.GetOrdinal("SmallImageURL"));
+            Products product = new Products();
+            product.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+            product.ProductCompanyID = reader.GetInt32(reader.GetOrdinal("ProductCompanyID"));
+            product.CategoryID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
+            product.Name = reader.GetString(reader.GetOrdinal("Name"));
+            product.ImageURL = reader.GetString(reader.GetOrdinal("ImageURL"));
+            product.SmallImageURL = reader.GetString(reader.GetOrdinal("SmallImageURL"));
 
             if (!reader.IsDBNull(reader.GetOrdinal("ButtonImageUrl")))
-                sk.ButtonImageUrl = reader.GetString(reader.GetOrdinal("ButtonImageUrl"));
+                product.ButtonImageUrl = reader.GetString(reader.GetOrdinal("ButtonImageUrl"));
 
             if (reader.IsDBNull(reader.GetOrdinal("DefaultPriceID")))
             {
-                sk.DefaultPriceID = 0;
-                sk.DefaultFinallyPrice = 0;
+                product.DefaultPriceID = 0;
+                product.DefaultFinallyPrice = 0;
             }
             else
             {
-                sk.DefaultPriceID = reader.GetInt32(reader.GetOrdinal("DefaultPriceID"));
-                sk.DefaultFinallyPrice = reader.GetDouble(reader.GetOrdinal("DefaultFinallyPrice"));
+                product.DefaultPriceID = reader.GetInt32(reader.GetOrdinal("DefaultPriceID"));
+                product.DefaultFinallyPrice = reader.GetDouble(reader.GetOrdinal("DefaultFinallyPrice"));
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("IsMaterial")))
-                sk.IsMaterial = false;
+                product.IsMaterial = false;
             else
-                sk.IsMaterial = reader.GetBoolean(reader.GetOrdinal("IsMaterial"));
+                product.IsMaterial = reader.GetBoolean(reader.GetOrdinal("IsMaterial"));
 
             if (reader.IsDBNull(reader.GetOrdinal("CanSell")))
-                sk.CanSell = false;
+                product.CanSell = false;
             else
             {
                 // CanSell may be stored either as a boolean or as text. A text value counts as
@@ -437,37 +437,37 @@ public partial class CDataBaseLocal
                 // false.
                 try
                 {
-                    sk.CanSell = reader.GetBoolean(reader.GetOrdinal("CanSell"));
+                    product.CanSell = reader.GetBoolean(reader.GetOrdinal("CanSell"));
                 }
                 catch (System.Exception ex)
                 {
                     try
                     {
                         string strCanSell = reader.GetString(reader.GetOrdinal("CanSell"));
-                        sk.CanSell = strCanSell == "True" ? true : false;
+                        product.CanSell = strCanSell == "True" ? true : false;
                     }
                     catch (System.Exception ex1)
                     {
-                        sk.CanSell = false;
+                        product.CanSell = false;
                     }
                 }
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("DefaultCrossedPrice")))
-                sk.DefaultCrossedPrice = 0;
+                product.DefaultCrossedPrice = 0;
             else
-                sk.DefaultCrossedPrice = reader.GetDouble(reader.GetOrdinal("DefaultCrossedPrice"));
+                product.DefaultCrossedPrice = reader.GetDouble(reader.GetOrdinal("DefaultCrossedPrice"));
 
             // The product is stored before the fields below are filled in. Those later assignments
             // still reach the stored entry, because the same object is updated.
             if (!dicProduct.ContainsKey(reader.GetInt32(reader.GetOrdinal("ID"))))
-                dicProduct.Add(reader.GetInt32(reader.GetOrdinal("ID")), sk);
+                dicProduct.Add(reader.GetInt32(reader.GetOrdinal("ID")), product);
 
-            sk.AreaSizeSquareMeters = 0;
+            product.AreaSizeSquareMeters = 0;
             if (reader.IsDBNull(reader.GetOrdinal("AreaSizeSquareMeters")))
-                sk.AreaSizeSquareMeters = 0;
+                product.AreaSizeSquareMeters = 0;
             else
-                sk.AreaSizeSquareMeters = 0;
+                product.AreaSizeSquareMeters = 0;
 
             // IsMiniVersion may be stored as a boolean or as an integer, where any nonzero value
             // means true. A value that is neither becomes false, and a null leaves the default.
@@ -475,25 +475,25 @@ public partial class CDataBaseLocal
             {
                 try
                 {
-                    sk.isMiniVersion = reader.GetBoolean(reader.GetOrdinal("IsMiniVersion"));
+                    product.isMiniVersion = reader.GetBoolean(reader.GetOrdinal("IsMiniVersion"));
                 }
                 catch
                 {
                     try
                     {
-                        int data = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
-                        if (data == 0)
+                        int miniVersionValue = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
+                        if (miniVersionValue == 0)
                         {
-                            sk.isMiniVersion = false;
+                            product.isMiniVersion = false;
                         }
                         else
                         {
-                            sk.isMiniVersion = true;
+                            product.isMiniVersion = true;
                         }
                     }
                     catch
                     {
-                        sk.isMiniVersion = false;
+                        product.isMiniVersion = false;
                     }
                 }
             }
@@ -574,9 +574,9 @@ public partial class CDataBaseLocal
             }
             else
             {
-                List<string> ls = new List<string>();
-                ls.Add(Value);
-                dic.Add(NowID, ls);
+                List<string> titles = new List<string>();
+                titles.Add(Value);
+                dic.Add(NowID, titles);
             }
         }
         reader.Close();
