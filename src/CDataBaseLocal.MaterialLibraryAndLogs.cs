@@ -21,8 +21,8 @@ public partial class CDataBaseLocal
         List<int> blindsCustomizedCat = new List<int>();
         // Collects the category ids two levels below parents 9010 and 1000. Only products in those
         // grandchild categories are kept by the filter below.
-        string strCat = "SELECT id FROM D3ProductCategory WHERE parentID in (SELECT id FROM D3ProductCategory WHERE parentID in (9010, 1000))";
-        dbCmd.CommandText = strCat;
+        string categorySql = "SELECT id FROM D3ProductCategory WHERE parentID in (SELECT id FROM D3ProductCategory WHERE parentID in (9010, 1000))";
+        dbCmd.CommandText = categorySql;
         reader = dbCmd.ExecuteReader();
         while (reader.Read())
         {
@@ -44,8 +44,8 @@ public partial class CDataBaseLocal
         string inParams = fnSetSqlInParameters(proIDs);
         // Only rows with BindType = 1 are read. The inner join to ProductPriceDetails yields one
         // row per price, so an option detail with several prices comes back once for each PriceID.
-        string str = "select ProductPriceOptionDetails.*, ProductPriceDetails. PriceID , Products.CategoryID from (ProductPriceOptionDetails inner join ProductPriceDetails on ProductPriceOptionDetails.ID = ProductPriceDetails.PriceOptionDetailID) inner join Products on ProductPriceOptionDetails.ProductID = Products.ID where ProductPriceOptionDetails.ProductID in (" + inParams + ") AND ProductPriceOptionDetails.BindType = 1";
-        dbCmd.CommandText = str;
+        string optionDetailSql = "select ProductPriceOptionDetails.*, ProductPriceDetails. PriceID , Products.CategoryID from (ProductPriceOptionDetails inner join ProductPriceDetails on ProductPriceOptionDetails.ID = ProductPriceDetails.PriceOptionDetailID) inner join Products on ProductPriceOptionDetails.ProductID = Products.ID where ProductPriceOptionDetails.ProductID in (" + inParams + ") AND ProductPriceOptionDetails.BindType = 1";
+        dbCmd.CommandText = optionDetailSql;
         reader = dbCmd.ExecuteReader();
         while (reader.Read())
         {
@@ -63,28 +63,28 @@ public partial class CDataBaseLocal
             // return nothing.
             if (checkIsNeed)
             {
-                ProductPriceOptionDetails obj = new ProductPriceOptionDetails();
+                ProductPriceOptionDetails optionDetail = new ProductPriceOptionDetails();
                 if (!reader.IsDBNull(reader.GetOrdinal("Title")))
                 {
-                    obj.Title = reader.GetString(reader.GetOrdinal("Title"));
+                    optionDetail.Title = reader.GetString(reader.GetOrdinal("Title"));
                 }
                 if (!reader.IsDBNull(reader.GetOrdinal("ID")))
                 {
-                    obj.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+                    optionDetail.ID = reader.GetInt32(reader.GetOrdinal("ID"));
                 }
                 if (!reader.IsDBNull(reader.GetOrdinal("ProductID")))
                 {
-                    obj.productID = reader.GetInt32(reader.GetOrdinal("ProductID"));
+                    optionDetail.productID = reader.GetInt32(reader.GetOrdinal("ProductID"));
                 }
                 if (!reader.IsDBNull(reader.GetOrdinal("TextureID")))
                 {
-                    obj.textureID = reader.GetInt32(reader.GetOrdinal("TextureID"));
+                    optionDetail.textureID = reader.GetInt32(reader.GetOrdinal("TextureID"));
                 }
                 if (!reader.IsDBNull(reader.GetOrdinal("PriceID")))
                 {
-                    obj.priceID = reader.GetInt32(reader.GetOrdinal("PriceID"));
+                    optionDetail.priceID = reader.GetInt32(reader.GetOrdinal("PriceID"));
                 }
-                modelPriceOptionDetail.Add(obj);
+                modelPriceOptionDetail.Add(optionDetail);
             }
         }
         reader.Close();
@@ -253,42 +253,42 @@ public partial class CDataBaseLocal
             string modelIdStr = string.Join(",", modelIdList.ToArray());
             // The model ids come from integer columns, so they are joined into the SQL directly
             // rather than bound as parameters.
-            string com1 = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in (" + modelIdStr + ")";
+            string subGroupSql = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in (" + modelIdStr + ")";
 
-            dbCmd.CommandText = com1;
+            dbCmd.CommandText = subGroupSql;
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
             {
-                ProductModelSubGroups textureObj = new ProductModelSubGroups();
+                ProductModelSubGroups subGroup = new ProductModelSubGroups();
 
-                textureObj.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID")) + "";
+                subGroup.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID")) + "";
 
                 // Code is kept only when its stored type is TEXT. Any other type, NULL included,
                 // becomes an empty string.
                 if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
                 {
-                    textureObj.Code = reader.GetString(reader.GetOrdinal("Code"));
+                    subGroup.Code = reader.GetString(reader.GetOrdinal("Code"));
                 }
                 else
                 {
-                    textureObj.Code = String.Empty;
+                    subGroup.Code = String.Empty;
                 }
 
                 if (reader.IsDBNull(reader.GetOrdinal("ShaderUrl")) || reader.GetDataTypeName(reader.GetOrdinal("ShaderUrl")).ToLower() != "text")
                 {
-                    textureObj.ShaderUrl = string.Empty;
+                    subGroup.ShaderUrl = string.Empty;
                 }
                 else
                 {
-                    textureObj.ShaderUrl = reader.GetString(reader.GetOrdinal("ShaderUrl"));
+                    subGroup.ShaderUrl = reader.GetString(reader.GetOrdinal("ShaderUrl"));
                 }
                 if (reader.IsDBNull(reader.GetOrdinal("ShaderFileResourceSize")))
                 {
-                    textureObj.ShaderFileResourceSize = 0;
+                    subGroup.ShaderFileResourceSize = 0;
                 }
                 else
                 {
-                    textureObj.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
+                    subGroup.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
                 }
 
 
@@ -299,9 +299,9 @@ public partial class CDataBaseLocal
                 foreach (var kv in proMakeupList)
                 {
                     ProductModelTextures makeup = kv.Value;
-                    if (makeup.ModelID == textureObj.ModelID)
+                    if (makeup.ModelID == subGroup.ModelID)
                     {
-                        makeup.TextureList.Add(textureObj);
+                        makeup.TextureList.Add(subGroup);
                     }
                 }
             }
@@ -433,9 +433,9 @@ public partial class CDataBaseLocal
 
         foreach (var category in categorys)
         {
-            string strSql11 = "insert into MaterialCategories(CategoryID,Name,ImageUrl,CompanyID) VALUES (@p0,@p1,@p2,@p3)";
+            string insertSql = "insert into MaterialCategories(CategoryID,Name,ImageUrl,CompanyID) VALUES (@p0,@p1,@p2,@p3)";
             fnSetSqlParameters(category.ID, category.Name, category.ImageUrl, category.CompanyID);
-            dbCmd.CommandText = strSql11;
+            dbCmd.CommandText = insertSql;
             reader = dbCmd.ExecuteReader();
             reader.Close();
 
@@ -448,7 +448,7 @@ public partial class CDataBaseLocal
 
     public List<MaterialCategoriesData> getMaterialCategoriesData()
     {
-        List<MaterialCategoriesData> tempMaterialCategoriesData = new List<MaterialCategoriesData>();
+        List<MaterialCategoriesData> materialCategories = new List<MaterialCategoriesData>();
 
         if (dbCmd == null)
         {
@@ -479,11 +479,11 @@ public partial class CDataBaseLocal
             materialCategoriesData.ID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
             materialCategoriesData.Name = reader.GetString(reader.GetOrdinal("Name"));
             materialCategoriesData.ImageUrl = reader.GetString(reader.GetOrdinal("ImageUrl"));
-            tempMaterialCategoriesData.Add(materialCategoriesData);
+            materialCategories.Add(materialCategoriesData);
         }
         // The fallback to company 1000 only runs when the company-only query returned nothing. The
         // first reader must be closed before the command runs again.
-        if (tempMaterialCategoriesData.Count <=0 && HouseUIManger.Instance.MiniMatPanel.LoadProductOrMaterails == true)
+        if (materialCategories.Count <=0 && HouseUIManger.Instance.MiniMatPanel.LoadProductOrMaterails == true)
         {
             reader.Close();
             dbCmd.Parameters.Clear();
@@ -498,13 +498,13 @@ public partial class CDataBaseLocal
                 materialCategoriesData.ID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
                 materialCategoriesData.Name = reader.GetString(reader.GetOrdinal("Name"));
                 materialCategoriesData.ImageUrl = reader.GetString(reader.GetOrdinal("ImageUrl"));
-                tempMaterialCategoriesData.Add(materialCategoriesData);
+                materialCategories.Add(materialCategoriesData);
             }
         }
         reader.Close();
         dbCmd.Parameters.Clear();
 
-        return tempMaterialCategoriesData;
+        return materialCategories;
     }
 
     public void insertMaterialLibraryData(List<MaterialLibraryData> materialLibraryData,int categoryID,bool isClear)
@@ -529,7 +529,7 @@ public partial class CDataBaseLocal
         }
         foreach (MaterialLibraryData materialLibraryDataObj in materialLibraryData)
         {
-            bool tempexistSql = false;
+            bool idExists = false;
             // Checks whether this ID exists to choose between update and insert. Each row costs
             // one extra query inside the transaction.
             string existSql = "select id from MaterialLibrary where id ='" + materialLibraryDataObj.ID + "'";
@@ -537,12 +537,12 @@ public partial class CDataBaseLocal
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
             {
-                tempexistSql = true;
+                idExists = true;
             }
             reader.Close();
 
             String strSql = null;
-            if (tempexistSql)
+            if (idExists)
             {
                 // In the update, the ID is bound last as @p6. In the insert, ID is @p0. Both
                 // argument lists must stay in step with their SQL.
@@ -567,7 +567,7 @@ public partial class CDataBaseLocal
 
     public List<MaterialLibraryData> getMaterialLibraryData(int categoryID, int pageNum, int pageSize)
     {
-        List<MaterialLibraryData> tempmaterialLibraryData = new List<MaterialLibraryData>();
+        List<MaterialLibraryData> materialLibrary = new List<MaterialLibraryData>();
 
         if (dbCmd == null)
         {
@@ -593,11 +593,11 @@ public partial class CDataBaseLocal
             materialLibraryData.RGBColor = reader.GetString(reader.GetOrdinal("RGBColor"));
             materialLibraryData.DiffuseWidth = reader.GetInt32(reader.GetOrdinal("DiffuseWidth"));
             materialLibraryData.DiffuseHeight = reader.GetInt32(reader.GetOrdinal("DiffuseHeight"));
-            tempmaterialLibraryData.Add(materialLibraryData);
+            materialLibrary.Add(materialLibraryData);
         }
         reader.Close();
 
-        return tempmaterialLibraryData;
+        return materialLibrary;
     }
 
     public void getCustomerIDAndCompanyIDFromDB(out int customerID, out int companyID)
