@@ -71,9 +71,9 @@ public partial class CDataBaseLocal
             else
             {
 
-                List<ProductJingXiaoShang> tempJing = new List<ProductJingXiaoShang>();
-                tempJing.Add(jxs);
-                jingxiaoshangByProductIDs.Add(jxs.ProductID, tempJing);
+                List<ProductJingXiaoShang> dealers = new List<ProductJingXiaoShang>();
+                dealers.Add(jxs);
+                jingxiaoshangByProductIDs.Add(jxs.ProductID, dealers);
 
             }
 
@@ -286,102 +286,102 @@ public partial class CDataBaseLocal
 
         while (reader.Read())
         {
-            RoomProductDto room = new RoomProductDto();
-            room.id = "0";
+            RoomProductDto groupProduct = new RoomProductDto();
+            groupProduct.id = "0";
             // Each load gets a fresh GUID, so the same saved product gets a different gUID every
             // time it is loaded.
-            room.gUID = Guid.NewGuid().ToString();
-            room.RoomDtoGuid = null;
-            room.productID = reader.GetString(reader.GetOrdinal("productID"));
-            room.categoryID = reader.GetInt32(reader.GetOrdinal("categoryID"));
+            groupProduct.gUID = Guid.NewGuid().ToString();
+            groupProduct.RoomDtoGuid = null;
+            groupProduct.productID = reader.GetString(reader.GetOrdinal("productID"));
+            groupProduct.categoryID = reader.GetInt32(reader.GetOrdinal("categoryID"));
             if (reader.IsDBNull(reader.GetOrdinal("productCompanyID")))
             {
-                room.productCompanyID = null;
+                groupProduct.productCompanyID = null;
             }
             else
-                room.productCompanyID = reader.GetString(reader.GetOrdinal("productCompanyID"));
-            room.productPriceID = reader.GetString(reader.GetOrdinal("productPriceID"));
-            room.price = reader.GetDouble(reader.GetOrdinal("price"));
-            room.originalSize = reader.GetString(reader.GetOrdinal("originalSize"));
-            room.realSize = reader.GetString(reader.GetOrdinal("realSize"));
-            room.coordinate = reader.GetString(reader.GetOrdinal("coordinate"));
-            room.FlipStatus = reader.GetString(reader.GetOrdinal("FlipStatus"));
-            room.isPendant = reader.GetInt32(reader.GetOrdinal("isPendant"));
+                groupProduct.productCompanyID = reader.GetString(reader.GetOrdinal("productCompanyID"));
+            groupProduct.productPriceID = reader.GetString(reader.GetOrdinal("productPriceID"));
+            groupProduct.price = reader.GetDouble(reader.GetOrdinal("price"));
+            groupProduct.originalSize = reader.GetString(reader.GetOrdinal("originalSize"));
+            groupProduct.realSize = reader.GetString(reader.GetOrdinal("realSize"));
+            groupProduct.coordinate = reader.GetString(reader.GetOrdinal("coordinate"));
+            groupProduct.FlipStatus = reader.GetString(reader.GetOrdinal("FlipStatus"));
+            groupProduct.isPendant = reader.GetInt32(reader.GetOrdinal("isPendant"));
 
-            room.wallGUID = null;
-            room.lightRange = reader.GetDouble(reader.GetOrdinal("lightRange"));
-            room.lightness = reader.GetDouble(reader.GetOrdinal("lightness"));
+            groupProduct.wallGUID = null;
+            groupProduct.lightRange = reader.GetDouble(reader.GetOrdinal("lightRange"));
+            groupProduct.lightness = reader.GetDouble(reader.GetOrdinal("lightness"));
             if (!reader.IsDBNull(reader.GetOrdinal("isMaterial")))
             {
-                room.isMaterial = reader.GetInt32(reader.GetOrdinal("isMaterial"));
+                groupProduct.isMaterial = reader.GetInt32(reader.GetOrdinal("isMaterial"));
             }
             else
             {
-                room.isMaterial = 0;
+                groupProduct.isMaterial = 0;
             }
-            room.isInSaling = 0;
-            room.angle = reader.GetDouble(reader.GetOrdinal("angle"));
-            room.marginFloor = reader.GetDouble(reader.GetOrdinal("marginFloor"));
+            groupProduct.isInSaling = 0;
+            groupProduct.angle = reader.GetDouble(reader.GetOrdinal("angle"));
+            groupProduct.marginFloor = reader.GetDouble(reader.GetOrdinal("marginFloor"));
 
-            room.marginLeft = 0;
-            room.productTimeStamp = null;
-            room.productOverdue = reader.GetInt32(reader.GetOrdinal("productOverdue"));
-            room.productRootID = reader.GetString(reader.GetOrdinal("productRootID"));
+            groupProduct.marginLeft = 0;
+            groupProduct.productTimeStamp = null;
+            groupProduct.productOverdue = reader.GetInt32(reader.GetOrdinal("productOverdue"));
+            groupProduct.productRootID = reader.GetString(reader.GetOrdinal("productRootID"));
 
             if (reader.IsDBNull(reader.GetOrdinal("ProductDtoTextureURL")))
             {
-                room.ProductDtoTextureURL = string.Empty;
+                groupProduct.ProductDtoTextureURL = string.Empty;
             }
             else
-                room.ProductDtoTextureURL = reader.GetString(reader.GetOrdinal("ProductDtoTextureURL"));
-            room.DeleteStatus = 0;
+                groupProduct.ProductDtoTextureURL = reader.GetString(reader.GetOrdinal("ProductDtoTextureURL"));
+            groupProduct.DeleteStatus = 0;
 
             if (reader.IsDBNull(reader.GetOrdinal("ModelID")))
             {
-                room.ModelID = null;
+                groupProduct.ModelID = null;
             }
             else
-                room.ModelID = reader.GetString(reader.GetOrdinal("ModelID"));
+                groupProduct.ModelID = reader.GetString(reader.GetOrdinal("ModelID"));
             if (reader.IsDBNull(reader.GetOrdinal("MakeupID")))
             {
-                room.MakeupID = null;
+                groupProduct.MakeupID = null;
             }
             else
-                room.MakeupID = reader.GetString(reader.GetOrdinal("MakeupID"));
+                groupProduct.MakeupID = reader.GetString(reader.GetOrdinal("MakeupID"));
 
-            room.UpProductGUID = null;
-            room.OnProductsGUID = null;
+            groupProduct.UpProductGUID = null;
+            groupProduct.OnProductsGUID = null;
 
-            room.BeddingGUID = null;
+            groupProduct.BeddingGUID = null;
 
             if (reader.IsDBNull(reader.GetOrdinal("PriceOptionalDetailGUID")))
             {
-                room.PriceOptionalDetailGUID = "0";
+                groupProduct.PriceOptionalDetailGUID = "0";
             }
             else
-                room.PriceOptionalDetailGUID = reader.GetString(reader.GetOrdinal("PriceOptionalDetailGUID"));
+                groupProduct.PriceOptionalDetailGUID = reader.GetString(reader.GetOrdinal("PriceOptionalDetailGUID"));
 
             if (reader.IsDBNull(reader.GetOrdinal("PriceOptionDetailID")))
             {
-                room.PriceOptionDetailID = "0";
+                groupProduct.PriceOptionDetailID = "0";
             }
             else
-                room.PriceOptionDetailID = reader.GetInt32(reader.GetOrdinal("PriceOptionDetailID")).ToString();
-            room.GroupGUID = reader.GetString(reader.GetOrdinal("GroupGUID"));
+                groupProduct.PriceOptionDetailID = reader.GetInt32(reader.GetOrdinal("PriceOptionDetailID")).ToString();
+            groupProduct.GroupGUID = reader.GetString(reader.GetOrdinal("GroupGUID"));
 
             if (reader.IsDBNull(reader.GetOrdinal("isUserCreate")))
             {
-                room.isUserCreate = 0;
+                groupProduct.isUserCreate = 0;
             }
             else
-                room.isUserCreate = reader.GetInt32(reader.GetOrdinal("isUserCreate"));
+                groupProduct.isUserCreate = reader.GetInt32(reader.GetOrdinal("isUserCreate"));
 
             if (reader.IsDBNull(reader.GetOrdinal("RelationProductID")))
             {
-                room.RelationProductID = 0;
+                groupProduct.RelationProductID = 0;
             }
             else
-                room.RelationProductID = reader.GetInt32(reader.GetOrdinal("RelationProductID"));
+                groupProduct.RelationProductID = reader.GetInt32(reader.GetOrdinal("RelationProductID"));
 
             // IsMiniVersion may be stored as a boolean or as an integer. Reading it as a boolean
             // is tried first, then as an integer where any non-zero value is true, and if both
@@ -390,30 +390,30 @@ public partial class CDataBaseLocal
             {
                 try
                 {
-                    room.isMiniVersion = reader.GetBoolean(reader.GetOrdinal("IsMiniVersion"));
+                    groupProduct.isMiniVersion = reader.GetBoolean(reader.GetOrdinal("IsMiniVersion"));
                 }
                 catch
                 {
                     try
                     {
-                        int iscom = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
-                        if (iscom == 0)
+                        int miniVersionValue = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
+                        if (miniVersionValue == 0)
                         {
-                            room.isMiniVersion = false;
+                            groupProduct.isMiniVersion = false;
                         }
                         else
-                            room.isMiniVersion = true;
+                            groupProduct.isMiniVersion = true;
                     }
                     catch
                     {
-                        room.isMiniVersion = false;
+                        groupProduct.isMiniVersion = false;
                     }
 
                 }
 
             }
 
-            supFavoritesGroup.groupProList.Add(room);
+            supFavoritesGroup.groupProList.Add(groupProduct);
         }
 
 
@@ -444,10 +444,10 @@ public partial class CDataBaseLocal
         while (reader.Read())
         {
             D3ProductScreenshotRelationshipDto img = new D3ProductScreenshotRelationshipDto();
-            bool isTure = true;
+            bool hasGuid = true;
             if (reader.IsDBNull(reader.GetOrdinal("Guid")))
             {
-                isTure = false;
+                hasGuid = false;
             }
             else
                 img.gUID = reader.GetString(reader.GetOrdinal("Guid"));
@@ -500,7 +500,7 @@ public partial class CDataBaseLocal
             else
                 img.CloudRenderProgress = reader.GetInt32(reader.GetOrdinal("CloudRenderProgress"));
 
-            if (isTure)
+            if (hasGuid)
             {
                 imageList.Add(img);
             }
@@ -533,10 +533,10 @@ public partial class CDataBaseLocal
         while (reader.Read())
         {
             D3ProductScreenshotRelationshipDto img = new D3ProductScreenshotRelationshipDto();
-            bool isTure = true;
+            bool hasGuid = true;
             if (reader.IsDBNull(reader.GetOrdinal("Guid")))
             {
-                isTure = false;
+                hasGuid = false;
             }
             else
                 img.gUID = reader.GetString(reader.GetOrdinal("Guid"));
@@ -567,7 +567,7 @@ public partial class CDataBaseLocal
             else
                 img.Type = reader.GetInt32(reader.GetOrdinal("Type"));
 
-            if (isTure)
+            if (hasGuid)
             {
                 imageList.Add(img);
             }
@@ -597,12 +597,12 @@ public partial class CDataBaseLocal
         while (reader.Read())
         {
 
-            bool isTure = true;
+            bool hasGuid = true;
             string guid = string.Empty;
             string smallImgUrl = string.Empty;
             if (reader.IsDBNull(reader.GetOrdinal("Guid")))
             {
-                isTure = false;
+                hasGuid = false;
             }
             else
             {
@@ -616,7 +616,7 @@ public partial class CDataBaseLocal
 
             }
 
-            if (isTure)
+            if (hasGuid)
             {
                 imageList.Add(guid, smallImgUrl);
             }
