@@ -20,26 +20,26 @@ public partial class CDataBaseLocal
     {
         List<Products> productsList = new List<Products>();
         List<int> categoryNameIDs = new List<int>();
-        string cateIDs;
+        string productIDParams;
         // Builds "(@productID0,@productID1,...)" with one placeholder per ID. For example, 2 IDs
         // give "(@productID0,@productID1)". The values are bound separately below, so the IDs
         // themselves never enter the SQL text.
-        cateIDs = "(";
+        productIDParams = "(";
         for (int i = 0; i < productIDs.Count; i++)
         {
             if (i == productIDs.Count - 1)
             {
-                cateIDs = cateIDs + "@productID" + i + ")";
+                productIDParams = productIDParams + "@productID" + i + ")";
             }
             else
             {
-                cateIDs = cateIDs + "@productID" + i + ",";
+                productIDParams = productIDParams + "@productID" + i + ",";
             }
         }
         // The left join keeps products that have no DownloadManagerList row; DownloadStatus is
         // then null. Rows with a null CategoryID are excluded because CategoryID is read below
         // without a null check.
-        string sql = "select Products.*,DownloadManagerList.DownloadStatus from Products left join DownloadManagerList on Products.ID = DownloadManagerList.ID where Products.CategoryID is not null and Products.ID in " + cateIDs;
+        string sql = "select Products.*,DownloadManagerList.DownloadStatus from Products left join DownloadManagerList on Products.ID = DownloadManagerList.ID where Products.CategoryID is not null and Products.ID in " + productIDParams;
         if (dbCmd == null)
             dbCmd = dbConn.CreateCommand();
 
@@ -52,64 +52,64 @@ public partial class CDataBaseLocal
 
         while (reader.Read())
         {
-            Products p = new Products();
+            Products product = new Products();
             // The integer ID is stored as a string, and later joins compare it with string IDs
             // from other tables through string equality.
-            p.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+            product.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
 
             // DefaultFinallyPrice is read only when DefaultPriceID is non-null. A null
             // DefaultPriceID zeroes both fields, whatever the price column holds.
             if (reader.IsDBNull(reader.GetOrdinal("DefaultPriceID")))
             {
-                p.DefaultPriceID = 0;
-                p.DefaultFinallyPrice = 0;
+                product.DefaultPriceID = 0;
+                product.DefaultFinallyPrice = 0;
             }
             else
             {
-                p.DefaultPriceID = reader.GetInt32(reader.GetOrdinal("DefaultPriceID"));
-                p.DefaultFinallyPrice = reader.GetDouble(reader.GetOrdinal("DefaultFinallyPrice"));
+                product.DefaultPriceID = reader.GetInt32(reader.GetOrdinal("DefaultPriceID"));
+                product.DefaultFinallyPrice = reader.GetDouble(reader.GetOrdinal("DefaultFinallyPrice"));
             }
 
 
-            p.CategoryID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
+            product.CategoryID = reader.GetInt32(reader.GetOrdinal("CategoryID"));
 
-            if (!categoryNameIDs.Contains(p.CategoryID))
-                categoryNameIDs.Add(p.CategoryID);
+            if (!categoryNameIDs.Contains(product.CategoryID))
+                categoryNameIDs.Add(product.CategoryID);
             // A value whose declared type is not "text" is treated as empty rather than converted,
             // so a numeric or blob in this column yields an empty Name.
             if (reader.IsDBNull(reader.GetOrdinal("Name")) == true || reader.GetDataTypeName(reader.GetOrdinal("Name")).ToLower() != "text")
-                p.Name = string.Empty;
+                product.Name = string.Empty;
             else
-                p.Name = reader.GetString(reader.GetOrdinal("Name"));
+                product.Name = reader.GetString(reader.GetOrdinal("Name"));
 
             if (reader.IsDBNull(reader.GetOrdinal("Unit")) == true || reader.GetDataTypeName(reader.GetOrdinal("Unit")).ToLower() != "text")
-                p.Unit = string.Empty;
+                product.Unit = string.Empty;
             else
-                p.Unit = reader.GetString(reader.GetOrdinal("Unit"));
+                product.Unit = reader.GetString(reader.GetOrdinal("Unit"));
 
             if (reader.IsDBNull(reader.GetOrdinal("IsMaterial")) == true)
-                p.IsMaterial = false;
+                product.IsMaterial = false;
             else
-                p.IsMaterial = reader.GetBoolean(reader.GetOrdinal("IsMaterial"));
+                product.IsMaterial = reader.GetBoolean(reader.GetOrdinal("IsMaterial"));
 
             if (reader.IsDBNull(reader.GetOrdinal("ImageURL")) == true || reader.GetDataTypeName(reader.GetOrdinal("ImageURL")).ToLower() != "text")
-                p.ImageURL = string.Empty;
+                product.ImageURL = string.Empty;
             else
-                p.ImageURL = reader.GetString(reader.GetOrdinal("ImageURL"));
+                product.ImageURL = reader.GetString(reader.GetOrdinal("ImageURL"));
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallImageURL")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallImageURL")).ToLower() != "text")
-                p.SmallImageURL = string.Empty;
+                product.SmallImageURL = string.Empty;
             else
-                p.SmallImageURL = reader.GetString(reader.GetOrdinal("SmallImageURL"));
+                product.SmallImageURL = reader.GetString(reader.GetOrdinal("SmallImageURL"));
 
             if (!reader.IsDBNull(reader.GetOrdinal("ButtonImageUrl")))
             {
-                p.ButtonImageUrl = reader.GetString(reader.GetOrdinal("ButtonImageUrl"));
+                product.ButtonImageUrl = reader.GetString(reader.GetOrdinal("ButtonImageUrl"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("CanUseIn3D")))
             {
-                p.CanUseIn3D = reader.GetInt32(reader.GetOrdinal("CanUseIn3D"));
+                product.CanUseIn3D = reader.GetInt32(reader.GetOrdinal("CanUseIn3D"));
             }
 
             // GetBoolean can throw when the column holds text such as "True". On Android and iOS
@@ -117,18 +117,18 @@ public partial class CDataBaseLocal
             // and that exception is not caught here.
             try
             {
-                p.CanSell = reader.GetBoolean(reader.GetOrdinal("CanSell"));
+                product.CanSell = reader.GetBoolean(reader.GetOrdinal("CanSell"));
             }
             catch (Exception)
             {
 
                 if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
                 {
-                    p.CanSell = bool.Parse(reader.GetString(reader.GetOrdinal("CanSell")).ToLower());
+                    product.CanSell = bool.Parse(reader.GetString(reader.GetOrdinal("CanSell")).ToLower());
                 }
                 else
                 {
-                    p.CanSell = false;
+                    product.CanSell = false;
                 }
 
             }
@@ -138,121 +138,121 @@ public partial class CDataBaseLocal
             {
                 try
                 {
-                    p.isMiniVersion = reader.GetBoolean(reader.GetOrdinal("IsMiniVersion"));
+                    product.isMiniVersion = reader.GetBoolean(reader.GetOrdinal("IsMiniVersion"));
                 }
                 catch
                 {
                     try
                     {
-                        int temp = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
-                        if (temp == 0)
+                        int miniVersionValue = reader.GetInt32(reader.GetOrdinal("IsMiniVersion"));
+                        if (miniVersionValue == 0)
                         {
-                            p.isMiniVersion = false;
+                            product.isMiniVersion = false;
                         }
                         else
                         {
-                            p.isMiniVersion = true;
+                            product.isMiniVersion = true;
                         }
                     }
                     catch
                     {
-                        p.isMiniVersion = false;
+                        product.isMiniVersion = false;
                     }
                 }
 
             }
-            productsList.Add(p);
+            productsList.Add(product);
         }
         reader.Close();
-        List<int> modelSizeIDs = new List<int>();
+        List<int> modelIDs = new List<int>();
 
         // Reuses the @productID parameters bound for the product query, so they must not be
-        // cleared before this point. With an empty productIDs list cateIDs is just "(", and both
+        // cleared before this point. With an empty productIDs list productIDParams is just "(", and both
         // this query and the product query fail to parse.
-        string modelSql = "select * from ProductModels where ProductModels.ProductID in " + cateIDs;
+        string modelSql = "select * from ProductModels where ProductModels.ProductID in " + productIDParams;
         dbCmd.CommandText = modelSql;
         reader = dbCmd.ExecuteReader();
 
         while (reader.Read())
         {
-            ProductModels m = new ProductModels();
-            m.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
-            if (!modelSizeIDs.Contains(reader.GetInt32(reader.GetOrdinal("ID"))))
-                modelSizeIDs.Add(reader.GetInt32(reader.GetOrdinal("ID")));
-            m.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+            ProductModels model = new ProductModels();
+            model.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+            if (!modelIDs.Contains(reader.GetInt32(reader.GetOrdinal("ID"))))
+                modelIDs.Add(reader.GetInt32(reader.GetOrdinal("ID")));
+            model.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
             if (reader.IsDBNull(reader.GetOrdinal("U3DFileUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("U3DFileUrl")).ToLower() != "text")
-                m.U3DFileUrl = string.Empty;
+                model.U3DFileUrl = string.Empty;
             else
-                m.U3DFileUrl = reader.GetString(reader.GetOrdinal("U3DFileUrl"));
+                model.U3DFileUrl = reader.GetString(reader.GetOrdinal("U3DFileUrl"));
 
             if (reader.IsDBNull(reader.GetOrdinal("PlanformUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("PlanformUrl")).ToLower() != "text")
-                m.PlanformUrl = string.Empty;
+                model.PlanformUrl = string.Empty;
             else
-                m.PlanformUrl = reader.GetString(reader.GetOrdinal("PlanformUrl"));
+                model.PlanformUrl = reader.GetString(reader.GetOrdinal("PlanformUrl"));
 
             if (reader.IsDBNull(reader.GetOrdinal("U3DFileResourceSize")))
-                m.U3DFileResourceSize = 0;
+                model.U3DFileResourceSize = 0;
             else
-                m.U3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("U3DFileResourceSize"));
+                model.U3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("U3DFileResourceSize"));
 
             // The base Length, Width and Height columns are read without null checks, so a null
             // there throws. The Product* fields start as copies of these values and are overridden
             // only by non-null ProductLength, ProductWidth or ProductHeight.
-            m.Length = reader.GetInt32(reader.GetOrdinal("Length"));
+            model.Length = reader.GetInt32(reader.GetOrdinal("Length"));
             // Width is stored in the field named Weight, and the same applies to ProductWeight
             // below.
-            m.Weight = reader.GetInt32(reader.GetOrdinal("Width"));
-            m.Height = reader.GetInt32(reader.GetOrdinal("Height"));
+            model.Weight = reader.GetInt32(reader.GetOrdinal("Width"));
+            model.Height = reader.GetInt32(reader.GetOrdinal("Height"));
 
 
-            m.ProductLength = reader.GetInt32(reader.GetOrdinal("Length"));
-            m.ProductWeight = reader.GetInt32(reader.GetOrdinal("Width"));
-            m.ProductHeight = reader.GetInt32(reader.GetOrdinal("Height"));
+            model.ProductLength = reader.GetInt32(reader.GetOrdinal("Length"));
+            model.ProductWeight = reader.GetInt32(reader.GetOrdinal("Width"));
+            model.ProductHeight = reader.GetInt32(reader.GetOrdinal("Height"));
 
             if (!reader.IsDBNull(reader.GetOrdinal("ProductLength")))
             {
-                m.ProductLength = reader.GetInt32(reader.GetOrdinal("ProductLength"));
+                model.ProductLength = reader.GetInt32(reader.GetOrdinal("ProductLength"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("ProductWidth")))
             {
-                m.ProductWeight = reader.GetInt32(reader.GetOrdinal("ProductWidth"));
+                model.ProductWeight = reader.GetInt32(reader.GetOrdinal("ProductWidth"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("ProductHeight")))
             {
-                m.ProductHeight = reader.GetInt32(reader.GetOrdinal("ProductHeight"));
+                model.ProductHeight = reader.GetInt32(reader.GetOrdinal("ProductHeight"));
             }
 
             // Attaches the model to the first product with a matching ID. Models whose product is
             // not in the list are dropped.
-            foreach (var item in productsList)
+            foreach (var product in productsList)
             {
-                if (item.ID == m.ProductID)
+                if (product.ID == model.ProductID)
                 {
-                    if (item.ModelList == null)
-                        item.ModelList = new List<ProductModels>();
-                    item.ModelList.Add(m);
+                    if (product.ModelList == null)
+                        product.ModelList = new List<ProductModels>();
+                    product.ModelList.Add(model);
                     break;
                 }
             }
         }
 
         reader.Close();
-        // Parameters are cleared only after every query that uses cateIDs has run. The later
+        // Parameters are cleared only after every query that uses productIDParams has run. The later
         // queries embed integer IDs read from the database straight into the SQL text.
         dbCmd.Parameters.Clear();
         string modelIDsStr = "(";
-        for (int j = 0; j < modelSizeIDs.Count; j++)
+        for (int j = 0; j < modelIDs.Count; j++)
         {
-            if (j == modelSizeIDs.Count - 1)
-                modelIDsStr += modelSizeIDs[j] + ")";
+            if (j == modelIDs.Count - 1)
+                modelIDsStr += modelIDs[j] + ")";
             else
-                modelIDsStr += modelSizeIDs[j] + ",";
+                modelIDsStr += modelIDs[j] + ",";
         }
         // Skips the texture, material and sub-group queries when no model rows came back, because
         // "in (" with nothing after it is not valid SQL.
-        if (modelSizeIDs.Count > 0)
+        if (modelIDs.Count > 0)
         {
             string modelMakeUpSql = "select * from ProductModelTextures where ProductModelTextures.ModelID in " + modelIDsStr;
             dbCmd.CommandText = modelMakeUpSql;
@@ -260,111 +260,111 @@ public partial class CDataBaseLocal
 
             while (reader.Read())
             {
-                ProductModelTextures mm = new ProductModelTextures();
-                mm.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+                ProductModelTextures texture = new ProductModelTextures();
+                texture.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
                 if (reader.IsDBNull(reader.GetOrdinal("ImageU3DUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("ImageU3DUrl")).ToLower() != "text")
-                    mm.ImageU3DUrl = string.Empty;
+                    texture.ImageU3DUrl = string.Empty;
                 else
-                    mm.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
+                    texture.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("ImageU3DFileResourceSize")))
-                    mm.ImageU3DFileResourceSize = 0;
+                    texture.ImageU3DFileResourceSize = 0;
                 else
-                    mm.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
+                    texture.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallImageU3DUrl")).ToLower() != "text")
-                    mm.smallImageU3DUrl = string.Empty;
+                    texture.smallImageU3DUrl = string.Empty;
                 else
-                    mm.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
+                    texture.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DFileRescourceSize")))
-                    mm.smallImageU3DUrlResourceSize = 0;
+                    texture.smallImageU3DUrlResourceSize = 0;
                 else
-                    mm.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
+                    texture.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("NormalU3DUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("NormalU3DUrl")).ToLower() != "text")
-                    mm.NormalU3DUrl = string.Empty;
+                    texture.NormalU3DUrl = string.Empty;
                 else
-                    mm.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
+                    texture.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("NormalU3DFileSizeByte")))
-                    mm.NormalU3DFileSizeByte = 0;
+                    texture.NormalU3DFileSizeByte = 0;
                 else
-                    mm.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
+                    texture.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("ImageTexureUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("ImageTexureUrl")).ToLower() != "text")
-                    mm.ImageTextureUrl = string.Empty;
+                    texture.ImageTextureUrl = string.Empty;
                 else
-                    mm.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
+                    texture.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("ImageTextureFileResourceSize")))
-                    mm.ImageTextureFileSizeByte = 0;
+                    texture.ImageTextureFileSizeByte = 0;
                 else
-                    mm.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
+                    texture.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
 
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallImageTexureUrl")).ToLower() != "text")
-                    mm.SmallImageTextureUrl = string.Empty;
+                    texture.SmallImageTextureUrl = string.Empty;
                 else
-                    mm.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
+                    texture.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureFileRescourceSize")))
-                    mm.SmallImageTextureFileSizeByte = 0;
+                    texture.SmallImageTextureFileSizeByte = 0;
                 else
-                    mm.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
+                    texture.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("WrapperUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("WrapperUrl")).ToLower() != "text")
-                    mm.WrapperUrl = string.Empty;
+                    texture.WrapperUrl = string.Empty;
                 else
-                    mm.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
+                    texture.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("WrapperFileResourceSize")))
-                    mm.WrapperFileSizeByte = 0;
+                    texture.WrapperFileSizeByte = 0;
                 else
-                    mm.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
+                    texture.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
 
 
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperUrl")) == true || reader.GetDataTypeName(reader.GetOrdinal("SmallWrapperUrl")).ToLower() != "text")
-                    mm.SmallWrapperUrl = string.Empty;
+                    texture.SmallWrapperUrl = string.Empty;
                 else
-                    mm.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
+                    texture.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperFileResourceSize")))
-                    mm.SmallWrapperFileSizeByte = 0;
+                    texture.SmallWrapperFileSizeByte = 0;
                 else
-                    mm.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
+                    texture.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
 
 
 
                 if (reader.IsDBNull(reader.GetOrdinal("Width")))
-                    mm.Width = 0;
+                    texture.Width = 0;
                 else
-                    mm.Width = reader.GetInt32(reader.GetOrdinal("Width"));
+                    texture.Width = reader.GetInt32(reader.GetOrdinal("Width"));
 
                 if (reader.IsDBNull(reader.GetOrdinal("Height")))
-                    mm.Height = 0;
+                    texture.Height = 0;
                 else
-                    mm.Height = reader.GetInt32(reader.GetOrdinal("Height"));
+                    texture.Height = reader.GetInt32(reader.GetOrdinal("Height"));
 
-                mm.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+                texture.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
                 string modelID = reader.GetInt32(reader.GetOrdinal("ModelID")).ToString();
-                foreach (var item in productsList)
+                foreach (var product in productsList)
                 {
-                    if (item.ID == mm.ProductID)
+                    if (product.ID == texture.ProductID)
                     {
-                        if (item.ModelList != null && item.ModelList.Count > 0)
+                        if (product.ModelList != null && product.ModelList.Count > 0)
                         {
-                            foreach (var item2 in item.ModelList)
+                            foreach (var model in product.ModelList)
                             {
                                 // There is no break here, so a texture row is attached to every
                                 // model sharing the ModelID. The outer break stops after the first
                                 // product with a matching ID.
-                                if (item2.ID == modelID)
+                                if (model.ID == modelID)
                                 {
-                                    if (item2.ModelMakeUPList == null)
-                                        item2.ModelMakeUPList = new List<ProductModelTextures>();
-                                    item2.ModelMakeUPList.Add(mm);
+                                    if (model.ModelMakeUPList == null)
+                                        model.ModelMakeUPList = new List<ProductModelTextures>();
+                                    model.ModelMakeUPList.Add(texture);
                                 }
                             }
                         }
@@ -381,36 +381,36 @@ public partial class CDataBaseLocal
             reader = dbCmd.ExecuteReader();
             while (reader.Read())
             {
-                ProductMaterial m = new ProductMaterial();
-                m.ID = reader.GetInt32(reader.GetOrdinal("ID"));
-                m.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID"));
-                m.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
-                m.Name = reader.GetString(reader.GetOrdinal("Name"));
+                ProductMaterial material = new ProductMaterial();
+                material.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+                material.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID"));
+                material.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
+                material.Name = reader.GetString(reader.GetOrdinal("Name"));
                 // A null or non-integer ModelTextureID becomes 0 instead of aborting the read.
                 // Name and RGBAColor have no such fallback, so a null in either throws.
                 try
                 {
-                    m.ModelTextureID = reader.GetInt32(reader.GetOrdinal("ModelTextureID"));
+                    material.ModelTextureID = reader.GetInt32(reader.GetOrdinal("ModelTextureID"));
                 }
                 catch
                 {
-                    m.ModelTextureID = 0;
+                    material.ModelTextureID = 0;
                 }
-                m.RGBAColor = reader.GetString(reader.GetOrdinal("RGBAColor"));
-                string modelMaterialModelID = m.ModelID.ToString();
-                foreach (Products item in productsList)
+                material.RGBAColor = reader.GetString(reader.GetOrdinal("RGBAColor"));
+                string modelMaterialModelID = material.ModelID.ToString();
+                foreach (Products product in productsList)
                 {
-                    if (item.ID == m.ProductID.ToString())
+                    if (product.ID == material.ProductID.ToString())
                     {
-                        if (item.ModelList != null && item.ModelList.Count > 0)
+                        if (product.ModelList != null && product.ModelList.Count > 0)
                         {
-                            foreach (ProductModels item1 in item.ModelList)
+                            foreach (ProductModels model in product.ModelList)
                             {
-                                if (item1.ID == modelMaterialModelID)
+                                if (model.ID == modelMaterialModelID)
                                 {
-                                    if (item1.ModelMaterialList == null)
-                                        item1.ModelMaterialList = new List<ProductMaterial>();
-                                    item1.ModelMaterialList.Add(m);
+                                    if (model.ModelMaterialList == null)
+                                        model.ModelMaterialList = new List<ProductMaterial>();
+                                    model.ModelMaterialList.Add(material);
                                 }
                             }
                         }
@@ -421,52 +421,52 @@ public partial class CDataBaseLocal
             }
             reader.Close();
 
-            string textureSql = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in " + modelIDsStr;
+            string subGroupSql = "select * from ProductModelSubGroups where ProductModelSubGroups.ModelID in " + modelIDsStr;
 
-            dbCmd.CommandText = textureSql;
+            dbCmd.CommandText = subGroupSql;
             reader = dbCmd.ExecuteReader();
 
             while (reader.Read())
             {
-                ProductModelSubGroups m = new ProductModelSubGroups();
+                ProductModelSubGroups subGroup = new ProductModelSubGroups();
                 // A NULL Code, or one not stored as text, becomes an empty string.
                 if (!reader.IsDBNull(reader.GetOrdinal("Code")) && reader.GetDataTypeName(reader.GetOrdinal("Code")).ToLower() == "text")
-                    m.Code = reader.GetString(reader.GetOrdinal("Code"));
+                    subGroup.Code = reader.GetString(reader.GetOrdinal("Code"));
                 else
-                    m.Code = string.Empty;
+                    subGroup.Code = string.Empty;
                 if (reader.IsDBNull(reader.GetOrdinal("ShaderUrl")) || reader.GetDataTypeName(reader.GetOrdinal("ShaderUrl")).ToLower() != "text")
-                    m.ShaderUrl = string.Empty;
+                    subGroup.ShaderUrl = string.Empty;
                 else
-                    m.ShaderUrl = reader.GetString(reader.GetOrdinal("ShaderUrl"));
+                    subGroup.ShaderUrl = reader.GetString(reader.GetOrdinal("ShaderUrl"));
 
 
                 if (reader.IsDBNull(reader.GetOrdinal("ShaderFileResourceSize")))
-                    m.ShaderFileResourceSize = 0;
+                    subGroup.ShaderFileResourceSize = 0;
                 else
-                    m.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
+                    subGroup.ShaderFileResourceSize = reader.GetInt32(reader.GetOrdinal("ShaderFileResourceSize"));
 
                 string productID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
                 string subGroupModelID = reader.GetInt32(reader.GetOrdinal("ModelID")).ToString();
 
-                foreach (Products item in productsList)
+                foreach (Products product in productsList)
                 {
-                    if (item.ID == productID)
+                    if (product.ID == productID)
                     {
-                        if (item.ModelList != null && item.ModelList.Count > 0)
+                        if (product.ModelList != null && product.ModelList.Count > 0)
                         {
-                            foreach (ProductModels item2 in item.ModelList)
+                            foreach (ProductModels model in product.ModelList)
                             {
                                 // Each sub-group row is keyed by ProductID and ModelID. It is
                                 // added to every texture list of the matching model of that
                                 // product, and the same instance is shared by all those
                                 // lists.
-                                if (item2.ID == subGroupModelID && item2.ModelMakeUPList != null && item2.ModelMakeUPList.Count > 0)
+                                if (model.ID == subGroupModelID && model.ModelMakeUPList != null && model.ModelMakeUPList.Count > 0)
                                 {
-                                    foreach (ProductModelTextures makeUp in item2.ModelMakeUPList)
+                                    foreach (ProductModelTextures makeUp in model.ModelMakeUPList)
                                     {
                                         if (makeUp.TextureList == null)
                                             makeUp.TextureList = new List<ProductModelSubGroups>();
-                                        makeUp.TextureList.Add(m);
+                                        makeUp.TextureList.Add(subGroup);
                                     }
                                 }
                             }
@@ -499,41 +499,41 @@ public partial class CDataBaseLocal
         while (reader.Read())
         {
             int categoryID = reader.GetInt32(reader.GetOrdinal("id"));
-            foreach (Products item in productsList)
+            foreach (Products product in productsList)
             {
-                if (item.CategoryID == categoryID)
+                if (product.CategoryID == categoryID)
                 {
                     if (!reader.IsDBNull(reader.GetOrdinal("mValue")) && reader.GetDataTypeName(reader.GetOrdinal("mValue")).ToLower() == "text")
-                        item.categoryName = reader.GetString(reader.GetOrdinal("mValue"));
+                        product.categoryName = reader.GetString(reader.GetOrdinal("mValue"));
                     else
-                        item.categoryName = string.Empty;
+                        product.categoryName = string.Empty;
                     // This check runs after the mValue check and always overwrites categoryName. A
                     // non-text or null "value" column therefore blanks the name even when mValue
                     // held text.
                     if (!reader.IsDBNull(reader.GetOrdinal("value")) && reader.GetDataTypeName(reader.GetOrdinal("value")).ToLower() == "text")
-                        item.categoryName = reader.GetString(reader.GetOrdinal("value"));
+                        product.categoryName = reader.GetString(reader.GetOrdinal("value"));
                     else
-                        item.categoryName = string.Empty;
+                        product.categoryName = string.Empty;
                 }
             }
         }
         reader.Close();
         #endregion
 
-        foreach (var item in productsList)
+        foreach (var product in productsList)
         {
             // Runs one extra lookup per product after all readers are closed. Callers with large
             // ID lists pay for this per item.
-            item.proSort = fnGetProductSort(item.ID);
+            product.proSort = fnGetProductSort(product.ID);
             string downloadURL, zuoYeMianResource;
             int fileResourceSize, zuoYeMianFileSize;
             // These out parameters carry the floor texture and surround resources, which are
             // stored under the AroundCorner fields.
-            fnGetFloorTextureDownLoadUrl(item.ID, out downloadURL, out fileResourceSize, out zuoYeMianResource, out zuoYeMianFileSize);
-            item.FloorTexturedownloadURL = downloadURL;
-            item.FloorTextureResourceSize = fileResourceSize;
-            item.AroundCornerURL = zuoYeMianResource;
-            item.AroundCornerResourceSize = zuoYeMianFileSize;
+            fnGetFloorTextureDownLoadUrl(product.ID, out downloadURL, out fileResourceSize, out zuoYeMianResource, out zuoYeMianFileSize);
+            product.FloorTexturedownloadURL = downloadURL;
+            product.FloorTextureResourceSize = fileResourceSize;
+            product.AroundCornerURL = zuoYeMianResource;
+            product.AroundCornerResourceSize = zuoYeMianFileSize;
         }
         return productsList;
     }
@@ -573,8 +573,7 @@ public partial class CDataBaseLocal
     {
         // Always returns 1, which the comment above defines as not displayed. strProductID is
         // ignored.
-        int type = 1;
-        return type;
+        return 1;
     }
 
     public string fnGetD3ProductPriceOptionDetailByTextureID(string textureID)
@@ -639,7 +638,7 @@ public partial class CDataBaseLocal
             // Rows are grouped by PriceID into one ProductPriceDto each. The first row for a price
             // supplies its ProductID and FinallyPrice, and later rows only add details.
             int priceID = reader.GetInt32(reader.GetOrdinal("PriceID"));
-            ProductPriceDto pp = null;
+            ProductPriceDto price = null;
             // The priceIDs list mirrors the IDs in result, so the search below always finds the
             // entry. Both lookups are linear, so grouping costs O(rows × prices).
             if (priceIDs.Contains(priceID))
@@ -648,40 +647,40 @@ public partial class CDataBaseLocal
                 {
                     if (priceID == item.ID)
                     {
-                        pp = item;
+                        price = item;
                         break;
                     }
                 }
             }
             else
             {
-                pp = new ProductPriceDto();
-                pp.details = new List<ProductPriceDetailDto>();
-                pp.ID = priceID;
-                pp.productID = reader.GetInt32(reader.GetOrdinal("ProductID"));
-                pp.FinallyPrice = reader.GetDouble(reader.GetOrdinal("FinallyPrice"));
-                result.Add(pp);
+                price = new ProductPriceDto();
+                price.details = new List<ProductPriceDetailDto>();
+                price.ID = priceID;
+                price.productID = reader.GetInt32(reader.GetOrdinal("ProductID"));
+                price.FinallyPrice = reader.GetDouble(reader.GetOrdinal("FinallyPrice"));
+                result.Add(price);
                 priceIDs.Add(priceID);
             }
-            ProductPriceDetailDto ppd = new ProductPriceDetailDto();
-            ppd.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+            ProductPriceDetailDto detail = new ProductPriceDetailDto();
+            detail.ID = reader.GetInt32(reader.GetOrdinal("ID"));
             // A null title column throws here. The column name is read exactly as it is spelled.
-            ppd.title = reader.GetString(reader.GetOrdinal("PriceOptoinDetailTitle"));
-            ppd.BindType = 0;
+            detail.title = reader.GetString(reader.GetOrdinal("PriceOptoinDetailTitle"));
+            detail.BindType = 0;
             // The left join leaves BindType null when no option detail matches; that case and
             // non-integer values both become 0.
             if (!reader.IsDBNull(reader.GetOrdinal("BindType")))
             {
                 try
                 {
-                    ppd.BindType = reader.GetInt32(reader.GetOrdinal("BindType"));
+                    detail.BindType = reader.GetInt32(reader.GetOrdinal("BindType"));
                 }
                 catch
                 {
-                    ppd.BindType = 0;
+                    detail.BindType = 0;
                 }
             }
-            pp.details.Add(ppd);
+            price.details.Add(detail);
         }
         reader.Close();
         dbCmd.Parameters.Clear();
@@ -690,17 +689,17 @@ public partial class CDataBaseLocal
         {
             if (item != null && item.details != null && item.details.Count > 0)
             {
-                List<string> titleStr = new List<string>();
-                foreach (var item2 in item.details)
+                List<string> titles = new List<string>();
+                foreach (var detail in item.details)
                 {
-                    if (item2 != null && !string.IsNullOrEmpty(item2.title))
+                    if (detail != null && !string.IsNullOrEmpty(detail.title))
                     {
-                        titleStr.Add(item2.title);
+                        titles.Add(detail.title);
                     }
                 }
                 // Joins the non-empty detail titles in read order, for example "Oak_Large". Prices
                 // with no details keep the default detailsTitleStr.
-                item.detailsTitleStr = string.Join("_", titleStr.ToArray());
+                item.detailsTitleStr = string.Join("_", titles.ToArray());
             }
         }
 
