@@ -14,7 +14,7 @@ public partial class CDataBaseLocal
     /// <summary>
     /// 根据商品的ID 返回商品种类
     /// </summary>
-    ProduceSortList fnGetProductSortOnID(string strProductID)
+    ProduceSortList fnGetProductSortOnID(string strCategoryID)
     {
 
         // 查询sql：
@@ -29,13 +29,13 @@ public partial class CDataBaseLocal
         reader = dbCmd.ExecuteReader();	// 执行查询
 
         // With no match the switch below falls to the default and returns defaultCommon.
-        string sortID = string.Empty;
+        string sortName = string.Empty;
         // Every row is scanned, and the break only leaves the inner loop. If the ID appears in
         // several rows, the Properties of the last matching row wins.
         while (reader.Read())// 读取一条结果
         {
             string dataStr;
-            // CategoryID 中要有与传入 strProductID 相等的值；
+            // CategoryID 中要有与传入 strCategoryID 相等的值；
             dataStr = reader.GetString(reader.GetOrdinal("CategoryID"));
 
             // The match is exact and case-sensitive, with no trimming. "5, 6" splits into "5" and
@@ -43,9 +43,9 @@ public partial class CDataBaseLocal
             string[] dataArr = dataStr.Split(',');
             for (int i = 0; i < dataArr.Length; i++)
             {
-                if (string.Equals(strProductID, dataArr[i]))
+                if (string.Equals(strCategoryID, dataArr[i]))
                 {
-                    sortID = reader.GetString(reader.GetOrdinal("Properties"));
+                    sortName = reader.GetString(reader.GetOrdinal("Properties"));
                     break;
                 }
             }
@@ -55,7 +55,7 @@ public partial class CDataBaseLocal
         ProduceSortList proSortID = ProduceSortList.defaultCommon;
         // The cases match the Properties text in the table exactly. A category name not listed
         // here maps to defaultCommon.
-        switch (sortID)
+        switch (sortName)
         {
             case "墙壁":
                 proSortID = ProduceSortList.default3DWallParentID;
@@ -193,21 +193,21 @@ public partial class CDataBaseLocal
     /// <summary>
     /// 通过种类属性查询库中的数据，返回匹配的种类ID
     /// </summary>
-    /// <param name="strProductID">种类属性</param>
+    /// <param name="strProperties">种类属性</param>
     /// <returns>不重复的 CategoryID 列表</returns>
-    public List<string> fnGetProductSortOnProperties(string strProductID)
+    public List<string> fnGetProductSortOnProperties(string strProperties)
     {
 
         // 查询sql：
-        List<string> sortID = new List<string>();
-        // The IN list holds a single parameter, so strProductID is compared as one whole string. A
+        List<string> categoryIDs = new List<string>();
+        // The IN list holds a single parameter, so strProperties is compared as one whole string. A
         // comma-separated value is not split into several properties.
         string strSql = "SELECT CategoryID FROM CategoryProperties WHERE Properties in (@properties)";
         // 创建SQL查询的命令
         if (dbCmd == null)
             dbCmd = dbConn.CreateCommand();
 
-        fnSetParameter("@properties", strProductID);
+        fnSetParameter("@properties", strProperties);
         dbCmd.CommandText = strSql; 	// 设置SQL语句
         reader = dbCmd.ExecuteReader();	// 执行查询
 
@@ -221,16 +221,16 @@ public partial class CDataBaseLocal
             string[] dataArr = dataStr.Split(',');
             for (int i = 0; i < dataArr.Length; i++)
             {
-                if (!sortID.Contains(dataArr[i]))
+                if (!categoryIDs.Contains(dataArr[i]))
                 {
-                    sortID.Add(dataArr[i]);
+                    categoryIDs.Add(dataArr[i]);
                 }
             }
         }
         reader.Close();
 
 
-        return sortID;
+        return categoryIDs;
 
     }
 
@@ -367,25 +367,25 @@ public partial class CDataBaseLocal
         //尺寸表
         while (reader.Read())
         {
-            ProductPriceOptionDetails pp = new ProductPriceOptionDetails();
+            ProductPriceOptionDetails priceOption = new ProductPriceOptionDetails();
 
             if (reader.IsDBNull(reader.GetOrdinal("ID")))
             {
                 // A NULL ID becomes 0. A NULL PriceOptionID leaves the field at its default value.
-                pp.ID = 0;
+                priceOption.ID = 0;
             }
             else
             {
-                pp.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+                priceOption.ID = reader.GetInt32(reader.GetOrdinal("ID"));
             }
             if (!reader.IsDBNull(reader.GetOrdinal("PriceOptionID")))
             {
                 // ID 与 PriceOptionID 不一致
-                pp.PriceOptionID = reader.GetInt32(reader.GetOrdinal("PriceOptionID")).ToString();
+                priceOption.PriceOptionID = reader.GetInt32(reader.GetOrdinal("PriceOptionID")).ToString();
             }
 
             //添加尺寸信息
-            priceOptionList.Add(pp);
+            priceOptionList.Add(priceOption);
         }
         reader.Close();
 
@@ -398,42 +398,42 @@ public partial class CDataBaseLocal
         reader = dbCmd.ExecuteReader();	// 执行查询
         // Only one texture is kept for all price options: the last row read wins. With no texture
         // row, every option keeps its default URL and size.
-        ProductPriceOptionDetails pp2 = new ProductPriceOptionDetails();
+        ProductPriceOptionDetails sharedTexture = new ProductPriceOptionDetails();
         while (reader.Read())
         {
             //贴图表
             if (!reader.IsDBNull(reader.GetOrdinal("ImageU3DUrl")))
             {
-                pp2.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
+                sharedTexture.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("Width")))
             {
-                pp2.Width = reader.GetDouble(reader.GetOrdinal("Width"));
+                sharedTexture.Width = reader.GetDouble(reader.GetOrdinal("Width"));
             }
             else
             {
                 // A NULL width or height falls back to 256, unlike fnGetFloorTextureWidthHegiht,
                 // which uses -10.
-                pp2.Width = 256;
+                sharedTexture.Width = 256;
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("Height")))
             {
-                pp2.Height = reader.GetDouble(reader.GetOrdinal("Height"));
+                sharedTexture.Height = reader.GetDouble(reader.GetOrdinal("Height"));
             }
             else
             {
-                pp2.Height = 256;
+                sharedTexture.Height = 256;
             }
         }
 
         //所有尺寸对应贴图列表
-        foreach (ProductPriceOptionDetails pop in priceOptionList)
+        foreach (ProductPriceOptionDetails priceOption in priceOptionList)
         {
-            pop.ImageU3DUrl = pp2.ImageU3DUrl;
-            pop.Width = pp2.Width;
-            pop.Height = pp2.Height;
+            priceOption.ImageU3DUrl = sharedTexture.ImageU3DUrl;
+            priceOption.Width = sharedTexture.Width;
+            priceOption.Height = sharedTexture.Height;
         }
         reader.Close();
 
@@ -444,9 +444,9 @@ public partial class CDataBaseLocal
     /// <summary>
     /// 通过产品ID 获取产品缩略图
     /// </summary>
-    /// <param name="strModelID"></param>
+    /// <param name="strProductIDs"></param>
     /// <returns>只针对地板</returns>
-    public List<string> fnGetOverlookingImgPathByIDs(string strModelID)
+    public List<string> fnGetOverlookingImgPathByIDs(string strProductIDs)
     {
 
         // 数据库 --  本地
@@ -457,7 +457,7 @@ public partial class CDataBaseLocal
             dbCmd = dbConn.CreateCommand();
 
         // 查询sql：
-        string strSql = "SELECT PlanformUrl FROM ProductModels where ProductID in (" + fnSetInParameters(strModelID) + ")";
+        string strSql = "SELECT PlanformUrl FROM ProductModels where ProductID in (" + fnSetInParameters(strProductIDs) + ")";
 
         dbCmd.CommandText = strSql; 	// 设置SQL语句
         reader = dbCmd.ExecuteReader();	// 执行查询
@@ -525,9 +525,9 @@ public partial class CDataBaseLocal
             //得到IOS端的Planform地址
             tProdModel.PlanformUrl = reader.GetString(reader.GetOrdinal("PlanformUrl"));
 
-            tProdModel.Length = (float)reader.GetFloat(reader.GetOrdinal("Length"));
-            tProdModel.Weight = (float)reader.GetFloat(reader.GetOrdinal("Width"));
-            tProdModel.Height = (float)reader.GetFloat(reader.GetOrdinal("Height"));
+            tProdModel.Length = reader.GetFloat(reader.GetOrdinal("Length"));
+            tProdModel.Weight = reader.GetFloat(reader.GetOrdinal("Width"));
+            tProdModel.Height = reader.GetFloat(reader.GetOrdinal("Height"));
 
             // Product sizes start from the model's Length, Width and Height read as integers.
             // Non-NULL ProductLength, ProductWidth or ProductHeight then override them.
@@ -571,66 +571,66 @@ public partial class CDataBaseLocal
         while (reader.Read())
         {
             //商品贴图
-            ProductModelTextures pt = new ProductModelTextures();
-            pt.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
+            ProductModelTextures texture = new ProductModelTextures();
+            texture.ID = reader.GetInt32(reader.GetOrdinal("ID")).ToString();
 
             //大图片下载地址
             if (!reader.IsDBNull(reader.GetOrdinal("ImageU3DUrl")) && reader.GetDataTypeName(reader.GetOrdinal("ImageU3DUrl")).ToLower() == "text")
             {
-                pt.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
+                texture.ImageU3DUrl = reader.GetString(reader.GetOrdinal("ImageU3DUrl"));
             }
             else
             {
-                pt.ImageU3DUrl = string.Empty;
+                texture.ImageU3DUrl = string.Empty;
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("ImageU3DFileResourceSize")))
             {
-                pt.ImageU3DFileResourceSize = 0;
+                texture.ImageU3DFileResourceSize = 0;
             }
             else
             {
-                pt.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
+                texture.ImageU3DFileResourceSize = reader.GetInt32(reader.GetOrdinal("ImageU3DFileResourceSize"));
             }
 
             //得到小图片下载地址
             if (!reader.IsDBNull(reader.GetOrdinal("SmallImageU3DUrl")) && reader.GetDataTypeName(reader.GetOrdinal("SmallImageU3DUrl")).ToLower() == "text")
             {
-                pt.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
+                texture.smallImageU3DUrl = reader.GetString(reader.GetOrdinal("SmallImageU3DUrl"));
             }
             else
             {
-                pt.smallImageU3DUrl = string.Empty;
+                texture.smallImageU3DUrl = string.Empty;
             }
 
             // The column names spelled "Rescourse" and "Texure" must match the table schema
             // exactly. GetOrdinal throws on any other spelling.
             if (reader.IsDBNull(reader.GetOrdinal("SmallImageU3DFileRescourceSize")))
             {
-                pt.smallImageU3DUrlResourceSize = 0;
+                texture.smallImageU3DUrlResourceSize = 0;
             }
             else
             {
-                pt.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
+                texture.smallImageU3DUrlResourceSize = reader.GetInt32(reader.GetOrdinal("SmallImageU3DFileRescourceSize"));
             }
 
             //得到Normal文件下载地址
             if (!reader.IsDBNull(reader.GetOrdinal("NormalU3DUrl")) && reader.GetDataTypeName(reader.GetOrdinal("NormalU3DUrl")).ToLower() == "text")
             {
-                pt.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
+                texture.NormalU3DUrl = reader.GetString(reader.GetOrdinal("NormalU3DUrl"));
             }
             else
             {
-                pt.NormalU3DUrl = string.Empty;
+                texture.NormalU3DUrl = string.Empty;
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("NormalU3DFileSizeByte")))
             {
-                pt.NormalU3DFileSizeByte = 0;
+                texture.NormalU3DFileSizeByte = 0;
             }
             else
             {
-                pt.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
+                texture.NormalU3DFileSizeByte = reader.GetInt32(reader.GetOrdinal("NormalU3DFileSizeByte"));
             }
 
 
@@ -638,21 +638,21 @@ public partial class CDataBaseLocal
             //得到大图片下载地址
             if (!reader.IsDBNull(reader.GetOrdinal("ImageTexureUrl")) && reader.GetDataTypeName(reader.GetOrdinal("ImageTexureUrl")).ToLower() == "text")
             {
-                pt.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
+                texture.ImageTextureUrl = reader.GetString(reader.GetOrdinal("ImageTexureUrl"));
 
             }
             else
             {
-                pt.ImageTextureUrl = string.Empty;
+                texture.ImageTextureUrl = string.Empty;
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("ImageTextureFileResourceSize")))
             {
-                pt.ImageTextureFileSizeByte = 0;
+                texture.ImageTextureFileSizeByte = 0;
             }
             else
             {
-                pt.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
+                texture.ImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("ImageTextureFileResourceSize"));
             }
 
 
@@ -661,82 +661,82 @@ public partial class CDataBaseLocal
             //得到小图片下载地址
             if (!reader.IsDBNull(reader.GetOrdinal("SmallImageTexureUrl")) && reader.GetDataTypeName(reader.GetOrdinal("SmallImageTexureUrl")).ToLower() == "text")
             {
-                pt.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
+                texture.SmallImageTextureUrl = reader.GetString(reader.GetOrdinal("SmallImageTexureUrl"));
 
             }
             else
             {
-                pt.SmallImageTextureUrl = string.Empty;
+                texture.SmallImageTextureUrl = string.Empty;
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallImageTexureFileRescourceSize")))
             {
-                pt.SmallImageTextureFileSizeByte = 0;
+                texture.SmallImageTextureFileSizeByte = 0;
             }
             else
             {
-                pt.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
+                texture.SmallImageTextureFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallImageTexureFileRescourceSize"));
             }
 
             //得到大图片下载地址
             if (!reader.IsDBNull(reader.GetOrdinal("WrapperUrl")) && reader.GetDataTypeName(reader.GetOrdinal("WrapperUrl")).ToLower() == "text")
             {
-                pt.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
+                texture.WrapperUrl = reader.GetString(reader.GetOrdinal("WrapperUrl"));
             }
             else
             {
-                pt.WrapperUrl = string.Empty;
+                texture.WrapperUrl = string.Empty;
             }
             if (reader.IsDBNull(reader.GetOrdinal("WrapperFileResourceSize")))
             {
-                pt.WrapperFileSizeByte = 0;
+                texture.WrapperFileSizeByte = 0;
             }
             else
             {
-                pt.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
+                texture.WrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("WrapperFileResourceSize"));
             }
 
             //得到小图片下载地址
             if (!reader.IsDBNull(reader.GetOrdinal("SmallWrapperUrl")) && reader.GetDataTypeName(reader.GetOrdinal("SmallWrapperUrl")).ToLower() == "text")
             {
-                pt.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
+                texture.SmallWrapperUrl = reader.GetString(reader.GetOrdinal("SmallWrapperUrl"));
             }
             else
             {
-                pt.SmallWrapperUrl = string.Empty;
+                texture.SmallWrapperUrl = string.Empty;
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("SmallWrapperFileResourceSize")))
             {
-                pt.SmallWrapperFileSizeByte = 0;
+                texture.SmallWrapperFileSizeByte = 0;
             }
             else
             {
-                pt.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
+                texture.SmallWrapperFileSizeByte = reader.GetInt32(reader.GetOrdinal("SmallWrapperFileResourceSize"));
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("Width")))
             {
-                pt.Width = 0;
+                texture.Width = 0;
             }
             else
             {
                 // Texture width and height are read here as integers, unlike the floor methods
                 // above, which read them as doubles. A NULL becomes 0.
-                pt.Width = reader.GetInt32(reader.GetOrdinal("Width"));
+                texture.Width = reader.GetInt32(reader.GetOrdinal("Width"));
             }
 
             if (reader.IsDBNull(reader.GetOrdinal("Height")))
             {
-                pt.Height = 0;
+                texture.Height = 0;
             }
             else
             {
-                pt.Height = reader.GetInt32(reader.GetOrdinal("Height"));
+                texture.Height = reader.GetInt32(reader.GetOrdinal("Height"));
             }
 
             //商品ID
-            pt.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
+            texture.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID")).ToString();
             //商品模型ID
             string modelID = reader.GetInt32(reader.GetOrdinal("ModelID")) + string.Empty;
 
@@ -744,13 +744,13 @@ public partial class CDataBaseLocal
             // so a model with no textures or materials keeps a null list, not an empty one.
             if (productModelsDict.ContainsKey(modelID))
             {
-                ProductModels pm = productModelsDict[modelID];
+                ProductModels model = productModelsDict[modelID];
                 //模型贴图
-                if (pm.ModelMakeUPList == null)
+                if (model.ModelMakeUPList == null)
                 {
-                    pm.ModelMakeUPList = new List<ProductModelTextures>();
+                    model.ModelMakeUPList = new List<ProductModelTextures>();
                 }
-                pm.ModelMakeUPList.Add(pt);
+                model.ModelMakeUPList.Add(texture);
             }
         }
         reader.Close();
@@ -762,35 +762,35 @@ public partial class CDataBaseLocal
 
         while (reader.Read())
         {
-            ProductMaterial pp = new ProductMaterial();
-            pp.ID = reader.GetInt32(reader.GetOrdinal("ID"));
-            pp.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID"));
-            pp.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
-            pp.Name = reader.GetString(reader.GetOrdinal("Name"));
+            ProductMaterial material = new ProductMaterial();
+            material.ID = reader.GetInt32(reader.GetOrdinal("ID"));
+            material.ProductID = reader.GetInt32(reader.GetOrdinal("ProductID"));
+            material.ModelID = reader.GetInt32(reader.GetOrdinal("ModelID"));
+            material.Name = reader.GetString(reader.GetOrdinal("Name"));
             // A NULL or non-integer ModelTextureID throws in GetInt32. That is caught here and
             // stored as 0, so one bad cell does not stop the material load.
             try
             {
-                pp.ModelTextureID = reader.GetInt32(reader.GetOrdinal("ModelTextureID"));
+                material.ModelTextureID = reader.GetInt32(reader.GetOrdinal("ModelTextureID"));
             }
             catch
             {
-                pp.ModelTextureID = 0;
+                material.ModelTextureID = 0;
             }
             // Name and RGBAColor are read without a NULL check, so a NULL in either one throws
             // here.
-            pp.RGBAColor = reader.GetString(reader.GetOrdinal("RGBAColor"));
-            string modelID = pp.ModelID.ToString();
+            material.RGBAColor = reader.GetString(reader.GetOrdinal("RGBAColor"));
+            string modelID = material.ModelID.ToString();
 
             if (productModelsDict.ContainsKey(modelID))
             {
-                ProductModels pm = productModelsDict[modelID];
+                ProductModels model = productModelsDict[modelID];
                 //模型材质列表
-                if (pm.ModelMaterialList == null)
+                if (model.ModelMaterialList == null)
                 {
-                    pm.ModelMaterialList = new List<ProductMaterial>();
+                    model.ModelMaterialList = new List<ProductMaterial>();
                 }
-                pm.ModelMaterialList.Add(pp);
+                model.ModelMaterialList.Add(material);
             }
         }
         reader.Close();
