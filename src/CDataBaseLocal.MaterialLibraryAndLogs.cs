@@ -115,7 +115,7 @@ public partial class CDataBaseLocal
         {
             ProductModelTextures proMakeUp = new ProductModelTextures();
             // ModelID and ID are read without null checks, so a NULL in either column throws here.
-            // ImageU3DUrl on line 115 is read the same way.
+            // ImageU3DUrl below is read the same way.
             int modelId = reader.GetInt32(reader.GetOrdinal("ModelID"));
             // Every row's model id is recorded, repeats included. The list only feeds the IN
             // clause below, where duplicates do no harm.

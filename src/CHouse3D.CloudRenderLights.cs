@@ -450,7 +450,7 @@ public partial class CHouse3D : MonoBehaviour
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetLightGObj 3");
         // The "roomGUID_RoomDefLight" key records that the room already has its main light. The
-        // product pass below and the fallback at line 451 both check it, so the room light is
+        // product pass below and the fallback after it both check it, so the room light is
         // built at most once.
         if (!ShareMethods.currentProgramData.addedDefLightProGUID.Contains(roomDto.gUID + "_RoomDefLight"))
         {

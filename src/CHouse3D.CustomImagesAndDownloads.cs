@@ -385,7 +385,7 @@ public partial class CHouse3D : MonoBehaviour
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ModificationCustomImageData 11");
                 // The chosen texture moves onto the surface itself and the temporary image object
                 // is destroyed. Anything that still needs currentChooseCustomObj must run before
-                // line 355.
+                // the Destroy below.
                 parentObj.GetComponent<Renderer>().material.mainTexture = currentChooseCustomObj.GetComponent<Renderer>().material.mainTexture;
                 if (image.BelongCategory.ToLower() == LantaviaHouseData.Enum.BelongCategoryCustom.floor)
                 {
