@@ -114,7 +114,7 @@ public class LoadingPanel : MonoBehaviour
 		{
 			// Runs only when the user confirms the return dialog; a false answer leaves the
 			// loading in progress.
-			PCController.saveStatus = 0;
+			PCController.saveStatus = (int)SaveType.FastSave;
 			PCController.backExitDesign = true;
 			CUserInterface.userInterface.fnClearCurrentProgramData("QuitUnity");
 		}
