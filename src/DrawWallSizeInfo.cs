@@ -307,10 +307,10 @@ public class DrawWallSizeInfo : MonoBehaviour {
             // A temporary child placed at the item's pivot with zero local rotation converts local
             // offsets to world points through the parent's transform. It is destroyed at the end
             // of this method.
-            GameObject tmpObj = new GameObject();
-            tmpObj.transform.position = currentXNT.transform.position;
-            tmpObj.transform.parent = currentXNT.transform;
-            tmpObj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            GameObject pivotChild = new GameObject();
+            pivotChild.transform.position = currentXNT.transform.position;
+            pivotChild.transform.parent = currentXNT.transform;
+            pivotChild.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
             Vector3 P1Position = Vector3.zero;
             Vector3 P2Position = Vector3.zero;
             Vector3 P3Position = Vector3.zero;
@@ -320,91 +320,91 @@ public class DrawWallSizeInfo : MonoBehaviour {
             // Local z is treated as the vertical axis of the model. A ceiling item's bottom face
             // sits at z - height, and a floor item's at z.
             if (isDiaoDing) {
-                P1Position = new Vector3(tmpObj.transform.localPosition.x - length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z - height);
-                P2Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z - height);
-                P3Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y + width / 2,
-                   tmpObj.transform.localPosition.z - height);
-                P4Position = new Vector3(tmpObj.transform.localPosition.x - length / 2,
-                   tmpObj.transform.localPosition.y + width / 2,
-                   tmpObj.transform.localPosition.z - height);
+                P1Position = new Vector3(pivotChild.transform.localPosition.x - length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z - height);
+                P2Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z - height);
+                P3Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y + width / 2,
+                   pivotChild.transform.localPosition.z - height);
+                P4Position = new Vector3(pivotChild.transform.localPosition.x - length / 2,
+                   pivotChild.transform.localPosition.y + width / 2,
+                   pivotChild.transform.localPosition.z - height);
                 // P5 and P6 are the same corner at the bottom and top. For the ceiling case P5
                 // equals P2.
-                P5Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z - height);
-                P6Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z);
+                P5Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z - height);
+                P6Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z);
                 
             } else {
-                P1Position = new Vector3(tmpObj.transform.localPosition.x - length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z);
-                P2Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z);
-                P3Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y + width / 2,
-                   tmpObj.transform.localPosition.z);
-                P4Position = new Vector3(tmpObj.transform.localPosition.x - length / 2,
-                   tmpObj.transform.localPosition.y + width / 2,
-                   tmpObj.transform.localPosition.z);
-                P5Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z);
-                P6Position = new Vector3(tmpObj.transform.localPosition.x + length / 2,
-                   tmpObj.transform.localPosition.y - width / 2,
-                   tmpObj.transform.localPosition.z + height);
+                P1Position = new Vector3(pivotChild.transform.localPosition.x - length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z);
+                P2Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z);
+                P3Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y + width / 2,
+                   pivotChild.transform.localPosition.z);
+                P4Position = new Vector3(pivotChild.transform.localPosition.x - length / 2,
+                   pivotChild.transform.localPosition.y + width / 2,
+                   pivotChild.transform.localPosition.z);
+                P5Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z);
+                P6Position = new Vector3(pivotChild.transform.localPosition.x + length / 2,
+                   pivotChild.transform.localPosition.y - width / 2,
+                   pivotChild.transform.localPosition.z + height);
             }
 
 
-            tmpObj.transform.localPosition = P1Position;
-            proP1Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = P1Position;
+            proP1Position = pivotChild.transform.position;
 
-            tmpObj.transform.localPosition = P2Position;
-            proP2Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = P2Position;
+            proP2Position = pivotChild.transform.position;
 
-            tmpObj.transform.localPosition = P3Position;
-            proP3Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = P3Position;
+            proP3Position = pivotChild.transform.position;
 
-            tmpObj.transform.localPosition = P4Position;
-            proP4Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = P4Position;
+            proP4Position = pivotChild.transform.position;
 
             // The top corners are the bottom corners raised by height along local z. In the
             // ceiling case this brings them back to the pivot plane.
-            tmpObj.transform.localPosition = new Vector3(P1Position.x, P1Position.y, P1Position.z + height);
-            proP5Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = new Vector3(P1Position.x, P1Position.y, P1Position.z + height);
+            proP5Position = pivotChild.transform.position;
 
-            tmpObj.transform.localPosition = new Vector3(P2Position.x, P2Position.y, P2Position.z + height);
-            proP6Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = new Vector3(P2Position.x, P2Position.y, P2Position.z + height);
+            proP6Position = pivotChild.transform.position;
 
-            tmpObj.transform.localPosition = new Vector3(P3Position.x, P3Position.y, P3Position.z + height);
-            proP7Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = new Vector3(P3Position.x, P3Position.y, P3Position.z + height);
+            proP7Position = pivotChild.transform.position;
 
-            tmpObj.transform.localPosition = new Vector3(P4Position.x, P4Position.y, P4Position.z + height);
-            proP8Position = tmpObj.transform.position;
+            pivotChild.transform.localPosition = new Vector3(P4Position.x, P4Position.y, P4Position.z + height);
+            proP8Position = pivotChild.transform.position;
 
             // GetCenterPoint returns a Vector2, so assigning it to localPosition drops z to 0. The
             // length and width labels therefore sit on the local plane z = 0, not on the bottom
             // face.
             Vector2 centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(P1Position, P2Position);
-            tmpObj.transform.localPosition = centerPoint;
-            proLengthCenter = tmpObj.transform.position;
+            pivotChild.transform.localPosition = centerPoint;
+            proLengthCenter = pivotChild.transform.position;
 
             centerPoint = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(P2Position, P3Position);
-            tmpObj.transform.localPosition = centerPoint;
-            proWidthCenter = tmpObj.transform.position;
+            pivotChild.transform.localPosition = centerPoint;
+            proWidthCenter = pivotChild.transform.position;
 
             // Midpoint of the vertical edge from P2 to P6, taken in world space. For a 0.8 m tall
             // item it lies 0.4 m above P2.
             proHeightCenter = Vector3.MoveTowards(proP2Position, proP6Position, Vector3.Distance(proP2Position, proP6Position) / 2);
 
-            Destroy(tmpObj);
+            Destroy(pivotChild);
         }
     }
 
@@ -1091,15 +1091,15 @@ public class DrawWallSizeInfo : MonoBehaviour {
         // objSize is the collider size, so line starts are offset by half the border piece's
         // extents along the rotated axes.
         Vector3 objSize = currentObj.GetComponent<Collider>().bounds.size;
-        Bounds tmpBounds = currentObj.GetComponent<Renderer>().bounds;
+        Bounds itemBounds = currentObj.GetComponent<Renderer>().bounds;
 
-        Transform tmpTransform = CHouse3D_Drag.tmpTransform.transform;
-        tmpTransform.position = new Vector3(midPoint.x, 1, midPoint.y);
-        tmpTransform.rotation = currentObj.transform.rotation;
+        Transform itemFrame = CHouse3D_Drag.tmpTransform.transform;
+        itemFrame.position = new Vector3(midPoint.x, 1, midPoint.y);
+        itemFrame.rotation = currentObj.transform.rotation;
 
         start = new Vector3(midPoint.x, 1, midPoint.y);
 
-        tmpTransform.position = start;
+        itemFrame.position = start;
 
 
         RaycastHit hitUp, hitDown, hitLeft, hitRight;
@@ -1120,10 +1120,10 @@ public class DrawWallSizeInfo : MonoBehaviour {
         IsRight = hitRightTransform != null ? true : false;
         IsLeft = hitLeftTransform != null ? true : false;
 
-        up = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(0, 0, objSize.z / 2), hitUp.point, IsUp);
-        down = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(0, 0, -objSize.z / 2), hitDown.point, IsDown);
-        left = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(-objSize.x / 2, 0, 0), hitLeft.point, IsLeft);
-        right = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(objSize.x / 2, 0, 0), hitRight.point, IsRight);
+        up = new LineJoint(itemFrame.position + itemFrame.TransformDirection(0, 0, objSize.z / 2), hitUp.point, IsUp);
+        down = new LineJoint(itemFrame.position + itemFrame.TransformDirection(0, 0, -objSize.z / 2), hitDown.point, IsDown);
+        left = new LineJoint(itemFrame.position + itemFrame.TransformDirection(-objSize.x / 2, 0, 0), hitLeft.point, IsLeft);
+        right = new LineJoint(itemFrame.position + itemFrame.TransformDirection(objSize.x / 2, 0, 0), hitRight.point, IsRight);
 
         // The shared LineJoint objects are updated in place and then listed again, so
         // wallSizeLines always holds those same four entries.
@@ -1154,8 +1154,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("refreshWallSize 1");
         wallSizeLines.Clear();
-        Transform tmpTransform = CHouse3D_Drag.tmpTransform.transform;
-        tmpTransform.rotation = currentObj.transform.rotation;
+        Transform itemFrame = CHouse3D_Drag.tmpTransform.transform;
+        itemFrame.rotation = currentObj.transform.rotation;
 
         int i = 5;
         if (i > -1) {
@@ -1163,7 +1163,7 @@ public class DrawWallSizeInfo : MonoBehaviour {
             Ray ray;
 
             Transform parentXX = parentWall.transform;
-            tmpTransform.rotation = currentObj.transform.rotation;
+            itemFrame.rotation = currentObj.transform.rotation;
 
             // Collider size is the default. A group uses its realSize length and width divided by
             // exceptNum, with zero height.
@@ -1176,8 +1176,8 @@ public class DrawWallSizeInfo : MonoBehaviour {
                    float.Parse(sss[1]) / ShareMethods.exceptNum);
                 isOnZhuZi = true;
             }
-            Bounds tmpBounds = currentXNT.GetComponent<Renderer>().bounds;
-            tmpTransform.position = tmpBounds.center;
+            Bounds itemBounds = currentXNT.GetComponent<Renderer>().bounds;
+            itemFrame.position = itemBounds.center;
 
             Vector3 start = Vector3.zero;
             LineJoint up = null;
@@ -1212,19 +1212,19 @@ public class DrawWallSizeInfo : MonoBehaviour {
                     return;
                 }
                 wallLineJoint.onWall = true;
-                start = tmpBounds.center;
+                start = itemBounds.center;
                 // The second Ray argument is a direction, taken along the item's local back axis. The
                 // start is moved onto the host wall only where a hit on that exact transform is
                 // found.
-                ray = new Ray(start, tmpTransform.TransformDirection(Vector3.back * 100));
-                tmpTransform.position = start;
+                ray = new Ray(start, itemFrame.TransformDirection(Vector3.back * 100));
+                itemFrame.position = start;
 
                 if (parentWall != null) {
                     RaycastHit[] hits = Physics.RaycastAll(ray);
                     for (int hiti = 0; hiti < hits.Length; hiti++) {
                         if (hits[hiti].transform == parentWall.transform) {
                             start = hits[hiti].point;
-                            tmpTransform.position = start;
+                            itemFrame.position = start;
                             break;
                         }
                     }
@@ -1243,15 +1243,15 @@ public class DrawWallSizeInfo : MonoBehaviour {
                     wangyouUpPoint = wallMeshInfo.points[3];
                 }
 
-                Vector3 upBegin = tmpTransform.position + tmpTransform.TransformDirection(0, objSize.y / 2, addBiaoZhao);
-                Vector3 downBegin = tmpTransform.position + tmpTransform.TransformDirection(0, -objSize.y / 2, addBiaoZhao);
+                Vector3 upBegin = itemFrame.position + itemFrame.TransformDirection(0, objSize.y / 2, addBiaoZhao);
+                Vector3 downBegin = itemFrame.position + itemFrame.TransformDirection(0, -objSize.y / 2, addBiaoZhao);
                 // Vertical lines run from the item's top and bottom edges to the heights of the
                 // face corners. Horizontal lines run to the x and z of the lower-left and
                 // lower-right corners at the start height.
                 up = new LineJoint(upBegin, new Vector3(upBegin.x, wangyouDownPoint.y, upBegin.z), true);
                 down = new LineJoint(downBegin, new Vector3(downBegin.x, wangzuoUpPoint.y, downBegin.z), true);
-                left = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(-objSize.x / 2, 0, addBiaoZhao), new Vector3(wangzuoDownPoint.x, start.y, wangzuoDownPoint.z), true);
-                right = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(objSize.x / 2, 0, addBiaoZhao), new Vector3(wangyouDownPoint.x, start.y, wangyouDownPoint.z), true);
+                left = new LineJoint(itemFrame.position + itemFrame.TransformDirection(-objSize.x / 2, 0, addBiaoZhao), new Vector3(wangzuoDownPoint.x, start.y, wangzuoDownPoint.z), true);
+                right = new LineJoint(itemFrame.position + itemFrame.TransformDirection(objSize.x / 2, 0, addBiaoZhao), new Vector3(wangyouDownPoint.x, start.y, wangyouDownPoint.z), true);
             } else if (currentXNT.GetComponent<FurnitureInfo3D>() != null && currentXNT.GetComponent<FurnitureInfo3D>().GetMyProductDto() != null &&
               currentXNT.GetComponent<FurnitureInfo3D>().GetMyProductDto().onZhuZiGUID != null && currentXNT.GetComponent<FurnitureInfo3D>().GetMyProductDto().onZhuZiGUID.Length > 5) {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("refreshWallSize 3");
@@ -1264,9 +1264,9 @@ public class DrawWallSizeInfo : MonoBehaviour {
                     return;
                 }
                 wallLineJoint.onWall = true;
-                start = tmpBounds.center;
-                ray = new Ray(start, start + tmpTransform.TransformDirection(Vector3.back * 100));
-                tmpTransform.position = start;
+                start = itemBounds.center;
+                ray = new Ray(start, start + itemFrame.TransformDirection(Vector3.back * 100));
+                itemFrame.position = start;
 
                 Vector3 wangzuoDownPoint = Vector3.zero;
                 Vector3 wangyouDownPoint = Vector3.zero;
@@ -1278,12 +1278,12 @@ public class DrawWallSizeInfo : MonoBehaviour {
                 wangzuoUpPoint = cListMesh[0];
                 wangyouUpPoint = cListMesh[3];
 
-                Vector3 upBegin = tmpTransform.position + tmpTransform.TransformDirection(0, objSize.y / 2, addBiaoZhao);
-                Vector3 downBegin = tmpTransform.position + tmpTransform.TransformDirection(0, -objSize.y / 2, addBiaoZhao);
+                Vector3 upBegin = itemFrame.position + itemFrame.TransformDirection(0, objSize.y / 2, addBiaoZhao);
+                Vector3 downBegin = itemFrame.position + itemFrame.TransformDirection(0, -objSize.y / 2, addBiaoZhao);
                 up = new LineJoint(upBegin, new Vector3(upBegin.x, wangyouDownPoint.y, upBegin.z), true);
                 down = new LineJoint(downBegin, new Vector3(downBegin.x, wangzuoUpPoint.y, downBegin.z), true);
-                left = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(-objSize.x / 2, 0, addBiaoZhao), new Vector3(wangzuoDownPoint.x, start.y, wangzuoDownPoint.z), true);
-                right = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(objSize.x / 2, 0, addBiaoZhao), new Vector3(wangyouDownPoint.x, start.y, wangyouDownPoint.z), true);
+                left = new LineJoint(itemFrame.position + itemFrame.TransformDirection(-objSize.x / 2, 0, addBiaoZhao), new Vector3(wangzuoDownPoint.x, start.y, wangzuoDownPoint.z), true);
+                right = new LineJoint(itemFrame.position + itemFrame.TransformDirection(objSize.x / 2, 0, addBiaoZhao), new Vector3(wangyouDownPoint.x, start.y, wangyouDownPoint.z), true);
             } else {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("refreshWallSize 4");
                 wallLineJoint.onWall = false;
@@ -1297,18 +1297,18 @@ public class DrawWallSizeInfo : MonoBehaviour {
                 // follow world axes and match the group size. It is destroyed after the rays.
                 if (isOnZhuZi) {
                     newParentDiaoDing = new GameObject();
-                    newParentDiaoDing.transform.parent = tmpTransform.parent;
-                    newParentDiaoDing.transform.localPosition = tmpTransform.localPosition;
+                    newParentDiaoDing.transform.parent = itemFrame.parent;
+                    newParentDiaoDing.transform.localPosition = itemFrame.localPosition;
                     newParentDiaoDing.transform.localEulerAngles = new Vector3(0, 0, 0);
-                    tmpTransform = newParentDiaoDing.transform;
+                    itemFrame = newParentDiaoDing.transform;
                 }
 
-                tmpTransform.position = start;
+                itemFrame.position = start;
                 RaycastHit hitUp, hitDown, hitLeft, hitRight;
-                hitUp = raycastWall(start + tmpTransform.TransformDirection(0, 0, objSize.z / 2), Vector3.forward * 100);
-                hitDown = raycastWall(start + tmpTransform.TransformDirection(0, 0, -objSize.z / 2), Vector3.back * 100);
-                hitLeft = raycastWall(start + tmpTransform.TransformDirection(-objSize.x / 2, 0, 0), Vector3.left * 100);
-                hitRight = raycastWall(start + tmpTransform.TransformDirection(objSize.x / 2, 0, 0), Vector3.right * 100);
+                hitUp = raycastWall(start + itemFrame.TransformDirection(0, 0, objSize.z / 2), Vector3.forward * 100);
+                hitDown = raycastWall(start + itemFrame.TransformDirection(0, 0, -objSize.z / 2), Vector3.back * 100);
+                hitLeft = raycastWall(start + itemFrame.TransformDirection(-objSize.x / 2, 0, 0), Vector3.left * 100);
+                hitRight = raycastWall(start + itemFrame.TransformDirection(objSize.x / 2, 0, 0), Vector3.right * 100);
 
                 Transform hitUpTransform = hitUp.transform;
                 Transform hitDownTransform = hitDown.transform;
@@ -1320,10 +1320,10 @@ public class DrawWallSizeInfo : MonoBehaviour {
                 IsRight = hitRightTransform != null ? true : false;
                 IsLeft = hitLeftTransform != null ? true : false;
 
-                up = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(0, 0, objSize.z / 2), hitUp.point, IsUp);
-                down = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(0, 0, -objSize.z / 2), hitDown.point, IsDown);
-                left = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(-objSize.x / 2, 0, 0), hitLeft.point, IsLeft);
-                right = new LineJoint(tmpTransform.position + tmpTransform.TransformDirection(objSize.x / 2, 0, 0), hitRight.point, IsRight);
+                up = new LineJoint(itemFrame.position + itemFrame.TransformDirection(0, 0, objSize.z / 2), hitUp.point, IsUp);
+                down = new LineJoint(itemFrame.position + itemFrame.TransformDirection(0, 0, -objSize.z / 2), hitDown.point, IsDown);
+                left = new LineJoint(itemFrame.position + itemFrame.TransformDirection(-objSize.x / 2, 0, 0), hitLeft.point, IsLeft);
+                right = new LineJoint(itemFrame.position + itemFrame.TransformDirection(objSize.x / 2, 0, 0), hitRight.point, IsRight);
 
                 if (newParentDiaoDing != null) {
                     Destroy(newParentDiaoDing);
