@@ -631,16 +631,16 @@ public class DrawLineTo2D : MonoBehaviour
                             List<string> groupGUIDS = ShareMethods.shareMethods.GetGroupAllSubProduct(level1hg);
                             for (int i = 0; i < groupGUIDS.Count; i++)
                             {
-                                GameObject tempObj = ShareMethods.GetProductGObj(groupGUIDS[i]);
+                                GameObject memberObj = ShareMethods.GetProductGObj(groupGUIDS[i]);
                                 RoomProductDto memberProductDto = ShareMethods.GetProductDataByGUID(groupGUIDS[i]);
                                 if (memberProductDto == null)
                                     continue;
-                                if (tempObj != null)
+                                if (memberObj != null)
                                 {
-                                    ShareMethods.shareMethods.currentGroupObjs.Add(tempObj);
-                                    if (tempObj.GetComponent<UITexture>() != null)
+                                    ShareMethods.shareMethods.currentGroupObjs.Add(memberObj);
+                                    if (memberObj.GetComponent<UITexture>() != null)
                                     {
-                                        tempObj.GetComponent<UITexture>().color = ShareMethods.shareMethods.currentClickGroupColor;
+                                        memberObj.GetComponent<UITexture>().color = ShareMethods.shareMethods.currentClickGroupColor;
                                     }
                                 }
                                 // OnProductsGUID is a comma-separated GUID list. Values of five
@@ -679,19 +679,19 @@ public class DrawLineTo2D : MonoBehaviour
                                 string[] onpros = curRoomProductDto.OnProductsGUID.Split(',');
                                 for (int i = 0; i < onpros.Length; i++)
                                 {
-                                    GameObject tempObj = ShareMethods.GetProductGObj(onpros[i]);
-                                    if (tempObj != null && tempObj.activeSelf)
+                                    GameObject insideObj = ShareMethods.GetProductGObj(onpros[i]);
+                                    if (insideObj != null && insideObj.activeSelf)
                                     {
-                                        ShareMethods.shareMethods.currentGroupObjs.Add(tempObj);
+                                        ShareMethods.shareMethods.currentGroupObjs.Add(insideObj);
                                     }
                                 }
                             }
                             if (curRoomProductDto != null && curRoomProductDto.BeddingGUID != null && curRoomProductDto.BeddingGUID != string.Empty && curRoomProductDto.BeddingGUID.Length > 5)
                             {
-                                GameObject tempObj = ShareMethods.GetProductGObj(curRoomProductDto.BeddingGUID);
-                                if (tempObj != null && !ShareMethods.shareMethods.currentGroupObjs.Contains(tempObj))
+                                GameObject insideObj = ShareMethods.GetProductGObj(curRoomProductDto.BeddingGUID);
+                                if (insideObj != null && !ShareMethods.shareMethods.currentGroupObjs.Contains(insideObj))
                                 {
-                                    ShareMethods.shareMethods.currentGroupObjs.Add(tempObj);
+                                    ShareMethods.shareMethods.currentGroupObjs.Add(insideObj);
                                 }
                             }
                         }
@@ -712,13 +712,13 @@ public class DrawLineTo2D : MonoBehaviour
                             {
                                 if (groupGUIDS[i] != clickObj.name)
                                 {
-                                    GameObject tempObj = ShareMethods.GetProductGObj(groupGUIDS[i]);
-                                    if (tempObj != null && ShareMethods.shareMethods.currentGroupObjs.Contains(tempObj))
+                                    GameObject memberObj = ShareMethods.GetProductGObj(groupGUIDS[i]);
+                                    if (memberObj != null && ShareMethods.shareMethods.currentGroupObjs.Contains(memberObj))
                                     {
-                                        ShareMethods.shareMethods.currentGroupObjs.Remove(tempObj);
-                                        if (tempObj.GetComponent<UITexture>() != null)
+                                        ShareMethods.shareMethods.currentGroupObjs.Remove(memberObj);
+                                        if (memberObj.GetComponent<UITexture>() != null)
                                         {
-                                            tempObj.GetComponent<UITexture>().color = Color.white;
+                                            memberObj.GetComponent<UITexture>().color = Color.white;
                                         }
                                     }
                                 }
@@ -770,10 +770,10 @@ public class DrawLineTo2D : MonoBehaviour
             {
                 for (int i = 0; i < produuctGUIDS.Count; i++)
                 {
-                    GameObject tempObj = ShareMethods.GetProductGObj(produuctGUIDS[i]);
-                    if (tempObj != null && tempObj.GetComponent<UITexture>() != null)
+                    GameObject memberObj = ShareMethods.GetProductGObj(produuctGUIDS[i]);
+                    if (memberObj != null && memberObj.GetComponent<UITexture>() != null)
                     {
-                        tempObj.GetComponent<UITexture>().color = cColor;
+                        memberObj.GetComponent<UITexture>().color = cColor;
                     }
                 }
             }
@@ -2010,7 +2010,7 @@ public class DrawLineTo2D : MonoBehaviour
         furColliPoints.Add(pVs[3]);
         furColliPoints.Add(pVs[2]);
 
-        Vector2 tempNode = Vector2.zero;
+        Vector2 crossPoint = Vector2.zero;
         List<Vector2> intersects = new List<Vector2>();
         for (int i = 0; i < furColliPoints.Count; i++)
         {
@@ -2024,13 +2024,13 @@ public class DrawLineTo2D : MonoBehaviour
                 nextNodeInFur = pVs[0];
             // The first outline edge crossed by the centre-to-wall perpendicular gives the point
             // on the furniture face. If none is crossed, minPoint stays zero.
-            intersect_result = DrawRoomScript.drawRoomScript.shareMathD.GetIntersections(furVector, pedalPoint, nodeInFur, nextNodeInFur, out tempNode);
+            intersect_result = DrawRoomScript.drawRoomScript.shareMathD.GetIntersections(furVector, pedalPoint, nodeInFur, nextNodeInFur, out crossPoint);
             if (intersect_result == 1)
             {
                 break;
             }
         }
-        minPoint = tempNode;
+        minPoint = crossPoint;
     }
 
     /// <summary>
