@@ -606,28 +606,28 @@ public class EditSculptureFurredCeiling : MonoBehaviour
             // the offset shifts the image the other way.
             if (subGo.GetComponent<MeshRenderer>().materials.Length > curEditSubTex.myLayer)
             {
-                float tempX = subGo.GetComponent<MeshRenderer>().materials[curEditSubTex.myLayer].mainTextureOffset.x;
-                float tempY = subGo.GetComponent<MeshRenderer>().materials[curEditSubTex.myLayer].mainTextureOffset.y;
+                float offsetX = subGo.GetComponent<MeshRenderer>().materials[curEditSubTex.myLayer].mainTextureOffset.x;
+                float offsetY = subGo.GetComponent<MeshRenderer>().materials[curEditSubTex.myLayer].mainTextureOffset.y;
 
                 if (changetype.paramsAry.changeType == "up")
                 {
-                    tempY -= 0.02f;
+                    offsetY -= 0.02f;
                 }
                 else if (changetype.paramsAry.changeType == "down")
                 {
-                    tempY += 0.02f;
+                    offsetY += 0.02f;
                 }
                 else if (changetype.paramsAry.changeType == "left")
                 {
-                    tempX += 0.02f;
+                    offsetX += 0.02f;
                 }
                 else if (changetype.paramsAry.changeType == "right")
                 {
-                    tempX -= 0.02f;
+                    offsetX -= 0.02f;
                 }
-                subGo.GetComponent<MeshRenderer>().materials[curEditSubTex.myLayer].mainTextureOffset = new Vector2(tempX, tempY);
-                curEditSubTex.TexOffsetX = tempX;
-                curEditSubTex.TexOffsetY = tempY;
+                subGo.GetComponent<MeshRenderer>().materials[curEditSubTex.myLayer].mainTextureOffset = new Vector2(offsetX, offsetY);
+                curEditSubTex.TexOffsetX = offsetX;
+                curEditSubTex.TexOffsetY = offsetY;
             }
         }
     }
@@ -1205,13 +1205,13 @@ public class EditSculptureFurredCeiling : MonoBehaviour
         // make-up entry was found. Otherwise the drop leaves no data behind.
         if (productModelTextures != null)
         {
-            GameObject tempGA = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
-            tempGA.transform.localScale = new Vector3(1, 1, 0.01f);
-            tempGA.transform.localEulerAngles = new Vector3(0, 0, 0);
+            GameObject loadingBox = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
+            loadingBox.transform.localScale = new Vector3(1, 1, 0.01f);
+            loadingBox.transform.localEulerAngles = new Vector3(0, 0, 0);
             // The loading box is keyed by the record GUID. myDownloadGuiZaoNiSuCaiCallBack and
             // clearCurLoadingBox both destroy it by that key.
             if (!DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.ContainsKey(roomProSubTex.gUID))
-                DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Add(roomProSubTex.gUID, tempGA);
+                DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Add(roomProSubTex.gUID, loadingBox);
             ShareMethods.currentProgramData.roomProSubTexs.Add(roomProSubTex);
             DownloadManage.downloadManage.DownloadGuiZaoNiSuCai(proDto, null, new DownloadManage.DownloadGuiZaoNiSuCaiCallBack(myDownloadGuiZaoNiSuCaiCallBack), curHitObj, roomProSubTex, false);
         }          
@@ -1485,14 +1485,14 @@ public class EditSculptureFurredCeiling : MonoBehaviour
             {
                 ShareMethods.currentProgramData.roomProSubTexs.Add(baseSubTex);
             }
-            GameObject tempGA = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
-            tempGA.transform.localScale = new Vector3(1, 1, 0.01f);
-            tempGA.transform.localEulerAngles = new Vector3(0, 0, 0);
+            GameObject loadingBox = GameObject.Instantiate(CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor, curHitPoint, CHouse3D_DragObject.current.gaLoadingBoxWinAndDoor.transform.rotation);
+            loadingBox.transform.localScale = new Vector3(1, 1, 0.01f);
+            loadingBox.transform.localEulerAngles = new Vector3(0, 0, 0);
             // Base-layer loading boxes use the key productGUID_subName rather than the record
             // GUID. DownLoadGuiZaoNiShangPinAndCaiZhiCallBacks rebuilds this key from the object
             // hierarchy.
             if (!DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.ContainsKey(baseSubTex.roomProductGUID + "_" + baseSubTex.subName))
-                DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Add(baseSubTex.roomProductGUID + "_" + baseSubTex.subName, tempGA);
+                DownloadAndCreateAssect.downloadAndCreateAssect._3DLoadingBoxDic.Add(baseSubTex.roomProductGUID + "_" + baseSubTex.subName, loadingBox);
             DownloadManage.downloadManage.downloadTestureAsset2(productModelTextures.ImageU3DUrl, productModelTextures.ImageU3DFileResourceSize, productModelTextures.smallImageU3DUrl, productModelTextures.smallImageU3DUrlResourceSize,
                 productModelTextures.NormalU3DUrl, productModelTextures.NormalU3DFileSizeByte, new DownloadManage.DownLoadTextureCallBack(DownLoadGuiZaoNiShangPinAndCaiZhiCallBacks), curHitObj, proDto);
         }
