@@ -67,10 +67,10 @@ public class DrawCastingBase : MonoBehaviour
         Vector3 originalWallStrPoint = _wall.StartingPoint.ToVector3();
         Vector3 originalWallEndPoint = _wall.EndingPoint.ToVector3();
 
-        GameObject tempArcWall = new GameObject();
+        GameObject arcFloor = new GameObject();
         // This temporary object sits at the origin with no parent, so the inverse transform leaves
         // the point unchanged.
-        Vector3 _endPos = tempArcWall.transform.InverseTransformPoint(_wall.EndingPoint.ToVector3());
+        Vector3 _endPos = arcFloor.transform.InverseTransformPoint(_wall.EndingPoint.ToVector3());
         float wallLength = Vector3.Distance(originalWallStrPoint, originalWallEndPoint);
         //因只有弧线的_meshPointList，_density=meshPointList.count
         //_meshPointList[0]--start,_meshPointList[_density]--end
@@ -82,9 +82,9 @@ public class DrawCastingBase : MonoBehaviour
         }
 
         //floor顶点
-        tempArcWall = DrawFloorMeshWith3D(tempArcWall, meshPointList);
+        arcFloor = DrawFloorMeshWith3D(arcFloor, meshPointList);
 
-        MeshFilter mf = tempArcWall.GetComponent<MeshFilter>();
+        MeshFilter mf = arcFloor.GetComponent<MeshFilter>();
 
         if (floorVer3D!=null)
         {
@@ -100,7 +100,7 @@ public class DrawCastingBase : MonoBehaviour
         floorTriangles3D = mf.mesh.triangles.ToList();
 
         //cube销毁
-        GameObject.Destroy(tempArcWall);
+        GameObject.Destroy(arcFloor);
 
     }
 
@@ -191,23 +191,23 @@ public class DrawCastingBase : MonoBehaviour
 
         // A temporary floor prefab instance is created only to build the mesh, and it is destroyed
         // once its vertices and triangles have been copied.
-        GameObject tempArcWall = NGUITools.AddChild(DrawRoomScript.drawRoomScript.floors, DrawRoomScript.drawRoomScript.floorPrefab);
+        GameObject arcFloor = NGUITools.AddChild(DrawRoomScript.drawRoomScript.floors, DrawRoomScript.drawRoomScript.floorPrefab);
 
         // With an empty point list no mesh is built, and the copied lists come from the prefab's
         // own mesh.
         if (meshPointList.Count>0)
         {
-            tempArcWall = DrawFloorMeshWith2D(tempArcWall, meshPointList);
+            arcFloor = DrawFloorMeshWith2D(arcFloor, meshPointList);
         }
 
         //floor顶点
-        MeshFilter mf = tempArcWall.GetComponent<MeshFilter>();
+        MeshFilter mf = arcFloor.GetComponent<MeshFilter>();
 
         floorVer2D = mf.mesh.vertices.ToList();
         floorTriangles2D = mf.mesh.triangles.ToList();
 
         //cube销毁
-        GameObject.Destroy(tempArcWall);
+        GameObject.Destroy(arcFloor);
 
     }
 
@@ -405,7 +405,7 @@ public class DrawCastingBase : MonoBehaviour
 
         RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(_wall.Room.GUID);
 
-        List<Vector3> tempList = new List<Vector3>();
+        List<Vector3> wallVertices = new List<Vector3>();
         // Each arc point produces a top vertex at room height followed by a bottom vertex at floor
         // level. This gives the interleaved pairs the quad loop below relies on.
         foreach (var vc in _meshPointList)
@@ -415,8 +415,8 @@ public class DrawCastingBase : MonoBehaviour
 
             Vector3 boDaCleanDown = new Vector3(vc.x / ShareMethods.exceptNum,
                 ShareMethods.returnRoomHeight(roomDto), vc.y / ShareMethods.exceptNum);
-            tempList.Add(boDaCleanDown);
-            tempList.Add(cleanDown);
+            wallVertices.Add(boDaCleanDown);
+            wallVertices.Add(cleanDown);
 
         }
 
@@ -449,7 +449,7 @@ public class DrawCastingBase : MonoBehaviour
         List<int> _mWallT0 = new List<int>();
         int _origin = 0;
         int _originNum = 4;
-        for (int i = 0; i < tempList.Count / 2 - 1; i++)
+        for (int i = 0; i < wallVertices.Count / 2 - 1; i++)
         {
             _mWallT0.Add(_origin);  //a
             _mWallT0.Add(_origin + 3);  //c
@@ -463,7 +463,7 @@ public class DrawCastingBase : MonoBehaviour
         }
 
         MeshFilter mf0 = _ArdWall3D.GetComponent<MeshFilter>();
-        mf0.mesh = ShareMethods.DrawMesh(tempList.ToArray(), _uvs0.ToArray(), _mWallT0.ToArray());
+        mf0.mesh = ShareMethods.DrawMesh(wallVertices.ToArray(), _uvs0.ToArray(), _mWallT0.ToArray());
 
         _ArdWall3D.AddComponent<MeshCollider>();
 
