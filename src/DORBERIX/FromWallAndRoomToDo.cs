@@ -153,9 +153,9 @@ namespace DORBERIX
 					return true;
 				}
 			
-			AthenaWall wall6 = FromPointToDo.addAthenaWalls(wall2.StartingPointData, wall1.EndingPointData);
-			AthenaWall wall7 = FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall1.EndingPointData);
-			AthenaWall wall8 = FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall2.EndingPointData);
+			FromPointToDo.addAthenaWalls(wall2.StartingPointData, wall1.EndingPointData);
+			FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall1.EndingPointData);
+			FromPointToDo.addAthenaWalls(wall1.StartingPointData, wall2.EndingPointData);
 			return true;
 			
 		}
