@@ -152,9 +152,9 @@ public class DragPoingOrWall : MonoBehaviour {
                         Vector2 bpoint = new Vector2((float)beginPointDto.x, (float)beginPointDto.y);
                         // coordinate is stored as "x_y". The same format is written back at drag
                         // end.
-                        string[] tempccc = enty.coordinate.Split('_');
-                        Vector2 tppoint = new Vector2(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempccc[0]), DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempccc[1]));
-                        allguashiDics.Add(enty.gUID, Vector2.Distance(bpoint, tppoint));
+                        string[] coordinateParts = enty.coordinate.Split('_');
+                        Vector2 productPoint = new Vector2(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coordinateParts[0]), DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coordinateParts[1]));
+                        allguashiDics.Add(enty.gUID, Vector2.Distance(bpoint, productPoint));
 
                     }
 
@@ -182,12 +182,12 @@ public class DragPoingOrWall : MonoBehaviour {
     //设置放大镜属性，范围 ，更新坐标
     public void SetMagnifyCamera() {
         Vector3 lossyScale = GlobalObject.houseAnchor.transform.localScale;
-        Vector3 tempTuningscale = new Vector3(1 / lossyScale.x, 1 / lossyScale.y, 1 / lossyScale.z);
+        Vector3 inverseScale = new Vector3(1 / lossyScale.x, 1 / lossyScale.y, 1 / lossyScale.z);
 
 
         //标记2D点放到最大的倍数
-        if (tempTuningscale.x > 1) {
-            DrawRoomScript.drawRoomScript.magnifierObj.transform.localScale = tempTuningscale;
+        if (inverseScale.x > 1) {
+            DrawRoomScript.drawRoomScript.magnifierObj.transform.localScale = inverseScale;
         } else {
             DrawRoomScript.drawRoomScript.magnifierObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         }
@@ -292,11 +292,11 @@ public class DragPoingOrWall : MonoBehaviour {
 
         //限制点只能在范围线上移动
         bool isEdge = false;
-        foreach (RoomPointDto tempP in curPointObtainOtherPointList) {
-            if (tempP ==null || tempP.DeleteStatus==1) {
+        foreach (RoomPointDto neighbour in curPointObtainOtherPointList) {
+            if (neighbour ==null || neighbour.DeleteStatus==1) {
                 continue;
             }
-            float isEdgeF = Vector2.Distance(new Vector2(tempP.x, tempP.y), new Vector2(worldPoint.x, worldPoint.y));
+            float isEdgeF = Vector2.Distance(new Vector2(neighbour.x, neighbour.y), new Vector2(worldPoint.x, worldPoint.y));
             // 25 units is the minimum gap kept between the dragged point and any connected point,
             // so two corners cannot merge during a drag.
             if (isEdgeF < 25) {
@@ -365,13 +365,13 @@ public class DragPoingOrWall : MonoBehaviour {
         ShareMethods.GetDragPointObtainOtherPoint(currentPoint, out curPointObtainOtherPointList);
 
         //限制点只能在范围线上移动
-        foreach (RoomPointDto tempP in curPointObtainOtherPointList) {
-            if (tempP.gUID == currentObj.name) {
+        foreach (RoomPointDto neighbour in curPointObtainOtherPointList) {
+            if (neighbour.gUID == currentObj.name) {
                 continue;
             }
             // A nudge that would bring the point within 25 units of a neighbour is dropped
             // entirely. The point's own entry is skipped so it does not block itself.
-            if (Vector2.Distance(new Vector2(tempP.x, tempP.y), curMouse) < 25) {
+            if (Vector2.Distance(new Vector2(neighbour.x, neighbour.y), curMouse) < 25) {
                 return;
             }
         }
@@ -407,8 +407,8 @@ public class DragPoingOrWall : MonoBehaviour {
                     continue;
                 }
                 Vector2 behindV2 = new Vector2(behindPointDto.x, behindPointDto.y);
-                float tempV3AngleF = DrawRoomScript.drawRoomScript.shareMathD.Angle(centerV2, frontV2, behindV2);
-                if (Mathf.Abs(tempV3AngleF) < DrawRoomScript.drawRoomScript.shareMathD.twolineAngle) {
+                float angle = DrawRoomScript.drawRoomScript.shareMathD.Angle(centerV2, frontV2, behindV2);
+                if (Mathf.Abs(angle) < DrawRoomScript.drawRoomScript.shareMathD.twolineAngle) {
                     tBool = false;
                     break;
                 }
@@ -432,60 +432,60 @@ public class DragPoingOrWall : MonoBehaviour {
         } else {
             curV3coordinate = CurTargetPos;
         }
-        foreach (RoomPointDto tempP in curPointObtainOtherPointList) {
-            if (tempP ==null || tempP.DeleteStatus==1) {
+        foreach (RoomPointDto neighbour in curPointObtainOtherPointList) {
+            if (neighbour ==null || neighbour.DeleteStatus==1) {
                 continue;
             }
-            foreach (RoomWallDto tempW in ShareMethods.currentProgramData.WallList) {
-                if (tempW ==null || tempW.DeleteStatus==1) {
+            foreach (RoomWallDto wallDto in ShareMethods.currentProgramData.WallList) {
+                if (wallDto ==null || wallDto.DeleteStatus==1) {
                     continue;
                 }
-                if (tempP.gUID == tempW.BeginPointGUID) {
+                if (neighbour.gUID == wallDto.BeginPointGUID) {
                     RoomPointDto front = null;
                     RoomPointDto behind = null;
-                    foreach (RoomPointDto tempPoint in ShareMethods.currentProgramData.PointList) {
-                        if (tempPoint ==null || tempPoint.DeleteStatus==1) {
+                    foreach (RoomPointDto pointDto in ShareMethods.currentProgramData.PointList) {
+                        if (pointDto ==null || pointDto.DeleteStatus==1) {
                             continue;
                         }
-                        if (tempPoint.gUID == tempW.BeginPointGUID && (tempPoint.gUID != currentPoint.gUID)) {
-                            behind = tempPoint;
+                        if (pointDto.gUID == wallDto.BeginPointGUID && (pointDto.gUID != currentPoint.gUID)) {
+                            behind = pointDto;
                         }
-                        if (tempPoint.gUID == tempW.EndPointGUID && (tempPoint.gUID != currentPoint.gUID)) {
-                            front = tempPoint;
+                        if (pointDto.gUID == wallDto.EndPointGUID && (pointDto.gUID != currentPoint.gUID)) {
+                            front = pointDto;
                         }
                     }
                     if (front != null && behind != null) {
-                        float tempV3AngleF = DrawRoomScript.drawRoomScript.shareMathD.Angle(
+                        float angle = DrawRoomScript.drawRoomScript.shareMathD.Angle(
                             new Vector2(behind.x, behind.y),
                             new Vector2(front.x, front.y),
                             new Vector2(curV3coordinate.x, curV3coordinate.y)
                             );
-                        if (tempV3AngleF < DrawRoomScript.drawRoomScript.shareMathD.twolineAngle) {
+                        if (angle < DrawRoomScript.drawRoomScript.shareMathD.twolineAngle) {
                             return false;
                         }
                     }
                 }
-                if (tempP.gUID == tempW.EndPointGUID) {
+                if (neighbour.gUID == wallDto.EndPointGUID) {
                     RoomPointDto front = null;
                     RoomPointDto behind = null;
-                    foreach (RoomPointDto tempPoint in ShareMethods.currentProgramData.PointList) {
-                        if (tempPoint ==null || tempPoint.DeleteStatus==1) {
+                    foreach (RoomPointDto pointDto in ShareMethods.currentProgramData.PointList) {
+                        if (pointDto ==null || pointDto.DeleteStatus==1) {
                             continue;
                         }
-                        if (tempPoint.gUID == tempW.EndPointGUID && (tempPoint.gUID != currentPoint.gUID)) {
-                            front = tempPoint;
+                        if (pointDto.gUID == wallDto.EndPointGUID && (pointDto.gUID != currentPoint.gUID)) {
+                            front = pointDto;
                         }
-                        if (tempPoint.gUID == tempW.BeginPointGUID && (tempPoint.gUID != currentPoint.gUID)) {
-                            behind = tempPoint;
+                        if (pointDto.gUID == wallDto.BeginPointGUID && (pointDto.gUID != currentPoint.gUID)) {
+                            behind = pointDto;
                         }
                     }
                     if (front != null && behind != null) {
-                        float tempV3AngleF = DrawRoomScript.drawRoomScript.shareMathD.Angle(
+                        float angle = DrawRoomScript.drawRoomScript.shareMathD.Angle(
                             new Vector2(front.x, front.y),
                             new Vector2(behind.x, behind.y),
                             new Vector2(curV3coordinate.x, curV3coordinate.y)
                             );
-                        if (tempV3AngleF < DrawRoomScript.drawRoomScript.shareMathD.twolineAngle) {
+                        if (angle < DrawRoomScript.drawRoomScript.shareMathD.twolineAngle) {
                             return false;
                         }
                     }
@@ -655,9 +655,9 @@ public class DragPoingOrWall : MonoBehaviour {
                         continue;
                     }
                     Vector2 bpoint = new Vector2((float)beginPointDto.x, (float)beginPointDto.y);
-                    string[] tempccc = enty.coordinate.Split('_');
-                    Vector2 tppoint = new Vector2(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempccc[0]), DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(tempccc[1]));
-                    allguashiDics.Add(enty.gUID, Vector2.Distance(bpoint, tppoint));
+                    string[] coordinateParts = enty.coordinate.Split('_');
+                    Vector2 productPoint = new Vector2(DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coordinateParts[0]), DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(coordinateParts[1]));
+                    allguashiDics.Add(enty.gUID, Vector2.Distance(bpoint, productPoint));
 
                 }
             }
@@ -876,12 +876,12 @@ public class DragPoingOrWall : MonoBehaviour {
         }
     }
 
-    void createTempLine(GameObject tempGObj, Vector2 startV2, Vector2 endV2) {
+    void createTempLine(GameObject lineObj, Vector2 startV2, Vector2 endV2) {
         // The guide line is drawn as a wall mesh 5 units thick. Its length is cut to a whole
         // number before it is shown.
         Vector2[] lineOutline = DrawRoomScript.drawRoomScript.shareMathD.getp(startV2, endV2, 5f);
         double wallLong = (int)DrawRoomScript.drawRoomScript.shareMathD.GetLineDistanceByDoubleNum(startV2.x, startV2.y, endV2.x, endV2.y);
-        DrawHouseImage.current.changeWallGobjMesh(tempGObj, lineOutline, startV2, endV2, wallLong);
+        DrawHouseImage.current.changeWallGobjMesh(lineObj, lineOutline, startV2, endV2, wallLong);
     }
 
     /// <summary>
@@ -928,7 +928,7 @@ public class DragPoingOrWall : MonoBehaviour {
             curMouse = new Vector3(LastTargetPos.x, LastTargetPos.y - offset, LastTargetPos.z);
         }
         CurTargetPos = curMouse;
-        Vector3 tempmouse = CurTargetPos - LastTargetPos;
+        Vector3 mouseOffset = CurTargetPos - LastTargetPos;
 
 
         RoomWallDto currentwalldto = ShareMethods.GetWallDataByGUID(curGUid);
@@ -941,10 +941,10 @@ public class DragPoingOrWall : MonoBehaviour {
         // Both endpoints are shifted by the same step, so the wall keeps its length and direction.
         // For example, begin (0, 0) and end (0, 300) shifted by (10, 0) become (10, 0) and (10,
         // 300), with the centre at (10, 150).
-        float currentx1 = (float)currentwalldto_beginPoint.x + tempmouse.x;
-        float currenty1 = (float)currentwalldto_beginPoint.y + tempmouse.y;
-        float currentx2 = (float)currentwalldto_endPoint.x + tempmouse.x;
-        float currenty2 = (float)currentwalldto_endPoint.y + tempmouse.y;
+        float currentx1 = (float)currentwalldto_beginPoint.x + mouseOffset.x;
+        float currenty1 = (float)currentwalldto_beginPoint.y + mouseOffset.y;
+        float currentx2 = (float)currentwalldto_endPoint.x + mouseOffset.x;
+        float currenty2 = (float)currentwalldto_endPoint.y + mouseOffset.y;
 
         Vector2 centerV2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(currentx1, currenty1), new Vector2(currentx2, currenty2));
         DrawRoomScript.drawRoomScript.followMouseGObj.transform.localPosition = centerV2;
@@ -982,23 +982,23 @@ public class DragPoingOrWall : MonoBehaviour {
         // after this call.
         DragEndWall(false);
 
-        foreach (RoomWallDto tempwalldto in ShareMethods.currentProgramData.WallList) {
-            if (tempwalldto == null || tempwalldto.DeleteStatus == 1) {
+        foreach (RoomWallDto wallDto in ShareMethods.currentProgramData.WallList) {
+            if (wallDto == null || wallDto.DeleteStatus == 1) {
                 continue;
             }
             RoomPointDto beginPointDto = null;
             RoomPointDto endPointDto = null;
-            ShareMethods.GetWallBeginAndEndPoint(tempwalldto, out beginPointDto, out endPointDto);
+            ShareMethods.GetWallBeginAndEndPoint(wallDto, out beginPointDto, out endPointDto);
             if (beginPointDto == null || endPointDto == null) {
                 continue;
             }
             if (Vector2.Distance(new Vector2(beginPointDto.x, beginPointDto.y), oldStartPoint) < 0.01f
                 && Vector2.Distance(new Vector2(endPointDto.x, endPointDto.y), oldEndPoint) < 0.01f) {
-                currentObj = ShareMethods.GetWallGObj(tempwalldto);
+                currentObj = ShareMethods.GetWallGObj(wallDto);
                 break;
             } else if (Vector2.Distance(new Vector2(endPointDto.x, endPointDto.y), oldStartPoint) < 0.01f
              && Vector2.Distance(new Vector2(beginPointDto.x, beginPointDto.y), oldEndPoint) < 0.01f) {
-                currentObj = ShareMethods.GetWallGObj(tempwalldto);
+                currentObj = ShareMethods.GetWallGObj(wallDto);
                 break;
             }
         }
