@@ -32,17 +32,17 @@ public class CloudPanoramaPanel : UIBase
             ZFTools.OpenLoadingPanel("正在生成二维码，请稍后...");
             if (data != null && !string.IsNullOrEmpty(data.ImageURL))
             {
-                PCController.pcController.personRenderHousePanorama(data, (n, tempData) =>
+                PCController.pcController.personRenderHousePanorama(data, (n, response) =>
                 {
                     ZFTools.CloseLoadingPanel();
-                    if (n && tempData.IsOperationSuccess)
+                    if (n && response.IsOperationSuccess)
                     {
-                        QrCodeManger.Instance.InitializeQC(tempData.Result);
+                        QrCodeManger.Instance.InitializeQC(response.Result);
                 }
                 else
                 {
                    
-                    CSencesController.Instance.fnNewAlertCommonToast3DToIOS(tempData.ErrorMessage, 0);
+                    CSencesController.Instance.fnNewAlertCommonToast3DToIOS(response.ErrorMessage, 0);
                 }
                 });
             }

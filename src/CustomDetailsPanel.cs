@@ -977,17 +977,17 @@ public class CustomDetailsPanel : UIView {
             ZFTools.OpenLoadingPanel("正在生成链接,请稍后...");
             if (data != null)
             {
-                PCController.pcController.personRenderHousePanorama(data,delegate(bool n, RenderHousePanoramaReponseData tempData)
+                PCController.pcController.personRenderHousePanorama(data,delegate(bool n, RenderHousePanoramaReponseData response)
                 {
                     ZFTools.CloseLoadingPanel();
-                    if (n&&tempData.IsOperationSuccess)
+                    if (n&&response.IsOperationSuccess)
                     {
-                        QrCodeManger.Instance.InitializeQC(tempData.Result);
-                        OpenWebUrl(tempData.Result); 
+                        QrCodeManger.Instance.InitializeQC(response.Result);
+                        OpenWebUrl(response.Result); 
                     }
                     else
                     {
-                        ZFTools.AlertTips("生成失败"+tempData.ErrorMessage, 1f);
+                        ZFTools.AlertTips("生成失败"+response.ErrorMessage, 1f);
                     }
                 });
             }
@@ -1153,11 +1153,11 @@ public class CustomDetailsPanel : UIView {
         if (data.IsOperationSuccess)
         {
             AlertGlobalTipPanel.Instance.ShowTipsMessgae("保存成功", 5); 
-            ClientsResponseData tempInfo= JsonMapper.ToObject<ClientsResponseData>(ZFTools.GetCurSelectClientDataJsonStr());
-			tempInfo.PhoneNumber = telephoneInput.text;
-			tempInfo.Category = customType.captionText.text;
-			string tempStr = JsonMapper.ToJson(tempInfo);
-			ZFTools.SetCurSelectClientDataJsonStr(tempStr);
+            ClientsResponseData clientInfo= JsonMapper.ToObject<ClientsResponseData>(ZFTools.GetCurSelectClientDataJsonStr());
+			clientInfo.PhoneNumber = telephoneInput.text;
+			clientInfo.Category = customType.captionText.text;
+			string clientJson = JsonMapper.ToJson(clientInfo);
+			ZFTools.SetCurSelectClientDataJsonStr(clientJson);
         }
         else
         {
