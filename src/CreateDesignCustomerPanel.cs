@@ -27,13 +27,13 @@ public class CreateDesignCustomerPanel : UIBase
     /// </summary>
     public CreateDesignCustomerPanel()
     {
-        List<string> tempStr = new List<string>();
-        tempStr.Add("潜在客户");
-        tempStr.Add("意向客户");
-        tempStr.Add("重点客户");
-        tempStr.Add("签单客户");
-        tempStr.Add("VIP会员");
-        _categoryList = tempStr;
+        List<string> categories = new List<string>();
+        categories.Add("潜在客户");
+        categories.Add("意向客户");
+        categories.Add("重点客户");
+        categories.Add("签单客户");
+        categories.Add("VIP会员");
+        _categoryList = categories;
     }
 
     /// <summary>
