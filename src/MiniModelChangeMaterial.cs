@@ -44,12 +44,12 @@ public class MiniModelChangeMaterial
         RoomProductDto products = ShareMethods.GetProductDataByGUID(miniModel.name);
         // Copies are taken from a clone and each entry is rebuilt field by field, so later edits
         // to the live product entries cannot reach the snapshot.
-        RoomProductDto tempproducts = products.Clone();
-        if (tempproducts != null && tempproducts.miniModelChangeMat.Count > 0)
+        RoomProductDto productCopy = products.Clone();
+        if (productCopy != null && productCopy.miniModelChangeMat.Count > 0)
         {
-           for(int i=0;i< tempproducts.miniModelChangeMat.Count;i++)
+           for(int i=0;i< productCopy.miniModelChangeMat.Count;i++)
             {
-                var currData = tempproducts.miniModelChangeMat[i];
+                var currData = productCopy.miniModelChangeMat[i];
                 RoomProductMiniModelChangeMat _data = new RoomProductMiniModelChangeMat();
                 _data.DiffuseUrl = currData.DiffuseUrl;
                 _data.matCategoryID = currData.matCategoryID;
@@ -85,11 +85,11 @@ public class MiniModelChangeMaterial
                     if (!matTempIncludeNames.Contains(_mat.name))
                     {
                         matTempIncludeNames.Add(_mat.name);
-                        MiniModelMaterialData tempInfo = new MiniModelMaterialData();
-                        tempInfo.materialName = _mat.name;
-                        tempInfo.RGBColor = _mat.color;
-                        tempInfo.DiffuseTexture = _mat.mainTexture;
-                        returnData.Add(tempInfo);
+                        MiniModelMaterialData materialData = new MiniModelMaterialData();
+                        materialData.materialName = _mat.name;
+                        materialData.RGBColor = _mat.color;
+                        materialData.DiffuseTexture = _mat.mainTexture;
+                        returnData.Add(materialData);
                     }
                 }
             }
