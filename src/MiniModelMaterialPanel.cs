@@ -786,19 +786,19 @@ public class MiniModelMaterialPanel : MonoBehaviour
 
     MaterialsNode GetSolutionData(string id)
     {
-        MaterialsNode tempNode = null;
+        MaterialsNode found = null;
         if (items.Count > 0)
         {
             foreach (MaterialsNode item in items)
             {
                 if (item.item.name.Equals(id))
                 {
-                    tempNode = item;
+                    found = item;
                     break;
                 }
             }
         }
-        return tempNode;
+        return found;
     }
 
     /// <summary>
@@ -909,12 +909,12 @@ public class MiniModelMaterialPanel : MonoBehaviour
                     // The row name is its index, which MatClick parses. The visible title is
                     // numbered from 1.
                     miniNode[i].item.name = i.ToString();
-                    string tempName = (i + 1).ToString();
+                    string partNumber = (i + 1).ToString();
                     miniNode[i].image.texture = data[i].DiffuseTexture;
 
                     miniNode[i].Imagecolor = data[i].RGBColor;
                     miniNode[i].MiniData = data[i];
-                    miniNode[i].nameTitle.text = string.Format("部位{0}", tempName);
+                    miniNode[i].nameTitle.text = string.Format("部位{0}", partNumber);
                 }
             }
             // The first slot is always selected after the list is built.
