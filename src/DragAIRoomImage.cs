@@ -83,9 +83,9 @@ public class DragAIRoomImage : MonoBehaviour, IBeginDragHandler, IDragHandler, I
         if (!string.IsNullOrEmpty(guid))
         {
             MyDBAIRoomData airoomData = CSencesController.Instance.fnGetAIRoomData(guid);
-            string[] temp = airoomData.ProductIDs.Split(',');
+            string[] splitIDs = airoomData.ProductIDs.Split(',');
             List<string> productIDs = new List<string>();
-            productIDs.AddRange(temp);
+            productIDs.AddRange(splitIDs);
             // Empty entries, such as those left by a trailing comma, are removed; a layout with no
             // product IDs is refused with a toast.
             productIDs.RemoveAll(c => string.IsNullOrEmpty(c));

@@ -285,7 +285,7 @@ public class FurnitureMarginLine : MonoBehaviour
         }
     }
 
-    void MargineLineSelectCallback(GameObject temp, bool state)
+    void MargineLineSelectCallback(GameObject marginLine, bool state)
     {
         // A deselect caused by clicking on UGUI (such as the input panel) is ignored, which keeps
         // the line selected while the value is typed.
@@ -304,7 +304,7 @@ public class FurnitureMarginLine : MonoBehaviour
         MargineLineIsSelect = state;
         if (state)
         {
-            currentSelectMargineLine = temp;
+            currentSelectMargineLine = marginLine;
             SelectLabelBg();
             // Reading SelectMargineLength here also records oldLength for the later move.
             CUserInterface.fnSetMargineLine(System.Convert.ToDouble(SelectMargineLength).ToString("0"));
@@ -315,7 +315,7 @@ public class FurnitureMarginLine : MonoBehaviour
             {
                 CaculatePanel.Instance.Close();
             }
-            ResetLabelBg(temp);
+            ResetLabelBg(marginLine);
         }
 
     }

@@ -1161,8 +1161,8 @@ public class HouseChick3DEventPanel : UIBase
         // On a download error the image keeps its prefab sprite.
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
-            var temp = www.texture;
-            Sprite spriteFromTexture = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+            var texture = www.texture;
+            Sprite spriteFromTexture = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             image.sprite = spriteFromTexture;
         }
 

@@ -421,11 +421,11 @@ public class HouseTypeSearchPanel : MonoBehaviour, UIInterface
         CommunityReponseData data = null;
         if (Result != null)
         {
-            foreach (var temp in Result)
+            foreach (var community in Result)
             {
-                if (temp.CommunityName.Equals(name))
+                if (community.CommunityName.Equals(name))
                 {
-                    data = temp;
+                    data = community;
                     break;
                 }
             }
