@@ -397,20 +397,20 @@ public class FastLoadShowRoom : MonoBehaviour
                
                 Destroy(boDaXianObjs[i]);
             }
-            List<GameObject> temp2D = DownloadAndCreateAssect.downloadAndCreateAssect.getBoDaXianGroupObjs2D(item, false);
-            for (int i = 0; i < temp2D.Count; i++)
+            List<GameObject> boDaXianObjs2D = DownloadAndCreateAssect.downloadAndCreateAssect.getBoDaXianGroupObjs2D(item, false);
+            for (int i = 0; i < boDaXianObjs2D.Count; i++)
             {
-                if (temp2D[i] == null)
+                if (boDaXianObjs2D[i] == null)
                 {
                     continue;
                 }
-                if (temp2D[i].GetComponent<Renderer>() != null)
+                if (boDaXianObjs2D[i].GetComponent<Renderer>() != null)
                 {
-                    temp2D[i].GetComponent<Renderer>().material.mainTexture = null;
+                    boDaXianObjs2D[i].GetComponent<Renderer>().material.mainTexture = null;
                 }
                
 
-                Destroy(temp2D[i]);
+                Destroy(boDaXianObjs2D[i]);
             }
             item.DeleteStatus = 1;
         }
