@@ -122,8 +122,8 @@ public class DownloadManage : MonoBehaviour
 			// dontDownloadList while the loop runs.
 			if (dontDownloadList.Count > 0)
 			{
-				List<Dictionary<string, object>> tempList = new List<Dictionary<string,object>>(dontDownloadList);
-				foreach(Dictionary<string, object> dontDownloadDic in tempList)
+				List<Dictionary<string, object>> snapshot = new List<Dictionary<string,object>>(dontDownloadList);
+				foreach(Dictionary<string, object> dontDownloadDic in snapshot)
 				{
 					Dictionary<string, object> userInfoDic = dontDownloadDic["UserInfo"] as Dictionary<string, object>;
 					//产品缓存完成
