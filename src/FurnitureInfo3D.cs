@@ -60,26 +60,22 @@ public class FurnitureInfo3D : MonoBehaviour
 
     public RoomProductDto GetMyProductDto()
     {
-        RoomProductDto dto = ShareMethods.GetProductDataByGUID(myProGUID);
-        return dto;
+        return ShareMethods.GetProductDataByGUID(myProGUID);
     }
 
     public RoomWallDoorDto GetMyDoorDto()
     {
-        RoomWallDoorDto dto = ShareMethods.searchDoorFromData(myProGUID);
-        return dto;
+        return ShareMethods.searchDoorFromData(myProGUID);
     }
 
     public RoomWallWindowDto GetMyWinDto()
     {
-        RoomWallWindowDto dto = ShareMethods.searchWindowFromData(myProGUID);
-        return dto;
+        return ShareMethods.searchWindowFromData(myProGUID);
     }
 
     public RoomWallHoleDto GetMyHoleDto()
     {
-        RoomWallHoleDto dto = ShareMethods.searchHoleFromData(myProGUID);
-        return dto;
+        return ShareMethods.searchHoleFromData(myProGUID);
     }
 
     /// <summary>

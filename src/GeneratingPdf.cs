@@ -262,8 +262,7 @@ public class GeneratingPdf {
     Image MakeImage(Texture2D texture) {
         // EncodeToPNG needs a readable texture; a null texture throws here.
         byte[] byteInfo = texture.EncodeToPNG();
-        Image image = iTextSharp.text.Image.GetInstance(byteInfo);
-        return image;
+        return iTextSharp.text.Image.GetInstance(byteInfo);
     }
 
     [ContextMenu("send email")]

@@ -996,8 +996,7 @@ public class HouseChick3DEventPanel : UIBase
             tPriceOptionIDs.Add(tPriceDetails[j].PriceOptionDetailID);
         }
 
-        List<ServiceResponseProductPriceOptionDetailData> tPriceOptionDetails = PriceOptiondetailsByPriceOptiondetailIDs(tPriceOptionIDs);
-        return tPriceOptionDetails;
+        return PriceOptiondetailsByPriceOptiondetailIDs(tPriceOptionIDs);
     }
 
     /// <summary>
@@ -1075,8 +1074,7 @@ public class HouseChick3DEventPanel : UIBase
                 tPriceOptionDetails[j] = btnCanChoosedPriceOptionDetail;
             }
         }
-        ServiceResponseProductPriceData price = PriceByProductPriceOptionDetails(tPriceOptionDetails, btnCanChoosedPriceOptionDetail);
-        return price;
+        return PriceByProductPriceOptionDetails(tPriceOptionDetails, btnCanChoosedPriceOptionDetail);
     }
     void Initialized()
     {
