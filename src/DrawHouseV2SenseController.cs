@@ -61,8 +61,7 @@ public class DrawHouseV2SenseController : MonoBehaviour
     /// <param name="PointDto"></param>
     public void TranslateToAthenaPoint(RoomPointDto PointDto)
     {
-        AthenaPoint TempCurentAthenaPoint = new AthenaPoint(PointDto);
-        Instance.athenaHouseLayoutSolution.Points.Add(TempCurentAthenaPoint);
+        Instance.athenaHouseLayoutSolution.Points.Add(new AthenaPoint(PointDto));
     }
 
     /// <summary>
@@ -71,8 +70,7 @@ public class DrawHouseV2SenseController : MonoBehaviour
     /// <param name="WallDto"></param>
     public void TranslateToAthenaWall(RoomWallDto WallDto)
     {
-        AthenaWall TempCurentAthenaWall = new AthenaWall(WallDto);
-        Instance.athenaHouseLayoutSolution.Walls.Add(TempCurentAthenaWall);
+        Instance.athenaHouseLayoutSolution.Walls.Add(new AthenaWall(WallDto));
     }
 
     /// <summary>
