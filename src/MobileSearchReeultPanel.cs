@@ -169,22 +169,22 @@ public class MobileSearchReeultPanel : MonoBehaviour
     void offsetEnd()
     {
         float posy = rect.content.transform.localPosition.y;
-        float temppy = rect.content.transform.localPosition.y + 1000f;
+        float posyLimit = rect.content.transform.localPosition.y + 1000f;
         foreach (var item in items)
         {
             // Compares absolute item y with the content offset; for example, with content at y =
             // 400, items with |y| from 400 up to (but not including) 1400 count as visible.
-            if (Mathf.Abs(item.item.transform.localPosition.y) >= posy && Mathf.Abs(item.item.transform.localPosition.y) < temppy)
+            if (Mathf.Abs(item.item.transform.localPosition.y) >= posy && Mathf.Abs(item.item.transform.localPosition.y) < posyLimit)
             {
                 if (item.image.sprite == null)
                 {
                     item.loadingImage.gameObject.SetActive(true);
                 }
-                Dictionary<string, object> tempdic = new Dictionary<string, object>();
-                tempdic["url"] = item.imageUrl;
-                tempdic["image"] = item.image;
-                tempdic["loadingImage"] = item.loadingImage;
-                waitLoading.Add(tempdic);
+                Dictionary<string, object> loadEntry = new Dictionary<string, object>();
+                loadEntry["url"] = item.imageUrl;
+                loadEntry["image"] = item.image;
+                loadEntry["loadingImage"] = item.loadingImage;
+                waitLoading.Add(loadEntry);
             }
             else
             {
@@ -349,12 +349,12 @@ public class MobileSearchReeultPanel : MonoBehaviour
             solutionJsonData.solutionJsonUrl = jsonData[i].SolutionJsonUrl;
 
 
-            Dictionary<string, object> tempdic = new Dictionary<string, object>();
-            tempdic["url"] = solutionJsonData.imageUrl;
+            Dictionary<string, object> loadEntry = new Dictionary<string, object>();
+            loadEntry["url"] = solutionJsonData.imageUrl;
 
-            tempdic["image"] = solutionJsonData.image;
-            tempdic["loadingImage"] = solutionJsonData.loadingImage;
-            waitLoading.Add(tempdic);
+            loadEntry["image"] = solutionJsonData.image;
+            loadEntry["loadingImage"] = solutionJsonData.loadingImage;
+            waitLoading.Add(loadEntry);
             go.transform.Find("Image").GetComponent<Image>().color = Color.black;
             go.GetComponent<Button>().onClick.AddListener(delegate ()
             {
@@ -501,19 +501,19 @@ public class MobileSearchReeultPanel : MonoBehaviour
     /// <returns></returns>
     private TempJsonData GetSolutionData(string id)
     {
-        TempJsonData tempJsonData = null;
+        TempJsonData found = null;
         if (items.Count > 0)
         {
             foreach (var item in items)
             {
                 if (item.item.name.Equals(id))
                 {
-                    tempJsonData = item;
+                    found = item;
                     break;
                 }
             }
         }
-        return tempJsonData;
+        return found;
     }
 
     public class TempJsonData
@@ -580,7 +580,6 @@ public class MobileSearchReeultPanel : MonoBehaviour
         info.mobileSelectDrawType = -1;
         info.ScanningJsonUrl = url;
         info.ScanningID = id;
-        string tempJson =LitJson.JsonMapper.ToJson(info);
-        return tempJson;
+        return LitJson.JsonMapper.ToJson(info);
     }
 }
