@@ -69,7 +69,7 @@ public class InputNumberPanel : MonoBehaviour
     //输入框
     public Text input;
     //输入框的值
-    private string temp;
+    private string inputValue;
     private Color mycolor = new Color(0.41f, 0.78f, 0.09f);
 
     /// <summary>
@@ -81,7 +81,7 @@ public class InputNumberPanel : MonoBehaviour
         get { return input.text; }
         private set
         {
-            temp = value;
+            inputValue = value;
             input.text = value;
             value = string.IsNullOrEmpty(value) ? "0" : value;
             if (onValueChanged != null)
@@ -278,7 +278,7 @@ public class InputNumberPanel : MonoBehaviour
         {
             if (IsFirstOpen) { IsFirstOpen = false; }
             // Deleting needs both the field and the label to be non-empty.
-            if (!string.IsNullOrEmpty(temp) && Temp.Length > 0)
+            if (!string.IsNullOrEmpty(inputValue) && Temp.Length > 0)
             {
                 Temp = Temp.Remove(Temp.Length - 1, 1);
             }
@@ -421,6 +421,6 @@ public class InputNumberPanel : MonoBehaviour
         this.gameObject.SetActive(false);
         callback = null;
         onValueChanged = null;
-        temp = string.Empty;
+        inputValue = string.Empty;
     }
 }
