@@ -74,8 +74,8 @@ public class ClickWinsowAndDoorMessag3DPanel : UIBase
             EnumIndex++;
             int n = EnumIndex % 4;
             string value = ((MirrorEnum)n).ToString();
-            string str = value.Substring(1, value.Length - 1);
-            Mirror(str);
+            string mirrorType = value.Substring(1, value.Length - 1);
+            Mirror(mirrorType);
         });
     }
 
@@ -132,8 +132,8 @@ public class ClickWinsowAndDoorMessag3DPanel : UIBase
     {
         // Produces, for example, "sure_3DDoorAndWindow" as the method name for the JSON command.
         ctype.methodType = string.Format("{0}{1}", method, exterion);
-        string str = JsonMapper.ToJson(ctype);
-        CUserInterface.userInterface.fnModifyDoorAndWindow3D(str);
+        string commandJson = JsonMapper.ToJson(ctype);
+        CUserInterface.userInterface.fnModifyDoorAndWindow3D(commandJson);
     }
     #endregion
     #region 属性
