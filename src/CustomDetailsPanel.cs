@@ -426,16 +426,16 @@ public class CustomDetailsPanel : UIView {
         });
         deterBtn.onClick.AddListener(()=>
         {
-            int a;
+            int pageNumber;
             // Only whole numbers from 1 to PageCount are accepted. Anything else shows an alert
             // and leaves the page unchanged.
-            if (!int.TryParse(enterInput.text, out a)||a<1||a>PageCount)
+            if (!int.TryParse(enterInput.text, out pageNumber)||pageNumber<1||pageNumber>PageCount)
             {
                 PCController.pcController.showAlertMessage("输入页码不对，请重新输入", 3);
             }
             else
             {
-                PageIndex = a;
+                PageIndex = pageNumber;
                 UpdateCurrentPage();
                 jumpPanel.SetActive(false);
             }
@@ -630,9 +630,9 @@ public class CustomDetailsPanel : UIView {
     }
 
     //点击选择回调
-    public void SelectCallBack(int index, bool flag)
+    public void SelectCallBack(int index, bool isSelected)
     {
-        if (flag)
+        if (isSelected)
         {
             solutionIndex.Add(index);
         }
