@@ -217,9 +217,9 @@ public class CustomerDataInfoPanel : UIView {
 	/// Only stores the logo key; the upload happens on the next save from edit mode, unlike the
 	/// avatar.
 	/// </summary>
-	void CompanyPictureBack (Texture2D texture,string companyImagePath,bool flag)
+	void CompanyPictureBack (Texture2D texture,string companyImagePath,bool picked)
 	{
-		if (flag) {
+		if (picked) {
 			logoImage.texture = texture;
 			companyImagKey = companyImagePath;
 		}
@@ -229,9 +229,9 @@ public class CustomerDataInfoPanel : UIView {
 	/// Picking an avatar uploads at once, outside edit mode; when not editing, the input fields are
 	/// first seeded from the displayed texts.
 	/// </summary>
-	void HeadPictureBack(Texture2D texture,string headImagePath,bool flag)
+	void HeadPictureBack(Texture2D texture,string headImagePath,bool picked)
 	{
-		if(flag)
+		if(picked)
 		{
 			headImage.texture = texture;
 			headImageKey = headImagePath;
