@@ -2024,10 +2024,10 @@ public class DrawHouseImage : MonoBehaviour
 		// The loop runs backwards because entries are removed while iterating.
 		for (int i = (allP.Count - 1); i >= 0; i--)
 		{
-			string str = allP[i];
-			if (!addedGUIDs.Contains(str))
+			string pointGUID = allP[i];
+			if (!addedGUIDs.Contains(pointGUID))
 			{
-				allP.Remove(str);
+				allP.Remove(pointGUID);
 			}
 		}
 		
