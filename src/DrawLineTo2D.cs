@@ -2066,7 +2066,7 @@ public class DrawLineTo2D : MonoBehaviour
         BiaoChi jl = null;
         // A new wall ruler keeps the wall's parent name as WallGUID, matching how
         // RefeshContainsWall finds it again under GlobalObject.lines.
-        GameObject t = lastGobj;
+        GameObject wallSprite = lastGobj;
         if (curBiaoChiDto != null)
         {
             jl = curBiaoChiDto;
@@ -2079,7 +2079,7 @@ public class DrawLineTo2D : MonoBehaviour
             {
                 jl.WallGUID = lastGobj.transform.parent.name;
                 jl.OBJ1GUID = firstGobj.name;
-                t = lastGobj;
+                wallSprite = lastGobj;
             }
         }
         ShareMethods.shareMethods.AddLogStrMessage("CreateBiaoChiContainsWall 22");
@@ -2089,7 +2089,7 @@ public class DrawLineTo2D : MonoBehaviour
         {
             // The tapped object is the Sprite_B child, so its parent is the wall looked up by
             // name.
-            FurnitureDistanceFloor(firstGobj, t.gameObject.transform.parent.gameObject, out firstV2, out lastV2);
+            FurnitureDistanceFloor(firstGobj, wallSprite.gameObject.transform.parent.gameObject, out firstV2, out lastV2);
         }
         // A wall ruler is a straight two-point line from the furniture face to the foot on the
         // wall. The second point is passed again as the third.
