@@ -383,20 +383,20 @@ public class DragPoingOrWall : MonoBehaviour {
 
     //判断当前点的除去当前点外的前一个点和后一个点所组成线夹角是否小于指定要求
     bool LimitCurrentPointAngleByV2(Vector2 centerV2) {
-        bool tBool = true;
+        bool anglesWideEnough = true;
         if (currentObj == null) {
-            return tBool;
+            return anglesWideEnough;
         }
         RoomPointDto curPointDto = ShareMethods.GetPointDataByGUID(currentObj.name);
         if (curPointDto == null) {
-            return tBool;
+            return anglesWideEnough;
         }
         List<RoomPointDto> curPointObtainOtherPointList = new List<RoomPointDto>();
         ShareMethods.GetDragPointObtainOtherPoint(curPointDto, out curPointObtainOtherPointList);
         if (curPointObtainOtherPointList.Count >= 2) {
             RoomPointDto frontPointDto = curPointObtainOtherPointList[0];
             if (frontPointDto == null) {
-                return tBool;
+                return anglesWideEnough;
             }
             Vector2 frontV2 = new Vector2(frontPointDto.x, frontPointDto.y);
             // The first neighbour is paired with each of the others in turn. Pairs among the later
@@ -409,12 +409,12 @@ public class DragPoingOrWall : MonoBehaviour {
                 Vector2 behindV2 = new Vector2(behindPointDto.x, behindPointDto.y);
                 float angle = DrawRoomScript.drawRoomScript.shareMathD.Angle(centerV2, frontV2, behindV2);
                 if (Mathf.Abs(angle) < DrawRoomScript.drawRoomScript.shareMathD.twolineAngle) {
-                    tBool = false;
+                    anglesWideEnough = false;
                     break;
                 }
             }
         }
-        return tBool;
+        return anglesWideEnough;
     }
 
     //判断当前点的除去当前点外的前一个点和后一个点所组成线夹角是否小于指定要求
