@@ -426,16 +426,16 @@ public class CustomDetailsPanel : UIView {
         });
         deterBtn.onClick.AddListener(()=>
         {
-            int a;
+            int pageNumber;
             // Only whole numbers from 1 to PageCount are accepted. Anything else shows an alert
             // and leaves the page unchanged.
-            if (!int.TryParse(enterInput.text, out a)||a<1||a>PageCount)
+            if (!int.TryParse(enterInput.text, out pageNumber)||pageNumber<1||pageNumber>PageCount)
             {
                 PCController.pcController.showAlertMessage("输入页码不对，请重新输入", 3);
             }
             else
             {
-                PageIndex = a;
+                PageIndex = pageNumber;
                 UpdateCurrentPage();
                 jumpPanel.SetActive(false);
             }
@@ -630,9 +630,9 @@ public class CustomDetailsPanel : UIView {
     }
 
     //点击选择回调
-    public void SelectCallBack(int index, bool flag)
+    public void SelectCallBack(int index, bool isSelected)
     {
-        if (flag)
+        if (isSelected)
         {
             solutionIndex.Add(index);
         }
@@ -977,17 +977,17 @@ public class CustomDetailsPanel : UIView {
             ZFTools.OpenLoadingPanel("正在生成链接,请稍后...");
             if (data != null)
             {
-                PCController.pcController.personRenderHousePanorama(data,delegate(bool n, RenderHousePanoramaReponseData tempData)
+                PCController.pcController.personRenderHousePanorama(data,delegate(bool n, RenderHousePanoramaReponseData response)
                 {
                     ZFTools.CloseLoadingPanel();
-                    if (n&&tempData.IsOperationSuccess)
+                    if (n&&response.IsOperationSuccess)
                     {
-                        QrCodeManger.Instance.InitializeQC(tempData.Result);
-                        OpenWebUrl(tempData.Result); 
+                        QrCodeManger.Instance.InitializeQC(response.Result);
+                        OpenWebUrl(response.Result); 
                     }
                     else
                     {
-                        ZFTools.AlertTips("生成失败"+tempData.ErrorMessage, 1f);
+                        ZFTools.AlertTips("生成失败"+response.ErrorMessage, 1f);
                     }
                 });
             }
@@ -1153,11 +1153,11 @@ public class CustomDetailsPanel : UIView {
         if (data.IsOperationSuccess)
         {
             AlertGlobalTipPanel.Instance.ShowTipsMessgae("保存成功", 5); 
-            ClientsResponseData tempInfo= JsonMapper.ToObject<ClientsResponseData>(ZFTools.GetCurSelectClientDataJsonStr());
-			tempInfo.PhoneNumber = telephoneInput.text;
-			tempInfo.Category = customType.captionText.text;
-			string tempStr = JsonMapper.ToJson(tempInfo);
-			ZFTools.SetCurSelectClientDataJsonStr(tempStr);
+            ClientsResponseData clientInfo= JsonMapper.ToObject<ClientsResponseData>(ZFTools.GetCurSelectClientDataJsonStr());
+			clientInfo.PhoneNumber = telephoneInput.text;
+			clientInfo.Category = customType.captionText.text;
+			string clientJson = JsonMapper.ToJson(clientInfo);
+			ZFTools.SetCurSelectClientDataJsonStr(clientJson);
         }
         else
         {

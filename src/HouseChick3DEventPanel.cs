@@ -996,8 +996,7 @@ public class HouseChick3DEventPanel : UIBase
             tPriceOptionIDs.Add(tPriceDetails[j].PriceOptionDetailID);
         }
 
-        List<ServiceResponseProductPriceOptionDetailData> tPriceOptionDetails = PriceOptiondetailsByPriceOptiondetailIDs(tPriceOptionIDs);
-        return tPriceOptionDetails;
+        return PriceOptiondetailsByPriceOptiondetailIDs(tPriceOptionIDs);
     }
 
     /// <summary>
@@ -1075,8 +1074,7 @@ public class HouseChick3DEventPanel : UIBase
                 tPriceOptionDetails[j] = btnCanChoosedPriceOptionDetail;
             }
         }
-        ServiceResponseProductPriceData price = PriceByProductPriceOptionDetails(tPriceOptionDetails, btnCanChoosedPriceOptionDetail);
-        return price;
+        return PriceByProductPriceOptionDetails(tPriceOptionDetails, btnCanChoosedPriceOptionDetail);
     }
     void Initialized()
     {
@@ -1161,8 +1159,8 @@ public class HouseChick3DEventPanel : UIBase
         // On a download error the image keeps its prefab sprite.
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
-            var temp = www.texture;
-            Sprite spriteFromTexture = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+            var texture = www.texture;
+            Sprite spriteFromTexture = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             image.sprite = spriteFromTexture;
         }
 
