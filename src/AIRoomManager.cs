@@ -69,10 +69,10 @@ public class AIRoomManager : MonoBehaviour
                     //改变房间墙壁颜色
                     foreach (string mWallGUID in ChooseRoomDto.WallGUIDList)
                     {
-                        RoomWallDto tmp = ShareMethods.GetWallDataByGUID(mWallGUID);
-                        if (tmp != null)
+                        RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(mWallGUID);
+                        if (wallDto != null)
                         {
-                            GameObject TempWallGameObj = ShareMethods.GetWallGObj(tmp);
+                            GameObject TempWallGameObj = ShareMethods.GetWallGObj(wallDto);
                             if (TempWallGameObj != null)
                             {
                                 // ProviderVersion 2 draws walls with NGUI UITexture. Other
@@ -115,10 +115,10 @@ public class AIRoomManager : MonoBehaviour
                                 //改变房间墙壁颜色
                                 foreach (string mWallGUID in ChooseRoomDto.WallGUIDList)
                                 {
-                                    RoomWallDto tmp = ShareMethods.GetWallDataByGUID(mWallGUID);
-                                    if (tmp != null)
+                                    RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(mWallGUID);
+                                    if (wallDto != null)
                                     {
-                                        GameObject TempWallGameObj = ShareMethods.GetWallGObj(tmp);
+                                        GameObject TempWallGameObj = ShareMethods.GetWallGObj(wallDto);
                                         if (TempWallGameObj != null)
                                         {
                                             if (ShareMethods.currentProgramData.ProviderVersion == 2)
@@ -140,10 +140,10 @@ public class AIRoomManager : MonoBehaviour
                         //改变当前房间墙壁颜色
                         foreach (string mWallGUID in currentRoom.WallGUIDList)
                         {
-                            RoomWallDto tmp = ShareMethods.GetWallDataByGUID(mWallGUID);
-                            if (tmp != null)
+                            RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(mWallGUID);
+                            if (wallDto != null)
                             {
-                                GameObject TempWallGameObj = ShareMethods.GetWallGObj(tmp);
+                                GameObject TempWallGameObj = ShareMethods.GetWallGObj(wallDto);
                                 if (TempWallGameObj != null)
                                 {
                                     if (ShareMethods.currentProgramData.ProviderVersion == 2)
@@ -173,10 +173,10 @@ public class AIRoomManager : MonoBehaviour
                 foreach (RaycastHit hit in rayhits)
                 {
                     GameObject go = hit.transform.gameObject;
-                    string name1 = go.tag.ToLower();
+                    string tagName = go.tag.ToLower();
                     // In 3D the tag is compared in lower case, and the first floor hit is kept and
                     // tinted with the hover color.
-                    if (name1 == "floor")
+                    if (tagName == "floor")
                     {   //如果射到“地板”，保存撞击的地板。
                         dragHitFloor = go;
                         CHouse3D_Drag.setObjectColorWithChild(go, CHouse3D_Drag.overColor);
@@ -288,8 +288,8 @@ public class AIRoomManager : MonoBehaviour
 
         foreach (string mWallGUID in addRoomDto.WallGUIDList)
         {
-            RoomWallDto tmp = ShareMethods.GetWallDataByGUID(mWallGUID);
-            if (tmp == null || tmp.DeleteStatus == 1)
+            RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(mWallGUID);
+            if (wallDto == null || wallDto.DeleteStatus == 1)
             {
                 continue;
             }
@@ -298,9 +298,9 @@ public class AIRoomManager : MonoBehaviour
                 // Door lists are no longer scanned once a door has been found. Door product IDs
                 // are therefore collected only from the first wall that has a live door, and only
                 // for doors that are not Gaia defaults.
-                if (tmp.WallDoorList != null && tmp.WallDoorList.Count > 0 && !tmpHaveDoor)
+                if (wallDto.WallDoorList != null && wallDto.WallDoorList.Count > 0 && !tmpHaveDoor)
                 {
-                    foreach (RoomWallDoorDto mWallDoorDto in tmp.WallDoorList)
+                    foreach (RoomWallDoorDto mWallDoorDto in wallDto.WallDoorList)
                     {
                         if (mWallDoorDto == null || mWallDoorDto.DeleteStatus == 1)
                         {
@@ -313,9 +313,9 @@ public class AIRoomManager : MonoBehaviour
                         }
                     }
                 }
-                if (tmp.WallWindowList != null && tmp.WallWindowList.Count > 0)
+                if (wallDto.WallWindowList != null && wallDto.WallWindowList.Count > 0)
                 {
-                    foreach (RoomWallWindowDto mWallWindowList in tmp.WallWindowList)
+                    foreach (RoomWallWindowDto mWallWindowList in wallDto.WallWindowList)
                     {
                         if (mWallWindowList == null || mWallWindowList.DeleteStatus == 1)
                         {
@@ -326,9 +326,9 @@ public class AIRoomManager : MonoBehaviour
                     }
                 }
                 // A hole counts as a window only while no live window has been found.
-                if (!tmpHaveWin && tmp.WallHoleList != null && tmp.WallHoleList.Count > 0)
+                if (!tmpHaveWin && wallDto.WallHoleList != null && wallDto.WallHoleList.Count > 0)
                 {
-                    foreach (RoomWallHoleDto mWallHoleList in tmp.WallHoleList)
+                    foreach (RoomWallHoleDto mWallHoleList in wallDto.WallHoleList)
                     {
                         if (mWallHoleList == null || mWallHoleList.DeleteStatus == 1)
                         {
@@ -724,8 +724,8 @@ public class AIRoomManager : MonoBehaviour
                 {
                     GameObject _tempGameObjDownloaded = ShareMethods.GetProduct3DGObj(_roomProduct.gUID);
                     HouseGroupProduct _proGroup = null;
-                    HouseGroupProduct _proGroup1 = null;
-                    ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(_roomProduct.gUID, out _proGroup, out _proGroup1);
+                    HouseGroupProduct _level1Group = null;
+                    ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(_roomProduct.gUID, out _proGroup, out _level1Group);
                     if (_proGroup != null)
                     {
                         if (ShareMethods.shareMethods.getGroupNodeObjIn3D(_proGroup.GUID) == null)
@@ -788,10 +788,10 @@ public class AIRoomManager : MonoBehaviour
         List<RoomWallDto> setTexWall = new List<RoomWallDto>();
         foreach (string mWallGUID in currentRoom.WallGUIDList)
         {
-            RoomWallDto tmp = ShareMethods.GetWallDataByGUID(mWallGUID);
-            if (tmp != null && tmp.DeleteStatus == 0)
+            RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(mWallGUID);
+            if (wallDto != null && wallDto.DeleteStatus == 0)
             {
-                setTexWall.Add(tmp);
+                setTexWall.Add(wallDto);
             }
         }
         // Wall textures are applied and awaited before ceiling and floor textures, and both finish
