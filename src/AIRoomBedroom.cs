@@ -34,9 +34,9 @@ public class AIRoomBedroom : AIRoomBuilderBase
             }
         }
         curRoomPoints = new List<Vector2>();
-        foreach (var temp in mAddRoomDto.PointGUIDList)
+        foreach (var pointGUID in mAddRoomDto.PointGUIDList)
         {
-            RoomPointDto p = ShareMethods.GetPointDataByGUID(temp);
+            RoomPointDto p = ShareMethods.GetPointDataByGUID(pointGUID);
             if (p == null || p.DeleteStatus == 1) continue;
             curRoomPoints.Add(new Vector2((float)p.x, (float)p.y));
         }

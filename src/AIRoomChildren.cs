@@ -42,15 +42,14 @@ public class AIRoomChildren : AIRoomBuilderBase
         curRoomPoints = new List<Vector2>();
         // Points are kept in list order, so the outline polygon follows the order of
         // PointGUIDList.
-        foreach (var temp in mAddRoomDto.PointGUIDList)
+        foreach (var pointGUID in mAddRoomDto.PointGUIDList)
         {
-            RoomPointDto p = ShareMethods.GetPointDataByGUID(temp);
+            RoomPointDto p = ShareMethods.GetPointDataByGUID(pointGUID);
             if (p == null || p.DeleteStatus == 1)
             {
                 continue;
             }
-            Vector2 cpu = new Vector2((float)p.x, (float)p.y);
-            curRoomPoints.Add(cpu);
+            curRoomPoints.Add(new Vector2((float)p.x, (float)p.y));
         }
     }
 

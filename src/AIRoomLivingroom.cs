@@ -39,8 +39,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
             {
                 if (_point.DeleteStatus != 1)
                 {
-                    Vector2 _position = new Vector2((float)_point.x, (float)_point.y);
-                    curRoomPoints.Add(_position);
+                    curRoomPoints.Add(new Vector2((float)_point.x, (float)_point.y));
                 }
             }
         }

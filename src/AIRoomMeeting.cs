@@ -31,16 +31,15 @@ public class AIRoomMeeting : AIRoomBuilderBase
         // Room outline points come from addRoomDto, not the AI room. Points that cannot be
         // resolved or have DeleteStatus 1 are skipped, so curRoomPoints can hold fewer points than
         // PointGUIDList.
-        foreach (string p in mAddRoomDto.PointGUIDList)
+        foreach (string pointGUID in mAddRoomDto.PointGUIDList)
         {
-            RoomPointDto pointDto = ShareMethods.GetPointDataByGUID(p);
+            RoomPointDto pointDto = ShareMethods.GetPointDataByGUID(pointGUID);
             if (pointDto == null || pointDto.DeleteStatus == 1)
             {
                 continue;
             }
 
-            Vector2 v = new Vector2((float)pointDto.x, (float)pointDto.y);
-            this.curRoomPoints.Add(v);
+            this.curRoomPoints.Add(new Vector2((float)pointDto.x, (float)pointDto.y));
         }
     }
 

@@ -28,16 +28,15 @@ public class AIRoomRestaurant : AIRoomBuilderBase
             }
         }
         this.curRoomPoints = new List<Vector2>();
-        foreach (string p in mAddRoomDto.PointGUIDList)
+        foreach (string pointGUID in mAddRoomDto.PointGUIDList)
         {
-            RoomPointDto pointDto = ShareMethods.GetPointDataByGUID(p);
+            RoomPointDto pointDto = ShareMethods.GetPointDataByGUID(pointGUID);
             if (pointDto == null || pointDto.DeleteStatus == 1)
             {
                 continue;
             }
 
-            Vector2 v = new Vector2((float)pointDto.x, (float)pointDto.y);
-            this.curRoomPoints.Add(v);
+            this.curRoomPoints.Add(new Vector2((float)pointDto.x, (float)pointDto.y));
         }
     }
 
