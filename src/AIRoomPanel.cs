@@ -397,15 +397,14 @@ public class AIRoomPanel : LeftSingleBase
         }
     }
 
-    private IEnumerator LoadSprite(string str, Image image)
+    private IEnumerator LoadSprite(string url, Image image)
     {
-        WWW www = new WWW(str);
+        WWW www = new WWW(url);
         yield return www;
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             Texture2D tex = www.texture;
-            Sprite temp = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-            image.sprite = temp;
+            image.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
             // Preview images and product item images keep their layout size; only room slots are
             // resized to 315x202 and recentred.
@@ -512,11 +511,11 @@ public class AIRoomPanel : LeftSingleBase
             // ids between them changes ReturnData as well.
             tempLoad = ReturnData.Load;
             tempNoLoad = ReturnData.NoLoad;
-            List<string> temp = new List<string>();
-            temp.AddRange(tempLoad);
-            temp.AddRange(tempNoLoad);
+            List<string> productIds = new List<string>();
+            productIds.AddRange(tempLoad);
+            productIds.AddRange(tempNoLoad);
             List<int> num = new List<int>();
-            temp.ForEach(itemId =>
+            productIds.ForEach(itemId =>
             {
                 // Product ids arrive as strings, and int.Parse throws on any id that is not
                 // numeric.
