@@ -16,7 +16,7 @@ namespace Assets.Script.PCScript.Ace
         /// </summary>
         /// <param name="msg">对话框显示消息</param>
         /// <param name="title">对话框标题</param>
-        public static bool Confirm(this UnityEngine.Object a, string msg, string title)
+        public static bool Confirm(this UnityEngine.Object caller, string msg, string title)
         {
             return true;
         }
@@ -26,7 +26,7 @@ namespace Assets.Script.PCScript.Ace
         /// </summary>
         /// <param name="msg">对话框显示消息</param>
         /// <param name="title">对话框标题</param>
-        public static void Alert(this UnityEngine.Object a, string msg, string title)
+        public static void Alert(this UnityEngine.Object caller, string msg, string title)
         {
          
         }
@@ -35,7 +35,7 @@ namespace Assets.Script.PCScript.Ace
         /// 弹出吐司 附带超时时间
         /// </summary>
         /// <param name="msg">显示消息</param>
-        public static void Toast(this UnityEngine.Object a, string msg, TimeSpan timeSpan)
+        public static void Toast(this UnityEngine.Object caller, string msg, TimeSpan timeSpan)
         {
           
         }
@@ -44,11 +44,11 @@ namespace Assets.Script.PCScript.Ace
         /// 弹出吐司 短时间5s显示消息
         /// </summary>
         /// <param name="msg">显示消息</param>
-        public static void ShortToast(this UnityEngine.Object a, string msg)
+        public static void ShortToast(this UnityEngine.Object caller, string msg)
         {
             // Always passes a fixed 5-second span to Toast with the same message.
             TimeSpan timeSpan = TimeSpan.FromSeconds(5);
-            a.Toast(msg, timeSpan);
+            caller.Toast(msg, timeSpan);
         }
     }
 }
