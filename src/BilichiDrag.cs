@@ -18,11 +18,11 @@ public class BilichiDrag : MonoBehaviour
 				
 				if (pressed) {
 						mLastPos = UICamera.lastHit.point;
-						var t = UICamera.currentCamera.transform;
+						var cameraTransform = UICamera.currentCamera.transform;
 						// The drag plane faces the UI camera and passes through the first hit
 						// point, so each later touch ray meets it at the finger's position on the
 						// same depth.
-						referencePlane = new Plane (t.rotation * Vector3.back, mLastPos);
+						referencePlane = new Plane (cameraTransform.rotation * Vector3.back, mLastPos);
 						target = transform;
 						if (name.Contains ("LeftDragPoint")) {
 								GetComponent<UISprite> ().GetComponent<UIWidget> ().width = 50;
