@@ -18,7 +18,7 @@ public class BuyRenderPanel : UIView
     public Button closePanel;
 
     private string temp;
-    private string tex = "￥";
+    private string currencySign = "￥";
 
     public override void Init()
     {
@@ -68,13 +68,13 @@ public class BuyRenderPanel : UIView
         toggle1.onValueChanged.Invoke(true);
     }
 
-    void UpdateText(string str)
+    void UpdateText(string price)
     {
         // Two text fields get the price with the currency sign and ".00" added; for example, "50"
         // becomes "￥50.00". The third gets the bare number.
-        totalText.text = tex + str + ".00";
-        totalText1.text = tex + str + ".00";
-        totalText2.text = str;
+        totalText.text = currencySign + price + ".00";
+        totalText1.text = currencySign + price + ".00";
+        totalText2.text = price;
     }
 
     public override void Open()
