@@ -525,7 +525,7 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
 
     void UndoOrRedoChangeFurniture(UndoOrRedoStatus status, calvovik3DUndoAndRedoData _data)
     {
-        GameObject obj = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
+        GameObject product3D = ShareMethods.GetProduct3DGObj(_data.productDto.gUID);
         // coordinate is stored as "x_z" in layout units, and exceptNum converts it to scene units.
         // Example: "3000_1500" with exceptNum 100 gives (30, 15).
         string[] beforeCoordinate = _data.productDto.coordinate.Split('_');
@@ -617,22 +617,22 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                 }
             }
         }
-		obj.transform.localPosition = new Vector3(float.Parse(beforeCoordinate[0]) / ShareMethods.exceptNum, (float)beforeMarginfloor / ShareMethods.exceptNum, float.Parse(beforeCoordinate[1]) / ShareMethods.exceptNum);
-        CHouse2D.cHouse2D.MoveProductEnd(obj, true);
-        print("Pos = " + obj.transform.localPosition);
+		product3D.transform.localPosition = new Vector3(float.Parse(beforeCoordinate[0]) / ShareMethods.exceptNum, (float)beforeMarginfloor / ShareMethods.exceptNum, float.Parse(beforeCoordinate[1]) / ShareMethods.exceptNum);
+        CHouse2D.cHouse2D.MoveProductEnd(product3D, true);
+        print("Pos = " + product3D.transform.localPosition);
         if (_data.entype == UndoOrRedoType.RotationFurniture)
         {
             if (status == UndoOrRedoStatus.UndoStatus)
             {
-                UndoRotateProduct(obj, beforeAngle);
+                UndoRotateProduct(product3D, beforeAngle);
             }
             else
             {
-                ChangeProduct.Instance.fnRotateProduct(obj, beforeAngle, true, false);
+                ChangeProduct.Instance.fnRotateProduct(product3D, beforeAngle, true, false);
             }
         }
         // Mirroring is reapplied for every change type, not only for mirror steps.
-        ChangeProduct.Instance.FurnitureMirrorImage(beforeFlipStatus, obj, true, false);
+        ChangeProduct.Instance.FurnitureMirrorImage(beforeFlipStatus, product3D, true, false);
     }
 
     void UndoRotateProduct(GameObject proObj, double angle)
@@ -690,10 +690,10 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                 }
                 // If there is no 3D object yet, the product is still loading, so its pending
                 // entries in the loading and waiting maps are removed instead.
-                GameObject _obj = ShareMethods.GetProduct3DGObj(item.gUID);
-                if (_obj != null)
+                GameObject _product3DGObj = ShareMethods.GetProduct3DGObj(item.gUID);
+                if (_product3DGObj != null)
                 {
-                    ChangeProduct.Instance.DeleteFurniture(_obj, false, true);
+                    ChangeProduct.Instance.DeleteFurniture(_product3DGObj, false, true);
                 }
                 else
                 {
@@ -717,10 +717,10 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
             if (_product.gUID == item.gUID)
             {
                 item.DeleteStatus = 0;
-                GameObject _obj = ShareMethods.GetProduct3DGObj(item.gUID);
-                if (_obj != null)
+                GameObject _product3DGObj = ShareMethods.GetProduct3DGObj(item.gUID);
+                if (_product3DGObj != null)
                 {
-                    _obj.SetActive(true);
+                    _product3DGObj.SetActive(true);
                 }
                 GameObject _productGObj = ShareMethods.GetProductGObj(item.gUID);
                 if (_productGObj)
@@ -769,10 +769,10 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
                     if (_proData.gUID == item.gUID)
                     {
                         item.DeleteStatus = 0;
-                        GameObject _obj = ShareMethods.GetProduct3DGObj(item.gUID);
-                        if (_obj != null)
+                        GameObject _product3DGObj = ShareMethods.GetProduct3DGObj(item.gUID);
+                        if (_product3DGObj != null)
                         {
-                            _obj.SetActive(true);
+                            _product3DGObj.SetActive(true);
                         }
                         GameObject _productGObj = ShareMethods.GetProductGObj(item.gUID);
                         if (_productGObj)
@@ -792,10 +792,10 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
             if (_proData.gUID == item.gUID)
             {
                 item.DeleteStatus = 1;
-                GameObject _obj = ShareMethods.GetProduct3DGObj(item.gUID);
-                if (_obj != null)
+                GameObject _product3DGObj = ShareMethods.GetProduct3DGObj(item.gUID);
+                if (_product3DGObj != null)
                 {
-                    ChangeProduct.Instance.DeleteFurniture(_obj, false, true);
+                    ChangeProduct.Instance.DeleteFurniture(_product3DGObj, false, true);
                 }
             }
             else
@@ -936,21 +936,21 @@ public class CHous3D_UndoAndRedo : MonoBehaviour
 
     void RedoDeleteDoorOrWin(RoomWallDoorDto _doorDto, RoomWallWindowDto _winDto, RoomWallHoleDto _holeDto)
     {
-        GameObject _obj = null;
+        GameObject _opening3D = null;
         if (_doorDto != null)
         {
-            _obj = ShareMethods.GetWinAndDoor3DGObj(_doorDto.gUID + "_3D");
+            _opening3D = ShareMethods.GetWinAndDoor3DGObj(_doorDto.gUID + "_3D");
         }
         else if (_winDto != null)
         {
-            _obj = ShareMethods.GetWinAndDoor3DGObj(_winDto.gUID + "_3D");
+            _opening3D = ShareMethods.GetWinAndDoor3DGObj(_winDto.gUID + "_3D");
         }
         else if (_holeDto != null)
         {
-            _obj = ShareMethods.GetWinAndDoor3DGObj(_holeDto.gUID);
+            _opening3D = ShareMethods.GetWinAndDoor3DGObj(_holeDto.gUID);
         }
         // The delete call is given the name of the 3D object, so that object has to exist.
-        cChangeDoorWin.delete_DoorAndWindow(_obj.name, false);
+        cChangeDoorWin.delete_DoorAndWindow(_opening3D.name, false);
     }
 
     void UndoOrRedoChangeWinAndDoor(calvovik3DUndoAndRedoData _data)
