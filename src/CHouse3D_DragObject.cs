@@ -1186,10 +1186,10 @@ public class CHouse3D_DragObject : MonoBehaviour
                 {
                     for (int i = 0; i < GlobalObject.tijiaoxianParent.transform.childCount; i++)
                     {
-                        GameObject obj = GlobalObject.tijiaoxianParent.transform.GetChild(i).gameObject;
-                        if (obj.name.ToLower().Contains(_name.ToLower()))
+                        GameObject tiJiaoXianObj = GlobalObject.tijiaoxianParent.transform.GetChild(i).gameObject;
+                        if (tiJiaoXianObj.name.ToLower().Contains(_name.ToLower()))
                         {
-                            _createGObj = obj;
+                            _createGObj = tiJiaoXianObj;
                             break;
                         }
                     }
@@ -1198,10 +1198,10 @@ public class CHouse3D_DragObject : MonoBehaviour
                 {
                     for (int i = 0; i < GlobalObject.dingxianParent.transform.childCount; i++)
                     {
-                        GameObject obj = GlobalObject.dingxianParent.transform.GetChild(i).gameObject;
-                        if (obj.name.ToLower().Contains(_name.ToLower()))
+                        GameObject dingXianObj = GlobalObject.dingxianParent.transform.GetChild(i).gameObject;
+                        if (dingXianObj.name.ToLower().Contains(_name.ToLower()))
                         {
-                            _createGObj = obj;
+                            _createGObj = dingXianObj;
                             break;
                         }
                     }
@@ -1321,10 +1321,10 @@ public class CHouse3D_DragObject : MonoBehaviour
                 {
                     continue;
                 }
-                GameObject obj = GlobalObject.tijiaoxianParent.transform.GetChild(j).gameObject;
-                if (obj != null && obj.name.ToLower().Contains(name.ToLower()))
+                GameObject tiJiaoXianObj = GlobalObject.tijiaoxianParent.transform.GetChild(j).gameObject;
+                if (tiJiaoXianObj != null && tiJiaoXianObj.name.ToLower().Contains(name.ToLower()))
                 {
-                    Destroy(obj);
+                    Destroy(tiJiaoXianObj);
                 }
             }
         }
@@ -1337,10 +1337,10 @@ public class CHouse3D_DragObject : MonoBehaviour
                 {
                     continue;
                 }
-                GameObject obj = GlobalObject.dingxianParent.transform.GetChild(j).gameObject;
-                if (obj != null && obj.name.ToLower().Contains(name.ToLower()))
+                GameObject dingXianObj = GlobalObject.dingxianParent.transform.GetChild(j).gameObject;
+                if (dingXianObj != null && dingXianObj.name.ToLower().Contains(name.ToLower()))
                 {
-                    Destroy(obj);
+                    Destroy(dingXianObj);
                 }
             }
         }
