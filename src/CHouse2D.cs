@@ -406,7 +406,7 @@ public class CHouse2D : MonoBehaviour {
                         doorOrWin.transform.localPosition.y + (isdoor_Width / 10f / 2f), doorOrWin.transform.localPosition.z);
                 }
 
-                GameObject obj = ShareMethods.GetWinAndDoor3DGObj(doorOrWin.name);
+                GameObject doorOrWin3D = ShareMethods.GetWinAndDoor3DGObj(doorOrWin.name);
                 GameObject wallobj = null;
                 foreach (GameObject _wall in CHouse3D.all3DWallParent)
                 {
@@ -416,33 +416,33 @@ public class CHouse2D : MonoBehaviour {
                         break;
                     }
                 }
-				if (obj != null && wallobj != null) 
+				if (doorOrWin3D != null && wallobj != null) 
 				{
                     if (ShareMethods.currentProgramData.ProviderVersion == 2)
                     {
-                        obj.transform.parent = wallobj.transform;
+                        doorOrWin3D.transform.parent = wallobj.transform;
                         if (xntInfo.myType == 1 || xntInfo.myType == 3)
                         {
                             // 2D units are divided by exceptNum to give 3D metres, and 2D y maps
                             // to 3D z.
-                            obj.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, obj.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
+                            doorOrWin3D.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, doorOrWin3D.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
                         }
                         else if (xntInfo.myType == 2)
                         {
-                            obj.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, obj.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
+                            doorOrWin3D.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, doorOrWin3D.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
                         }
                     }
                     else
                     {
-                        obj.transform.localPosition = new Vector3(doorOrWin.transform.localPosition.x / ShareMethods.exceptNum, obj.transform.localPosition.y, doorOrWin.transform.localPosition.y / ShareMethods.exceptNum);
-                        obj.transform.parent = wallobj.transform;
+                        doorOrWin3D.transform.localPosition = new Vector3(doorOrWin.transform.localPosition.x / ShareMethods.exceptNum, doorOrWin3D.transform.localPosition.y, doorOrWin.transform.localPosition.y / ShareMethods.exceptNum);
+                        doorOrWin3D.transform.parent = wallobj.transform;
                     }
-					obj.transform.localEulerAngles = new Vector3 (0, -ang, 0);
+					doorOrWin3D.transform.localEulerAngles = new Vector3 (0, -ang, 0);
 
-                    GameObject _obj = CHouse3D_Drag.getXNT(obj);
-                    if (_obj != null)
+                    GameObject _xntObj = CHouse3D_Drag.getXNT(doorOrWin3D);
+                    if (_xntObj != null)
                     {
-                        FurnitureInfo3D _fi = _obj.GetComponent<FurnitureInfo3D>();
+                        FurnitureInfo3D _fi = _xntObj.GetComponent<FurnitureInfo3D>();
                         _fi.parentWall = wallobj;
                     }
 
@@ -453,7 +453,7 @@ public class CHouse2D : MonoBehaviour {
                             // Depth is in millimetres, so /1000/2 is half the depth in metres; for
                             // example 240 gives 0.12.
                             float impre = (float)isdoor_Width / 1000 / 2;
-                            obj.transform.position += obj.transform.TransformDirection(Vector3.forward * -impre);
+                            doorOrWin3D.transform.position += doorOrWin3D.transform.TransformDirection(Vector3.forward * -impre);
                         }
                     }
 
@@ -461,7 +461,7 @@ public class CHouse2D : MonoBehaviour {
                     {
                         if (ShareMethods.currentProgramData.ProviderVersion != 2)
                         {
-                            obj.transform.position += obj.transform.TransformDirection(Vector3.forward * 0.06f);
+                            doorOrWin3D.transform.position += doorOrWin3D.transform.TransformDirection(Vector3.forward * 0.06f);
                         }
                     }
                 }
