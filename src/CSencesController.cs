@@ -354,9 +354,9 @@ public class CSencesController : MonoBehaviour
     public string fnGetD3ProductTexDownloadURLByProID(long proID)
     {
         database.OpenDB(strDataLocalCurrenPath);
-        string str = database.fnGetD3ProductTexDownloadNameByProID(proID);
+        string texDownloadName = database.fnGetD3ProductTexDownloadNameByProID(proID);
         database.CloseDB();
-        return str;
+        return texDownloadName;
     }
 
     /// <summary>
@@ -848,17 +848,17 @@ public class CSencesController : MonoBehaviour
     public void PinHuaGuiGeTo3D(string cValue)
     {
         // The target is the current selection of whichever view is active, 3D or 2D.
-        GameObject obj = null;
+        GameObject chosenProduct = null;
         if (ShareMethods.is3D)
         {
-            obj = CHouse3D.cHouse3D.currentChooseProduct;
+            chosenProduct = CHouse3D.cHouse3D.currentChooseProduct;
         }
         else
         {
-            obj = DrawRoomScript.drawRoomScript.currentChooseProduct;
+            chosenProduct = DrawRoomScript.drawRoomScript.currentChooseProduct;
         }
 
-        if (obj != null)
+        if (chosenProduct != null)
         {
             // cValue starts with an operation code: 0 nudges ("0_up|down|left|right"), 1 resizes
             // ("1_width_height"), 2 rotates ("2_angle"), 3 sets a texture ("3_textureId_state"), 4
@@ -889,7 +889,7 @@ public class CSencesController : MonoBehaviour
                     changeX = 1;
                 }
 
-                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaPos(obj, changeX, changeZ);
+                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaPos(chosenProduct, changeX, changeZ);
 
             }
             else if (jsonarr[0] == "1")
@@ -897,14 +897,14 @@ public class CSencesController : MonoBehaviour
                 float width = float.Parse(jsonarr[1]);
                 float height = float.Parse(jsonarr[2]);
 
-                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaSize(obj, width, height);
+                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaSize(chosenProduct, width, height);
 
             }
             else if (jsonarr[0] == "2")
             {
                 float angle = float.Parse(jsonarr[1]);
 
-                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaAngle(obj, angle);
+                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaAngle(chosenProduct, angle);
 
             }
             else if (jsonarr[0] == "3")
@@ -912,21 +912,21 @@ public class CSencesController : MonoBehaviour
                 string textureId = jsonarr[1];
                 string state = jsonarr[2];
 
-                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaTexture(obj, textureId, state);
+                DownloadAndCreateAssect.downloadAndCreateAssect.setPinHuaTexture(chosenProduct, textureId, state);
 
             }
             else if (jsonarr[0] == "4")
             {
-                StartCoroutine(ChangeProduct.Instance.FurnitureCopyTo(obj, ShareMethods.is3D));
+                StartCoroutine(ChangeProduct.Instance.FurnitureCopyTo(chosenProduct, ShareMethods.is3D));
             }
             else if (jsonarr[0] == "5")
             {
                 string dir = jsonarr[1];
-                ChangeProduct.Instance.FurnitureMirrorImage(dir, obj, ShareMethods.is3D, true);
+                ChangeProduct.Instance.FurnitureMirrorImage(dir, chosenProduct, ShareMethods.is3D, true);
             }
             else if (jsonarr[0] == "6")
             {
-                ChangeProduct.Instance.DeleteFurniture(obj, true, ShareMethods.is3D);
+                ChangeProduct.Instance.DeleteFurniture(chosenProduct, true, ShareMethods.is3D);
             }
         }
     }
@@ -3319,8 +3319,8 @@ public class CSencesController : MonoBehaviour
                 else if (infoScript3D.myType == 1 || infoScript3D.myType == 2 || infoScript3D.myType == 3)
                 {
                     changeOne.methodType = "delete_2DDoorAndWindow";
-                    string changedString2 = LitJson.JsonMapper.ToJson(changeOne);
-                    Draw2D.Modification2DHouseParams(changedString2);
+                    string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                    Draw2D.Modification2DHouseParams(changedString);
                 }
             }
         }
@@ -3379,8 +3379,8 @@ public class CSencesController : MonoBehaviour
                         changeOne.methodType = "mirror_2DDoorAndWindow";
                         changeOne.paramsAry = new Params();
                         changeOne.paramsAry.MirrorValue = cValue;
-                        string changedString2 = LitJson.JsonMapper.ToJson(changeOne);
-                        Draw2D.Modification2DHouseParams(changedString2);
+                        string changedString = LitJson.JsonMapper.ToJson(changeOne);
+                        Draw2D.Modification2DHouseParams(changedString);
                     }
                 }
             }
@@ -3736,9 +3736,9 @@ public class CSencesController : MonoBehaviour
     public string fnGetD3ProductPriceOptionDetailByTextureID(string textureID)
     {
         database.OpenDB(strDataLocalCurrenPath);
-        string str = database.fnGetD3ProductPriceOptionDetailByTextureID(textureID);
+        string optionTitle = database.fnGetD3ProductPriceOptionDetailByTextureID(textureID);
         database.CloseDB();
-        return str;
+        return optionTitle;
     }
 
     public void fnSetGuiZaoNiFullToU3D()
