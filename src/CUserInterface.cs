@@ -3279,14 +3279,14 @@ public class CUserInterface : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("fnSetZuHeBtnShowOrHiddenToiOS isshow =" + isShow);
 
         // The bool is sent as "1" for show and "0" for hide.
-        string str = "0";
+        string isShowText = "0";
         if (isShow)
         {
-            str = "1";
+            isShowText = "1";
         }
         if (ShareMethods.CheckPlatformIsPC())//PC端
         {
-            UnityToPC.unityToPC._UserSetZuHeBtnShowOrHidden(str);
+            UnityToPC.unityToPC._UserSetZuHeBtnShowOrHidden(isShowText);
         }
         else if (!DrawRoomScript.drawRoomScript.isUnityMobileUI)
         {
@@ -3294,11 +3294,11 @@ public class CUserInterface : MonoBehaviour
             {
                 if (ShareMethods.isIOSandAndroid())
                 {
-                    _SetZuHeBtnShowOrHidden(str);
+                    _SetZuHeBtnShowOrHidden(isShowText);
                 }
                 else
                 {
-                    UnityCallAndroid("_SetZuHeBtnShowOrHidden", str);
+                    UnityCallAndroid("_SetZuHeBtnShowOrHidden", isShowText);
                 }
             }
         }
@@ -3313,24 +3313,24 @@ public class CUserInterface : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("fnSetCloudRenderBtnStatusToiOS isRender =" + isRender);
 
         // The flag is encoded as "1" when cloud render is available and "0" when it is not.
-        string str = "0";
+        string isRenderText = "0";
         if (isRender)
         {
-            str = "1";
+            isRenderText = "1";
         }
         if (ShareMethods.CheckPlatformIsPC())//PC端
         {
-            UnityToPC.unityToPC._UserSetCloudRenderBtnStatus(str);
+            UnityToPC.unityToPC._UserSetCloudRenderBtnStatus(isRenderText);
         }
         else if (ShareMethods.CheckPlatformIsiOS())//iOS端
         {
             if (ShareMethods.isIOSandAndroid())
             {
-                _SetCloudRenderBtnStatus(str);
+                _SetCloudRenderBtnStatus(isRenderText);
             }
             else
             {
-                UnityCallAndroid("_SetCloudRenderBtnStatus", str);
+                UnityCallAndroid("_SetCloudRenderBtnStatus", isRenderText);
             }
         }
     }
