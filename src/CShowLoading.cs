@@ -48,8 +48,8 @@ public class CShowLoading : MonoBehaviour {
 		
 		// Integer division: with rowNum 3, indices 1-3 give row 0, 4-6 row 1. Zero rowNum
 		// throws DivideByZeroException.
-		int temp = (achievementIndex - 1) / rowNum;
-		float vindex = 1.0f - (temp + 1) * vHeight;
+		int row = (achievementIndex - 1) / rowNum;
+		float vindex = 1.0f - (row + 1) * vHeight;
 		float uindex = ((achievementIndex - 1) % rowNum) * uWidth;
 		
 		GetComponent<Renderer>().material.SetTextureOffset("_MainTex",new Vector2(uindex,vindex));
