@@ -40,21 +40,21 @@ public class CaculatePanel : MonoBehaviour
             // check the result.
             if (instance==null)
             {
-                var obj = Instantiate(Resources.Load<GameObject>("PC/3D/CaculatePanel"));
-                if (obj != null && HouseUIManger.Instance!=null&&HouseUIManger.Instance.gameObject!=null)
+                var panelObj = Instantiate(Resources.Load<GameObject>("PC/3D/CaculatePanel"));
+                if (panelObj != null && HouseUIManger.Instance!=null&&HouseUIManger.Instance.gameObject!=null)
                 {
-                    obj.transform.SetParent(HouseUIManger.Instance.gameObject.transform);
-                    obj.transform.SetAsLastSibling();
-                    var myrect = obj.GetComponent<RectTransform>();
+                    panelObj.transform.SetParent(HouseUIManger.Instance.gameObject.transform);
+                    panelObj.transform.SetAsLastSibling();
+                    var myrect = panelObj.GetComponent<RectTransform>();
                     // Zero left and right insets plus full anchors stretch the panel over the
                     // whole parent canvas.
                     myrect.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0, 0);
                     myrect.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Right, 0, 0);
                     myrect.anchorMin = Vector2.zero;
                     myrect.anchorMax = Vector2.one;
-                    obj.transform.localEulerAngles = Vector3.zero;
-                    obj.transform.localScale = Vector3.one;
-                    instance = obj.GetComponent <CaculatePanel>();
+                    panelObj.transform.localEulerAngles = Vector3.zero;
+                    panelObj.transform.localScale = Vector3.one;
+                    instance = panelObj.GetComponent <CaculatePanel>();
                     instance.Initialize();
                     DontDestroyOnLoad(instance);
                 }
@@ -92,8 +92,7 @@ public class CaculatePanel : MonoBehaviour
         {
             // Offsets by the half-size plus 40 so the panel's corner sits just off the pointer:
             // for a 400x300 panel at (100, 50) the centre lands at (340, -140).
-            var newV = new Vector3(value.x + width + 40, value.y - height - 40, value.z);
-            rootTrans.localPosition = newV;
+            rootTrans.localPosition = new Vector3(value.x + width + 40, value.y - height - 40, value.z);
         }
     }
 
