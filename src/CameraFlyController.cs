@@ -5,13 +5,13 @@ public class CameraFlyController : MonoBehaviour
 	Transform tr;
 	Vector3 mpStart;
 	Vector3 originalRotation;
-	float t;
+	float lastTime;
 	float speed = 4f;
 	
 	void Awake()
 	{
 		tr = GetComponent<Transform>();
-		t = Time.realtimeSinceStartup;
+		lastTime = Time.realtimeSinceStartup;
 	}
 	
 	void Update()
@@ -26,8 +26,8 @@ public class CameraFlyController : MonoBehaviour
 		if (Input.GetKey(KeyCode.E) || Input.GetKey(KeyCode.Space)) dy++;
 		if (Input.GetKey(KeyCode.Q) || Input.GetKey(KeyCode.C)) dy--;
 		// Real time ignores Time.timeScale, so flying still works while the game is paused.
-		float dt = Time.realtimeSinceStartup - t;
-		t = Time.realtimeSinceStartup;
+		float dt = Time.realtimeSinceStartup - lastTime;
+		lastTime = Time.realtimeSinceStartup;
 		// Moves along local axes; Shift doubles the 4 units per second to 8.
 		tr.position += tr.TransformDirection(new Vector3(dx, dy, dz) * speed * (Input.GetKey(KeyCode.LeftShift)? 2 : 1) * dt);
 	
