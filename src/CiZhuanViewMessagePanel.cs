@@ -45,8 +45,7 @@ public class CiZhuanViewMessagePanel : UIBase
             }
             // Prefix 1 sends the tile size as length then width; the other prefixes used are 0 for
             // a half-unit move and 2 for a rotation angle.
-            var temp = string.Format("{0}_{1}_{2}", 1, double.Parse(lengthInput.text), double.Parse(widthInput.text));
-            CiZhuanValueChange(temp);
+            CiZhuanValueChange(string.Format("{0}_{1}_{2}", 1, double.Parse(lengthInput.text), double.Parse(widthInput.text)));
             Close();
         });
         dragRotation = transform.GetComponentInChildren<DragRotationProduct>();
@@ -57,26 +56,22 @@ public class CiZhuanViewMessagePanel : UIBase
 
         upBtn.onClick.AddListener(delegate {
 
-            var temp = string.Format("{0}_{1}_{2}", 0, 0.5f, 0);
-            CiZhuanValueChange(temp);
+            CiZhuanValueChange(string.Format("{0}_{1}_{2}", 0, 0.5f, 0));
 
         });
         downBtn.onClick.AddListener(delegate {
 
-            var temp = string.Format("{0}_{1}_{2}", 0, -0.5f, 0);
-            CiZhuanValueChange(temp);
+            CiZhuanValueChange(string.Format("{0}_{1}_{2}", 0, -0.5f, 0));
 
         });
         leftBtn.onClick.AddListener(delegate {
 
-            var temp = string.Format("{0}_{1}_{2}", 0, 0, 0.5f);
-            CiZhuanValueChange(temp);
+            CiZhuanValueChange(string.Format("{0}_{1}_{2}", 0, 0, 0.5f));
 
         });
         rightBtn.onClick.AddListener(delegate {
 
-            var temp = string.Format("{0}_{1}_{2}", 0, 0, -0.5f);
-            CiZhuanValueChange(temp);
+            CiZhuanValueChange(string.Format("{0}_{1}_{2}", 0, 0, -0.5f));
         });
 
         minusNinetyBtn.onClick.AddListener(delegate {
@@ -134,13 +129,12 @@ public class CiZhuanViewMessagePanel : UIBase
     
     private void RotationHandle(float angle)
     {
-        var temp = string.Format("{0}_{1}", 2, angle);
-        CiZhuanValueChange(temp);
+        CiZhuanValueChange(string.Format("{0}_{1}", 2, angle));
     }
 
-    private void CiZhuanValueChange(string temp)
+    private void CiZhuanValueChange(string message)
     {
-        CUserInterface.userInterface.CiZhuanGuiGe(temp);
+        CUserInterface.userInterface.CiZhuanGuiGe(message);
     }
 
     public RoomProductDto RPType
@@ -149,9 +143,7 @@ public class CiZhuanViewMessagePanel : UIBase
         {
             // This parses JsonValue as JSON on every read, while Initialized treats the same value
             // as an underscore-separated string.
-            var temp = LitJson.JsonMapper.ToObject<RoomProductDto>(JsonValue);
-
-            return temp;
+            return LitJson.JsonMapper.ToObject<RoomProductDto>(JsonValue);
         }
     }
 
