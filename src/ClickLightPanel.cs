@@ -163,19 +163,19 @@ public class ClickLightPanel : UIBase
 
         disInput.text = string.Format("{0:F0}", DType.clickLight.marginFloor);
 
-        foreach (Toggle t in lightToggle)
+        foreach (Toggle toggle in lightToggle)
         {
-            string toggleString = t.transform.Find("Label").GetComponent<Text>().text;
+            string toggleString = toggle.transform.Find("Label").GetComponent<Text>().text;
 
             // Only the toggle whose label matches the light's current brightness name is switched
             // on.
             if (toggleString.Equals(RoomStyleAndType.Instance.GetLightTypeBrightName(DType.clickLight.brightness, DType.clickLight.lightType)))
             {
-                t.isOn = true;
+                toggle.isOn = true;
             }
             else
             {
-                t.isOn = false;
+                toggle.isOn = false;
             }
         }
 
@@ -214,9 +214,7 @@ public class ClickLightPanel : UIBase
 
         cl.ChangeType = type;
 
-        string str = JsonMapper.ToJson(cl);
-
-        CUserInterface.userInterface.fnChangeLight(str);
+        CUserInterface.userInterface.fnChangeLight(JsonMapper.ToJson(cl));
     }
 
     /// <summary>
@@ -235,26 +233,22 @@ public class ClickLightPanel : UIBase
         Color tempColor = image.color;
 
         // Converts back to 0 to 255 whole numbers, so (1, 0.502, 0) becomes "255_128_0".
-        string colorChats = string.Format("{0:F0}_{1:F0}_{2:F0}", tempColor.r * 255, tempColor.g * 255, tempColor.b * 255);
-
-        cl.color = colorChats;
+        cl.color = string.Format("{0:F0}_{1:F0}_{2:F0}", tempColor.r * 255, tempColor.g * 255, tempColor.b * 255);
 
         // If no toggle is on, brightIndex keeps its last value.
-        foreach (Toggle t in lightToggle)
+        foreach (Toggle toggle in lightToggle)
         {
-            if (t.isOn)
+            if (toggle.isOn)
             {
-                string name = t.transform.Find("Label").GetComponent<Text>().text;
+                string labelText = toggle.transform.Find("Label").GetComponent<Text>().text;
 
-                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(name, DType.clickLight.lightType);
+                brightIndex = RoomStyleAndType.Instance.GetLightBrightNumberByName(labelText, DType.clickLight.lightType);
             }
         }
 
         cl.brightness = brightIndex;
 
-        string str = JsonMapper.ToJson(cl);
-
-        CUserInterface.userInterface.fnChangeLight(str);
+        CUserInterface.userInterface.fnChangeLight(JsonMapper.ToJson(cl));
     }
 
     /// <summary>
@@ -318,9 +312,7 @@ public class ClickLightPanel : UIBase
             }
         }
 
-        string str = JsonMapper.ToJson(wtoxzld);
-
-        CUserInterface.userInterface.fnWeiTiaoLight(str);
+        CUserInterface.userInterface.fnWeiTiaoLight(JsonMapper.ToJson(wtoxzld));
     }
 
     /// <summary>
