@@ -257,10 +257,10 @@ public class Click3DPinHuaPanel : UIBase
                 // 4 = 0.
                 int index = EnumIndex % 4;
 
-                string str = ((MirrorEnum)index).ToString();
+                string enumName = ((MirrorEnum)index).ToString();
                 // Drops the leading character of the enum name; this is the reverse of the "a"
                 // prefix added in Initialized.
-                string mirrorStr = str.Substring(1, str.Length - 1);
+                string mirrorStr = enumName.Substring(1, enumName.Length - 1);
 
                 Mirror(mirrorStr);
             });

@@ -21,11 +21,11 @@ public class ClickBoDaXianPointPanel : UIBase
         saveBtn.onClick.AddListener(
             () =>
             {
-                int temp;
-                if (int.TryParse(lengthInput.text, out temp))
+                int length;
+                if (int.TryParse(lengthInput.text, out length))
                 {
                     // Zero, negative and non-integer entries are ignored and the panel stays open.
-                    if (temp > 0)
+                    if (length > 0)
                     {
                         CSencesController.Instance.fnSetBoDaXianTypeToU3D(lengthInput.text);
                         Close();

@@ -20,14 +20,14 @@ public class ClickDeleteBDXPanel : UIBase
         delBtn.onClick.AddListener(() =>
         {
             // The request carries only the method name; no line or room is identified here.
-            string str = JsonMapper.ToJson(new ChangeType()
+            string json = JsonMapper.ToJson(new ChangeType()
             {
                 methodType = "deleteBoDaXian"
             });
 
             // Deleting goes through the 3D modify call, unlike the door panel which uses the 2D
             // one.
-            CUserInterface.userInterface.fnModifyProduce3D(str);
+            CUserInterface.userInterface.fnModifyProduce3D(json);
             Close();
         });
     }

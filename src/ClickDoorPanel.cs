@@ -133,9 +133,9 @@ public class ClickDoorPanel : UIBase
 
             int tempIndex = EnumIndex % 4;
 
-            string str = ((MirrorEnum)tempIndex).ToString();
+            string enumName = ((MirrorEnum)tempIndex).ToString();
 
-            string resultStr = str.Substring(1,str.Length-1);
+            string resultStr = enumName.Substring(1,enumName.Length-1);
 
             Mirror(resultStr);
         });
@@ -174,8 +174,6 @@ public class ClickDoorPanel : UIBase
         // For example "sure" becomes "sure_2DDoorAndWindow".
         ctype.methodType = string.Format("{0}{1}", method, exterion);
 
-        string str = JsonMapper.ToJson(ctype);
-
-        CUserInterface.userInterface.fnModifyProduce2D(str);
+        CUserInterface.userInterface.fnModifyProduce2D(JsonMapper.ToJson(ctype));
 	}
 }

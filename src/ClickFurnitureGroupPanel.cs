@@ -184,9 +184,9 @@ public class ClickFurnitureGroupPanel : UIBase
 
             int tempIndex = EnumIndex % 4;
 
-            string str = ((MirrorEnum)tempIndex).ToString();
+            string enumName = ((MirrorEnum)tempIndex).ToString();
 
-            string resultStr = str.Substring(1, str.Length - 1);
+            string resultStr = enumName.Substring(1, enumName.Length - 1);
 
             Mirror(resultStr);
         });
@@ -313,15 +313,15 @@ public class ClickFurnitureGroupPanel : UIBase
         // call.
         ctype.methodType = string.Format("{0}{1}", method, Is3D ? exterion : exterion2d);
 
-        string str = JsonMapper.ToJson(ctype);
+        string json = JsonMapper.ToJson(ctype);
 
         if (Is3D)
         {
-            CUserInterface.userInterface.fnModifyProduce3D(str);
+            CUserInterface.userInterface.fnModifyProduce3D(json);
         }
         else
         {
-            CUserInterface.userInterface.fnModifyProduce2D(str);
+            CUserInterface.userInterface.fnModifyProduce2D(json);
         }
     }
 

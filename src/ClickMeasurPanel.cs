@@ -34,15 +34,15 @@ public class ClickMeasurPanel : MonoBehaviour {
             double res;
             if(double.TryParse(disInput.text,out res))
             {
-                DistanceLineData temp = DisD;
+                DistanceLineData distanceData = DisD;
                 // Both the chosen line's GUID and the new distance go to the host.
-                temp.Distance = res;
-                temp.SelectGUID = DisD.LineData[NowIndex].GUID;
-                string tempStr = LitJson.JsonMapper.ToJson(temp);
+                distanceData.Distance = res;
+                distanceData.SelectGUID = DisD.LineData[NowIndex].GUID;
+                string json = LitJson.JsonMapper.ToJson(distanceData);
                 // The panel closes before the host call, which is given the serialised string.
                 Close();
                 //ios 修改尺寸的方法
-                CUserInterface.userInterface.fnGetFromIOSMeasureMent(tempStr);
+                CUserInterface.userInterface.fnGetFromIOSMeasureMent(json);
             }
             else
             {

@@ -26,8 +26,7 @@ public class ClickSingleWallEndPanel : UIBase {
                 cType.paramsAry.angle = double.Parse(angleInput.text);
                 // methodType is cleared before sending this wall-end edit.
                 cType.methodType = string.Empty;
-                string str = LitJson.JsonMapper.ToJson(cType);
-                CUserInterface.userInterface.fnModifyDrawWallEdit(str);
+                CUserInterface.userInterface.fnModifyDrawWallEdit(LitJson.JsonMapper.ToJson(cType));
                 Close();
             } else {
                 return;

@@ -88,8 +88,7 @@ public class ClickSunPanel : UIBase {
             sType.status = lightIndex;
             sType.marginFloor = double.Parse(disInput.text);
             sType.waiJing = outDoorIndex;
-            string str = JsonMapper.ToJson(sType);
-            CUserInterface.userInterface.fnChangeSun(str);
+            CUserInterface.userInterface.fnChangeSun(JsonMapper.ToJson(sType));
             Close();
         });
 
