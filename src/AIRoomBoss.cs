@@ -796,9 +796,8 @@ public class AIRoomBoss : AIRoomBuilderBase
                         dianshiqiangDto = ShareMethods.GetWallDataByGUID(item);
                         dianShiQiangZhongxinV2 = gzqHeart;
 
-                        Vector2 _v2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(
+                        dianShiQiangZhongxinV2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(
                         dianshiqiangDto.MyBPV2(), dianshiqiangDto.MyEPV2(), shafazhonxin, out dianShiQiangDistanceBanTai);
-                        dianShiQiangZhongxinV2 = _v2;
 
                         break;
                     }
@@ -813,9 +812,8 @@ public class AIRoomBoss : AIRoomBuilderBase
                         dianshiqiangDto = ShareMethods.GetWallDataByGUID(item);
                         dianShiQiangZhongxinV2 = gzqHeart;
 
-                        Vector2 _v2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(
+                        dianShiQiangZhongxinV2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(
     dianshiqiangDto.MyBPV2(), dianshiqiangDto.MyEPV2(), shafazhonxin, out dianShiQiangDistanceBanTai);
-                        dianShiQiangZhongxinV2 = _v2;
 
                         break;
                     }
