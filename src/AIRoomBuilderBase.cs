@@ -418,9 +418,9 @@ public abstract class AIRoomBuilderBase
         double angleValue = defMainPro.angle - defPro.angle;
         Vector2 mainProPV2 = new Vector2(float.Parse(defMainPro.coordinate.Split('_')[0]), float.Parse(defMainPro.coordinate.Split('_')[1]));
         Vector2 defProPV2 = new Vector2(float.Parse(defPro.coordinate.Split('_')[0]), float.Parse(defPro.coordinate.Split('_')[1]));
-        Vector2 _v2 = mainProPV2 - defProPV2;
+        Vector2 _offsetV2 = mainProPV2 - defProPV2;
         Vector2 addV2 = new Vector2(float.Parse(mainPro.coordinate.Split('_')[0]), float.Parse(mainPro.coordinate.Split('_')[1]));
-        addV2 = addV2 - _v2;
+        addV2 = addV2 - _offsetV2;
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("createProductDtoOnTheMainProduct addV2 = " + addV2);
         // Items that would land outside the room polygon are dropped. They are also not recorded
         // as used, so a later pass may try them again.
@@ -756,9 +756,9 @@ public abstract class AIRoomBuilderBase
 
         Vector2 mainProPV2 = new Vector2(float.Parse(defMainPro.coordinate.Split('_')[0]), float.Parse(defMainPro.coordinate.Split('_')[1]));
         Vector2 defProPV2 = new Vector2(float.Parse(defPro.coordinate.Split('_')[0]), float.Parse(defPro.coordinate.Split('_')[1]));
-        Vector2 _v2 = mainProPV2 - defProPV2;
+        Vector2 _offsetV2 = mainProPV2 - defProPV2;
         Vector2 mainAddPV2 = new Vector2(float.Parse(mainPro.coordinate.Split('_')[0]), float.Parse(mainPro.coordinate.Split('_')[1]));
-        Vector2 addV2 = mainAddPV2 - _v2;
+        Vector2 addV2 = mainAddPV2 - _offsetV2;
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("createMainProAroundShiPinData addV2 = " + addV2);
 
         //判断饰品是逢场在墙面上
@@ -850,8 +850,8 @@ public abstract class AIRoomBuilderBase
             // rotated by the new main product's angle. This keeps a bedside table beside the bed
             // even after the bed is turned.
             Vector2 _vX = DrawRoomScript.drawRoomScript.shareMathD.GetPointByAngle(mainProPV2, defProPV2, (float)(-defMainPro.angle));
-            _v2 = mainProPV2 - _vX;
-            addV2 = mainAddPV2 - _v2;
+            _offsetV2 = mainProPV2 - _vX;
+            addV2 = mainAddPV2 - _offsetV2;
             float mainAng = (float)mainPro.angle % 360;
             addV2 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByAngle(mainAddPV2, addV2, mainAng);
 
