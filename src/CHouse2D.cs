@@ -1541,7 +1541,7 @@ public class CHouse2D : MonoBehaviour {
 
                     _2dObj = ShareMethods.GetProductGObj(product3dInfo.myProGUID);
 
-                    Vector3 v3 = proObj.transform.localPosition;
+                    Vector3 localPos3D = proObj.transform.localPosition;
 
                     RoomProductDto currGoProDaTo = ShareMethods.GetProductDataByGUID(product3dInfo.myProGUID);
 
@@ -1551,14 +1551,14 @@ public class CHouse2D : MonoBehaviour {
                         {
                             // z = -6 keeps products in their 2D drawing layer; food uses -7
                             // elsewhere so it draws above them.
-                            _2dObj.transform.localPosition = new Vector3(v3.x * ShareMethods.exceptNum, v3.z * ShareMethods.exceptNum, -6);
-                            currGoProDaTo.coordinate = (v3.x * ShareMethods.exceptNum) + "_" + (v3.z * ShareMethods.exceptNum);
+                            _2dObj.transform.localPosition = new Vector3(localPos3D.x * ShareMethods.exceptNum, localPos3D.z * ShareMethods.exceptNum, -6);
+                            currGoProDaTo.coordinate = (localPos3D.x * ShareMethods.exceptNum) + "_" + (localPos3D.z * ShareMethods.exceptNum);
                         }
                         else {
-                            currGoProDaTo.coordinate = (v3.x * ShareMethods.exceptNum) + "_" + (v3.z * ShareMethods.exceptNum);
+                            currGoProDaTo.coordinate = (localPos3D.x * ShareMethods.exceptNum) + "_" + (localPos3D.z * ShareMethods.exceptNum);
                         }
 
-                        string isInRoomGuid = ShareMethods.GetLoactionInRoomInside(new Vector2(v3.x * ShareMethods.exceptNum, v3.z * ShareMethods.exceptNum));
+                        string isInRoomGuid = ShareMethods.GetLoactionInRoomInside(new Vector2(localPos3D.x * ShareMethods.exceptNum, localPos3D.z * ShareMethods.exceptNum));
 
                         if (isInRoomGuid != null)
                         {
