@@ -599,7 +599,7 @@ public class ChangeProduct : MonoBehaviour {
                     CHous3D_UndoAndRedo.Instance.fnSertPosAndRotData(UndoOrRedoType.MoveFurniture, null, null, _proDto, null, null, null, null, null);
                     float _moveDis = 0.05f;//位移距离    //上、下、左、右
                     Vector3 localPosition = _3dObj.transform.localPosition;
-                    Vector3 localPosition2 = _3dObj.transform.position;
+                    Vector3 worldPosition = _3dObj.transform.position;
                     // A wall-mounted item moves in its wall's plane: up and down change height,
                     // and left and right slide along the wall. Left and right use Translate in
                     // local space with the signs reversed compared with floor items.
@@ -661,7 +661,7 @@ public class ChangeProduct : MonoBehaviour {
                     DownloadAndCreateAssect.downloadAndCreateAssect.CreateTiJiaoXianAndDingXianByRoomProDto(_proDto, _3dchildren);
 
                     //要线相关   
-                    Vector3 distance = _3dchildren.transform.position - localPosition2;//local的时候跟height关系有问题
+                    Vector3 distance = _3dchildren.transform.position - worldPosition;//local的时候跟height关系有问题
                     DownloadAndCreateAssect.downloadAndCreateAssect.MoveProDtoObjOnZhuZi(_proDto, _3dchildren, distance);
 
                     DownloadAndCreateAssect.downloadAndCreateAssect.CreateYaoXianGObjToZhuZi(_proDto);
@@ -2132,12 +2132,12 @@ public class ChangeProduct : MonoBehaviour {
         {
             return;
         }
-		GameObject obj = null;
+		GameObject mirrorObj = null;
         if (Is3D)
         {
             if (isGroup)
             {
-                obj = _Obj;
+                mirrorObj = _Obj;
             }
             else
             {
@@ -2145,42 +2145,42 @@ public class ChangeProduct : MonoBehaviour {
                 // stays free for resizing. A group node is mirrored directly.
                 if (_Obj.transform.childCount > 0)
                 {
-                    obj = _Obj.transform.GetChild(0).gameObject;
+                    mirrorObj = _Obj.transform.GetChild(0).gameObject;
                 }
                 else
                 {
-                    obj = _Obj;
+                    mirrorObj = _Obj;
                 }
             }
           
         }
 		else
 		{
-            obj = _Obj;
+            mirrorObj = _Obj;
 		}
 
-		float a = Mathf.Abs(obj.transform.localScale.x);
-		float b = Mathf.Abs(obj.transform.localScale.y);
-		float c = Mathf.Abs(obj.transform.localScale.z);
+		float scaleX = Mathf.Abs(mirrorObj.transform.localScale.x);
+		float scaleY = Mathf.Abs(mirrorObj.transform.localScale.y);
+		float scaleZ = Mathf.Abs(mirrorObj.transform.localScale.z);
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MirrorOverturn 1");
         if (Is3D)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MirrorOverturn 2");
             if (MirrorValue == "01")
             {
-                obj.transform.localScale = new Vector3(a, b, -c);
+                mirrorObj.transform.localScale = new Vector3(scaleX, scaleY, -scaleZ);
             }
             else if (MirrorValue == "00")
             {
-                obj.transform.localScale = new Vector3(a, b, c);
+                mirrorObj.transform.localScale = new Vector3(scaleX, scaleY, scaleZ);
             }
             else if (MirrorValue == "11")
             {
-                obj.transform.localScale = new Vector3(-a, b, -c);
+                mirrorObj.transform.localScale = new Vector3(-scaleX, scaleY, -scaleZ);
             }
             else if (MirrorValue == "10")
             {
-                obj.transform.localScale = new Vector3(-a, b, c);
+                mirrorObj.transform.localScale = new Vector3(-scaleX, scaleY, scaleZ);
             }
         }
         else
@@ -2188,19 +2188,19 @@ public class ChangeProduct : MonoBehaviour {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MirrorOverturn 3");
             if (MirrorValue == "01")
             {
-                obj.transform.localScale = new Vector3(a, -b, c);
+                mirrorObj.transform.localScale = new Vector3(scaleX, -scaleY, scaleZ);
             }
             else if (MirrorValue == "00")
             {
-                obj.transform.localScale = new Vector3(a, b, c);
+                mirrorObj.transform.localScale = new Vector3(scaleX, scaleY, scaleZ);
             }
             else if (MirrorValue == "11")
             {
-                obj.transform.localScale = new Vector3(-a, -b, c);
+                mirrorObj.transform.localScale = new Vector3(-scaleX, -scaleY, scaleZ);
             }
             else if (MirrorValue == "10")
             {
-                obj.transform.localScale = new Vector3(-a, b, c);
+                mirrorObj.transform.localScale = new Vector3(-scaleX, scaleY, scaleZ);
             }
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MirrorOverturn end");
@@ -2311,22 +2311,22 @@ public class ChangeProduct : MonoBehaviour {
                 float maxY = inRoomPoints[0].y;
                 for (var ii = 0; ii < inRoomPoints.Count; ii++)
                 {
-                    Vector2 tmpV2 = inRoomPoints[ii];
-                    if (minX > tmpV2.x)
+                    Vector2 roomPoint = inRoomPoints[ii];
+                    if (minX > roomPoint.x)
                     {
-                        minX = tmpV2.x;
+                        minX = roomPoint.x;
                     }
-                    if (maxX < tmpV2.x)
+                    if (maxX < roomPoint.x)
                     {
-                        maxX = tmpV2.x;
+                        maxX = roomPoint.x;
                     }
-                    if (minY > tmpV2.y)
+                    if (minY > roomPoint.y)
                     {
-                        minY = tmpV2.y;
+                        minY = roomPoint.y;
                     }
-                    if (maxY < tmpV2.y)
+                    if (maxY < roomPoint.y)
                     {
-                        maxY = tmpV2.y;
+                        maxY = roomPoint.y;
                     }
                 }
 
@@ -2440,13 +2440,13 @@ public class ChangeProduct : MonoBehaviour {
 
         // Each call turns the ceiling model by another 90 degrees about Y. The stored angle keeps
         // growing and is not wrapped.
-        float _tmp = _3dObj.transform.GetChild(0).localEulerAngles.y + 90;
-        _3dObj.transform.GetChild(0).localEulerAngles = new Vector3(0, _tmp, 0);
+        float _newAngle = _3dObj.transform.GetChild(0).localEulerAngles.y + 90;
+        _3dObj.transform.GetChild(0).localEulerAngles = new Vector3(0, _newAngle, 0);
         foreach (RoomProductDto _tmpPro in ShareMethods.currentProgramData.RoomProductDtoList)
         {
             if (_tmpPro.gUID == _roomPro.gUID)
             {
-                _tmpPro.angle = _tmp;
+                _tmpPro.angle = _newAngle;
             }
         }
         string[] _originalArr = _roomPro.realSize.Split('_');
@@ -3760,10 +3760,10 @@ public class ChangeProduct : MonoBehaviour {
 		localPosition = currentObj.transform.position;
 		go_orientation.position = localPosition;
 
-		Vector3 endRay = Vector3.forward * (1000);
-		Vector3 endRay2 = Vector3.left * (1000);
-		bool isHave1 = false;
-		bool isHave2 = false;
+		Vector3 upEndRay = Vector3.forward * (1000);
+		Vector3 leftEndRay = Vector3.left * (1000);
+		bool upHasIntersection = false;
+		bool leftHasIntersection = false;
 
 		ShareMethods.shareMethods.AddLogStrMessage("refreshCur3DObjectMarginLine 22");
 		GlobalObject.weiTiao3DLine.SetActive(false);
@@ -3778,10 +3778,10 @@ public class ChangeProduct : MonoBehaviour {
 			{
 				disV3 = go_orientation.position + go_orientation.TransformDirection(0, myGORealSize.z / 2, 0);
 			}
-			endRay = CalculateIntersectionPoint(currRoom, disV3, endRay, "up", out isHave1);
+			upEndRay = CalculateIntersectionPoint(currRoom, disV3, upEndRay, "up", out upHasIntersection);
 
 			Vector3 startP = disV3;
-			Vector3 endP = endRay;
+			Vector3 endP = upEndRay;
 			Vector3 centralPoint = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(startP, endP);
 
 			float disRay = Mathf.Abs(Vector3.Distance(startP, endP));
@@ -3823,10 +3823,10 @@ public class ChangeProduct : MonoBehaviour {
 				disV3 = go_orientation.position + go_orientation.TransformDirection(myGORealSize.x / 2, 0, 0);
 			}
 
-			endRay2 = CalculateIntersectionPoint(currRoom, disV3, endRay2, "left", out isHave2);
+			leftEndRay = CalculateIntersectionPoint(currRoom, disV3, leftEndRay, "left", out leftHasIntersection);
 
 			Vector3 startP = disV3;
-			Vector3 endP = endRay2;
+			Vector3 endP = leftEndRay;
 			Vector3 centralPoint = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(startP, endP);
 
 			float disRay = Mathf.Abs(Vector3.Distance(startP, endP));
@@ -3866,13 +3866,13 @@ public class ChangeProduct : MonoBehaviour {
 				cenP1 = currentObj.transform.parent.transform.parent.transform.localPosition;
 				cenP2 = new Vector3(cenP1.x, 0, cenP1.z);
 			}
-			Vector3 centralPoint3 = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(cenP1, cenP2);
-			float _disRay3 = Mathf.Abs(Vector3.Distance(cenP1, cenP2));
+			Vector3 centralPoint = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(cenP1, cenP2);
+			float disRay = Mathf.Abs(Vector3.Distance(cenP1, cenP2));
 
-			DrawWallSizeInfo.current.setWeiTiaoNumAndPoint(Mathf.CeilToInt(_disRay3 * ShareMethods.exceptNum * 10), cenP1);
+			DrawWallSizeInfo.current.setWeiTiaoNumAndPoint(Mathf.CeilToInt(disRay * ShareMethods.exceptNum * 10), cenP1);
 			GlobalObject.weiTiao3DLine.SetActive(true);
-			GlobalObject.weiTiao3DLine.transform.localPosition = centralPoint3;
-			GlobalObject.weiTiao3DLine.transform.localScale = new Vector3(_disRay3 * ShareMethods.exceptNum / AccurateDrawCreateGObj.current.default3DMarkLineSize, 5, 0.5f);
+			GlobalObject.weiTiao3DLine.transform.localPosition = centralPoint;
+			GlobalObject.weiTiao3DLine.transform.localScale = new Vector3(disRay * ShareMethods.exceptNum / AccurateDrawCreateGObj.current.default3DMarkLineSize, 5, 0.5f);
 			GlobalObject.weiTiao3DLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
 		}
 
@@ -4236,8 +4236,7 @@ public class ChangeProduct : MonoBehaviour {
                 // midpoint anchors the wall.
                 Vector3 p3 = tmpMash.mesh.vertices[3];
                 Vector3 p2 = tmpMash.mesh.vertices[2];
-                Vector3 tmpV3 = Vector3.MoveTowards(p3, p2, Vector3.Distance(p3, p2) / 2);
-                _3DGObj.transform.position = tmpV3;
+                _3DGObj.transform.position = Vector3.MoveTowards(p3, p2, Vector3.Distance(p3, p2) / 2);
                 _roomPro.coordinate = _3DGObj.transform.localPosition.x * ShareMethods.exceptNum + "_" + _3DGObj.transform.localPosition.z * ShareMethods.exceptNum;
                 // The wall is pushed out from the face by half its depth plus 0.01, which keeps it
                 // off the wall surface.
@@ -4430,8 +4429,8 @@ public class ChangeProduct : MonoBehaviour {
 
             _lengthResult = Vector3.Distance(AChildP2, AChildP3);
 
-            Vector2 _v2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(AChildP2.x, AChildP2.z), new Vector2(AChildP3.x, AChildP3.z));
-            _centerV3 = new Vector3(_v2.x, 0, _v2.y);
+            Vector2 _centerV2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(AChildP2.x, AChildP2.z), new Vector2(AChildP3.x, AChildP3.z));
+            _centerV3 = new Vector3(_centerV2.x, 0, _centerV2.y);
 
             //加上踢脚线
             if (_wall.WallMeshATiJiaoXianID != null)
@@ -4469,8 +4468,8 @@ public class ChangeProduct : MonoBehaviour {
             Vector3 BChildP2 = _BMeshFilter.mesh.vertices[2];
             Vector3 BChildP3 = _BMeshFilter.mesh.vertices[3];
             _lengthResult = Vector3.Distance(BChildP2, BChildP3);
-            Vector2 _v2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(BChildP2.x, BChildP2.z), new Vector2(BChildP3.x, BChildP3.z));
-            _centerV3 = new Vector3(_v2.x, 0, _v2.y);
+            Vector2 _centerV2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(BChildP2.x, BChildP2.z), new Vector2(BChildP3.x, BChildP3.z));
+            _centerV3 = new Vector3(_centerV2.x, 0, _centerV2.y);
             //加上踢脚线
             if (_wall.WallMeshBTiJiaoXianID != null)
             {
@@ -4577,8 +4576,8 @@ public class ChangeProduct : MonoBehaviour {
 
             _lengthResult = Vector3.Distance(AChildP2,AChildP3);
 
-            Vector2 _v2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(AChildP2.x, AChildP2.z), new Vector2(AChildP3.x, AChildP3.z));
-            _centerV3 = new Vector3(_v2.x, 0, _v2.y);
+            Vector2 _centerV2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(AChildP2.x, AChildP2.z), new Vector2(AChildP3.x, AChildP3.z));
+            _centerV3 = new Vector3(_centerV2.x, 0, _centerV2.y);
 
             //加上踢脚线
             if (_wall.WallMeshATiJiaoXianID != null)
@@ -4616,8 +4615,8 @@ public class ChangeProduct : MonoBehaviour {
             Vector3 BChildP2 = _BMeshFilter.mesh.vertices[2];
             Vector3 BChildP3 = _BMeshFilter.mesh.vertices[3];
             _lengthResult = Vector3.Distance(BChildP2, BChildP3);
-            Vector2 _v2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(BChildP2.x, BChildP2.z), new Vector2(BChildP3.x, BChildP3.z));
-            _centerV3 = new Vector3(_v2.x, 0, _v2.y);
+            Vector2 _centerV2 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(new Vector2(BChildP2.x, BChildP2.z), new Vector2(BChildP3.x, BChildP3.z));
+            _centerV3 = new Vector3(_centerV2.x, 0, _centerV2.y);
             //加上踢脚线
             if (_wall.WallMeshBTiJiaoXianID != null)
             {
@@ -4660,9 +4659,9 @@ public class ChangeProduct : MonoBehaviour {
 
         ShareMethods.shareMethods.AddLogStrMessage("BespreadGuiZaoNi 77");
         GameObject _3DGObjSub01 = ShareMethods.GetSubGameObjectBySubName(_3dObj.transform.GetChild(0).gameObject, "Furniture01");
-        float _tmp0SizeReal = Mathf.Ceil((float)(_lengthResult)*1000);
-        float _tmp2SizeReal = Mathf.Ceil((float)(_heigthResult)*1000);
-        _productDto.realSize = _tmp0SizeReal + "_" + _widthResult * 1000 + "_" + _tmp2SizeReal;
+        float _lengthSizeReal = Mathf.Ceil(_lengthResult*1000);
+        float _heightSizeReal = Mathf.Ceil(_heigthResult*1000);
+        _productDto.realSize = _lengthSizeReal + "_" + _widthResult * 1000 + "_" + _heightSizeReal;
         _productDto.coordinate = _3dObj.transform.localPosition.x * ShareMethods.exceptNum + "_" + _3dObj.transform.localPosition.z * ShareMethods.exceptNum;
         _productDto.marginFloor = _3dObj.transform.localPosition.y * ShareMethods.exceptNum;
 
@@ -4674,9 +4673,9 @@ public class ChangeProduct : MonoBehaviour {
         tmpChang.methodType = "";
 
         string[] _3dRealSize = _productDto.realSize.Split('_');
-        tmpChang.paramsAry.length = _tmp0SizeReal;
+        tmpChang.paramsAry.length = _lengthSizeReal;
         tmpChang.paramsAry.width = 1;
-        tmpChang.paramsAry.height = _tmp2SizeReal;
+        tmpChang.paramsAry.height = _heightSizeReal;
         tmpChang.paramsAry.angle = 0;
         // The margin is sent to the UI multiplied by 10.
         tmpChang.paramsAry.margin = _productDto.marginFloor * 10;
@@ -4698,10 +4697,10 @@ public class ChangeProduct : MonoBehaviour {
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("setGuiZaoNiColorSuCai start color=" + color);
         GameObject _3DGObjSub01 = ShareMethods.GetSubGameObjectBySubName(CHouse3D.cHouse3D.currentChooseProduct.transform.GetChild(0).gameObject, "Furniture01");
-        string[] _tmp = color.Split('_');
+        string[] _rgb = color.Split('_');
         // The colour string is expected as "r_g_b" on a 0–255 scale. For example, "255_128_0"
         // becomes (1, 0.5, 0).
-        _3DGObjSub01.GetComponent<Renderer>().material.color = new Color(float.Parse(_tmp[0]) / 255, float.Parse(_tmp[1]) / 255, float.Parse(_tmp[2]) / 255);
+        _3DGObjSub01.GetComponent<Renderer>().material.color = new Color(float.Parse(_rgb[0]) / 255, float.Parse(_rgb[1]) / 255, float.Parse(_rgb[2]) / 255);
         RoomProductDto _productDto = ShareMethods.GetProductDataByGUID(CHouse3D.cHouse3D.currentChooseProduct.name);
         _productDto.guiZaoNiSuCaiColor = color;
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("setGuiZaoNiColorSuCai end");
