@@ -523,18 +523,18 @@ public class CHouse2D : MonoBehaviour {
                     //remove from oldData
                     if (oldWallData.WallWindowList != null)
                     {
-                        foreach (RoomWallWindowDto tempDto in oldWallData.WallWindowList)
+                        foreach (RoomWallWindowDto windowDto in oldWallData.WallWindowList)
                         {
-                            if (tempDto == null)
+                            if (windowDto == null)
                             {
                                 continue;
                             }
 
-                            if (_winObj.name.Contains(tempDto.gUID))
+                            if (_winObj.name.Contains(windowDto.gUID))
                             {
-                                newMyWinDto = tempDto;
+                                newMyWinDto = windowDto;
 
-                                oldWallData.WallWindowList.Remove(tempDto);
+                                oldWallData.WallWindowList.Remove(windowDto);
                                 break;
                             }
                         }
@@ -600,18 +600,18 @@ public class CHouse2D : MonoBehaviour {
                         //remove from oldData
                         if (oldWallData.WallDoorList != null)
                         {
-                            foreach (RoomWallDoorDto tempDto in oldWallData.WallDoorList)
+                            foreach (RoomWallDoorDto doorDto in oldWallData.WallDoorList)
                             {
-                                if (tempDto == null)
+                                if (doorDto == null)
                                 {
                                     continue;
                                 }
 
-                                if (_doorObj.name.Contains(tempDto.gUID))
+                                if (_doorObj.name.Contains(doorDto.gUID))
                                 {
-                                    newMyDoorDto = tempDto;
+                                    newMyDoorDto = doorDto;
 
-                                    oldWallData.WallDoorList.Remove(tempDto);
+                                    oldWallData.WallDoorList.Remove(doorDto);
                                     break;
                                 }
                             }
@@ -673,18 +673,18 @@ public class CHouse2D : MonoBehaviour {
                     //remove from oldData
                     if (oldWallData.WallHoleList != null)
                     {
-                        foreach (RoomWallHoleDto tempDto in oldWallData.WallHoleList)
+                        foreach (RoomWallHoleDto holeDto in oldWallData.WallHoleList)
                         {
-                            if (tempDto == null)
+                            if (holeDto == null)
                             {
                                 continue;
                             }
 
-                            if (_holeObj.name.Contains(tempDto.gUID))
+                            if (_holeObj.name.Contains(holeDto.gUID))
                             {
-                                newMyHoleDto = tempDto;
+                                newMyHoleDto = holeDto;
 
-                                oldWallData.WallHoleList.Remove(tempDto);
+                                oldWallData.WallHoleList.Remove(holeDto);
                                 break;
                             }
                         }
@@ -854,13 +854,13 @@ public class CHouse2D : MonoBehaviour {
                 //remove from oldData
                 if (oldWallData.WallWindowList != null)
                 {
-                    foreach (RoomWallWindowDto tempDto in oldWallData.WallWindowList)
+                    foreach (RoomWallWindowDto windowDto in oldWallData.WallWindowList)
                     {
-                        if (cFur3D.name.Contains(tempDto.gUID))
+                        if (cFur3D.name.Contains(windowDto.gUID))
                         {
-                            newMyWinDto = tempDto;
+                            newMyWinDto = windowDto;
 
-                            oldWallData.WallWindowList.Remove(tempDto);
+                            oldWallData.WallWindowList.Remove(windowDto);
                             break;
                         }
                     }
@@ -905,13 +905,13 @@ public class CHouse2D : MonoBehaviour {
                 //remove from oldData
                 if (oldWallData.WallDoorList != null)
                 {
-                    foreach (RoomWallDoorDto tempDto in oldWallData.WallDoorList)
+                    foreach (RoomWallDoorDto doorDto in oldWallData.WallDoorList)
                     {
-                        if (cFur3D.name.Contains(tempDto.gUID))
+                        if (cFur3D.name.Contains(doorDto.gUID))
                         {
-                            newMyDoorDto = tempDto;
+                            newMyDoorDto = doorDto;
 
-                            oldWallData.WallDoorList.Remove(tempDto);
+                            oldWallData.WallDoorList.Remove(doorDto);
                             break;
                         }
                     }
@@ -956,13 +956,13 @@ public class CHouse2D : MonoBehaviour {
                 //remove from oldData
                 if (oldWallData.WallHoleList != null)
                 {
-                    foreach (RoomWallHoleDto tempDto in oldWallData.WallHoleList)
+                    foreach (RoomWallHoleDto holeDto in oldWallData.WallHoleList)
                     {
-                        if (cFur3D.name.Contains(tempDto.gUID))
+                        if (cFur3D.name.Contains(holeDto.gUID))
                         {
-                            newMyHoleDto = tempDto;
+                            newMyHoleDto = holeDto;
 
-                            oldWallData.WallHoleList.Remove(tempDto);
+                            oldWallData.WallHoleList.Remove(holeDto);
                             break;
                         }
                     }
@@ -2847,10 +2847,10 @@ public class CHouse2D : MonoBehaviour {
 
 
             //再 add
-            RoomDto tempDto = ShareMethods.GetRoomDtoDataByGUID(roomGUID);
-            if (tempDto != null && !tempDto.RoomProductDtoGUIDList.Contains(_2dObjName))
+            RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(roomGUID);
+            if (roomDto != null && !roomDto.RoomProductDtoGUIDList.Contains(_2dObjName))
             {
-                tempDto.RoomProductDtoGUIDList.Add(_2dObjName);
+                roomDto.RoomProductDtoGUIDList.Add(_2dObjName);
             }
         }
 
