@@ -1672,15 +1672,15 @@ public class CHouse2D : MonoBehaviour {
 				// Two rectangles count as intersecting when any corner of one is reported by
 				// isInPolygonOuterByVecs as not outside the other. The test runs both ways,
 				// because a small box inside a large one has no large-box corner inside it.
-				foreach (Vector2 tempPos in endFourv2) {
-					if (!ShareMethods.isInPolygonOuterByVecs (endFourv2_2, tempPos)) {
+				foreach (Vector2 corner in endFourv2) {
+					if (!ShareMethods.isInPolygonOuterByVecs (endFourv2_2, corner)) {
 						isIntersect = true;
 						break;
 					}
 				}
 				if (!isIntersect) {
-					foreach (Vector2 tempPos in endFourv2_2) {
-						if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, tempPos)) {
+					foreach (Vector2 corner in endFourv2_2) {
+						if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, corner)) {
 							isIntersect = true;
 							break;
 						}
@@ -1898,24 +1898,24 @@ public class CHouse2D : MonoBehaviour {
 		List<Vector2> endFourv2_2 = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex (endSizeX2 / ShareMethods.furnitureScale + 5, endSizeY2 / ShareMethods.furnitureScale + 5,
 			new Vector2(endCoordinateX2, endCoordinateY2), (Mathf.Deg2Rad * _2dObj2.transform.localEulerAngles.z));
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetAdsorption 2");
-		foreach (Vector2 tempPos in endFourv2) {
-			if (endFourv2_2.Contains (tempPos)) {
+		foreach (Vector2 corner in endFourv2) {
+			if (endFourv2_2.Contains (corner)) {
 				isIntersect = true;
 				break;
 			}
-			if(!ShareMethods.isInPolygonOuterByVecs(endFourv2_2,tempPos))
+			if(!ShareMethods.isInPolygonOuterByVecs(endFourv2_2,corner))
 			{
 				isIntersect = true;
 				break;
 			}
 		}
 		if (!isIntersect) {
-			foreach (Vector2 tempPos in endFourv2_2) {
-				if (endFourv2.Contains (tempPos)) {
+			foreach (Vector2 corner in endFourv2_2) {
+				if (endFourv2.Contains (corner)) {
 					isIntersect = true;
 					break;
 				}
-				if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, tempPos)) {
+				if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, corner)) {
 					isIntersect = true;
 					break;
 				}
