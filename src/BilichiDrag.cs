@@ -98,8 +98,8 @@ public class BilichiDrag : MonoBehaviour
 								offset = target.TransformDirection (offset);
 						}
 			
-						Vector3 tmpPos = target.position;
-						tmpPos += offset;
+						Vector3 newPos = target.position;
+						newPos += offset;
 
 						Camera cam = UICamera.currentCamera;
 						Bounds bd = NGUIMath.CalculateAbsoluteWidgetBounds (target);
@@ -114,7 +114,7 @@ public class BilichiDrag : MonoBehaviour
 						// a 100-pixel-wide widget on a 1024-pixel screen keeps x between 50 and
 						// 974.
 						Vector3 screenMaxPos = new Vector3 (Screen.width - _width / 2, Screen.height - _height / 2, 0);
-						Vector3 tarScreenPos = cam.WorldToScreenPoint (tmpPos);
+						Vector3 tarScreenPos = cam.WorldToScreenPoint (newPos);
 						tarScreenPos.x = Mathf.Clamp (tarScreenPos.x, screenMinPos.x, screenMaxPos.x);
 						tarScreenPos.y = Mathf.Clamp (tarScreenPos.y, screenMinPos.y, screenMaxPos.y);
 						Vector3 tmp_pos = cam.ScreenToWorldPoint (tarScreenPos);
