@@ -1642,8 +1642,8 @@ public partial class Athena2DFingerScript : MonoBehaviour
     {
         for (int i = 0; i < endPoint.startPointWall.Count; i++)
         {
-            AthenaPoint tempPoint = endPoint.startPointWall[i].EndingPointData;
-            DORBERIX.FromPointToDo.addAthenaWalls(newEndPoint, tempPoint);
+            AthenaPoint wallEndPoint = endPoint.startPointWall[i].EndingPointData;
+            DORBERIX.FromPointToDo.addAthenaWalls(newEndPoint, wallEndPoint);
             DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(endPoint.startPointWall[i]);
         }
     }
@@ -1656,8 +1656,8 @@ public partial class Athena2DFingerScript : MonoBehaviour
     {
         for (int i = 0; i < startPoint.endPointWall.Count; i++)
         {
-            AthenaPoint tempPoint = startPoint.endPointWall[i].StartingPointData;
-            DORBERIX.FromPointToDo.addAthenaWalls(tempPoint, newStartPoint);
+            AthenaPoint wallStartPoint = startPoint.endPointWall[i].StartingPointData;
+            DORBERIX.FromPointToDo.addAthenaWalls(wallStartPoint, newStartPoint);
             DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Walls.Remove(startPoint.endPointWall[i]);
         }
     }
