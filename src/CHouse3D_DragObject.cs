@@ -294,11 +294,11 @@ public class CHouse3D_DragObject : MonoBehaviour
             cUserCustomImage.DownloadUrl.Length > 0)
         {
             GameObject _tmpCreateGObj = null;
-            GameObject _tmpObj = CHouse3D.cHouse3D.GetCustomCurrentWallObj(parms);
+            GameObject _surfaceObj = CHouse3D.cHouse3D.GetCustomCurrentWallObj(parms);
             if (parms.ShowType == CustomImageType.JuZhong)
             {
                 //做居中效果
-                if (_tmpObj != null)
+                if (_surfaceObj != null)
                 {
                     // An existing object with the same id is reused, so rebuilding a centred image
                     // replaces its mesh instead of adding a second copy.
@@ -333,7 +333,7 @@ public class CHouse3D_DragObject : MonoBehaviour
                             ShareMethods.Refresh3DFloorMesh(_tmpCreateGObj, parms.Width, parms.Height, false);
                             break;
                         case "yaoxianfenqu":
-                            YaoXianDto yaoXianWithCustomImg = _tmpObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
+                            YaoXianDto yaoXianWithCustomImg = _surfaceObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
                             // A waist-line zone image is built like a wall image. The zone's side
                             // "a"/"b" is turned into "_A"/"_B" so that the winding check in
                             // CreateCustomImageMeshUV_Center chooses the right face.
@@ -355,11 +355,11 @@ public class CHouse3D_DragObject : MonoBehaviour
             else
             {
                 //做平铺或者整铺效果
-                if (_tmpObj != null)
+                if (_surfaceObj != null)
                 {
                     // A tiled or full-cover image applies to the target surface itself, so the
                     // texture callback below loads onto the wall, floor or zone object.
-                    _tmpCreateGObj = _tmpObj;
+                    _tmpCreateGObj = _surfaceObj;
 
                     MyTextureDto _teture = null;
                     MyTextureDto _yaoxianTexture = null;
@@ -401,30 +401,30 @@ public class CHouse3D_DragObject : MonoBehaviour
                                     }
                                 }
                             }
-                            ShareMethods.AccordingLengWidthRefreshMesh(_tmpObj, parms.Width, parms.Height,
+                            ShareMethods.AccordingLengWidthRefreshMesh(_surfaceObj, parms.Width, parms.Height,
                                 _zhijinwidthsd/ShareMethods.exceptNum/ShareMethods.furnitureScale);
                             break;
                         case "floor":
-                            RoomDto _tFloor = ShareMethods.GetRoomDtoDataByGUID(_tmpObj.name);
+                            RoomDto _tFloor = ShareMethods.GetRoomDtoDataByGUID(_surfaceObj.name);
                             _teture = _tFloor.FloorTex;
-                            _tmpObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                            ShareMethods.Refresh3DFloorMesh(_tmpObj, parms.Width, parms.Height, false);
+                            _surfaceObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                            ShareMethods.Refresh3DFloorMesh(_surfaceObj, parms.Width, parms.Height, false);
                             //刷新2d地面uv
                             GameObject _2dFloorObj = ShareMethods.GetFloorGObj(_tFloor.gUID);
                             ShareMethods.Refresh2DFloorMesh(_2dFloorObj, parms.Width, parms.Height);
                             break;
                         case "celling":
-                            _tmpObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                            ShareMethods.Refresh3DFloorMesh(_tmpObj, parms.Width, parms.Height, false);
+                            _surfaceObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                            ShareMethods.Refresh3DFloorMesh(_surfaceObj, parms.Width, parms.Height, false);
                             break;
                         case "bodaxianfenqu":
                             BoDaXianDto _tBoDaXianDto = null;
-                            if (_tmpObj != null)
+                            if (_surfaceObj != null)
                             {
-                                _tBoDaXianDto = _tmpObj.GetComponent<FurnitureInfo3D>().boDaXianDto;
+                                _tBoDaXianDto = _surfaceObj.GetComponent<FurnitureInfo3D>().boDaXianDto;
                                 _teture = _tBoDaXianDto.FloorTex;
-                                _tmpObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
-                                ShareMethods.Refresh3DFloorMesh(_tmpObj, parms.Width, parms.Height, false);
+                                _surfaceObj.GetComponent<Renderer>().material = GlobalObject.defWallMat;
+                                ShareMethods.Refresh3DFloorMesh(_surfaceObj, parms.Width, parms.Height, false);
                             }
                             //刷新2d地面uv
                             GameObject _boDa2DObj = ShareMethods.GetSubGameObjectBySubName (GlobalObject.BoDaXianParent_2D, parms.WallGUID);
@@ -437,7 +437,7 @@ public class CHouse3D_DragObject : MonoBehaviour
                                 _boDa2DObj);
                             break;
                         case "yaoxianfenqu":
-                            YaoXianDto _tyaoxian = _tmpObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
+                            YaoXianDto _tyaoxian = _surfaceObj.GetComponent<FurnitureInfo3D>().yaoXianDto;
                             // A waist-line zone reaches from its own floor margin up to the room
                             // height. When another active waist line on the same wall is higher,
                             // the span becomes the gap to that line instead. The nearest one
@@ -461,17 +461,17 @@ public class CHouse3D_DragObject : MonoBehaviour
                                     }
                                 }
                             }
-                            ShareMethods.AccordingLengWidthRefreshMesh(_tmpObj, parms.Width, parms.Height,
+                            ShareMethods.AccordingLengWidthRefreshMesh(_surfaceObj, parms.Width, parms.Height,
                                 _zhijinWidth/ShareMethods.exceptNum/ShareMethods.furnitureScale);
                             break;
                     }
                     #endregion
-                    if (_tmpObj != null)
+                    if (_surfaceObj != null)
                     {
                         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateCustomImageTo3D obj != null");
-                        if (_tmpObj.GetComponent<Renderer>() != null)
+                        if (_surfaceObj.GetComponent<Renderer>() != null)
                         {
-                            parms.UVRotate = _tmpObj.GetComponent<Renderer>().material.mainTextureScale.x;
+                            parms.UVRotate = _surfaceObj.GetComponent<Renderer>().material.mainTextureScale.x;
                         }
                         if (_teture != null)
                         {
@@ -479,25 +479,25 @@ public class CHouse3D_DragObject : MonoBehaviour
 
                             if (_teture.TexOffset != null && _teture.TexOffset.Length > 0)
                             {
-                                ShareMethods.SetNewFloorUVMeshChange(_tmpObj, "0_" + _teture.TexOffset);
+                                ShareMethods.SetNewFloorUVMeshChange(_surfaceObj, "0_" + _teture.TexOffset);
                             }
                             if (_teture.TexSize != null && _teture.TexSize.Length > 0)
                             {
-                                ShareMethods.SetNewFloorUVMeshChange(_tmpObj, "1_" + _teture.TexSize);
+                                ShareMethods.SetNewFloorUVMeshChange(_surfaceObj, "1_" + _teture.TexSize);
                             }
-                            ShareMethods.SetNewFloorUVMeshChange(_tmpObj, "2_" + _teture.TexAngle);
+                            ShareMethods.SetNewFloorUVMeshChange(_surfaceObj, "2_" + _teture.TexAngle);
                         }
                         if (_yaoxianTexture != null)
                         {
                             if (_yaoxianTexture.TexOffset != null && _yaoxianTexture.TexOffset.Length > 0)
                             {
-                                ShareMethods.SetYaoxianUVMeshChange(_tmpObj, "0_" + _yaoxianTexture.TexOffset);
+                                ShareMethods.SetYaoxianUVMeshChange(_surfaceObj, "0_" + _yaoxianTexture.TexOffset);
                             }
                             if (_yaoxianTexture.TexSize != null && _yaoxianTexture.TexSize.Length > 0)
                             {
-                                ShareMethods.SetYaoxianUVMeshChange(_tmpObj, "1_" + _yaoxianTexture.TexSize);
+                                ShareMethods.SetYaoxianUVMeshChange(_surfaceObj, "1_" + _yaoxianTexture.TexSize);
                             }
-                            ShareMethods.SetYaoxianUVMeshChange(_tmpObj, "2_" + _yaoxianTexture.TexAngle);
+                            ShareMethods.SetYaoxianUVMeshChange(_surfaceObj, "2_" + _yaoxianTexture.TexAngle);
                         }
                     }
                 }
@@ -1348,22 +1348,22 @@ public class CHouse3D_DragObject : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             GameObject _createMeshGObj = ShareMethods.GetSubGameObjectBySubName(parentGObj, "Furniture0" + (i + 1));
-            GameObject _tmpObj = Instantiate(GlobalObject.tijiaoxian);
-            _tmpObj.name = name + "_" + (i + 1);
+            GameObject _lineObj = Instantiate(GlobalObject.tijiaoxian);
+            _lineObj.name = name + "_" + (i + 1);
             if (isTiJiaoXian)
             {
-                _tmpObj.tag = "TiJiaoXian";
-                _tmpObj.transform.parent = GlobalObject.tijiaoxianParent.transform;
-                CreateTiJiaoXianAndDingXianMeshToZhuZi(_tmpObj, _createMeshGObj, (height / ShareMethods.exceptNum), true);
+                _lineObj.tag = "TiJiaoXian";
+                _lineObj.transform.parent = GlobalObject.tijiaoxianParent.transform;
+                CreateTiJiaoXianAndDingXianMeshToZhuZi(_lineObj, _createMeshGObj, (height / ShareMethods.exceptNum), true);
             }
             else
             {
-                _tmpObj.tag = "DingXian";
-                _tmpObj.transform.parent = GlobalObject.dingxianParent.transform;
-                CreateTiJiaoXianAndDingXianMeshToZhuZi(_tmpObj, _createMeshGObj, (height / ShareMethods.exceptNum), false);
+                _lineObj.tag = "DingXian";
+                _lineObj.transform.parent = GlobalObject.dingxianParent.transform;
+                CreateTiJiaoXianAndDingXianMeshToZhuZi(_lineObj, _createMeshGObj, (height / ShareMethods.exceptNum), false);
             }
             StartCoroutine(DownloadAndCreateAssect.downloadAndCreateAssect.DownloadTiJiaoXianAndDingXianTex(
-                               proLocal, _tmpObj));
+                               proLocal, _lineObj));
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("CreateTiJiaoXianGObj end");
     }
