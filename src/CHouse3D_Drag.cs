@@ -318,11 +318,11 @@ public class CHouse3D_Drag : MonoBehaviour
                                     // range between vertices 0 and 1.
                                     if(fi.GetMyProductDto() != null &&  fi.GetMyProductDto().onZhuZiGUID != null && fi.GetMyProductDto().onZhuZiGUID.Length > 5)
                                     {
-                                        RoomProductDto tmpDto = fi.GetMyProductDto();
-                                        GameObject ZhuZi = ShareMethods.GetProduct3DGObj(tmpDto.onZhuZiGUID);
+                                        RoomProductDto productDto = fi.GetMyProductDto();
+                                        GameObject ZhuZi = ShareMethods.GetProduct3DGObj(productDto.onZhuZiGUID);
                                         if(ZhuZi != null)
                                         {
-                                            GameObject ZhuZimesh = ShareMethods.GetSubGameObjectBySubName(ZhuZi.transform.GetChild(0).gameObject, tmpDto.onZhuZiMeshName);
+                                            GameObject ZhuZimesh = ShareMethods.GetSubGameObjectBySubName(ZhuZi.transform.GetChild(0).gameObject, productDto.onZhuZiMeshName);
                                             if(ZhuZimesh != null)
                                             {
                                                 // The mesh is detached for the vertex reads and then
