@@ -1002,14 +1002,14 @@ public class ChangeProduct : MonoBehaviour {
 
         foreach (string _strPoint in _roomDto.PointGUIDList)
         {
-            RoomPointDto _tmpDto = ShareMethods.GetPointDataByGUID(_strPoint);
-            if (_tmpDto == null || _tmpDto.DeleteStatus == 1 )
+            RoomPointDto _pointDto = ShareMethods.GetPointDataByGUID(_strPoint);
+            if (_pointDto == null || _pointDto.DeleteStatus == 1 )
             {
                 continue;
             }
             List<RoomWallDto> _startList = null;
             List<RoomWallDto> _endList = null;
-            ShareMethods.GetWallsByPoint(_tmpDto, out _startList, out _endList);
+            ShareMethods.GetWallsByPoint(_pointDto, out _startList, out _endList);
             if (_startList != null && _endList != null)
             {
                 // Only points joined to two or more walls are taken as floor corners. Dangling
@@ -1017,8 +1017,8 @@ public class ChangeProduct : MonoBehaviour {
                 if (_endList.Count + _startList.Count > 1)
                 {
                     //返回有关联的墙，这样才是拐点 
-                    _list2DPoints.Add(new Vector2(_tmpDto.x / ShareMethods.exceptNum, _tmpDto.y / ShareMethods.exceptNum));
-                    _point.Add(new Vector2(_tmpDto.x, _tmpDto.y));
+                    _list2DPoints.Add(new Vector2(_pointDto.x / ShareMethods.exceptNum, _pointDto.y / ShareMethods.exceptNum));
+                    _point.Add(new Vector2(_pointDto.x, _pointDto.y));
                 }
             }
         }
@@ -3562,8 +3562,7 @@ public class ChangeProduct : MonoBehaviour {
         _room.sunDto.waiJing = changeSunDto.waiJing;
         _room.sunDto.marginFloor = changeSunDto.marginFloor;
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("saveChangeSun 1");
-        Vector3 tempPos = new Vector3(ShareMethods.curClickLight.transform.localPosition.x, (float)_room.sunDto.marginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale, ShareMethods.curClickLight.transform.localPosition.z);
-        ShareMethods.curClickLight.transform.localPosition = tempPos;
+        ShareMethods.curClickLight.transform.localPosition = new Vector3(ShareMethods.curClickLight.transform.localPosition.x, (float)_room.sunDto.marginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale, ShareMethods.curClickLight.transform.localPosition.z);
 
         if (_room.sunDto.isOpen)
         {
@@ -3604,8 +3603,7 @@ public class ChangeProduct : MonoBehaviour {
 				LiDto.size = changeLightDto.size;
 				LiDto.marginFloor = changeLightDto.marginFloor;
 				LiDto.color = changeLightDto.color;
-				Vector3 tempPos = new Vector3(ShareMethods.curClickLight.transform.localPosition.x, (float)LiDto.marginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale, ShareMethods.curClickLight.transform.localPosition.z);
-				ShareMethods.curClickLight.transform.localPosition = tempPos;
+				ShareMethods.curClickLight.transform.localPosition = new Vector3(ShareMethods.curClickLight.transform.localPosition.x, (float)LiDto.marginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale, ShareMethods.curClickLight.transform.localPosition.z);
 				GlobalObject.threeDJianTou.transform.localPosition = ShareMethods.curClickLight.transform.localPosition;
 				
 				//判断_lightDto是否是区域光 LIGHT-201主灯 202吊灯 203壁灯 204射灯
@@ -4013,11 +4011,11 @@ public class ChangeProduct : MonoBehaviour {
 
             // marginFloor is stored even if the move is then refused.
             currentLightDto.marginFloor = _marginFloor;
-            Vector3 tempPos = new Vector3((float)_coorX / ShareMethods.exceptNum, _marginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale, (float)_coorY / ShareMethods.exceptNum);
+            Vector3 lightPos = new Vector3((float)_coorX / ShareMethods.exceptNum, _marginFloor / ShareMethods.exceptNum / ShareMethods.furnitureScale, (float)_coorY / ShareMethods.exceptNum);
             bool _isTmpAction = true;
             //判断点击的固件是否超出范围，超出范围后 不能移动开关。
             RaycastHit[] allHits = null;
-            allHits = Physics.RaycastAll(tempPos, -Vector3.up, 10000);
+            allHits = Physics.RaycastAll(lightPos, -Vector3.up, 10000);
             foreach (var hitt in allHits)
             {
                 if (hitt.transform != null && hitt.transform.name == "LightRange")
@@ -4031,7 +4029,7 @@ public class ChangeProduct : MonoBehaviour {
             if (!_isTmpAction)
             {
                 currentLightDto.coordinate = _coorX + "_" + _coorY;
-                ShareMethods.curClickLight.transform.localPosition = tempPos;
+                ShareMethods.curClickLight.transform.localPosition = lightPos;
             }
             GlobalObject.threeDJianTou.transform.localPosition = ShareMethods.curClickLight.transform.localPosition;
             switch (_weiTiaoDto.zhouXiang)
@@ -4421,11 +4419,11 @@ public class ChangeProduct : MonoBehaviour {
         if (_wallARoom != null && _wallARoom.gUID == ShareMethods.currentClickRoomGUID)
         {
             ShareMethods.shareMethods.AddLogStrMessage("BespreadGuiZaoNi 44");
-            GameObject _tmpObj = ShareMethods.GetSubGameObjectBySubName(_wall3Dgobj, "WallMesh_A");
-            MeshFilter _tmpMeshFilter = _tmpObj.GetComponent<MeshFilter>();
+            GameObject _AChildObj = ShareMethods.GetSubGameObjectBySubName(_wall3Dgobj, "WallMesh_A");
+            MeshFilter _AMeshFilter = _AChildObj.GetComponent<MeshFilter>();
 
-            Vector3 AChildP2 = _tmpMeshFilter.mesh.vertices[2];
-            Vector3 AChildP3 = _tmpMeshFilter.mesh.vertices[3];
+            Vector3 AChildP2 = _AMeshFilter.mesh.vertices[2];
+            Vector3 AChildP3 = _AMeshFilter.mesh.vertices[3];
 
             _lengthResult = Vector3.Distance(AChildP2, AChildP3);
 
@@ -4568,11 +4566,11 @@ public class ChangeProduct : MonoBehaviour {
         if (_wallARoom != null && _wallARoom.gUID == _productDto.RoomDtoGuid)
         {
             ShareMethods.shareMethods.AddLogStrMessage("BespreadGuiZaoNi 44");
-            GameObject _tmpObj = ShareMethods.GetSubGameObjectBySubName(_wall3Dgobj, "WallMesh_A");
-            MeshFilter _tmpMeshFilter = _tmpObj.GetComponent<MeshFilter>();
+            GameObject _AChildObj = ShareMethods.GetSubGameObjectBySubName(_wall3Dgobj, "WallMesh_A");
+            MeshFilter _AMeshFilter = _AChildObj.GetComponent<MeshFilter>();
    
-            Vector3 AChildP2 = _tmpMeshFilter.mesh.vertices[2];
-            Vector3 AChildP3 = _tmpMeshFilter.mesh.vertices[3];
+            Vector3 AChildP2 = _AMeshFilter.mesh.vertices[2];
+            Vector3 AChildP3 = _AMeshFilter.mesh.vertices[3];
 
             _lengthResult = Vector3.Distance(AChildP2,AChildP3);
 
