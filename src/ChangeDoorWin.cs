@@ -84,11 +84,11 @@ public class ChangeDoorWin : MonoBehaviour
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("mirror_DoorAndWindow  5");
             RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(wallGUID);
-            RoomDto roomDto1 = null;
-            RoomDto roomDto2 = null;
-            ShareMethods.Get2DWallMeshInRoom(wallDto, out roomDto1, out roomDto2);
+            RoomDto roomA = null;
+            RoomDto roomB = null;
+            ShareMethods.Get2DWallMeshInRoom(wallDto, out roomA, out roomB);
             bool isBelongCurRoom = false;
-            if (ShareMethods.is3D == true && ShareMethods.currentClickRoomGUID != null && roomDto1 != null && ShareMethods.currentClickRoomGUID.Contains(roomDto1.gUID))
+            if (ShareMethods.is3D == true && ShareMethods.currentClickRoomGUID != null && roomA != null && ShareMethods.currentClickRoomGUID.Contains(roomA.gUID))
             {
                 isBelongCurRoom = true;
             }
