@@ -406,7 +406,7 @@ public class CHouse2D : MonoBehaviour {
                         doorOrWin.transform.localPosition.y + (isdoor_Width / 10f / 2f), doorOrWin.transform.localPosition.z);
                 }
 
-                GameObject obj = ShareMethods.GetWinAndDoor3DGObj(doorOrWin.name);
+                GameObject doorOrWin3D = ShareMethods.GetWinAndDoor3DGObj(doorOrWin.name);
                 GameObject wallobj = null;
                 foreach (GameObject _wall in CHouse3D.all3DWallParent)
                 {
@@ -416,33 +416,33 @@ public class CHouse2D : MonoBehaviour {
                         break;
                     }
                 }
-				if (obj != null && wallobj != null) 
+				if (doorOrWin3D != null && wallobj != null) 
 				{
                     if (ShareMethods.currentProgramData.ProviderVersion == 2)
                     {
-                        obj.transform.parent = wallobj.transform;
+                        doorOrWin3D.transform.parent = wallobj.transform;
                         if (xntInfo.myType == 1 || xntInfo.myType == 3)
                         {
                             // 2D units are divided by exceptNum to give 3D metres, and 2D y maps
                             // to 3D z.
-                            obj.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, obj.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
+                            doorOrWin3D.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, doorOrWin3D.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
                         }
                         else if (xntInfo.myType == 2)
                         {
-                            obj.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, obj.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
+                            doorOrWin3D.transform.localPosition = new Vector3(crosspoint.x / ShareMethods.exceptNum, doorOrWin3D.transform.localPosition.y, crosspoint.y / ShareMethods.exceptNum);
                         }
                     }
                     else
                     {
-                        obj.transform.localPosition = new Vector3(doorOrWin.transform.localPosition.x / ShareMethods.exceptNum, obj.transform.localPosition.y, doorOrWin.transform.localPosition.y / ShareMethods.exceptNum);
-                        obj.transform.parent = wallobj.transform;
+                        doorOrWin3D.transform.localPosition = new Vector3(doorOrWin.transform.localPosition.x / ShareMethods.exceptNum, doorOrWin3D.transform.localPosition.y, doorOrWin.transform.localPosition.y / ShareMethods.exceptNum);
+                        doorOrWin3D.transform.parent = wallobj.transform;
                     }
-					obj.transform.localEulerAngles = new Vector3 (0, -ang, 0);
+					doorOrWin3D.transform.localEulerAngles = new Vector3 (0, -ang, 0);
 
-                    GameObject _obj = CHouse3D_Drag.getXNT(obj);
-                    if (_obj != null)
+                    GameObject _xntObj = CHouse3D_Drag.getXNT(doorOrWin3D);
+                    if (_xntObj != null)
                     {
-                        FurnitureInfo3D _fi = _obj.GetComponent<FurnitureInfo3D>();
+                        FurnitureInfo3D _fi = _xntObj.GetComponent<FurnitureInfo3D>();
                         _fi.parentWall = wallobj;
                     }
 
@@ -453,7 +453,7 @@ public class CHouse2D : MonoBehaviour {
                             // Depth is in millimetres, so /1000/2 is half the depth in metres; for
                             // example 240 gives 0.12.
                             float impre = (float)isdoor_Width / 1000 / 2;
-                            obj.transform.position += obj.transform.TransformDirection(Vector3.forward * -impre);
+                            doorOrWin3D.transform.position += doorOrWin3D.transform.TransformDirection(Vector3.forward * -impre);
                         }
                     }
 
@@ -461,7 +461,7 @@ public class CHouse2D : MonoBehaviour {
                     {
                         if (ShareMethods.currentProgramData.ProviderVersion != 2)
                         {
-                            obj.transform.position += obj.transform.TransformDirection(Vector3.forward * 0.06f);
+                            doorOrWin3D.transform.position += doorOrWin3D.transform.TransformDirection(Vector3.forward * 0.06f);
                         }
                     }
                 }
@@ -523,18 +523,18 @@ public class CHouse2D : MonoBehaviour {
                     //remove from oldData
                     if (oldWallData.WallWindowList != null)
                     {
-                        foreach (RoomWallWindowDto tempDto in oldWallData.WallWindowList)
+                        foreach (RoomWallWindowDto windowDto in oldWallData.WallWindowList)
                         {
-                            if (tempDto == null)
+                            if (windowDto == null)
                             {
                                 continue;
                             }
 
-                            if (_winObj.name.Contains(tempDto.gUID))
+                            if (_winObj.name.Contains(windowDto.gUID))
                             {
-                                newMyWinDto = tempDto;
+                                newMyWinDto = windowDto;
 
-                                oldWallData.WallWindowList.Remove(tempDto);
+                                oldWallData.WallWindowList.Remove(windowDto);
                                 break;
                             }
                         }
@@ -600,18 +600,18 @@ public class CHouse2D : MonoBehaviour {
                         //remove from oldData
                         if (oldWallData.WallDoorList != null)
                         {
-                            foreach (RoomWallDoorDto tempDto in oldWallData.WallDoorList)
+                            foreach (RoomWallDoorDto doorDto in oldWallData.WallDoorList)
                             {
-                                if (tempDto == null)
+                                if (doorDto == null)
                                 {
                                     continue;
                                 }
 
-                                if (_doorObj.name.Contains(tempDto.gUID))
+                                if (_doorObj.name.Contains(doorDto.gUID))
                                 {
-                                    newMyDoorDto = tempDto;
+                                    newMyDoorDto = doorDto;
 
-                                    oldWallData.WallDoorList.Remove(tempDto);
+                                    oldWallData.WallDoorList.Remove(doorDto);
                                     break;
                                 }
                             }
@@ -673,18 +673,18 @@ public class CHouse2D : MonoBehaviour {
                     //remove from oldData
                     if (oldWallData.WallHoleList != null)
                     {
-                        foreach (RoomWallHoleDto tempDto in oldWallData.WallHoleList)
+                        foreach (RoomWallHoleDto holeDto in oldWallData.WallHoleList)
                         {
-                            if (tempDto == null)
+                            if (holeDto == null)
                             {
                                 continue;
                             }
 
-                            if (_holeObj.name.Contains(tempDto.gUID))
+                            if (_holeObj.name.Contains(holeDto.gUID))
                             {
-                                newMyHoleDto = tempDto;
+                                newMyHoleDto = holeDto;
 
-                                oldWallData.WallHoleList.Remove(tempDto);
+                                oldWallData.WallHoleList.Remove(holeDto);
                                 break;
                             }
                         }
@@ -854,13 +854,13 @@ public class CHouse2D : MonoBehaviour {
                 //remove from oldData
                 if (oldWallData.WallWindowList != null)
                 {
-                    foreach (RoomWallWindowDto tempDto in oldWallData.WallWindowList)
+                    foreach (RoomWallWindowDto windowDto in oldWallData.WallWindowList)
                     {
-                        if (cFur3D.name.Contains(tempDto.gUID))
+                        if (cFur3D.name.Contains(windowDto.gUID))
                         {
-                            newMyWinDto = tempDto;
+                            newMyWinDto = windowDto;
 
-                            oldWallData.WallWindowList.Remove(tempDto);
+                            oldWallData.WallWindowList.Remove(windowDto);
                             break;
                         }
                     }
@@ -905,13 +905,13 @@ public class CHouse2D : MonoBehaviour {
                 //remove from oldData
                 if (oldWallData.WallDoorList != null)
                 {
-                    foreach (RoomWallDoorDto tempDto in oldWallData.WallDoorList)
+                    foreach (RoomWallDoorDto doorDto in oldWallData.WallDoorList)
                     {
-                        if (cFur3D.name.Contains(tempDto.gUID))
+                        if (cFur3D.name.Contains(doorDto.gUID))
                         {
-                            newMyDoorDto = tempDto;
+                            newMyDoorDto = doorDto;
 
-                            oldWallData.WallDoorList.Remove(tempDto);
+                            oldWallData.WallDoorList.Remove(doorDto);
                             break;
                         }
                     }
@@ -956,13 +956,13 @@ public class CHouse2D : MonoBehaviour {
                 //remove from oldData
                 if (oldWallData.WallHoleList != null)
                 {
-                    foreach (RoomWallHoleDto tempDto in oldWallData.WallHoleList)
+                    foreach (RoomWallHoleDto holeDto in oldWallData.WallHoleList)
                     {
-                        if (cFur3D.name.Contains(tempDto.gUID))
+                        if (cFur3D.name.Contains(holeDto.gUID))
                         {
-                            newMyHoleDto = tempDto;
+                            newMyHoleDto = holeDto;
 
-                            oldWallData.WallHoleList.Remove(tempDto);
+                            oldWallData.WallHoleList.Remove(holeDto);
                             break;
                         }
                     }
@@ -1541,7 +1541,7 @@ public class CHouse2D : MonoBehaviour {
 
                     _2dObj = ShareMethods.GetProductGObj(product3dInfo.myProGUID);
 
-                    Vector3 v3 = proObj.transform.localPosition;
+                    Vector3 localPos3D = proObj.transform.localPosition;
 
                     RoomProductDto currGoProDaTo = ShareMethods.GetProductDataByGUID(product3dInfo.myProGUID);
 
@@ -1551,14 +1551,14 @@ public class CHouse2D : MonoBehaviour {
                         {
                             // z = -6 keeps products in their 2D drawing layer; food uses -7
                             // elsewhere so it draws above them.
-                            _2dObj.transform.localPosition = new Vector3(v3.x * ShareMethods.exceptNum, v3.z * ShareMethods.exceptNum, -6);
-                            currGoProDaTo.coordinate = (v3.x * ShareMethods.exceptNum) + "_" + (v3.z * ShareMethods.exceptNum);
+                            _2dObj.transform.localPosition = new Vector3(localPos3D.x * ShareMethods.exceptNum, localPos3D.z * ShareMethods.exceptNum, -6);
+                            currGoProDaTo.coordinate = (localPos3D.x * ShareMethods.exceptNum) + "_" + (localPos3D.z * ShareMethods.exceptNum);
                         }
                         else {
-                            currGoProDaTo.coordinate = (v3.x * ShareMethods.exceptNum) + "_" + (v3.z * ShareMethods.exceptNum);
+                            currGoProDaTo.coordinate = (localPos3D.x * ShareMethods.exceptNum) + "_" + (localPos3D.z * ShareMethods.exceptNum);
                         }
 
-                        string isInRoomGuid = ShareMethods.GetLoactionInRoomInside(new Vector2(v3.x * ShareMethods.exceptNum, v3.z * ShareMethods.exceptNum));
+                        string isInRoomGuid = ShareMethods.GetLoactionInRoomInside(new Vector2(localPos3D.x * ShareMethods.exceptNum, localPos3D.z * ShareMethods.exceptNum));
 
                         if (isInRoomGuid != null)
                         {
@@ -1672,15 +1672,15 @@ public class CHouse2D : MonoBehaviour {
 				// Two rectangles count as intersecting when any corner of one is reported by
 				// isInPolygonOuterByVecs as not outside the other. The test runs both ways,
 				// because a small box inside a large one has no large-box corner inside it.
-				foreach (Vector2 tempPos in endFourv2) {
-					if (!ShareMethods.isInPolygonOuterByVecs (endFourv2_2, tempPos)) {
+				foreach (Vector2 corner in endFourv2) {
+					if (!ShareMethods.isInPolygonOuterByVecs (endFourv2_2, corner)) {
 						isIntersect = true;
 						break;
 					}
 				}
 				if (!isIntersect) {
-					foreach (Vector2 tempPos in endFourv2_2) {
-						if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, tempPos)) {
+					foreach (Vector2 corner in endFourv2_2) {
+						if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, corner)) {
 							isIntersect = true;
 							break;
 						}
@@ -1898,24 +1898,24 @@ public class CHouse2D : MonoBehaviour {
 		List<Vector2> endFourv2_2 = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex (endSizeX2 / ShareMethods.furnitureScale + 5, endSizeY2 / ShareMethods.furnitureScale + 5,
 			new Vector2(endCoordinateX2, endCoordinateY2), (Mathf.Deg2Rad * _2dObj2.transform.localEulerAngles.z));
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetAdsorption 2");
-		foreach (Vector2 tempPos in endFourv2) {
-			if (endFourv2_2.Contains (tempPos)) {
+		foreach (Vector2 corner in endFourv2) {
+			if (endFourv2_2.Contains (corner)) {
 				isIntersect = true;
 				break;
 			}
-			if(!ShareMethods.isInPolygonOuterByVecs(endFourv2_2,tempPos))
+			if(!ShareMethods.isInPolygonOuterByVecs(endFourv2_2,corner))
 			{
 				isIntersect = true;
 				break;
 			}
 		}
 		if (!isIntersect) {
-			foreach (Vector2 tempPos in endFourv2_2) {
-				if (endFourv2.Contains (tempPos)) {
+			foreach (Vector2 corner in endFourv2_2) {
+				if (endFourv2.Contains (corner)) {
 					isIntersect = true;
 					break;
 				}
-				if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, tempPos)) {
+				if (!ShareMethods.isInPolygonOuterByVecs (endFourv2, corner)) {
 					isIntersect = true;
 					break;
 				}
@@ -2847,10 +2847,10 @@ public class CHouse2D : MonoBehaviour {
 
 
             //再 add
-            RoomDto tempDto = ShareMethods.GetRoomDtoDataByGUID(roomGUID);
-            if (tempDto != null && !tempDto.RoomProductDtoGUIDList.Contains(_2dObjName))
+            RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(roomGUID);
+            if (roomDto != null && !roomDto.RoomProductDtoGUIDList.Contains(_2dObjName))
             {
-                tempDto.RoomProductDtoGUIDList.Add(_2dObjName);
+                roomDto.RoomProductDtoGUIDList.Add(_2dObjName);
             }
         }
 
