@@ -774,7 +774,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         // Both outputs are reset first, so when no match is found the caller gets null and zero.
         faceWall = null;
         faceWallIntersectionPoint = Vector3.zero;
-        Segment2 seg = new Segment2(addV2, movedV2);
+        Segment2 addedSeg = new Segment2(addV2, movedV2);
 
         List<GaiaWall> _walls = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetWalls();
         foreach (GaiaWall wall in _walls)
@@ -783,22 +783,22 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             // returned.
             if (wall.Room.GUID != backWall.Room.GUID)
             {
-                UnityEngine.Vector2 _s2 = new Vector2(wall.StartingPoint.ToVector3().x, wall.StartingPoint.ToVector3().z);
-                UnityEngine.Vector2 _f2 = new Vector2(wall.EndingPoint.ToVector3().x, wall.EndingPoint.ToVector3().z);
-                UnityEngine.Vector2 _bs2 = new Vector2(backWall.StartingPoint.ToVector3().x, backWall.StartingPoint.ToVector3().z);
-                UnityEngine.Vector2 _bf2 = new Vector2(backWall.EndingPoint.ToVector3().x, backWall.EndingPoint.ToVector3().z);
-                Segment2 seg2 = new Segment2(_s2, _f2);
+                UnityEngine.Vector2 wallStartV2 = new Vector2(wall.StartingPoint.ToVector3().x, wall.StartingPoint.ToVector3().z);
+                UnityEngine.Vector2 wallEndV2 = new Vector2(wall.EndingPoint.ToVector3().x, wall.EndingPoint.ToVector3().z);
+                UnityEngine.Vector2 backWallStartV2 = new Vector2(backWall.StartingPoint.ToVector3().x, backWall.StartingPoint.ToVector3().z);
+                UnityEngine.Vector2 backWallEndV2 = new Vector2(backWall.EndingPoint.ToVector3().x, backWall.EndingPoint.ToVector3().z);
+                Segment2 wallSeg = new Segment2(wallStartV2, wallEndV2);
 
                 Vector2 intersectionPoint = Vector2.zero;
-                int _type = DrawRoomScript.drawRoomScript.shareMathD.GetIntersection(_s2, _f2, _bs2, _bf2, out intersectionPoint);
+                int intersectionKind = DrawRoomScript.drawRoomScript.shareMathD.GetIntersection(wallStartV2, wallEndV2, backWallStartV2, backWallEndV2, out intersectionPoint);
                 // Only walls whose full lines report no intersection with the back wall, per
                 // GetIntersection, are tested against the added segment. This skips adjacent walls
                 // that share a corner with it.
-                if (_type == 0)//没有交点
+                if (intersectionKind == 0)//没有交点
                 {
                     Segment2Segment2Intr result;
-                    bool _bool = Intersection.FindSegment2Segment2(ref seg, ref seg2, out result);
-                    if (_bool)
+                    bool segmentsMeet = Intersection.FindSegment2Segment2(ref addedSeg, ref wallSeg, out result);
+                    if (segmentsMeet)
                     {
                         // Collinear overlaps are ignored; only single-point crossings count. When
                         // several walls match, the last one in the engine's order wins.
