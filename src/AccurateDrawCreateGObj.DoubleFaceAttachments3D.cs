@@ -35,8 +35,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
                     if (attachment.AttachedWallFaceGUID != null)
                     {
                         // 获取构件所属墙体
-                        GaiaWall wallOne = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(attachment.AttachedWallFaceGUID);
-                        if (curRoomWall.Contains(wallOne))
+                        GaiaWall faceWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(attachment.AttachedWallFaceGUID);
+                        if (curRoomWall.Contains(faceWall))
                         {
                             isWithinRoom = true;
                         }
@@ -44,8 +44,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
                     if (attachment.AttachedWallBackGUID != null)
                     {
                         // 获取构图所属墙体
-                        GaiaWall wallTwo = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(attachment.AttachedWallBackGUID);
-                        if (curRoomWall.Contains(wallTwo))
+                        GaiaWall backWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(attachment.AttachedWallBackGUID);
+                        if (curRoomWall.Contains(backWall))
                         {
                             isWithinRoom = true;
                         }
@@ -494,16 +494,16 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 
             // All three parts are anchored at the end point of the face wall and turned to match
             // the wall that ends at that point.
-            GaiaWall wallOne = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(attachment.AttachedWallFaceGUID);
-            GaiaPoint newP = wallOne.EndingPoint;
+            GaiaWall faceWall = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(attachment.AttachedWallFaceGUID);
+            GaiaPoint newP = faceWall.EndingPoint;
 
             my3DAttachment.transform.localPosition = new Vector3(newP.ToVector2().x / ShareMethods.exceptNum, attachment.HeightFromGround.Value / ShareMethods.exceptNum, newP.ToVector2().y / ShareMethods.exceptNum);
             my3DAttachmentS.transform.localPosition = new Vector3(newP.ToVector2().x / ShareMethods.exceptNum, attachment.HeightFromGround.Value / ShareMethods.exceptNum, newP.ToVector2().y / ShareMethods.exceptNum);
             my3DAttachmentZ.transform.localPosition = new Vector3(newP.ToVector2().x / ShareMethods.exceptNum, attachment.HeightFromGround.Value / ShareMethods.exceptNum, newP.ToVector2().y / ShareMethods.exceptNum);
 
-            Vector2 tempPointOne = new Vector2(newP.GetEndPointWall().StartingPoint.ToVector3().x, newP.GetEndPointWall().StartingPoint.ToVector3().z);
-            Vector2 tempPointTwo = new Vector2(newP.GetEndPointWall().EndingPoint.ToVector3().x, newP.GetEndPointWall().EndingPoint.ToVector3().z);
-            float angleR = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(tempPointOne, tempPointTwo);
+            Vector2 nextWallStartV2 = new Vector2(newP.GetEndPointWall().StartingPoint.ToVector3().x, newP.GetEndPointWall().StartingPoint.ToVector3().z);
+            Vector2 nextWallEndV2 = new Vector2(newP.GetEndPointWall().EndingPoint.ToVector3().x, newP.GetEndPointWall().EndingPoint.ToVector3().z);
+            float angleR = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(nextWallStartV2, nextWallEndV2);
             my3DAttachment.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, -angleR, 0.0f));
             my3DAttachmentS.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, -angleR, 0.0f));
             my3DAttachmentZ.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, -angleR, 0.0f));
@@ -529,42 +529,42 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
             //面2D墙体线的门处理 处理过程【1】找到门托管的墙体线";【2】根据门托管的墙体线"算出角度;【3】根据长度和宽度，算出对应Unity模型大小缩放比扩大缩小，与高度限制。
             if (attachment.AttachedWallFaceGUID != null && attachment.AttachedWallFaceGUID.Length > 0)
             {
-                GaiaWall wallOne = drawingEnginee.Result.DataContext.GetWall(attachment.AttachedWallFaceGUID);
-                Vector2 tempPointOne = new Vector2(wallOne.StartingPoint.ToVector3().x, wallOne.StartingPoint.ToVector3().z);
-                Vector2 tempPointTwo = new Vector2(wallOne.EndingPoint.ToVector3().x, wallOne.EndingPoint.ToVector3().z);
-                float angleR = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(tempPointOne, tempPointTwo);
+                GaiaWall faceWall = drawingEnginee.Result.DataContext.GetWall(attachment.AttachedWallFaceGUID);
+                Vector2 faceWallStartV2 = new Vector2(faceWall.StartingPoint.ToVector3().x, faceWall.StartingPoint.ToVector3().z);
+                Vector2 faceWallEndV2 = new Vector2(faceWall.EndingPoint.ToVector3().x, faceWall.EndingPoint.ToVector3().z);
+                float angleR = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(faceWallStartV2, faceWallEndV2);
 
                 // Offsets are measured along the wall from its starting point and are capped at
                 // the wall's end by MoveTowards.
-                Vector3 my3DsPosition = Vector3.MoveTowards(wallOne.StartingPoint.ToVector3(), wallOne.EndingPoint.ToVector3(), (float)attachment.OffsetOfFaceWallLineStartingPoint);
+                Vector3 my3DsPosition = Vector3.MoveTowards(faceWall.StartingPoint.ToVector3(), faceWall.EndingPoint.ToVector3(), (float)attachment.OffsetOfFaceWallLineStartingPoint);
 
                 if (attachment.Type == AttachmentType.AT_推拉窗)
                 {
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinPingkaiChuangLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DwinPingkaiChuangHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinPingkaiChuangWidth;//单门宽度比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DwinPingkaiChuangLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DwinPingkaiChuangHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DwinPingkaiChuangWidth;//单门宽度比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
                 else if (attachment.Type == AttachmentType.AT_飘窗)
                 {
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinPiaoChuangLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DwinPiaoChuangHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinPiaoChuangWidth;//单门宽度比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DwinPiaoChuangLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DwinPiaoChuangHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DwinPiaoChuangWidth;//单门宽度比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
                 else if (attachment.Type == AttachmentType.AT_落地窗)
                 {
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinLuoDiChuangLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DwinLuoDiChuangHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinLuoDiChuangWidth;//单门宽度比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DwinLuoDiChuangLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DwinLuoDiChuangHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DwinLuoDiChuangWidth;//单门宽度比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
                 else
                 {
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DDoorLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DDoorHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DDoorWidth;//单门宽度比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DDoorLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DDoorHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DDoorWidth;//单门宽度比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
 
                 // Half the model depth is used to pull the model back so it sits centred in the
@@ -596,42 +596,42 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
             }
             else if (attachment.AttachedWallBackGUID != null && attachment.AttachedWallBackGUID.Length > 0)
             {
-                GaiaWall wallTwo = drawingEnginee.Result.DataContext.GetWall(attachment.AttachedWallBackGUID);
-                Vector2 tempPointThree = new Vector2(wallTwo.StartingPoint.ToVector3().x, wallTwo.StartingPoint.ToVector3().z);
-                Vector2 tempPointFour = new Vector2(wallTwo.EndingPoint.ToVector3().x, wallTwo.EndingPoint.ToVector3().z);
-                float angleR_2 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(tempPointThree, tempPointFour);
+                GaiaWall backWall = drawingEnginee.Result.DataContext.GetWall(attachment.AttachedWallBackGUID);
+                Vector2 backWallStartV2 = new Vector2(backWall.StartingPoint.ToVector3().x, backWall.StartingPoint.ToVector3().z);
+                Vector2 backWallEndV2 = new Vector2(backWall.EndingPoint.ToVector3().x, backWall.EndingPoint.ToVector3().z);
+                float angleR_2 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(backWallStartV2, backWallEndV2);
 
-                Vector3 my3DsPosition = Vector3.MoveTowards(wallTwo.StartingPoint.ToVector3(), wallTwo.EndingPoint.ToVector3(), (float)attachment.OffsetOfBackWallLineStartingPoint);
+                Vector3 my3DsPosition = Vector3.MoveTowards(backWall.StartingPoint.ToVector3(), backWall.EndingPoint.ToVector3(), (float)attachment.OffsetOfBackWallLineStartingPoint);
 
                 if (attachment.Type == AttachmentType.AT_推拉窗)
                 {
                     // Sliding windows are scaled against the casement prefab sizes, as in the
                     // face-wall branch.
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinPingkaiChuangLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DwinPingkaiChuangHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinPingkaiChuangWidth;//单门的宽比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DwinPingkaiChuangLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DwinPingkaiChuangHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DwinPingkaiChuangWidth;//单门的宽比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
                 else if (attachment.Type == AttachmentType.AT_飘窗)
                 {
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinPiaoChuangLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DwinPiaoChuangHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinPiaoChuangWidth;//单门的宽比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DwinPiaoChuangLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DwinPiaoChuangHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DwinPiaoChuangWidth;//单门的宽比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
                 else if (attachment.Type == AttachmentType.AT_落地窗)
                 {
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DwinLuoDiChuangLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DwinLuoDiChuangHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DwinLuoDiChuangWidth;//单门的宽比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DwinLuoDiChuangLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DwinLuoDiChuangHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DwinLuoDiChuangWidth;//单门的宽比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
                 else
                 {
-                    float comps1 = ((Specification2)attachment.Specification).Length / (float)my3DDoorLength;//单门宽度比例值
-                    float comps2 = attachment.Specification.Height / (float)my3DDoorHeight;//单门的高比例值
-                    float comps3 = ((Specification2)attachment.Specification).Width / (float)my3DDoorWidth;//单门的宽比例值
-                    my3DAttachment.transform.localScale = new Vector3(comps1, comps2, comps3);
+                    float lengthScale = ((Specification2)attachment.Specification).Length / (float)my3DDoorLength;//单门宽度比例值
+                    float heightScale = attachment.Specification.Height / (float)my3DDoorHeight;//单门的高比例值
+                    float widthScale = ((Specification2)attachment.Specification).Width / (float)my3DDoorWidth;//单门的宽比例值
+                    my3DAttachment.transform.localScale = new Vector3(lengthScale, heightScale, widthScale);
                 }
 
                 float smoveValue = ((Specification2)attachment.Specification).Width / ShareMethods.exceptNum;
