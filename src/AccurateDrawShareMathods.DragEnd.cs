@@ -30,11 +30,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 // The plan is drawn in the 2D XY plane while the mark lives in 3D XZ, so the
                 // dragged x goes to x, the dragged y goes to z, and the mark's own height y is
                 // kept. For example, a drop at local (120, 45) with mark y 0 becomes (120, 0, 45).
-                Vector3 dsta = new Vector3(AccurateDrawCreateGObj.current.cur2DDragObj.transform.localPosition.x,
+                Vector3 markDestination = new Vector3(AccurateDrawCreateGObj.current.cur2DDragObj.transform.localPosition.x,
                                 AccurateDrawCreateGObj.current.curfloorMark.Position.y,
                                 AccurateDrawCreateGObj.current.cur2DDragObj.transform.localPosition.y);
 
-                AccurateDrawCreateGObj.current.drawingEnginee.MoveMark(AccurateDrawCreateGObj.current.curfloorMark.Room, AccurateDrawCreateGObj.current.curfloorMark, dsta);
+                AccurateDrawCreateGObj.current.drawingEnginee.MoveMark(AccurateDrawCreateGObj.current.curfloorMark.Room, AccurateDrawCreateGObj.current.curfloorMark, markDestination);
             }
             else if (DrawRoomScript.drawRoomScript.weldefenGObj.CompareTag("BeiZhuAnchorTag") ||
                     DrawRoomScript.drawRoomScript.weldefenGObj.CompareTag("BeiZhuLabelTag"))
@@ -97,8 +97,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         // the opening now belongs to. If the wall's end points are null, both stay
                         // at zero and the projection is made against a degenerate line.
                         Vector2 IntersectionPointBack = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(mrPos, backstartingPoint, backendPoint);
-                        float distanceOne = Vector2.Distance(IntersectionPointBack, backendPoint);
-                        float distanceTwo = Vector2.Distance(IntersectionPointBack, backstartingPoint);
+                        float distanceToEnd = Vector2.Distance(IntersectionPointBack, backendPoint);
+                        float distanceToStart = Vector2.Distance(IntersectionPointBack, backstartingPoint);
 
                         float lastPointDistanceBack = 0;
                         float lastPointDistanceFace = 0;
@@ -110,7 +110,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         // this wall. For example, wall 0 to 300 with the foot at 100 gives 200
                         // and 100, both within 300. A foot outside the segment is farther than
                         // the length from one end.
-                        if (Vector3.Distance(backstartingPoint, backendPoint) >= Mathf.Max(distanceOne, distanceTwo))
+                        if (Vector3.Distance(backstartingPoint, backendPoint) >= Mathf.Max(distanceToEnd, distanceToStart))
                         {
 
                             if (tempDoubleFaceAttachment.backWall.StartingPoint != null && tempDoubleFaceAttachment.faceWall.StartingPoint != null)
@@ -123,7 +123,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
 
                         }
-                        else if (distanceOne > distanceTwo)
+                        else if (distanceToEnd > distanceToStart)
                         {
                             if (tempDoubleFaceAttachment.backWall.GetLastWall() != null && tempDoubleFaceAttachment.backWall.GetLastWall().StartingPoint != null
                                  && tempDoubleFaceAttachment.faceWall.GetNextWall() != null && tempDoubleFaceAttachment.faceWall.GetNextWall().StartingPoint != null)
@@ -168,14 +168,14 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                             // Marks the engine removed as a result of the move. The 2D object is
                             // matched by name under the 2D parent, and the 3D one by the name
                             // suffix "_3DWallMark". Either one may already be gone.
-                            foreach (string tempStr in result.deleteWallMarkGUIDs)
+                            foreach (string deletedMarkGUID in result.deleteWallMarkGUIDs)
                             {
-                                GameObject deleteGo2D = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, tempStr);
+                                GameObject deleteGo2D = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, deletedMarkGUID);
                                 if (deleteGo2D != null)
                                 {
                                     GameObject.DestroyImmediate(deleteGo2D);
                                 }
-                                GameObject deleteGo3D = GameObject.Find(tempStr + "_3DWallMark");
+                                GameObject deleteGo3D = GameObject.Find(deletedMarkGUID + "_3DWallMark");
                                 if (deleteGo3D != null)
                                 {
                                     Destroy(deleteGo3D);
@@ -183,9 +183,9 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                             }
                             // Walls the engine merged away or dropped. Each one is passed to both
                             // Destroy and destoryWallGObj.
-                            foreach (string tempStr in result.deleteWallGUIDs)
+                            foreach (string deletedWallGUID in result.deleteWallGUIDs)
                             {
-                                GameObject deleteGo = current.get2DWallGObjByName(tempStr);
+                                GameObject deleteGo = current.get2DWallGObjByName(deletedWallGUID);
                                 Destroy(deleteGo);
                                 destoryWallGObj(deleteGo);
                             }
@@ -207,19 +207,19 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         backendPointG = tempDoubleFaceAttachment.backWall.EndingPoint.ToVector2();
 
                         Vector2 IntersectionPointBack = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(mrPos, backstartingPointG, backendPointG);
-                        float distanceOne = Vector2.Distance(IntersectionPointBack, backendPointG);
-                        float distanceTwo = Vector2.Distance(IntersectionPointBack, backstartingPointG);
+                        float distanceToEnd = Vector2.Distance(IntersectionPointBack, backendPointG);
+                        float distanceToStart = Vector2.Distance(IntersectionPointBack, backstartingPointG);
 
                         float lastPointDistanceBack = 0;
 
                         GaiaWall dragWallBack = null;
 
-                        if (Vector3.Distance(backstartingPointG, backendPointG) >= Mathf.Max(distanceOne, distanceTwo))
+                        if (Vector3.Distance(backstartingPointG, backendPointG) >= Mathf.Max(distanceToEnd, distanceToStart))
                         {
                             lastPointDistanceBack = Vector2.Distance(mrPos, tempDoubleFaceAttachment.backWall.StartingPoint.ToVector2());
                             dragWallBack = tempDoubleFaceAttachment.backWall;
                         }
-                        else if (distanceOne > distanceTwo)
+                        else if (distanceToEnd > distanceToStart)
                         {
                             dragWallBack = tempDoubleFaceAttachment.backWall.GetLastWall();
                             if (dragWallBack != null && dragWallBack.StartingPoint != null)
@@ -248,22 +248,22 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         }
                         else
                         {
-                            foreach (string tempStr in resultG.deleteWallMarkGUIDs)
+                            foreach (string deletedMarkGUID in resultG.deleteWallMarkGUIDs)
                             {
-                                GameObject deleteGo2D = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, tempStr);
+                                GameObject deleteGo2D = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, deletedMarkGUID);
                                 if (deleteGo2D != null)
                                 {
                                     GameObject.DestroyImmediate(deleteGo2D);
                                 }
-                                GameObject deleteGo3D = GameObject.Find(tempStr + "_3DWallMark");
+                                GameObject deleteGo3D = GameObject.Find(deletedMarkGUID + "_3DWallMark");
                                 if (deleteGo3D != null)
                                 {
                                     Destroy(deleteGo3D);
                                 }
                             }
-                            foreach (string tempStr in resultG.deleteWallGUIDs)
+                            foreach (string deletedWallGUID in resultG.deleteWallGUIDs)
                             {
-                                GameObject deleteGo = current.get2DWallGObjByName(tempStr);
+                                GameObject deleteGo = current.get2DWallGObjByName(deletedWallGUID);
                                 Destroy(deleteGo);
                                 destoryWallGObj(deleteGo);
                             }
@@ -290,8 +290,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                             frontendPointG = tempDoubleFaceAttachment.faceWall.EndingPoint.ToVector2();
                         }
                         Vector2 IntersectionPointBack = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoints(mrPos, frontPointBack, frontendPointG);
-                        float distanceOne = Vector2.Distance(IntersectionPointBack, frontendPointG);
-                        float distanceTwo = Vector2.Distance(IntersectionPointBack, frontPointBack);
+                        float distanceToEnd = Vector2.Distance(IntersectionPointBack, frontendPointG);
+                        float distanceToStart = Vector2.Distance(IntersectionPointBack, frontPointBack);
 
                         float lastPointDistanceFace = 0;
                         ShareMethods.shareMethods.AddLogStrMessage("accurateDrawOnDragEnd 777 aaa");
@@ -299,7 +299,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
                         // The same projection test as for the back face, applied to the front face
                         // wall.
-                        if (Vector3.Distance(frontPointBack, frontendPointG) >= Mathf.Max(distanceOne, distanceTwo))
+                        if (Vector3.Distance(frontPointBack, frontendPointG) >= Mathf.Max(distanceToEnd, distanceToStart))
                         {
                             dragWallFace = tempDoubleFaceAttachment.faceWall;
                             if (tempDoubleFaceAttachment.faceWall.StartingPoint != null)
@@ -309,7 +309,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                             ShareMethods.shareMethods.AddLogStrMessage("accurateDrawOnDragEnd 777 bbbb");
 
                         }
-                        else if (distanceOne > distanceTwo)
+                        else if (distanceToEnd > distanceToStart)
                         {
                             // On a single front face the previous wall is taken when the foot lies
                             // past the start, the same direction as for the back face.
@@ -345,23 +345,23 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                         else
                         {
 
-                            foreach (string tempStr in resultG.deleteWallMarkGUIDs)
+                            foreach (string deletedMarkGUID in resultG.deleteWallMarkGUIDs)
                             {   
-                                GameObject deleteGo2D = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, tempStr);
+                                GameObject deleteGo2D = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, deletedMarkGUID);
                                 if (deleteGo2D != null)
                                 {
                                     GameObject.DestroyImmediate(deleteGo2D);
                                 }
-                                GameObject deleteGo3D = GameObject.Find(tempStr + "_3DWallMark");
+                                GameObject deleteGo3D = GameObject.Find(deletedMarkGUID + "_3DWallMark");
                                 if (deleteGo3D != null)
                                 {
                                     Destroy(deleteGo3D);
                                 }
                             }
                             ShareMethods.shareMethods.AddLogStrMessage("accurateDrawOnDragEnd 777 eee");
-                            foreach (string tempStr in resultG.deleteWallGUIDs)
+                            foreach (string deletedWallGUID in resultG.deleteWallGUIDs)
                             {
-                                GameObject deleteGo = current.get2DWallGObjByName(tempStr);
+                                GameObject deleteGo = current.get2DWallGObjByName(deletedWallGUID);
                                 Destroy(deleteGo);
                                 destoryWallGObj(deleteGo);
                             }
