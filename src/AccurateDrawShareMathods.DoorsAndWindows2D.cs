@@ -8,7 +8,7 @@ using System.Linq;
 
 public partial class AccurateDrawShareMathods : MonoBehaviour {
 
-	public void add2DDoor(AddMarkData markData,Vector3 V3,GameObject wall){
+	public void add2DDoor(AddMarkData markData,Vector3 dropPoint,GameObject wall){
 		if (wall == null) {
 			// Passing true tells the scene controller the dragged mark was not added. A drop
 			// counts only on an object tagged "Wall".
@@ -39,7 +39,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 		}
 		// The drop point arrives in world space and is converted into the 2D plan parent's space,
 		// which is the space the wall endpoints (x,z) and the snap maths use.
-		Vector3 localPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint (V3);
+		Vector3 localPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint (dropPoint);
 		int wallWidth = 0;
 		// The wall's UI widget width is taken as the wall's length in plan units for the clamp
 		// below.
@@ -61,7 +61,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 				localPoint = new Vector3 (localPoint.x, localPoint.z, 0);
 			}
 		}
-		Specification3 SP3 = new Specification3  {
+		Specification3 markSpecification = new Specification3  {
 			Length = markData.Length,
 			Width = markData.Width,
 			Height = markData.Height
@@ -89,7 +89,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 		Vector2 WinGClosingPalPointWorldSpc = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(winGClosingPalpoint.transform.position);
 		Vector3 WinGClosingPalPointV3 = new Vector3 (WinGClosingPalPointWorldSpc.x, 0, WinGClosingPalPointWorldSpc.y);
 		// distance cliss pal point distance
-		winGClosingPalpoint.transform.localPosition = new Vector3 (0, SP3.Width + 10, 0);
+		winGClosingPalpoint.transform.localPosition = new Vector3 (0, markSpecification.Width + 10, 0);
 		Vector2 DoorclosingfalngpointWorldLocalSpc = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(winGClosingPalpoint.transform.position);
 		Destroy (winG);
 		//在创建前检测
@@ -106,7 +106,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 			// In this call the facing wall comes first and the selected wall second, and the two
 			// int offsets follow the same order. The casts truncate, so 123.9 becomes 123.
 			ManagerDoubleFaceAttachment manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment(hasExisitWall, curSeletedWall,GaiaDrawingEnginee.Attachment.AttachmentType.Door,
-				SP3, ((int)adsorbPointHasExisitWallLineDistance), ((int)adsorbPointLeftLineDistance), 0);
+				markSpecification, ((int)adsorbPointHasExisitWallLineDistance), ((int)adsorbPointLeftLineDistance), 0);
 			if (!manager.IsSuccess) {
 				return;
 			} else {
@@ -146,7 +146,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 			}
 		} else {
 			ManagerDoubleFaceAttachment manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment (curSeletedWall, GaiaDrawingEnginee.Attachment.AttachmentType.Door,
-				SP3, ((int)adsorbPointLeftLineDistance), 0, false);
+				markSpecification, ((int)adsorbPointLeftLineDistance), 0, false);
 			if (!manager.IsSuccess) {
 				return;
 			} else {
@@ -198,7 +198,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 	/// This works like add2DDoor but for mark types 5, 7, 8 and 9. The wall lookup and the
 	/// facing-wall check go through the given instance.
 	/// </summary>
-	public void add2DWin(AccurateDrawShareMathods instance, AddMarkData markData,Vector3 V3,GameObject wall){
+	public void add2DWin(AccurateDrawShareMathods instance, AddMarkData markData,Vector3 dropPoint,GameObject wall){
 		if (wall == null) {
 			CSencesController.Instance.fnDragMarkDontAdd (true);
 			return;
@@ -222,7 +222,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 		if (_doubleFaceAttachments != null && _doubleFaceAttachments.Count > 0) {
 			return;
 		}
-		Vector3 localPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint (V3);
+		Vector3 localPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint (dropPoint);
 
 		int wallWidth = 0;
 		wallWidth = wall.GetComponent<UITexture>().GetComponent<UIWidget> ().width;
@@ -241,14 +241,14 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 			}
 		}
 
-		Specification3 SP3 = new Specification3 {
+		Specification3 markSpecification = new Specification3 {
 			Length = markData.Length,
 			Width = markData.Width,
 			Height = markData.Height
 		};
 		// The second leg's spec uses Length2 and Width2 but shares the first leg's Height. Only
 		// type 9 uses it.
-		Specification3 SP32 = new Specification3 {
+		Specification3 secondLegSpecification = new Specification3 {
 			Length = markData.Length2,
 			Width = markData.Width2,
 			Height = markData.Height
@@ -272,7 +272,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 		Vector2 WinGClosingPalPointWorldSpc = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(winGClosingPalpoint.transform.position);
 		Vector3 WinGClosingPalPointV3 = new Vector3 (WinGClosingPalPointWorldSpc.x, 0, WinGClosingPalPointWorldSpc.y);
 		// distance cliss pal point distance
-		winGClosingPalpoint.transform.localPosition = new Vector3 (0, SP3.Width + 10, 0);
+		winGClosingPalpoint.transform.localPosition = new Vector3 (0, markSpecification.Width + 10, 0);
 		Vector2 clossingWorldLocalSpc = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(winGClosingPalpoint.transform.position);
 
 		Destroy (winG);
@@ -289,13 +289,13 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 				// follow that order. Type 9 has no two-wall branch, so it keeps the default
 				// manager.
 				manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment (curSeletedWall, hasExisitWall, GaiaDrawingEnginee.Attachment.AttachmentType.Window,
-					SP3, ((int)adsorbPointLeftLineDistance), ((int)adsorbPointHasExisitWallLineDistance),markData.Margin);
+					markSpecification, ((int)adsorbPointLeftLineDistance), ((int)adsorbPointHasExisitWallLineDistance),markData.Margin);
 			} else if (markData.MarkType == 7) {
 				manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment (curSeletedWall, hasExisitWall, GaiaDrawingEnginee.Attachment.AttachmentType.BalconyDoor,
-					SP3, ((int)adsorbPointLeftLineDistance), ((int)adsorbPointHasExisitWallLineDistance),markData.Margin);
+					markSpecification, ((int)adsorbPointLeftLineDistance), ((int)adsorbPointHasExisitWallLineDistance),markData.Margin);
 			} else if (markData.MarkType == 8) {
 				manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment (curSeletedWall, hasExisitWall, GaiaDrawingEnginee.Attachment.AttachmentType.BayWindow,
-					SP3, ((int)adsorbPointLeftLineDistance), ((int)adsorbPointHasExisitWallLineDistance),markData.Margin);
+					markSpecification, ((int)adsorbPointLeftLineDistance), ((int)adsorbPointHasExisitWallLineDistance),markData.Margin);
 			}
 
 			if (!manager.IsSuccess) {
@@ -333,13 +333,13 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 			ManagerDoubleFaceAttachment manager = new ManagerDoubleFaceAttachment ();
 			if (markData.MarkType == 5) {
 				manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment (curSeletedWall, GaiaDrawingEnginee.Attachment.AttachmentType.Window,
-					SP3, ((int)adsorbPointLeftLineDistance),markData.Margin, true);
+					markSpecification, ((int)adsorbPointLeftLineDistance),markData.Margin, true);
 			} else if (markData.MarkType == 7) {
 				manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment (curSeletedWall, GaiaDrawingEnginee.Attachment.AttachmentType.BalconyDoor,
-					SP3, ((int)adsorbPointLeftLineDistance), markData.Margin, true);
+					markSpecification, ((int)adsorbPointLeftLineDistance), markData.Margin, true);
 			} else if (markData.MarkType == 8) {
 				manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachment (curSeletedWall, GaiaDrawingEnginee.Attachment.AttachmentType.BayWindow,
-					SP3, ((int)adsorbPointLeftLineDistance), markData.Margin, true);
+					markSpecification, ((int)adsorbPointLeftLineDistance), markData.Margin, true);
 			} else if (markData.MarkType == 9) {
 				
 				bool isSuccess = false;
@@ -350,7 +350,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 				// nothing is added.
 				ifThereIsAPedal (localAddsorbsPoint, curSeletedWall, out pedalPoint, out isSuccess);
 				if (isSuccess) {
-					manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachmentLWin (pedalPoint, SP3, SP32,markData.Margin);
+					manager = AccurateDrawCreateGObj.current.drawingEnginee.AddDoubleFaceAttachmentLWin (pedalPoint, markSpecification, secondLegSpecification,markData.Margin);
 				} else {
 					addMarkByDataNum = 2;
 					current.clearRoomSelectedStatus (null);
