@@ -114,15 +114,15 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
     /// <summary>
     /// 创建2D版的门，主要根据墙体生成，使用三角函数实现。
     /// </summary>
-    /// <param name="V3">鼠标的当前世界坐标</param>
+    /// <param name="mouseWorldPos">鼠标的当前世界坐标</param>
     /// <param name="wall">对应墙体</param>
-    public void create2DDoor(Vector3 V3, GaiaWall wall)
+    public void create2DDoor(Vector3 mouseWorldPos, GaiaWall wall)
     {
         Vector2 _closingPoint = Vector2.zero;
         bool _isAbuertWall = false;
         int _doorJudgeRadarDisance = 20;
 
-        Vector3 doorPos = accurateDraw2DParent.transform.InverseTransformPoint(V3);
+        Vector3 doorPos = accurateDraw2DParent.transform.InverseTransformPoint(mouseWorldPos);
         Vector2 doorPosTemp = new Vector2(doorPos.x, doorPos.y);
 
         Vector2 _wallPos1 = new Vector2(wall.StartingPoint.ToVector3().x, wall.StartingPoint.ToVector3().z);

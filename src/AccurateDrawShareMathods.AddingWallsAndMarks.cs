@@ -581,9 +581,9 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// 定制弧形墙 添加
     /// </summary>
     /// <param name="markData"></param>
-    /// <param name="V3"></param>
+    /// <param name="dropPoint"></param>
     /// <param name="wall"></param>
-    public void AddArcWall(AddMarkData markData, Vector3 V3, GameObject wall)
+    public void AddArcWall(AddMarkData markData, Vector3 dropPoint, GameObject wall)
     {
         if (wall == null)
         {
@@ -617,8 +617,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         {
             return;
         }
-        V3 = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(V3);
-        Vector2 AddCircleArcPos = new Vector2(V3.x, V3.y);
+        dropPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(dropPoint);
+        Vector2 AddCircleArcPos = new Vector2(dropPoint.x, dropPoint.y);
 
         int _wallRealLength = Mathf.CeilToInt(_wall.GetWallRealDistance());
         // Walls of 100 or longer keep the drop point, but pull it in when it is within half the

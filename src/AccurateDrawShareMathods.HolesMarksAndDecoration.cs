@@ -10,7 +10,7 @@ using LitJson;
 public partial class AccurateDrawShareMathods : MonoBehaviour
 {
     //添加模型
-    public void  add2Dhole(AddMarkData markData,Vector3 V3, GameObject wall)
+    public void  add2Dhole(AddMarkData markData,Vector3 dropPoint, GameObject wall)
     {
         if (wall == null)
         {
@@ -52,7 +52,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         // The drop point is converted into the 2D drawing's local space; wall start and end points
         // use x and z of their 3D vectors as the plane's x and y, so all 2D math below compares
         // those pairs.
-        Vector3 theDropPointOfTheAccuarteDrawWorld2DCamera = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(V3);
+        Vector3 theDropPointOfTheAccuarteDrawWorld2DCamera = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(dropPoint);
 
         int wallWidth = 0;
         wallWidth = wall.GetComponent<UITexture>().GetComponent<UIWidget>().width;
@@ -250,14 +250,14 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     }
 
     //添加备注
-    public void addComment(AddMarkData markData, Vector3 V3)
+    public void addComment(AddMarkData markData, Vector3 dropPoint)
     {
         GaiaRoom curRoom = AccurateDrawCreateGObj.current.getCurRoom();
         // The drop point comes from the raycast in the world; the note keeps it in the plan.
-        V3 = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(V3);
+        dropPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(dropPoint);
         // The note text is placed 100 units along z from the drop point, with the drop point
         // passed as the second position.
-        ManagerCommentResult comment = AccurateDrawCreateGObj.current.drawingEnginee.AddComment(curRoom, "点击添加备注内容，点击添加备注内容，点击添加备注内容，点击添加备注内容", new Vector3(V3.x, V3.y, V3.z + 100), V3);
+        ManagerCommentResult comment = AccurateDrawCreateGObj.current.drawingEnginee.AddComment(curRoom, "点击添加备注内容，点击添加备注内容，点击添加备注内容，点击添加备注内容", new Vector3(dropPoint.x, dropPoint.y, dropPoint.z + 100), dropPoint);
         if (!comment.IsSuccess)
         {
             return;
@@ -272,7 +272,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// Places a wall fixture on the hit wall. A fixture near a wall end may be linked to the
     /// adjoining wall when the two meet at a right angle.
     /// </summary>
-    public  void addWallMark(AddMarkData markData, Vector3 V3,GameObject hitGobj)
+    public  void addWallMark(AddMarkData markData, Vector3 dropPoint,GameObject hitGobj)
     {
         bool isPolePeerType = false;
 
@@ -327,7 +327,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 if (curGaiaRoom != null)
                 {
 
-                    var status = AccurateDrawCreateGObj.current.drawingEnginee.AddBeam(curGaiaRoom, V3* ShareMethods.exceptNum, WallMarkSpec);
+                    var status = AccurateDrawCreateGObj.current.drawingEnginee.AddBeam(curGaiaRoom, dropPoint* ShareMethods.exceptNum, WallMarkSpec);
                     if (!status.IsSuccess)
                     {
                         return;
@@ -397,7 +397,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
 
             //计算 2d上的墙饰显示
-            Vector3 hitObjSpriteRendererDrop = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(V3);
+            Vector3 hitObjSpriteRendererDrop = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(dropPoint);
             hitObjSpriteRendererDrop = new Vector2(hitObjSpriteRendererDrop.x, hitObjSpriteRendererDrop.y);
 
             RoomDto roomdto = ShareMethods.GetRoomDtoDataByGUID(hitWall.GUID);
