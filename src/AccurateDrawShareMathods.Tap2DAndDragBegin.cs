@@ -226,7 +226,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
                             _change.paramsAry.length = currentGaiaWall.displayDistance;
                         }else{
 
-                            _change.paramsAry.length = Mathf.CeilToInt((float)currentGaiaWall.GetWallRealDistance()*10);
+                            _change.paramsAry.length = Mathf.CeilToInt(currentGaiaWall.GetWallRealDistance()*10);
                         }
 
 
