@@ -308,13 +308,13 @@ public partial class AccurateDrawShareMathods: MonoBehaviour
 					// value still compares as unchanged.
 					curTapMarkingLineData.changedLength = curTapMarkingLineData.curLength;
 					AccurateDrawCreateGObj.current.curTapMarkingLineData = curTapMarkingLineData;
-					TapMarkLineToiOSData temp = new TapMarkLineToiOSData()
+					TapMarkLineToiOSData toiOSData = new TapMarkLineToiOSData()
 					{
 						MarginNum = (int)(curTapMarkingLineData.curLength* ShareMethods.furnitureScale),
 						MaxNum = (int)(MaxNum* ShareMethods.furnitureScale),
 						MinNum = 0
 					};
-					string json = LitJson.JsonMapper.ToJson(temp);
+					string json = LitJson.JsonMapper.ToJson(toiOSData);
 					// The JSON goes to the host through fnTapMarginLine. After reporting one line,
 					// the loop stops so only the first margin line hit is reported.
 					CSencesController.Instance.fnTapMarginLine(json);
@@ -407,15 +407,15 @@ public partial class AccurateDrawShareMathods: MonoBehaviour
 
 		// All guides start at the door's pivot and are then shifted by half a dimension to reach
 		// the door's edges or corner.
-		Vector3 defV3 = new Vector3(curChangeGObj.transform.localPosition.x,
+		Vector3 doorPivot = new Vector3(curChangeGObj.transform.localPosition.x,
 			curChangeGObj.transform.localPosition.y,
 			curChangeGObj.transform.localPosition.z);
-		EditViewLengthLine.transform.localPosition = defV3;
-		EditViewLengthTxT.transform.localPosition = defV3;
+		EditViewLengthLine.transform.localPosition = doorPivot;
+		EditViewLengthTxT.transform.localPosition = doorPivot;
 		EditViewLengthLine.transform.localScale = new Vector3(data.length / 20f, 2, .2f);
 
-		EditViewWidthLine.transform.localPosition = defV3;
-		EditViewWidthTxT.transform.localPosition = defV3;
+		EditViewWidthLine.transform.localPosition = doorPivot;
+		EditViewWidthTxT.transform.localPosition = doorPivot;
 		EditViewWidthLine.transform.localScale = new Vector3(data.width / 20f, 2, .2f);
 		// Translate moves in the object's local space by default. The width guide is moved before
 		// its rotation is set, so the shift still runs along the unrotated axes.
@@ -425,8 +425,8 @@ public partial class AccurateDrawShareMathods: MonoBehaviour
 		EditViewWidthLine.transform.Translate((Vector3.back) * (data.width / ShareMethods.exceptNum / 2f));
 		EditViewWidthTxT.transform.Translate((Vector3.back) * (data.width / ShareMethods.exceptNum / 2f));
 		EditViewWidthLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
-		EditViewHeightLine.transform.localPosition = defV3;
-		EditViewHeightTxT.transform.localPosition = defV3;
+		EditViewHeightLine.transform.localPosition = doorPivot;
+		EditViewHeightTxT.transform.localPosition = doorPivot;
 		EditViewHeightLine.transform.localScale = new Vector3(data.height / 20f, 2, .2f);
 		EditViewHeightLine.transform.Translate((Vector3.right) * (data.length / ShareMethods.exceptNum / 2f));
 		EditViewHeightLine.transform.Translate((Vector3.up) * (data.height / ShareMethods.exceptNum / 2f));
@@ -434,8 +434,8 @@ public partial class AccurateDrawShareMathods: MonoBehaviour
 		EditViewHeightTxT.transform.Translate((Vector3.right) * (data.length / ShareMethods.exceptNum / 2f));
 		EditViewHeightTxT.transform.Translate((Vector3.up) * (data.height / ShareMethods.exceptNum / 2f));
 		EditViewHeightLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
-		EditViewMarginLine.transform.localPosition = defV3;
-		EditViewMarginTxT.transform.localPosition = defV3;
+		EditViewMarginLine.transform.localPosition = doorPivot;
+		EditViewMarginTxT.transform.localPosition = doorPivot;
 		// A zero scale hides the margin guide while leaving it active.
 		EditViewMarginLine.transform.localScale = new Vector3(0, 0, 0);
 		EditViewMarginLine.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
