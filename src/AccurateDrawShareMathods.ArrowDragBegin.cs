@@ -16,23 +16,23 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         DrawRoomScript.drawRoomScript.isDragFurniture = true;
         if (AccurateDrawCreateGObj.current.curDoubleFaceAttachment != null)
         {
-            Attachment.DoubleFaceAttachment d = AccurateDrawCreateGObj.current.curDoubleFaceAttachment;
+            Attachment.DoubleFaceAttachment attachment = AccurateDrawCreateGObj.current.curDoubleFaceAttachment;
             GaiaWall faceWall = null;
             GaiaWall backWall = null;
 
             //设置2个墙的引用
-            if (d.AttachedWallFaceGUID != null && d.AttachedWallFaceGUID.Length > 5 && d.AttachedWallBackGUID != null && d.AttachedWallBackGUID.Length > 5)
+            if (attachment.AttachedWallFaceGUID != null && attachment.AttachedWallFaceGUID.Length > 5 && attachment.AttachedWallBackGUID != null && attachment.AttachedWallBackGUID.Length > 5)
             {
-                faceWall = d.faceWall;
-                backWall = d.backWall;
+                faceWall = attachment.faceWall;
+                backWall = attachment.backWall;
             }
-            else if (d.AttachedWallBackGUID != null && d.AttachedWallBackGUID.Length > 5)
+            else if (attachment.AttachedWallBackGUID != null && attachment.AttachedWallBackGUID.Length > 5)
             {
-                backWall = d.backWall;
+                backWall = attachment.backWall;
             }
-            else if (d.AttachedWallFaceGUID != null && d.AttachedWallFaceGUID.Length > 5)
+            else if (attachment.AttachedWallFaceGUID != null && attachment.AttachedWallFaceGUID.Length > 5)
             {
-                faceWall = d.faceWall;
+                faceWall = attachment.faceWall;
             }
             // Face and back walls are handled one after the other and write the same min and max
             // fields, so when both exist the back wall's bounds overwrite the face wall's.
@@ -46,11 +46,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 // the previous bounds but still records the related walls.
                 if (AccurateDrawCreateGObj.current.cur2DDragObj.name == "right")
                 {
-                    if (d.Type == Attachment.AttachmentType.Window)
+                    if (attachment.Type == Attachment.AttachmentType.Window)
                     {
                         //拖动窗户也是右边移动
 
-                        faceGaiaWall = GetGaiaWallByWallGUID(d.AttachedWallFaceGUID);
+                        faceGaiaWall = GetGaiaWallByWallGUID(attachment.AttachedWallFaceGUID);
 
                         faceGaiaLastWall = faceGaiaWall.GetLastWall();
                         faceGaiaNexWall = faceGaiaWall.GetNextWall();
@@ -115,11 +115,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 }
                 else if (AccurateDrawCreateGObj.current.cur2DDragObj.name == "left")
                 {
-                    if (d.Type == Attachment.AttachmentType.Window)
+                    if (attachment.Type == Attachment.AttachmentType.Window)
                     {
                         //拖动窗户左边移动
 
-                        faceGaiaWall = GetGaiaWallByWallGUID(d.AttachedWallFaceGUID);
+                        faceGaiaWall = GetGaiaWallByWallGUID(attachment.AttachedWallFaceGUID);
 
                         faceGaiaLastWall = faceGaiaWall.GetLastWall();
                         faceGaiaNexWall = faceGaiaWall.GetNextWall();
