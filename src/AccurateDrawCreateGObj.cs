@@ -426,7 +426,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         drawingEnginee = DrawingEnginee.Wakeup(xmlStr, writeLogStr, printLogStr, RedoUndoChanged);
     }
 
-    private void writeLogStr(string str)
+    private void writeLogStr(string message)
     {
         // The log file is written only in the Unity editor. On devices the engine's write log is
         // discarded.
@@ -449,15 +449,15 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
             {
                 sr = fi.AppendText();
             }
-            sr.WriteLine(str + "\n");
+            sr.WriteLine(message + "\n");
             //关闭资源 
             sr.Close();
             //释放内容资源 
             sr.Dispose();
         }
-    }public void printLogStr(string str)
+    }public void printLogStr(string message)
     {
-        ShareMethods.shareMethods.EvnoRenDebugLog("printLogStr=" + str);
+        ShareMethods.shareMethods.EvnoRenDebugLog("printLogStr=" + message);
     }
     /// <summary>
     /// This is false until the engine has reported a status for the first time.
@@ -623,8 +623,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                                 {
                                     if (wallGObj.transform.Find(door.gUID) != null)
                                     {
-                                        GameObject obj = wallGObj.transform.Find(door.gUID).gameObject;
-                                        obj.transform.parent = wallGObj.transform.parent;
+                                        GameObject doorGObj = wallGObj.transform.Find(door.gUID).gameObject;
+                                        doorGObj.transform.parent = wallGObj.transform.parent;
                                     }
                                 }
                             }
@@ -634,8 +634,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                                 {
                                     if (wallGObj.transform.Find(hole.gUID) != null)
                                     {
-                                        GameObject obj = wallGObj.transform.Find(hole.gUID).gameObject;
-                                        obj.transform.parent = wallGObj.transform.parent;
+                                        GameObject holeGObj = wallGObj.transform.Find(hole.gUID).gameObject;
+                                        holeGObj.transform.parent = wallGObj.transform.parent;
                                     }
                                 }
                             }
@@ -645,8 +645,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                                 {
                                     if (wallGObj.transform.Find(win.gUID) != null)
                                     {
-                                        GameObject obj = wallGObj.transform.Find(win.gUID).gameObject;
-                                        obj.transform.parent = wallGObj.transform.parent;
+                                        GameObject winGObj = wallGObj.transform.Find(win.gUID).gameObject;
+                                        winGObj.transform.parent = wallGObj.transform.parent;
                                     }
                                 }
                             }
