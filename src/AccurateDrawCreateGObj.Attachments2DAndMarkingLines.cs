@@ -62,10 +62,10 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
         //处理被删除的墙体
         foreach (string wallstr in manager.deleteWallGUIDs){
-            GameObject obj = AccurateDrawShareMathods.current.get2DWallGObjByName(wallstr);
-            if (obj != null){
-                Object.DestroyImmediate(obj);
-                AccurateDrawShareMathods.current.destoryWallGObj(obj);
+            GameObject wallGObj = AccurateDrawShareMathods.current.get2DWallGObjByName(wallstr);
+            if (wallGObj != null){
+                Object.DestroyImmediate(wallGObj);
+                AccurateDrawShareMathods.current.destoryWallGObj(wallGObj);
             }
         }
         // The room is rebuilt after all removals, and the marking lines are refreshed last,
@@ -84,13 +84,13 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         {
             SetHasRender(floorMark.GUID);
         }
-        GameObject obj = NGUITools.AddChild(accurateDraw2DParent, FloorMark_2DPrefab);
-        FloorMarkData data = obj.GetComponent<FloorMarkData>();
+        GameObject floorMarkGObj = NGUITools.AddChild(accurateDraw2DParent, FloorMark_2DPrefab);
+        FloorMarkData data = floorMarkGObj.GetComponent<FloorMarkData>();
 
 		data.myRoomFloorMark = floorMark;
 
-        obj.transform.localPosition = new Vector3(floorMark.Position.x, floorMark.Position.z, 0);
-		obj.name = floorMark.GUID;
+        floorMarkGObj.transform.localPosition = new Vector3(floorMark.Position.x, floorMark.Position.z, 0);
+		floorMarkGObj.name = floorMark.GUID;
         // Pillar is the default sprite name, used for any type the switch does not list.
         string picName = "柱子";
         switch (floorMark.RoomFloorMarkType){
@@ -113,9 +113,9 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 				picName = "燃气管";
                 break;
 		}
-        obj.GetComponent<UISprite>().spriteName = picName;
-        obj.GetComponent<UISprite>().GetComponent<UIWidget>().width = floorMark.Specification.Length;
-        obj.GetComponent<UISprite>().GetComponent<UIWidget>().height = floorMark.Specification.Width;
+        floorMarkGObj.GetComponent<UISprite>().spriteName = picName;
+        floorMarkGObj.GetComponent<UISprite>().GetComponent<UIWidget>().width = floorMark.Specification.Length;
+        floorMarkGObj.GetComponent<UISprite>().GetComponent<UIWidget>().height = floorMark.Specification.Width;
 
         // The tap collider is at least 40 by 40 so small fixtures stay easy to hit. For example, a
         // 20 by 60 fixture gets a 40 by 60 by 5 collider. The "BoxSize" child keeps the true 20 by
@@ -130,9 +130,9 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         {
             heigh = 40;
         }
-        obj.GetComponent<BoxCollider>().size = new Vector3(length, heigh, 5);
+        floorMarkGObj.GetComponent<BoxCollider>().size = new Vector3(length, heigh, 5);
 
-        GameObject gameObBoxSize = ShareMethods.GetSubGameObjectBySubName(obj, "BoxSize");
+        GameObject gameObBoxSize = ShareMethods.GetSubGameObjectBySubName(floorMarkGObj, "BoxSize");
         gameObBoxSize.GetComponent<BoxCollider>().size = new Vector3(floorMark.Specification.Length, floorMark.Specification.Width, 0);
     }
 
@@ -144,19 +144,19 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         // Marked as rendered straight away so that the same comment is not built twice.
         var drawingElement = affactedComment as DrawingElement;
         drawingElement.HasRender = true;
-        GameObject obj = NGUITools.AddChild(accurateDraw2DParent, BeiZhuLabelPrefab);
-        CommentData data = obj.GetComponent<CommentData>();
-		obj.name = drawingElement.GUID + "_2DInput";
+        GameObject commentGObj = NGUITools.AddChild(accurateDraw2DParent, BeiZhuLabelPrefab);
+        CommentData data = commentGObj.GetComponent<CommentData>();
+		commentGObj.name = drawingElement.GUID + "_2DInput";
 		// The label sits 100 units right of and 100 units above ContentPosition. The leader line
 		// below ends at that same offset point.
-		obj.transform.localPosition = new Vector3(affactedComment.ContentPosition.x + 100, affactedComment.ContentPosition.y + 100);
-		obj.GetComponent<UILabel>().text = affactedComment.Content;
+		commentGObj.transform.localPosition = new Vector3(affactedComment.ContentPosition.x + 100, affactedComment.ContentPosition.y + 100);
+		commentGObj.GetComponent<UILabel>().text = affactedComment.Content;
 
 		data.myComment = affactedComment;
 		//最简单的解决方法就是让
 		//这个标注的大小，和UILable的大小做一个相仿式的设置
-		float height = obj.GetComponent<UILabel>().GetComponent<UIWidget>().height;
-        obj.GetComponent<BoxCollider>().size = new Vector3(200, height, 0);
+		float height = commentGObj.GetComponent<UILabel>().GetComponent<UIWidget>().height;
+        commentGObj.GetComponent<BoxCollider>().size = new Vector3(200, height, 0);
 
 
 		// A comment is drawn as three objects: the label, an anchor and a leader line. All three
@@ -479,7 +479,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         markingLin.SetActive(true);
         markingLin.transform.localPosition = startV2;
 
-        float eulerAngZ_1 = 0;
+        float lineAngle = 0;
 		if (curTapObj == null) {
 			return;
 		}
@@ -501,15 +501,15 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 		if (num == 1){
             // Line 1 turns from its start toward its end (a door's from the wall's start, a wall mark's
             // from the mark); line 2 from the tapped object toward the wall's end.
-            eulerAngZ_1 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(startV2, Endv2);
+            lineAngle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(startV2, Endv2);
         }else{
-            eulerAngZ_1 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(pointRight, Endv2);
+            lineAngle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(pointRight, Endv2);
         }
 
 
-        var distance1 = Vector2.Distance(startV2, Endv2);
+        var lineLength = Vector2.Distance(startV2, Endv2);
         // Lines of 15 units or shorter are hidden instead of drawn.
-        if (distance1 <= 15)
+        if (lineLength <= 15)
         {
             markingLin.SetActive(false);
             return;
@@ -517,12 +517,12 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
         var newStart = new Vector2(startV2.x * 10, startV2.y * 10);
         var newEnd = new Vector2(Endv2.x * 10, Endv2.y * 10);
-        float distance2 = Vector2.Distance(newStart, newEnd);
+        float scaledLineLength = Vector2.Distance(newStart, newEnd);
 
-        markingLin.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, eulerAngZ_1 + 180));
+        markingLin.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, lineAngle + 180));
 		if(	markingLin.GetComponent<UISprite>().GetComponentInChildren<UIWidget>() != null){
 			// The width is the start-to-end distance in plan units, cut to an integer.
-			markingLin.GetComponent<UISprite>().GetComponentInChildren<UIWidget>().width = (int)distance1;
+			markingLin.GetComponent<UISprite>().GetComponentInChildren<UIWidget>().width = (int)lineLength;
 		}
 
 
@@ -589,10 +589,10 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 // The label sits at the middle of the line, 30 units below it for line 1 and 30
                 // units above it for line 2. Line 1 also turns the label 180 so it does not read
                 // upside down. For example, distance 120 puts the label at (60, ±30).
-                evaluate.transform.localPosition = new Vector3(distance1 / 2, -30, 0);
+                evaluate.transform.localPosition = new Vector3(lineLength / 2, -30, 0);
                 evaluate.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
             }else{
-                evaluate.transform.localPosition = new Vector3(distance1 / 2, 30, 0);
+                evaluate.transform.localPosition = new Vector3(lineLength / 2, 30, 0);
             }
         }
 
@@ -600,8 +600,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         {
             // The hit box spans the full line, is 60 units high, and is centred at half its
             // length. A distance of 120 gives size (120,60) and a centre of (60,10).
-            markingLin.GetComponent<BoxCollider>().size = new Vector3((int)distance1, 60, 0);
-            markingLin.GetComponent<BoxCollider>().center = new Vector3(distance1 / 2, 10, 0);//UI
+            markingLin.GetComponent<BoxCollider>().size = new Vector3((int)lineLength, 60, 0);
+            markingLin.GetComponent<BoxCollider>().center = new Vector3(lineLength / 2, 10, 0);//UI
         }
 		ShareMethods.shareMethods.AddLogStrMessage ("SetDoorMarkingLineUI end");
     }
