@@ -77,8 +77,8 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
                 // already added, and the last matches the next wall's start.
                 for (var j = 1; j < (wall.unityArcPoints.Count-1); j++)
                 {
-                    Vector3 tempPoint = wall.unityArcPoints[j];
-                    verticesVector2s.Add(new Vector2(tempPoint.x, tempPoint.y));
+                    Vector3 arcPoint = wall.unityArcPoints[j];
+                    verticesVector2s.Add(new Vector2(arcPoint.x, arcPoint.y));
                 }
             }
         }
@@ -121,8 +121,8 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         UILabel areaLabel = floorParentObj.transform.Find("AreaLabel").GetComponent<UILabel>();
         // Area grows with the square of length, so it is divided by exceptNum twice. For example,
         // if exceptNum were 100, a raw area of 250000 gives 25, and adding 0.01 shows "25.01㎡".
-        float tempArea = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(uvs) / ShareMethods.exceptNum / ShareMethods.exceptNum+0.01f;
-        areaLabel.text = tempArea.ToString("0.00") + "㎡";
+        float floorArea = DrawRoomScript.drawRoomScript.shareMathD.PolygonAreas(uvs) / ShareMethods.exceptNum / ShareMethods.exceptNum+0.01f;
+        areaLabel.text = floorArea.ToString("0.00") + "㎡";
 
         //中文名称
         UILabel nameLabel = floorParentObj.transform.Find("NameLabel").GetComponent<UILabel>();
@@ -185,28 +185,28 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
                 isCurRoom = false;
             }
 
-            Texture2D tempTexture2D = null;
+            Texture2D markTexture = null;
             //形体类型 0:排水孔,1:地漏,2:上水位,3:下水位  4 洗衣机
             switch (floorMark.RoomFloorMarkType)
             {
                 case Attachment.RoomFloorMarkType.MultipleTube:
-                    tempTexture2D = zhuzi3D;
+                    markTexture = zhuzi3D;
                     break;
                 case Attachment.RoomFloorMarkType.DrainHole:
-                    tempTexture2D = matongwei;
+                    markTexture = matongwei;
                     break;
                 case Attachment.RoomFloorMarkType.FloorDrain:
-                    tempTexture2D = dilou;
+                    markTexture = dilou;
                     break;
                 case Attachment.RoomFloorMarkType.WaterLevelAbove:
-                    tempTexture2D = shangshuiwei;
+                    markTexture = shangshuiwei;
                     break;
                 case Attachment.RoomFloorMarkType.WaterLevelUnder:
-                    tempTexture2D = xiashuiwei;
+                    markTexture = xiashuiwei;
                     break;
                 case Attachment.RoomFloorMarkType.WashingMachineFloor:
                     // Washing machine floor marks reuse the upper water level texture.
-                    tempTexture2D = shangshuiwei;
+                    markTexture = shangshuiwei;
                     break;
             }
 
@@ -221,22 +221,22 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
                     continue;
                 }
 
-                GameObject tempObject = null;
+                GameObject floorMark3DGObj = null;
                 // The render flag and the GameObject name together track markers. If the flag is
                 // set but the object is missing, a new one is created under the same name.
                 if (!GetHasRender3D(floorMark.GUID))
                 {
                     SetHasRender3D(floorMark.GUID);
-                    tempObject = Object.Instantiate(my3DFloorMarkPrefab);
-                    tempObject.name = floorMark.GUID + "_3DFloorMark";
+                    floorMark3DGObj = Object.Instantiate(my3DFloorMarkPrefab);
+                    floorMark3DGObj.name = floorMark.GUID + "_3DFloorMark";
                 }
                 else
                 {
-                    tempObject = GameObject.Find(floorMark.GUID + "_3DFloorMark");
-                    if (tempObject == null)
+                    floorMark3DGObj = GameObject.Find(floorMark.GUID + "_3DFloorMark");
+                    if (floorMark3DGObj == null)
                     {
-                        tempObject = Object.Instantiate(my3DFloorMarkPrefab);
-                        tempObject.name = floorMark.GUID + "_3DFloorMark";
+                        floorMark3DGObj = Object.Instantiate(my3DFloorMarkPrefab);
+                        floorMark3DGObj.name = floorMark.GUID + "_3DFloorMark";
                     }
                 }
 
@@ -244,21 +244,21 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
 
                 // Drawing coordinates are divided by exceptNum to get Unity units, the same
                 // conversion the floor mesh uses.
-                tempObject.transform.localPosition = floorMark.Position / ShareMethods.exceptNum;
+                floorMark3DGObj.transform.localPosition = floorMark.Position / ShareMethods.exceptNum;
                 // Scale is the ratio of the specification to the prefab's default size. For
                 // example, a length of 200 against a default of 100 gives a scale of 2.
                 float scLegth = (float) floorMark.Specification.Length / floorMarkDefaultLength;
                 float scHeight = (float) floorMark.Specification.Height / floorMarkDefaultHeight;
                 float scWidth = (float) floorMark.Specification.Width / floorMarkDefaultWidth;
-                tempObject.transform.localScale = new Vector3(scLegth, scHeight, scWidth);
+                floorMark3DGObj.transform.localScale = new Vector3(scLegth, scHeight, scWidth);
 
                 //显示标志位图片
-                GameObject texture3DGObject = tempObject.transform.Find("FloorMakr_3DPrefab").gameObject;
+                GameObject texture3DGObject = floorMark3DGObj.transform.Find("FloorMakr_3DPrefab").gameObject;
                 //把数据保存到GameObject里面
                 FloorMarkData floorMarkData = texture3DGObject.AddComponent<FloorMarkData>();
                 floorMarkData.myRoomFloorMark = floorMark;
                 //贴图
-                texture3DGObject.GetComponent<Renderer>().material.mainTexture = tempTexture2D;
+                texture3DGObject.GetComponent<Renderer>().material.mainTexture = markTexture;
 
                 //点击碰撞和小的mark点缩放比例
                 float scValueL = scLegth;
@@ -313,27 +313,27 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
     /// </summary>
     public void createFloorMark3DGobjByGaiaRoom(Attachment.RoomFloorMark _floorMark)
     {
-        Texture2D tempTexture2D = null;
+        Texture2D markTexture = null;
         //形体类型 0:排水孔,1:地漏,2:上水位,3:下水位  4 洗衣机
         switch (_floorMark.RoomFloorMarkType)
         {
             case Attachment.RoomFloorMarkType.MultipleTube:
-                tempTexture2D = zhuzi3D;
+                markTexture = zhuzi3D;
                 break;
             case Attachment.RoomFloorMarkType.DrainHole:
-                tempTexture2D = matongwei;
+                markTexture = matongwei;
                 break;
             case Attachment.RoomFloorMarkType.FloorDrain:
-                tempTexture2D = dilou;
+                markTexture = dilou;
                 break;
             case Attachment.RoomFloorMarkType.WaterLevelAbove:
-                tempTexture2D = shangshuiwei;
+                markTexture = shangshuiwei;
                 break;
             case Attachment.RoomFloorMarkType.WaterLevelUnder:
-                tempTexture2D = xiashuiwei;
+                markTexture = xiashuiwei;
                 break;
             case Attachment.RoomFloorMarkType.WashingMachineFloor:
-                tempTexture2D = shangshuiwei;
+                markTexture = shangshuiwei;
                 break;
         }
 
@@ -343,45 +343,45 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         if (roomProductDto != null && int.Parse(roomProductDto.productID) != 0)
             return;
 
-        GameObject tempObject = null;
+        GameObject floorMark3DGObj = null;
         if (!GetHasRender3D(_floorMark.GUID))
         {
             SetHasRender3D(_floorMark.GUID);
-            tempObject = Object.Instantiate(my3DFloorMarkPrefab);
-            tempObject.name = _floorMark.GUID + "_3DFloorMark";
+            floorMark3DGObj = Object.Instantiate(my3DFloorMarkPrefab);
+            floorMark3DGObj.name = _floorMark.GUID + "_3DFloorMark";
         }
         else
         {
-            tempObject = GameObject.Find(_floorMark.GUID + "_3DFloorMark");
-            if (tempObject == null)
+            floorMark3DGObj = GameObject.Find(_floorMark.GUID + "_3DFloorMark");
+            if (floorMark3DGObj == null)
             {
-                tempObject = Object.Instantiate(my3DFloorMarkPrefab);
-                tempObject.name = _floorMark.GUID + "_3DFloorMark";
+                floorMark3DGObj = Object.Instantiate(my3DFloorMarkPrefab);
+                floorMark3DGObj.name = _floorMark.GUID + "_3DFloorMark";
             }
         }
 
         #region
 
         // Drawing coordinates are divided by exceptNum to get Unity units.
-        tempObject.transform.localPosition = _floorMark.Position / ShareMethods.exceptNum;
+        floorMark3DGObj.transform.localPosition = _floorMark.Position / ShareMethods.exceptNum;
         float scLegth = (float) _floorMark.Specification.Length /
                         floorMarkDefaultLength;
         float scHeight = (float) _floorMark.Specification.Height /
                          floorMarkDefaultHeight;
         float scWidth = (float) _floorMark.Specification.Width /
                         floorMarkDefaultWidth;
-        tempObject.transform.localScale = new Vector3(scLegth, scHeight, scWidth);
+        floorMark3DGObj.transform.localScale = new Vector3(scLegth, scHeight, scWidth);
 
         //显示标志位图片
         GameObject texture3DGObject =
-            tempObject.transform.Find("FloorMakr_3DPrefab").gameObject;
+            floorMark3DGObj.transform.Find("FloorMakr_3DPrefab").gameObject;
         //把数据保存到GameObject里面
         FloorMarkData floorMarkData =
             texture3DGObject.AddComponent<FloorMarkData>();
         floorMarkData.myRoomFloorMark = _floorMark;
         //贴图
         texture3DGObject.GetComponent<Renderer>().material.mainTexture =
-            tempTexture2D;
+            markTexture;
 
         //点击碰撞和小的mark点缩放比例
         float scValueL = scLegth;
@@ -558,7 +558,7 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
     /// </summary>
     private void create3DBeam(Attachment.Beam beam)
     {
-        Texture2D tempTexture2D = zhuzi3D;
+        Texture2D beamTexture = zhuzi3D;
 
         // The flag is set before the object exists. If instantiation fails, the beam is still
         // treated as rendered.
@@ -572,7 +572,7 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
 
         beamObject.name = beam.GUID + "_3DBeam";
 
-        beamTextureObject.GetComponent<Renderer>().material.mainTexture = tempTexture2D;
+        beamTextureObject.GetComponent<Renderer>().material.mainTexture = beamTexture;
         beamObject.transform.localPosition = beam.Position / ShareMethods.exceptNum;
         // Beams always stay axis-aligned, unlike wall marks, which are rotated to their wall.
         beamObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
@@ -603,41 +603,41 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
             DestroyImmediate(wallMarkObj);
         }
 
-        Texture2D tempTexture2D= null;
+        Texture2D markTexture= null;
 
         //模型
-        GameObject tempObject=null;
+        GameObject wallMark3DGObj=null;
         //贴图尺寸
         float scLegth=0;
         float scHeight = 0;
         float scWidth = 0;
-        // Every handled type must assign tempObject. An unlisted type leaves it null, and the Find
+        // Every handled type must assign wallMark3DGObj. An unlisted type leaves it null, and the Find
         // below then throws. A column, flue or beam takes the common prefab with its default sizes.
         switch (wallMark.WallMarkType)
         {
             case Attachment.WallMarkType.BiGuaLu:
-                tempObject = Object.Instantiate(my3DWallMarkBiGuaLuPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkBiGuaLuPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkBiGuaLuLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkBiGuaLuHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkBiGuaLuWidth;
                 break;
             case Attachment.WallMarkType.KaiGuangWeiZhi:
-                tempObject = Object.Instantiate(my3DWallMarkKaiGuanPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkKaiGuanPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkKaiGuanLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkKaiGuanHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkKaiGuanWidth;
                 break;
             case Attachment.WallMarkType.KongTiaoWeiZhi:
-                tempObject = Object.Instantiate(my3DWallMarkKongTiaoPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkKongTiaoPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkKongTiaoLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkKongTiaoHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkKongTiaoWidth;
                 break;
             case Attachment.WallMarkType.NuanQiPian:
-                tempObject = Object.Instantiate(my3DWallMarkNuanQiPianPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkNuanQiPianPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkNuanQiPianLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkNuanQiPianHeight;
@@ -645,21 +645,21 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
                 break;
             // Both weak-current box types share one prefab and one set of default dimensions.
             case Attachment.WallMarkType.RuoDianXiang:
-                tempObject = Object.Instantiate(my3DWallMarkRuoDianXiangPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkRuoDianXiangPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkDianXiangLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkDianXiangHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkDianXiangWidth;
                 break;
             case Attachment.WallMarkType.RanQiBiao:
-                tempObject = Object.Instantiate(my3DWallMarkRanQiBiaoPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkRanQiBiaoPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkRanQiBiaoLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkRanQiBiaoHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkRanQiBiaoWidth;
                 break;
             case Attachment.WallMarkType.RuoDianXiang2:
-                tempObject = Object.Instantiate(my3DWallMarkRuoDianXiangPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkRuoDianXiangPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkDianXiangLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkDianXiangHeight;
@@ -668,28 +668,28 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
             // Several types scale against the WangKou default dimensions even when they use their
             // own prefabs.
             case Attachment.WallMarkType.SanKong:
-                tempObject = Object.Instantiate(my3DWallMarkSanKongPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkSanKongPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkWangKouLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkWangKouHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkWangKouWidth;
                 break;
             case Attachment.WallMarkType.ShuiBiao:
-                tempObject = Object.Instantiate(my3DWallMarkShuiBiaoPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkShuiBiaoPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkShuiBiaoLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkShuiBiaoHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkShuiBiaoWidth;
                 break;
             case Attachment.WallMarkType.WangKou:
-                tempObject = Object.Instantiate(my3DWallMarkWangKouPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkWangKouPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkWangKouLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkWangKouHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkWangKouWidth;
                 break;
             case Attachment.WallMarkType.WuKong:
-                tempObject = Object.Instantiate(my3DWallMarkWuKongPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkWuKongPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkWangKouLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkWangKouHeight;
@@ -699,28 +699,28 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
             case Attachment.WallMarkType.SmokeExhause:
             case Attachment.WallMarkType.HouseBeam:
             case Attachment.WallMarkType.CommonWindows:
-                tempObject = Object.Instantiate(my3DWallMarkPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkDefaultLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkDefaultHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkDefaultWidth;
                 break;
             case Attachment.WallMarkType.CommonDoor:
-                tempObject = Object.Instantiate(my3DWallMarkPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkPrefab);
                 // 设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkDefaultLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkDefaultHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkDefaultWidth;
                 break;
             case Attachment.WallMarkType.ConstructDoor:
-                tempObject = Object.Instantiate(my3DWallMarkPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkDefaultLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkDefaultHeight;
                 scWidth = (float)wallMark.Specification.Width / wallMarkDefaultWidth;
                 break;
             case Attachment.WallMarkType.YouXian:
-                tempObject = Object.Instantiate(my3DWallMarkYouXianPrefab);
+                wallMark3DGObj = Object.Instantiate(my3DWallMarkYouXianPrefab);
                 //设置U方向贴图尺寸比例
                 scLegth = (float)wallMark.Specification.Length / wallMarkWangKouLength;
                 scHeight = (float)wallMark.Specification.Height / wallMarkWangKouHeight;
@@ -730,16 +730,16 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         //表示真实模型已经显示
         SetHasRender3D(wallMark.GUID);
         //把数据保存到GameObject里面
-        GameObject texture3DGObject = tempObject.transform.Find("3DWallMark").gameObject;
+        GameObject texture3DGObject = wallMark3DGObj.transform.Find("3DWallMark").gameObject;
         WallMarkData wallMarksData = texture3DGObject.AddComponent<WallMarkData>();
         wallMarksData.myWallMark = wallMark;
-        tempObject.name = wallMark.GUID + "_3DWallMark";
+        wallMark3DGObj.name = wallMark.GUID + "_3DWallMark";
 
         GameObject planeTextureGobj =
-            tempObject.transform.Find("3DWallMark").gameObject;
+            wallMark3DGObj.transform.Find("3DWallMark").gameObject;
 
         //位置
-        tempObject.transform.localPosition = wallMark.Position / ShareMethods.exceptNum;
+        wallMark3DGObj.transform.localPosition = wallMark.Position / ShareMethods.exceptNum;
         //旋转
         //强制显示墙面,因为UNITY显示墙面的时候逆时针的
         Vector2 wallStartV2 = new Vector2(wallMark.Wall.StartingPoint.ToVector3().x,
@@ -750,8 +750,8 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         // end point.
         float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wallStartV2, wallEndV2);
         //因为顺时针和逆时针方向不一样,逆时针为正,顺时针为负
-        tempObject.transform.localRotation = Quaternion.Euler(new Vector3(0, -angle, 0));
-        tempObject.transform.localScale = new Vector3(scLegth, scHeight, scWidth);
+        wallMark3DGObj.transform.localRotation = Quaternion.Euler(new Vector3(0, -angle, 0));
+        wallMark3DGObj.transform.localScale = new Vector3(scLegth, scHeight, scWidth);
 
 
         //点击碰撞和小的mark点缩放比例
@@ -765,18 +765,18 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         {
             scWidthL = scHeight + 0.2f;
         }
-        GameObject sizeBoxObject =
-            ShareMethods.GetSubGameObjectBySubName(tempObject, "3DWallMark");
+        GameObject markModelGObj =
+            ShareMethods.GetSubGameObjectBySubName(wallMark3DGObj, "3DWallMark");
         // A new BoxCollider is added on every build, which is why the old object is always
         // destroyed first.
-        sizeBoxObject.AddComponent<BoxCollider>();
+        markModelGObj.AddComponent<BoxCollider>();
         //预制体中的BoxSize用于控制点中的位置大小
-        GameObject sizeBoxObject2 =
-            ShareMethods.GetSubGameObjectBySubName(sizeBoxObject, "BoxSize");
+        GameObject sizeBoxObject =
+            ShareMethods.GetSubGameObjectBySubName(markModelGObj, "BoxSize");
         // The BoxSize child defines the click area. It is switched on here because the prefab may
         // ship it inactive.
-        sizeBoxObject2.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.1f, 0.2f);
-        sizeBoxObject2.SetActive(true);
+        sizeBoxObject.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.1f, 0.2f);
+        sizeBoxObject.SetActive(true);
 
         // Doors are built and then destroyed immediately unless wall mark editing in 3D is turned
         // on.
@@ -785,7 +785,7 @@ public partial class AccurateDrawCreateGObj:MonoBehaviour
         {
             if (!AccurateDrawShareMathods.current.showEditWallMark3D)
             {
-                DestroyImmediate(tempObject);
+                DestroyImmediate(wallMark3DGObj);
             }
         }
     }
