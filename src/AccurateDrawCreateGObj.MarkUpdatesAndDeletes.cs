@@ -672,19 +672,19 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
     /// <summary>
     /// 鍒涘缓闂悎鐨勫:
     /// </summary>
-    private void createClosingWall(Vector2 sV2, Vector2 eV2)
+    private void createClosingWall(Vector2 startV2, Vector2 endV2)
     {
         // Draws a faint grey line (alpha 0.2) between the two points as a helper for closing a
         // wall.
         GameObject closingWallGObj = NGUITools.AddChild(accurateDraw2DParent, this.LinePrefab);
-        closingWallGObj.transform.localPosition = new Vector3(sV2.x, sV2.y, 0);
-        float wallLength = Vector2.Distance(sV2, eV2);
+        closingWallGObj.transform.localPosition = new Vector3(startV2.x, startV2.y, 0);
+        float wallLength = Vector2.Distance(startV2, endV2);
         closingWallGObj.GetComponent<UITexture>().color = new Color(155f / 255f, 155f / 255f, 155f / 255f, 0.2f);
         closingWallGObj.GetComponent<UITexture>().GetComponent<UIWidget>().width = (int)(wallLength);
-        float z = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(sV2, eV2);
+        float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(startV2, endV2);
         // The angle comes from the line direction, with a 180 degree offset, rotated about Z in
         // the 2D plane.
-        closingWallGObj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, z + 180));
+        closingWallGObj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, angle + 180));
         GameObject childGObj = closingWallGObj.transform.GetChild(0).gameObject;
         childGObj.GetComponent<UISprite>().GetComponentInChildren<UIWidget>().width = (int)(wallLength);
         UILabel label = childGObj.GetComponentInChildren<UILabel>();
