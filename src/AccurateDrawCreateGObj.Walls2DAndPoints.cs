@@ -453,17 +453,17 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         List<Vector3> radPointList = DrawCastingBase.drawCastingBase.GetRadWallWithPointList2D(distance, arcDepth, out WidthPointList, _wall.arcOrientation);
         // A temporary child object turns each arc point from wall-local space into the wall
         // parent's space; it is destroyed once every point is converted.
-        GameObject tempObj = new GameObject();
-        tempObj.transform.parent = wallGobj.transform;
-        List<Vector3> t = new List<Vector3>();
+        GameObject arcPointProbe = new GameObject();
+        arcPointProbe.transform.parent = wallGobj.transform;
+        List<Vector3> arcPoints = new List<Vector3>();
         for (int i = 0; i < radPointList.Count; i++)
         {
-            tempObj.transform.localPosition = radPointList[i];
-            Vector3 p0 = wallGobj.transform.parent.InverseTransformPoint(tempObj.transform.position);
-            t.Add(p0);
+            arcPointProbe.transform.localPosition = radPointList[i];
+            Vector3 arcPoint = wallGobj.transform.parent.InverseTransformPoint(arcPointProbe.transform.position);
+            arcPoints.Add(arcPoint);
         }
-        Destroy(tempObj);
-        _wall.createArcPoint(t);
+        Destroy(arcPointProbe);
+        _wall.createArcPoint(arcPoints);
         wallGobj = DrawCastingBase.drawCastingBase.DrawWallMeshWith2D(_wall, wallGobj, WidthPointList);
         // The arc mesh is placed at the start point's X and Z, with Z -8 so it draws in front of
         // the straight wall texture.
@@ -491,8 +491,8 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
             Vector2 startPoint = new Vector2(wall.StartingPoint.X, wall.StartingPoint.Z);
             Vector2 endPoint = new Vector2(wall.EndingPoint.X, wall.EndingPoint.Z);
             float angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(startPoint, endPoint);
-            GameObject sprite1 = wallGObj.transform.Find("Sprite_B").gameObject;
-            UILabel lable = sprite1.GetComponentInChildren<UILabel>();
+            GameObject sprite_b = wallGObj.transform.Find("Sprite_B").gameObject;
+            UILabel lable = sprite_b.GetComponentInChildren<UILabel>();
             if (lable != null)
             {
                 // The wall angle is shifted by 180 to match the wall rotation. Between 180 and 355
@@ -534,14 +534,14 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
 
             List<DoubleFaceAttachment> dfAttachs = wall.GetDoubleFaceAttachments();
 
-            GameObject sprite1 = wallGObj.transform.Find("Sprite_B").gameObject;
-            if (sprite1 != null)
+            GameObject sprite_b = wallGObj.transform.Find("Sprite_B").gameObject;
+            if (sprite_b != null)
             {
-                sprite1.transform.localScale = new Vector3(1, 1, 1);
-                sprite1.GetComponent<UISprite>().GetComponent<UIWidget>().width = (int)distance;
-                UILabel lable = sprite1.GetComponentInChildren<UILabel>();
-                sprite1.SetActive(true);
-                sprite1.transform.localScale = new Vector3(1, 1, 1);
+                sprite_b.transform.localScale = new Vector3(1, 1, 1);
+                sprite_b.GetComponent<UISprite>().GetComponent<UIWidget>().width = (int)distance;
+                UILabel lable = sprite_b.GetComponentInChildren<UILabel>();
+                sprite_b.SetActive(true);
+                sprite_b.transform.localScale = new Vector3(1, 1, 1);
                 lable.transform.localPosition = new Vector3(distance / 2.0f, 10, 0);
                 lable.color = UnityEngine.Color.black;
                 lable.transform.localScale = new Vector3(1.5f, 1.5f, 1);
@@ -549,7 +549,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 // Walls shorter than 0.5 hide their label.
                 if (distance < 0.5)
                 {
-                    sprite1.SetActive(false);
+                    sprite_b.SetActive(false);
                 }
                 else
                 {
@@ -560,7 +560,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                         lable.text = ((int)distance * 10).ToString();
                         if (wall.Room.IsClosed)
                         {
-                            sprite1.SetActive(false);
+                            sprite_b.SetActive(false);
                         }
                         else
                         {
@@ -575,21 +575,21 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                     }
                 }
 
-                UITexture t = wallGObj.transform.GetComponent<UITexture>();
+                UITexture wallTexture = wallGObj.transform.GetComponent<UITexture>();
                 if (!wall.isSetted)
                 {
-                    t.color = new UnityEngine.Color(1, 0.4f, 0);
+                    wallTexture.color = new UnityEngine.Color(1, 0.4f, 0);
                 }
                 else
                 {
-                    t.color = DrawRoomScript.drawRoomScript.defaultWallColor;
+                    wallTexture.color = DrawRoomScript.drawRoomScript.defaultWallColor;
                 }
                 if (ShareMethods.currentProgramData.ProviderType == 1)
                 {
                     if (ShareMethods.currentProgramData.basicsProviderType == 2)
                     {
-                        t.color = DrawRoomScript.drawRoomScript.defaultWallColor;
-                        sprite1.SetActive(true);
+                        wallTexture.color = DrawRoomScript.drawRoomScript.defaultWallColor;
+                        sprite_b.SetActive(true);
                     }
                 }
                 // A wall that carries doors, windows or holes has its collider turned off, so taps
@@ -603,7 +603,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 // not by deactivating it.
                 if (wall.isSetted && wall.displayDistance == 0)
                 {
-                    sprite1.transform.localScale = new Vector3(0, 0, 0);
+                    sprite_b.transform.localScale = new Vector3(0, 0, 0);
                 }
             }
         }
@@ -682,14 +682,14 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 btn.transform.localPosition = p.transform.localPosition;
                 // For each suggestion two preview walls are drawn: from the room's last point to
                 // the suggestion, and from the suggestion back to the first point.
-                GaiaPoint firstP = current.getCurRoom().GetLastPoint();
-                Vector2 st = new Vector2(firstP.ToVector3().x, firstP.ToVector3().z);
-                Vector2 et = new Vector2(p.transform.localPosition.x, p.transform.localPosition.y);
-                createClosingWall(st, et);
-                Vector2 st1 = new Vector2(p.transform.localPosition.x, p.transform.localPosition.y);
-                Vector2 et1 = new Vector2(getCurRoom().FirstProint.ToVector3().x, getCurRoom().FirstProint.ToVector3().z);
-                createClosingWall(st1, et1);
-                Vector2 centerP = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(st1, et1);
+                GaiaPoint lastPoint = current.getCurRoom().GetLastPoint();
+                Vector2 toSuggestionStart = new Vector2(lastPoint.ToVector3().x, lastPoint.ToVector3().z);
+                Vector2 toSuggestionEnd = new Vector2(p.transform.localPosition.x, p.transform.localPosition.y);
+                createClosingWall(toSuggestionStart, toSuggestionEnd);
+                Vector2 backToFirstStart = new Vector2(p.transform.localPosition.x, p.transform.localPosition.y);
+                Vector2 backToFirstEnd = new Vector2(getCurRoom().FirstProint.ToVector3().x, getCurRoom().FirstProint.ToVector3().z);
+                createClosingWall(backToFirstStart, backToFirstEnd);
+                Vector2 centerP = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(backToFirstStart, backToFirstEnd);
                 // The third button moves to the midpoint of the preview wall back to the first
                 // point.
                 if (i == 2)
