@@ -429,10 +429,10 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
         if (wall.isArcWall)
         {
             Create3DArcWall(wall, _3DWallGObj);
-            RoomWallDto _myWallDto3 = ShareMethods.GetWallDataByGUID(wall.GUID);
-            if (_myWallDto3 != null)
+            RoomWallDto _myWallDto = ShareMethods.GetWallDataByGUID(wall.GUID);
+            if (_myWallDto != null)
             {
-                CHouse3D.cHouse3D.CreateTiJiaoXianAndDingXianByData(_myWallDto3, _3DWallGObj);
+                CHouse3D.cHouse3D.CreateTiJiaoXianAndDingXianByData(_myWallDto, _3DWallGObj);
             }
             
         }
@@ -466,19 +466,19 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
         RoomDto _roomDto = ShareMethods.GetRoomDtoDataByGUID(_gaiaRoom.GUID);
 
         //最终找到的墙点生成room的轮廓线
-        foreach (GaiaWall d in _gaiaRoom.GetWalls())
+        foreach (GaiaWall _wall in _gaiaRoom.GetWalls())
         {
-            _instNodes.Add(new Vector2(d.StartingPoint.X / ShareMethods.exceptNum, d.StartingPoint.Z / ShareMethods.exceptNum));
+            _instNodes.Add(new Vector2(_wall.StartingPoint.X / ShareMethods.exceptNum, _wall.StartingPoint.Z / ShareMethods.exceptNum));
 
-            if (d.isArcWall && d.unityArcPoints != null && d.unityArcPoints.Count > 0)
+            if (_wall.isArcWall && _wall.unityArcPoints != null && _wall.unityArcPoints.Count > 0)
             {
                 // Starts at 1 and stops at Count-2 so the arc's first and last points are not
                 // added. These points would duplicate the wall start and the next wall's start,
                 // which are added separately. The arc point's y is used as the plan Z.
-                for (int k = 1; k < d.unityArcPoints.Count - 1; k++)
+                for (int k = 1; k < _wall.unityArcPoints.Count - 1; k++)
                 {
-                    Vector3 _pos = d.unityArcPoints[k];
-                    _instNodes.Add(new Vector2(_pos.x / ShareMethods.exceptNum, _pos.y / ShareMethods.exceptNum));
+                    Vector3 _arcPoint = _wall.unityArcPoints[k];
+                    _instNodes.Add(new Vector2(_arcPoint.x / ShareMethods.exceptNum, _arcPoint.y / ShareMethods.exceptNum));
                 }
             }
         }
@@ -487,12 +487,12 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
         GameObject _ceilObj = null;
         // The ceiling is looked up by the name "GUID_3DCeil" in all3DCeilingParent. It is created
         // and added to the list only when it is not found, so each room keeps a single ceiling.
-        foreach (GameObject _gb in CHouse3D.all3DCeilingParent)
+        foreach (GameObject _ceilGObj in CHouse3D.all3DCeilingParent)
         {
-            if (_gb != null && _gb.name == _gaiaRoom.GUID + "_3DCeil")
+            if (_ceilGObj != null && _ceilGObj.name == _gaiaRoom.GUID + "_3DCeil")
             {
                 _isCeilExit = true;
-                _ceilObj = _gb;
+                _ceilObj = _ceilGObj;
                 break;
             }
         }
@@ -542,12 +542,12 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour {
 
         bool _isFloorExit = false;
         GameObject _floorObj = null;
-        foreach (GameObject _gb in CHouse3D.all3DFloorParent)
+        foreach (GameObject _floorGObj in CHouse3D.all3DFloorParent)
         {
-            if (_gb != null && _gb.name == _gaiaRoom.GUID + "_3DFloor")
+            if (_floorGObj != null && _floorGObj.name == _gaiaRoom.GUID + "_3DFloor")
             {
                 _isFloorExit = true;
-                _floorObj = _gb;
+                _floorObj = _floorGObj;
                 break;
             }
         }
