@@ -188,14 +188,14 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         GameObject oldfloor3dGO = null;
         // An existing floor is found by the name GUID_3DFloor and reused instead of being
         // duplicated.
-        foreach (GameObject obj in CHouse3D.all3DFloorParent)
+        foreach (GameObject floor3DGO in CHouse3D.all3DFloorParent)
         {
-            if (obj != null)
+            if (floor3DGO != null)
             {
-                if (obj.name == _gaiaRoom.GUID + "_3DFloor")
+                if (floor3DGO.name == _gaiaRoom.GUID + "_3DFloor")
                 {
                     isold3dfloorAlive = true;
-                    oldfloor3dGO = obj;
+                    oldfloor3dGO = floor3DGO;
                     break;
                 }
             }
@@ -299,14 +299,14 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
         // Same lookup and outline building as the floor, using the name GUID_3DCeil.
         bool isfloorObjAlive = false;
         GameObject ceilingGo = null;
-        foreach (GameObject obj in CHouse3D.all3DCeilingParent)
+        foreach (GameObject ceiling3DGO in CHouse3D.all3DCeilingParent)
         {
-            if (obj != null)
+            if (ceiling3DGO != null)
             {
-                if (obj.name == _gaiaRoom.GUID + "_3DCeil")
+                if (ceiling3DGO.name == _gaiaRoom.GUID + "_3DCeil")
                 {
                     isfloorObjAlive = true;
-                    ceilingGo = obj;
+                    ceilingGo = ceiling3DGO;
                     break;
                 }
             }
@@ -410,22 +410,22 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                 }
                 else if (attachment.Type == Attachment.AttachmentType.WinLWinA)//玻璃门则需要多创建一个点
                 {
-                    // L3 holds the child named L1, and L6 holds the child named L3.
-                    GameObject L3 = ShareMethods.GetSubGameObjectBySubName(Attachment2DGO, "L1");
-                    GameObject L6 = ShareMethods.GetSubGameObjectBySubName(Attachment2DGO, "L3");
-                    LeftSanJiaoPrefab.transform.parent = L6.transform;
+                    // childL1 holds the child named L1, and childL3 holds the child named L3.
+                    GameObject childL1 = ShareMethods.GetSubGameObjectBySubName(Attachment2DGO, "L1");
+                    GameObject childL3 = ShareMethods.GetSubGameObjectBySubName(Attachment2DGO, "L3");
+                    LeftSanJiaoPrefab.transform.parent = childL3.transform;
                     LeftSanJiaoPrefab.transform.localPosition = Vector3.zero;
-                    // Placed one full length along -X and half the width up, in L6's space.
+                    // Placed one full length along -X and half the width up, in childL3's space.
                     LeftSanJiaoPrefab.transform.localPosition = new Vector3(-(((Specification2)(attachment.Specification)).Length), ((Specification2)attachment.Specification).Width / 2, 0);
                     LeftSanJiaoPrefab.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, Attachment2DGO.transform.localRotation.y));
                     LeftSanJiaoPrefab.SetActive(true);
 
-                    LeftLwinSanJiaoPrefab.transform.parent = L6.transform;
+                    LeftLwinSanJiaoPrefab.transform.parent = childL3.transform;
                     LeftLwinSanJiaoPrefab.transform.localPosition = Vector3.zero;
                     LeftLwinSanJiaoPrefab.transform.localPosition = new Vector3(0, ((Specification2)(attachment.Specification)).Width / 2, 0);
 
 
-                    RightSanJiaoPrefab.transform.parent = L3.transform;
+                    RightSanJiaoPrefab.transform.parent = childL1.transform;
                     RightSanJiaoPrefab.transform.localPosition = Vector3.zero;
                     // The right marker is placed using LWinBSpecification, the second leaf's size,
                     // not Specification.
@@ -433,7 +433,7 @@ public partial class AccurateDrawCreateGObj : MonoBehaviour
                     RightSanJiaoPrefab.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, Attachment2DGO.transform.localRotation.y - 90));
                     RightSanJiaoPrefab.SetActive(true);
 
-                    RighLwintSanJiaoPrefab.transform.parent = L3.transform;
+                    RighLwintSanJiaoPrefab.transform.parent = childL1.transform;
                     RighLwintSanJiaoPrefab.transform.localPosition = Vector3.zero;
                     RighLwintSanJiaoPrefab.transform.localPosition = new Vector3((((Specification2)(attachment.LWinBSpecification)).Width / 2), 0, 0);
 
