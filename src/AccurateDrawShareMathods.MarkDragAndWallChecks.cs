@@ -160,13 +160,13 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
             {
                 for (int i = 0; i < _wall3DobjByGuid.transform.childCount; i++)
                 {
-                    GameObject _obj = _wall3DobjByGuid.transform.GetChild(i).gameObject;
+                    GameObject _child = _wall3DobjByGuid.transform.GetChild(i).gameObject;
                     // Matches on a lowercased child name containing the GUID, so it only hits when
                     // the GUID's letters are already lowercase. Only the first matching child is
                     // destroyed.
-                    if (_obj.name.ToLower().Contains(_doubleFaceAttachment.GUID))
+                    if (_child.name.ToLower().Contains(_doubleFaceAttachment.GUID))
                     {
-                        Destroy(_obj);
+                        Destroy(_child);
                         break;
                     }
                 }
@@ -220,11 +220,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     /// </summary>
     public void MarkDragUpDate(string value)
     {
-        string[] _pos = value.Split(new char[1] { '_' });
+        string[] _coords = value.Split(new char[1] { '_' });
         Vector2 _xy;
         _xy = new Vector2();
-        _xy.x = float.Parse(_pos[0]);
-        _xy.y = float.Parse(_pos[1]);
+        _xy.x = float.Parse(_coords[0]);
+        _xy.y = float.Parse(_coords[1]);
 
         if (ShareMethods.is3D)
         {
@@ -246,11 +246,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     {
         // Same "x_y" format as MarkDragUpDate. curAddMarkData is whatever the last MarkDragBegin
         // parsed.
-        string[] _pos = value.Split(new char[1] { '_' });
+        string[] _coords = value.Split(new char[1] { '_' });
         Vector2 _xy;
         _xy = new Vector2();
-        _xy.x = float.Parse(_pos[0]);
-        _xy.y = float.Parse(_pos[1]);
+        _xy.x = float.Parse(_coords[0]);
+        _xy.y = float.Parse(_coords[1]);
         if (ShareMethods.is3D)//在3d界面内，松开的话，创建对应的3D模型
         {
             DragProductToU3D.dragProductToU3D.endDragMark(curAddMarkData, _xy, true);
@@ -268,11 +268,11 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
     {
         GaiaDrawingEnginee.Attachment.DoubleFaceAttachment _doubleFaceAttachment = null;
         List<GaiaDrawingEnginee.Attachment.DoubleFaceAttachment> doubleFaceAttachments = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetDoubleFaceAttachments();
-        foreach (GaiaDrawingEnginee.Attachment.DoubleFaceAttachment _item in doubleFaceAttachments)
+        foreach (GaiaDrawingEnginee.Attachment.DoubleFaceAttachment _attachment in doubleFaceAttachments)
         {
-            if (_item.GUID == guid)
+            if (_attachment.GUID == guid)
             {
-                _doubleFaceAttachment = _item;
+                _doubleFaceAttachment = _attachment;
                 break;
             }
         }
@@ -320,22 +320,22 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         {
             float _cameraAngle = GlobalObject.camera3D.transform.localEulerAngles.y;
             List<GaiaDrawingEnginee.Attachment.DoubleFaceAttachment> doubleFaceAttachments = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetDoubleFaceAttachments();
-            foreach (GaiaDrawingEnginee.Attachment.DoubleFaceAttachment _item in doubleFaceAttachments)
+            foreach (GaiaDrawingEnginee.Attachment.DoubleFaceAttachment _attachment in doubleFaceAttachments)
             {
                 // Attachments on both a face wall and a back wall are skipped, so only
                 // single-sided ones are hidden or shown by camera angle.
-                if (_item.AttachedWallBackGUID != null && _item.AttachedWallBackGUID.Length > 5 && _item.AttachedWallFaceGUID != null && _item.AttachedWallFaceGUID.Length > 5)
+                if (_attachment.AttachedWallBackGUID != null && _attachment.AttachedWallBackGUID.Length > 5 && _attachment.AttachedWallFaceGUID != null && _attachment.AttachedWallFaceGUID.Length > 5)
                 {
                     continue;
                 }
                 string _wallGuid = null;
-                if (_item.AttachedWallFaceGUID != null && _item.AttachedWallFaceGUID.Length > 5)
+                if (_attachment.AttachedWallFaceGUID != null && _attachment.AttachedWallFaceGUID.Length > 5)
                 {
-                    _wallGuid = _item.AttachedWallFaceGUID;
+                    _wallGuid = _attachment.AttachedWallFaceGUID;
                 }
-                else if (_item.AttachedWallBackGUID != null && _item.AttachedWallBackGUID.Length > 5)
+                else if (_attachment.AttachedWallBackGUID != null && _attachment.AttachedWallBackGUID.Length > 5)
                 {
-                    _wallGuid = _item.AttachedWallBackGUID;
+                    _wallGuid = _attachment.AttachedWallBackGUID;
                 }
                 // If neither GUID qualifies, _wallGuid stays null. Any failure from here on, such
                 // as a missing wall or 3D child, ends the whole loop through the catch below,
@@ -345,7 +345,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 Vector2 endV2 = new Vector2(attachedWall.EndingPoint.X, attachedWall.EndingPoint.Z);
                 int isHuTiao = (int)DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(beginV2, endV2);
                 GameObject _wall = ShareMethods.GetWall3DGObjByWallGUID(_wallGuid);
-                GameObject _doorwinobj = ShareMethods.GetSubGameObjectBySubName(_wall, _item.GUID + "_3D");
+                GameObject _doorwinobj = ShareMethods.GetSubGameObjectBySubName(_wall, _attachment.GUID + "_3D");
                 // Each attachment is made visible first and then hidden only if an angle band
                 // matches, so every pass resets the state from before.
                 _doorwinobj.SetActive(true);
@@ -448,14 +448,14 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 {
                     continue;
                 }
-                GameObject _obj = get2DDoubleFaceAttachmentGObjByGUID(_doubleFaceAttachment.GUID);
-                if (_obj == null)
+                GameObject _attachmentGObj = get2DDoubleFaceAttachmentGObjByGUID(_doubleFaceAttachment.GUID);
+                if (_attachmentGObj == null)
                 {
                     continue;
                 }
                 // The 2D position (x, y) is stored as CAD (x, 0, z), so the plan's y becomes z.
                 // Attachments with no 2D object keep their previous CADPosition.
-                _doubleFaceAttachment.CADPosition = new Vector3(_obj.transform.localPosition.x, 0, _obj.transform.localPosition.y);
+                _doubleFaceAttachment.CADPosition = new Vector3(_attachmentGObj.transform.localPosition.x, 0, _attachmentGObj.transform.localPosition.y);
             }
             // The engine data is serialised into the solution before the solution itself is turned
             // into JSON, so the export carries the current drawing.
@@ -483,29 +483,29 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
 
 
     /// <summary>
-    /// Checks whether a bay window can go at _newV2 on wall1. It requires a right-angled
-    /// neighbouring wall, wall1 at least 150 long and that wall at least 100 long. Point is the
-    /// wall1 endpoint shared with the neighbour, or null on failure.
+    /// Checks whether a bay window can go at _newV2 on hostWall. It requires a right-angled
+    /// neighbouring wall, hostWall at least 150 long and that wall at least 100 long. Point is the
+    /// hostWall endpoint shared with the neighbour, or null on failure.
     /// </summary>
-    public void ifThereIsAPedal(Vector2 _newV2, GaiaWall wall1, out GaiaPoint Point, out bool isPedal)
+    public void ifThereIsAPedal(Vector2 _newV2, GaiaWall hostWall, out GaiaPoint Point, out bool isPedal)
     {
         Point = null;
         isPedal = false;
         bool judgeWallRight = false;
-        GaiaWall wall2 = null;
-        AccurateDrawCreateGObj.current.JudgeWhetherTheTwoWallsAreRightAngles(wall1, _newV2, out wall2, out judgeWallRight);
+        GaiaWall neighbourWall = null;
+        AccurateDrawCreateGObj.current.JudgeWhetherTheTwoWallsAreRightAngles(hostWall, _newV2, out neighbourWall, out judgeWallRight);
         if (judgeWallRight)
         {
 
-            if (wall1.GetWallRealDistance() >= 150 && wall2.GetWallRealDistance() >= 100)
+            if (hostWall.GetWallRealDistance() >= 150 && neighbourWall.GetWallRealDistance() >= 100)
             {
-                // A temporary 2D marker is placed and rotated along wall1 reversed, and its child
+                // A temporary 2D marker is placed and rotated along hostWall reversed, and its child
                 // is moved 20 units along the local y axis. This turns a point 20 units off the
                 // wall into parent space. The marker is destroyed once that point has been read.
                 GameObject zuoobj = NGUITools.AddChild(AccurateDrawCreateGObj.current.accurateDraw2DParent, AccurateDrawCreateGObj.current.WallMark_2DPrefab);
                 zuoobj.name = "tempWallMarktempWallMark";
                 zuoobj.transform.localPosition = new Vector3(_newV2.x, _newV2.y, 0);
-                float _angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wall1.StartingPoint.ToVector2(), wall1.EndingPoint.ToVector2());
+                float _angle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(hostWall.StartingPoint.ToVector2(), hostWall.EndingPoint.ToVector2());
                 zuoobj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, _angle + 180));
                 GameObject _valueLablezuo = ShareMethods.GetSubGameObjectBySubName(zuoobj, "closingfalngpoint");
                 _valueLablezuo.transform.localPosition = new Vector3(0, -20, 0);
@@ -513,20 +513,20 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 Vector2 offsetPoint = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(_valueLablezuo.transform.position);
                 Destroy(zuoobj);
                 bool isTuck = false;
-                // isTuck is true when the perpendicular from that offset point lands on wall2.
-                Vector2 intersectionVector2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(wall2.StartingPoint.ToVector2(), wall2.EndingPoint.ToVector2(), offsetPoint, out isTuck);
+                // isTuck is true when the perpendicular from that offset point lands on neighbourWall.
+                Vector2 intersectionVector2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(neighbourWall.StartingPoint.ToVector2(), neighbourWall.EndingPoint.ToVector2(), offsetPoint, out isTuck);
                 if (isTuck)
                 {
                     isPedal = isTuck;
-                    // If wall2 is the wall before wall1, they meet at wall1's start; otherwise the
+                    // If neighbourWall is the wall before hostWall, they meet at hostWall's start; otherwise the
                     // end is used.
-                    if (wall1.GetLastWall().GUID == wall2.GUID)
+                    if (hostWall.GetLastWall().GUID == neighbourWall.GUID)
                     {
-                        Point = wall1.StartingPoint;
+                        Point = hostWall.StartingPoint;
                     }
                     else
                     {
-                        Point = wall1.EndingPoint;
+                        Point = hostWall.EndingPoint;
                     }
                     if (!isPedal)
                     {
