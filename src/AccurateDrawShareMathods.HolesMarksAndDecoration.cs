@@ -103,8 +103,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
         // once rotated onto the wall; it is destroyed right after that point has been read.
         GameObject HoleGameObject = NGUITools.AddChild(AccurateDrawCreateGObj.current.accurateDraw2DParent, AccurateDrawCreateGObj.current.AccurateDrawHolePrefab);
         HoleGameObject.transform.localPosition = new Vector3(theCalculateTheProjectedPoint.x, theCalculateTheProjectedPoint.y, 0);
-        float angle1 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(theStartingPoint, theEndingPoint);
-        HoleGameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180 + angle1));
+        float holeAngle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(theStartingPoint, theEndingPoint);
+        HoleGameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180 + holeAngle));
 
         GameObject HoleCloseGameObject = ShareMethods.GetSubGameObjectBySubName(HoleGameObject, "closingfalngpoint");
         Vector2 HoleCloseGameObject_2DtoWolrd = (Vector2)AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.InverseTransformPoint(HoleCloseGameObject.transform.position);
@@ -456,8 +456,8 @@ public partial class AccurateDrawShareMathods : MonoBehaviour
                 {
                     GameObject hole2DGameObject = NGUITools.AddChild(AccurateDrawCreateGObj.current.accurateDraw2DParent, AccurateDrawCreateGObj.current.WallMark_2DPrefab);
                     hole2DGameObject.transform.localPosition = new Vector3(V3Final.x, V3Final.z, 0);
-                    float angle1 = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wallpointa, wallpointb);
-                    hole2DGameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180 + angle1));
+                    float holeAngle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine(wallpointa, wallpointb);
+                    hole2DGameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180 + holeAngle));
                     GameObject hole2DGameObjectclosingfalngpoint = ShareMethods.GetSubGameObjectBySubName(hole2DGameObject, "closingfalngpoint");
                     // The closing point sits half the fixture's width off the wall face; its
                     // perpendicular foot on the adjoining wall decides whether the corner link is
