@@ -632,17 +632,17 @@ public partial class AccurateDrawShareMathods:MonoBehaviour
 	/// </summary>
 	public GameObject get2DWallGObjByName(string guid)
 	{
-		GameObject ret = null;
+		GameObject wallGObj = null;
 		for (int i = 0; i < AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.childCount; i++)
 		{
 			var child = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform.GetChild(i).gameObject;
 			if (child != null && child.name == guid)
 			{
-				ret = child;
+				wallGObj = child;
 				break;
 			}
 		}
 
-		return ret;
+		return wallGObj;
 	}
 }
