@@ -346,8 +346,7 @@ public class PCController : MonoBehaviour
         yield return www;
         if (string.IsNullOrEmpty(www.error) && www.isDone)
         {
-            string str = www.text;
-            HouseLayoutSolutionDto houseLayoutSolutionData = JsonMapper.ToObject<HouseLayoutSolutionDto>(str);
+            HouseLayoutSolutionDto houseLayoutSolutionData = JsonMapper.ToObject<HouseLayoutSolutionDto>(www.text);
             PlayU3DData data = new PlayU3DData();
             // A draft always opens with save status 0, whatever status was stored in the file.
             houseLayoutSolutionData.SaveStatus=0;
@@ -396,20 +395,19 @@ public class PCController : MonoBehaviour
         yield return www;
         if (string.IsNullOrEmpty(www.error) && www.isDone)
         {
-            string str = www.text;
-            HouseLayoutSolutionDto houseLayoutSolutionData = JsonMapper.ToObject<HouseLayoutSolutionDto>(str);
+            HouseLayoutSolutionDto houseLayoutSolutionData = JsonMapper.ToObject<HouseLayoutSolutionDto>(www.text);
 
             // Textures are matched to server images by GUID. Textures without a matching image
             // keep their stored URLs.
-            foreach (var sT in houseLayoutSolutionData.solutionTextures)
+            foreach (var solutionTexture in houseLayoutSolutionData.solutionTextures)
             {
-                foreach (var outF in reponseData.Images)
+                foreach (var serverImage in reponseData.Images)
                 {
-                    if (sT.gUID == outF.GUID)
+                    if (solutionTexture.gUID == serverImage.GUID)
                     {
-                        sT.downLoadAllUrl = outF.ImageURL;
-                        sT.downLoadUrl = outF.ImageURL;
-                        sT.SmallImageUrl = outF.SmallImageURL;
+                        solutionTexture.downLoadAllUrl = serverImage.ImageURL;
+                        solutionTexture.downLoadUrl = serverImage.ImageURL;
+                        solutionTexture.SmallImageUrl = serverImage.SmallImageURL;
                         break;
                     }
                 }
@@ -456,8 +454,8 @@ public class PCController : MonoBehaviour
             }
             // An empty result means every product is already downloaded, so the scene can load
             // without a server call.
-            List<string> strs = checkNeedToDownLoadProductIDs(ids);
-            if (strs.Count == 0)
+            List<string> missingProductIds = checkNeedToDownLoadProductIDs(ids);
+            if (missingProductIds.Count == 0)
             {
 
                 if (LoadingPanel.loadingPanel != null)
@@ -470,7 +468,7 @@ public class PCController : MonoBehaviour
             {
                 // The scene load continues in GetProductDetailsSuccessCallback once the missing
                 // products are stored.
-                UnityToService.unityToService.GetProductDetailsService(strs, ZFTools.GetCustomerID(), GetProductDetailsSuccessCallback, GetProductDetailsFailCallback);
+                UnityToService.unityToService.GetProductDetailsService(missingProductIds, ZFTools.GetCustomerID(), GetProductDetailsSuccessCallback, GetProductDetailsFailCallback);
             }
         }
         else
@@ -2517,8 +2515,7 @@ PersonalUpdateRangeTypeFailCallback);
     {
         if (data.IsOperationSuccess)
         {
-            string str = LitJson.JsonMapper.ToJson(data);
-            ZFTools.SaveLeftMenuTxt(str);
+            ZFTools.SaveLeftMenuTxt(LitJson.JsonMapper.ToJson(data));
         }
         else
         {
