@@ -73,7 +73,7 @@ public class QuotationOrderPanel : MonoBehaviour {
     public GameObject productContainer;
     public Transform containerTransform;
     private string path;
-    private int tempIndex = 0;
+    private int runStart = 0;
     private bool isCrateOrder = false;
     private bool isSingleItem = false;
     List<QuotationProductNode> productNode;
@@ -221,7 +221,7 @@ public class QuotationOrderPanel : MonoBehaviour {
             // A quote may be generated only once per opening. Server-loaded orders and already
             // submitted ones are refused.
             if (MineState || isCrateOrder)  {
-                    GlobalAlterPanel.Instance.Open("不能重复生成报价单", string.Empty, "确定", (a) => {
+                    GlobalAlterPanel.Instance.Open("不能重复生成报价单", string.Empty, "确定", (confirmed) => {
                         return;
                     });
                 return;
@@ -240,7 +240,7 @@ public class QuotationOrderPanel : MonoBehaviour {
             if (isCrateOrder) {
                 exportGame.SetActive(true);
             } else {
-                GlobalAlterPanel.Instance.Open("请先生成报价单在导出", string.Empty, "确定", (a) => {
+                GlobalAlterPanel.Instance.Open("请先生成报价单在导出", string.Empty, "确定", (confirmed) => {
                     return;
                 });
             }
@@ -307,7 +307,7 @@ public class QuotationOrderPanel : MonoBehaviour {
 
     private void ExportCallBack(bool state, defaultAddData data) {
         if (data.IsOperationSuccess) {
-            GlobalAlterPanel.Instance.Open("已发送到您的邮箱", string.Empty, "确定", (a) => {
+            GlobalAlterPanel.Instance.Open("已发送到您的邮箱", string.Empty, "确定", (confirmed) => {
                 return;
             });
         } else {
@@ -318,7 +318,7 @@ public class QuotationOrderPanel : MonoBehaviour {
     private void CallBack(bool state, defaultAddData data) {
         ZFTools.CloseLoadingPanel();
         if (data.IsOperationSuccess) {
-            GlobalAlterPanel.Instance.Open("报价单生成成功", string.Empty, "确定", (a) => {
+            GlobalAlterPanel.Instance.Open("报价单生成成功", string.Empty, "确定", (confirmed) => {
                 return;
             });
             isCrateOrder = true;
@@ -505,34 +505,34 @@ public class QuotationOrderPanel : MonoBehaviour {
             if (returnData.ProductList.Count == 1) {
                 dic.Add(roomGUID, returnData.ProductList);
             } else {
-                tempIndex = 0;
-                // Each time the room changes at index i, the run that started at tempIndex is
+                runStart = 0;
+                // Each time the room changes at index i, the run that started at runStart is
                 // stored for the previous room. The remainder from i onward is provisionally
                 // stored for the new room.
                 for (int i = 1; i < sortData.Count; i++) {
                     // Products with no room (a null or empty GUID, sorted first) make one run, keyed "".
                     var lastGUID = sortData[i - 1].RoomGUID ?? string.Empty;
                     if ((sortData[i].RoomGUID ?? string.Empty) != lastGUID) {
-                        var count = i - tempIndex;
+                        var count = i - runStart;
                         if (!dic.ContainsKey(lastGUID)) {
-                            dic.Add(lastGUID, sortData.Skip(tempIndex).Take(i).ToList());
+                            dic.Add(lastGUID, sortData.Skip(runStart).Take(i).ToList());
                         } else {
                             // The run for a room that already holds a provisional remainder is
-                            // overwritten with its exact slice of i - tempIndex items.
+                            // overwritten with its exact slice of i - runStart items.
                             dic[lastGUID].Clear();
-                            dic[lastGUID] = sortData.Skip(tempIndex).Take(i - tempIndex).ToList();
+                            dic[lastGUID] = sortData.Skip(runStart).Take(i - runStart).ToList();
                         }
 
                         if (!dic.ContainsKey(sortData[i].RoomGUID)) {
                             dic.Add(sortData[i].RoomGUID, sortData.Skip(i).Take((sortData.Count - i)).ToList());
                         }
 
-                        tempIndex = i;
+                        runStart = i;
                     }
                 }
-                // If tempIndex is still 0, every item shares one RoomGUID, so the whole list
+                // If runStart is still 0, every item shares one RoomGUID, so the whole list
                 // becomes one group.
-                if (tempIndex == 0) {
+                if (runStart == 0) {
                     dic.Add(roomGUID, returnData.ProductList);
                 }
             }
@@ -704,7 +704,7 @@ public class QuotationOrderPanel : MonoBehaviour {
         isCrateOrder = false;
         _writeData = null;
         returnData.ProductList.Clear();
-        tempIndex = 0;
+        runStart = 0;
         orderItem = null;
         if (productNode != null && productNode.Count > 0) {
             for (int i = 0; i < productNode.Count; i++) {
