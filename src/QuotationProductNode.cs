@@ -192,18 +192,18 @@ public class QuotationProductNode : MonoBehaviour
             }
             for (int i = 0; i < sortData.Count; i++)
             {
-                TempNode temp = new TempNode();
-                temp.ID = sortData[i].ID;
-                temp.Name = node[i].nameInput.text;
-                temp.Size = node[i].sizeInput.text;
-                temp.Unit = node[i].unitText.text;
-                temp.texture = node[i].image.texture as Texture2D;
-                temp.Number = node[i].NumberCount.ToString();
-                temp.Price = node[i].Price.ToString();
-                temp.modifyPrice = node[i].originPrice.ToString();
-                temp.Count = node[i].totalCount.ToString();
-                temp.Description = node[i].describInput.text;
-                result.Add(temp);
+                TempNode productRow = new TempNode();
+                productRow.ID = sortData[i].ID;
+                productRow.Name = node[i].nameInput.text;
+                productRow.Size = node[i].sizeInput.text;
+                productRow.Unit = node[i].unitText.text;
+                productRow.texture = node[i].image.texture as Texture2D;
+                productRow.Number = node[i].NumberCount.ToString();
+                productRow.Price = node[i].Price.ToString();
+                productRow.modifyPrice = node[i].originPrice.ToString();
+                productRow.Count = node[i].totalCount.ToString();
+                productRow.Description = node[i].describInput.text;
+                result.Add(productRow);
             }
             return result;
         }
@@ -332,15 +332,15 @@ public class QuotationProductNode : MonoBehaviour
         }
         for (int i = node.Count; i < count; i++)
         {
-            GameObject obj = Instantiate(productPrefab);
-            obj.name = (i + 1).ToString();
-            obj.transform.SetParent(productParent);
-            obj.transform.localScale = Vector3.one;
-            obj.transform.localEulerAngles = Vector3.zero;
-            QuotationButtonNode instanceNode = obj.GetComponent<QuotationButtonNode>();
+            GameObject productItem = Instantiate(productPrefab);
+            productItem.name = (i + 1).ToString();
+            productItem.transform.SetParent(productParent);
+            productItem.transform.localScale = Vector3.one;
+            productItem.transform.localEulerAngles = Vector3.zero;
+            QuotationButtonNode instanceNode = productItem.GetComponent<QuotationButtonNode>();
             if (instanceNode != null)
             {
-                instanceNode.item = obj;
+                instanceNode.item = productItem;
                 instanceNode.index = i;
             }
             node.Add(instanceNode);
