@@ -179,41 +179,41 @@ public class PictureLibraryPanel:UIBase
         Create(pictureImage,pictureParent,_picNode,0);
         Create(renderImage, renderParent,_renderNode,1);
     }
-    private void Create(List<RoomImage> list, Transform parent, List<PictureLibraryNode> tempNode,int type)
+    private void Create(List<RoomImage> list, Transform parent, List<PictureLibraryNode> nodes,int type)
     {
         // The node list is rebuilt from scratch on every Create. Earlier nodes were destroyed with
         // their parent's children.
-        tempNode.Clear();
+        nodes.Clear();
         int index = 0;
         for (int i = 0; i < list.Count; i++)
         {
            // Node names are what the click handler parses back into the index handed to the detail
            // viewer. Non-treeView items are named by the position of their path in
            // renderUrl/pictureUrl, which also skip treeView entries.
-           var obj = GameObject.Instantiate(picturePrefab); 
+           var pictureItem = GameObject.Instantiate(picturePrefab); 
             //临时解决方式透视图 点击 render front 透视图全点出来了
             if (list[i].Type != (int)ProgramType.treeView)
             {
                 var urls = type > 0 ? renderUrl : pictureUrl;
                 index = urls.IndexOf(list[i].imagepath);
-                obj.name = (index >= 0 ? index : urls.Count).ToString();
+                pictureItem.name = (index >= 0 ? index : urls.Count).ToString();
             }
             else
             {
                 // A treeView node gets "i" followed by "110", e.g. item 3 becomes "3110". It is
                 // still parseable by int.Parse but lies outside the viewer's index range, and
                 // treeView clicks never reach the viewer anyway.
-                obj.name = i.ToString()+"110";
+                pictureItem.name = i.ToString()+"110";
             }
 
-            obj.transform.SetParent(parent);
-            obj.transform.localEulerAngles = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            PictureLibraryNode node = obj.GetComponent<PictureLibraryNode>();
+            pictureItem.transform.SetParent(parent);
+            pictureItem.transform.localEulerAngles = Vector3.zero;
+            pictureItem.transform.localScale = Vector3.one;
+            PictureLibraryNode node = pictureItem.GetComponent<PictureLibraryNode>();
 
             if (node == null)
             {
-                node = obj.AddComponent<PictureLibraryNode>();
+                node = pictureItem.AddComponent<PictureLibraryNode>();
             }
             node.cloudRenderID = list[i].CloudRenderID;
             node.index = i;
@@ -245,7 +245,7 @@ public class PictureLibraryPanel:UIBase
                     // 196×147 matches the thumbnail size LoadSprite applies, so the border covers
                     // the image exactly.
                     go.GetComponent<RectTransform>().sizeDelta = new Vector2(196, 147);                    
-                    go.transform.SetParent(obj.transform);
+                    go.transform.SetParent(pictureItem.transform);
                     go.transform.localPosition = Vector3.zero;
                     node.isMainImage = true;
                 }
@@ -267,7 +267,7 @@ public class PictureLibraryPanel:UIBase
             }
             
             node.SelectCallBack += ClickPictureSelectBack;                      
-            var progressText = obj.GetComponentInChildren<Text>();
+            var progressText = pictureItem.GetComponentInChildren<Text>();
            
             progressText.fontSize = 25;
             progressText.gameObject.SetActive(false);
@@ -278,7 +278,7 @@ public class PictureLibraryPanel:UIBase
             {
                 progressText.gameObject.SetActive(true);
                 progressText.text = list[i].CloudRenderProgress + "%";
-                curRenderGObj=obj;
+                curRenderGObj=pictureItem;
             }
             if (list[i].CloudRenderProgress == 100)
             {
@@ -296,7 +296,7 @@ public class PictureLibraryPanel:UIBase
                     node.panoalert.SetActive(false);
                 }
             }
-            tempNode.Add(node);          
+            nodes.Add(node);          
         }
     }
 
@@ -475,16 +475,16 @@ public class PictureLibraryPanel:UIBase
                 // request is sent. Without one, the loading panel is closed straight away.
                 if (renderData != null && !string.IsNullOrEmpty(node.imagePath))
                 {
-                    PCController.pcController.personRenderHousePanorama(renderData, (n, tempData) => {
+                    PCController.pcController.personRenderHousePanorama(renderData, (succeeded, data) => {
                         ZFTools.CloseLoadingPanel();
-                        if (n && tempData.IsOperationSuccess)
+                        if (succeeded && data.IsOperationSuccess)
                         {
-                            QrCodeManger.Instance.InitializeQC(tempData.Result);
-                            OpenWebUrl(tempData.Result);
+                            QrCodeManger.Instance.InitializeQC(data.Result);
+                            OpenWebUrl(data.Result);
                          }
                         else
                         {
-                            ZFTools.AlertTips("生成失败" + tempData.ErrorMessage, 1f);
+                            ZFTools.AlertTips("生成失败" + data.ErrorMessage, 1f);
                         }                        
                     });
                 }
@@ -543,10 +543,10 @@ public class PictureLibraryPanel:UIBase
         }
     }
 
-    private void RemoveType(int type,ref List<PictureLibraryNode> temp)
+    private void RemoveType(int type,ref List<PictureLibraryNode> nodes)
     {
         var query = _renderNode.Where(m => m.type != type);
-        temp = query.ToList();
+        nodes = query.ToList();
     }
 
     private void ClickPictureSelectBack(GameObject go,bool state) {
@@ -568,12 +568,12 @@ public class PictureLibraryPanel:UIBase
     /// <summary>
     /// 异步加载Sprite
     /// </summary>
-    /// <param name="str"></param>
+    /// <param name="url"></param>
     /// <param name="image"></param>
     /// <returns></returns>
-    IEnumerator LoadSprite(string str, Image image) {
+    IEnumerator LoadSprite(string url, Image image) {
 
-        WWW www = new WWW(str);
+        WWW www = new WWW(url);
         yield return www;
 
         if (www.isDone && string.IsNullOrEmpty(www.error))
@@ -588,7 +588,7 @@ public class PictureLibraryPanel:UIBase
 
                 // An empty URL still reaches this point only if the request succeeded, and in that
                 // case the sprite is cleared rather than set.
-                if (string.IsNullOrEmpty(str))
+                if (string.IsNullOrEmpty(url))
                 {
                     image.sprite = null;
                 }
@@ -772,11 +772,11 @@ public class PutChairGroupPanel : UIBase
     {
         base.Open(str);
         Initialized();
-        ZFTools.GetProductFavrioutState(DCPType.RoomProduct.productID, (int n)=> {
+        ZFTools.GetProductFavrioutState(DCPType.RoomProduct.productID, (int code)=> {
             bool state=false;
             // Code 0 means favourited and 1 means not. Code 2 leaves the icon and the cached state
             // untouched.
-            switch (n)
+            switch (code)
             {
                 case 0:
                     state = true;
