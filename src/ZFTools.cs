@@ -740,9 +740,9 @@ public class ZFTools
     /// <summary>
     /// 设置定位
     /// </summary>
-    public static void SetLocateInfo(string str = "")
+    public static void SetLocateInfo(string location = "")
     {
-        PlayerPrefs.SetString("Locate", str);
+        PlayerPrefs.SetString("Locate", location);
     }
 
     public static string GetLocateInfo
@@ -774,13 +774,13 @@ public class ZFTools
         if (comp != null)
             return comp;
 
-        Transform t = go.transform.parent;
+        Transform ancestor = go.transform.parent;
         // Walks up the hierarchy and returns the nearest ancestor's component, or null at the
         // root.
-        while (t != null && comp == null)
+        while (ancestor != null && comp == null)
         {
-            comp = t.gameObject.GetComponent<T>();
-            t = t.parent;
+            comp = ancestor.gameObject.GetComponent<T>();
+            ancestor = ancestor.parent;
         }
 
         return comp;
@@ -839,9 +839,9 @@ public class ZFTools
         List<string> products = new List<string>();
         products.Add(idsValue);
         int state = 0;
-        PCController.pcController.GetProductDetailController(products, (flag, data) => {
+        PCController.pcController.GetProductDetailController(products, (succeeded, data) => {
 
-            if (flag && data.IsOperationSuccess && data.Result.Products.Count > 0)
+            if (succeeded && data.IsOperationSuccess && data.Result.Products.Count > 0)
             {
                 // The state is inverted: 0 means the product is already a favourite, 1 means it is
                 // not, and 2 means the lookup failed or returned no product.
@@ -1294,9 +1294,9 @@ public class ZFTools
             return vector2;
         }
         // Expects "x_y", e.g. "1.5_2" gives (1.5, 2). A missing part throws.
-        string[] strs = value.Split('_');
-        float x = float.Parse(strs[0]);
-        float y = float.Parse(strs[1]);
+        string[] parts = value.Split('_');
+        float x = float.Parse(parts[0]);
+        float y = float.Parse(parts[1]);
         vector2 = new Vector2(x, y);
         return vector2;
     }
