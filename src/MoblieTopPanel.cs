@@ -391,23 +391,23 @@ public class MoblieTopPanel : MonoBehaviour
     /// Buttons are appended under the parent in call order, so the order of VisibleView calls
     /// decides the on-screen order.
     /// </summary>
-    public void VisibleView(params Button[] obj)
+    public void VisibleView(params Button[] buttons)
     {
-        for (int i = 0; i < obj.Length; i++)
+        for (int i = 0; i < buttons.Length; i++)
         {
-            obj[i].gameObject.SetActive(true);
-            obj[i].gameObject.transform.SetParent(parent);
+            buttons[i].gameObject.SetActive(true);
+            buttons[i].gameObject.transform.SetParent(parent);
             // Re-parenting can change local scale, so it is reset to one each time.
-            obj[i].gameObject.transform.localScale = Vector3.one;
+            buttons[i].gameObject.transform.localScale = Vector3.one;
         }
     }
 
-    public void GoneView(params Button[] obj)
+    public void GoneView(params Button[] buttons)
     {
-        for (int i = 0; i < obj.Length; i++)
+        for (int i = 0; i < buttons.Length; i++)
         {
-            obj[i].gameObject.SetActive(false);
-            obj[i].gameObject.transform.SetParent(null);
+            buttons[i].gameObject.SetActive(false);
+            buttons[i].gameObject.transform.SetParent(null);
         }
     }
 
