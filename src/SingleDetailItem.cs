@@ -578,15 +578,15 @@ public class SingleDetailItem : UIView
     {
         for (int i = 0; i < images.Count; i++)
         {
-            GameObject obj = Instantiate(contentImagePrefab);
-            obj.transform.SetParent(contentImageParent, true);
-            obj.SetActive(true);
-            obj.transform.localScale = Vector3.one;
+            GameObject imageCell = Instantiate(contentImagePrefab);
+            imageCell.transform.SetParent(contentImageParent, true);
+            imageCell.SetActive(true);
+            imageCell.transform.localScale = Vector3.one;
             if (!string.IsNullOrEmpty(images[i].ImageUrl))
             {
                 // Cells without a URL stay blank. Loads that fail leave the image untouched, and
                 // Close stops the ones still pending.
-                StartCoroutine(LoadTexture(images[i].ImageUrl, obj.transform.Find("RawImage").GetComponent<RawImage>()));
+                StartCoroutine(LoadTexture(images[i].ImageUrl, imageCell.transform.Find("RawImage").GetComponent<RawImage>()));
             }
         }
     }
