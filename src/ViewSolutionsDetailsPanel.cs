@@ -232,19 +232,19 @@ public class ViewSolutionsDetailsPanel : UIView
     /// Downloads one image and stores it only if its key was registered and still empty; then
     /// redraws the page if the current picture is now ready.
     /// </summary>
-    IEnumerator GetSmallTextrue(string str)
+    IEnumerator GetSmallTextrue(string url)
     {
 
-        WWW www = new WWW(str);
+        WWW www = new WWW(url);
         yield return www;
         if (string.IsNullOrEmpty(www.error) && www.isDone)
         {
             Texture2D tempTexture = www.texture;
-            if (insetsTextureList.ContainsKey(str))
+            if (insetsTextureList.ContainsKey(url))
             {
-                if (insetsTextureList[str] == null)
+                if (insetsTextureList[url] == null)
                 {
-                    insetsTextureList[str] = tempTexture;
+                    insetsTextureList[url] = tempTexture;
                 }
             }
             if (insetsTextureList.ContainsKey(TextureKey(imagesList[PageIndex])))
