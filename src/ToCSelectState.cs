@@ -318,11 +318,11 @@ public class ToCSelectState : MonoBehaviour
         #endregion
     }
 
-    private void is3DFurnitureSetCloor(GameObject obj, Color heibai)
+    private void is3DFurnitureSetCloor(GameObject furniture, Color heibai)
     {
         // Assumes the furniture's meshes sit under its first child. Children with no MeshRenderer
         // reach the else branch and throw there.
-        GameObject luodiChuangGameObject = obj.transform.GetChild(0).transform.gameObject;
+        GameObject luodiChuangGameObject = furniture.transform.GetChild(0).transform.gameObject;
         for (int i = luodiChuangGameObject.transform.childCount - 1; i >= 0; i--)
         {
             if (luodiChuangGameObject.transform.GetChild(i).gameObject.name != "Furniture_XNT")
@@ -337,27 +337,27 @@ public class ToCSelectState : MonoBehaviour
         }
     }
 
-    private void is3DFloorSetCloor(GameObject obj, Color heibai)
+    private void is3DFloorSetCloor(GameObject floor, Color heibai)
     {
-        if (obj.transform.gameObject.GetComponent<MeshRenderer>() != null)
+        if (floor.transform.gameObject.GetComponent<MeshRenderer>() != null)
         {
-            obj.GetComponent<MeshRenderer>().material.color = heibai;
+            floor.GetComponent<MeshRenderer>().material.color = heibai;
         }
     }
 
-    private void is3DWallSetCloor(GameObject obj, Color heibai)
+    private void is3DWallSetCloor(GameObject wall, Color heibai)
     {
-        if (obj.transform.gameObject.GetComponent<MeshRenderer>() != null)
+        if (wall.transform.gameObject.GetComponent<MeshRenderer>() != null)
         {
-            obj.GetComponent<MeshRenderer>().material.color = heibai;
+            wall.GetComponent<MeshRenderer>().material.color = heibai;
         }
     }
 
-    private void is3DCellingSetCloor(GameObject obj, Color heibai)
+    private void is3DCellingSetCloor(GameObject ceiling, Color heibai)
     {
-        if (obj.transform.gameObject.GetComponent<MeshRenderer>() != null)
+        if (ceiling.transform.gameObject.GetComponent<MeshRenderer>() != null)
         {
-            obj.GetComponent<MeshRenderer>().material.color = heibai;
+            ceiling.GetComponent<MeshRenderer>().material.color = heibai;
         }
     }
 }
