@@ -2419,11 +2419,11 @@ PersonalUpdateRangeTypeFailCallback);
     #endregion
 
     #region 获取报价单列表
-    public void personGetQuotationOrder(string guid, string flag, int pageindex, int pageCount,
+    public void personGetQuotationOrder(string guid, string financeAuditingFlag, int pageindex, int pageCount,
        personGetQuotationCallback callback)
     {
         mypersonGetQuotationCallback = callback;
-        UnityToService.unityToService.GetQuotationOrder(guid, flag, pageindex, pageCount, PersonaGetQuotationSuccessCallback,
+        UnityToService.unityToService.GetQuotationOrder(guid, financeAuditingFlag, pageindex, pageCount, PersonaGetQuotationSuccessCallback,
          PersonalGetQuotationFailCallback);
     }
     private void PersonaGetQuotationSuccessCallback(string str)

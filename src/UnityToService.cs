@@ -1104,19 +1104,19 @@ public class UnityToService : MonoBehaviour
     /// 获取订单
     /// </summary>
     /// <param name="guid"></param>
-    /// <param name="flag"></param>
+    /// <param name="financeAuditingFlag"></param>
     /// <param name="pageIndex"></param>
     /// <param name="pageCount"></param>
     /// <param name="successCallback"></param>
     /// <param name="failCallback"></param>
-    public void GetQuotationOrder(string guid, string flag, int pageIndex, int pageCount,
+    public void GetQuotationOrder(string guid, string financeAuditingFlag, int pageIndex, int pageCount,
         RequestSuccessCallback successCallback, RequestFailCallback failCallback)
     {
         string url = APIUrl + "/AngellService/GetQuotationOrdere2s";
         GetQuotationOrdere2sRequestData requestData = new GetQuotationOrdere2sRequestData();
         requestData.CustomerID = ZFTools.GetCustomerID();
         requestData.ClientGUID = guid;
-        requestData.HasSubmitToFinanceAuditingFlag = flag;
+        requestData.HasSubmitToFinanceAuditingFlag = financeAuditingFlag;
         requestData.PageIndex = pageIndex;
         requestData.PageSize = pageCount;
         string jsonStr = JsonMapper.ToJson(requestData);
@@ -1173,10 +1173,10 @@ public class UnityToService : MonoBehaviour
         string url = APIUrl + "/AngellService/GetHLLCommunityNames";
         GetHLLCommunityNamesRequestData requestData = new GetHLLCommunityNamesRequestData();
         // proAndCity must contain at least one '-' in the form "province-city". Without one,
-        // str[1] throws IndexOutOfRangeException. Anything after a second '-' is ignored.
-        string[] str = proAndCity.Split('-');
-        requestData.ProvienceName = str[0];
-        requestData.CityName = str[1];
+        // parts[1] throws IndexOutOfRangeException. Anything after a second '-' is ignored.
+        string[] parts = proAndCity.Split('-');
+        requestData.ProvienceName = parts[0];
+        requestData.CityName = parts[1];
         requestData.QueryCommunityName = coutry;
         // On PC the customer and device fields come from local state. On iOS they come from the
         // host app's client-info JSON, and the request URL is rebuilt from the APIUrl inside that
@@ -1233,11 +1233,11 @@ public class UnityToService : MonoBehaviour
     {
         string url = APIUrl + "/AngellService/GetHLLSolutionJsons";
         GetHLLSolutionJsonsRequestData requestData = new GetHLLSolutionJsonsRequestData();
-        // names must contain at least one '-' in the form "province-city". Without one, str[1]
+        // names must contain at least one '-' in the form "province-city". Without one, parts[1]
         // throws IndexOutOfRangeException.
-        string[] str = names.Split('-');
-        requestData.ProvienceName = str[0];
-        requestData.CityName = str[1];
+        string[] parts = names.Split('-');
+        requestData.ProvienceName = parts[0];
+        requestData.CityName = parts[1];
         requestData.CommunityName = commitePos;
         requestData.PageIndex = index;
         requestData.PageSize = pageSize;
