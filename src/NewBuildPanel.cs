@@ -18,14 +18,14 @@ public class NewBuildPanel : UIBase
         });
         dontSaveBtn.onClick.AddListener(() =>
         {
-            var str = "ClearView";
+            var clearCommand = "ClearView";
             // Both paths set saveStatus to 0 before the clear call.
             PCController.saveStatus = (int)SaveType.FastSave;
             if(PCController.backExitDesign)
             {
-                str = "QuitUnity";
+                clearCommand = "QuitUnity";
             }
-            CUserInterface.userInterface.fnClearCurrentProgramData(str);
+            CUserInterface.userInterface.fnClearCurrentProgramData(clearCommand);
             Close();
             // Without the save, a quit reloads the scene only when fascimlie is off.
             if(PCController.backExitDesign && !UIBaseManger.GetWindow<TopOpratePanel>().fascimlie)
@@ -36,19 +36,19 @@ public class NewBuildPanel : UIBase
         });
         saveBtn.onClick.AddListener(() =>
         {
-            var str = "ClearView";
+            var clearCommand = "ClearView";
             // With the save, fascimlie decides only the command text; the scene reloads on
             // backExitDesign alone.
             if (PCController.backExitDesign && !UIBaseManger.GetWindow<TopOpratePanel>().fascimlie)
             {
-                str = "QuitUnity";
+                clearCommand = "QuitUnity";
             }
             PCController.saveStatus = (int)SaveType.FastSave;
             // The save request goes out before the clear call, so it carries the design that is
             // about to be cleared.
             SaveDataBaseDto saveData = new SaveDataBaseDto((int)SaveType.FastSave, 1);
             CUserInterface.userInterface.fnModifySaveDataBase(saveData.toJsonStr());
-            CUserInterface.userInterface.fnClearCurrentProgramData(str);
+            CUserInterface.userInterface.fnClearCurrentProgramData(clearCommand);
             if (PCController.backExitDesign)
             {
                 UIBaseManger.GetWindow<MenuListManger>().LoadScene();
