@@ -246,8 +246,7 @@ public class PersonHomePanel : UIView {
 
     private void MenuCallBack(bool state, GetClientMeunMateResponseData data) {
         if (data.IsOperationSuccess) {
-            string str = JsonMapper.ToJson(data);
-            ZFTools.SaveLeftMenuTxt(str);
+            ZFTools.SaveLeftMenuTxt(JsonMapper.ToJson(data));
             AlertGlobalTipPanel.Instance.ShowTipsMessgae("切换成功,基础数据获得成功", 1f);
         }
         else {
@@ -764,8 +763,8 @@ public class PersonHomePanel : UIView {
                     ReminderTime = ZFTools.GetNowTime(),
                     Name = "test",
                     Category = "普通用户"
-                }, (flag, tempData) => {
-                    if (flag && tempData.IsOperationSuccess) {
+                }, (succeeded, data) => {
+                    if (succeeded && data.IsOperationSuccess) {
                        PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), string.Empty, GetCusotmerData, 10, 1);
                     }
                 });
@@ -1007,8 +1006,7 @@ public class PersonHomePanel : UIView {
             // number.
             SetCusotmerDataDetailHandel(Items[index]);
         }
-        string str = JsonMapper.ToJson(Items[index]);
-        ZFTools.SetCurSelectClientDataJsonStr(str);
+        ZFTools.SetCurSelectClientDataJsonStr(JsonMapper.ToJson(Items[index]));
         UIManger.Instance.OpenPanel<CustomDetailsPanel>().Open();
         // The detail panel is opened and the selected client is stored before this panel closes.
         // Close then clears the login data and unhooks the row callbacks.
