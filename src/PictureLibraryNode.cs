@@ -60,9 +60,9 @@ public class PictureLibraryNode : MonoBehaviour
     /// <summary>
     /// Shows or hides the mask and always clears the selection; flag does not affect State.
     /// </summary>
-    public void SelectImageState(bool flag)
+    public void SelectImageState(bool show)
     {
-        mask.gameObject.SetActive(flag);
+        mask.gameObject.SetActive(show);
         State= false;
     }
     private void Start()

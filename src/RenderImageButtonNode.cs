@@ -59,9 +59,9 @@ public class RenderImageButtonNode : MonoBehaviour
     /// 修改check选择框的Active状态
     /// </summary>
     /// <param name="flag"></param>
-    public void SelectImageState(bool flag)
+    public void SelectImageState(bool show)
     {
-        selectImage.gameObject.SetActive(flag);
+        selectImage.gameObject.SetActive(show);
     }
 
     void Start()

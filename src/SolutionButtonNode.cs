@@ -41,10 +41,10 @@ public class SolutionButtonNode : MonoBehaviour
     }
 
     //设置选择按钮状态
-    public void SelectImageState (bool flag)
+    public void SelectImageState (bool show)
     {
         // Showing or hiding the checkbox always clears the selection too.
-        selectImage.gameObject.SetActive (flag);
+        selectImage.gameObject.SetActive (show);
         State = false;
     }
 
