@@ -37,12 +37,12 @@ public class PriceDetailNode : MonoBehaviour
         for (int i = 0; i < destring.Length-1; i++)
         {
             int indexOf= destring[i].IndexOf(":");
-           string str= destring[i].Remove(0,indexOf+1);
+           string detailValue= destring[i].Remove(0,indexOf+1);
             go = GameObject.Instantiate(txtPrefab);
             go.transform.SetParent(detailParent, true);
             go.gameObject.SetActive(true);
             go.transform.localScale = Vector3.one;
-            go.GetComponent<Text>().text = string.Format(" {0}",str);
+            go.GetComponent<Text>().text = string.Format(" {0}",detailValue);
             go.GetComponent<Text>().fontStyle = FontStyle.Bold;
         }
         go = GameObject.Instantiate(txtPrefab);
