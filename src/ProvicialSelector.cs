@@ -63,12 +63,12 @@ public class ProvicialSelector : MonoBehaviour, IPointerDownHandler, IPointerUpH
 
     #endregion
 
-    public void Init(List<string> temp) {
+    public void Init(List<string> names) {
         Value = 0;
-        if (Create(temp.Count)) {
-            for (int i = 0; i < temp.Count; i++) {
+        if (Create(names.Count)) {
+            for (int i = 0; i < names.Count; i++) {
                 node[i].item.SetActive(true);
-                node[i].text.text = temp[i];
+                node[i].text.text = names[i];
             }
         }
 
