@@ -898,7 +898,7 @@ public class PutTheChairPanel : UIBase
         return true;
     }
 
-    private GetProductsRequestData GetData(int pageIndex, string material, string style, string seriname, List<int> temp, string key = "")
+    private GetProductsRequestData GetData(int pageIndex, string material, string style, string seriname, List<int> categoryIds, string key = "")
     {
         return new GetProductsRequestData()
         {
@@ -912,7 +912,7 @@ public class PutTheChairPanel : UIBase
             BrandName = seriname,
             Style = style,
             PageIndex = pageIndex,
-            ProductCategoryCIDs = temp,
+            ProductCategoryCIDs = categoryIds,
             PageSize = 15,
             OrderByType = 0,
             isShowIn3D = true,
