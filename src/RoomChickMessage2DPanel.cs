@@ -88,9 +88,9 @@ public class RoomChickMessage2DPanel :UIBase {
 		CombineMethod ("sure_ChangeRoom",ct);
 		Close ();
 	}
-	private void CombineMethod(string str,ChangeType ct)
+	private void CombineMethod(string methodType,ChangeType ct)
 	{
-		ct.methodType = str;
+		ct.methodType = methodType;
 		string json = LitJson.JsonMapper.ToJson (ct);
         CUserInterface.userInterface.fnModify2DWall(json);
 	}
