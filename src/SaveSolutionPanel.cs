@@ -140,7 +140,7 @@ public class SaveSolutionPanel : MonoBehaviour {
         data.CompanyRangeType = PCController.CurrentRangeType;
         // Only the range type is serialized for BeginDesign; the customer fields are stored
         // separately by SetCurClientData.
-        string str = JsonMapper.ToJson(data);
+        string designInfoJson = JsonMapper.ToJson(data);
 
         ShareMethods.currentProgramData.name = effectInput.text;
 
@@ -148,7 +148,7 @@ public class SaveSolutionPanel : MonoBehaviour {
         // Stored first: the design takes the current customer's GUID. Assumes Open ran first, since
         // clientData is only created there or in CallBack.
         SetCurClientData();
-        CUserInterface.userInterface.BeginDesign(str);
+        CUserInterface.userInterface.BeginDesign(designInfoJson);
 
         Close();
     }
