@@ -395,13 +395,13 @@ public class ShowSingleProduct : UIView
             goClone.transform.SetParent(productSummariesParent, true);
             goClone.transform.localEulerAngles = Vector3.zero;
             goClone.transform.localScale = Vector3.one;
-            var tempData = new ProductSummariesNode();
-            tempData.item = goClone;
-            tempData.idText = goClone.transform.Find("idText").GetComponent<Text>();
-            tempData.finnalPriceText = goClone.transform.Find("Bottom/finnalPriceText").GetComponent<Text>();
-            tempData.crossPriceText = goClone.transform.Find("Bottom/crossPriceText").GetComponent<Text>();
-            tempData.contentImage = goClone.transform.Find("contentImage").GetComponent<RawImage>();
-            summariesNode.Add(tempData);
+            var summaryNode = new ProductSummariesNode();
+            summaryNode.item = goClone;
+            summaryNode.idText = goClone.transform.Find("idText").GetComponent<Text>();
+            summaryNode.finnalPriceText = goClone.transform.Find("Bottom/finnalPriceText").GetComponent<Text>();
+            summaryNode.crossPriceText = goClone.transform.Find("Bottom/crossPriceText").GetComponent<Text>();
+            summaryNode.contentImage = goClone.transform.Find("contentImage").GetComponent<RawImage>();
+            summariesNode.Add(summaryNode);
         }
 
         //Hide pool Item
