@@ -102,9 +102,9 @@ public class SingleItemFiltter : UIView
 
         if (categoryID < 0) {
             foreach (var item in data.Styles) {
-                foreach (var i in item.Names) {
-                    if (!styleList.Contains (i)) {
-                        styleList.Add (i);
+                foreach (var styleName in item.Names) {
+                    if (!styleList.Contains (styleName)) {
+                        styleList.Add (styleName);
                     }
                 }
             }
@@ -116,9 +116,9 @@ public class SingleItemFiltter : UIView
                 styleList.Insert (0, "全部");
             }
             foreach (var item in data.BrandNames) {
-                foreach (var i in item.Names) {
-                    if (!brandList.Contains (i)) {
-                        brandList.Add (i);
+                foreach (var brandName in item.Names) {
+                    if (!brandList.Contains (brandName)) {
+                        brandList.Add (brandName);
                     }
                 }
             }
@@ -130,9 +130,9 @@ public class SingleItemFiltter : UIView
             }
 
             foreach (var item in data.Materials) {
-                foreach (var i in item.Names) {
-                    if (!materialList.Contains (i)) {
-                        materialList.Add (i);
+                foreach (var materialName in item.Names) {
+                    if (!materialList.Contains (materialName)) {
+                        materialList.Add (materialName);
                     }
                 }
             }
@@ -198,8 +198,8 @@ public class SingleItemFiltter : UIView
             }
             foreach (var item in data.PriceRangs) {
                 if (item.CategoryID == categoryID) {
-                    foreach (var i in item.PriceRanges) {
-                        priceList.Add (i.Description);
+                    foreach (var priceRange in item.PriceRanges) {
+                        priceList.Add (priceRange.Description);
                         // Adds "全部" once, ahead of the first range; a category with no ranges gets
                         // no price title.
                         if (!priceList.Contains ("全部")) {
@@ -213,20 +213,20 @@ public class SingleItemFiltter : UIView
             }
             foreach (var item in data.ProductExtraData) {
                 if (item.CategoryID == categoryID) {
-                    foreach (var i in item.ExtraDatas) {
-                        ExtraData e = new ExtraData ();
-                        e.ExtraConfID = i.ConfID;
-                        e.Values = i.Values;
-                        // Inserts into i.Values, the same list e.Values refers to, so the entry
-                        // list gets "全部" as well.
-                        if (!i.Values.Contains ("全部")) {
-                            i.Values.Insert (0, "全部");
+                    foreach (var extra in item.ExtraDatas) {
+                        ExtraData entry = new ExtraData ();
+                        entry.ExtraConfID = extra.ConfID;
+                        entry.Values = extra.Values;
+                        // Inserts into extra.Values, the same list entry.Values refers to, so the
+                        // entry list gets "全部" as well.
+                        if (!extra.Values.Contains ("全部")) {
+                            extra.Values.Insert (0, "全部");
                         }
-                        if (i.Values.Count > 0) {
+                        if (extra.Values.Count > 0) {
                             // Keyed by the attribute description; two attributes with the same
                             // description, or one equal to a fixed group name, would make Add
                             // throw.
-                            table.Add (i.Description, e);
+                            table.Add (extra.Description, entry);
                         }
                     }
                 }
@@ -242,11 +242,11 @@ public class SingleItemFiltter : UIView
             seriesList.Clear ();
         }
         foreach (var item in data.BrandSeries) {
-            foreach (var i in item.Brands) {
-                if (i.Name == brand) {
-                    foreach (var s in i.Series) {
-                        if (!seriesList.Contains (s.Name)) {
-                            seriesList.Add (s.Name);
+            foreach (var brandItem in item.Brands) {
+                if (brandItem.Name == brand) {
+                    foreach (var series in brandItem.Series) {
+                        if (!seriesList.Contains (series.Name)) {
+                            seriesList.Add (series.Name);
                         }
                     }
                 }
