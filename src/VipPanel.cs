@@ -19,8 +19,8 @@ public class VipPanel : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject obj = Instantiate(Resources.Load<GameObject>("PC/3D/VIPPanel"));
-                instance = obj.GetComponent<VipPanel>();
+                GameObject panelObject = Instantiate(Resources.Load<GameObject>("PC/3D/VIPPanel"));
+                instance = panelObject.GetComponent<VipPanel>();
                 DontDestroyOnLoad(instance);
             }
             return instance;
