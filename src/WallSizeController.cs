@@ -135,10 +135,10 @@ public class WallSizeController
         currentValue = 0;
         if (!string.IsNullOrEmpty(myLabel.text))
         {
-            long tempLong = 0;
-            if (long.TryParse(myLabel.text, out tempLong))
+            long parsedValue = 0;
+            if (long.TryParse(myLabel.text, out parsedValue))
             {
-                currentValue = tempLong;
+                currentValue = parsedValue;
             }
         }
         WallLabelSelect(myLabel, true, isDrawRoomSelectWall);
