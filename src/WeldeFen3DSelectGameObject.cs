@@ -26,17 +26,17 @@ public class WeldeFen3DSelectGameObject
                 Vector3[] points = filter.mesh.vertices;
                 for (int j = 0; j < triangles.Length; j+=3)
                 {
-                    Vector3 abc = points[triangles[j]];
-                    Vector3 pc = points[triangles[j + 1]];
-                    Vector3 efg = points[triangles[j + 2]];
+                    Vector3 vertexA = points[triangles[j]];
+                    Vector3 vertexB = points[triangles[j + 1]];
+                    Vector3 vertexC = points[triangles[j + 2]];
 
                     // Mesh vertices are in local space, so each one is moved into world space
                     // before being compared with the world-space hit points.
-                    Vector3 abc_new = filter.transform.TransformPoint(abc);
-                    Vector3 pc_new = filter.transform.TransformPoint(pc);
-                    Vector3 efg_new = filter.transform.TransformPoint(efg);
+                    Vector3 worldA = filter.transform.TransformPoint(vertexA);
+                    Vector3 worldB = filter.transform.TransformPoint(vertexB);
+                    Vector3 worldC = filter.transform.TransformPoint(vertexC);
 
-                    Triangle3 triangle = new Triangle3(abc_new,pc_new,efg_new);
+                    Triangle3 triangle = new Triangle3(worldA,worldB,worldC);
                     IntersectionTypes type;
                     bool check = Intersection.TestSegment3Triangle3(ref segment,ref triangle,out type);
                     // Only a Point result counts; a segment lying in the triangle's plane gives
