@@ -48,13 +48,13 @@ public class RoomStyleAndType : MonoBehaviour
         string jsonAreaJson = (Resources.Load("Share/arejson") as TextAsset).text;
         // The region file is parsed with JsonUtility. The other three use LitJson.
         ParseText(jsonAreaJson);//地区解析
-        RoomStyle sy = JsonMapper.ToObject<RoomStyle>(jsonTextSyle);
-        RoomStyleList = sy.RoomStyles;
-        RoomType ty = JsonMapper.ToObject<RoomType>(jsonTextType);
-        RoomTypeList = ty.RoomTypes;
-        LightTypeList li = JsonMapper.ToObject<LightTypeList>(jsonLight);
-        SpotLightList = li.SheDengList;
-        MianGuagnList = li.MianGuangList;
+        RoomStyle styleData = JsonMapper.ToObject<RoomStyle>(jsonTextSyle);
+        RoomStyleList = styleData.RoomStyles;
+        RoomType typeData = JsonMapper.ToObject<RoomType>(jsonTextType);
+        RoomTypeList = typeData.RoomTypes;
+        LightTypeList lightData = JsonMapper.ToObject<LightTypeList>(jsonLight);
+        SpotLightList = lightData.SheDengList;
+        MianGuagnList = lightData.MianGuangList;
     }
     /// <summary>
     /// /解析json
@@ -67,9 +67,9 @@ public class RoomStyleAndType : MonoBehaviour
         for (int i = 0; i < list.inforList.Count; i++)
         {
             Dictionary<string, List<string>> dic = new Dictionary<string, List<string>>();
-            foreach (City c in list.inforList[i].city)
+            foreach (City city in list.inforList[i].city)
             {
-                dic.Add(c.name, c.area);
+                dic.Add(city.name, city.area);
             }
             proviceDic.Add(list.inforList[i].name, dic);
         }
@@ -82,18 +82,18 @@ public class RoomStyleAndType : MonoBehaviour
     {
         get
         {
-            foreach (LightTypeData i in SpotLightList)
+            foreach (LightTypeData light in SpotLightList)
             {
-                if (i.LightType.Equals(lihgtType))
+                if (light.LightType.Equals(lihgtType))
                 {
-                    return i;
+                    return light;
                 }
             }
-            foreach (LightTypeData i in MianGuagnList)
+            foreach (LightTypeData light in MianGuagnList)
             {
-                if (i.LightType.Equals(lihgtType))
+                if (light.LightType.Equals(lihgtType))
                 {
-                    return i;
+                    return light;
                 }
             }
             return null;
