@@ -168,10 +168,10 @@ public class UnityToPC : MonoBehaviour
     /// <param name="str"></param>
     public void _UserClickLight(string str)
     {
-        DoubleTapLightDto s= JsonMapper.ToObject<DoubleTapLightDto>(str);
+        DoubleTapLightDto lightData= JsonMapper.ToObject<DoubleTapLightDto>(str);
         // lightType arrives as a string and int.Parse throws on non-numeric text. 201 and 203 have
         // their own panels; every other type uses ClickLightPanel.
-        int type = int.Parse(s.clickLight.lightType);
+        int type = int.Parse(lightData.clickLight.lightType);
         if (type == 201) {
             UIBaseManger.GetWindow<ClickMianGuangPanel>().Open(str);
         } else if (type == 203) {
@@ -844,9 +844,9 @@ public class UnityToPC : MonoBehaviour
 			{
 				// The path reaches the engine only when the picker reports success. Backslashes
 				// become forward slashes, so "C:\a\b.png" is sent as "C:/a/b.png".
-				SelectPicturePanel.Instance.OpenDiaogBack((texture, path, flag) =>
+				SelectPicturePanel.Instance.OpenDiaogBack((texture, path, succeeded) =>
 				{
-					if (flag)
+					if (succeeded)
 					{
 						CUserInterface.userInterface.facsimileImageFilePath(path.Replace("\\","/"));
 					}
