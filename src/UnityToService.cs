@@ -80,13 +80,13 @@ public class UnityToService : MonoBehaviour
         // fractional seconds.
         DateTime dtStar = new DateTime(1970, 1, 1);  //格林威治时间
         DateTime dtNow = DateTime.Now;
-        TimeSpan sp = dtNow - dtStar;  //格林威治时间与北京时间差8个小时
+        TimeSpan elapsed = dtNow - dtStar;  //格林威治时间与北京时间差8个小时
         TimeZone zone = TimeZone.CurrentTimeZone;
         // The offset is taken for dtNow itself, so daylight-saving time in effect at that moment
         // is included in the correction.
-        TimeSpan tp = zone.GetUtcOffset(dtNow);
-        sp -= tp;
-        return (uint)sp.TotalSeconds;
+        TimeSpan utcOffset = zone.GetUtcOffset(dtNow);
+        elapsed -= utcOffset;
+        return (uint)elapsed.TotalSeconds;
     }
     #endregion
     #region Login
