@@ -7,15 +7,15 @@ public static class ProductsDicExtensions
     /// </summary>
     public static Products GetProductDto(this Dictionary<string, Products> dic, string key) 
     {
-        Products pp = null;
+        Products product = null;
         if (!string.IsNullOrEmpty(key))
         {
             if (dic.ContainsKey(key))
             {
-                pp = dic[key];
+                product = dic[key];
             }
         }
-        return pp;
+        return product;
     }
 
 }

@@ -163,8 +163,8 @@ public class TopOpratePanel : UIBase
         }
         else
         {
-            DrawRoomScript d = DrawRoomScript.drawRoomScript;
-            panel.SetInitValue(d.curScaleSize, d.minScaleSize, d.maxScaleSize);
+            DrawRoomScript drawRoom = DrawRoomScript.drawRoomScript;
+            panel.SetInitValue(drawRoom.curScaleSize, drawRoom.minScaleSize, drawRoom.maxScaleSize);
         }
     }
 }
