@@ -865,9 +865,9 @@ public class ZFTools
         ZFTools.OpenLoadingPanel();
         if (state)
         {
-            PCController.pcController.personAddFavorite(ZFTools.GetCustomerID(), 1, id, (n, data) => {
+            PCController.pcController.personAddFavorite(ZFTools.GetCustomerID(), 1, id, (succeeded, data) => {
                 ZFTools.CloseLoadingPanel();
-                if (n && data.IsOperationSuccess)
+                if (succeeded && data.IsOperationSuccess)
                 {
                     tips = "收藏成功";
                     callback(true);
@@ -882,11 +882,11 @@ public class ZFTools
         }
         else
         {
-            PCController.pcController.personDelFavorite(ZFTools.GetCustomerID(), 1, id, (n, data) => {
+            PCController.pcController.personDelFavorite(ZFTools.GetCustomerID(), 1, id, (succeeded, data) => {
                 ZFTools.CloseLoadingPanel();
                 // Removal success is judged by ActionResult.Result being "Success", not by
                 // IsOperationSuccess as in the add branch.
-                if (n && data.ActionResult.Result.Equals("Success"))
+                if (succeeded && data.ActionResult.Result.Equals("Success"))
                 {
                     tips = "取消收藏成功";
                     callback(true);
@@ -1011,9 +1011,9 @@ public class ZFTools
         urls.Add(imageValue);
         ZFTools.OpenLoadingPanel();
 
-        PCController.pcController.personFavrioutGroups(data, urls, (n, cdata) => {
+        PCController.pcController.personFavrioutGroups(data, urls, (succeeded, cdata) => {
             ZFTools.CloseLoadingPanel();
-            if (n && cdata.IsOperationSuccess && cdata.Result.Count > 0)
+            if (succeeded && cdata.IsOperationSuccess && cdata.Result.Count > 0)
             {
                 //刷新左侧的栏目
                 foreach (var item in cdata.Result)
@@ -1116,9 +1116,9 @@ public class ZFTools
             return;
         }
         ZFTools.OpenLoadingPanel();
-        PCController.pcController.personRemoveFavrioutGroups(guid, (n, data) => {
+        PCController.pcController.personRemoveFavrioutGroups(guid, (succeeded, data) => {
             ZFTools.CloseLoadingPanel();
-            if (n && data.IsOperationSuccess && data.Result != null)
+            if (succeeded && data.IsOperationSuccess && data.Result != null)
             {
                 CUserInterface.userInterface.fnFavoriteGroupEnd(string.Empty);
                 CSencesController.Instance.fnNewAlertCommonToast3DToIOS("取消收藏组合成功");
@@ -1140,9 +1140,9 @@ public class ZFTools
     public static void RoomSolutionState(bool state, string guid, Action<bool> callback)
     {
         ZFTools.OpenLoadingPanel();
-        PCController.pcController.personFavrioutRoomSolution(guid, state, (n, data) => {
+        PCController.pcController.personFavrioutRoomSolution(guid, state, (succeeded, data) => {
             ZFTools.CloseLoadingPanel();
-            if (n && data.IsOperationSuccess)
+            if (succeeded && data.IsOperationSuccess)
             {
                 string tips = state ? "收藏样板间成功" : "取消收藏样板间成功";
                 ZFTools.AlertTips(tips);
@@ -1241,12 +1241,12 @@ public class ZFTools
     /// <param name="value"></param>
     public static void _UserSetWallSize(string value)
     {
-        InputNumberPanel.Instance.Open((n) =>
+        InputNumberPanel.Instance.Open((wallSize) =>
         {
-            CUserInterface.userInterface.fnSetWallSize(n);
-        }, value, (n) =>
+            CUserInterface.userInterface.fnSetWallSize(wallSize);
+        }, value, (wallSize) =>
         {
-            WallSizeController.Instance.myLabel.text = n;
+            WallSizeController.Instance.myLabel.text = wallSize;
         });
     }
 
@@ -1256,12 +1256,12 @@ public class ZFTools
     /// <param name="value"></param>
     public static void _UserSetMargineLineDistance(string value)
     {
-        CaculatePanel.Instance.Open((n) =>
+        CaculatePanel.Instance.Open((distance) =>
         {
-            DrawLineTo2D.current.fnSetMargineLineDistance(n);
-        }, Input.mousePosition, "请注意，这是mm为单位", "请输入距离", value, (n) =>
+            DrawLineTo2D.current.fnSetMargineLineDistance(distance);
+        }, Input.mousePosition, "请注意，这是mm为单位", "请输入距离", value, (distance) =>
         {
-            FurnitureMarginLine.Instance.MargineLineLabel.text = n;
+            FurnitureMarginLine.Instance.MargineLineLabel.text = distance;
         });
     }
 
@@ -1272,16 +1272,16 @@ public class ZFTools
     public static void _UserSetMargineLineDistance(string value, UILabel label = null)
     {
 
-        CaculatePanel.Instance.Open((n) =>
+        CaculatePanel.Instance.Open((distance) =>
         {
-            DrawLineTo2D.current.fnSetFurniturAndWallDistance(n);
-        }, Input.mousePosition, "请注意，这是mm为单位", "请输入距离", value, (n) =>
+            DrawLineTo2D.current.fnSetFurniturAndWallDistance(distance);
+        }, Input.mousePosition, "请注意，这是mm为单位", "请输入距离", value, (distance) =>
         {
             // Only whether label is null is checked; the text goes to the shared margin label, not
             // to the label passed in.
             if (label != null)
             {
-                FurnitureMarginLine.Instance.MargineLineLabel.text = n;
+                FurnitureMarginLine.Instance.MargineLineLabel.text = distance;
             }
         });
     }
