@@ -276,13 +276,13 @@ public class QuotationOrderPanel : MonoBehaviour {
             }
 
         });
-        disInput.onEndEdit.AddListener((n) => {
+        disInput.onEndEdit.AddListener((enteredText) => {
             double enteredDiscount;
-            if (double.TryParse(n, out enteredDiscount)) {
+            if (double.TryParse(enteredText, out enteredDiscount)) {
                 // Only discounts from 0.1 to 1 inclusive are kept. Out-of-range input clears the
                 // field, while unparsable text is left as typed.
                 if (enteredDiscount >= 0.1 && enteredDiscount <= 1) {
-                    disInput.text = n;
+                    disInput.text = enteredText;
                 } else {
                     disInput.text = string.Empty;
                     AlertGlobalTipPanel.Instance.ShowTipsMessgae("输入的折扣有误，请重新输入", 5f);

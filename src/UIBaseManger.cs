@@ -104,11 +104,11 @@ public class UIBaseManger : MonoBehaviour {
             // later Quit through.
             Application.CancelQuit();
         }
-        GlobalAlterPanel.Instance.Open("是否保存当前方案", "取消", "确定", (n) => {
-            if (n==false)
+        GlobalAlterPanel.Instance.Open("是否保存当前方案", "取消", "确定", (confirmed) => {
+            if (confirmed==false)
             {
                 ExitSystem = true;
-                // n false means the user chose not to save, so the app exits at once.
+                // confirmed false means the user chose not to save, so the app exits at once.
                 Application.Quit();
 
             }
