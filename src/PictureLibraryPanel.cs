@@ -689,8 +689,8 @@ public class PutChairGroupPanel : UIBase
             }
             // Assumes productID is numeric, or int.Parse throws. The stored state changes at once,
             // but the icon only updates after the server confirms.
-            ZFTools.SetFavrioutState(int.Parse(DCPType.RoomProduct.productID), value,(n)=> {
-                if (n)
+            ZFTools.SetFavrioutState(int.Parse(DCPType.RoomProduct.productID), value,(succeeded)=> {
+                if (succeeded)
                 {
                     ChangeFavrioutSprite.sprite= value ==true?favrioutSprite:unFavrioutSprite;
                 }
@@ -742,8 +742,8 @@ public class PutChairGroupPanel : UIBase
             var resultStr = typeStr.Substring(1, typeStr.Length-1);
             Mirror(resultStr);
         });
-        rotationTog.onValueChanged.AddListener((n) => {
-            if (n) {
+        rotationTog.onValueChanged.AddListener((isOn) => {
+            if (isOn) {
                 CUserInterface.userInterface.fnGetCurrentAroundData(string.Empty);
                 rotatePanel.SetActive(true);
                 finePanel.SetActive(false);

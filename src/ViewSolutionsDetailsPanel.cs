@@ -129,8 +129,8 @@ public class ViewSolutionsDetailsPanel : UIView
             {
                 return;
             }
-            ZFTools.RoomSolutionState(value, Result.GUID, (n) => {
-                if (n)
+            ZFTools.RoomSolutionState(value, Result.GUID, (succeeded) => {
+                if (succeeded)
                 {
                     FavrioutImage.sprite = value ? favrioutSprite : unFavrioutSprite;
                 }
