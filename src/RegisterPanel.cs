@@ -35,9 +35,9 @@ public class RegisterPanel : UIView
         versionText = transform.Find("VersionText").GetComponent<Text>();
         versionText.text = "喜云  " + ZFTools.Verison;
         phoneInput = transform.Find(centerPoint + "PhoneInput").GetComponent<InputField>();
-        phoneInput.onEndEdit.AddListener((string n) =>
+        phoneInput.onEndEdit.AddListener((string phoneNumber) =>
         {
-            CheckNumber(n);
+            CheckNumber(phoneNumber);
         });
         checkInput = transform.Find(checkPoint + "CheckInput").GetComponent<InputField>();
         veriCodeBtn = transform.Find(checkPoint + "VeriCodeBtn").GetComponent<Button>();

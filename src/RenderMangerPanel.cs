@@ -69,9 +69,9 @@ public class RenderMangerPanel : UIView
     {
         closeBtn.onClick.AddListener(() => { Close(); });
         buyBtn.onClick.AddListener(() => { UIManger.Instance.OpenPanel<BuyRenderPanel>().Open(); });
-        buyRdToggle.onValueChanged.AddListener((bool n) => { BuyRecordClick(n); });
-        useRdToggle.onValueChanged.AddListener((bool n) => { UseRecordClick(n); });
-        earnRdToggle.onValueChanged.AddListener((bool n) => { EarnRecordClick(n); });
+        buyRdToggle.onValueChanged.AddListener((bool isOn) => { BuyRecordClick(isOn); });
+        useRdToggle.onValueChanged.AddListener((bool isOn) => { UseRecordClick(isOn); });
+        earnRdToggle.onValueChanged.AddListener((bool isOn) => { EarnRecordClick(isOn); });
         CreateButton(30);
     }
     void BuyRecordClick(bool state)

@@ -75,10 +75,10 @@ public class SelectCutomerPanel : UIBase {
         EventTriggerListener.Get(previousPage).onClick = PreviousPage;
 
         // Each keystroke sends a new search and goes back to page 1.
-        searchInput.onValueChanged.AddListener((string n) => {
+        searchInput.onValueChanged.AddListener((string searchText) => {
             pageIndex = 1;
-            searchKey = n;
-            PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), n, SearchCallBack, 10, 1);
+            searchKey = searchText;
+            PCController.pcController.personalGetCustomerClients(ZFTools.GetCustomerID(), searchText, SearchCallBack, 10, 1);
         });
 
         addBtn.onClick.AddListener(() => {

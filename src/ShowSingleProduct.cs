@@ -137,14 +137,14 @@ public class ShowSingleProduct : UIView
         EventTriggerListener.Get(filtBtn.gameObject).onEnter = EnterFiltBtn;
         EventTriggerListener.Get(filtBtn.gameObject).onExit = ExitFiltBtn;
 
-        mKeyInput.onEndEdit.AddListener(delegate (string n)
+        mKeyInput.onEndEdit.AddListener(delegate (string keyText)
         {
-            if (string.IsNullOrEmpty(n)) mKeyInput.placeholder.GetComponent<Text>().text = defaultInputStr;
+            if (string.IsNullOrEmpty(keyText)) mKeyInput.placeholder.GetComponent<Text>().text = defaultInputStr;
 
             isChangeCategory = false;
             // An empty string is still sent, so clearing the box and leaving it reloads page 1
             // without a search key.
-            PCController.pcController.personGetProductSummaries(SetRequestData(null, n, 1), SummariesCallBack);
+            PCController.pcController.personGetProductSummaries(SetRequestData(null, keyText, 1), SummariesCallBack);
         });
 
         searchBtn.onClick.AddListener(delegate
