@@ -137,14 +137,14 @@ public class ShowSingleProduct : UIView
         EventTriggerListener.Get(filtBtn.gameObject).onEnter = EnterFiltBtn;
         EventTriggerListener.Get(filtBtn.gameObject).onExit = ExitFiltBtn;
 
-        mKeyInput.onEndEdit.AddListener(delegate (string n)
+        mKeyInput.onEndEdit.AddListener(delegate (string keyText)
         {
-            if (string.IsNullOrEmpty(n)) mKeyInput.placeholder.GetComponent<Text>().text = defaultInputStr;
+            if (string.IsNullOrEmpty(keyText)) mKeyInput.placeholder.GetComponent<Text>().text = defaultInputStr;
 
             isChangeCategory = false;
             // An empty string is still sent, so clearing the box and leaving it reloads page 1
             // without a search key.
-            PCController.pcController.personGetProductSummaries(SetRequestData(null, n, 1), SummariesCallBack);
+            PCController.pcController.personGetProductSummaries(SetRequestData(null, keyText, 1), SummariesCallBack);
         });
 
         searchBtn.onClick.AddListener(delegate
@@ -395,13 +395,13 @@ public class ShowSingleProduct : UIView
             goClone.transform.SetParent(productSummariesParent, true);
             goClone.transform.localEulerAngles = Vector3.zero;
             goClone.transform.localScale = Vector3.one;
-            var tempData = new ProductSummariesNode();
-            tempData.item = goClone;
-            tempData.idText = goClone.transform.Find("idText").GetComponent<Text>();
-            tempData.finnalPriceText = goClone.transform.Find("Bottom/finnalPriceText").GetComponent<Text>();
-            tempData.crossPriceText = goClone.transform.Find("Bottom/crossPriceText").GetComponent<Text>();
-            tempData.contentImage = goClone.transform.Find("contentImage").GetComponent<RawImage>();
-            summariesNode.Add(tempData);
+            var summaryNode = new ProductSummariesNode();
+            summaryNode.item = goClone;
+            summaryNode.idText = goClone.transform.Find("idText").GetComponent<Text>();
+            summaryNode.finnalPriceText = goClone.transform.Find("Bottom/finnalPriceText").GetComponent<Text>();
+            summaryNode.crossPriceText = goClone.transform.Find("Bottom/crossPriceText").GetComponent<Text>();
+            summaryNode.contentImage = goClone.transform.Find("contentImage").GetComponent<RawImage>();
+            summariesNode.Add(summaryNode);
         }
 
         //Hide pool Item
