@@ -299,9 +299,9 @@ public partial class DrawRoomScript : MonoBehaviour
 
             if (item.WallDoorList != null && item.WallDoorList.Count > 0)
             {
-                foreach (RoomWallDoorDto item2 in item.WallDoorList)
+                foreach (RoomWallDoorDto door in item.WallDoorList)
                 {
-                    if (item2 == null || item2.DeleteStatus == 1)
+                    if (door == null || door.DeleteStatus == 1)
                     {
                         continue;
                     }
@@ -309,15 +309,15 @@ public partial class DrawRoomScript : MonoBehaviour
                     // Only IsNullOrEmpty is checked here, so an opening ID of "0" would still be
                     // added. createProToUsed below is called whether or not the ID passed this
                     // check.
-                    if (!string.IsNullOrEmpty(item2.doorProductID) && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(item2.doorProductID))
+                    if (!string.IsNullOrEmpty(door.doorProductID) && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(door.doorProductID))
                     {
-                        ShareMethods.currentProgramData.houseLayoutProIDs.Add(item2.doorProductID);
+                        ShareMethods.currentProgramData.houseLayoutProIDs.Add(door.doorProductID);
                     }
 
 
                     if (!isSaveProgram)
                     {
-                        ShareMethods.shareMethods.createProToUsed(item2.doorProductID);
+                        ShareMethods.shareMethods.createProToUsed(door.doorProductID);
                     }
 
                 }
@@ -325,21 +325,21 @@ public partial class DrawRoomScript : MonoBehaviour
 
             if (item.WallWindowList != null && item.WallWindowList.Count > 0)
             {
-                foreach (RoomWallWindowDto item3 in item.WallWindowList)
+                foreach (RoomWallWindowDto window in item.WallWindowList)
                 {
-                    if (item3 == null || item3.DeleteStatus == 1)
+                    if (window == null || window.DeleteStatus == 1)
                     {
                         continue;
                     }
 
-                    if (!string.IsNullOrEmpty(item3.doorProductID) && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(item3.doorProductID))
+                    if (!string.IsNullOrEmpty(window.doorProductID) && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(window.doorProductID))
                     {
-                        ShareMethods.currentProgramData.houseLayoutProIDs.Add(item3.doorProductID);
+                        ShareMethods.currentProgramData.houseLayoutProIDs.Add(window.doorProductID);
                     }
 
                     if (!isSaveProgram)
                     {
-                        ShareMethods.shareMethods.createProToUsed(item3.doorProductID);
+                        ShareMethods.shareMethods.createProToUsed(window.doorProductID);
                     }
 
                 }
@@ -347,21 +347,21 @@ public partial class DrawRoomScript : MonoBehaviour
 
             if (item.WallHoleList != null && item.WallHoleList.Count > 0)
             {
-                foreach (RoomWallHoleDto item4 in item.WallHoleList)
+                foreach (RoomWallHoleDto hole in item.WallHoleList)
                 {
-                    if (item4 == null || item4.DeleteStatus == 1)
+                    if (hole == null || hole.DeleteStatus == 1)
                     {
                         continue;
                     }
 
-                    if (!string.IsNullOrEmpty(item4.doorProductID) && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(item4.doorProductID))
+                    if (!string.IsNullOrEmpty(hole.doorProductID) && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(hole.doorProductID))
                     {
-                        ShareMethods.currentProgramData.houseLayoutProIDs.Add(item4.doorProductID);
+                        ShareMethods.currentProgramData.houseLayoutProIDs.Add(hole.doorProductID);
                     }
 
                     if (!isSaveProgram)
                     {
-                        ShareMethods.shareMethods.createProToUsed(item4.doorProductID);
+                        ShareMethods.shareMethods.createProToUsed(hole.doorProductID);
                     }
                 }
             }
@@ -417,22 +417,22 @@ public partial class DrawRoomScript : MonoBehaviour
 
                 }
 
-                if ((object)item.zhuZiYaoXianList != null && item.zhuZiYaoXianList.Count > 0)
+                if (item.zhuZiYaoXianList != null && item.zhuZiYaoXianList.Count > 0)
                 {
-                    foreach (YaoXianDto item2 in item.zhuZiYaoXianList)
+                    foreach (YaoXianDto zhuZiYaoXian in item.zhuZiYaoXianList)
                     {
                         // Strip entries here are kept only when DeleteStatus is exactly 0. The
                         // other loops skip only status 1.
-                        if (item2 != null && item2.DeleteStatus == 0)
+                        if (zhuZiYaoXian != null && zhuZiYaoXian.DeleteStatus == 0)
                         {
-                            if (item2.YaoXianTex.ProductID != null && item2.YaoXianTex.ProductID != string.Empty && item2.YaoXianTex.ProductID != "0" && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(item2.YaoXianTex.ProductID))
+                            if (zhuZiYaoXian.YaoXianTex.ProductID != null && zhuZiYaoXian.YaoXianTex.ProductID != string.Empty && zhuZiYaoXian.YaoXianTex.ProductID != "0" && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(zhuZiYaoXian.YaoXianTex.ProductID))
                             {
-                                ShareMethods.currentProgramData.houseLayoutProIDs.Add(item2.YaoXianTex.ProductID);
+                                ShareMethods.currentProgramData.houseLayoutProIDs.Add(zhuZiYaoXian.YaoXianTex.ProductID);
                             }
 
-                            if (item2.WallTex != null && item2.WallTex.ProductID != null && item2.WallTex.ProductID != string.Empty && item2.WallTex.ProductID != "0" && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(item2.WallTex.ProductID))
+                            if (zhuZiYaoXian.WallTex != null && zhuZiYaoXian.WallTex.ProductID != null && zhuZiYaoXian.WallTex.ProductID != string.Empty && zhuZiYaoXian.WallTex.ProductID != "0" && !ShareMethods.currentProgramData.houseLayoutProIDs.Contains(zhuZiYaoXian.WallTex.ProductID))
                             {
-                                ShareMethods.currentProgramData.houseLayoutProIDs.Add(item2.WallTex.ProductID);
+                                ShareMethods.currentProgramData.houseLayoutProIDs.Add(zhuZiYaoXian.WallTex.ProductID);
                             }
                         }
                     }
@@ -507,16 +507,16 @@ public partial class DrawRoomScript : MonoBehaviour
     private List<ScanningWallDto> GetScanningPointUsedWall(ScanningDto scaningDto, string pointGUID)
     {
         ShareMethods.shareMethods.AddLogStrMessage("GetScanningPointUsedWall  start");
-        List<ScanningWallDto> list = new List<ScanningWallDto>();
+        List<ScanningWallDto> usedWalls = new List<ScanningWallDto>();
         foreach (ScanningWallDto item in scaningDto.WallList)
         {
             if (item.BeginPointGUID == pointGUID || item.EndPointGUID == pointGUID)
             {
-                list.Add(item);
+                usedWalls.Add(item);
             }
         }
         ShareMethods.shareMethods.AddLogStrMessage("GetScanningPointUsedWall  end");
-        return list;
+        return usedWalls;
     }
 
     /// <summary>
@@ -610,39 +610,39 @@ public partial class DrawRoomScript : MonoBehaviour
             }
 
             Vector2 scaningPointCenter = GetScaningPointCenter(scanningDtoV.PointList);
-            // num is the divisor applied to the offsets from the centre. When rulerperPixel is
-            // below Scale, num = rulerperPixel / Scale. For example, with rulerperPixel 0.5 and
-            // Scale 1, num = 0.5 and an offset of 40 becomes 80. Otherwise num = rulerperPixel /
-            // 2. For example, with rulerperPixel 4, num = 2 and an offset of 40 becomes 20. A
-            // rulerperPixel of 0 gives num 0 and infinite coordinates.
-            float num = (float)ShareMethods.currentProgramData.Scale;
-            if (scanningDtoV.rulerperPixel < num)
+            // scaleDivisor is the divisor applied to the offsets from the centre. When rulerperPixel is
+            // below Scale, scaleDivisor = rulerperPixel / Scale. For example, with rulerperPixel 0.5 and
+            // Scale 1, scaleDivisor = 0.5 and an offset of 40 becomes 80. Otherwise scaleDivisor = rulerperPixel /
+            // 2. For example, with rulerperPixel 4, scaleDivisor = 2 and an offset of 40 becomes 20. A
+            // rulerperPixel of 0 gives scaleDivisor 0 and infinite coordinates.
+            float scaleDivisor = (float)ShareMethods.currentProgramData.Scale;
+            if (scanningDtoV.rulerperPixel < scaleDivisor)
             {
-                num = scanningDtoV.rulerperPixel / num;
+                scaleDivisor = scanningDtoV.rulerperPixel / scaleDivisor;
             }
             else
             {
-                num = scanningDtoV.rulerperPixel / 2f;
+                scaleDivisor = scanningDtoV.rulerperPixel / 2f;
             }
 
             foreach (ScanningPointDtoV2 point2 in scanningDtoV.PointList)
             {
                 // Each point is moved so the bounding-box centre sits at the origin, then divided
-                // by num. The scan points are overwritten with these values before RoomPointDto
+                // by scaleDivisor. The scan points are overwritten with these values before RoomPointDto
                 // copies them.
-                Vector3 vector = new Vector3((float)(point2.x - scaningPointCenter.x) / num, 0f, (float)(point2.y - scaningPointCenter.y) / num);
+                Vector3 vector = new Vector3((float)(point2.x - scaningPointCenter.x) / scaleDivisor, 0f, (float)(point2.y - scaningPointCenter.y) / scaleDivisor);
                 point2.x = vector.x;
                 point2.y = vector.z;
-                RoomPointDto item = RoomPointDto.CreatePointByScaningPoint(point2);
-                ShareMethods.currentProgramData.PointList.Add(item);
+                RoomPointDto newPoint = RoomPointDto.CreatePointByScaningPoint(point2);
+                ShareMethods.currentProgramData.PointList.Add(newPoint);
             }
 
             foreach (ScanningWallDtoV2 wall in scanningDtoV.WallList)
             {
                 // Walls refer to points only by GUID, so all points must be added before any wall
                 // is created.
-                RoomWallDto item2 = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.EndPointGUID);
-                ShareMethods.currentProgramData.WallList.Add(item2);
+                RoomWallDto newWall = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.EndPointGUID);
+                ShareMethods.currentProgramData.WallList.Add(newWall);
             }
 
             // Drawing runs only when both points and walls exist. Openings are still processed
@@ -660,35 +660,35 @@ public partial class DrawRoomScript : MonoBehaviour
             foreach (ScanningWallDtoV2 doorWindow in scanningDtoV.DoorWindowList)
             {
                 RoomWallDto roomWallDto = null;
-                RoomPointDto pointDataByGUID = ShareMethods.GetPointDataByGUID(doorWindow.BeginPointGUID);
-                RoomPointDto pointDataByGUID2 = ShareMethods.GetPointDataByGUID(doorWindow.EndPointGUID);
-                if (pointDataByGUID == null || pointDataByGUID2 == null)
+                RoomPointDto openingBeginPoint = ShareMethods.GetPointDataByGUID(doorWindow.BeginPointGUID);
+                RoomPointDto openingEndPoint = ShareMethods.GetPointDataByGUID(doorWindow.EndPointGUID);
+                if (openingBeginPoint == null || openingEndPoint == null)
                 {
                     continue;
                 }
 
                 double DistancePointToStart = 0.0;
-                int num2 = 0;
+                int scaledOpeningWidth = 0;
                 // The first wall whose segment contains both ends of the opening is used, and
                 // later walls are not checked. If no wall qualifies, the opening is dropped.
-                foreach (RoomWallDto wall2 in ShareMethods.currentProgramData.WallList)
+                foreach (RoomWallDto candidateWall in ShareMethods.currentProgramData.WallList)
                 {
-                    RoomPointDto pointDataByGUID3 = ShareMethods.GetPointDataByGUID(wall2.BeginPointGUID);
-                    RoomPointDto pointDataByGUID4 = ShareMethods.GetPointDataByGUID(wall2.EndPointGUID);
-                    if (pointDataByGUID3 == null || pointDataByGUID4 == null)
+                    RoomPointDto wallBeginPoint = ShareMethods.GetPointDataByGUID(candidateWall.BeginPointGUID);
+                    RoomPointDto wallEndPoint = ShareMethods.GetPointDataByGUID(candidateWall.EndPointGUID);
+                    if (wallBeginPoint == null || wallEndPoint == null)
                     {
                         continue;
                     }
 
-                    if (shareMathD.CheckPointInSegment(pointDataByGUID3.MyV2(), pointDataByGUID4.MyV2(), pointDataByGUID.MyV2()) && shareMathD.CheckPointInSegment(pointDataByGUID3.MyV2(), pointDataByGUID4.MyV2(), pointDataByGUID2.MyV2()))
+                    if (shareMathD.CheckPointInSegment(wallBeginPoint.MyV2(), wallEndPoint.MyV2(), openingBeginPoint.MyV2()) && shareMathD.CheckPointInSegment(wallBeginPoint.MyV2(), wallEndPoint.MyV2(), openingEndPoint.MyV2()))
                     {
-                        roomWallDto = wall2;
-                        Vector2 centerPoint = shareMathD.GetCenterPoint(pointDataByGUID.MyV2(), pointDataByGUID2.MyV2());
+                        roomWallDto = candidateWall;
+                        Vector2 centerPoint = shareMathD.GetCenterPoint(openingBeginPoint.MyV2(), openingEndPoint.MyV2());
                         // DistancePointToStart runs from the wall's begin point to the opening's
-                        // midpoint. num2 is the opening width times 10, floored. For example, a
+                        // midpoint. scaledOpeningWidth is the opening width times 10, floored. For example, a
                         // width of 1.23 gives 12.
-                        DistancePointToStart = Vector2.Distance(centerPoint, pointDataByGUID3.MyV2());
-                        num2 = Mathf.FloorToInt(Vector2.Distance(pointDataByGUID.MyV2(), pointDataByGUID2.MyV2()) * 10f);
+                        DistancePointToStart = Vector2.Distance(centerPoint, wallBeginPoint.MyV2());
+                        scaledOpeningWidth = Mathf.FloorToInt(Vector2.Distance(openingBeginPoint.MyV2(), openingEndPoint.MyV2()) * 10f);
                         break;
                     }
                 }
@@ -717,7 +717,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     // for example "12_200_1500".
                     if (doorWindow.Type == "窗" || doorWindow.Type == "飘窗")
                     {
-                        string assetWH = num2 + "_200_1500";
+                        string assetWH = scaledOpeningWidth + "_200_1500";
                         double Height = 90.0;
                         doorWindow.Type = "窗";
                         RoomWallWindowDto roomWallWindowDto = RoomWallWindowDto.CreateWinByScaningData(roomWallDto.gUID, doorWindow.Type, DistancePointToStart, assetWH, Height);
@@ -726,7 +726,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     }
                     else if (doorWindow.Type == "门" || doorWindow.Type == "入户门")
                     {
-                        string assetWH2 = num2 + "_200_2200";
+                        string assetWH2 = scaledOpeningWidth + "_200_2200";
                         RoomWallDoorDto roomWallDoorDto = RoomWallDoorDto.CreateDoorByScaningData(roomWallDto.gUID, doorWindow.Type, DistancePointToStart, assetWH2);
                         roomWallDto.WallDoorList.Add(roomWallDoorDto);
                         DownloadAndCreateAssect.downloadAndCreateAssect.createDoorWin2DGObjByScaningData(roomWallDto, roomWallDoorDto, null, doorWindow, Vector2.zero, Vector2.zero);
@@ -752,46 +752,46 @@ public partial class DrawRoomScript : MonoBehaviour
     //
     private Vector2 GetScaningPointCenter(List<ScanningPointDtoV2> PointList)
     {
-        bool flag = true;
-        float num = 0f;
-        float num2 = 0f;
-        float num3 = 0f;
-        float num4 = 0f;
+        bool isFirstPoint = true;
+        float minX = 0f;
+        float minY = 0f;
+        float maxX = 0f;
+        float maxY = 0f;
         foreach (ScanningPointDtoV2 Point in PointList)
         {
             // The first point seeds all four bounds, so no sentinel values are needed.
-            if (flag)
+            if (isFirstPoint)
             {
-                flag = false;
-                num = (float)Point.x;
-                num2 = (float)Point.y;
-                num3 = (float)Point.x;
-                num4 = (float)Point.y;
+                isFirstPoint = false;
+                minX = (float)Point.x;
+                minY = (float)Point.y;
+                maxX = (float)Point.x;
+                maxY = (float)Point.y;
             }
 
-            if (num > (float)Point.x)
+            if (minX > (float)Point.x)
             {
-                num = (float)Point.x;
+                minX = (float)Point.x;
             }
 
-            if (num2 > (float)Point.y)
+            if (minY > (float)Point.y)
             {
-                num2 = (float)Point.y;
+                minY = (float)Point.y;
             }
 
-            if (num3 < (float)Point.x)
+            if (maxX < (float)Point.x)
             {
-                num3 = (float)Point.x;
+                maxX = (float)Point.x;
             }
 
-            if (num4 < (float)Point.y)
+            if (maxY < (float)Point.y)
             {
-                num4 = (float)Point.y;
+                maxY = (float)Point.y;
             }
         }
 
-        float x = num + (num3 - num) / 2f;
-        float y = num2 + (num4 - num2) / 2f;
+        float x = minX + (maxX - minX) / 2f;
+        float y = minY + (maxY - minY) / 2f;
         return new Vector2(x, y);
     }
 }
