@@ -482,9 +482,9 @@ public partial class DrawRoomScript : MonoBehaviour {
                 {
                     if (cAllWalls[i].WallDoorList != null && cAllWalls[i].WallDoorList.Count > 0)
                     {
-                        for (int a = 0; a < cAllWalls[i].WallDoorList.Count; a++)
+                        for (int doorIndex = 0; doorIndex < cAllWalls[i].WallDoorList.Count; doorIndex++)
                         {
-                            RoomWallDoorDto _DoorDto = cAllWalls[i].WallDoorList[a];
+                            RoomWallDoorDto _DoorDto = cAllWalls[i].WallDoorList[doorIndex];
                             if (_DoorDto == null || _DoorDto.DeleteStatus == 1)
                             {
                                 continue;
@@ -523,9 +523,9 @@ public partial class DrawRoomScript : MonoBehaviour {
 
                     if (cAllWalls[i].WallWindowList != null && cAllWalls[i].WallWindowList.Count > 0)
                     {
-                        for (int a = 0; a < cAllWalls[i].WallWindowList.Count; a++)
+                        for (int windowIndex = 0; windowIndex < cAllWalls[i].WallWindowList.Count; windowIndex++)
                         {
-                            RoomWallWindowDto _WindowDto = cAllWalls[i].WallWindowList[a];
+                            RoomWallWindowDto _WindowDto = cAllWalls[i].WallWindowList[windowIndex];
                             if (_WindowDto == null || _WindowDto.DeleteStatus == 1)
                             {
                                 continue;
@@ -581,22 +581,22 @@ public partial class DrawRoomScript : MonoBehaviour {
 
                     if (cAllWalls[i].WallHoleList != null && cAllWalls[i].WallHoleList.Count > 0)
                     {
-                        for (int a = 0; a < cAllWalls[i].WallHoleList.Count; a++)
+                        for (int holeIndex = 0; holeIndex < cAllWalls[i].WallHoleList.Count; holeIndex++)
                         {
-                            RoomWallHoleDto _WindowDto = cAllWalls[i].WallHoleList[a];
-                            if (_WindowDto == null || _WindowDto.DeleteStatus == 1)
+                            RoomWallHoleDto _HoleDto = cAllWalls[i].WallHoleList[holeIndex];
+                            if (_HoleDto == null || _HoleDto.DeleteStatus == 1)
                             {
                                 continue;
                             }
-                            if (Go3DIsCreateDoorWin.Contains(_WindowDto.gUID))
+                            if (Go3DIsCreateDoorWin.Contains(_HoleDto.gUID))
                             {
                                 continue;
                             }
-                            Go3DIsCreateDoorWin.Add(_WindowDto.gUID);
+                            Go3DIsCreateDoorWin.Add(_HoleDto.gUID);
 
-                            if (_WindowDto.isGaiaDefault == true)     //如果是teshu mao
+                            if (_HoleDto.isGaiaDefault == true)     //如果是teshu mao
                             {
-                                DoubleFaceAttachment _teshu = AccurateDrawShareMathods.current.GetDoubleFaceAttachmentByGUID(_WindowDto.gUID);
+                                DoubleFaceAttachment _teshu = AccurateDrawShareMathods.current.GetDoubleFaceAttachmentByGUID(_HoleDto.gUID);
                                 if (_teshu != null && GameObject.Find(_teshu.GUID + "_3D") == null)
                                 {
                                     AccurateDrawCreateGObj.current.create3DDoubleFaceAttachment(_teshu);
@@ -604,27 +604,27 @@ public partial class DrawRoomScript : MonoBehaviour {
                             }
                             else
                             {
-                                ShareMethods.shareMethods.addProToUsed(_WindowDto.doorProductID);
-                                Products _pDoor = CSencesController.Instance.fnGetProducts(_WindowDto.doorProductID);
-                                StartCoroutine(DownloadAndCreateAssect.downloadAndCreateAssect.CreateHoleLoadingBoxIn3D(_WindowDto, _pDoor));
+                                ShareMethods.shareMethods.addProToUsed(_HoleDto.doorProductID);
+                                Products _pDoor = CSencesController.Instance.fnGetProducts(_HoleDto.doorProductID);
+                                StartCoroutine(DownloadAndCreateAssect.downloadAndCreateAssect.CreateHoleLoadingBoxIn3D(_HoleDto, _pDoor));
                             }
 
                         }
                     }
 
                     //创建自定义图片
-                    foreach (HouseUsedCustomImage _temp in ShareMethods.currentProgramData.HouseUsedCustomImage)
+                    foreach (HouseUsedCustomImage customImage in ShareMethods.currentProgramData.HouseUsedCustomImage)
                     {
-                        if (_temp.State == 1)
+                        if (customImage.State == 1)
                         {
                             continue;
                         }
                         // Images are matched to each wall by GUID, and the loop after these walls
                         // matches them by room GUID within WallGUID. An image can match both
                         // checks. Entries with State 1 are skipped.
-                        if (_temp.WallGUID == cAllWalls[i].gUID && _temp.gUID != null && _temp.gUID.Length > 5)
+                        if (customImage.WallGUID == cAllWalls[i].gUID && customImage.gUID != null && customImage.gUID.Length > 5)
                         {
-                            yield return StartCoroutine(CHouse3D_DragObject.current.CreateCustomImageTo3D(_temp, true));
+                            yield return StartCoroutine(CHouse3D_DragObject.current.CreateCustomImageTo3D(customImage, true));
                         }
                     }
 
@@ -634,15 +634,15 @@ public partial class DrawRoomScript : MonoBehaviour {
 
             //创建所有房间的自定义图片 到3D场景中            
             ShareMethods.shareMethods.AddLogStrMessage("Go3D HouseUsedCustomImage");
-            foreach (HouseUsedCustomImage _temp in ShareMethods.currentProgramData.HouseUsedCustomImage)
+            foreach (HouseUsedCustomImage customImage in ShareMethods.currentProgramData.HouseUsedCustomImage)
             {
-                if (_temp.State == 1)
+                if (customImage.State == 1)
                 {
                     continue;
                 }
-                if (_temp.WallGUID.Contains(_currentRoomDto.gUID))
+                if (customImage.WallGUID.Contains(_currentRoomDto.gUID))
                 {
-                    yield return StartCoroutine(CHouse3D_DragObject.current.CreateCustomImageTo3D(_temp, true));
+                    yield return StartCoroutine(CHouse3D_DragObject.current.CreateCustomImageTo3D(customImage, true));
                 }
             }
 
