@@ -44,18 +44,18 @@ public partial class DrawRoomScript: MonoBehaviour
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("正在设置组合");
             return;
         }
-        // Despite its name, this flag is true when at least one room is still open; a single open
+        // This flag is true when at least one room is still open; a single open
         // room blocks the switch.
-        bool isAllClosetAccurate = false;
+        bool hasOpenRoom = false;
         foreach (GaiaDrawingEnginee.GaiaRoom gaiaRoom in AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms)
         {
             if (!gaiaRoom.IsClosed)
             {
-                isAllClosetAccurate = true;
+                hasOpenRoom = true;
                 break;
             }
         }
-        if (isAllClosetAccurate)
+        if (hasOpenRoom)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3D 请先闭合房间");
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("请先闭合房间");
@@ -112,15 +112,15 @@ public partial class DrawRoomScript: MonoBehaviour
                         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3D 3");
                         // The point list is built and then goes out of scope unused; only the X
                         // and Z of each point map to x and y.
-                        List<RoomPointDto> temRoomPointDtos = new List<RoomPointDto>();
+                        List<RoomPointDto> roomPoints = new List<RoomPointDto>();
                         for (int i = 0; i < accurateRoom.GetPoints().Count; i++)
                         {
-                            GaiaDrawingEnginee.GaiaPoint temP = accurateRoom.GetPoints()[i];
-                            RoomPointDto tem = new RoomPointDto();
-                            tem.gUID = temP.GUID;
-                            tem.x = temP.X;
-                            tem.y = temP.Z;
-                            temRoomPointDtos.Add(tem);
+                            GaiaDrawingEnginee.GaiaPoint gaiaPoint = accurateRoom.GetPoints()[i];
+                            RoomPointDto roomPoint = new RoomPointDto();
+                            roomPoint.gUID = gaiaPoint.GUID;
+                            roomPoint.x = gaiaPoint.X;
+                            roomPoint.y = gaiaPoint.Z;
+                            roomPoints.Add(roomPoint);
                         }
                     }
 
@@ -178,21 +178,21 @@ public partial class DrawRoomScript: MonoBehaviour
             if (accurateRoom != null)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3D 7");
-                RoomDto tempNewRoomDto = ShareMethods.GetRoomDtoDataByGUID(accurateRoom.GUID);
+                RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(accurateRoom.GUID);
                 // Rendering is set up for the chosen room before its unused products are cleared,
                 // using the same RoomDto.
-                Set3DGObjRendered(tempNewRoomDto);
-                ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(tempNewRoomDto), tempNewRoomDto);
+                Set3DGObjRendered(roomDto);
+                ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(roomDto), roomDto);
             }
             else
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3D 8");
                 // With no single room chosen, unused products are cleared per room across all
                 // rooms.
-                foreach (GaiaDrawingEnginee.GaiaRoom temPGO in AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms)
+                foreach (GaiaDrawingEnginee.GaiaRoom gaiaRoom in AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms)
                 {
-                    RoomDto tempNewRoomDto = ShareMethods.GetRoomDtoDataByGUID(temPGO.GUID);
-                    ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(tempNewRoomDto), tempNewRoomDto);
+                    RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(gaiaRoom.GUID);
+                    ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(roomDto), roomDto);
                 }
             }
         }
