@@ -82,8 +82,8 @@ public partial class DrawRoomScript : MonoBehaviour {
     private void ChangeCurDataScreenshotGUID(HouseLayoutSolutionDto changedHouseDto) {
         ShareMethods.shareMethods.AddLogStrMessage("ChangeCurDataScreenshotGUID  statr ");
         // Only entries with a non-empty GUID get renewed; an id of "0" drops the old stored id.
-        for (int a = changedHouseDto.solutionTextures.Count - 1; a >= 0; a--) {
-            D3ProductScreenshotRelationshipDto texDto = changedHouseDto.solutionTextures[a];
+        for (int texIndex = changedHouseDto.solutionTextures.Count - 1; texIndex >= 0; texIndex--) {
+            D3ProductScreenshotRelationshipDto texDto = changedHouseDto.solutionTextures[texIndex];
             if (texDto != null && texDto.gUID != null && texDto.gUID.Length > 0) {
                 //修改方案id和GUID之间的关联关系
                 string newScreenGUID = System.Guid.NewGuid().ToString();
@@ -188,8 +188,8 @@ public partial class DrawRoomScript : MonoBehaviour {
             #region 更换产品上的贴图BOTH
             if (changedHouseDto.texturechangecolors != null) {
                 if (changedHouseDto.texturechangecolors.rooms != null && changedHouseDto.texturechangecolors.rooms.Count > 0) {
-                    foreach (var tempItem in changedHouseDto.texturechangecolors.rooms) {
-                        foreach (var item in tempItem.images) {
+                    foreach (var colorRoom in changedHouseDto.texturechangecolors.rooms) {
+                        foreach (var item in colorRoom.images) {
                             if (item.targetGUID == product.gUID) {
                                 item.targetGUID = newProductGUID;
                             }
@@ -255,8 +255,8 @@ public partial class DrawRoomScript : MonoBehaviour {
         List<D3ProductScreenshotRelationshipDto> dbTexs = CSencesController.Instance.fnGetHouseImageByHouseGUID(changedHouseDto.gUID);
         // Copies RoomGUID from the stored screenshots onto the open ones, matched by screenshot
         // GUID, so the remap below sees stored room links. This must run before room GUIDs change.
-        for (int t = 0; t < changedHouseDto.solutionTextures.Count; t++) {
-            D3ProductScreenshotRelationshipDto texDto = changedHouseDto.solutionTextures[t];   //已打开的截图
+        for (int texIndex = 0; texIndex < changedHouseDto.solutionTextures.Count; texIndex++) {
+            D3ProductScreenshotRelationshipDto texDto = changedHouseDto.solutionTextures[texIndex];   //已打开的截图
 
             for (int i = 0; i < dbTexs.Count; i++) {
                 D3ProductScreenshotRelationshipDto texDto2 = dbTexs[i];  //已经存储到数据库的截图
@@ -493,11 +493,11 @@ public partial class DrawRoomScript : MonoBehaviour {
                     // Light strip keys embed the window GUID and are rewritten only when the
                     // window is first met, so they are never replaced twice.
                     for (int g = changedHouseDto.addedDefLightProGUID.Count - 1; g >= 0; g--) {
-                        string tempStr = changedHouseDto.addedDefLightProGUID[g];
-                        if (tempStr.Contains(groupDd.gUID)) {//关联默认光带
-                            string tempStr2 = tempStr.Replace(groupDd.gUID, newGUID);
-                            changedHouseDto.addedDefLightProGUID.Remove(tempStr);
-                            changedHouseDto.addedDefLightProGUID.Add(tempStr2);
+                        string lightKey = changedHouseDto.addedDefLightProGUID[g];
+                        if (lightKey.Contains(groupDd.gUID)) {//关联默认光带
+                            string newLightKey = lightKey.Replace(groupDd.gUID, newGUID);
+                            changedHouseDto.addedDefLightProGUID.Remove(lightKey);
+                            changedHouseDto.addedDefLightProGUID.Add(newLightKey);
                         }
                     }
                     #endregion
