@@ -129,8 +129,8 @@ public partial class DrawRoomScript : MonoBehaviour
                         // referencing it.
                         for (int i = wls.Count - 1; i >= 0; i--)
                         {
-                            AthenaWall tempWall = wls[i];
-                            AthenaWall.deleteAthenaWallByGUID(tempWall.GUID);
+                            AthenaWall relationWall = wls[i];
+                            AthenaWall.deleteAthenaWallByGUID(relationWall.GUID);
                         }
                         AthenaPoint.deleteAthenaPointByGUID(wall.P3);
                     }
@@ -140,8 +140,8 @@ public partial class DrawRoomScript : MonoBehaviour
                         List<AthenaWall> wls = p2.getRelationWalls();
                         for (int i = wls.Count - 1; i >= 0; i--)
                         {
-                            AthenaWall tempWall = wls[i];
-                            AthenaWall.deleteAthenaWallByGUID(tempWall.GUID);
+                            AthenaWall relationWall = wls[i];
+                            AthenaWall.deleteAthenaWallByGUID(relationWall.GUID);
                         }
                         AthenaPoint.deleteAthenaPointByGUID(wall.P4);
                     }
@@ -156,8 +156,8 @@ public partial class DrawRoomScript : MonoBehaviour
                         List<AthenaWall> wls = p2.getRelationWalls();
                         for (int i = wls.Count - 1; i >= 0; i--)
                         {
-                            AthenaWall tempWall = wls[i];
-                            AthenaWall.deleteAthenaWallByGUID(tempWall.GUID);
+                            AthenaWall relationWall = wls[i];
+                            AthenaWall.deleteAthenaWallByGUID(relationWall.GUID);
                         }
                         AthenaPoint.deleteAthenaPointByGUID(wall.P4);
                     }
@@ -166,8 +166,8 @@ public partial class DrawRoomScript : MonoBehaviour
                         List<AthenaWall> wls = p3.getRelationWalls();
                         for (int i = wls.Count - 1; i >= 0; i--)
                         {
-                            AthenaWall tempWall = wls[i];
-                            AthenaWall.deleteAthenaWallByGUID(tempWall.GUID);
+                            AthenaWall relationWall = wls[i];
+                            AthenaWall.deleteAthenaWallByGUID(relationWall.GUID);
                         }
                         AthenaPoint.deleteAthenaPointByGUID(wall.P5);
                     }
@@ -176,8 +176,8 @@ public partial class DrawRoomScript : MonoBehaviour
                         List<AthenaWall> wls = p4.getRelationWalls();
                         for (int i = wls.Count - 1; i >= 0; i--)
                         {
-                            AthenaWall tempWall = wls[i];
-                            AthenaWall.deleteAthenaWallByGUID(tempWall.GUID);
+                            AthenaWall relationWall = wls[i];
+                            AthenaWall.deleteAthenaWallByGUID(relationWall.GUID);
                         }
                         AthenaPoint.deleteAthenaPointByGUID(wall.P6);
                     }
@@ -372,14 +372,14 @@ public partial class DrawRoomScript : MonoBehaviour
 
         yield return 0;
         // Drops the dictionary references only; the textures are not destroyed here.
-        foreach (string str in ShareMethods.shareMethods.textureAssetDic.Keys)
-        { Texture2D t = ShareMethods.shareMethods.textureAssetDic[str]; if (t != null) { t = null; } }
+        foreach (string textureKey in ShareMethods.shareMethods.textureAssetDic.Keys)
+        { Texture2D texture = ShareMethods.shareMethods.textureAssetDic[textureKey]; if (texture != null) { texture = null; } }
         ShareMethods.shareMethods.textureAssetDic.Clear();
 
         yield return 0;
-        foreach (string str in ShareMethods.loadedMaterial.Keys)
+        foreach (string materialKey in ShareMethods.loadedMaterial.Keys)
         {
-            Material material = ShareMethods.loadedMaterial[str];
+            Material material = ShareMethods.loadedMaterial[materialKey];
             if (material != null)
             {
                 // allowDestroyingAssets is true, so materials loaded from assets are destroyed as
@@ -788,18 +788,18 @@ public partial class DrawRoomScript : MonoBehaviour
             return;
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3DHome 1");
-        bool isClose = false;
-        // The flag is set when any room is not closed, despite its name. One open room blocks the
+        bool hasOpenRoom = false;
+        // The flag is set when any room is not closed. One open room blocks the
         // whole overview.
         foreach (GaiaRoom room in AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms)
         {
             if (!room.IsClosed)
             {
-                isClose = true;
+                hasOpenRoom = true;
                 break;
             }
         }
-        if (isClose)
+        if (hasOpenRoom)
         {
             CSencesController.Instance.fnNewAlertCommonToast3DToIOS("请先闭合房间", 0);
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AccurateDrawGo3DHome 请先闭合房间");
