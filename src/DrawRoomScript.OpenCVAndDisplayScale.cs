@@ -202,30 +202,30 @@ public partial class DrawRoomScript : MonoBehaviour
                 Vector2 pointVEnd = new Vector2((float)pointDtoEnd.x, (float)pointDtoEnd.y);
                 if (beginPointUsedWalls == 1) {
                     bool bIsFirst = true;
-                    float farLen = 0;
+                    float nearestLen = 0;
                     ScanningPointDto addPointDto = null;
                     foreach (ScanningPointDto pointdto in scaningDto.PointList) {
                         if (pointdto.gUID == walldto.BeginPointGUID || pointdto.gUID == walldto.EndPointGUID)
                             continue;
                         Vector2 pointV = new Vector2((float)pointdto.x, (float)pointdto.y);
                         // The point must be collinear with the wall and nearer its begin than its
-                        // end, so only points beyond or around the open begin end qualify. farLen
-                        // is the smallest such distance, despite the name.
+                        // end, so only points beyond or around the open begin end qualify. nearestLen
+                        // is the smallest such distance.
                         if (shareMathD.isPointOnSegmentOrLine(pointVEnd, pointVBegin, pointV) && Vector2.Distance(pointVEnd, pointV) > Vector2.Distance(pointVBegin, pointV)) {
                             if (bIsFirst) {
                                 bIsFirst = false;
                                 addPointDto = pointdto;
-                                farLen = Vector2.Distance(pointVBegin, pointV);
+                                nearestLen = Vector2.Distance(pointVBegin, pointV);
                             } else {
                                 float curLen = Vector2.Distance(pointVBegin, pointV);
-                                if (curLen < farLen) {
+                                if (curLen < nearestLen) {
                                     addPointDto = pointdto;
-                                    farLen = Vector2.Distance(pointVBegin, pointV);
+                                    nearestLen = Vector2.Distance(pointVBegin, pointV);
                                 }
                             }
                         }
                     }
-                    if (addPointDto != null && farLen < 150) {
+                    if (addPointDto != null && nearestLen < 150) {
                         ScanningWallDto walldto1 = new ScanningWallDto();
                         walldto1.BeginPointGUID = addPointDto.gUID;
                         walldto1.EndPointGUID = walldto.BeginPointGUID;
@@ -234,7 +234,7 @@ public partial class DrawRoomScript : MonoBehaviour
                 }
                 if (endPointUsedWalls == 1) {
                     bool bIsFirst = true;
-                    float farLen = 0;
+                    float nearestLen = 0;
                     ScanningPointDto addPointDto = null;
                     foreach (ScanningPointDto pointdto in scaningDto.PointList) {
                         if (pointdto.gUID == walldto.BeginPointGUID || pointdto.gUID == walldto.EndPointGUID)
@@ -246,17 +246,17 @@ public partial class DrawRoomScript : MonoBehaviour
                             if (bIsFirst) {
                                 bIsFirst = false;
                                 addPointDto = pointdto;
-                                farLen = Vector2.Distance(pointVEnd, pointV);
+                                nearestLen = Vector2.Distance(pointVEnd, pointV);
                             } else {
                                 float curLen = Vector2.Distance(pointVEnd, pointV);
-                                if (curLen < farLen) {
+                                if (curLen < nearestLen) {
                                     addPointDto = pointdto;
-                                    farLen = Vector2.Distance(pointVEnd, pointV);
+                                    nearestLen = Vector2.Distance(pointVEnd, pointV);
                                 }
                             }
                         }
                     }
-                    if (addPointDto != null && farLen < 150) {
+                    if (addPointDto != null && nearestLen < 150) {
                         ScanningWallDto walldto1 = new ScanningWallDto();
                         walldto1.BeginPointGUID = walldto.EndPointGUID;
                         walldto1.EndPointGUID = addPointDto.gUID;
@@ -280,15 +280,15 @@ public partial class DrawRoomScript : MonoBehaviour
                 if (usedWalls == 2) {
                     List<ScanningWallDto> walldtos = GetScanningPointUsedWall(scaningDto, pointdto.gUID);
                     if (walldtos != null && walldtos.Count >= 2) {
-                        ScanningWallDto walldtol = walldtos [0];
+                        ScanningWallDto walldto1 = walldtos [0];
                         ScanningWallDto walldto2 = walldtos [1];
                         ScanningPointDto pointDto1 = null;
                         ScanningPointDto pointDto2 = null;
-                        if (walldtol != null && walldto2 != null) {
-                            if (walldtol.BeginPointGUID == pointdto.gUID) {
-                                pointDto1 = GetScanningPointDtoByGUID (scaningDto, walldtol.EndPointGUID);
+                        if (walldto1 != null && walldto2 != null) {
+                            if (walldto1.BeginPointGUID == pointdto.gUID) {
+                                pointDto1 = GetScanningPointDtoByGUID (scaningDto, walldto1.EndPointGUID);
                             } else {
-                                pointDto1 = GetScanningPointDtoByGUID (scaningDto, walldtol.BeginPointGUID);
+                                pointDto1 = GetScanningPointDtoByGUID (scaningDto, walldto1.BeginPointGUID);
                             }
                             if (walldto2.BeginPointGUID == pointdto.gUID) {
                                 pointDto2 = GetScanningPointDtoByGUID (scaningDto, walldto2.EndPointGUID);
@@ -303,7 +303,7 @@ public partial class DrawRoomScript : MonoBehaviour
                                 // Any corner that fails it is kept.
                                 if (shareMathD.ThreePointInLine (pointV1, pointV, pointV2)) {
                                     scaningDto.PointList.Remove (pointdto);
-                                    scaningDto.WallList.Remove (walldtol);
+                                    scaningDto.WallList.Remove (walldto1);
                                     scaningDto.WallList.Remove (walldto2);
                                     ScanningWallDto walldtonew = new ScanningWallDto();
                                     walldtonew.BeginPointGUID = pointDto1.gUID;
@@ -503,31 +503,31 @@ public partial class DrawRoomScript : MonoBehaviour
     private void refreshImageData()
     {
         ShareMethods.shareMethods.AddLogStrMessage("refreshImageData  start");
-        List<D3ProductScreenshotRelationshipDto> ss = CSencesController.Instance.fnGetHouseImageByHouseGUID(ShareMethods.currentProgramData.gUID);
-        if(ss.Count > 0 && ShareMethods.currentProgramData.solutionTextures.Count > 0)
+        List<D3ProductScreenshotRelationshipDto> houseImages = CSencesController.Instance.fnGetHouseImageByHouseGUID(ShareMethods.currentProgramData.gUID);
+        if(houseImages.Count > 0 && ShareMethods.currentProgramData.solutionTextures.Count > 0)
         {
             foreach (D3ProductScreenshotRelationshipDto dto in ShareMethods.currentProgramData.solutionTextures)
             {
-                foreach(D3ProductScreenshotRelationshipDto dto1 in ss)
+                foreach(D3ProductScreenshotRelationshipDto houseImage in houseImages)
                 {
-                    if (dto1.gUID == dto.gUID)
+                    if (houseImage.gUID == dto.gUID)
                     {
-                        dto.downLoadUrl = dto1.downLoadUrl;
-                        dto.downLoadAllUrl = dto1.downLoadUrl;
-                        dto.SmallImageUrl = dto1.SmallImageUrl;
-                        dto.Type = dto1.Type;
-                        dto.isMainPhoto = dto1.isMainPhoto;
-                        if (dto1.CloudRenderProgress > 0)
+                        dto.downLoadUrl = houseImage.downLoadUrl;
+                        dto.downLoadAllUrl = houseImage.downLoadUrl;
+                        dto.SmallImageUrl = houseImage.SmallImageUrl;
+                        dto.Type = houseImage.Type;
+                        dto.isMainPhoto = houseImage.isMainPhoto;
+                        if (houseImage.CloudRenderProgress > 0)
                         {
-                            dto.CloudRenderProgress = dto1.CloudRenderProgress;
+                            dto.CloudRenderProgress = houseImage.CloudRenderProgress;
                         }
                         break;
                     }
                 }
             }
         }
-        ss.Clear();
-        ss = null;
+        houseImages.Clear();
+        houseImages = null;
         ShareMethods.shareMethods.AddLogStrMessage("refreshImageData  end");
     }
 
@@ -566,34 +566,34 @@ public partial class DrawRoomScript : MonoBehaviour
     /// 获取空间多变形的内部墙线上的点
     /// </summary>
     /// <returns>The interior wall point by room and point.</returns>
-    /// <param name="tempV2s">Temp v2s.</param>
+    /// <param name="roomPoints">Room points.</param>
     /// <param name="polygon">Polygon.</param>
-    private List<Vector2> GetInteriorWallPointByRoomAndPoint(List<Vector2> tempV2s, out Polygon2 polygon) {
+    private List<Vector2> GetInteriorWallPointByRoomAndPoint(List<Vector2> roomPoints, out Polygon2 polygon) {
         ShareMethods.shareMethods.AddLogStrMessage ("GetInteriorWallPointByRoomAndPoint  start");
-        List<Vector2> tempPoints = new List<Vector2> ();
+        List<Vector2> interiorPoints = new List<Vector2> ();
         polygon = null;
-        if (tempV2s.Count >= 3) {
+        if (roomPoints.Count >= 3) {
             ShareMethods.shareMethods.AddLogStrMessage ("GetInteriorWallPointByRoomAndPoint  1");
-            polygon = new Polygon2 (tempV2s.ToArray());
+            polygon = new Polygon2 (roomPoints.ToArray());
             // The constructor already received these points. This loop sets each vertex again
             // before the edges are rebuilt.
-            for (int intPointX = 0; intPointX < tempV2s.Count; intPointX++) {
-                polygon [intPointX] = new Vector2 (tempV2s [intPointX].x, tempV2s [intPointX].y);
+            for (int intPointX = 0; intPointX < roomPoints.Count; intPointX++) {
+                polygon [intPointX] = new Vector2 (roomPoints [intPointX].x, roomPoints [intPointX].y);
             }
             polygon.UpdateEdges ();
-            for (int pointIndex = 0; pointIndex < tempV2s.Count; pointIndex++) {
-                Vector2 thisPoint = tempV2s [pointIndex];
+            for (int pointIndex = 0; pointIndex < roomPoints.Count; pointIndex++) {
+                Vector2 thisPoint = roomPoints [pointIndex];
                 Vector2 preV2 = new Vector2 ();
                 Vector2 latterV2 = new Vector2 ();
                 if (pointIndex == 0) {
-                    preV2 = tempV2s [tempV2s.Count - 1];
-                    latterV2 = tempV2s [pointIndex + 1];
-                } else if (pointIndex == (tempV2s.Count - 1)) {
-                    preV2 = tempV2s [pointIndex - 1];
-                    latterV2 = tempV2s [0];
+                    preV2 = roomPoints [roomPoints.Count - 1];
+                    latterV2 = roomPoints [pointIndex + 1];
+                } else if (pointIndex == (roomPoints.Count - 1)) {
+                    preV2 = roomPoints [pointIndex - 1];
+                    latterV2 = roomPoints [0];
                 } else {
-                    preV2 = tempV2s [pointIndex - 1];
-                    latterV2 = tempV2s [pointIndex + 1];
+                    preV2 = roomPoints [pointIndex - 1];
+                    latterV2 = roomPoints [pointIndex + 1];
                 }
                 // getp is taken to yield the two parallel offsets as point pairs [0,1] and [2,3].
                 // The midpoint of each pair is tested for inside-ness.
@@ -609,24 +609,20 @@ public partial class DrawRoomScript : MonoBehaviour
                 bool la12 = polygon.ContainsSimple (laPoint2);
                 //思路采用向内偏移法
                 if (pre11 && la11) {
-                    Vector2 tempPoint = shareMathD.GetSegmentIntersection (preP [0], preP [1], laP [0], laP [1]);
-                    tempPoints.Add (tempPoint);
+                    interiorPoints.Add (shareMathD.GetSegmentIntersection (preP [0], preP [1], laP [0], laP [1]));
                 } else if (pre11 && la12) {
-                    Vector2 tempPoint = shareMathD.GetSegmentIntersection (preP [0], preP [1], laP [2], laP [3]);
-                    tempPoints.Add (tempPoint);
+                    interiorPoints.Add (shareMathD.GetSegmentIntersection (preP [0], preP [1], laP [2], laP [3]));
                 } else if (pre12 && la11) {
-                    Vector2 tempPoint = shareMathD.GetSegmentIntersection (preP [2], preP [3], laP [0], laP [1]);
-                    tempPoints.Add (tempPoint);
+                    interiorPoints.Add (shareMathD.GetSegmentIntersection (preP [2], preP [3], laP [0], laP [1]));
                 } else if (pre12 && la12) {
-                    Vector2 tempPoint = shareMathD.GetSegmentIntersection (preP [2], preP [3], laP [2], laP [3]);
-                    tempPoints.Add (tempPoint);
+                    interiorPoints.Add (shareMathD.GetSegmentIntersection (preP [2], preP [3], laP [2], laP [3]));
                 } 
             }
-            return tempPoints;
+            return interiorPoints;
 
         }
         ShareMethods.shareMethods.AddLogStrMessage ("GetInteriorWallPointByRoomAndPoint  2");
-        return tempV2s;
+        return roomPoints;
 
     }
 
