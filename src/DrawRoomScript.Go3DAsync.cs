@@ -204,8 +204,8 @@ public partial class DrawRoomScript : MonoBehaviour
             if (coo == null || coo.DeleteStatus == 1) continue;
             if (coo.RoomDtoGuid != null && coo.RoomDtoGuid.Contains(currentRoom.gUID))
             {
-                GameObject _temp = ShareMethods.GetProductGObj(coo.gUID);
-                if (_temp != null)
+                GameObject _productObj = ShareMethods.GetProductGObj(coo.gUID);
+                if (_productObj != null)
                 {
                     HouseGroupProduct _groupCeng = null;
                     HouseGroupProduct _groupIn3DCeng = null;
@@ -215,10 +215,10 @@ public partial class DrawRoomScript : MonoBehaviour
                         // To read the product's position in house space, it is briefly re-parented
                         // under the house anchor, then put back under its original parent. This
                         // only applies to ungrouped products that have a 2D object.
-                        GameObject _groupPar = _temp.transform.parent.gameObject;
-                        _temp.transform.parent = GlobalObject.houseAnchor.transform;
-                        Vector2 _pos = new Vector2(_temp.transform.localPosition.x, _temp.transform.localPosition.y);
-                        _temp.transform.parent = _groupPar.transform;
+                        GameObject _groupPar = _productObj.transform.parent.gameObject;
+                        _productObj.transform.parent = GlobalObject.houseAnchor.transform;
+                        Vector2 _pos = new Vector2(_productObj.transform.localPosition.x, _productObj.transform.localPosition.y);
+                        _productObj.transform.parent = _groupPar.transform;
                         // If the position falls outside this room's outline, the product is moved
                         // to the first other live room that contains the position, and it is
                         // skipped here either way. When no room contains it, it keeps its current
@@ -364,9 +364,9 @@ public partial class DrawRoomScript : MonoBehaviour
                         }
                         else
                         {
-                            List<RoomProductDto> tempList = new List<RoomProductDto>();
-                            tempList.Add(coo);
-                            guiZaoNiShangPinList.Add(prod.ID, tempList);
+                            List<RoomProductDto> productList = new List<RoomProductDto>();
+                            productList.Add(coo);
+                            guiZaoNiShangPinList.Add(prod.ID, productList);
                         }
 
                         if (!guiZaoNiShangPinProList.ContainsKey(prod.ID))
@@ -584,14 +584,14 @@ public partial class DrawRoomScript : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ClearOtherRoomObj start ");
         for (int j = CHouse3D.all3DCeilingParent.Count - 1; j >= 0; j--)
         {
-            GameObject _temp = CHouse3D.all3DCeilingParent[j];
+            GameObject _ceilingObj = CHouse3D.all3DCeilingParent[j];
             // Ceilings and floors are matched by a name that contains the room gUID.
-            if (_temp != null && _temp.name.Contains(_room.gUID))
+            if (_ceilingObj != null && _ceilingObj.name.Contains(_room.gUID))
             {
-                if (_temp != null)
+                if (_ceilingObj != null)
                 {
-                    DestroyImmediate(_temp);
-                    _temp = null;
+                    DestroyImmediate(_ceilingObj);
+                    _ceilingObj = null;
                 }
                 CHouse3D.all3DCeilingParent.RemoveAt(j);
             }
@@ -698,28 +698,28 @@ public partial class DrawRoomScript : MonoBehaviour
         // their trims are deleted along with them.
         for (int i = GlobalObject.furniturePanel.transform.childCount - 1; i >= 0; i--)
         {
-            GameObject _temp = GlobalObject.furniturePanel.transform.GetChild(i).gameObject;
-            if (_temp != null)
+            GameObject _furnitureObj = GlobalObject.furniturePanel.transform.GetChild(i).gameObject;
+            if (_furnitureObj != null)
             {
-                Vector2 _pos = new Vector2(_temp.transform.localPosition.x * ShareMethods.exceptNum, _temp.transform.localPosition.z * ShareMethods.exceptNum);
+                Vector2 _pos = new Vector2(_furnitureObj.transform.localPosition.x * ShareMethods.exceptNum, _furnitureObj.transform.localPosition.z * ShareMethods.exceptNum);
                 if (ShareMethods.TriangleInPolygonOuterOther(_room.WallGUIDList, _pos))
                 {
                     continue;
                 }
-                if (_temp.name.Length > 20)
+                if (_furnitureObj.name.Length > 20)
                 {
-                    FurnitureInfo3D temp = _temp.GetComponentInChildren<FurnitureInfo3D>();
-                    if (temp != null)
+                    FurnitureInfo3D _furnitureInfo = _furnitureObj.GetComponentInChildren<FurnitureInfo3D>();
+                    if (_furnitureInfo != null)
                     {
-                        RoomProductDto _proDto = temp.GetMyProductDto();
+                        RoomProductDto _proDto = _furnitureInfo.GetMyProductDto();
                         if (_proDto != null)
                         {
                             DownloadAndCreateAssect.downloadAndCreateAssect.DeleteTiJiaoXianAndDingXianByRoomProDto(_proDto);
                             DownloadAndCreateAssect.downloadAndCreateAssect.DeleteYaoxianByRoomProDto(_proDto, true, null);
                         }
                     }
-                    DestroyImmediate(_temp);
-                    _temp = null;
+                    DestroyImmediate(_furnitureObj);
+                    _furnitureObj = null;
                 }
             }
         }
@@ -751,9 +751,9 @@ public partial class DrawRoomScript : MonoBehaviour
         }
 
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ClearOtherRoomObj 7 ");
-        foreach (BoDaXianDto temp in _room.BoDaXianList)
+        foreach (BoDaXianDto boDaXian in _room.BoDaXianList)
         {
-            List<GameObject> _parent = DownloadAndCreateAssect.downloadAndCreateAssect.getBoDaXianGroupObjs(temp, false);
+            List<GameObject> _parent = DownloadAndCreateAssect.downloadAndCreateAssect.getBoDaXianGroupObjs(boDaXian, false);
 
             for (int i = 0; i < _parent.Count; i++)
             {
