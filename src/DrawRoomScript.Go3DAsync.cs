@@ -601,13 +601,13 @@ public partial class DrawRoomScript : MonoBehaviour
 
         for (int j = CHouse3D.all3DFloorParent.Count - 1; j >= 0; j--)
         {
-            GameObject _temp = CHouse3D.all3DFloorParent[j];
-            if (_temp != null && _temp.name.Contains(_room.gUID))
+            GameObject _floorObj = CHouse3D.all3DFloorParent[j];
+            if (_floorObj != null && _floorObj.name.Contains(_room.gUID))
             {
-                if (_temp != null)
+                if (_floorObj != null)
                 {
-                    DestroyImmediate(_temp);
-                    _temp = null;
+                    DestroyImmediate(_floorObj);
+                    _floorObj = null;
                 }
                 CHouse3D.all3DFloorParent.RemoveAt(j);
             }
@@ -617,13 +617,13 @@ public partial class DrawRoomScript : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("ClearOtherRoomObj 2 ");
         for (int i = CHouse3D.all3DWallParent.Count - 1; i >= 0; i--)
         {
-            GameObject _temp = CHouse3D.all3DWallParent[i];
+            GameObject _wallObj = CHouse3D.all3DWallParent[i];
             bool isRemove = false;
             foreach (string _wallGuid in _room.WallGUIDList)
             {
                 // A wall parent is removed when its name contains one of the room's wall gUIDs,
                 // unless selRoom owns that wall.
-                if (_temp != null && _temp.name.Contains(_wallGuid))
+                if (_wallObj != null && _wallObj.name.Contains(_wallGuid))
                 {
                     if (selRoom != null)
                     {
@@ -648,7 +648,7 @@ public partial class DrawRoomScript : MonoBehaviour
                 {
                     if (_wall == null || _wall.DeleteStatus == 1) continue;
                     if (_room.WallGUIDList.Contains(_wall.gUID)) continue;
-                    if (_temp == null || !_temp.name.Contains(_wall.gUID)) continue;
+                    if (_wallObj == null || !_wallObj.name.Contains(_wall.gUID)) continue;
 
                     RoomPointDto _beginPoint;
                     RoomPointDto _endPoint;
@@ -667,25 +667,25 @@ public partial class DrawRoomScript : MonoBehaviour
             if (isRemove)
             {
                 // 删掉画的3D
-                if (_temp != null)
+                if (_wallObj != null)
                 {
                     // Child object names carry the attachment gUID before the first '_', which is
                     // used to clear its render record.
-                    for (int j = 0; j < _temp.transform.childCount; j++)
+                    for (int j = 0; j < _wallObj.transform.childCount; j++)
                     {
-                        if (_temp.transform.GetChild(j) != null)
+                        if (_wallObj.transform.GetChild(j) != null)
                         {
-                            GameObject _invisibleWall = _temp.transform.GetChild(j).gameObject;
+                            GameObject _invisibleWall = _wallObj.transform.GetChild(j).gameObject;
                             AccurateDrawCreateGObj.current.RemoveHasRender3D(_invisibleWall.name.Split('_')[0]);
                         }
                     }
 
                     // Waist, skirting and top lines tied to the wall are removed before the wall
                     // object is destroyed.
-                    RoomWallDto _wall = ShareMethods.GetWallDataByGUID(_temp.name);
+                    RoomWallDto _wall = ShareMethods.GetWallDataByGUID(_wallObj.name);
                     deleteYaoXianTiJiaoXianDingXianByWall(_wall, selRoom);
-                    DestroyImmediate(_temp);
-                    _temp = null;
+                    DestroyImmediate(_wallObj);
+                    _wallObj = null;
                 }
                 CHouse3D.all3DWallParent.RemoveAt(i);
             }
@@ -759,12 +759,12 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 if (_parent[i] == null) continue;
 
-                GameObject _temp = _parent[i];
-                if (_temp.GetComponent<Renderer>() != null)
+                GameObject _boDaXianObj = _parent[i];
+                if (_boDaXianObj.GetComponent<Renderer>() != null)
                 {
-                    _temp.GetComponent<Renderer>().material.mainTexture = null;
+                    _boDaXianObj.GetComponent<Renderer>().material.mainTexture = null;
                 }
-                DestroyImmediate(_temp);
+                DestroyImmediate(_boDaXianObj);
             }
         }
 
