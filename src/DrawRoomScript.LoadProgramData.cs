@@ -193,14 +193,14 @@ public partial class DrawRoomScript : MonoBehaviour {
                     {
                         // Each GUID is wrapped in single quotes, with any inner quote doubled, to
                         // build a quoted comma-separated list, e.g. a and b become 'a','b'.
-                        string temp = "'" + (item.gUID ?? string.Empty).Replace("'", "''") + "'";
-                        noSmallImg.Add(temp);
+                        string quotedGUID = "'" + (item.gUID ?? string.Empty).Replace("'", "''") + "'";
+                        noSmallImg.Add(quotedGUID);
                     }
                 }
                 if (noSmallImg.Count > 0)
                 {
-                    string tempStr = string.Join(",", noSmallImg.ToArray());
-                   Dictionary<string, string> imgDic = CSencesController.Instance.fnGetNoSmallImgHouseImageByGUIDs(tempStr);
+                    string quotedGUIDList = string.Join(",", noSmallImg.ToArray());
+                   Dictionary<string, string> imgDic = CSencesController.Instance.fnGetNoSmallImgHouseImageByGUIDs(quotedGUIDList);
                     foreach (var item in ShareMethods.currentProgramData.solutionTextures)
                     {
                         if (item.SmallImageUrl == null || item.SmallImageUrl.Length <= 0)
