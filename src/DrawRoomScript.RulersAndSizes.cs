@@ -321,7 +321,7 @@ public partial class DrawRoomScript : MonoBehaviour
             // into 0 to 180 so the text never reads upside down.
             float ranges = drawRoomScript.shareMathD.anglefromLine(startDot.MyV2(), endDot.MyV2()) + 180;
 
-            string str = string.Empty;
+            string areaPrefix = string.Empty;
 
             #region AreaSizeShow
 
@@ -365,7 +365,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         // gives 8.4 m², minus the openings.
                         float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
                         string ss1 = string.Format("{0:F}", (wallArea - allArea));
-                        markLineLa.text = System.Convert.ToDouble(depLength * ShareMethods.furnitureScale).ToString("0") + "mm," + str + ss1 + "m²";//墙的长度
+                        markLineLa.text = System.Convert.ToDouble(depLength * ShareMethods.furnitureScale).ToString("0") + "mm," + areaPrefix + ss1 + "m²";//墙的长度
                     }
                     else if (!drawRoomScript.IsAreaShow && drawRoomScript.IsLengthShow)
                     {
@@ -381,7 +381,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         float allArea = ShareMethods.GetWinDoorHoleAreaInWall(waDto);
                         float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
                         string ss1 = string.Format("{0:F}", (wallArea - allArea));
-                        markLineLa.text = str + ss1 + "m²";
+                        markLineLa.text = areaPrefix + ss1 + "m²";
                     }
                     // Provider type 2 keeps whatever label rotation it already has and skips the
                     // reparenting below.
@@ -389,7 +389,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     {
                         continue;
                     }
-                    Transform temP = markingLineObjSprite.transform.parent.transform;
+                    Transform originalParent = markingLineObjSprite.transform.parent.transform;
                     // The sprite is reparented under the lines root so the rotation is applied in
                     // that frame, then moved back under the wall. Setting it under the wall
                     // directly would add the wall's own rotation.
@@ -400,7 +400,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         ranges = ranges - 180;
                     }
                     markingLineObjSprite.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, ranges));
-                    markingLineObjSprite.transform.parent = temP;
+                    markingLineObjSprite.transform.parent = originalParent;
 
                     #endregion
                 }
@@ -486,18 +486,18 @@ public partial class DrawRoomScript : MonoBehaviour
     /// edges. For a 60×40 texture, the bottom label reads 600 and the left label reads 400. The
     /// leftLabel and bottomLabel children must exist.
     /// </summary>
-    private void FurnitureSize(GameObject temp, bool isShow = true)
+    private void FurnitureSize(GameObject furnitureObj, bool isShow = true)
     {
         FurnitureInfo3D info = null;
-        info = temp.GetComponent<FurnitureInfo3D>();
+        info = furnitureObj.GetComponent<FurnitureInfo3D>();
         if (info != null)
         {
-            UITexture temUTexture = temp.GetComponent<UITexture>();
-            UILabel leftLa = temp.transform.Find("leftLabel").GetComponent<UILabel>();
-            UILabel bottomLa = temp.transform.Find("bottomLabel").GetComponent<UILabel>();
-            Vector2 size = temUTexture != null ? temUTexture.localSize : Vector2.zero;
+            UITexture furnitureTexture = furnitureObj.GetComponent<UITexture>();
+            UILabel leftLa = furnitureObj.transform.Find("leftLabel").GetComponent<UILabel>();
+            UILabel bottomLa = furnitureObj.transform.Find("bottomLabel").GetComponent<UILabel>();
+            Vector2 size = furnitureTexture != null ? furnitureTexture.localSize : Vector2.zero;
 
-            if (temUTexture != null)
+            if (furnitureTexture != null)
             {
                 leftLa.text = string.Format("{0}", size.y * 10);
                 bottomLa.text = string.Format("{0}", size.x * 10);
@@ -506,9 +506,9 @@ public partial class DrawRoomScript : MonoBehaviour
             }
             // Labels are only shown for the sorts listed in Is2DFurniture, and only when isShow is
             // true.
-            bool isOrNO = Is2DFurniture(info.myProSort);
-            leftLa.gameObject.SetActive(isOrNO && isShow);
-            bottomLa.gameObject.SetActive(isOrNO && isShow);
+            bool is2DFurniture = Is2DFurniture(info.myProSort);
+            leftLa.gameObject.SetActive(is2DFurniture && isShow);
+            bottomLa.gameObject.SetActive(is2DFurniture && isShow);
         }
     }
 
