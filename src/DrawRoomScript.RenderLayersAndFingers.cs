@@ -36,15 +36,15 @@ public partial class DrawRoomScript : MonoBehaviour
             // alone then decides what the camera shows.
             for (int i = 0; i < obj.transform.childCount; i++)
             {
-                Transform tempTrans = obj.transform.GetChild(i);//墙壁
-                if (tempTrans.GetComponent<Renderer>() != null)
+                Transform wallChild = obj.transform.GetChild(i);//墙壁
+                if (wallChild.GetComponent<Renderer>() != null)
                 {
-                    tempTrans.GetComponent<Renderer>().enabled = true;
+                    wallChild.GetComponent<Renderer>().enabled = true;
                 }
-                tempTrans.gameObject.SetActive(true);
-                for (int j = 0; j < tempTrans.childCount; j++)
+                wallChild.gameObject.SetActive(true);
+                for (int j = 0; j < wallChild.childCount; j++)
                 {
-                    tempTrans.GetChild(j).gameObject.SetActive(true);
+                    wallChild.GetChild(j).gameObject.SetActive(true);
                 }
             }
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Set3DGObjRendered 设置墙壁层2 = ");
