@@ -17,8 +17,8 @@ public partial class DrawRoomScript : MonoBehaviour {
         foreach (RoomDto rDto in returnProgramData.RoomList) {
             //房间
             List<string> productIDs = new List<string>();
-            for (int a = 0; a < rDto.RoomProductDtoGUIDList.Count; a++) {
-                string gaiaGUID = rDto.RoomProductDtoGUIDList[a];
+            for (int productIndex = 0; productIndex < rDto.RoomProductDtoGUIDList.Count; productIndex++) {
+                string gaiaGUID = rDto.RoomProductDtoGUIDList[productIndex];
                 // Product GUIDs resolve through ShareMethods, not returnProgramData, so the shared
                 // current data must hold every product listed by the room.
                 RoomProductDto productDto = ShareMethods.GetProductDataByGUID(gaiaGUID);
