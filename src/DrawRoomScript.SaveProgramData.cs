@@ -381,9 +381,9 @@ public partial class DrawRoomScript : MonoBehaviour
                 {
                     // Throws if the floor object has no AreaLabel child or that child has no
                     // UILabel.
-                    string str = floorObj.transform.Find("AreaLabel").GetComponent<UILabel>().text.Split('㎡')[0];
-                    room.ceilingMaterialArea = shareMathD.StringToFloat(str);
-                    room.floorMaterialArea = shareMathD.StringToFloat(str);
+                    string areaText = floorObj.transform.Find("AreaLabel").GetComponent<UILabel>().text.Split('㎡')[0];
+                    room.ceilingMaterialArea = shareMathD.StringToFloat(areaText);
+                    room.floorMaterialArea = shareMathD.StringToFloat(areaText);
                     houseallarea += room.floorMaterialArea;
                 }
 
