@@ -42,9 +42,9 @@ public partial class DrawRoomScript : MonoBehaviour
                 // The requested length is divided by Scale to turn it into drawing units. The new
                 // end point is then placed at that distance from the begin point along the
                 // existing line.
-                Vector2 v2 = shareMathD.GetPointByMarginSegmentBeginPointTo2D(new Vector2((float)beginPoint.x, (float)beginPoint.y), new Vector2((float)_lastPoint.x, (float)_lastPoint.y), (float)_changeType.paramsAry.length / (float)ShareMethods.currentProgramData.Scale);
-                x = v2.x;
-                y = v2.y;
+                Vector2 newEndPoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(new Vector2((float)beginPoint.x, (float)beginPoint.y), new Vector2((float)_lastPoint.x, (float)_lastPoint.y), (float)_changeType.paramsAry.length / (float)ShareMethods.currentProgramData.Scale);
+                x = newEndPoint.x;
+                y = newEndPoint.y;
             }
             else
             {
