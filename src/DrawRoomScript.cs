@@ -312,10 +312,10 @@ public partial class DrawRoomScript : MonoBehaviour {
         // 墙体标线
         MarkWallCenter();
         // 设置 TapRecognizer 
-        GameObject tempGameObject = GameObject.Find("HouseAnchor");
-        if (tempGameObject != null) {
-            if (tempGameObject.GetComponents<TapRecognizer>() != null) {
-                TapRecognizer[] taps = tempGameObject.GetComponents<TapRecognizer>();
+        GameObject houseAnchorObj = GameObject.Find("HouseAnchor");
+        if (houseAnchorObj != null) {
+            if (houseAnchorObj.GetComponents<TapRecognizer>() != null) {
+                TapRecognizer[] taps = houseAnchorObj.GetComponents<TapRecognizer>();
                 foreach (TapRecognizer tap in taps) {
                     // Taps closer together than 0.3 s count as one multi-tap gesture on
                     // HouseAnchor.
