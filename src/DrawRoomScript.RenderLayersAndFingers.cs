@@ -618,14 +618,14 @@ public partial class DrawRoomScript : MonoBehaviour
             if (gesture.Finger.Index == 0)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 4");
-                fingerTwoFirstPoint = new Vector2((float)gesture.Finger.Position.x, (float)gesture.Finger.Position.y);
+                fingerTwoFirstPoint = new Vector2(gesture.Finger.Position.x, gesture.Finger.Position.y);
                 fingerTwoSecondPoint = Vector2.zero;
                 isSetFirstPoint = true;
             }
             else if (isSetFirstPoint && gesture.Finger.Index == 1)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 5");
-                fingerTwoSecondPoint = new Vector2((float)gesture.Finger.Position.x, (float)gesture.Finger.Position.y);
+                fingerTwoSecondPoint = new Vector2(gesture.Finger.Position.x, gesture.Finger.Position.y);
                 isSetFirstPoint = false;
                 // Screen positions are converted to 2D-camera world space because product objects
                 // are tested by transform.position.
@@ -654,7 +654,7 @@ public partial class DrawRoomScript : MonoBehaviour
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 7");
                 userFingerDownV2 = true;
                 //记录鼠标按下。
-                fingerDownV2 = new Vector2((float)gesture.Position.x, (float)gesture.Position.y);
+                fingerDownV2 = new Vector2(gesture.Position.x, gesture.Position.y);
                 DrawLineTo2D.current.OnDragMoveBegin(1, gesture.Position, My2DFingerGestureType.My2DFingerDown);
             }
         }

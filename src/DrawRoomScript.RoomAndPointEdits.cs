@@ -29,7 +29,7 @@ public partial class DrawRoomScript : MonoBehaviour
 
             float x = 0;
             float y = 0;
-            float currentangle = (float)shareMathD.anglefromLine(new Vector2((float)beginPoint.x, (float)beginPoint.y), new Vector2((float)_lastPoint.x, (float)_lastPoint.y));
+            float currentangle = shareMathD.anglefromLine(new Vector2((float)beginPoint.x, (float)beginPoint.y), new Vector2((float)_lastPoint.x, (float)_lastPoint.y));
             int currentint = ((int)Mathf.Abs(currentangle)) % 360;
 
             int angleint = Mathf.Abs((int)_changeType.paramsAry.angle) % 360;
