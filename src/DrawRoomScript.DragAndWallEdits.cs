@@ -252,8 +252,7 @@ public partial class DrawRoomScript: MonoBehaviour{
 					// delta is divided by ScreenWidthScale to turn screen pixels into plan units.
 					if (isOutBGBorder(houseParent.transform.localScale.x, true))
 					{
-						Vector3 gg = houseParent.transform.localPosition + new Vector3(delta.x, delta.y, 0) / CHouse2D.cHouse2D.ScreenWidthScale;
-						houseParent.transform.localPosition = gg;
+						houseParent.transform.localPosition = houseParent.transform.localPosition + new Vector3(delta.x, delta.y, 0) / CHouse2D.cHouse2D.ScreenWidthScale;
 
 						isMove = true;
 					}
@@ -330,10 +329,10 @@ public partial class DrawRoomScript: MonoBehaviour{
 				// Subtracting the stored offset keeps the rotation relative. The background image,
 				// its handle and the saved layout angle all get the same value, so they stay in
 				// step.
-				float ff = shareMathD.anglefromLine(new Vector2(vPoint1.x, vPoint1.y), vPoint2) - facsimileAngle;
-				GlobalObject.RotateFacsimile.transform.localEulerAngles = new Vector3(0, 0, ff);
-				GlobalObject.facsimileTexture.transform.localEulerAngles = new Vector3(0, 0, ff);
-				ShareMethods.currentProgramData.houseLayoutSolutionDiagramDto.angle = ff;
+				float facsimileRotation = shareMathD.anglefromLine(new Vector2(vPoint1.x, vPoint1.y), vPoint2) - facsimileAngle;
+				GlobalObject.RotateFacsimile.transform.localEulerAngles = new Vector3(0, 0, facsimileRotation);
+				GlobalObject.facsimileTexture.transform.localEulerAngles = new Vector3(0, 0, facsimileRotation);
+				ShareMethods.currentProgramData.houseLayoutSolutionDiagramDto.angle = facsimileRotation;
 			}
 		}
 		ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MyDragMove end");
@@ -501,14 +500,14 @@ public partial class DrawRoomScript: MonoBehaviour{
 			// Neighbours are gathered before the wall is flagged, so walls sharing either end
 			// point are redrawn too. The list never holds a wall twice and skips walls already
 			// flagged deleted.
-			List<RoomPointDto> sdar = null;
-			List<RoomPointDto> seaar = null;
-			ShareMethods.GetDragPointObtainOtherPoint(beginPoint, out sdar);
-			ShareMethods.GetDragPointObtainOtherPoint(endPoint, out seaar);
+			List<RoomPointDto> beginNeighbourPoints = null;
+			List<RoomPointDto> endNeighbourPoints = null;
+			ShareMethods.GetDragPointObtainOtherPoint(beginPoint, out beginNeighbourPoints);
+			ShareMethods.GetDragPointObtainOtherPoint(endPoint, out endNeighbourPoints);
 			// Both lookups fill their lists unconditionally; a null begin or end point reaches
 			// these Count checks. A count of 1 means the point belonged only to the deleted wall,
 			// so the point is hidden, marked deleted and removed from the layout.
-			if (sdar.Count == 1)
+			if (beginNeighbourPoints.Count == 1)
 			{
 				GameObject pointGObj = ShareMethods.GetPointGObj(beginPoint);
 				if (pointGObj != null)
@@ -524,7 +523,7 @@ public partial class DrawRoomScript: MonoBehaviour{
 					DrawHouseV2SenseController.Instance.athenaHouseLayoutSolution.Points.Remove(beginAthenaPoint);
 				}
 			}
-			if (seaar.Count == 1)
+			if (endNeighbourPoints.Count == 1)
 			{
 				GameObject pointGObj = ShareMethods.GetPointGObj(endPoint);
 				if (pointGObj != null)
@@ -585,10 +584,10 @@ public partial class DrawRoomScript: MonoBehaviour{
                 productDto.DeleteStatus = 1;
                 //3d中更新物品
 
-                GameObject gob = ShareMethods.GetProduct3DGObj(productDto.gUID + "_3D");
-                if (gob != null)
+                GameObject product3DObj = ShareMethods.GetProduct3DGObj(productDto.gUID + "_3D");
+                if (product3DObj != null)
                 {
-                    gob.SetActive(false);
+                    product3DObj.SetActive(false);
                 }
             }
         }
@@ -655,15 +654,15 @@ public partial class DrawRoomScript: MonoBehaviour{
 
         if (_wall.YaoXianList != null && _wall.YaoXianList.Count > 0)
         {
-            foreach (YaoXianDto txx in _wall.YaoXianList)
+            foreach (YaoXianDto yaoXian in _wall.YaoXianList)
             {
-                txx.DeleteStatus = 1;
-                RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(txx.WallGUID);
-                GameObject gob = ShareMethods.GetProduct3DGObj(txx.GUID);
-                GameObject texGob = ShareMethods.GetProduct3DGObj(txx.WallTex.GUID);
-                if (gob != null)
+                yaoXian.DeleteStatus = 1;
+                RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(yaoXian.WallGUID);
+                GameObject yaoXianGob = ShareMethods.GetProduct3DGObj(yaoXian.GUID);
+                GameObject texGob = ShareMethods.GetProduct3DGObj(yaoXian.WallTex.GUID);
+                if (yaoXianGob != null)
                 {
-                    gob.SetActive(false);
+                    yaoXianGob.SetActive(false);
                 }
                 if (texGob != null)
                 {
@@ -741,10 +740,10 @@ public partial class DrawRoomScript: MonoBehaviour{
                     continue;
                 }
                 productDto.DeleteStatus = 1;
-                GameObject gob = ShareMethods.GetProduct3DGObj(productDto.gUID);
-                if (gob != null)
+                GameObject product3DObj = ShareMethods.GetProduct3DGObj(productDto.gUID);
+                if (product3DObj != null)
                 {
-                    gob.SetActive(false);
+                    product3DObj.SetActive(false);
                 }
             }
         }
@@ -789,9 +788,9 @@ public partial class DrawRoomScript: MonoBehaviour{
 			// The snapshot is read before SplitWall changes the layout, but is only stored as an
 			// undo step when the split succeeds.
 			string athenaJsonStr = DrawHouseV2SenseController.Instance.AthenaJsonStr;
-			List<string> all;
+			List<string> splitWallGUIDs;
             //开始拆墙，生成所有墙.包含原墙
-            if (splitAthenaWall.SplitWall(out all))
+            if (splitAthenaWall.SplitWall(out splitWallGUIDs))
             {
                //原墙标记为已删除
                 deleteOnTheWallObj(ShareMethods.GetWallDataByGUID(splitAthenaWall.GUID));
@@ -803,7 +802,7 @@ public partial class DrawRoomScript: MonoBehaviour{
                 DrawHouseV2SenseController.Instance.DeleteObj();
 
                 List<RoomWallDto> reloadWallList = new List<RoomWallDto>();
-                foreach (string wallGUID in all)
+                foreach (string wallGUID in splitWallGUIDs)
                 {
                     RoomWallDto wall = ShareMethods.GetWallDataByGUIDContainDelete(wallGUID);
                     if (wall != null)
