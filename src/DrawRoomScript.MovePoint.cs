@@ -122,13 +122,13 @@ public partial class DrawRoomScript : MonoBehaviour {
             foreach(RoomPointDto point in ShareMethods.currentProgramData.PointList) {
                 if (point == null || point.DeleteStatus == 1)
                     continue;
-                bool status1 = false;
-                bool status2 = false;
+                bool isHorizontal = false;
+                bool isVertical = false;
                 shareMathD.CheckPointHorizontalAndVertical(new Vector2(point.x, point.y)
                                     , new Vector2(followMouseGObj.transform.localPosition.x, followMouseGObj.transform.localPosition.y)
-                                    , out status1
-                                    , out status2);
-                if (status1) {
+                                    , out isHorizontal
+                                    , out isVertical);
+                if (isHorizontal) {
                     followMouseGObj.transform.localPosition = new Vector3(followMouseGObj.transform.localPosition.x, point.y, followMouseGObj.transform.localPosition.z);
                     horizontalLine.transform.localPosition = new Vector3(followMouseGObj.transform.localPosition.x, followMouseGObj.transform.localPosition.y, -9f);
                     followMouseGObj.GetComponent<UISprite>().color = new Color(1, 1, 1, 0.2f);
@@ -137,7 +137,7 @@ public partial class DrawRoomScript : MonoBehaviour {
                     // them off.
                     horizontalLine.transform.localPosition = new Vector3(10000, 10000, -9);
                 }
-                if (status2) {
+                if (isVertical) {
                     followMouseGObj.transform.localPosition = new Vector3(point.x, followMouseGObj.transform.localPosition.y, followMouseGObj.transform.localPosition.z);
                     verticalLine.transform.localPosition = new Vector3(followMouseGObj.transform.localPosition.x, followMouseGObj.transform.localPosition.y, -15f);
                     followMouseGObj.GetComponent<UISprite>().color = new Color(1, 1, 1, 0.2f);
@@ -373,41 +373,41 @@ public partial class DrawRoomScript : MonoBehaviour {
             Vector3 curMovePold = curMoveP;
             List<RoomPointDto> dragPs = null;
             ShareMethods.GetDragPointObtainOtherPoint(curMovePoint, out dragPs);
-            bool isorv = false;
+            bool isAlignedToNeighbour = false;
             foreach (RoomPointDto pointLine in dragPs) {
                 if (pointLine.DeleteStatus == 1 || pointLine.gUID == curMovePointGObj.name)
                     continue;
-                bool isP = false;
-                bool isP1 = false;
-                shareMathD.CheckPointHorizontalAndVertical(new Vector2(pointLine.x, pointLine.y), new Vector2(normal.x, normal.y), out isP, out isP1);
-                if (isP) {
+                bool isHorizontal = false;
+                bool isVertical = false;
+                shareMathD.CheckPointHorizontalAndVertical(new Vector2(pointLine.x, pointLine.y), new Vector2(normal.x, normal.y), out isHorizontal, out isVertical);
+                if (isHorizontal) {
                     isNorm = true;
                     curMoveP = new Vector3(curMoveP.x, pointLine.y, curMoveP.z);
                     horline = new Vector3(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y, -15f);
-                    isorv = true;
+                    isAlignedToNeighbour = true;
                 }
-                if (isP1) {
+                if (isVertical) {
                     isNormy = true;
                     curMoveP = new Vector3(pointLine.x, curMoveP.y, curMoveP.z);
                     verline = new Vector3(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y, -15f);
-                    isorv = true;
+                    isAlignedToNeighbour = true;
                 }
             }
             // The point's own neighbours take priority for alignment. Other points are only tried
             // when no neighbour aligns.
-            if (!isorv) {
+            if (!isAlignedToNeighbour) {
                 foreach (RoomPointDto pointLine in ShareMethods.currentProgramData.PointList) {
                     if (pointLine.DeleteStatus == 1 || pointLine.gUID == curMovePointGObj.name || dragPs.Contains(pointLine))
                         continue;
-                    bool isP = false;
-                    bool isP1 = false;
-                    shareMathD.CheckPointHorizontalAndVertical(new Vector2(pointLine.x, pointLine.y), new Vector2(normal.x, normal.y), out isP, out isP1);
-                    if (isP) {
+                    bool isHorizontal = false;
+                    bool isVertical = false;
+                    shareMathD.CheckPointHorizontalAndVertical(new Vector2(pointLine.x, pointLine.y), new Vector2(normal.x, normal.y), out isHorizontal, out isVertical);
+                    if (isHorizontal) {
                         isNorm = true;
                         curMoveP = new Vector3(curMoveP.x, pointLine.y, curMoveP.z);
                          horline = new Vector3(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y, -15f);
                     }
-                    if (isP1) {
+                    if (isVertical) {
                         isNormy = true;
                         curMoveP = new Vector3(pointLine.x, curMoveP.y, curMoveP.z);
                         verline = new Vector3(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y, -15f);
@@ -566,11 +566,11 @@ public partial class DrawRoomScript : MonoBehaviour {
         
         if (overlapPoint != null) {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("MovePointEnd 3 ");
-            float due = Vector2.Distance(new Vector2(overlapPoint.x, overlapPoint.y), new Vector2(curMovePoint.x, curMovePoint.y));
+            float overlapGap = Vector2.Distance(new Vector2(overlapPoint.x, overlapPoint.y), new Vector2(curMovePoint.x, curMovePoint.y));
             // Points are merged only when all of these hold: MovePoint flagged an overlap, the gap
             // is below twoPointDis, the two points are different, and the dragged point ends
             // exactly one wall. A corner shared by two or more walls is never merged here.
-            if (isOverlapPoint && due < shareMathD.twoPointDis && overlapPoint.gUID != curMovePoint.gUID && curMovePoint != null && (curWalls0.Count + curWalls1.Count == 1)) {
+            if (isOverlapPoint && overlapGap < shareMathD.twoPointDis && overlapPoint.gUID != curMovePoint.gUID && curMovePoint != null && (curWalls0.Count + curWalls1.Count == 1)) {
                 foreach (RoomWallDto wallDto in ShareMethods.currentProgramData.WallList) {
                     if (wallDto == null || wallDto.DeleteStatus == 1)
                         continue;
@@ -651,9 +651,9 @@ public partial class DrawRoomScript : MonoBehaviour {
                     RoomPointDto curP1 = null;
                     ShareMethods.GetWallBeginAndEndPoint(wallDto, out curP0, out curP1);
                     if (curP0 != null) {
-                        bool jbjb = false;
-                        Vector2 newNormaljb = shareMathD.GetVerticalIntersectionPoint(new Vector2(curP0.x, curP0.y), new Vector2(curP1.x, curP1.y), new Vector2(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y), out jbjb);
-                        if (jbjb && Vector2.Distance(newNormaljb, new Vector2(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y)) < 20) {
+                        bool isOnSegment = false;
+                        Vector2 newNormaljb = shareMathD.GetVerticalIntersectionPoint(new Vector2(curP0.x, curP0.y), new Vector2(curP1.x, curP1.y), new Vector2(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y), out isOnSegment);
+                        if (isOnSegment && Vector2.Distance(newNormaljb, new Vector2(curMovePointGObj.transform.localPosition.x, curMovePointGObj.transform.localPosition.y)) < 20) {
                             curwall = ShareMethods.GetWallGObj(wallDto);
                             break;
                         }
