@@ -68,47 +68,47 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 return;
             }
-            Vector2 stp = new Vector2((float)rstartDot.x, (float)rstartDot.y);
-            Vector2 enp = new Vector2((float)rendDot.x, (float)rendDot.y);
+            Vector2 startV2 = new Vector2((float)rstartDot.x, (float)rstartDot.y);
+            Vector2 endV2 = new Vector2((float)rendDot.x, (float)rendDot.y);
             // Positive means the wall gets shorter, since the new length in drawing units is less
             // than the current distance. With furnitureScale 10, a 300-unit wall set to 2000 gives
             // 300 - 200 = 100.
-            float lenP = Vector2.Distance(stp, enp) - (float)length / ShareMethods.furnitureScale;
-            bool isD = true;
+            float lengthReduction = Vector2.Distance(startV2, endV2) - (float)length / ShareMethods.furnitureScale;
+            bool isStartFixed = true;
             // The end with the smaller x stays fixed and the other end moves. A 3-unit tolerance
             // keeps near-vertical walls, where x differs only by rounding, on the default
             // start-fixed path.
             if (rstartDot.x > rendDot.x && Mathf.Abs((float)(rstartDot.x - rendDot.x)) > 3)
             {
-                isD = false;
+                isStartFixed = false;
             }
             ShareMethods.shareMethods.AddLogStrMessage("SetWallLocation 4");
             Vector2 movePoint = new Vector2();
             Vector2 fixDot = new Vector2();
-            float mpx = 0;
-            float mpy = 0;
-            if (isD)
+            float moveX = 0;
+            float moveY = 0;
+            if (isStartFixed)
             {
-                // The new end point is measured from the fixed start along the wall direction. mpx
-                // and mpy give the offset the old end travels, and every shifted point moves by
+                // The new end point is measured from the fixed start along the wall direction. moveX
+                // and moveY give the offset the old end travels, and every shifted point moves by
                 // that same offset.
-                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(stp, enp, (float)length / ShareMethods.furnitureScale);
-                mpx = movePoint.x - enp.x;
-                mpy = movePoint.y - enp.y;
-                fixDot = stp;
+                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(startV2, endV2, (float)length / ShareMethods.furnitureScale);
+                moveX = movePoint.x - endV2.x;
+                moveY = movePoint.y - endV2.y;
+                fixDot = startV2;
 
             }
             else
             {
-                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(enp, stp, (float)length / ShareMethods.furnitureScale);
-                mpx = movePoint.x - stp.x;
-                mpy = movePoint.y - stp.y;
-                fixDot = enp;
+                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(endV2, startV2, (float)length / ShareMethods.furnitureScale);
+                moveX = movePoint.x - startV2.x;
+                moveY = movePoint.y - startV2.y;
+                fixDot = endV2;
             }
             // Shortening is rejected if any other wall passing across the fixed point's x or y is
             // shorter than the shift along that axis. Moving its points by that much would push
             // them past its far end.
-            if (lenP > 0)
+            if (lengthReduction > 0)
             {
                 ShareMethods.shareMethods.AddLogStrMessage("SetWallLocation 5");
                 foreach (var wallAData in ShareMethods.currentProgramData.WallList)
@@ -125,11 +125,11 @@ public partial class DrawRoomScript : MonoBehaviour
                         continue;
                     }
 
-                    float xD = Mathf.Abs((float)(startDot.x - endDot.x));
-                    float yD = Mathf.Abs((float)(startDot.y - endDot.y));
+                    float xSpread = Mathf.Abs((float)(startDot.x - endDot.x));
+                    float ySpread = Mathf.Abs((float)(startDot.y - endDot.y));
                     // Walls with at most 1 unit of spread on an axis are treated as lying along
                     // the other axis and are skipped for that axis.
-                    if (xD > 1)//重合的线不需要控制判断。有别于MoveTo2D。
+                    if (xSpread > 1)//重合的线不需要控制判断。有别于MoveTo2D。
                     {
                         bool isOn = false;
                         if ((startDot.x > fixDot.x && fixDot.x > endDot.x) || (startDot.x < fixDot.x && fixDot.x < endDot.x))
@@ -137,19 +137,19 @@ public partial class DrawRoomScript : MonoBehaviour
                             isOn = true;
                         }
                         // The method returns here with no change and no message.
-                        if (isOn && xD < Mathf.Abs(mpx))
+                        if (isOn && xSpread < Mathf.Abs(moveX))
                         {
                             return;
                         }
                     }
-                    if (yD > 1)//重合的线不需要控制判断。有别于MoveTo2D。
+                    if (ySpread > 1)//重合的线不需要控制判断。有别于MoveTo2D。
                     {
                         bool isOn = false;
                         if ((startDot.y > fixDot.y && fixDot.y > endDot.y) || (startDot.y < fixDot.y && fixDot.y < endDot.y))
                         {
                             isOn = true;
                         }
-                        if (isOn && yD < Mathf.Abs(mpy))
+                        if (isOn && ySpread < Mathf.Abs(moveY))
                         {
                             return;
                         }
@@ -162,7 +162,7 @@ public partial class DrawRoomScript : MonoBehaviour
             ShareMethods.setWallDisplayLength(weldefenGObj.name, (int)length);
             // The moved point's data is updated first, and then its scene object is placed at z
             // -15 to match the other point markers.
-            if (isD)
+            if (isStartFixed)
             {
                 rendDot.x = movePoint.x;
                 rendDot.y = movePoint.y;
@@ -186,7 +186,7 @@ public partial class DrawRoomScript : MonoBehaviour
 
             }
             //平移所有其他关联点
-            if ((rstartDot.y > rendDot.y && isD) || (rstartDot.y < rendDot.y && !isD))
+            if ((rstartDot.y > rendDot.y && isStartFixed) || (rstartDot.y < rendDot.y && !isStartFixed))
             {
                 foreach (var pDto in ShareMethods.currentProgramData.PointList)
                 {
@@ -204,11 +204,11 @@ public partial class DrawRoomScript : MonoBehaviour
                     // corners on the same wall line, from being dragged along.
                     if (pDto.x > fixDot.x && Mathf.Abs((float)pDto.x - fixDot.x) > 3)
                     {
-                        pDto.x += mpx;
+                        pDto.x += moveX;
                     }
                     if (pDto.y < fixDot.y && Mathf.Abs((float)pDto.y - fixDot.y) > 3)
                     {
-                        pDto.y += mpy;
+                        pDto.y += moveY;
                     }
                     AthenaPoint.getAthenaPointByGUID(pDto.gUID).SetPointByXY(pDto.x, pDto.y);
                     GameObject gDto = ShareMethods.GetPointGObj(pDto);
@@ -232,11 +232,11 @@ public partial class DrawRoomScript : MonoBehaviour
                     }
                     if (pDto.x > fixDot.x && Mathf.Abs((float)pDto.x - fixDot.x) > 3)
                     {
-                        pDto.x += mpx;
+                        pDto.x += moveX;
                     }
                     if (pDto.y > fixDot.y && Mathf.Abs((float)pDto.y - fixDot.y) > 3)
                     {
-                        pDto.y += mpy;
+                        pDto.y += moveY;
                     }
                     AthenaPoint.getAthenaPointByGUID(pDto.gUID).SetPointByXY(pDto.x, pDto.y);
                     GameObject gDto = ShareMethods.GetPointGObj(pDto);
@@ -364,8 +364,8 @@ public partial class DrawRoomScript : MonoBehaviour
                         // room height. For example, 300 units is 3 m, and with a 2.8 m height that
                         // gives 8.4 m², minus the openings.
                         float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
-                        string ss1 = string.Format("{0:F}", (wallArea - allArea));
-                        markLineLa.text = System.Convert.ToDouble(depLength * ShareMethods.furnitureScale).ToString("0") + "mm," + areaPrefix + ss1 + "m²";//墙的长度
+                        string wallAreaText = string.Format("{0:F}", (wallArea - allArea));
+                        markLineLa.text = System.Convert.ToDouble(depLength * ShareMethods.furnitureScale).ToString("0") + "mm," + areaPrefix + wallAreaText + "m²";//墙的长度
                     }
                     else if (!drawRoomScript.IsAreaShow && drawRoomScript.IsLengthShow)
                     {
@@ -380,8 +380,8 @@ public partial class DrawRoomScript : MonoBehaviour
                         }
                         float allArea = ShareMethods.GetWinDoorHoleAreaInWall(waDto);
                         float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
-                        string ss1 = string.Format("{0:F}", (wallArea - allArea));
-                        markLineLa.text = areaPrefix + ss1 + "m²";
+                        string wallAreaText = string.Format("{0:F}", (wallArea - allArea));
+                        markLineLa.text = areaPrefix + wallAreaText + "m²";
                     }
                     // Provider type 2 keeps whatever label rotation it already has and skips the
                     // reparenting below.
