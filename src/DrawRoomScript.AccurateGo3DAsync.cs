@@ -309,10 +309,10 @@ public partial class DrawRoomScript : MonoBehaviour {
                     continue;
                 }
 
-                bool isMwp = false;
+                bool isInCurrentRoom = false;
                 if (_product.RoomDtoGuid != null && _product.RoomDtoGuid.Contains(_currentRoomDto.gUID))
                 {
-                    isMwp = true;
+                    isInCurrentRoom = true;
                 }
                 else if (_product.wallGUID != null && _product.wallGUID.Length > 5)          //墙挂类
                 {
@@ -321,11 +321,11 @@ public partial class DrawRoomScript : MonoBehaviour {
                     string _wallGuid = _product.wallGUID.Split('_')[0];
                     if (_currentRoomDto.WallGUIDList.Contains(_wallGuid))
                     {
-                        isMwp = true;
+                        isInCurrentRoom = true;
                     }
                 }
 
-                if (isMwp == true)
+                if (isInCurrentRoom == true)
                 {
                     if (_currentRoomDto.RoomProductDtoGUIDList.Contains(_product.gUID) == false)
                     {
