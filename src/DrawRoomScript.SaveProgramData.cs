@@ -114,8 +114,8 @@ public partial class DrawRoomScript : MonoBehaviour
                                     // Keeps only the last path segment, so "a/b/c.jpg" gives
                                     // "c.jpg"; a URL without '/' gives the whole string.
                                     ShareMethods.currentProgramData.MainImageFullName = ss1[ss1.Length - 1];
-                                    var ss2 = cMainImageInfo.SmallImageUrl.Split('/');
-                                    ShareMethods.currentProgramData.MainSmallImageFullName = ss2[ss2.Length - 1];
+                                    var smallImageUrlParts = cMainImageInfo.SmallImageUrl.Split('/');
+                                    ShareMethods.currentProgramData.MainSmallImageFullName = smallImageUrlParts[smallImageUrlParts.Length - 1];
                                 }
                             }
                         }
@@ -144,8 +144,8 @@ public partial class DrawRoomScript : MonoBehaviour
                             ShareMethods.shareMethods.AddLogStrMessage("SaveProgramDataToJson begin cutimage d");
 
                             string cLocationUrl = ShareMethods.ReturnPanoramaChoosePath(_screenImg.downLoadUrl, ShareMethods.currentProgramData.id + string.Empty);
-                            FileInfo file1 = new FileInfo(cLocationUrl.Replace("file://", string.Empty));
-                            if (file1.Exists)
+                            FileInfo mainImageFile = new FileInfo(cLocationUrl.Replace("file://", string.Empty));
+                            if (mainImageFile.Exists)
                             {
                                 WWW _www = new WWW(cLocationUrl);
                                 yield return _www;
@@ -665,12 +665,12 @@ public partial class DrawRoomScript : MonoBehaviour
             // are removed from the group's room.
             foreach (string guid in noloadPros)
             {
-                bool cketchHave = false;
+                bool isInARoom = false;
                 foreach (RoomDto room in returnProgramData.RoomList)
                 {
                     if (room.RoomProductDtoGUIDList.Contains(guid))
                     {
-                        cketchHave = true;
+                        isInARoom = true;
                         if (room.RoomProductDtoGUIDList.Contains(guid))
                         {
                             room.RoomProductDtoGUIDList.Remove(guid);
@@ -678,7 +678,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         break;
                     }
                 }
-                if (!cketchHave)
+                if (!isInARoom)
                 {
                     foreach (HouseGroupProduct group in returnProgramData.groupProductList)
                     {
