@@ -161,11 +161,11 @@ public partial class DrawRoomScript : MonoBehaviour {
             #endregion
 
             #region 产品和默认灯光之间的关联关系
-            foreach (var tpItem in changedHouseDto.addedDefLightProGUID) {
-                if (tpItem == product.gUID) {
+            foreach (var lightKey in changedHouseDto.addedDefLightProGUID) {
+                if (lightKey == product.gUID) {
                     // Leaves the loop right after changing the list, because enumeration cannot go
                     // on once the collection has been modified.
-                    changedHouseDto.addedDefLightProGUID.Remove(tpItem);
+                    changedHouseDto.addedDefLightProGUID.Remove(lightKey);
                     changedHouseDto.addedDefLightProGUID.Add(newProductGUID);
                     break;
                 }
@@ -347,11 +347,11 @@ public partial class DrawRoomScript : MonoBehaviour {
 
             #region 修改 AI的房间关联关系
             if (changedHouseDto.houseAIRoomData != null) {
-                for (int f = changedHouseDto.houseAIRoomData.AIRoomS.Count - 1; f >= 0; f--) {
-                    AIRoomS aIDto = changedHouseDto.houseAIRoomData.AIRoomS[f];
+                for (int aiRoomIndex = changedHouseDto.houseAIRoomData.AIRoomS.Count - 1; aiRoomIndex >= 0; aiRoomIndex--) {
+                    AIRoomS aiRoom = changedHouseDto.houseAIRoomData.AIRoomS[aiRoomIndex];
 
-                    if (aIDto.GUID == roomDto.gUID) {
-                        aIDto.GUID = newRoomGUID;
+                    if (aiRoom.GUID == roomDto.gUID) {
+                        aiRoom.GUID = newRoomGUID;
                     }
                 }
             }
@@ -361,12 +361,12 @@ public partial class DrawRoomScript : MonoBehaviour {
             // Default light keys embed the room GUID; a key is rewritten in place by removing it
             // and adding the new one. The backward loop means entries added at the end are not
             // visited again.
-            for (int f = changedHouseDto.addedDefLightProGUID.Count - 1; f >= 0; f--) {
-                string tgStr = changedHouseDto.addedDefLightProGUID[f];
-                if (tgStr.Contains(roomDto.gUID)) {//房间默认灯具
-                    string delStr10 = tgStr.Replace(roomDto.gUID, newRoomGUID);
-                    changedHouseDto.addedDefLightProGUID.Remove(tgStr);
-                    changedHouseDto.addedDefLightProGUID.Add(delStr10);
+            for (int lightIndex = changedHouseDto.addedDefLightProGUID.Count - 1; lightIndex >= 0; lightIndex--) {
+                string lightKey = changedHouseDto.addedDefLightProGUID[lightIndex];
+                if (lightKey.Contains(roomDto.gUID)) {//房间默认灯具
+                    string newLightKey = lightKey.Replace(roomDto.gUID, newRoomGUID);
+                    changedHouseDto.addedDefLightProGUID.Remove(lightKey);
+                    changedHouseDto.addedDefLightProGUID.Add(newLightKey);
                 }
             }
 
