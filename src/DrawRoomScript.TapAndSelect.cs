@@ -89,8 +89,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 			ShareMethods.currentClickRoomGUID = currentRoom.gUID;
 
 			var roomJson =  new WeldefenRoomJson() { RoomType = currentRoom.romeTypeCode,StyleID = currentRoom.roomStyleID.ToString(),AIRoomID = currentRoom.AIRoomID }; 
-			var test = JsonMapper.ToJson(roomJson);
-			CSencesController.Instance.returnRoomStyleAndTypeID3DTOIOS (test);
+			CSencesController.Instance.returnRoomStyleAndTypeID3DTOIOS (JsonMapper.ToJson(roomJson));
 		}
 
 		ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("TapSelectRoom end ");
