@@ -276,20 +276,20 @@ public partial class DrawRoomScript : MonoBehaviour
     public void SetAllRoomHeight(float height)
     {
         ShareMethods.shareMethods.AddLogStrMessage("SetAllRoomHeight begin");
-        float laseheigth = 0;
+        float heightDelta = 0;
         RoomDto currentChooseRoomDto = null;
         if (ShareMethods.currentProgramData.ProviderVersion == 1)
         {
             // The incoming height is divided by exceptNum and furnitureScale to get internal
-            // units. laseheigth is the difference from the old height, and ceiling-mounted items
+            // units. heightDelta is the difference from the old height, and ceiling-mounted items
             // are moved by that difference.
-            laseheigth = height / ShareMethods.exceptNum / ShareMethods.furnitureScale - (float)ShareMethods.currentProgramData.houseHeight;
+            heightDelta = height / ShareMethods.exceptNum / ShareMethods.furnitureScale - (float)ShareMethods.currentProgramData.houseHeight;
             ShareMethods.currentProgramData.houseHeight = height / ShareMethods.exceptNum / ShareMethods.furnitureScale;
         }
         else
         {
             currentChooseRoomDto = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
-            laseheigth = height / ShareMethods.exceptNum / ShareMethods.furnitureScale - ShareMethods.returnRoomHeight(currentChooseRoomDto);
+            heightDelta = height / ShareMethods.exceptNum / ShareMethods.furnitureScale - ShareMethods.returnRoomHeight(currentChooseRoomDto);
             // Per-room heights are stored as int, so the fractional part is dropped here.
             currentChooseRoomDto.RoomHeight = (int)(height / ShareMethods.exceptNum / ShareMethods.furnitureScale);
         }
@@ -315,7 +315,7 @@ public partial class DrawRoomScript : MonoBehaviour
                 // items stay where they are.
                 if (info3d.dtoParms.proSort == ProduceSortList.defaultDiaoDing || info3d.dtoParms.proSort == ProduceSortList.defaultDiaoDengID || info3d.dtoParms.proSort == ProduceSortList.defaultLiang)
                 {
-                    go3d.transform.localPosition = new Vector3(go3d.transform.localPosition.x, go3d.transform.localPosition.y + laseheigth, go3d.transform.localPosition.z);
+                    go3d.transform.localPosition = new Vector3(go3d.transform.localPosition.x, go3d.transform.localPosition.y + heightDelta, go3d.transform.localPosition.z);
                     // marginFloor is kept in exceptNum-scaled units, so it is recomputed from the
                     // moved object's local y.
                     productTemp.marginFloor = go3d.transform.localPosition.y * ShareMethods.exceptNum;
@@ -614,24 +614,24 @@ public partial class DrawRoomScript : MonoBehaviour
                 }
 
                 HouseGroupProduct productGroup = null;
-                HouseGroupProduct level1GRoupTemp = null;
-                ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(productGUIDTemp, out productGroup, out level1GRoupTemp);
+                HouseGroupProduct productLevel1Group = null;
+                ShareMethods.shareMethods.GetProductInGroupAndLevel1Group(productGUIDTemp, out productGroup, out productLevel1Group);
 
                 // A product inside a group is removed through its top-level group, handled once
                 // per group. Loose products are deleted directly, through the 2D object first and
                 // otherwise the 3D one.
-                if (level1GRoupTemp != null)
+                if (productLevel1Group != null)
                 {
-                    if (!level1Group.Contains(level1GRoupTemp))
+                    if (!level1Group.Contains(productLevel1Group))
                     {
-                        level1Group.Add(level1GRoupTemp);
+                        level1Group.Add(productLevel1Group);
                         //删除一级组的2D节点
-                        GameObject target2DGObj = ShareMethods.shareMethods.getGroupNodeObjIn2D(level1GRoupTemp.GUID);
+                        GameObject target2DGObj = ShareMethods.shareMethods.getGroupNodeObjIn2D(productLevel1Group.GUID);
                         target2DGObj.SetActive(false);
 
-                        if (ShareMethods.shareMethods.getGroupNodeObjIn3D(level1GRoupTemp.GUID) != null)
+                        if (ShareMethods.shareMethods.getGroupNodeObjIn3D(productLevel1Group.GUID) != null)
                         {
-                            GameObject target3DGObj = ShareMethods.shareMethods.getGroupNodeObjIn3D(level1GRoupTemp.GUID);
+                            GameObject target3DGObj = ShareMethods.shareMethods.getGroupNodeObjIn3D(productLevel1Group.GUID);
                             // The current 3D selection is cleared before its group node is hidden.
                             DrawWallSizeInfo.current.setCurrentXNTNull();
                             target3DGObj.SetActive(false);
