@@ -74,8 +74,8 @@ public partial class DrawRoomScript : MonoBehaviour
                 {
                     continue;
                 }
-                RoomWallDto w = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.EndPointGUID);
-                ShareMethods.currentProgramData.WallList.Add(w);
+                RoomWallDto newWall = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.EndPointGUID);
+                ShareMethods.currentProgramData.WallList.Add(newWall);
             }
 
             // Only the two window types listed here add walls. "飘窗" gets one wall from Begin to
@@ -90,15 +90,15 @@ public partial class DrawRoomScript : MonoBehaviour
                 //创建 墙
                 if (wall.Type == "飘窗")
                 {
-                    RoomWallDto w = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.EndPointGUID);
-                    ShareMethods.currentProgramData.WallList.Add(w);
+                    RoomWallDto newWall = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.EndPointGUID);
+                    ShareMethods.currentProgramData.WallList.Add(newWall);
                 }
                 else if (wall.Type == "拐角飘窗")
                 {
-                    RoomWallDto w1 = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.CornerPointGUID);
-                    ShareMethods.currentProgramData.WallList.Add(w1);
-                    RoomWallDto w2 = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.CornerPointGUID, wall.EndPointGUID);
-                    ShareMethods.currentProgramData.WallList.Add(w2);
+                    RoomWallDto beginToCornerWall = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.BeginPointGUID, wall.CornerPointGUID);
+                    ShareMethods.currentProgramData.WallList.Add(beginToCornerWall);
+                    RoomWallDto cornerToEndWall = RoomWallDto.CreateWallByStartAndEndPointGUID(wall.CornerPointGUID, wall.EndPointGUID);
+                    ShareMethods.currentProgramData.WallList.Add(cornerToEndWall);
                 }
             }
 
@@ -192,37 +192,37 @@ public partial class DrawRoomScript : MonoBehaviour
             // Second pass over openings: each one is attached to the first wall whose segment
             // contains both of its endpoints. Openings with missing endpoints, or with no such
             // wall, are dropped.
-            foreach (ScanningWallDtoV2 w in scaningDto.DoorWindowList)
+            foreach (ScanningWallDtoV2 opening in scaningDto.DoorWindowList)
             {
-                if (w == null)
+                if (opening == null)
                 {
                     continue;
                 }
                 RoomWallDto wall = null;
-                RoomPointDto p1 = ShareMethods.GetPointDataByGUID(w.BeginPointGUID);
-                RoomPointDto p2 = ShareMethods.GetPointDataByGUID(w.EndPointGUID);
+                RoomPointDto p1 = ShareMethods.GetPointDataByGUID(opening.BeginPointGUID);
+                RoomPointDto p2 = ShareMethods.GetPointDataByGUID(opening.EndPointGUID);
                 if (p1 == null || p2 == null)
                 {
                     continue;
                 }
-                double distance = 0; int pointNum = 0;
+                double distance = 0; int scaledOpeningWidth = 0;
                 foreach (RoomWallDto roomwall in ShareMethods.currentProgramData.WallList)
                 {
-                    RoomPointDto wp1 = ShareMethods.GetPointDataByGUID(roomwall.BeginPointGUID);
-                    RoomPointDto wp2 = ShareMethods.GetPointDataByGUID(roomwall.EndPointGUID);
-                    if (wp1 == null || wp2 == null)
+                    RoomPointDto wallBeginPoint = ShareMethods.GetPointDataByGUID(roomwall.BeginPointGUID);
+                    RoomPointDto wallEndPoint = ShareMethods.GetPointDataByGUID(roomwall.EndPointGUID);
+                    if (wallBeginPoint == null || wallEndPoint == null)
                     {
                         continue;
                     }
-                    if (shareMathD.CheckPointInSegment(wp1.MyV2(), wp2.MyV2(), p1.MyV2()) && shareMathD.CheckPointInSegment(wp1.MyV2(), wp2.MyV2(), p2.MyV2()))
+                    if (shareMathD.CheckPointInSegment(wallBeginPoint.MyV2(), wallEndPoint.MyV2(), p1.MyV2()) && shareMathD.CheckPointInSegment(wallBeginPoint.MyV2(), wallEndPoint.MyV2(), p2.MyV2()))
                     {
                         wall = roomwall;
                         Vector2 center = shareMathD.GetCenterPoint(p1.MyV2(), p2.MyV2());
                         // The opening's position is the distance from the wall's begin point to
-                        // the opening's centre. pointNum is the opening width times 10, floored.
+                        // the opening's centre. scaledOpeningWidth is the opening width times 10, floored.
                         // Example: a width of 1.23 gives 12.
-                        distance = Vector2.Distance(center, wp1.MyV2());
-                        pointNum = Mathf.FloorToInt(Vector2.Distance(p1.MyV2(), p2.MyV2()) * 10); break;
+                        distance = Vector2.Distance(center, wallBeginPoint.MyV2());
+                        scaledOpeningWidth = Mathf.FloorToInt(Vector2.Distance(p1.MyV2(), p2.MyV2()) * 10); break;
                     }
 
                 }
@@ -242,57 +242,57 @@ public partial class DrawRoomScript : MonoBehaviour
                     {
                         wall.WallHoleList = new List<RoomWallHoleDto>();
                     }
-                    if (w.Type == "窗")
+                    if (opening.Type == "窗")
                     {
-                        // The samples string is "width_depth_height". The first field is pointNum,
+                        // The samples string is "width_depth_height". The first field is scaledOpeningWidth,
                         // and the other two are fixed per type: "_200_1500" for a window,
                         // "_600_1500" for "飘窗", and "_200_2200" for a door.
-                        string samples = pointNum + "_200_1500";
+                        string samples = scaledOpeningWidth + "_200_1500";
                         double height = 90;
-                        w.Type = "窗";
-                        RoomWallWindowDto win = RoomWallWindowDto.CreateWinByScaningData(wall.gUID, w.Type, distance, samples, height);
+                        opening.Type = "窗";
+                        RoomWallWindowDto win = RoomWallWindowDto.CreateWinByScaningData(wall.gUID, opening.Type, distance, samples, height);
                         wall.WallWindowList.Add(win);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.createDoorWin2DGObjByScaningData(wall, null, win, w, Vector2.zero, Vector2.zero);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.createDoorWin2DGObjByScaningData(wall, null, win, opening, Vector2.zero, Vector2.zero);
                     }
-                    else if (w.Type == "飘窗")
+                    else if (opening.Type == "飘窗")
                     {
 
-                        string samples = pointNum + "_600_1500";
+                        string samples = scaledOpeningWidth + "_600_1500";
                         double height = 45;
-                        w.Type = "飘窗";
-                        RoomWallWindowDto fwin = RoomWallWindowDto.CreateWinByScaningData(wall.gUID, w.Type, distance, samples, height);
-                        wall.WallWindowList.Add(fwin);
-                        Vector2 nP1 = Vector2.zero; Vector2 nP2 = Vector2.zero; bool isLoadP1 = false; bool isLoadP2 = false;
+                        opening.Type = "飘窗";
+                        RoomWallWindowDto bayWindow = RoomWallWindowDto.CreateWinByScaningData(wall.gUID, opening.Type, distance, samples, height);
+                        wall.WallWindowList.Add(bayWindow);
+                        Vector2 bayP3 = Vector2.zero; Vector2 bayP4 = Vector2.zero; bool isLoadP1 = false; bool isLoadP2 = false;
                         // Looks up the P3/P4 coordinates in the scan list, which now holds plan
                         // coordinates. If either GUID is not found, its value stays Vector2.zero.
                         foreach (ScanningPointDtoV2 p in scaningDto.PointList)
                         {
-                            if (p.gUID == w.P3 && !isLoadP1)
+                            if (p.gUID == opening.P3 && !isLoadP1)
                             {
-                                nP1 = new Vector2((float)p.x, (float)p.y);
+                                bayP3 = new Vector2((float)p.x, (float)p.y);
                                 isLoadP1 = true;
                             }
-                            if (p.gUID == w.P4 && !isLoadP2)
+                            if (p.gUID == opening.P4 && !isLoadP2)
                             {
-                                nP2 = new Vector2((float)p.x, (float)p.y);
+                                bayP4 = new Vector2((float)p.x, (float)p.y);
                                 isLoadP2 = true;
                             }
                             if (isLoadP1 && isLoadP2)
                                 break;
                         }
-                        DownloadAndCreateAssect.downloadAndCreateAssect.createDoorWin2DGObjByScaningData(wall, null, fwin, w, nP1, nP2);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.createDoorWin2DGObjByScaningData(wall, null, bayWindow, opening, bayP3, bayP4);
                     }
-                    else if (w.Type == "拐角飘窗")
+                    else if (opening.Type == "拐角飘窗")
                     {
                         // A "拐角飘窗" gets no opening object, only the two walls created above.
                         continue;
                     }
-                    else if (w.Type == "门" || w.Type == "入户门")
+                    else if (opening.Type == "门" || opening.Type == "入户门")
                     {
-                        string samples = pointNum + "_200_2200";
-                        RoomWallDoorDto door = RoomWallDoorDto.CreateDoorByScaningData(wall.gUID, w.Type, distance, samples);
+                        string samples = scaledOpeningWidth + "_200_2200";
+                        RoomWallDoorDto door = RoomWallDoorDto.CreateDoorByScaningData(wall.gUID, opening.Type, distance, samples);
                         wall.WallDoorList.Add(door);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.createDoorWin2DGObjByScaningData(wall, door, null, w, Vector2.zero, Vector2.zero);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.createDoorWin2DGObjByScaningData(wall, door, null, opening, Vector2.zero, Vector2.zero);
                     }
                 }
             }
@@ -579,14 +579,14 @@ public partial class DrawRoomScript : MonoBehaviour
         // still run.
         for (int i = 0; i < points.Count; i++)
         {
-            RoomPointDto rp = new RoomPointDto();
-            rp.gUID = Guid.NewGuid().ToString();
-            rp.x = points[i].x;
-            rp.y = points[i].y;
-            rp.DeleteStatus = 0;
-            DrawHouseImage.current.CreatePointGObj(rp, points[i], true);
-            roomPoints.Add(rp);
-            ShareMethods.currentProgramData.PointList.Add(rp);
+            RoomPointDto roomPoint = new RoomPointDto();
+            roomPoint.gUID = Guid.NewGuid().ToString();
+            roomPoint.x = points[i].x;
+            roomPoint.y = points[i].y;
+            roomPoint.DeleteStatus = 0;
+            DrawHouseImage.current.CreatePointGObj(roomPoint, points[i], true);
+            roomPoints.Add(roomPoint);
+            ShareMethods.currentProgramData.PointList.Add(roomPoint);
         }
 
         for (int j = 0; j < roomPoints.Count; j++)
@@ -817,10 +817,10 @@ public partial class DrawRoomScript : MonoBehaviour
             // built.
             ShareMethods.shareMethods.clearAll2DDontUsedPro();
             List<GaiaRoom> Rooms = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms;
-            foreach (GaiaRoom rm in AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms)
+            foreach (GaiaRoom gaiaRoom in AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms)
             {
-                RoomDto cr = ShareMethods.GetRoomDtoDataByGUID(rm.GUID);
-                ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(cr), cr);
+                RoomDto roomDto = ShareMethods.GetRoomDtoDataByGUID(gaiaRoom.GUID);
+                ShareMethods.shareMethods.clearDontUsedProByIDs(ShareMethods.shareMethods.getRemoveProductIDsByRoom(roomDto), roomDto);
             }
             StartCoroutine(CreatRoom(Rooms));
         }
