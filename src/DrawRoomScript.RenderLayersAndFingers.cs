@@ -639,11 +639,11 @@ public partial class DrawRoomScript : MonoBehaviour
             if (isDrawRectRoom && !isBeginDrag && drawRoomFourPointList.Count == 0)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 6");
-                Vector3 cc = Input.mousePosition;
-                Vector3 ww = GlobalObject.camera2D.ScreenToWorldPoint(cc);
+                Vector3 mouseScreenPos = Input.mousePosition;
+                Vector3 mouseWorldPos = GlobalObject.camera2D.ScreenToWorldPoint(mouseScreenPos);
                 // The start point is stored in the local space of the points container, the same
                 // space the room points use.
-                drawRoomBeginPoint = GlobalObject.points.transform.InverseTransformPoint(ww);
+                drawRoomBeginPoint = GlobalObject.points.transform.InverseTransformPoint(mouseWorldPos);
                 DrawHouseImage.current.CreateRectRoom(drawRoomBeginPoint);
             }
 
