@@ -533,18 +533,18 @@ public partial class DrawRoomScript : MonoBehaviour
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("TwoClickRoom 2 ");
 
-            ChangeType ms = new ChangeType();
-            ms.methodType = "ChickRoom";
+            ChangeType chickRoomMessage = new ChangeType();
+            chickRoomMessage.methodType = "ChickRoom";
  
-            ms.paramsAry.RoomName = currentRoom.name;
+            chickRoomMessage.paramsAry.RoomName = currentRoom.name;
             // roomStyleID and romeTypeCode go through Convert.ToInt32, so a non-numeric value
             // throws FormatException before anything is sent.
-            ms.paramsAry.roomStyleID = System.Convert.ToInt32(currentRoom.roomStyleID);
-            ms.paramsAry.UserCompanyRange = this.UserCompanyRange;
-            ms.paramsAry.romeTypeCode = System.Convert.ToInt32(currentRoom.romeTypeCode);
-            ms.paramsAry.RoomHeight = ShareMethods.returnRoomHeight(currentRoom) * ShareMethods.exceptNum * ShareMethods.furnitureScale;
+            chickRoomMessage.paramsAry.roomStyleID = System.Convert.ToInt32(currentRoom.roomStyleID);
+            chickRoomMessage.paramsAry.UserCompanyRange = this.UserCompanyRange;
+            chickRoomMessage.paramsAry.romeTypeCode = System.Convert.ToInt32(currentRoom.romeTypeCode);
+            chickRoomMessage.paramsAry.RoomHeight = ShareMethods.returnRoomHeight(currentRoom) * ShareMethods.exceptNum * ShareMethods.furnitureScale;
 
-            string stringvalue = LitJson.JsonMapper.ToJson(ms);
+            string stringvalue = LitJson.JsonMapper.ToJson(chickRoomMessage);
             CSencesController.Instance.fnUserChickRoomEvent2D(stringvalue);
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("TwoClickRoom stringvalue = " + stringvalue);
         }
