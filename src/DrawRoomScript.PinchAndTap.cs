@@ -248,8 +248,8 @@ public partial class DrawRoomScript : MonoBehaviour {
 		// zero scale would give infinity, but the clamp to minScaleSize keeps it positive only if
 		// minScaleSize itself is positive.
 		houseAnParent.localScale = new Vector3(curScaleSize, curScaleSize, curScaleSize);
-		float tmpScaleValue = 1/houseAnParent.localScale.x;
-		numScale = tmpScaleValue;
+		float inverseScale = 1/houseAnParent.localScale.x;
+		numScale = inverseScale;
 		
 		for(int i = 0; i < GlobalObject.lines.transform.childCount; i ++) {
 			GameObject tmpObj = GlobalObject.lines.transform.GetChild(i).gameObject;
@@ -259,7 +259,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 			}
 			// The alert marker keeps its Y flip, so its Y scale is negative.
 			if(tmpObj.name == "WallSelectAlertGObj(Clone)") {
-				tmpObj.transform.localScale = new Vector3(tmpScaleValue,-tmpScaleValue,tmpScaleValue);
+				tmpObj.transform.localScale = new Vector3(inverseScale,-inverseScale,inverseScale);
 			} else {
 				// Each other child is expected to have a "Sprite_B" child with a UILabel in it. If
 				// either is missing, this throws.
@@ -267,9 +267,9 @@ public partial class DrawRoomScript : MonoBehaviour {
 				
 				// A label that is already mirrored keeps its mirror, and only its size changes.
 				if(tmpLabel.transform.localScale.y < 0) {
-					tmpLabel.transform.localScale = new Vector3(tmpScaleValue,-tmpScaleValue,tmpScaleValue);
+					tmpLabel.transform.localScale = new Vector3(inverseScale,-inverseScale,inverseScale);
 				} else {
-					tmpLabel.transform.localScale = new Vector3(tmpScaleValue,tmpScaleValue,tmpScaleValue);
+					tmpLabel.transform.localScale = new Vector3(inverseScale,inverseScale,inverseScale);
 				}
 			}
 		}
@@ -279,7 +279,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 		// The height is 27 times the scale, so its on-screen height stays constant.
 		GlobalObject.bilichiBar.GetComponent<UISprite>().GetComponent<UIWidget>().width 
 			= (int)(curScaleSize*ShareMethods.exceptNum);
-		GlobalObject.bilichiBar.GetComponent<UISprite>().GetComponent<UIWidget>().height = (int)(27f/tmpScaleValue);
+		GlobalObject.bilichiBar.GetComponent<UISprite>().GetComponent<UIWidget>().height = (int)(27f/inverseScale);
 		
 		GameObject bar = GlobalObject.bilichiBar.transform.GetChild (0).gameObject;
 		// The bar's first child is moved so it sits at the left end of the resized bar, offset by
@@ -296,7 +296,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 					if(tmpObj != null) {
 						GameObject tmpWallLabel = tmpObj.transform.Find("Sprite_B").gameObject;
 						UILabel tmpLabel = tmpWallLabel.GetComponentInChildren<UILabel>();
-						tmpLabel.transform.localScale = new Vector3(tmpScaleValue,tmpScaleValue,tmpScaleValue);
+						tmpLabel.transform.localScale = new Vector3(inverseScale,inverseScale,inverseScale);
 					}
 
 				}
@@ -313,34 +313,34 @@ public partial class DrawRoomScript : MonoBehaviour {
 	}
 
 	public void setBiHeBtnScale () {
-		float tmpScaleValue = 1/houseAnParent.localScale.x;
+		float inverseScale = 1/houseAnParent.localScale.x;
 		for(int i = 0; i < CustomDrawCreateObj.instance.ClosingButton2DParent.transform.childCount; i ++) {
 			GameObject tmpObj = CustomDrawCreateObj.instance.ClosingButton2DParent.transform.GetChild(i).gameObject;
-			tmpObj.transform.localScale = new Vector3(tmpScaleValue,tmpScaleValue,tmpScaleValue);
+			tmpObj.transform.localScale = new Vector3(inverseScale,inverseScale,inverseScale);
 		}
 	}
 	
 	//	改变顶点大小
 	public void set2DPointScale(List<GameObject> gObjs,GameObject pointGobj)
 	{
-		float tmpScaleValue = 1/houseAnParent.localScale.x;
+		float inverseScale = 1/houseAnParent.localScale.x;
 		
 		if(pointGobj != null) {
-			pointGobj.transform.localScale = new Vector3(tmpScaleValue,tmpScaleValue,tmpScaleValue);
+			pointGobj.transform.localScale = new Vector3(inverseScale,inverseScale,inverseScale);
 		}
 
 		if(gObjs != null) {
 			for(int i = 0; i < gObjs.Count; i ++) {
 				GameObject tmpObj = gObjs[i];
 				if(tmpObj != null) {
-					tmpObj.transform.localScale = new Vector3(tmpScaleValue,tmpScaleValue,tmpScaleValue);
+					tmpObj.transform.localScale = new Vector3(inverseScale,inverseScale,inverseScale);
 				}
 			}
 		} else {
 			for(int i = 0; i < GlobalObject.points.transform.childCount; i ++) {
 				GameObject tmpObj = GlobalObject.points.transform.GetChild(i).gameObject;
 				if(tmpObj != null && tmpObj.CompareTag("Point")) {
-					tmpObj.transform.localScale = new Vector3(tmpScaleValue,tmpScaleValue,tmpScaleValue);
+					tmpObj.transform.localScale = new Vector3(inverseScale,inverseScale,inverseScale);
 				}
 			}
 		}
