@@ -334,11 +334,11 @@ public partial class DrawRoomScript : MonoBehaviour {
 				}
 				else{
 					
-					foreach(var u in w.WallCustomImageList)
+					foreach(var wallImage in w.WallCustomImageList)
 					{
 						// Images with State 1 are not copied; all the wall's images are still
 						// cleared below.
-						if(u.State == 1)
+						if(wallImage.State == 1)
 						{
 							continue;
 							
@@ -346,7 +346,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 						HouseUsedCustomImage huc = new HouseUsedCustomImage();
 						huc.BelongCategory = "wall";
 
-						if(u.ShowType == CustomImageType.JuZhong)
+						if(wallImage.ShowType == CustomImageType.JuZhong)
 						{
 							RoomPointDto startPoint = null;
 							RoomPointDto endPointTemp = null;
@@ -361,15 +361,15 @@ public partial class DrawRoomScript : MonoBehaviour {
 							huc.coordinate  = x + "_" +y +"_"+ z;
 						}
 
-						huc.id = u.id;
-						huc.gUID = u.gUID;
-						huc.ImageGUID = u.ImageGUID;
-						huc.WallGUID = u.WallGUID;
-						huc.WallMeshName = u.WallMeshName;
-						huc.Width = u.Width;
-						huc.Height= u.Height;
-						huc.ShowType = u.ShowType;
-						huc.State = u.State;
+						huc.id = wallImage.id;
+						huc.gUID = wallImage.gUID;
+						huc.ImageGUID = wallImage.ImageGUID;
+						huc.WallGUID = wallImage.WallGUID;
+						huc.WallMeshName = wallImage.WallMeshName;
+						huc.Width = wallImage.Width;
+						huc.Height= wallImage.Height;
+						huc.ShowType = wallImage.ShowType;
+						huc.State = wallImage.State;
 						ShareMethods.currentProgramData.HouseUsedCustomImage.Add(huc);
 					}
 					//默认图集清空
