@@ -27,7 +27,7 @@ public partial class DrawRoomScript : MonoBehaviour
             ShareMethods.shareMethods.AddLogStrMessage("setDontRenderRoom  /dontRenderRoom");
             // The room currently clicked is looked up once, so that under ProviderVersion 1 the
             // walls it shares with a hidden room stay visible.
-            RoomDto comeInfloorMarkEditor = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
+            RoomDto clickedRoom = ShareMethods.GetRoomDtoDataByGUID(ShareMethods.currentClickRoomGUID);
             // The loop variable shadows the dontRenderRoom field inside this loop, so every later
             // use of dontRenderRoom in the body means the single room, not the list.
             foreach (RoomDto dontRenderRoom in dontRenderRoom)
@@ -49,7 +49,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         // A wall that belongs to both a hidden room and the clicked room is
                         // skipped here, so the clicked room keeps its own walls even when they
                         // border a hidden neighbour.
-                        if (ShareMethods.currentProgramData.ProviderVersion == 1 && comeInfloorMarkEditor != null && comeInfloorMarkEditor.WallGUIDList.Contains(wallGUID))
+                        if (ShareMethods.currentProgramData.ProviderVersion == 1 && clickedRoom != null && clickedRoom.WallGUIDList.Contains(wallGUID))
                         {
                             continue;
                         }
@@ -132,7 +132,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         }
                         // The same shared-wall exception as in the walls-only branch, so both
                         // modes keep the clicked room's walls visible.
-                        if (ShareMethods.currentProgramData.ProviderVersion == 1 && comeInfloorMarkEditor != null && comeInfloorMarkEditor.WallGUIDList.Contains(wallGUID))
+                        if (ShareMethods.currentProgramData.ProviderVersion == 1 && clickedRoom != null && clickedRoom.WallGUIDList.Contains(wallGUID))
                         {
                             continue;
                         }
