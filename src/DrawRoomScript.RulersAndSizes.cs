@@ -360,10 +360,10 @@ public partial class DrawRoomScript : MonoBehaviour
                             }
                         }
                         float allArea = ShareMethods.GetWinDoorHoleAreaInWall(waDto);
-                        // depLength / 100 turns drawing units into metres before multiplying by
+                        // depLength / exceptNum (100) turns drawing units into metres before multiplying by
                         // room height. For example, 300 units is 3 m, and with a 2.8 m height that
                         // gives 8.4 m², minus the openings.
-                        float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
+                        float wallArea = (float)(depLength / ShareMethods.exceptNum) * ShareMethods.returnRoomHeight(roomD);
                         string wallAreaText = string.Format("{0:F}", (wallArea - allArea));
                         markLineLa.text = System.Convert.ToDouble(depLength * ShareMethods.furnitureScale).ToString("0") + "mm," + areaPrefix + wallAreaText + "m²";//墙的长度
                     }
@@ -379,7 +379,7 @@ public partial class DrawRoomScript : MonoBehaviour
                             roomD = ShareMethods.GetRoomDtoDataByGUID(waDto.RoomDtoGuid);
                         }
                         float allArea = ShareMethods.GetWinDoorHoleAreaInWall(waDto);
-                        float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
+                        float wallArea = (float)(depLength / ShareMethods.exceptNum) * ShareMethods.returnRoomHeight(roomD);
                         string wallAreaText = string.Format("{0:F}", (wallArea - allArea));
                         markLineLa.text = areaPrefix + wallAreaText + "m²";
                     }
@@ -499,8 +499,8 @@ public partial class DrawRoomScript : MonoBehaviour
 
             if (furnitureTexture != null)
             {
-                leftLa.text = string.Format("{0}", size.y * 10);
-                bottomLa.text = string.Format("{0}", size.x * 10);
+                leftLa.text = string.Format("{0}", size.y * ShareMethods.furnitureScale);
+                bottomLa.text = string.Format("{0}", size.x * ShareMethods.furnitureScale);
                 leftLa.transform.localPosition = new Vector3(-size.x / 2 - 10, 0, 0);
                 bottomLa.transform.localPosition = new Vector3(0, -size.y / 2 - 10, 0);
             }
@@ -561,7 +561,7 @@ public partial class DrawRoomScript : MonoBehaviour
             UILabel depthLa1 = _newBiaoChi.GetComponentInChildren<UILabel>();
             // The ruler text is the segment length times 10, the same scaling used for the
             // furniture labels.
-            depthLa1.text = System.Convert.ToDouble(w1 * 10).ToString("0");
+            depthLa1.text = System.Convert.ToDouble(w1 * ShareMethods.furnitureScale).ToString("0");
             depthLa1.transform.localPosition = new Vector3((float)w1 / 2, 10, 0);
         }
         else
@@ -598,7 +598,7 @@ public partial class DrawRoomScript : MonoBehaviour
             bc2.size = new Vector3((float)w3, bc2.size.y, bc2.size.z);
             bc2.center = new Vector3((float)w3 / 2, bc2.center.y, bc2.center.z);
             UILabel depthLa2 = _newBiaoChi1.GetComponentInChildren<UILabel>();
-            depthLa2.text = System.Convert.ToDouble(w3 * 10).ToString("0");
+            depthLa2.text = System.Convert.ToDouble(w3 * ShareMethods.furnitureScale).ToString("0");
             depthLa2.transform.localPosition = new Vector3((float)w3 / 2, 10, 0);
         }
         else
