@@ -56,7 +56,7 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 // The scan's y becomes the z of this vector and is copied back into p.y. The scan
                 // point itself is overwritten with plan coordinates, which the "飘窗" branch below
-                // reads again for nP1 and nP2.
+                // reads again for bayP3 and bayP4.
                 Vector3 shuju = new Vector3((float)(p.x - scaningCenter.x) / scaning, 0, (float)(p.y - scaningCenter.y) / scaning);
                 p.x = shuju.x;
                 p.y = shuju.z;
