@@ -110,10 +110,10 @@ public partial class DrawRoomScript : MonoBehaviour
                                 else
                                 {
                                     var cMainImageInfo = ShareMethods.currentProgramData.solutionTextures[0];
-                                    var ss1 = cMainImageInfo.downLoadUrl.Split('/');
+                                    var mainImageUrlParts = cMainImageInfo.downLoadUrl.Split('/');
                                     // Keeps only the last path segment, so "a/b/c.jpg" gives
                                     // "c.jpg"; a URL without '/' gives the whole string.
-                                    ShareMethods.currentProgramData.MainImageFullName = ss1[ss1.Length - 1];
+                                    ShareMethods.currentProgramData.MainImageFullName = mainImageUrlParts[mainImageUrlParts.Length - 1];
                                     var smallImageUrlParts = cMainImageInfo.SmallImageUrl.Split('/');
                                     ShareMethods.currentProgramData.MainSmallImageFullName = smallImageUrlParts[smallImageUrlParts.Length - 1];
                                 }
