@@ -514,12 +514,12 @@ public partial class DrawRoomScript : MonoBehaviour
 
     private bool Is2DFurniture(ProduceSortList sort)
     {
-        bool isOrNO = false;
+        bool is2DFurniture = false;
         if (sort == ProduceSortList.defaultCommon || sort == ProduceSortList.defaultZhuZi || sort == ProduceSortList.defaultChuangID || sort == ProduceSortList.defaultHuanRaoZhuo || sort == ProduceSortList.defaultHuanRaoYi || sort == ProduceSortList.defaultChaJi)
         {
-            isOrNO = true;
+            is2DFurniture = true;
         }
-        return isOrNO;
+        return is2DFurniture;
     }
 
     /// <summary>
