@@ -44,8 +44,8 @@ public partial class DrawRoomScript : MonoBehaviour
                 string[] strsf = _wall.WallmeshAcolor.Split('_');
                 if (strsf.Length == 3)
                 {
-                    Color cc = new Color(float.Parse(strsf[0]), float.Parse(strsf[1]), float.Parse(strsf[2]));
-                    meshA.GetComponent<Renderer>().material.color = cc;
+                    Color meshColor = new Color(float.Parse(strsf[0]), float.Parse(strsf[1]), float.Parse(strsf[2]));
+                    meshA.GetComponent<Renderer>().material.color = meshColor;
                     // The texture is cleared after a colour is set so the plain colour shows and
                     // no earlier wallpaper remains; side B below keeps its texture.
                     meshA.GetComponent<Renderer>().material.mainTexture = null;
@@ -85,8 +85,8 @@ public partial class DrawRoomScript : MonoBehaviour
                     string[] strsf = _wall.WallmeshBcolor.Split('_');
                     if (strsf.Length == 3)
                     {
-                        Color cc = new Color(float.Parse(strsf[0]), float.Parse(strsf[1]), float.Parse(strsf[2]));
-                        meshB.GetComponent<Renderer>().material.color = cc;
+                        Color meshColor = new Color(float.Parse(strsf[0]), float.Parse(strsf[1]), float.Parse(strsf[2]));
+                        meshB.GetComponent<Renderer>().material.color = meshColor;
                     }
                 }
                 foreach (HouseUsedCustomImage parms in ShareMethods.currentProgramData.HouseUsedCustomImage)
