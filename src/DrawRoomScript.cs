@@ -429,17 +429,17 @@ public partial class DrawRoomScript : MonoBehaviour {
             overlapPoint = null;
             isAdsorbsWall = false;
             if (!ShareMethods.CheckPlatformIsiOS()) {
-                Vector3 curV3_2 = Input.mousePosition;
+                Vector3 mouseScreenPos = Input.mousePosition;
                 // The screen position is mapped through the 2D camera, so the follower sits in
                 // world space under the cursor.
-                Vector3 curV3_2World = GlobalObject.camera2D.ScreenToWorldPoint(curV3_2);
-                followMouseGObj.transform.position = curV3_2World;
+                Vector3 mouseWorldPos = GlobalObject.camera2D.ScreenToWorldPoint(mouseScreenPos);
+                followMouseGObj.transform.position = mouseWorldPos;
                 CheckPointOverlapAndHorizontalAndVertical();
             }
             else {
-                Vector3 curV3_2 = Input.mousePosition;
-                Vector3 curV3_2World = GlobalObject.camera2D.ScreenToWorldPoint(curV3_2);
-                followMouseGObj.transform.position = curV3_2World;
+                Vector3 mouseScreenPos = Input.mousePosition;
+                Vector3 mouseWorldPos = GlobalObject.camera2D.ScreenToWorldPoint(mouseScreenPos);
+                followMouseGObj.transform.position = mouseWorldPos;
                 CheckPointOverlapAndHorizontalAndVertical();
             }
 
