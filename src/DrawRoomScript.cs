@@ -312,10 +312,10 @@ public partial class DrawRoomScript : MonoBehaviour {
         // 墙体标线
         MarkWallCenter();
         // 设置 TapRecognizer 
-        GameObject tempGameObject = GameObject.Find("HouseAnchor");
-        if (tempGameObject != null) {
-            if (tempGameObject.GetComponents<TapRecognizer>() != null) {
-                TapRecognizer[] taps = tempGameObject.GetComponents<TapRecognizer>();
+        GameObject houseAnchorObj = GameObject.Find("HouseAnchor");
+        if (houseAnchorObj != null) {
+            if (houseAnchorObj.GetComponents<TapRecognizer>() != null) {
+                TapRecognizer[] taps = houseAnchorObj.GetComponents<TapRecognizer>();
                 foreach (TapRecognizer tap in taps) {
                     // Taps closer together than 0.3 s count as one multi-tap gesture on
                     // HouseAnchor.
@@ -429,17 +429,17 @@ public partial class DrawRoomScript : MonoBehaviour {
             overlapPoint = null;
             isAdsorbsWall = false;
             if (!ShareMethods.CheckPlatformIsiOS()) {
-                Vector3 curV3_2 = Input.mousePosition;
+                Vector3 mouseScreenPos = Input.mousePosition;
                 // The screen position is mapped through the 2D camera, so the follower sits in
                 // world space under the cursor.
-                Vector3 curV3_2World = GlobalObject.camera2D.ScreenToWorldPoint(curV3_2);
-                followMouseGObj.transform.position = curV3_2World;
+                Vector3 mouseWorldPos = GlobalObject.camera2D.ScreenToWorldPoint(mouseScreenPos);
+                followMouseGObj.transform.position = mouseWorldPos;
                 CheckPointOverlapAndHorizontalAndVertical();
             }
             else {
-                Vector3 curV3_2 = Input.mousePosition;
-                Vector3 curV3_2World = GlobalObject.camera2D.ScreenToWorldPoint(curV3_2);
-                followMouseGObj.transform.position = curV3_2World;
+                Vector3 mouseScreenPos = Input.mousePosition;
+                Vector3 mouseWorldPos = GlobalObject.camera2D.ScreenToWorldPoint(mouseScreenPos);
+                followMouseGObj.transform.position = mouseWorldPos;
                 CheckPointOverlapAndHorizontalAndVertical();
             }
 

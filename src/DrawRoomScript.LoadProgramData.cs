@@ -193,14 +193,14 @@ public partial class DrawRoomScript : MonoBehaviour {
                     {
                         // Each GUID is wrapped in single quotes, with any inner quote doubled, to
                         // build a quoted comma-separated list, e.g. a and b become 'a','b'.
-                        string temp = "'" + (item.gUID ?? string.Empty).Replace("'", "''") + "'";
-                        noSmallImg.Add(temp);
+                        string quotedGUID = "'" + (item.gUID ?? string.Empty).Replace("'", "''") + "'";
+                        noSmallImg.Add(quotedGUID);
                     }
                 }
                 if (noSmallImg.Count > 0)
                 {
-                    string tempStr = string.Join(",", noSmallImg.ToArray());
-                   Dictionary<string, string> imgDic = CSencesController.Instance.fnGetNoSmallImgHouseImageByGUIDs(tempStr);
+                    string quotedGUIDList = string.Join(",", noSmallImg.ToArray());
+                   Dictionary<string, string> imgDic = CSencesController.Instance.fnGetNoSmallImgHouseImageByGUIDs(quotedGUIDList);
                     foreach (var item in ShareMethods.currentProgramData.solutionTextures)
                     {
                         if (item.SmallImageUrl == null || item.SmallImageUrl.Length <= 0)
@@ -334,11 +334,11 @@ public partial class DrawRoomScript : MonoBehaviour {
 				}
 				else{
 					
-					foreach(var u in w.WallCustomImageList)
+					foreach(var wallImage in w.WallCustomImageList)
 					{
 						// Images with State 1 are not copied; all the wall's images are still
 						// cleared below.
-						if(u.State == 1)
+						if(wallImage.State == 1)
 						{
 							continue;
 							
@@ -346,7 +346,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 						HouseUsedCustomImage huc = new HouseUsedCustomImage();
 						huc.BelongCategory = "wall";
 
-						if(u.ShowType == CustomImageType.JuZhong)
+						if(wallImage.ShowType == CustomImageType.JuZhong)
 						{
 							RoomPointDto startPoint = null;
 							RoomPointDto endPointTemp = null;
@@ -361,15 +361,15 @@ public partial class DrawRoomScript : MonoBehaviour {
 							huc.coordinate  = x + "_" +y +"_"+ z;
 						}
 
-						huc.id = u.id;
-						huc.gUID = u.gUID;
-						huc.ImageGUID = u.ImageGUID;
-						huc.WallGUID = u.WallGUID;
-						huc.WallMeshName = u.WallMeshName;
-						huc.Width = u.Width;
-						huc.Height= u.Height;
-						huc.ShowType = u.ShowType;
-						huc.State = u.State;
+						huc.id = wallImage.id;
+						huc.gUID = wallImage.gUID;
+						huc.ImageGUID = wallImage.ImageGUID;
+						huc.WallGUID = wallImage.WallGUID;
+						huc.WallMeshName = wallImage.WallMeshName;
+						huc.Width = wallImage.Width;
+						huc.Height= wallImage.Height;
+						huc.ShowType = wallImage.ShowType;
+						huc.State = wallImage.State;
 						ShareMethods.currentProgramData.HouseUsedCustomImage.Add(huc);
 					}
 					//默认图集清空

@@ -36,15 +36,15 @@ public partial class DrawRoomScript : MonoBehaviour
             // alone then decides what the camera shows.
             for (int i = 0; i < obj.transform.childCount; i++)
             {
-                Transform tempTrans = obj.transform.GetChild(i);//墙壁
-                if (tempTrans.GetComponent<Renderer>() != null)
+                Transform wallChild = obj.transform.GetChild(i);//墙壁
+                if (wallChild.GetComponent<Renderer>() != null)
                 {
-                    tempTrans.GetComponent<Renderer>().enabled = true;
+                    wallChild.GetComponent<Renderer>().enabled = true;
                 }
-                tempTrans.gameObject.SetActive(true);
-                for (int j = 0; j < tempTrans.childCount; j++)
+                wallChild.gameObject.SetActive(true);
+                for (int j = 0; j < wallChild.childCount; j++)
                 {
-                    tempTrans.GetChild(j).gameObject.SetActive(true);
+                    wallChild.GetChild(j).gameObject.SetActive(true);
                 }
             }
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Set3DGObjRendered 设置墙壁层2 = ");
@@ -618,14 +618,14 @@ public partial class DrawRoomScript : MonoBehaviour
             if (gesture.Finger.Index == 0)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 4");
-                fingerTwoFirstPoint = new Vector2((float)gesture.Finger.Position.x, (float)gesture.Finger.Position.y);
+                fingerTwoFirstPoint = new Vector2(gesture.Finger.Position.x, gesture.Finger.Position.y);
                 fingerTwoSecondPoint = Vector2.zero;
                 isSetFirstPoint = true;
             }
             else if (isSetFirstPoint && gesture.Finger.Index == 1)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 5");
-                fingerTwoSecondPoint = new Vector2((float)gesture.Finger.Position.x, (float)gesture.Finger.Position.y);
+                fingerTwoSecondPoint = new Vector2(gesture.Finger.Position.x, gesture.Finger.Position.y);
                 isSetFirstPoint = false;
                 // Screen positions are converted to 2D-camera world space because product objects
                 // are tested by transform.position.
@@ -639,11 +639,11 @@ public partial class DrawRoomScript : MonoBehaviour
             if (isDrawRectRoom && !isBeginDrag && drawRoomFourPointList.Count == 0)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 6");
-                Vector3 cc = Input.mousePosition;
-                Vector3 ww = GlobalObject.camera2D.ScreenToWorldPoint(cc);
+                Vector3 mouseScreenPos = Input.mousePosition;
+                Vector3 mouseWorldPos = GlobalObject.camera2D.ScreenToWorldPoint(mouseScreenPos);
                 // The start point is stored in the local space of the points container, the same
                 // space the room points use.
-                drawRoomBeginPoint = GlobalObject.points.transform.InverseTransformPoint(ww);
+                drawRoomBeginPoint = GlobalObject.points.transform.InverseTransformPoint(mouseWorldPos);
                 DrawHouseImage.current.CreateRectRoom(drawRoomBeginPoint);
             }
 
@@ -654,7 +654,7 @@ public partial class DrawRoomScript : MonoBehaviour
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("OnFingerDown 7");
                 userFingerDownV2 = true;
                 //记录鼠标按下。
-                fingerDownV2 = new Vector2((float)gesture.Position.x, (float)gesture.Position.y);
+                fingerDownV2 = new Vector2(gesture.Position.x, gesture.Position.y);
                 DrawLineTo2D.current.OnDragMoveBegin(1, gesture.Position, My2DFingerGestureType.My2DFingerDown);
             }
         }

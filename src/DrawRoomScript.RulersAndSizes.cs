@@ -68,47 +68,47 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 return;
             }
-            Vector2 stp = new Vector2((float)rstartDot.x, (float)rstartDot.y);
-            Vector2 enp = new Vector2((float)rendDot.x, (float)rendDot.y);
+            Vector2 startV2 = new Vector2((float)rstartDot.x, (float)rstartDot.y);
+            Vector2 endV2 = new Vector2((float)rendDot.x, (float)rendDot.y);
             // Positive means the wall gets shorter, since the new length in drawing units is less
             // than the current distance. With furnitureScale 10, a 300-unit wall set to 2000 gives
             // 300 - 200 = 100.
-            float lenP = Vector2.Distance(stp, enp) - (float)length / ShareMethods.furnitureScale;
-            bool isD = true;
+            float lengthReduction = Vector2.Distance(startV2, endV2) - (float)length / ShareMethods.furnitureScale;
+            bool isStartFixed = true;
             // The end with the smaller x stays fixed and the other end moves. A 3-unit tolerance
             // keeps near-vertical walls, where x differs only by rounding, on the default
             // start-fixed path.
             if (rstartDot.x > rendDot.x && Mathf.Abs((float)(rstartDot.x - rendDot.x)) > 3)
             {
-                isD = false;
+                isStartFixed = false;
             }
             ShareMethods.shareMethods.AddLogStrMessage("SetWallLocation 4");
             Vector2 movePoint = new Vector2();
             Vector2 fixDot = new Vector2();
-            float mpx = 0;
-            float mpy = 0;
-            if (isD)
+            float moveX = 0;
+            float moveY = 0;
+            if (isStartFixed)
             {
-                // The new end point is measured from the fixed start along the wall direction. mpx
-                // and mpy give the offset the old end travels, and every shifted point moves by
+                // The new end point is measured from the fixed start along the wall direction. moveX
+                // and moveY give the offset the old end travels, and every shifted point moves by
                 // that same offset.
-                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(stp, enp, (float)length / ShareMethods.furnitureScale);
-                mpx = movePoint.x - enp.x;
-                mpy = movePoint.y - enp.y;
-                fixDot = stp;
+                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(startV2, endV2, (float)length / ShareMethods.furnitureScale);
+                moveX = movePoint.x - endV2.x;
+                moveY = movePoint.y - endV2.y;
+                fixDot = startV2;
 
             }
             else
             {
-                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(enp, stp, (float)length / ShareMethods.furnitureScale);
-                mpx = movePoint.x - stp.x;
-                mpy = movePoint.y - stp.y;
-                fixDot = enp;
+                movePoint = shareMathD.GetPointByMarginSegmentBeginPointTo2D(endV2, startV2, (float)length / ShareMethods.furnitureScale);
+                moveX = movePoint.x - startV2.x;
+                moveY = movePoint.y - startV2.y;
+                fixDot = endV2;
             }
             // Shortening is rejected if any other wall passing across the fixed point's x or y is
             // shorter than the shift along that axis. Moving its points by that much would push
             // them past its far end.
-            if (lenP > 0)
+            if (lengthReduction > 0)
             {
                 ShareMethods.shareMethods.AddLogStrMessage("SetWallLocation 5");
                 foreach (var wallAData in ShareMethods.currentProgramData.WallList)
@@ -125,11 +125,11 @@ public partial class DrawRoomScript : MonoBehaviour
                         continue;
                     }
 
-                    float xD = Mathf.Abs((float)(startDot.x - endDot.x));
-                    float yD = Mathf.Abs((float)(startDot.y - endDot.y));
+                    float xSpread = Mathf.Abs((float)(startDot.x - endDot.x));
+                    float ySpread = Mathf.Abs((float)(startDot.y - endDot.y));
                     // Walls with at most 1 unit of spread on an axis are treated as lying along
                     // the other axis and are skipped for that axis.
-                    if (xD > 1)//重合的线不需要控制判断。有别于MoveTo2D。
+                    if (xSpread > 1)//重合的线不需要控制判断。有别于MoveTo2D。
                     {
                         bool isOn = false;
                         if ((startDot.x > fixDot.x && fixDot.x > endDot.x) || (startDot.x < fixDot.x && fixDot.x < endDot.x))
@@ -137,19 +137,19 @@ public partial class DrawRoomScript : MonoBehaviour
                             isOn = true;
                         }
                         // The method returns here with no change and no message.
-                        if (isOn && xD < Mathf.Abs(mpx))
+                        if (isOn && xSpread < Mathf.Abs(moveX))
                         {
                             return;
                         }
                     }
-                    if (yD > 1)//重合的线不需要控制判断。有别于MoveTo2D。
+                    if (ySpread > 1)//重合的线不需要控制判断。有别于MoveTo2D。
                     {
                         bool isOn = false;
                         if ((startDot.y > fixDot.y && fixDot.y > endDot.y) || (startDot.y < fixDot.y && fixDot.y < endDot.y))
                         {
                             isOn = true;
                         }
-                        if (isOn && yD < Mathf.Abs(mpy))
+                        if (isOn && ySpread < Mathf.Abs(moveY))
                         {
                             return;
                         }
@@ -162,7 +162,7 @@ public partial class DrawRoomScript : MonoBehaviour
             ShareMethods.setWallDisplayLength(weldefenGObj.name, (int)length);
             // The moved point's data is updated first, and then its scene object is placed at z
             // -15 to match the other point markers.
-            if (isD)
+            if (isStartFixed)
             {
                 rendDot.x = movePoint.x;
                 rendDot.y = movePoint.y;
@@ -186,7 +186,7 @@ public partial class DrawRoomScript : MonoBehaviour
 
             }
             //平移所有其他关联点
-            if ((rstartDot.y > rendDot.y && isD) || (rstartDot.y < rendDot.y && !isD))
+            if ((rstartDot.y > rendDot.y && isStartFixed) || (rstartDot.y < rendDot.y && !isStartFixed))
             {
                 foreach (var pDto in ShareMethods.currentProgramData.PointList)
                 {
@@ -204,11 +204,11 @@ public partial class DrawRoomScript : MonoBehaviour
                     // corners on the same wall line, from being dragged along.
                     if (pDto.x > fixDot.x && Mathf.Abs((float)pDto.x - fixDot.x) > 3)
                     {
-                        pDto.x += mpx;
+                        pDto.x += moveX;
                     }
                     if (pDto.y < fixDot.y && Mathf.Abs((float)pDto.y - fixDot.y) > 3)
                     {
-                        pDto.y += mpy;
+                        pDto.y += moveY;
                     }
                     AthenaPoint.getAthenaPointByGUID(pDto.gUID).SetPointByXY(pDto.x, pDto.y);
                     GameObject gDto = ShareMethods.GetPointGObj(pDto);
@@ -232,11 +232,11 @@ public partial class DrawRoomScript : MonoBehaviour
                     }
                     if (pDto.x > fixDot.x && Mathf.Abs((float)pDto.x - fixDot.x) > 3)
                     {
-                        pDto.x += mpx;
+                        pDto.x += moveX;
                     }
                     if (pDto.y > fixDot.y && Mathf.Abs((float)pDto.y - fixDot.y) > 3)
                     {
-                        pDto.y += mpy;
+                        pDto.y += moveY;
                     }
                     AthenaPoint.getAthenaPointByGUID(pDto.gUID).SetPointByXY(pDto.x, pDto.y);
                     GameObject gDto = ShareMethods.GetPointGObj(pDto);
@@ -321,7 +321,7 @@ public partial class DrawRoomScript : MonoBehaviour
             // into 0 to 180 so the text never reads upside down.
             float ranges = drawRoomScript.shareMathD.anglefromLine(startDot.MyV2(), endDot.MyV2()) + 180;
 
-            string str = string.Empty;
+            string areaPrefix = string.Empty;
 
             #region AreaSizeShow
 
@@ -360,12 +360,12 @@ public partial class DrawRoomScript : MonoBehaviour
                             }
                         }
                         float allArea = ShareMethods.GetWinDoorHoleAreaInWall(waDto);
-                        // depLength / 100 turns drawing units into metres before multiplying by
+                        // depLength / exceptNum (100) turns drawing units into metres before multiplying by
                         // room height. For example, 300 units is 3 m, and with a 2.8 m height that
                         // gives 8.4 m², minus the openings.
-                        float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
-                        string ss1 = string.Format("{0:F}", (wallArea - allArea));
-                        markLineLa.text = System.Convert.ToDouble(depLength * ShareMethods.furnitureScale).ToString("0") + "mm," + str + ss1 + "m²";//墙的长度
+                        float wallArea = (float)(depLength / ShareMethods.exceptNum) * ShareMethods.returnRoomHeight(roomD);
+                        string wallAreaText = string.Format("{0:F}", (wallArea - allArea));
+                        markLineLa.text = System.Convert.ToDouble(depLength * ShareMethods.furnitureScale).ToString("0") + "mm," + areaPrefix + wallAreaText + "m²";//墙的长度
                     }
                     else if (!drawRoomScript.IsAreaShow && drawRoomScript.IsLengthShow)
                     {
@@ -379,9 +379,9 @@ public partial class DrawRoomScript : MonoBehaviour
                             roomD = ShareMethods.GetRoomDtoDataByGUID(waDto.RoomDtoGuid);
                         }
                         float allArea = ShareMethods.GetWinDoorHoleAreaInWall(waDto);
-                        float wallArea = (float)(depLength / 100) * ShareMethods.returnRoomHeight(roomD);
-                        string ss1 = string.Format("{0:F}", (wallArea - allArea));
-                        markLineLa.text = str + ss1 + "m²";
+                        float wallArea = (float)(depLength / ShareMethods.exceptNum) * ShareMethods.returnRoomHeight(roomD);
+                        string wallAreaText = string.Format("{0:F}", (wallArea - allArea));
+                        markLineLa.text = areaPrefix + wallAreaText + "m²";
                     }
                     // Provider type 2 keeps whatever label rotation it already has and skips the
                     // reparenting below.
@@ -389,7 +389,7 @@ public partial class DrawRoomScript : MonoBehaviour
                     {
                         continue;
                     }
-                    Transform temP = markingLineObjSprite.transform.parent.transform;
+                    Transform originalParent = markingLineObjSprite.transform.parent.transform;
                     // The sprite is reparented under the lines root so the rotation is applied in
                     // that frame, then moved back under the wall. Setting it under the wall
                     // directly would add the wall's own rotation.
@@ -400,7 +400,7 @@ public partial class DrawRoomScript : MonoBehaviour
                         ranges = ranges - 180;
                     }
                     markingLineObjSprite.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, ranges));
-                    markingLineObjSprite.transform.parent = temP;
+                    markingLineObjSprite.transform.parent = originalParent;
 
                     #endregion
                 }
@@ -486,40 +486,40 @@ public partial class DrawRoomScript : MonoBehaviour
     /// edges. For a 60×40 texture, the bottom label reads 600 and the left label reads 400. The
     /// leftLabel and bottomLabel children must exist.
     /// </summary>
-    private void FurnitureSize(GameObject temp, bool isShow = true)
+    private void FurnitureSize(GameObject furnitureObj, bool isShow = true)
     {
         FurnitureInfo3D info = null;
-        info = temp.GetComponent<FurnitureInfo3D>();
+        info = furnitureObj.GetComponent<FurnitureInfo3D>();
         if (info != null)
         {
-            UITexture temUTexture = temp.GetComponent<UITexture>();
-            UILabel leftLa = temp.transform.Find("leftLabel").GetComponent<UILabel>();
-            UILabel bottomLa = temp.transform.Find("bottomLabel").GetComponent<UILabel>();
-            Vector2 size = temUTexture != null ? temUTexture.localSize : Vector2.zero;
+            UITexture furnitureTexture = furnitureObj.GetComponent<UITexture>();
+            UILabel leftLa = furnitureObj.transform.Find("leftLabel").GetComponent<UILabel>();
+            UILabel bottomLa = furnitureObj.transform.Find("bottomLabel").GetComponent<UILabel>();
+            Vector2 size = furnitureTexture != null ? furnitureTexture.localSize : Vector2.zero;
 
-            if (temUTexture != null)
+            if (furnitureTexture != null)
             {
-                leftLa.text = string.Format("{0}", size.y * 10);
-                bottomLa.text = string.Format("{0}", size.x * 10);
+                leftLa.text = string.Format("{0}", size.y * ShareMethods.furnitureScale);
+                bottomLa.text = string.Format("{0}", size.x * ShareMethods.furnitureScale);
                 leftLa.transform.localPosition = new Vector3(-size.x / 2 - 10, 0, 0);
                 bottomLa.transform.localPosition = new Vector3(0, -size.y / 2 - 10, 0);
             }
             // Labels are only shown for the sorts listed in Is2DFurniture, and only when isShow is
             // true.
-            bool isOrNO = Is2DFurniture(info.myProSort);
-            leftLa.gameObject.SetActive(isOrNO && isShow);
-            bottomLa.gameObject.SetActive(isOrNO && isShow);
+            bool is2DFurniture = Is2DFurniture(info.myProSort);
+            leftLa.gameObject.SetActive(is2DFurniture && isShow);
+            bottomLa.gameObject.SetActive(is2DFurniture && isShow);
         }
     }
 
     private bool Is2DFurniture(ProduceSortList sort)
     {
-        bool isOrNO = false;
+        bool is2DFurniture = false;
         if (sort == ProduceSortList.defaultCommon || sort == ProduceSortList.defaultZhuZi || sort == ProduceSortList.defaultChuangID || sort == ProduceSortList.defaultHuanRaoZhuo || sort == ProduceSortList.defaultHuanRaoYi || sort == ProduceSortList.defaultChaJi)
         {
-            isOrNO = true;
+            is2DFurniture = true;
         }
-        return isOrNO;
+        return is2DFurniture;
     }
 
     /// <summary>
@@ -561,7 +561,7 @@ public partial class DrawRoomScript : MonoBehaviour
             UILabel depthLa1 = _newBiaoChi.GetComponentInChildren<UILabel>();
             // The ruler text is the segment length times 10, the same scaling used for the
             // furniture labels.
-            depthLa1.text = System.Convert.ToDouble(w1 * 10).ToString("0");
+            depthLa1.text = System.Convert.ToDouble(w1 * ShareMethods.furnitureScale).ToString("0");
             depthLa1.transform.localPosition = new Vector3((float)w1 / 2, 10, 0);
         }
         else
@@ -598,7 +598,7 @@ public partial class DrawRoomScript : MonoBehaviour
             bc2.size = new Vector3((float)w3, bc2.size.y, bc2.size.z);
             bc2.center = new Vector3((float)w3 / 2, bc2.center.y, bc2.center.z);
             UILabel depthLa2 = _newBiaoChi1.GetComponentInChildren<UILabel>();
-            depthLa2.text = System.Convert.ToDouble(w3 * 10).ToString("0");
+            depthLa2.text = System.Convert.ToDouble(w3 * ShareMethods.furnitureScale).ToString("0");
             depthLa2.transform.localPosition = new Vector3((float)w3 / 2, 10, 0);
         }
         else
