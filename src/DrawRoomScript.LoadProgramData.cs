@@ -670,7 +670,7 @@ public partial class DrawRoomScript : MonoBehaviour {
 		Create2DRoomGObjScript.create2DAllDoorWinHole();
 		if (ShareMethods.curDeviceType == MyDeviceType.MacOS || ShareMethods.curDeviceType == MyDeviceType.Windows) {
 			// Desktop hosts are told to save at once; mobile hosts only turn loading off.
-			SaveDataBaseDto saveData = new SaveDataBaseDto(1,1);//1代表保存方案，1代表户型图保存情况
+			SaveDataBaseDto saveData = new SaveDataBaseDto((int)SaveType.Noraml,1);//1代表保存方案，1代表户型图保存情况
 			CSencesController.Instance.fnModifySaveDataBaseTo(saveData.toJsonStr());
 		}else{
 			CUserInterface.fnSetLoading("0");
