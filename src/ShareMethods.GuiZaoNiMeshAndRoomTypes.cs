@@ -67,10 +67,10 @@ public partial class ShareMethods : MonoBehaviour
                 }
             }
 
-            List<Vector3> vlist2 = new List<Vector3>();
+            List<Vector3> panelVertices = new List<Vector3>();
             for (int i = vlist.Count - 1; i >= 0; i--)
             {
-                vlist2.Add(vlist[i]);
+                panelVertices.Add(vlist[i]);
             }
 
             vlist = null;
@@ -256,67 +256,67 @@ public partial class ShareMethods : MonoBehaviour
                     margin1 = (float)m.marginLeft / exceptNum - doorWinWidth / 2f + extendw;
                     margin2 = (float)m.marginLeft / exceptNum + doorWinWidth / 2f + extendw;
 
-                    Vector3 w_1 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[0], vlist2[1], margin1);
+                    Vector3 topLeftCut = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[0], panelVertices[1], margin1);
                     // Each opening cuts the panel with two new points at margin1, one on the top
-                    // edge (vlist2[0] to vlist2[1]) and one on the bottom edge (vlist2[3] to
-                    // vlist2[2]), so the strip left of the opening can be triangulated.
-                    Vector3 w_2 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[3], vlist2[2], margin1);
+                    // edge (panelVertices[0] to panelVertices[1]) and one on the bottom edge (panelVertices[3] to
+                    // panelVertices[2]), so the strip left of the opening can be triangulated.
+                    Vector3 bottomLeftCut = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[3], panelVertices[2], margin1);
 
-                    vlist2.Add(w_1);
-                    vlist2.Add(w_2);
+                    panelVertices.Add(topLeftCut);
+                    panelVertices.Add(bottomLeftCut);
 
                     // These two triangles close the strip from the previous cut (curPoint1 on top,
                     // curPoint2 on bottom) to the left side of this opening. The first opening
                     // starts from corners 0 and 3.
                     tlist.Add(curPoint1);
 
-                    tlist.Add(vlist2.Count - 2);
-                    tlist.Add(vlist2.Count - 1);
+                    tlist.Add(panelVertices.Count - 2);
+                    tlist.Add(panelVertices.Count - 1);
 
                     tlist.Add(curPoint1);
-                    tlist.Add(vlist2.Count - 1);
+                    tlist.Add(panelVertices.Count - 1);
                     tlist.Add(curPoint2);
 
-                    int zuoxia = vlist2.Count - 2;
-                    int youxia = vlist2.Count - 1;
+                    int zuoxia = panelVertices.Count - 2;
+                    int youxia = panelVertices.Count - 1;
                     // Fill above the opening only when more than 1 cm of wall stays between its
                     // top and the house height. Otherwise the opening reaches the ceiling and no
                     // header piece is built.
                     if (mHouseHeight - (doorWinHeight + doorWinMarginBottom) > 0.01)
                     {
                         //计算高度  比较下方的顶点 减去(房高 - (dh+db)) 得到的高度
-                        float newH = vlist2[0].y - (mHouseHeight - (doorWinHeight + doorWinMarginBottom));
+                        float newH = panelVertices[0].y - (mHouseHeight - (doorWinHeight + doorWinMarginBottom));
 
-                        Vector3 w_3 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[0], vlist2[1], margin2);
-                        Vector3 w_4 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[3], vlist2[2], margin2);
-                        w_4.y = newH;
+                        Vector3 topRightCut = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[0], panelVertices[1], margin2);
+                        Vector3 openingTopRight = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[3], panelVertices[2], margin2);
+                        openingTopRight.y = newH;
 
-                        Vector3 w_5 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[0], vlist2[1], margin1);
-                        w_5.y = newH;
+                        Vector3 openingTopLeft = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[0], panelVertices[1], margin1);
+                        openingTopLeft.y = newH;
 
-                        vlist2.Add(w_3);
-                        vlist2.Add(w_4);
-                        vlist2.Add(w_5);
-
-                        tlist.Add(zuoxia);
-
-                        tlist.Add(vlist2.Count - 3);
-                        tlist.Add(vlist2.Count - 2);
+                        panelVertices.Add(topRightCut);
+                        panelVertices.Add(openingTopRight);
+                        panelVertices.Add(openingTopLeft);
 
                         tlist.Add(zuoxia);
-                        tlist.Add(vlist2.Count - 2);
-                        tlist.Add(vlist2.Count - 1);
 
-                        // The next strip starts on the top edge at w_3, the right side of this
+                        tlist.Add(panelVertices.Count - 3);
+                        tlist.Add(panelVertices.Count - 2);
+
+                        tlist.Add(zuoxia);
+                        tlist.Add(panelVertices.Count - 2);
+                        tlist.Add(panelVertices.Count - 1);
+
+                        // The next strip starts on the top edge at topRightCut, the right side of this
                         // opening.
-                        curPoint1 = vlist2.Count - 3;
+                        curPoint1 = panelVertices.Count - 3;
                     }
                     else
                     {
-                        Vector3 w_3 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[0], vlist2[1], margin2);
-                        vlist2.Add(w_3);
+                        Vector3 topRightCut = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[0], panelVertices[1], margin2);
+                        panelVertices.Add(topRightCut);
 
-                        curPoint1 = vlist2.Count - 1;
+                        curPoint1 = panelVertices.Count - 1;
                     }
 
 
@@ -324,38 +324,38 @@ public partial class ShareMethods : MonoBehaviour
                     // a window does. A door at floor level leaves no sill piece.
                     if (doorWinMarginBottom > 0.01)
                     {
-                        float newH = vlist2[2].y + doorWinMarginBottom;
+                        float newH = panelVertices[2].y + doorWinMarginBottom;
 
-                        Vector3 w_3 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[3], vlist2[2], margin1);
-                        w_3.y = newH;
+                        Vector3 openingBottomLeft = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[3], panelVertices[2], margin1);
+                        openingBottomLeft.y = newH;
 
-                        Vector3 w_4 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[3], vlist2[2], margin2);
-                        w_4.y = newH;
+                        Vector3 openingBottomRight = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[3], panelVertices[2], margin2);
+                        openingBottomRight.y = newH;
 
-                        Vector3 w_5 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[3], vlist2[2], margin2);
+                        Vector3 bottomRightCut = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[3], panelVertices[2], margin2);
 
-                        vlist2.Add(w_3);
-                        vlist2.Add(w_4);
-                        vlist2.Add(w_5);
+                        panelVertices.Add(openingBottomLeft);
+                        panelVertices.Add(openingBottomRight);
+                        panelVertices.Add(bottomRightCut);
 
-                        tlist.Add(vlist2.Count - 3);
-                        tlist.Add(vlist2.Count - 2);
-                        tlist.Add(vlist2.Count - 1);
+                        tlist.Add(panelVertices.Count - 3);
+                        tlist.Add(panelVertices.Count - 2);
+                        tlist.Add(panelVertices.Count - 1);
 
-                        tlist.Add(vlist2.Count - 3);
-                        tlist.Add(vlist2.Count - 1);
+                        tlist.Add(panelVertices.Count - 3);
+                        tlist.Add(panelVertices.Count - 1);
                         tlist.Add(youxia);
 
-                        // The next strip starts on the bottom edge at w_5, the right side of this
+                        // The next strip starts on the bottom edge at bottomRightCut, the right side of this
                         // opening, on the original bottom edge.
-                        curPoint2 = vlist2.Count - 1;
+                        curPoint2 = panelVertices.Count - 1;
                     }
                     else
                     {
-                        Vector3 w_3 = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(vlist2[3], vlist2[2], margin2);
-                        vlist2.Add(w_3);
+                        Vector3 bottomRightCut = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[3], panelVertices[2], margin2);
+                        panelVertices.Add(bottomRightCut);
 
-                        curPoint2 = vlist2.Count - 1;
+                        curPoint2 = panelVertices.Count - 1;
                     }
 
                     // After the last opening, two triangles close the strip from the last cut to
@@ -372,26 +372,26 @@ public partial class ShareMethods : MonoBehaviour
                     }
                 }
 				shareMethods.AddDiagnosisLogStrMessage( "createGuiZaoNiShangPinMesh 3555" );
-                Vector3[] vlist3 = new Vector3[vlist2.Count];
-                Vector2[] uvlist3 = new Vector2[vlist2.Count];
-                int[] tlist3 = new int[tlist.Count];
-                for (int i = 0; i < vlist3.Length; i++)
+                Vector3[] vertexArray = new Vector3[panelVertices.Count];
+                Vector2[] uvArray = new Vector2[panelVertices.Count];
+                int[] triangleArray = new int[tlist.Count];
+                for (int i = 0; i < vertexArray.Length; i++)
                 {
-                    vlist3[i].x = vlist2[i].x;
-                    vlist3[i].y = vlist2[i].y;
-                    vlist3[i].z = vlist2[i].z;
+                    vertexArray[i].x = panelVertices[i].x;
+                    vertexArray[i].y = panelVertices[i].y;
+                    vertexArray[i].z = panelVertices[i].z;
 
                     // In the cut path the UVs are the raw x and y positions, so the texture tiles
                     // by world size at puManGuiZaoNiScale rather than stretching over the panel.
-                    uvlist3[i] = new Vector2(vlist2[i].x, vlist2[i].y);
+                    uvArray[i] = new Vector2(panelVertices[i].x, panelVertices[i].y);
                 }
 
                 for (int i = 0; i < tlist.Count; i++)
                 {
-                    tlist3[i] = tlist[i];
+                    triangleArray[i] = tlist[i];
                 }
 
-                meshFilter.mesh = DrawMesh(vlist3, uvlist3, tlist3);
+                meshFilter.mesh = DrawMesh(vertexArray, uvArray, triangleArray);
 
                 // This condition always holds here, because the enclosing branch requires
                 // humanUsePuMan.
@@ -410,22 +410,22 @@ public partial class ShareMethods : MonoBehaviour
             {
 				shareMethods.AddDiagnosisLogStrMessage( "createGuiZaoNiShangPinMesh 4666" );
 
-                Vector3[] vlist3 = new Vector3[vlist2.Count];
-                Vector2[] uvlist = new Vector2[vlist2.Count];
-                Vector2[] uvlist3 = new Vector2[vlist2.Count];
+                Vector3[] vertexArray = new Vector3[panelVertices.Count];
+                Vector2[] uvlist = new Vector2[panelVertices.Count];
+                Vector2[] xzUVs = new Vector2[panelVertices.Count];
                 int[] tlist = new int[]
                 {
                     0,1,2,
                     0,2,3
                 };
 
-                for (int i = 0; i < vlist3.Length; i++)
+                for (int i = 0; i < vertexArray.Length; i++)
                 {
-                    vlist3[i].x = vlist2[i].x;
-                    vlist3[i].y = vlist2[i].y;
-                    vlist3[i].z = vlist2[i].z;
-                    // uvlist3 is filled but only uvlist is passed to DrawMesh.
-                    uvlist3[i] = new Vector2(vlist2[i].x, vlist2[i].z);
+                    vertexArray[i].x = panelVertices[i].x;
+                    vertexArray[i].y = panelVertices[i].y;
+                    vertexArray[i].z = panelVertices[i].z;
+                    // xzUVs is filled but only uvlist is passed to DrawMesh.
+                    xzUVs[i] = new Vector2(panelVertices[i].x, panelVertices[i].z);
                 }
 
                 // A single quad uses fixed 0..1 UVs scaled by w and l, in the reversed vertex
@@ -435,7 +435,7 @@ public partial class ShareMethods : MonoBehaviour
                 uvlist[1] = new Vector2(1, 1);
                 uvlist[0] = new Vector2(0, 1);
 
-                meshFilter.mesh = DrawMesh(vlist3, uvlist, tlist);
+                meshFilter.mesh = DrawMesh(vertexArray, uvlist, tlist);
 
                 gameObject.GetComponent<Renderer>().material.mainTextureScale = new Vector2(w, l);
                 gameObject.GetComponent<Renderer>().material.SetTextureScale("_BumpMap", new Vector2(w, l));

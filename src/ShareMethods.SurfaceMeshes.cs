@@ -808,7 +808,7 @@ public partial class ShareMethods : MonoBehaviour
         mf.mesh = DrawMesh(mf.mesh.vertices, uvs, mf.mesh.triangles);
     }
     /***墙面上产品刷新**/
-    public static void Refresh3DWallMeshSGX(GameObject meshGObj, Texture texture, Products proLocal, Products tempProDto)
+    public static void Refresh3DWallMeshSGX(GameObject meshGObj, Texture texture, Products proLocal, Products previousWallProDto)
     {
         shareMethods.AddDiagnosisLogStrMessage("Refresh3DWallMeshSGX");
         RoomDto tempRoom = GetRoomDtoDataByGUID(currentClickRoomGUID);
@@ -831,23 +831,23 @@ public partial class ShareMethods : MonoBehaviour
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
         // 第一次加载方案时，墙上有两个不同产品 用上面的尺寸得话后一个产品刷新会导致尺寸不对
-        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto == null)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && previousWallProDto == null)
         {
             tempRoomProductDto.ProductFloor.TexSize = "600" + "_" + "300";
         }
-        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhiID)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhuanID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && previousWallProDto != null && previousWallProDto.proSort == ProduceSortList.defaultQiangZhiID)
         {
             tempRoomProductDto.ProductFloor.TexSize = "600" + "_" + "300";
         }
-        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto == null)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && previousWallProDto == null)
         {
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
-        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhuanID)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && previousWallProDto != null && previousWallProDto.proSort == ProduceSortList.defaultQiangZhuanID)
         {
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
-        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && tempProDto != null && tempProDto.proSort == ProduceSortList.defaultQiangZhiID)
+        if (proLocal != null && proLocal.proSort == ProduceSortList.defaultQiangZhiID && !DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram && previousWallProDto != null && previousWallProDto.proSort == ProduceSortList.defaultQiangZhiID)
         {
             tempRoomProductDto.ProductFloor.TexSize = imgW + "_" + imgH;
         }
