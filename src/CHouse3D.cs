@@ -463,10 +463,10 @@ public partial class CHouse3D : MonoBehaviour {
         //清除贴图
         foreach (string key in ShareMethods.shareMethods.loaderObjectDic.Keys)  // loaderObjectDic清空存储模型的集合
         {
-            UnityEngine.Object obj = ShareMethods.shareMethods.loaderObjectDic[key];
-            if (obj != null)
+            UnityEngine.Object loadedObject = ShareMethods.shareMethods.loaderObjectDic[key];
+            if (loadedObject != null)
             {
-                obj = null;
+                loadedObject = null;
             }
         }
         ShareMethods.shareMethods.loaderObjectDic.Clear();
@@ -483,13 +483,13 @@ public partial class CHouse3D : MonoBehaviour {
         yield return 0;
         foreach (string key in ShareMethods.loadedMaterial.Keys)
         {
-            Material mTr = ShareMethods.loadedMaterial[key];
-            if (mTr != null)
+            Material material = ShareMethods.loadedMaterial[key];
+            if (material != null)
             {
                 // The second argument, true, allows destroying assets, so cached materials are
                 // freed and not just dropped from the dictionary.
-                DestroyImmediate(mTr, true);
-                mTr = null;
+                DestroyImmediate(material, true);
+                material = null;
             }
         }
         ShareMethods.loadedMaterial.Clear();
@@ -542,8 +542,8 @@ public partial class CHouse3D : MonoBehaviour {
         if (ShareMethods.currentProgramData.ProviderVersion == 2)
         {
             // The JSON gives houseLayoutSolutionData an empty string and houseLayoutSolutionID 0.
-            PlayU3DData returnData2 = JsonMapper.ToObject<PlayU3DData>("{\"houseLayoutSolutionData\":\"\",\"houseLayoutSolutionID\":0}");
-            yield return StartCoroutine(DrawRoomScript.drawRoomScript.CurrentProgramDataJsonToObject(returnData2, true));
+            PlayU3DData emptyLayoutData = JsonMapper.ToObject<PlayU3DData>("{\"houseLayoutSolutionData\":\"\",\"houseLayoutSolutionID\":0}");
+            yield return StartCoroutine(DrawRoomScript.drawRoomScript.CurrentProgramDataJsonToObject(emptyLayoutData, true));
         }
         else
         {
