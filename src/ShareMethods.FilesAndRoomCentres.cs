@@ -459,14 +459,14 @@ public partial class ShareMethods : MonoBehaviour {
 								float width = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(splitArray[1]);
 
                                 rotaArr = DrawRoomScript.drawRoomScript.shareMathD.RotateAngleSolveFourVertex(length / furnitureScale, width / furnitureScale, new Vector2(go.transform.localPosition.x, go.transform.localPosition.y), Mathf.Deg2Rad * reAngle);
-                                bool b = false;
+                                bool onSegment = false;
                                 // The finger is projected onto the edges from corner 3 to corner 2
                                 // and from corner 3 to corner 0. Its distances from corner 3 along
                                 // those edges are its position inside the footprint.
-                                Vector2 v2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(rotaArr[3], rotaArr[2], fingerPoint, out b);
-                                x = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(rotaArr[3], v2);
-                                v2 = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(rotaArr[3], rotaArr[0], fingerPoint, out b);
-                                y = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(rotaArr[3], v2);
+                                Vector2 foot = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(rotaArr[3], rotaArr[2], fingerPoint, out onSegment);
+                                x = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(rotaArr[3], foot);
+                                foot = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(rotaArr[3], rotaArr[0], fingerPoint, out onSegment);
+                                y = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(rotaArr[3], foot);
                                 if (myFurniture != null)
                                 {
 									// Footprint distances are mapped to texel coordinates. For

@@ -1016,21 +1016,21 @@ public partial class ShareMethods : MonoBehaviour
 	/// </summary>
 	/// <returns></returns>
 	private List<Textures> GetChangeTextures() {
-		List<Textures> texture = new List<Textures>();
+		List<Textures> textures = new List<Textures>();
 
 		List<string> productIDList = new List<string> ();
-		foreach ( RoomProductDto curRoom in currentProgramData.RoomProductDtoList ) {
-			if ( curRoom == null || curRoom.DeleteStatus == (int)DeleteStatusEnum.Delete ) {
+		foreach ( RoomProductDto roomProduct in currentProgramData.RoomProductDtoList ) {
+			if ( roomProduct == null || roomProduct.DeleteStatus == (int)DeleteStatusEnum.Delete ) {
 				continue;
 			}
 
-			if ( curRoom.RoomDtoGuid != currentClickRoomGUID ) {
+			if ( roomProduct.RoomDtoGuid != currentClickRoomGUID ) {
 				continue;
 			}
 
 			// Product IDs are de-duplicated, so each one is queried once.
-			if ( !productIDList.Contains(curRoom.productID) ) {
-				productIDList.Add( curRoom.productID ) ;
+			if ( !productIDList.Contains(roomProduct.productID) ) {
+				productIDList.Add( roomProduct.productID ) ;
 			}
 		}
 		string productIDs = string.Join( ",", productIDList.ToArray() );
@@ -1045,55 +1045,55 @@ public partial class ShareMethods : MonoBehaviour
 		// collects distinct product IDs.
 		foreach (ProductPriceOptionDetails detail in changeColorPriceOptionDetailsList)//遍历价格选项
 		{
-			if (!titlelist.Contains(detail.Title))//取到的title没有在titlelist之中，直接加入titlelist和texture容器
+			if (!titlelist.Contains(detail.Title))//取到的title没有在titlelist之中，直接加入titlelist和textures容器
 			{
-				Textures texture1 = new Textures();
-				texture1.title = detail.Title;
-				texture1.productIDs = new List<string>();
-				texture1.productIDs.Add( detail.productID + string.Empty );
-				texture1.titleCount = 1;
-				texture1.productCount = 0;
-				texture.Add(texture1);
+				Textures newEntry = new Textures();
+				newEntry.title = detail.Title;
+				newEntry.productIDs = new List<string>();
+				newEntry.productIDs.Add( detail.productID + string.Empty );
+				newEntry.titleCount = 1;
+				newEntry.productCount = 0;
+				textures.Add(newEntry);
 				titlelist.Add(detail.Title);
 			}
-			else//取到的title已经存在，就遍历texture，对比是哪个title，将这个title对应的Count值增加
+			else//取到的title已经存在，就遍历textures，对比是哪个title，将这个title对应的Count值增加
 			{
-				foreach (Textures t in texture)
+				foreach (Textures entry in textures)
 				{
-					if (t.title == detail.Title)
+					if (entry.title == detail.Title)
 					{
-						t.titleCount++;
-						if ( !t.productIDs.Contains( detail.productID + string.Empty ) ) {
-							t.productIDs.Add( detail.productID + string.Empty );
+						entry.titleCount++;
+						if ( !entry.productIDs.Contains( detail.productID + string.Empty ) ) {
+							entry.productIDs.Add( detail.productID + string.Empty );
 						}
 					}
 				}
 			}
 		}
 		//计算 贴图可变色产品数量
-		foreach ( RoomProductDto curRoom in currentProgramData.RoomProductDtoList ) {
-			if ( curRoom == null || curRoom.DeleteStatus == (int)DeleteStatusEnum.Delete ) {
+		foreach ( RoomProductDto roomProduct in currentProgramData.RoomProductDtoList ) {
+			if ( roomProduct == null || roomProduct.DeleteStatus == (int)DeleteStatusEnum.Delete ) {
 				continue;
 			}
 
-			if ( curRoom.RoomDtoGuid != currentClickRoomGUID ) {
+			if ( roomProduct.RoomDtoGuid != currentClickRoomGUID ) {
 				continue;
 			}
 			// productCount counts product instances in the room, not distinct IDs. Two copies of
 			// the same product therefore count as 2.
-			foreach ( Textures t in texture ) {
-				if ( t.productIDs.Contains( curRoom.productID ) ) {
-					t.productCount++;
+			foreach ( Textures entry in textures ) {
+				if ( entry.productIDs.Contains( roomProduct.productID ) ) {
+					entry.productCount++;
 				}
 			}
 		}
 		//移除产品数量不大于1的贴图
-		for ( int i = texture.Count - 1; i >= 0; i-- ) {
-			Textures t = texture[ i ];
-			if ( t.productCount <= 1 ) {
-				texture.Remove( t );
+		for ( int i = textures.Count - 1; i >= 0; i-- ) {
+			Textures entry = textures[ i ];
+			if ( entry.productCount <= 1 ) {
+				textures.Remove( entry );
 			}
 		}
-		return texture;//返回texture的值
+		return textures;//返回textures的值
 	}
 }

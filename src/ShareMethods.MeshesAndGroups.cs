@@ -836,8 +836,8 @@ public partial class ShareMethods : MonoBehaviour
 	public static Vector2 polyCentriod(List<Vector2> p)
 	{
 		shareMethods.AddDiagnosisLogStrMessage("polyCentriod");
-		Vector2 c;
-		c = new Vector2();
+		Vector2 centroid;
+		centroid = new Vector2();
 		int i, j;
 		double pAddr, ar = 0, x = 0, y = 0;
 		double leng = 0;
@@ -855,10 +855,10 @@ public partial class ShareMethods : MonoBehaviour
 		// returns (0,0).
 		if (ar != 0)
 		{
-			c = new Vector2((float)(x / (3 * ar)), (float)(y / (3 * ar)));
+			centroid = new Vector2((float)(x / (3 * ar)), (float)(y / (3 * ar)));
 
 		}
-		return c;
+		return centroid;
 	}
 	#endregion
 	/// <summary>
@@ -906,33 +906,33 @@ public partial class ShareMethods : MonoBehaviour
 	public List<Vector2> deleteSameAxieInThreePoints(List<Vector2> allPoints)
 	{
 		shareMethods.AddDiagnosisLogStrMessage("deleteSameAxieInThreePoints");
-		List<Vector2> a = allPoints;
+		List<Vector2> points = allPoints;
 		if (allPoints.Count <= 3)
 		{
-			return a;
+			return points;
 		}
 
 		// The loop walks backwards so RemoveAt does not shift indices still to be visited. Index 0
 		// is compared with the last element, closing the ring.
-		for (int i = a.Count - 1; i >= 0; i--)
+		for (int i = points.Count - 1; i >= 0; i--)
 		{
-			Vector2 startPoint = a[i];
+			Vector2 startPoint = points[i];
 			Vector2 endPoint = Vector2.zero;
 			if (i == 0)
 			{
-				endPoint = a[a.Count - 1];
+				endPoint = points[points.Count - 1];
 			}
 			else
 			{
-				endPoint = a[i - 1];
+				endPoint = points[i - 1];
 			}
 			if (Vector2.Distance(startPoint, endPoint) < 0.01f)
 			{
-				a.RemoveAt(i);
+				points.RemoveAt(i);
 			}
 		}
 
-		return a;
+		return points;
 
 	}
 

@@ -507,7 +507,7 @@ public partial class ShareMethods : MonoBehaviour {
             // The texture scale is read before the shader is replaced and written back afterwards,
             // so the tiling set by a resize is carried over to the RotateUVs shader.
             Vector2 scale = currentObj.GetComponent<Renderer>().material.mainTextureScale;
-            Texture t = currentObj.GetComponent<Renderer>().material.mainTexture;
+            Texture mainTexture = currentObj.GetComponent<Renderer>().material.mainTexture;
             currentObj.GetComponent<Renderer>().material.shader = Resources.Load("UnityCore/RotateUVs") as Shader;
             // The angle goes into the shader property "_RotationSpeed"; the mesh UVs themselves
             // are not rotated.
@@ -734,7 +734,7 @@ public partial class ShareMethods : MonoBehaviour {
             // around the shader change, as in SetYaoxianUVMeshChange.
             float rotateDegress = (float.Parse(valueArr[1]) / 180.0f) * 3.1415927f;
             Vector2 scale = currentObj.GetComponent<Renderer>().material.mainTextureScale;
-            Texture t = currentObj.GetComponent<Renderer>().material.mainTexture;
+            Texture mainTexture = currentObj.GetComponent<Renderer>().material.mainTexture;
             currentObj.GetComponent<Renderer>().material.shader = Resources.Load("UnityCore/RotateUVs") as Shader;
             currentObj.GetComponent<Renderer>().material.SetFloat("_RotationSpeed", rotateDegress);
             RoomWallDto _curWall = null;
