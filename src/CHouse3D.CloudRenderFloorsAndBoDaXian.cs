@@ -350,11 +350,11 @@ public partial class CHouse3D : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("AddCustomImageToCloud end");
     }
 
-    public void GetModelMeshCountList(string str)
+    public void GetModelMeshCountList(string mode)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetModelMeshCountList");
         // Only "show" turns on debug mode. Other values leave the current setting unchanged.
-        if (str == "show")
+        if (mode == "show")
         {
             ShareMethods.shareMethods.isDebugModel = true;
         }

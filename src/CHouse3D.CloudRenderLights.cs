@@ -225,10 +225,10 @@ public partial class CHouse3D : MonoBehaviour
             // The loop runs backwards because entries are removed from the list it walks.
             for (int i = ShareMethods.currentProgramData.addedDefLightProGUID.Count - 1; i >= 0; i--)
             {
-                string str = ShareMethods.currentProgramData.addedDefLightProGUID[i];
-                if (str.ToLower().Contains(cRoom.gUID))
+                string defLightProGUID = ShareMethods.currentProgramData.addedDefLightProGUID[i];
+                if (defLightProGUID.ToLower().Contains(cRoom.gUID))
                 {
-                    ShareMethods.currentProgramData.addedDefLightProGUID.Remove(str);
+                    ShareMethods.currentProgramData.addedDefLightProGUID.Remove(defLightProGUID);
                 }
             }
         }

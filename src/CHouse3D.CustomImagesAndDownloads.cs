@@ -433,40 +433,40 @@ public partial class CHouse3D : MonoBehaviour
     public GameObject GetCustomCurrentWallObj(HouseUsedCustomImage parms)
     {
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetCustomCurrentWallObj start");
-        GameObject obj = null;
+        GameObject targetObj = null;
 
         GameObject floormeshs;
         GameObject ceilingMeshs;
         if (parms == null)
         {
-            return obj;
+            return targetObj;
         }
         switch (parms.BelongCategory.ToLower())
         {
             case LantaviaHouseData.Enum.BelongCategoryCustom.wall:
                 // Walls have separate side meshes, so the side is selected by WallMeshName.
-                obj = CHouse3D_DragObject.current.returnWallChildObj(parms.WallGUID, parms.WallMeshName);
+                targetObj = CHouse3D_DragObject.current.returnWallChildObj(parms.WallGUID, parms.WallMeshName);
 
                 break;
             case LantaviaHouseData.Enum.BelongCategoryCustom.floor:
                 ShareMethods.GetRoom3DCeilAnd3DFloorByRoomGUID(parms.WallGUID, out ceilingMeshs, out floormeshs);
-                obj = floormeshs;
+                targetObj = floormeshs;
                 break;
             case LantaviaHouseData.Enum.BelongCategoryCustom.celling:
                 ShareMethods.GetRoom3DCeilAnd3DFloorByRoomGUID(parms.WallGUID, out floormeshs, out ceilingMeshs);
-                obj = floormeshs;
+                targetObj = floormeshs;
                 break;
             case LantaviaHouseData.Enum.BelongCategoryCustom.bodaxianfenqu:
-                obj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.boDaXianParent, parms.WallGUID);
+                targetObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.boDaXianParent, parms.WallGUID);
                 break;
             case LantaviaHouseData.Enum.BelongCategoryCustom.yaoxianfenqu:
-                obj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, parms.WallGUID);
+                targetObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.yaoXianParent, parms.WallGUID);
                 break;
             default:
                 break;
         }
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetCustomCurrentWallObj end");
-        return obj;
+        return targetObj;
     }
 
     /// <summary>

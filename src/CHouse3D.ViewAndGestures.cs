@@ -115,23 +115,23 @@ public partial class CHouse3D : MonoBehaviour
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("Back2D  6");
 
         //关闭3D的触控屏
-        GameObject obj = GameObject.Find("CHouse3D");
-        TapRecognizer[] taps1 = obj.GetComponents<TapRecognizer>();
-        foreach (TapRecognizer d in taps1)
+        GameObject cHouse3DGObj = GameObject.Find("CHouse3D");
+        TapRecognizer[] cHouse3DTaps = cHouse3DGObj.GetComponents<TapRecognizer>();
+        foreach (TapRecognizer d in cHouse3DTaps)
         {
             d.enabled = false;
         }
-        DragRecognizer[] drags1 = obj.GetComponents<DragRecognizer>();
-        foreach (DragRecognizer d in drags1)
+        DragRecognizer[] cHouse3DDrags = cHouse3DGObj.GetComponents<DragRecognizer>();
+        foreach (DragRecognizer d in cHouse3DDrags)
         {
             d.enabled = false;
         }
-        LongPressRecognizer[] longPressRecognizer1 = obj.GetComponents<LongPressRecognizer>();
-        foreach (LongPressRecognizer d in longPressRecognizer1)
+        LongPressRecognizer[] cHouse3DLongPresses = cHouse3DGObj.GetComponents<LongPressRecognizer>();
+        foreach (LongPressRecognizer d in cHouse3DLongPresses)
         {
             d.enabled = false;
         }
-        PinchRecognizer[] pinchRecognizers = obj.GetComponents<PinchRecognizer>();
+        PinchRecognizer[] pinchRecognizers = cHouse3DGObj.GetComponents<PinchRecognizer>();
         foreach (PinchRecognizer m in pinchRecognizers)
         {
             m.enabled = false;
@@ -780,14 +780,14 @@ public partial class CHouse3D : MonoBehaviour
             }
             else
             {
-                GameObject obj = null;
+                GameObject hitGObj = null;
                 Vector3 pos = Vector3.zero;
                 // The object under the finger is picked once at drag start and passed to both the
                 // drag handler and the wall size display.
-                WeldeFen3DSelectGameObject.Get3DHitGameObject(gesture.Position, out obj, out pos);
-                CHouse3D_Drag.current.OnDragMoveBegin(1, gesture.Position, obj);
+                WeldeFen3DSelectGameObject.Get3DHitGameObject(gesture.Position, out hitGObj, out pos);
+                CHouse3D_Drag.current.OnDragMoveBegin(1, gesture.Position, hitGObj);
 
-                DrawWallSizeInfo.current.OnDragMoveBegin(1, gesture.Position, obj);
+                DrawWallSizeInfo.current.OnDragMoveBegin(1, gesture.Position, hitGObj);
 
                 if (DrawCeilingPartition.current.isBeginDrawCeiling)
                 {

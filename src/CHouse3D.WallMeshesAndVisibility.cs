@@ -487,10 +487,10 @@ public partial class CHouse3D : MonoBehaviour {
                     // the cloud-light ceiling.
                     if (rp.categoryID == 7333 || rp.categoryID == 3305 || rp.categoryID == 10110 || rp.categoryID == 7396 || rp.categoryID == 22390)
                     {
-                        GameObject obj = ShareMethods.GetProduct3DGObj(rp.gUID);
-                        if (obj != null)
+                        GameObject productObj = ShareMethods.GetProduct3DGObj(rp.gUID);
+                        if (productObj != null)
                         {
-                            obj.SetActive(bl);
+                            productObj.SetActive(bl);
                         }
                     }
                 }

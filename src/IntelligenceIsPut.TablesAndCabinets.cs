@@ -556,21 +556,21 @@ public partial class IntelligenceIsPut : MonoBehaviour
         if (pros.ModelList.Count > 0)
         {
             ProductModels mLM = pros.ModelList[0];
-            string str = null;
+            string cabinetWallGUID = null;
             // Non-rectangular rooms use the jiuguiqiang wall and rectangular rooms use the door
             // wall. A missing jiuguiqiang also falls back to the door wall.
             if (!isRectangle)
             {
-                str = jiuguiqiang;
+                cabinetWallGUID = jiuguiqiang;
             }
             else
             {
-                str = menqiang;
+                cabinetWallGUID = menqiang;
             }
 
-            if (str == null)
-                str = menqiang;
-            RoomWallDto wDto = ShareMethods.GetWallDataByGUID(str);
+            if (cabinetWallGUID == null)
+                cabinetWallGUID = menqiang;
+            RoomWallDto wDto = ShareMethods.GetWallDataByGUID(cabinetWallGUID);
             RoomPointDto bP = null;
             RoomPointDto eP = null;
             ShareMethods.GetWallBeginAndEndPoint(wDto, out bP, out eP);
@@ -760,7 +760,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                         Vector3 ddd = Vector3.zero;
                         // In 3D the cabinet is offset from the wall chosen above.
-                        RetumPos(parentPos, canbianguiW*10, str, out ddd);
+                        RetumPos(parentPos, canbianguiW*10, cabinetWallGUID, out ddd);
                         Vector3 vvv = new Vector3(ddd.x / ShareMethods.exceptNum, 0, ddd.y / ShareMethods.exceptNum);
                         DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, Floor3D, vvv);
 
