@@ -94,13 +94,13 @@ public partial class CHouse3D : MonoBehaviour
         if (_w != null && _w.GetLWinBDoubleFaceAttachments() != null)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetDoorWinListByWall 4  ");
-            MyDoorWinInWall t = new MyDoorWinInWall();
+            MyDoorWinInWall opening = new MyDoorWinInWall();
 
-            t.doubleFaceAttachment = _w.GetLWinBDoubleFaceAttachments();
+            opening.doubleFaceAttachment = _w.GetLWinBDoubleFaceAttachments();
 
-            t.marginLeft = (_w.GetLWinBDoubleFaceAttachments().LWinBSpecification as Specification2).Length/2;
+            opening.marginLeft = (_w.GetLWinBDoubleFaceAttachments().LWinBSpecification as Specification2).Length/2;
             
-            doorWinInWall.Add(t);
+            doorWinInWall.Add(opening);
         }
         
 
@@ -120,71 +120,71 @@ public partial class CHouse3D : MonoBehaviour
             if (_wall.WallDoorList != null && _wall.WallDoorList.Count > 0)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetDoorWinListByWall 1  ");
-                foreach (RoomWallDoorDto d in _wall.WallDoorList)
+                foreach (RoomWallDoorDto door in _wall.WallDoorList)
                 {
                     // Items with DeleteStatus 1 are skipped, so deleted doors never reach the 3D
                     // wall.
-                    if (d != null && d.DeleteStatus != 1)
+                    if (door != null && door.DeleteStatus != 1)
                     {
-                        MyDoorWinInWall t = new MyDoorWinInWall();
-                        t._myDoor = d;
+                        MyDoorWinInWall opening = new MyDoorWinInWall();
+                        opening._myDoor = door;
                         // With ProviderVersion 2 an item can belong to this wall either as its own
                         // wall or as its back wall, and each side keeps its own distance from
                         // start. If neither GUID matches, marginLeft stays at its default but the
                         // item is still added.
                         if (ShareMethods.currentProgramData.ProviderVersion == 2)
                         {
-                            if (d.wallGUID == _wall.gUID)
+                            if (door.wallGUID == _wall.gUID)
                             {
-                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, d.distanceFromStart);
-                                t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
+                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, door.distanceFromStart);
+                                opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
                             }
-                            else if (d.backWallGUID == _wall.gUID)
+                            else if (door.backWallGUID == _wall.gUID)
                             {
                             
-                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, d.backWallDistanceFromStart);
-                                t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
+                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, door.backWallDistanceFromStart);
+                                opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
                             }
                         }
                         else
                         {
-                            UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, d.distanceFromStart);
-                            t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2) - ShareMethods.lineWidth;
+                            UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, door.distanceFromStart);
+                            opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2) - ShareMethods.lineWidth;
                         }
-                        doorWinInWall.Add(t);
+                        doorWinInWall.Add(opening);
                     }
                 }
             }
             if (_wall.WallWindowList != null && _wall.WallWindowList.Count > 0)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetDoorWinListByWall 2  ");
-                foreach (RoomWallWindowDto w in _wall.WallWindowList)
+                foreach (RoomWallWindowDto window in _wall.WallWindowList)
                 {
-                    if (w != null && w.DeleteStatus != 1)
+                    if (window != null && window.DeleteStatus != 1)
                     {
-                        MyDoorWinInWall t = new MyDoorWinInWall();
-                        t._myWin = w;
+                        MyDoorWinInWall opening = new MyDoorWinInWall();
+                        opening._myWin = window;
 
                         if (ShareMethods.currentProgramData.ProviderVersion == 2)
                         {
-                            if (w.wallGUID == _wall.gUID)
+                            if (window.wallGUID == _wall.gUID)
                             {
-                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, w.distanceFromStart);
-                                t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
+                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, window.distanceFromStart);
+                                opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
                             }
-                            else if (w.backWallGUID == _wall.gUID)
+                            else if (window.backWallGUID == _wall.gUID)
                             {
 
-                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, w.backWallDistanceFromStart);
-                                t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
+                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, window.backWallDistanceFromStart);
+                                opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
                             }
                         }
                         else
                         {
-                            UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, w.distanceFromStart);
-                            t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2) - ShareMethods.lineWidth;
+                            UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, window.distanceFromStart);
+                            opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2) - ShareMethods.lineWidth;
                         }
-                        doorWinInWall.Add(t);
+                        doorWinInWall.Add(opening);
 
                     }
                 }
@@ -192,33 +192,33 @@ public partial class CHouse3D : MonoBehaviour
             if (_wall.WallHoleList != null && _wall.WallHoleList.Count > 0)
             {
                 ShareMethods.shareMethods.AddDiagnosisLogStrMessage("GetDoorWinListByWall 3  ");
-                foreach (RoomWallHoleDto h in _wall.WallHoleList)
+                foreach (RoomWallHoleDto hole in _wall.WallHoleList)
                 {
-                    if (h != null && h.DeleteStatus != 1)
+                    if (hole != null && hole.DeleteStatus != 1)
                     {
-                        MyDoorWinInWall t = new MyDoorWinInWall();
+                        MyDoorWinInWall opening = new MyDoorWinInWall();
 
-                        t._myHole = h;
+                        opening._myHole = hole;
                         if (ShareMethods.currentProgramData.ProviderVersion == 2)
                         {
-                            if (h.wallGUID == _wall.gUID)
+                            if (hole.wallGUID == _wall.gUID)
                             {
-                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, h.distanceFromStart);
-                                t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
+                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, hole.distanceFromStart);
+                                opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
                             }
-                            else if (h.backWallGUID == _wall.gUID)
+                            else if (hole.backWallGUID == _wall.gUID)
                             {
 
-                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, h.backWallDistanceFromStart);
-                                t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
+                                UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, hole.backWallDistanceFromStart);
+                                opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2);
                             }
                         }
                         else
                         {
-                            UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, h.distanceFromStart);
-                            t.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2) - ShareMethods.lineWidth;
+                            UnityVector2 doorV2 = ShareMethods.GetDisStartPointLocation(_wall.gUID, hole.distanceFromStart);
+                            opening.marginLeft = DrawRoomScript.drawRoomScript.shareMathD.DistanceLine(_pointV2, doorV2) - ShareMethods.lineWidth;
                         }
-                        doorWinInWall.Add(t);
+                        doorWinInWall.Add(opening);
                     }
                 }
             }

@@ -194,31 +194,31 @@ public partial class ShareMethods : MonoBehaviour
                 }
                 for (int i = 0; i < dwList.Count; i++)
                 {
-                    MyDoorWinInWall m = dwList[i];
+                    MyDoorWinInWall opening = dwList[i];
 
                     float doorWinWidth = 0;
                     float doorWinHeight = 0;
                     float doorWinMarginBottom = 0;
 
-                    if (m._myDoor != null)
+                    if (opening._myDoor != null)
                     {
-                        string[] doorWinSize = m._myDoor.realSize.Split('_');
+                        string[] doorWinSize = opening._myDoor.realSize.Split('_');
                         doorWinWidth = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[0]) / furnitureScale / exceptNum;
                         doorWinHeight = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[2]) / furnitureScale / exceptNum;
-                        doorWinMarginBottom = (float)m._myDoor.marginFloor / exceptNum;
+                        doorWinMarginBottom = (float)opening._myDoor.marginFloor / exceptNum;
                     }
-                    else if (m._myWin != null)
+                    else if (opening._myWin != null)
                     {
-                        string[] doorWinSize = m._myWin.realSize.Split('_');
+                        string[] doorWinSize = opening._myWin.realSize.Split('_');
                         doorWinWidth = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[0]) / furnitureScale / exceptNum;
                         doorWinHeight = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat(doorWinSize[2]) / furnitureScale / exceptNum;
-                        doorWinMarginBottom = (float)m._myWin.marginFloor / exceptNum;
+                        doorWinMarginBottom = (float)opening._myWin.marginFloor / exceptNum;
                     }
-					else if ( m._myHole != null ) {
-						string[] doorWinSize = m._myHole.realSize.Split('_');
+					else if ( opening._myHole != null ) {
+						string[] doorWinSize = opening._myHole.realSize.Split('_');
 						doorWinWidth = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat( doorWinSize[ 0 ] ) / furnitureScale / exceptNum;
 						doorWinHeight = DrawRoomScript.drawRoomScript.shareMathD.StringToFloat( doorWinSize[ 2 ] ) / furnitureScale / exceptNum;
-						doorWinMarginBottom = (float)m._myHole.marginFloor / exceptNum;
+						doorWinMarginBottom = (float)opening._myHole.marginFloor / exceptNum;
 					}
                     float margin1 = 0;
                     float margin2 = 0;
@@ -253,8 +253,8 @@ public partial class ShareMethods : MonoBehaviour
                     // The opening is centred on marginLeft, so the cut points sit half a width on
                     // either side. For example, a marginLeft of 1.5 and a width of 0.9 give cuts
                     // at 1.05 and 1.95 along the wall, plus extendw.
-                    margin1 = (float)m.marginLeft / exceptNum - doorWinWidth / 2f + extendw;
-                    margin2 = (float)m.marginLeft / exceptNum + doorWinWidth / 2f + extendw;
+                    margin1 = (float)opening.marginLeft / exceptNum - doorWinWidth / 2f + extendw;
+                    margin2 = (float)opening.marginLeft / exceptNum + doorWinWidth / 2f + extendw;
 
                     Vector3 topLeftCut = DrawRoomScript.drawRoomScript.shareMathD.GetPointByMarginSegmentBeginPoint(panelVertices[0], panelVertices[1], margin1);
                     // Each opening cuts the panel with two new points at margin1, one on the top
