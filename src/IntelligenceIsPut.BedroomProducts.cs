@@ -37,7 +37,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         // chuangL 180, chuangtouguiL 50 gives 170 + 115 = 285 from the chosen end.
                         dis = (chuangtouqiangL / 2 + (chuangL / 2 + chuangtouguiL / 2));
 
-                        Vector2 vvv = new Vector2(0, 0);
+                        Vector2 tablePoint = new Vector2(0, 0);
                         // In a rectangular room, isQuQidian picks which end of the wall the
                         // distance is measured from. False measures from the end point; true
                         // measures from the start point.
@@ -48,11 +48,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                 // Vector2.MoveTowards stops at the target point, so a distance
                                 // longer than the wall clamps the table to the far end instead of
                                 // going past it.
-                                vvv = Vector2.MoveTowards(v2, v1, dis);                              
+                                tablePoint = Vector2.MoveTowards(v2, v1, dis);                              
                             }
                             else
                             {
-                                vvv = Vector2.MoveTowards(v1, v2, dis);                               
+                                tablePoint = Vector2.MoveTowards(v1, v2, dis);                               
                             }
                         }
                         else
@@ -78,14 +78,14 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                     chuangqiangL -= yiguiW;
                                     dis = (chuangqiangL / 2 - (chuangL / 2 + chuangtouguiL / 2));
 
-                                    vvv = Vector2.MoveTowards(v1, v2, dis + yiguiW);
+                                    tablePoint = Vector2.MoveTowards(v1, v2, dis + yiguiW);
                                 }
                                 else if (chuangqiangv2 == v1)
                                 {
                                     chuangqiangL -= yiguiW;
                                     dis = (chuangqiangL / 2 - (chuangL / 2 + chuangtouguiL / 2));
 
-                                    vvv = Vector2.MoveTowards(v2, v1, dis + yiguiW);
+                                    tablePoint = Vector2.MoveTowards(v2, v1, dis + yiguiW);
                                 }
                                 else
                                 {
@@ -93,7 +93,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                     chuangqiangL -= yiguiW;
                                     dis = chuangqiangL / 2 + yiguiW + chuangL / 2 + chuangtouguiL / 2;
 
-                                    vvv = Vector2.MoveTowards(v2, v1, dis);
+                                    tablePoint = Vector2.MoveTowards(v2, v1, dis);
                                 }
                             }
                         }
@@ -102,30 +102,30 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         // The position is local to houseParent. A temporary child object is used
                         // to turn it into world space for the 2D floor, and it is destroyed after
                         // use.
-                        Vector3 chuangtouguiPos = new Vector3(vvv.x, vvv.y, 0);
-                        GameObject ggggobj = new GameObject();
-                        ggggobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        ggggobj.transform.localPosition = chuangtouguiPos;
-                        Vector3 ggggobjpos = new Vector3(ggggobj.transform.position.x, ggggobj.transform.position.y, ggggobj.transform.position.z);
+                        Vector3 chuangtouguiPos = new Vector3(tablePoint.x, tablePoint.y, 0);
+                        GameObject helper = new GameObject();
+                        helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        helper.transform.localPosition = chuangtouguiPos;
+                        Vector3 worldPos = new Vector3(helper.transform.position.x, helper.transform.position.y, helper.transform.position.z);
                         // The 2D world position is stored so table lamps can be placed on this
                         // table later. In 3D the local position is stored instead.
-                        _createChuangTouGui1 = ggggobjpos;
+                        _createChuangTouGui1 = worldPos;
                         if (ShareMethods.is3D)
                         {
                             _createChuangTouGui1 = chuangtouguiPos;
                             GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
-                            Vector3 gggggPos = Vector3.zero;
+                            Vector3 _3DFloorPos = Vector3.zero;
                             // RetumPos turns the plan position into floor coordinates using the
                             // table size times 10 and the bed wall. Dividing by exceptNum then
                             // scales it to scene units, and the plan y value becomes z.
-                            RetumPos(chuangtouguiPos, chuangtouguiL * 10, chuangtouqiang, out gggggPos);
-                            Vector3 ttttt = new Vector3(gggggPos.x / ShareMethods.exceptNum, 0, gggggPos.y / ShareMethods.exceptNum);
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, ttttt);
+                            RetumPos(chuangtouguiPos, chuangtouguiL * 10, chuangtouqiang, out _3DFloorPos);
+                            Vector3 pushPos = new Vector3(_3DFloorPos.x / ShareMethods.exceptNum, 0, _3DFloorPos.y / ShareMethods.exceptNum);
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, pushPos);
                         }
                         else
                         {
                             GameObject _2DFloorObj = GameObject.Find(cRoom.gUID + "_myFloor");
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, ggggobjpos);
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, worldPos);
                         }
                         // createProductIDs stays free of duplicates, so each product ID is
                         // recorded once even when it is placed many times.
@@ -133,7 +133,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         {
                             createProductIDs.Add(pros.ID); //记录放到自己房间中的产品ID
                         }
-                        Destroy(ggggobj);
+                        Destroy(helper);
                         // The second table mirrors the first. It uses the centre offset minus half
                         // the bed and half the table, counted from the same end. With the numbers
                         // above this gives 170 - 115 = 55.
@@ -142,11 +142,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         {
                             if (isQuQidian == false)
                             {
-                                vvv = Vector2.MoveTowards(v2, v1, dis);
+                                tablePoint = Vector2.MoveTowards(v2, v1, dis);
                             }
                             else
                             {
-                                vvv = Vector2.MoveTowards(v1, v2, dis);
+                                tablePoint = Vector2.MoveTowards(v1, v2, dis);
                             }
                         }
                         else
@@ -168,52 +168,52 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                     chuangqiangL -= yiguiW;
                                     dis = (chuangqiangL / 2 + chuangL / 2 + chuangtouguiL / 2);
 
-                                    vvv = Vector2.MoveTowards(v1, v2, dis + yiguiW);
+                                    tablePoint = Vector2.MoveTowards(v1, v2, dis + yiguiW);
                                 }
                                 else if (chuangqiangv2 == v1)
                                 {
                                     chuangqiangL -= yiguiW;
                                     dis = (chuangqiangL / 2 + chuangL / 2 + chuangtouguiL / 2);
 
-                                    vvv = Vector2.MoveTowards(v2, v1, dis + yiguiW);
+                                    tablePoint = Vector2.MoveTowards(v2, v1, dis + yiguiW);
                                 }
                                 else
                                 {
                                     chuangqiangL -= yiguiW;
                                     dis = (chuangqiangL / 2 + yiguiW - (chuangL / 2 + chuangtouguiL / 2));
 
-                                    vvv = Vector2.MoveTowards(v2, v1, dis);
+                                    tablePoint = Vector2.MoveTowards(v2, v1, dis);
                                 }
                             }
                         }
-                        Vector3 chuangtouguiPos2 = new Vector3(vvv.x, vvv.y, 0);
+                        Vector3 chuangtouguiPos2 = new Vector3(tablePoint.x, tablePoint.y, 0);
 
-                        GameObject ggggobj2 = new GameObject();
-                        ggggobj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        ggggobj2.transform.localPosition = chuangtouguiPos2;
-                        Vector3 ggggobjpos2 = new Vector3(ggggobj2.transform.position.x, ggggobj2.transform.position.y, ggggobj2.transform.position.z);
+                        GameObject secondHelper = new GameObject();
+                        secondHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        secondHelper.transform.localPosition = chuangtouguiPos2;
+                        Vector3 secondWorldPos = new Vector3(secondHelper.transform.position.x, secondHelper.transform.position.y, secondHelper.transform.position.z);
                         // _createChuangTouGui2 is read only when createChuangTouGui2 is set, so it
                         // must be written here before lamps are placed.
-                        _createChuangTouGui2 = ggggobjpos2;
+                        _createChuangTouGui2 = secondWorldPos;
                         if (ShareMethods.is3D)
                         {
                             _createChuangTouGui2 = chuangtouguiPos2;
                             GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
-                            Vector3 gggggPos = Vector3.zero;
-                            RetumPos(chuangtouguiPos2, chuangtouguiL * 10, chuangtouqiang, out gggggPos);
-                            Vector3 ttttt = new Vector3(gggggPos.x / ShareMethods.exceptNum, 0, gggggPos.y / ShareMethods.exceptNum);
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, ttttt);
+                            Vector3 _3DFloorPos = Vector3.zero;
+                            RetumPos(chuangtouguiPos2, chuangtouguiL * 10, chuangtouqiang, out _3DFloorPos);
+                            Vector3 pushPos = new Vector3(_3DFloorPos.x / ShareMethods.exceptNum, 0, _3DFloorPos.y / ShareMethods.exceptNum);
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, pushPos);
                         }
                         else
                         {
                             GameObject _2DFloorObj = GameObject.Find(cRoom.gUID + "_myFloor");
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, ggggobjpos2);
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, secondWorldPos);
                         }
                         if (!createProductIDs.Contains(pros.ID))
                         {
                             createProductIDs.Add(pros.ID); //记录放到自己房间中的产品ID
                         }
-                        Destroy(ggggobj2);
+                        Destroy(secondHelper);
                     }
                     // Single-table case: the table is placed at bed length plus half the table,
                     // counted from the chosen end of the wall. Example: chuangL 180 and
@@ -224,40 +224,40 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         chuangtouqiangL -= yiguiW;
                         dis = (chuangL + chuangtouguiL / 2);
 
-                        Vector2 vvv = new Vector2(0, 0);
+                        Vector2 tablePoint = new Vector2(0, 0);
                         if (isQuQidian == false)
                         {
-                            vvv = Vector2.MoveTowards(v2, v1, dis);
+                            tablePoint = Vector2.MoveTowards(v2, v1, dis);
                         }
                         else
                         {
-                            vvv = Vector2.MoveTowards(v1, v2, dis);
+                            tablePoint = Vector2.MoveTowards(v1, v2, dis);
                         }
-                        Vector3 chuangtouguiPos = new Vector3(vvv.x, vvv.y, 0);
-                        GameObject ggggobj = new GameObject();
-                        ggggobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                        ggggobj.transform.localPosition = chuangtouguiPos;
-                        Vector3 ggggobjpos = new Vector3(ggggobj.transform.position.x, ggggobj.transform.position.y, ggggobj.transform.position.z);
-                        _createChuangTouGui1 = ggggobjpos;
+                        Vector3 chuangtouguiPos = new Vector3(tablePoint.x, tablePoint.y, 0);
+                        GameObject helper = new GameObject();
+                        helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                        helper.transform.localPosition = chuangtouguiPos;
+                        Vector3 worldPos = new Vector3(helper.transform.position.x, helper.transform.position.y, helper.transform.position.z);
+                        _createChuangTouGui1 = worldPos;
                         if (ShareMethods.is3D)
                         {
                             _createChuangTouGui1 = chuangtouguiPos;
                             GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
-                            Vector3 gggggPos = Vector3.zero;
-                            RetumPos(chuangtouguiPos, chuangtouguiL * 10, chuangtouqiang, out gggggPos);
-                            Vector3 ttttt = new Vector3(gggggPos.x / ShareMethods.exceptNum, 0, gggggPos.y / ShareMethods.exceptNum);
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, ttttt);
+                            Vector3 _3DFloorPos = Vector3.zero;
+                            RetumPos(chuangtouguiPos, chuangtouguiL * 10, chuangtouqiang, out _3DFloorPos);
+                            Vector3 pushPos = new Vector3(_3DFloorPos.x / ShareMethods.exceptNum, 0, _3DFloorPos.y / ShareMethods.exceptNum);
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, pushPos);
                         }
                         else
                         {
                             GameObject _2DFloorObj = GameObject.Find(cRoom.gUID + "_myFloor");
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, ggggobjpos);
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, worldPos);
                         }
                         if (!createProductIDs.Contains(pros.ID))
                         {
                             createProductIDs.Add(pros.ID); //记录放到自己房间中的产品ID
                         }
-                        Destroy(ggggobj);
+                        Destroy(helper);
                     }
                 }
             }
@@ -311,18 +311,18 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 if (ShareMethods.is3D)
                 {
                     GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
-                    Vector3 ttttt = Vector3.zero;
+                    Vector3 pushPos = Vector3.zero;
                     // The bed width times 20 is given to RetumPos here, while other callers pass
                     // size times 10.
-                    RetumPos(_createChuang, chuangW * 20, chuangtouqiang, out ttttt);
-                    ttttt = new Vector3(ttttt.x / ShareMethods.exceptNum, 0, ttttt.y / ShareMethods.exceptNum);
-                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, ttttt);
+                    RetumPos(_createChuang, chuangW * 20, chuangtouqiang, out pushPos);
+                    pushPos = new Vector3(pushPos.x / ShareMethods.exceptNum, 0, pushPos.y / ShareMethods.exceptNum);
+                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, pushPos);
                 }
                 else
                 {
-                    Vector3 ttttt = new Vector3(_createChuang.x, _createChuang.y, _createChuang.z);
+                    Vector3 pushPos = new Vector3(_createChuang.x, _createChuang.y, _createChuang.z);
                     GameObject _2DFloorObj = GameObject.Find(cRoom.gUID + "_myFloor");
-                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, ttttt);
+                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, pushPos);
                 }
                 if (!createProductIDs.Contains(pros.ID))
                 {
@@ -337,20 +337,20 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
                     // In 3D, _createChaJi is used as it is, with no RetumPos call and no exceptNum
                     // scaling, unlike the bed-based branch above.
-                    Vector3 ttttt = new Vector3(_createChaJi.x, _createChaJi.y, _createChaJi.z);
-                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, ttttt);
+                    Vector3 pushPos = new Vector3(_createChaJi.x, _createChaJi.y, _createChaJi.z);
+                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, pushPos);
                 }
                 else
                 {
                     Vector3 pushPos = new Vector3(_createChaJi.x, _createChaJi.y, _createChaJi.z);
                     // In 2D, _createChaJi is treated as local to houseParent and turned into world
                     // space through a temporary child object. That object is not destroyed here.
-                    GameObject ggggobj = new GameObject();
-                    ggggobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    ggggobj.transform.localPosition = pushPos;
-                    Vector3 ggggobjpos = new Vector3(ggggobj.transform.position.x, ggggobj.transform.position.y, ggggobj.transform.position.z);
+                    GameObject helper = new GameObject();
+                    helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    helper.transform.localPosition = pushPos;
+                    Vector3 worldPos = new Vector3(helper.transform.position.x, helper.transform.position.y, helper.transform.position.z);
                     GameObject _2DFloorObj = GameObject.Find(cRoom.gUID + "_myFloor");
-                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, ggggobjpos);
+                    DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, worldPos);
                 }
                 if (!createProductIDs.Contains(pros.ID))
                 {
@@ -583,44 +583,44 @@ public partial class IntelligenceIsPut : MonoBehaviour
             if (ShareMethods.is3D)
             {
                 GameObject _3DFloorObj = GameObject.Find(cRoom.gUID + "_3DFloor");
-                Vector3 ttttt = Vector3.zero;
+                Vector3 offsetPoint = Vector3.zero;
                 // In 3D, RetumPos already yields the offset plan point; it is scaled by exceptNum
                 // further down.
-                RetumPos(_createChuang, chuangW * 20, chuangtouqiang, out ttttt);
-                diaodengPos = ttttt;
+                RetumPos(_createChuang, chuangW * 20, chuangtouqiang, out offsetPoint);
+                diaodengPos = offsetPoint;
             }
             else
             {
                 diaodengPos = _createChuang;
-                GameObject ggggobj = new GameObject();
+                GameObject helper = new GameObject();
                 RoomWallDto cWall = ShareMethods.GetWallDataByGUID(chuangtouqiang);
                 GameObject diWall = ShareMethods.GetWallGObj(cWall);
-                GameObject dwallmeshAobj = diWall.transform.Find("Sprite_B").gameObject;
-                ggggobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                ggggobj.transform.localPosition = diaodengPos;
+                GameObject wallSpriteB = diWall.transform.Find("Sprite_B").gameObject;
+                helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                helper.transform.localPosition = diaodengPos;
                 // The object is reparented to the bed wall's Sprite_B side so that the local y
                 // axis points away from the wall. It is moved back by the bed width, plus 5, plus
                 // the feature wall width.
-                ggggobj.transform.parent = dwallmeshAobj.transform;
-                ggggobj.transform.localPosition = new Vector2(ggggobj.transform.localPosition.x, ggggobj.transform.localPosition.y - chuangW - 5 - chuangtouzaoxingqiangW);
-                Vector3 ttttt = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(ggggobj.transform.position); //把世界坐标转成局部坐标
-                Vector3 ttttt2 = ttttt;
+                helper.transform.parent = wallSpriteB.transform;
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - chuangW - 5 - chuangtouzaoxingqiangW);
+                Vector3 frontPos = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position); //把世界坐标转成局部坐标
+                Vector3 lampPos = frontPos;
                 // If that point lands outside the tapped room, the face points the wrong way, so
                 // the same distance is applied in the opposite direction.
-                if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ttttt))
+                if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, frontPos))
                 {
-                    GameObject ggggobj2 = new GameObject();
-                    GameObject dwallmeshAobj2 = diWall.transform.Find("Sprite_B").gameObject;
-                    ggggobj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    ggggobj2.transform.localPosition = diaodengPos;
-                    ggggobj2.transform.parent = dwallmeshAobj2.transform;
-                    ggggobj2.transform.localPosition = new Vector2(ggggobj2.transform.localPosition.x, ggggobj2.transform.localPosition.y + chuangW + 5 + chuangtouzaoxingqiangW);
-                    Vector3 ttttt22 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(ggggobj2.transform.position); //把世界坐标转成局部坐标
-                    ttttt2 = ttttt22;
-                    Destroy(ggggobj2);
+                    GameObject otherSideHelper = new GameObject();
+                    GameObject otherSideWallSpriteB = diWall.transform.Find("Sprite_B").gameObject;
+                    otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    otherSideHelper.transform.localPosition = diaodengPos;
+                    otherSideHelper.transform.parent = otherSideWallSpriteB.transform;
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + chuangW + 5 + chuangtouzaoxingqiangW);
+                    Vector3 otherSidePos = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position); //把世界坐标转成局部坐标
+                    lampPos = otherSidePos;
+                    Destroy(otherSideHelper);
                 }
-                diaodengPos = ttttt2;
-                Destroy(ggggobj);
+                diaodengPos = lampPos;
+                Destroy(helper);
             }
         }
         else if (cRoom.romeTypeCode == "110" ||
@@ -635,30 +635,30 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 diaodengPos = createCanZhuoPosDiaodeng;
                 RoomWallDto cWall = ShareMethods.GetWallDataByGUID(cantingbeijingqiang);
                 GameObject diWall = ShareMethods.GetWallGObj(cWall);
-                GameObject ggggobj = new GameObject();
-                GameObject dwallmeshAobj = diWall.transform.Find("Sprite_B").gameObject;
-                ggggobj.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                ggggobj.transform.localPosition = diaodengPos;
-                ggggobj.transform.parent = dwallmeshAobj.transform;
+                GameObject helper = new GameObject();
+                GameObject wallSpriteB = diWall.transform.Find("Sprite_B").gameObject;
+                helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                helper.transform.localPosition = diaodengPos;
+                helper.transform.parent = wallSpriteB.transform;
                 // For the dining table the lamp is moved half the table length plus 5 away from
                 // the dining backdrop wall, with the same outside-room flip.
-                ggggobj.transform.localPosition = new Vector2(ggggobj.transform.localPosition.x, ggggobj.transform.localPosition.y - canzhuoL / 2 - 5);
-                Vector3 ttttt = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(ggggobj.transform.position); //把世界坐标转成局部坐标
-                Vector3 ttttt2 = ttttt;
-                if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, ttttt))
+                helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - canzhuoL / 2 - 5);
+                Vector3 frontPos = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position); //把世界坐标转成局部坐标
+                Vector3 lampPos = frontPos;
+                if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList, frontPos))
                 {
-                    GameObject ggggobj2 = new GameObject();
-                    GameObject dwallmeshAobj2 = diWall.transform.Find("Sprite_B").gameObject;
-                    ggggobj2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                    ggggobj2.transform.localPosition = diaodengPos;
-                    ggggobj2.transform.parent = dwallmeshAobj2.transform;
-                    ggggobj2.transform.localPosition = new Vector2(ggggobj2.transform.localPosition.x, ggggobj2.transform.localPosition.y + canzhuoL / 2 + 5);
-                    Vector3 ttttt22 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(ggggobj2.transform.position); //把世界坐标转成局部坐标
-                    ttttt2 = ttttt22;
-                    Destroy(ggggobj2);
+                    GameObject otherSideHelper = new GameObject();
+                    GameObject otherSideWallSpriteB = diWall.transform.Find("Sprite_B").gameObject;
+                    otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                    otherSideHelper.transform.localPosition = diaodengPos;
+                    otherSideHelper.transform.parent = otherSideWallSpriteB.transform;
+                    otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + canzhuoL / 2 + 5);
+                    Vector3 otherSidePos = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position); //把世界坐标转成局部坐标
+                    lampPos = otherSidePos;
+                    Destroy(otherSideHelper);
                 }
-                diaodengPos = ttttt2;
-                Destroy(ggggobj);
+                diaodengPos = lampPos;
+                Destroy(helper);
             }
         }
 
@@ -668,8 +668,8 @@ public partial class IntelligenceIsPut : MonoBehaviour
             // The ceiling object found here is named _3DCeil. The height stays 0 because the
             // ceiling object is the parent.
             GameObject _2DFloorObj = GameObject.Find(cRoom.gUID + "_3DCeil");
-            Vector3 ttttt = new Vector3(diaodengPos.x / ShareMethods.exceptNum, 0, diaodengPos.y / ShareMethods.exceptNum);
-            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _2DFloorObj, ttttt);
+            Vector3 pushPos = new Vector3(diaodengPos.x / ShareMethods.exceptNum, 0, diaodengPos.y / ShareMethods.exceptNum);
+            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _2DFloorObj, pushPos);
         }
         else
         {

@@ -758,11 +758,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     {
                         GameObject Floor3D = GameObject.Find(cRoom.gUID + "_3DFloor");
 
-                        Vector3 ddd = Vector3.zero;
+                        Vector3 _3DFloorPos = Vector3.zero;
                         // In 3D the cabinet is offset from the wall chosen above.
-                        RetumPos(parentPos, canbianguiW*10, cabinetWallGUID, out ddd);
-                        Vector3 vvv = new Vector3(ddd.x / ShareMethods.exceptNum, 0, ddd.y / ShareMethods.exceptNum);
-                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, Floor3D, vvv);
+                        RetumPos(parentPos, canbianguiW*10, cabinetWallGUID, out _3DFloorPos);
+                        Vector3 pushPos = new Vector3(_3DFloorPos.x / ShareMethods.exceptNum, 0, _3DFloorPos.y / ShareMethods.exceptNum);
+                        DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, Floor3D, pushPos);
 
                     }
                     else
