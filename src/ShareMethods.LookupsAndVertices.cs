@@ -14,7 +14,7 @@ public partial class ShareMethods : MonoBehaviour {
     public static GameObject GetProductGObj(string productName)
     {
         shareMethods.AddDiagnosisLogStrMessage("GetProductGObj");
-        GameObject tempObj = null;
+        GameObject productObj = null;
         for (int i = 0; i < GlobalObject.houseAnchor.transform.childCount; i++)
         {
             GameObject anchorChild = GlobalObject.houseAnchor.transform.GetChild(i).gameObject;
@@ -22,14 +22,14 @@ public partial class ShareMethods : MonoBehaviour {
             // hierarchy order whose name appears in productName wins.
             if (productName.Contains(anchorChild.name))
             {
-                tempObj = anchorChild;
+                productObj = anchorChild;
                 break;
             }
         }
         shareMethods.AddDiagnosisLogStrMessage("GetProductGObj 11");
         // Grouped products are parented under their group node rather than houseAnchor, so they
         // are only found in this second pass.
-        if (tempObj == null)
+        if (productObj == null)
         {
             RoomProductDto roomProduct = GetProductDataByGUID(productName);
             if (roomProduct != null)
@@ -49,7 +49,7 @@ public partial class ShareMethods : MonoBehaviour {
                             GameObject child = pobj.transform.GetChild(i).gameObject;
                             if (productName.Contains(child.name))
                             {
-                                tempObj = child;
+                                productObj = child;
                                 break;
                             }
                         }
@@ -58,7 +58,7 @@ public partial class ShareMethods : MonoBehaviour {
             }
         }
         shareMethods.AddDiagnosisLogStrMessage("GetProductGObj end");
-        return tempObj;
+        return productObj;
     }
 
     /// <summary>
@@ -68,7 +68,7 @@ public partial class ShareMethods : MonoBehaviour {
     public static GameObject GetWinAndDoor3DGObj(string _2dname)
     {
         shareMethods.AddDiagnosisLogStrMessage("GetWinAndDoor3DGObj _2dname = " + _2dname);
-        GameObject tempObj = null;
+        GameObject winDoorObj = null;
         foreach (GameObject wall in CHouse3D.all3DWallParent)
         {
             for (int k = 0; k < wall.transform.childCount; k++)
@@ -78,29 +78,29 @@ public partial class ShareMethods : MonoBehaviour {
                 // so a 3D child whose name embeds the 2D name matches.
                 if (wallChild.name.Contains(_2dname))
                 {
-                    tempObj = wallChild;
+                    winDoorObj = wallChild;
                     break;
                 }
             }
             // The inner break only leaves the child loop, so this check is needed to stop at the
             // first wall that holds a match.
-            if (tempObj != null)
+            if (winDoorObj != null)
             {
                 break;
             }
         }
         shareMethods.AddDiagnosisLogStrMessage("GetWinAndDoor3DGObj 11");
-        if (tempObj == null)
+        if (winDoorObj == null)
         {
             // GameObject.Find only sees active objects, so an inactive 3D object is not found by
             // this fallback.
             if(GameObject.Find(_2dname + "_3D") != null)
             {
-                tempObj = GameObject.Find(_2dname + "_3D");
+                winDoorObj = GameObject.Find(_2dname + "_3D");
             }
         }
         shareMethods.AddDiagnosisLogStrMessage("GetWinAndDoor3DGObj end");
-        return tempObj;
+        return winDoorObj;
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ public partial class ShareMethods : MonoBehaviour {
     public static GameObject GetWinAndDoor2DGObj(string _3dname)
     {
         shareMethods.AddDiagnosisLogStrMessage("GetWinAndDoor2DGObj _3dname = " + _3dname);
-        GameObject tempObj = null;
+        GameObject winDoorObj = null;
         foreach (RoomWallDto _wall in currentProgramData.WallList)
         {
             if (_wall != null && _wall.DeleteStatus != 1)
@@ -134,7 +134,7 @@ public partial class ShareMethods : MonoBehaviour {
                             }
                             if (_3dname.Contains(wallObj.transform.GetChild(k).name))
                             {
-                                tempObj = wallObj.transform.GetChild(k).gameObject;
+                                winDoorObj = wallObj.transform.GetChild(k).gameObject;
                                 break;
                             }
                         }
@@ -142,7 +142,7 @@ public partial class ShareMethods : MonoBehaviour {
                 }
             }
         }
-        return tempObj;
+        return winDoorObj;
     }
 
     /// <summary>
@@ -160,21 +160,21 @@ public partial class ShareMethods : MonoBehaviour {
             cname = _Name.Split('_')[0];
         }
         shareMethods.AddDiagnosisLogStrMessage("GetProduct3DGObj cname = " + cname);
-        GameObject tempObj = null;
-        foreach (FurnitureInfo3D wall in CHouse3D.FurnitureInfoList)
+        GameObject productObj = null;
+        foreach (FurnitureInfo3D furnitureInfo in CHouse3D.FurnitureInfoList)
         {
-            if (wall != null && wall.myProGUID != null)
+            if (furnitureInfo != null && furnitureInfo.myProGUID != null)
             {
                 // The first FurnitureInfoList entry whose myProGUID contains cname wins. Entries
                 // with a null furniture are returned as null.
-                if (wall.myProGUID.Contains(cname))
+                if (furnitureInfo.myProGUID.Contains(cname))
                 {
-                    tempObj = wall.furniture;
+                    productObj = furnitureInfo.furniture;
                     break;
                 }
             }
         }
-        return tempObj;
+        return productObj;
     }
 
     public static GameObject GetFloorGObj(string floorName)
@@ -187,10 +187,10 @@ public partial class ShareMethods : MonoBehaviour {
         {
             for (int i = 0; i < GlobalObject.flools.transform.childCount; i++)
             {
-                GameObject tempObj = GlobalObject.flools.transform.GetChild(i).gameObject;
-                if (tempObj.name.Contains(floorName))
+                GameObject floorChild = GlobalObject.flools.transform.GetChild(i).gameObject;
+                if (floorChild.name.Contains(floorName))
                 {
-                    floor = tempObj;
+                    floor = floorChild;
                     break;
                 }
             }
