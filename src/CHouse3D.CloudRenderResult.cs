@@ -235,9 +235,9 @@ public partial class CHouse3D : MonoBehaviour {
 				Vector2 cWEnd = new Vector2 (cWall.EndingPoint.ToVector3 ().x, cWall.EndingPoint.ToVector3 ().z);
 				float cAngle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine (cWStart, cWEnd);
 
-				Vector3 cV3 = Vector3.MoveTowards (cWall.StartingPoint.ToVector3 (), cWall.EndingPoint.ToVector3 (), (float)c.OffsetOfFaceWallLineStartingPoint);
-				nLm.CentralX = cV3.x * 10;
-				nLm.CentralY = cV3.z * 10;
+				Vector3 cCentre = Vector3.MoveTowards (cWall.StartingPoint.ToVector3 (), cWall.EndingPoint.ToVector3 (), (float)c.OffsetOfFaceWallLineStartingPoint);
+				nLm.CentralX = cCentre.x * 10;
+				nLm.CentralY = cCentre.z * 10;
 
 				// The wall angle is truncated to int and turned by 180. Example: 37.8 gives 217.
 				nLm.RotationAngle = (int)cAngle + 180;
@@ -249,9 +249,9 @@ public partial class CHouse3D : MonoBehaviour {
 				Vector2 cWEnd = new Vector2 (cWall.EndingPoint.ToVector3 ().x, cWall.EndingPoint.ToVector3 ().z);
 				float cAngle = DrawRoomScript.drawRoomScript.shareMathD.anglefromLine (cWStart, cWEnd);
 
-				Vector3 cV3 = Vector3.MoveTowards (cWall.StartingPoint.ToVector3 (), cWall.EndingPoint.ToVector3 (), (float)c.OffsetOfBackWallLineStartingPoint);
-				nLm.CentralX = cV3.x * 10;
-				nLm.CentralY = cV3.z * 10;
+				Vector3 cCentre = Vector3.MoveTowards (cWall.StartingPoint.ToVector3 (), cWall.EndingPoint.ToVector3 (), (float)c.OffsetOfBackWallLineStartingPoint);
+				nLm.CentralX = cCentre.x * 10;
+				nLm.CentralY = cCentre.z * 10;
 				nLm.RotationAngle = (int)cAngle + 180;
 
 			}
@@ -264,8 +264,8 @@ public partial class CHouse3D : MonoBehaviour {
 
 		ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("CreateCADResult 3");
 
-		List<RoomFloorMark> cRooms2 = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetRoomFloorMarks ();
-		foreach (RoomFloorMark c in cRooms2) {
+		List<RoomFloorMark> cFloorMarks = AccurateDrawCreateGObj.current.drawingEnginee.Result.DataContext.GetRoomFloorMarks ();
+		foreach (RoomFloorMark c in cFloorMarks) {
 			CADLandMark nLm = new CADLandMark ();
 			// Floor-mark codes are 7, 5, 2, 3 and 4. Other mark types keep the default. Floor
 			// marks always export with rotation 0.

@@ -608,8 +608,8 @@ public partial class ShareMethods : MonoBehaviour
             return;
         }
 
-        MeshFilter mf1 = (MeshFilter)myFloorObj.GetComponent(typeof(MeshFilter));
-        Mesh m1 = mf1.mesh;
+        MeshFilter floorMeshFilter = (MeshFilter)myFloorObj.GetComponent(typeof(MeshFilter));
+        Mesh floorMesh = floorMeshFilter.mesh;
         if (!DownloadAndCreateAssect.downloadAndCreateAssect.isNewAndProgram)
         {
             //是否更新
@@ -622,8 +622,8 @@ public partial class ShareMethods : MonoBehaviour
                 }
             }
         }
-        m1.triangles = new int[0];
-        m1.vertices = new Vector3[0];
+        floorMesh.triangles = new int[0];
+        floorMesh.vertices = new Vector3[0];
 
         //重点----uv必须是和2维坐标对应
         Vector2[] meshPoints = new Vector2[cornerPoints.Count];
@@ -633,17 +633,17 @@ public partial class ShareMethods : MonoBehaviour
 
         for (int i = 0; i < cornerPoints.Count; i++)
         {
-            Vector2 temppoint = cornerPoints[i];
-            meshPoints[i] = new Vector2(temppoint.x, temppoint.y);
+            Vector2 cornerPoint = cornerPoints[i];
+            meshPoints[i] = new Vector2(cornerPoint.x, cornerPoint.y);
             if (is3D)
             {
-                uvPoints[i] = new Vector2(temppoint.x, temppoint.y);
+                uvPoints[i] = new Vector2(cornerPoint.x, cornerPoint.y);
             }
             else
             {
-                uvPoints[i] = new Vector2(temppoint.x / ShareMethods.exceptNum, temppoint.y / ShareMethods.exceptNum);
+                uvPoints[i] = new Vector2(cornerPoint.x / ShareMethods.exceptNum, cornerPoint.y / ShareMethods.exceptNum);
             }
-            boderpoint.Add(new Vector3(temppoint.x, 0, temppoint.y));
+            boderpoint.Add(new Vector3(cornerPoint.x, 0, cornerPoint.y));
         }
 
         //Note that the orientation of the triangles (clockwise or counter-clockwise) determines which direction is considered the "forward" face.
@@ -653,24 +653,24 @@ public partial class ShareMethods : MonoBehaviour
         Vector3[] meshVerticesList = new Vector3[meshPoints.Length];
         for (int i = 0; i < meshPoints.Length; i++)
         {
-            Vector2 tempPoint = meshPoints[i];
+            Vector2 meshPoint = meshPoints[i];
 
             if (is3D)
             {
                 //3D面,mesh面存放的坐标x--点的x,z--点的y
-                meshVerticesList[i] = new Vector3(tempPoint.x, 0, tempPoint.y);
+                meshVerticesList[i] = new Vector3(meshPoint.x, 0, meshPoint.y);
             }
             else
             {
                 //2D面改
-                meshVerticesList[i] = new Vector3(tempPoint.x, tempPoint.y, 0);
+                meshVerticesList[i] = new Vector3(meshPoint.x, meshPoint.y, 0);
             }
             
         }
 
-        m1.vertices = meshVerticesList;
+        floorMesh.vertices = meshVerticesList;
 
-        m1.triangles = currentTriangles;
+        floorMesh.triangles = currentTriangles;
 
         Vector2[] uvpoints = new Vector2[meshVerticesList.Length];
         for (int i = 0; i < meshVerticesList.Length; i++)
@@ -721,16 +721,16 @@ public partial class ShareMethods : MonoBehaviour
                 setAreaAndNameLabelLocalPosition(label, nameLabel, cornerPoints);
             }
         }
-        m1.uv = uvpoints;
+        floorMesh.uv = uvpoints;
 
         if (myFloorObj.CompareTag("Celling"))
         {
-            m1.uv = SetPolygonUV(uvpoints, (Texture2D)myFloorObj.GetComponent<Renderer>().material.mainTexture, meshPoints);
+            floorMesh.uv = SetPolygonUV(uvpoints, (Texture2D)myFloorObj.GetComponent<Renderer>().material.mainTexture, meshPoints);
         }
             
 
-        m1.RecalculateBounds();
-        m1.RecalculateNormals();
+        floorMesh.RecalculateBounds();
+        floorMesh.RecalculateNormals();
         //scallUV
         if (myFloorObj.CompareTag("Floor"))
         {
@@ -784,17 +784,17 @@ public partial class ShareMethods : MonoBehaviour
         float Xmax = cornerPoints[0].x;
         float Ymin = cornerPoints[0].y;
 
-        foreach (Vector2 tempPoint in cornerPoints)
+        foreach (Vector2 cornerPoint in cornerPoints)
         {
-            if (tempPoint.x < Xmin)
-                Xmin = tempPoint.x;
-            if (tempPoint.y > Ymax)
-                Ymax = tempPoint.y;
+            if (cornerPoint.x < Xmin)
+                Xmin = cornerPoint.x;
+            if (cornerPoint.y > Ymax)
+                Ymax = cornerPoint.y;
 
-            if (tempPoint.x > Xmax)
-                Xmax = tempPoint.x;
-            if (tempPoint.y < Ymin)
-                Ymin = tempPoint.y;
+            if (cornerPoint.x > Xmax)
+                Xmax = cornerPoint.x;
+            if (cornerPoint.y < Ymin)
+                Ymin = cornerPoint.y;
         }
 
         //包围盒中心点
@@ -863,20 +863,20 @@ public partial class ShareMethods : MonoBehaviour
 
             for (int i = 1; i < cornerPoints.Count; i++)
             {
-                Vector2 tempPoint0 = cornerPoints[i];
-                Vector2 tempPoint1 = Vector2.zero;
+                Vector2 edgeStart = cornerPoints[i];
+                Vector2 edgeEnd = Vector2.zero;
                 if (i == cornerPoints.Count - 1)
                 {
-                    tempPoint1 = cornerPoints[1];
+                    edgeEnd = cornerPoints[1];
                 }
                 else
                 {
-                    tempPoint1 = cornerPoints[i + 1];
+                    edgeEnd = cornerPoints[i + 1];
                 }
 
                 //求中点垂直点
                 bool isIntersection = false;
-                Vector2 intersectionPoint = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(tempPoint0, tempPoint1, middlePoint, out isIntersection);
+                Vector2 intersectionPoint = DrawRoomScript.drawRoomScript.shareMathD.GetVerticalIntersectionPoint(edgeStart, edgeEnd, middlePoint, out isIntersection);
 
                 if (isIntersection)
                 {
