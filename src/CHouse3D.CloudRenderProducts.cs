@@ -22,7 +22,7 @@ public partial class CHouse3D : MonoBehaviour
         // An accurate-draw room takes precedence. Only when there is none is the outline built
         // from the room's point records.
         GaiaRoom _gaiaRoom = AccurateDrawShareMathods.current.GetGaiaRoomByRoomGUID(_room.gUID);
-        List<Vector3> _pointListTemp4 = new List<Vector3>();
+        List<Vector3> _expandedPoints = new List<Vector3>();
         if (_gaiaRoom != null)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetCloudRenderResultProductData 1");
@@ -50,16 +50,16 @@ public partial class CHouse3D : MonoBehaviour
 
         // This call is made even when _cadPointList is empty. The null/empty check that follows
         // decides whether the outline test is used at all.
-        _pointListTemp4 = _cadDrawHelp.KuozhanDuoBianXing(_cadPointList);
+        _expandedPoints = _cadDrawHelp.KuozhanDuoBianXing(_cadPointList);
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("SetCloudRenderResultProductData 3");
-        List<Vector2> _point2ListTemp4 = new List<Vector2>();
-        if (_pointListTemp4 != null && _pointListTemp4.Count > 0)
+        List<Vector2> _expandedPoints2D = new List<Vector2>();
+        if (_expandedPoints != null && _expandedPoints.Count > 0)
         {
-            foreach (Vector3 v3 in _pointListTemp4)
+            foreach (Vector3 v3 in _expandedPoints)
             {
                 // Drops the height and keeps x and z, which matches how product coordinates are
                 // read below.
-                _point2ListTemp4.Add(new Vector2(v3.x, v3.z));
+                _expandedPoints2D.Add(new Vector2(v3.x, v3.z));
             }
         }
 
@@ -74,13 +74,13 @@ public partial class CHouse3D : MonoBehaviour
                 //存在于房间内
                 _pData = rProData;
             }
-            else if (_point2ListTemp4 != null && _point2ListTemp4.Count > 0)
+            else if (_expandedPoints2D != null && _expandedPoints2D.Count > 0)
             {
                 // coordinate is expected as "x_z" with at least two parts. float.Parse throws if
                 // it is not in that form.
                 float p_x = float.Parse(rProData.coordinate.Split('_')[0]);
                 float p_z = float.Parse(rProData.coordinate.Split('_')[1]);
-                bool _isInUnion = DrawRoomScript.drawRoomScript.shareMathD.TriangleInPolygonOuterOther(_point2ListTemp4, new Vector2(p_x, p_z));
+                bool _isInUnion = DrawRoomScript.drawRoomScript.shareMathD.TriangleInPolygonOuterOther(_expandedPoints2D, new Vector2(p_x, p_z));
                 // The product is included when TriangleInPolygonOuterOther returns false for its
                 // point.
                 if (!_isInUnion)
@@ -215,36 +215,36 @@ public partial class CHouse3D : MonoBehaviour
                                 Vector3 v32 = new Vector3((float)_c_rp.pinHuaPoints[1].X, (float)_c_rp.pinHuaPoints[1].Y, (float)_c_rp.pinHuaPoints[1].Z);
                                 // GuiZaoNiCenterPos is the midpoint of stored points [0] and [1].
                                 // For example, (0,0,0) and (2,2,0) give (1,1,0).
-                                Vector3 v33 = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(v31, v32);
-                                _c_rp.GuiZaoNiCenterPos.X = v33.x;
-                                _c_rp.GuiZaoNiCenterPos.Y = v33.y;
-                                _c_rp.GuiZaoNiCenterPos.Z = v33.z;
+                                Vector3 _pinHuaCentre = DrawRoomScript.drawRoomScript.shareMathD.getCenterPointOnLine(v31, v32);
+                                _c_rp.GuiZaoNiCenterPos.X = _pinHuaCentre.x;
+                                _c_rp.GuiZaoNiCenterPos.Y = _pinHuaCentre.y;
+                                _c_rp.GuiZaoNiCenterPos.Z = _pinHuaCentre.z;
                                 Vector2 _p1 = new Vector3((float)_c_rp.pinHuaPoints[0].X, (float)_c_rp.pinHuaPoints[0].Z);
                                 Vector2 _p2 = new Vector3((float)_c_rp.pinHuaPoints[1].X, (float)_c_rp.pinHuaPoints[1].Z);
                                 // getp with 0.4 produces four points around the edge from _p1 to
                                 // _p2. The midpoints of pairs 0/1 and 2/3 serve as probes on
                                 // either side of that edge.
                                 Vector2[] _pt = DrawRoomScript.drawRoomScript.shareMathD.getp(_p1, _p2, 0.4f);
-                                Vector2 _tempP11 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(_pt[0], _pt[1]);
-                                Vector2 _tempP12 = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(_pt[2], _pt[3]);
+                                Vector2 _firstProbe = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(_pt[0], _pt[1]);
+                                Vector2 _secondProbe = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint(_pt[2], _pt[3]);
                                 // The probe is scaled by exceptNum before the wall-outline test.
                                 // The first probe that tests outside the room's walls wins.
-                                if (!ShareMethods.TriangleInPolygonOuter(_room.WallGUIDList, _tempP11 * ShareMethods.exceptNum))
+                                if (!ShareMethods.TriangleInPolygonOuter(_room.WallGUIDList, _firstProbe * ShareMethods.exceptNum))
                                 {
                                     // The move offset is 0.002 units from the center toward the
                                     // chosen probe, with the height kept. If neither probe tests
                                     // outside, the offset stays at the origin.
-                                    Vector3 _camv = Vector3.MoveTowards(v33, new Vector3(_tempP11.x, v33.y, _tempP11.y), 0.002f);
-                                    _c_rp.GuiZaoNiSuCaiMovePos.X = _camv.x;
-                                    _c_rp.GuiZaoNiSuCaiMovePos.Y = _camv.y;
-                                    _c_rp.GuiZaoNiSuCaiMovePos.Z = _camv.z;
+                                    Vector3 _movePos = Vector3.MoveTowards(_pinHuaCentre, new Vector3(_firstProbe.x, _pinHuaCentre.y, _firstProbe.y), 0.002f);
+                                    _c_rp.GuiZaoNiSuCaiMovePos.X = _movePos.x;
+                                    _c_rp.GuiZaoNiSuCaiMovePos.Y = _movePos.y;
+                                    _c_rp.GuiZaoNiSuCaiMovePos.Z = _movePos.z;
                                 }
-                                else if (!ShareMethods.TriangleInPolygonOuter(_room.WallGUIDList, _tempP12 * ShareMethods.exceptNum))
+                                else if (!ShareMethods.TriangleInPolygonOuter(_room.WallGUIDList, _secondProbe * ShareMethods.exceptNum))
                                 {
-                                    Vector3 _camv = Vector3.MoveTowards(v33, new Vector3(_tempP12.x, v33.y, _tempP12.y), 0.002f);
-                                    _c_rp.GuiZaoNiSuCaiMovePos.X = _camv.x;
-                                    _c_rp.GuiZaoNiSuCaiMovePos.Y = _camv.y;
-                                    _c_rp.GuiZaoNiSuCaiMovePos.Z = _camv.z;
+                                    Vector3 _movePos = Vector3.MoveTowards(_pinHuaCentre, new Vector3(_secondProbe.x, _pinHuaCentre.y, _secondProbe.y), 0.002f);
+                                    _c_rp.GuiZaoNiSuCaiMovePos.X = _movePos.x;
+                                    _c_rp.GuiZaoNiSuCaiMovePos.Y = _movePos.y;
+                                    _c_rp.GuiZaoNiSuCaiMovePos.Z = _movePos.z;
                                 }
                             }
 
