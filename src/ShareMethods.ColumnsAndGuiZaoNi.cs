@@ -230,7 +230,7 @@ public partial class ShareMethods : MonoBehaviour
 
 		float _x = 0;
 		float _y = (float)currentProgramData.houseHeight;
-		Vector3 V3 = Vector3.zero;
+		Vector3 faceCentre = Vector3.zero;
 		float topNum = 0;
 		if (roomA != null && roomA.gUID == guiZaoNiShangPin.RoomDtoGuid) {
 			shareMethods.AddLogStrMessage ("checkGuiZaoNiShangPinPuMan AA");
@@ -244,7 +244,7 @@ public partial class ShareMethods : MonoBehaviour
 			Vector3 curJiaoJi = curMeshFilter.mesh.vertices [3];
 			_x = Vector3.Distance (curZuoZheng, curJiaoJi);
 			Vector2 centerP = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint (new Vector2(curZuoZheng.x,curZuoZheng.z), new Vector2(curJiaoJi.x,curJiaoJi.z));
-			V3 = new Vector3 (centerP.x,0,centerP.y);
+			faceCentre = new Vector3 (centerP.x,0,centerP.y);
 			if (wallDto.WallMeshATiJiaoXianID != null) {
 				int tiJiao = 0;
 				if (Int32.TryParse (wallDto.WallMeshATiJiaoXianID, out tiJiao) && tiJiao != 0) {
@@ -274,7 +274,7 @@ public partial class ShareMethods : MonoBehaviour
 			Vector3 curJiaoJi = curMeshFilter.mesh.vertices [3];
 			_x = Vector3.Distance (curZuoZheng, curJiaoJi);
 			Vector2 centerP = DrawRoomScript.drawRoomScript.shareMathD.GetCenterPoint (new Vector2(curZuoZheng.x,curZuoZheng.z), new Vector2(curJiaoJi.x,curJiaoJi.z));
-			V3 = new Vector3 (centerP.x,0,centerP.y);
+			faceCentre = new Vector3 (centerP.x,0,centerP.y);
 			if (wallDto.WallMeshBTiJiaoXianID != null) {
 				int tiJiao = 0;
 				if (Int32.TryParse (wallDto.WallMeshBTiJiaoXianID, out tiJiao) && tiJiao != 0) {

@@ -970,12 +970,12 @@ public partial class ShareMethods : MonoBehaviour {
 		{
 			if (path.ToLower().Contains("productcategorystandardmodels"))
 			{
-				string tempStr = path.Replace("http://", string.Empty);
+				string hostAndPath = path.Replace("http://", string.Empty);
 				
-				string[] tempStrs = tempStr.Split('/');
-				if (tempStrs.Length >= 3 && tempStrs[1].ToLower() == "productcategorystandardmodels")
+				string[] pathParts = hostAndPath.Split('/');
+				if (pathParts.Length >= 3 && pathParts[1].ToLower() == "productcategorystandardmodels")
 				{
-					path = Application.dataPath.Replace("Assets", "AssetBundles") + "/CategoryModel/" + tempStrs[2]+"/";
+					path = Application.dataPath.Replace("Assets", "AssetBundles") + "/CategoryModel/" + pathParts[2]+"/";
 				}
 				else
 				{
@@ -1000,12 +1000,12 @@ public partial class ShareMethods : MonoBehaviour {
 			if (path.ToLower().Contains("productcategorystandardmodels"))
 			{
 				
-				string tempStr = path.Replace("http://", string.Empty);
+				string hostAndPath = path.Replace("http://", string.Empty);
 				
-				string[] tempStrs = tempStr.Split('/');
-				if (tempStrs.Length >= 3 && tempStrs[1].ToLower() == "productcategorystandardmodels")
+				string[] pathParts = hostAndPath.Split('/');
+				if (pathParts.Length >= 3 && pathParts[1].ToLower() == "productcategorystandardmodels")
 				{
-					path = Application.persistentDataPath + "/APP/CategoryModel/" + tempStrs[2]+"/" ;
+					path = Application.persistentDataPath + "/APP/CategoryModel/" + pathParts[2]+"/" ;
 				}
 				else
 				{
@@ -1023,12 +1023,12 @@ public partial class ShareMethods : MonoBehaviour {
 			if (path.ToLower().Contains("productcategorystandardmodels"))
 			{
 				
-				string tempStr = path.Replace("http://", string.Empty);
+				string hostAndPath = path.Replace("http://", string.Empty);
 				
-				string[] tempStrs = tempStr.Split('/');
-				if (tempStrs.Length >= 3 && tempStrs[1].ToLower() == "productcategorystandardmodels")
+				string[] pathParts = hostAndPath.Split('/');
+				if (pathParts.Length >= 3 && pathParts[1].ToLower() == "productcategorystandardmodels")
 				{
-					path = CSencesController.strAndroidPath + "CategoryModel/" + tempStrs[2]+"/" ;
+					path = CSencesController.strAndroidPath + "CategoryModel/" + pathParts[2]+"/" ;
 				}
 				else
 				{
