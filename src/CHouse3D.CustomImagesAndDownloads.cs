@@ -453,8 +453,8 @@ public partial class CHouse3D : MonoBehaviour
                 targetObj = floormeshs;
                 break;
             case LantaviaHouseData.Enum.BelongCategoryCustom.celling:
-                ShareMethods.GetRoom3DCeilAnd3DFloorByRoomGUID(parms.WallGUID, out floormeshs, out ceilingMeshs);
-                targetObj = floormeshs;
+                ShareMethods.GetRoom3DCeilAnd3DFloorByRoomGUID(parms.WallGUID, out ceilingMeshs, out floormeshs);
+                targetObj = ceilingMeshs;
                 break;
             case LantaviaHouseData.Enum.BelongCategoryCustom.bodaxianfenqu:
                 targetObj = ShareMethods.GetSubGameObjectBySubName(GlobalObject.boDaXianParent, parms.WallGUID);
