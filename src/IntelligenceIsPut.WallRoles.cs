@@ -40,11 +40,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                 // The door's own wallGUID is used rather than the loop's wall, so
                                 // the geometry comes from the wall the door records itself on.
                                 menqiang = wallDoorDto.wallGUID;
-                                RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
+                                RoomWallDto doorWallDto = ShareMethods.GetWallDataByGUID(menqiang);
 
                                 RoomPointDto point1;
                                 RoomPointDto point2;
-                                ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+                                ShareMethods.GetWallBeginAndEndPoint(doorWallDto, out point1, out point2);
                                 start = wallDoorDto.distanceFromStart;
                                 if (point1 != null && point2 != null)
                                 {
@@ -107,28 +107,28 @@ public partial class IntelligenceIsPut : MonoBehaviour
                     ShareMethods.GetWallBeginAndEndPoint(wallDto, out point1, out point2);
                     // No null check here, unlike the other point lookups; the door wall is taken
                     // to always have both end points.
-                    Vector2 startPoint1 = new Vector2((float)point1.x, (float)point1.y);
-                    Vector2 endPoint1 = new Vector2((float)point2.x, (float)point2.y);
+                    Vector2 doorWallStart = new Vector2((float)point1.x, (float)point1.y);
+                    Vector2 doorWallEnd = new Vector2((float)point2.x, (float)point2.y);
 
                     List<string> wallList = new List<string>();
-                    foreach (string wallGUIDa in weldeFenRoomDto.WallGUIDList)
+                    foreach (string otherWallGUID in weldeFenRoomDto.WallGUIDList)
                     {
-                        if (wallGUIDa != menqiang)
+                        if (otherWallGUID != menqiang)
                         {
-                            RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(wallGUIDa);
-                            RoomPointDto point3;
-                            RoomPointDto point4;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point3, out point4);
-                            if (point3 != null && point4 != null)
+                            RoomWallDto otherWallDto = ShareMethods.GetWallDataByGUID(otherWallGUID);
+                            RoomPointDto otherWallBeginDto;
+                            RoomPointDto otherWallEndDto;
+                            ShareMethods.GetWallBeginAndEndPoint(otherWallDto, out otherWallBeginDto, out otherWallEndDto);
+                            if (otherWallBeginDto != null && otherWallEndDto != null)
                             {
-                                Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
-                                Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
-                                Vector2 point5 = Vector2.zero;
-                                int result = DrawRoomScript.drawRoomScript.shareMathD.GetIntersection(startPoint1, endPoint1, startPoint2, endPoint2, out point5);
+                                Vector2 otherWallStart = new Vector2((float)otherWallBeginDto.x, (float)otherWallBeginDto.y);
+                                Vector2 otherWallEnd = new Vector2((float)otherWallEndDto.x, (float)otherWallEndDto.y);
+                                Vector2 intersection = Vector2.zero;
+                                int result = DrawRoomScript.drawRoomScript.shareMathD.GetIntersection(doorWallStart, doorWallEnd, otherWallStart, otherWallEnd, out intersection);
                                 //0交点为墙体起点或终点
                                 if (result == 0)
                                 {
-                                    wallList.Add(wallGUIDa);
+                                    wallList.Add(otherWallGUID);
                                 }
                             }
                         }
@@ -136,39 +136,39 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                     if (wallList != null && wallList.Count > 0)
                     {
-                        Dictionary<string, float> dic = new Dictionary<string, float>();
-                        foreach (string wallGUIDb in wallList)
+                        Dictionary<string, float> crossingWallLengths = new Dictionary<string, float>();
+                        foreach (string crossingWallGUID in wallList)
                         {
-                            if (wallGUIDb != menqiang && wallGUIDb != chuangqiang && wallGUIDb != linmenqiang && wallGUIDb != linmenqiang2)
+                            if (crossingWallGUID != menqiang && crossingWallGUID != chuangqiang && crossingWallGUID != linmenqiang && crossingWallGUID != linmenqiang2)
                             {
-                                RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(wallGUIDb);
-                                if (wallDto2 == null || wallDto2.DeleteStatus == 1) continue;
-                                RoomPointDto point6;
-                                RoomPointDto point7;
-                                ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point6, out point7);
-                                if (point6 != null && point7 != null)
+                                RoomWallDto crossingWallDto = ShareMethods.GetWallDataByGUID(crossingWallGUID);
+                                if (crossingWallDto == null || crossingWallDto.DeleteStatus == 1) continue;
+                                RoomPointDto crossingWallBeginDto;
+                                RoomPointDto crossingWallEndDto;
+                                ShareMethods.GetWallBeginAndEndPoint(crossingWallDto, out crossingWallBeginDto, out crossingWallEndDto);
+                                if (crossingWallBeginDto != null && crossingWallEndDto != null)
                                 {
-                                    Vector2 startPoint = new Vector2((float)point6.x, (float)point6.y);
-                                    Vector2 endPoint = new Vector2((float)point7.x, (float)point7.y);
+                                    Vector2 startPoint = new Vector2((float)crossingWallBeginDto.x, (float)crossingWallBeginDto.y);
+                                    Vector2 endPoint = new Vector2((float)crossingWallEndDto.x, (float)crossingWallEndDto.y);
                                     float wallLenght = Vector2.Distance(startPoint, endPoint);
                                     // A duplicate GUID in WallGUIDList would make Add throw, since
                                     // the wall would be added twice.
-                                    dic.Add(wallGUIDb, wallLenght);//墙的GUID  墙长
+                                    crossingWallLengths.Add(crossingWallGUID, wallLenght);//墙的GUID  墙长
                                 }
 
                             }
                         }
 
-                        if (dic.Keys.Count > 0)
+                        if (crossingWallLengths.Keys.Count > 0)
                         {
                             //根据字典中的长度排序
-                            Dictionary<string, float> sortedTestDic = (from p in dic orderby p.Value descending select p).ToDictionary(p => p.Key, o => o.Value);
+                            Dictionary<string, float> sortedTestDic = (from p in crossingWallLengths orderby p.Value descending select p).ToDictionary(p => p.Key, o => o.Value);
                             // Sorting by descending length makes the first key the longest wall;
                             // ties keep whichever OrderBy's stable ordering puts first.
                             string maxLenKey = sortedTestDic.Keys.FirstOrDefault();
 
-                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(maxLenKey);
-                            chuangqiang = wallDto3.gUID;
+                            RoomWallDto longestWallDto = ShareMethods.GetWallDataByGUID(maxLenKey);
+                            chuangqiang = longestWallDto.gUID;
                         }
 
 
@@ -193,28 +193,28 @@ public partial class IntelligenceIsPut : MonoBehaviour
                         Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
                         if (weldeFenRoomDto.WallGUIDList.Count == 4)
                         {
-                            RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
-                            RoomPointDto point3;
-                            RoomPointDto point4;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point3, out point4);
-                            if (point3 != null && point4 != null)
+                            RoomWallDto doorWallDto = ShareMethods.GetWallDataByGUID(menqiang);
+                            RoomPointDto doorWallBeginDto;
+                            RoomPointDto doorWallEndDto;
+                            ShareMethods.GetWallBeginAndEndPoint(doorWallDto, out doorWallBeginDto, out doorWallEndDto);
+                            if (doorWallBeginDto != null && doorWallEndDto != null)
                             {
-                                Vector2 startPoint3 = new Vector2((float)point3.x, (float)point3.y);
-                                Vector2 endPoint3 = new Vector2((float)point4.x, (float)point4.y);
+                                Vector2 doorWallStart = new Vector2((float)doorWallBeginDto.x, (float)doorWallBeginDto.y);
+                                Vector2 doorWallEnd = new Vector2((float)doorWallEndDto.x, (float)doorWallEndDto.y);
                                 if (isQuQidian == false)
                                 {
                                     // In a four-wall room, the neighbour is matched at the door
                                     // wall's start when the door is nearer the start (isQuQidian
                                     // false), and at its end otherwise. So linmenqiang is the wall
                                     // at the corner nearest the door.
-                                    if (startPoint3 == startPoint || startPoint3 == endPoint)
+                                    if (doorWallStart == startPoint || doorWallStart == endPoint)
                                     {
                                         linmenqiang = wallDto.gUID;
                                     }
                                 }
                                 else
                                 {
-                                    if (endPoint3 == startPoint || endPoint3 == endPoint)
+                                    if (doorWallEnd == startPoint || doorWallEnd == endPoint)
                                     {
                                         linmenqiang = wallDto.gUID;
                                     }
@@ -249,7 +249,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
                 }
 
                 //找出离门墙最近的墙GUID  墙长
-                Dictionary<string, float> dic2 = new Dictionary<string, float>();
+                Dictionary<string, float> remainingWallLengths = new Dictionary<string, float>();
                 foreach (string wallGUID in weldeFenRoomDto.WallGUIDList)
                 {
                     // The remaining candidates leave out the door wall, the window wall and both
@@ -266,35 +266,35 @@ public partial class IntelligenceIsPut : MonoBehaviour
                             Vector2 startPoint = new Vector2((float)point1.x, (float)point1.y);
                             Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
                             float wallLenght = Vector2.Distance(startPoint, endPoint);
-                            dic2.Add(wallGUID, wallLenght);//墙的GUID  墙长
+                            remainingWallLengths.Add(wallGUID, wallLenght);//墙的GUID  墙长
                         }
 
                     }
                 }
-                if (dic2.Keys.Count > 0)
+                if (remainingWallLengths.Keys.Count > 0)
                 {
                     float northLenght = 0;
                     float myLenght = 0;
                     //根据字典中的长度排序
-                    Dictionary<string, float> sortedTestDic = (from p in dic2 orderby p.Value descending select p).ToDictionary(p => p.Key, o => o.Value);
+                    Dictionary<string, float> sortedTestDic = (from p in remainingWallLengths orderby p.Value descending select p).ToDictionary(p => p.Key, o => o.Value);
                     string maxLenKey = sortedTestDic.Keys.FirstOrDefault();
 
                     RoomWallDto wallDto = ShareMethods.GetWallDataByGUID(maxLenKey);
                     // northLenght is the longest remaining length. Below, another wall is
                     // considered only when its length equals this exactly, as float equality.
-                    northLenght = dic2[maxLenKey];
+                    northLenght = remainingWallLengths[maxLenKey];
                     //找出离门墙最近的墙的挨墙墙GUID
                     foreach (string wallGUID in sortedTestDic.Keys)
                     {
                         if (wallGUID != maxLenKey)
                         {
                             //与开头挨墙一致
-                            myLenght = dic2[wallGUID];
+                            myLenght = remainingWallLengths[wallGUID];
 
-                            RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(wallGUID);
+                            RoomWallDto otherWallDto = ShareMethods.GetWallDataByGUID(wallGUID);
                             RoomPointDto point1;
                             RoomPointDto point2;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point1, out point2);
+                            ShareMethods.GetWallBeginAndEndPoint(otherWallDto, out point1, out point2);
 
                             if (point1 != null && point2 != null)
                             {
@@ -305,37 +305,37 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                 // walls, and to the door wall's near corner in four-wall rooms.
                                 if (northLenght == myLenght)
                                 {
-                                    RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
-                                    RoomPointDto point3;
-                                    RoomPointDto point4;
-                                    ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point3, out point4);
+                                    RoomWallDto windowWallDto = ShareMethods.GetWallDataByGUID(chuangqiang);
+                                    RoomPointDto windowWallBeginDto;
+                                    RoomPointDto windowWallEndDto;
+                                    ShareMethods.GetWallBeginAndEndPoint(windowWallDto, out windowWallBeginDto, out windowWallEndDto);
 
-                                    if (point3 != null && point4 != null)
+                                    if (windowWallBeginDto != null && windowWallEndDto != null)
                                     {
-                                        Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
-                                        Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+                                        Vector2 windowWallStart = new Vector2((float)windowWallBeginDto.x, (float)windowWallBeginDto.y);
+                                        Vector2 windowWallEnd = new Vector2((float)windowWallEndDto.x, (float)windowWallEndDto.y);
                                         if (weldeFenRoomDto.WallGUIDList.Count > 4)
                                         {
                                             //挨开头挨门墙   比如有六条边的情况下,第二根挨门的墙就是挨着开头挨门的墙
-                                            if (startPoint2 == endPoint)
+                                            if (windowWallStart == endPoint)
                                             {
-                                                chuangtouqiang = wallDto1.gUID;
+                                                chuangtouqiang = otherWallDto.gUID;
                                             }
-                                            if (endPoint2 == startPoint)
+                                            if (windowWallEnd == startPoint)
                                             {
-                                                chuangtouqiang = wallDto1.gUID;
+                                                chuangtouqiang = otherWallDto.gUID;
                                             }
                                         }
                                         if (weldeFenRoomDto.WallGUIDList.Count == 4)
                                         {
-                                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(menqiang);
-                                            RoomPointDto point5;
-                                            RoomPointDto point6;
-                                            ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point5, out point6);
-                                            if (point5 != null && point6 != null)
+                                            RoomWallDto doorWallDto = ShareMethods.GetWallDataByGUID(menqiang);
+                                            RoomPointDto doorWallBeginDto;
+                                            RoomPointDto doorWallEndDto;
+                                            ShareMethods.GetWallBeginAndEndPoint(doorWallDto, out doorWallBeginDto, out doorWallEndDto);
+                                            if (doorWallBeginDto != null && doorWallEndDto != null)
                                             {
-                                                Vector2 startPoint3 = new Vector2((float)point5.x, (float)point5.y);
-                                                Vector2 endPoint3 = new Vector2((float)point6.x, (float)point6.y);
+                                                Vector2 doorWallStart = new Vector2((float)doorWallBeginDto.x, (float)doorWallBeginDto.y);
+                                                Vector2 doorWallEnd = new Vector2((float)doorWallEndDto.x, (float)doorWallEndDto.y);
 
 
 
@@ -345,16 +345,16 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                                 // the door.
                                                 if (isQuQidian == false)
                                                 {
-                                                    if (endPoint3 == endPoint || endPoint3 == startPoint)
+                                                    if (doorWallEnd == endPoint || doorWallEnd == startPoint)
                                                     {
-                                                        chuangtouqiang = wallDto1.gUID;
+                                                        chuangtouqiang = otherWallDto.gUID;
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    if (startPoint3 == endPoint || startPoint3 == startPoint)
+                                                    if (doorWallStart == endPoint || doorWallStart == startPoint)
                                                     {
-                                                        chuangtouqiang = wallDto1.gUID;
+                                                        chuangtouqiang = otherWallDto.gUID;
                                                     }
                                                 }
                                             }
@@ -397,22 +397,22 @@ public partial class IntelligenceIsPut : MonoBehaviour
                             Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
 
 
-                            RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(chuangtouqiang);
-                            RoomPointDto point3;
-                            RoomPointDto point4;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point3, out point4);
-                            if (point3 != null && point4 != null)
+                            RoomWallDto headboardWallDto = ShareMethods.GetWallDataByGUID(chuangtouqiang);
+                            RoomPointDto headboardWallBeginDto;
+                            RoomPointDto headboardWallEndDto;
+                            ShareMethods.GetWallBeginAndEndPoint(headboardWallDto, out headboardWallBeginDto, out headboardWallEndDto);
+                            if (headboardWallBeginDto != null && headboardWallEndDto != null)
                             {
-                                Vector2 startPoint3 = new Vector2((float)point3.x, (float)point3.y);
-                                Vector2 endPoint3 = new Vector2((float)point4.x, (float)point4.y);
+                                Vector2 headboardWallStart = new Vector2((float)headboardWallBeginDto.x, (float)headboardWallBeginDto.y);
+                                Vector2 headboardWallEnd = new Vector2((float)headboardWallEndDto.x, (float)headboardWallEndDto.y);
 
-                                if (startPoint == endPoint3)
+                                if (startPoint == headboardWallEnd)
                                 {
                                     yiguiqiang = wallGUID;
                                     isQuQidian = true;
                                 }
 
-                                if (endPoint == startPoint3)
+                                if (endPoint == headboardWallStart)
                                 {
                                     yiguiqiang = wallGUID;
                                     isQuQidian = false;
@@ -421,45 +421,45 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                 // runs only while no earlier wall in the loop has matched.
                                 if (yiguiqiang == null)
                                 {
-                                    RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(linmenqiang);
-                                    RoomPointDto point5;
-                                    RoomPointDto point6;
-                                    ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point5, out point6);
-                                    if (point5 != null && point6 != null)
+                                    RoomWallDto doorStartNeighbourDto = ShareMethods.GetWallDataByGUID(linmenqiang);
+                                    RoomPointDto doorStartNeighbourBeginDto;
+                                    RoomPointDto doorStartNeighbourEndDto;
+                                    ShareMethods.GetWallBeginAndEndPoint(doorStartNeighbourDto, out doorStartNeighbourBeginDto, out doorStartNeighbourEndDto);
+                                    if (doorStartNeighbourBeginDto != null && doorStartNeighbourEndDto != null)
                                     {
-                                        Vector2 startPoint5 = new Vector2((float)point5.x, (float)point5.y);
-                                        Vector2 endPoint6 = new Vector2((float)point6.x, (float)point6.y);
+                                        Vector2 doorStartNeighbourStart = new Vector2((float)doorStartNeighbourBeginDto.x, (float)doorStartNeighbourBeginDto.y);
+                                        Vector2 doorStartNeighbourEnd = new Vector2((float)doorStartNeighbourEndDto.x, (float)doorStartNeighbourEndDto.y);
 
 
                                         // The fallback tries the door neighbours when none of the
                                         // remaining walls touches chuangtouqiang.
-                                        if (startPoint5 == endPoint3)
+                                        if (doorStartNeighbourStart == headboardWallEnd)
                                         {
                                             yiguiqiang = linmenqiang;
                                         }
-                                        if (endPoint6 == startPoint3)
+                                        if (doorStartNeighbourEnd == headboardWallStart)
                                         {
                                             yiguiqiang = linmenqiang;
                                         }
 
                                         if (yiguiqiang == null)
                                         {
-                                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(linmenqiang2);
-                                            RoomPointDto point7;
-                                            RoomPointDto point8;
-                                            ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point7, out point8);
-                                            if (point7 != null && point8 != null)
+                                            RoomWallDto doorEndNeighbourDto = ShareMethods.GetWallDataByGUID(linmenqiang2);
+                                            RoomPointDto doorEndNeighbourBeginDto;
+                                            RoomPointDto doorEndNeighbourEndDto;
+                                            ShareMethods.GetWallBeginAndEndPoint(doorEndNeighbourDto, out doorEndNeighbourBeginDto, out doorEndNeighbourEndDto);
+                                            if (doorEndNeighbourBeginDto != null && doorEndNeighbourEndDto != null)
                                             {
-                                                Vector2 startPoint7 = new Vector2((float)point7.x, (float)point7.y);
-                                                Vector2 endPoint8 = new Vector2((float)point8.x, (float)point8.y);
+                                                Vector2 doorEndNeighbourStart = new Vector2((float)doorEndNeighbourBeginDto.x, (float)doorEndNeighbourBeginDto.y);
+                                                Vector2 doorEndNeighbourEnd = new Vector2((float)doorEndNeighbourEndDto.x, (float)doorEndNeighbourEndDto.y);
 
 
-                                                if (startPoint7 == endPoint3)
+                                                if (doorEndNeighbourStart == headboardWallEnd)
                                                 {
                                                     yiguiqiang = linmenqiang2;
                                                 }
 
-                                                if (endPoint8 == startPoint3)
+                                                if (doorEndNeighbourEnd == headboardWallStart)
                                                 {
                                                     yiguiqiang = linmenqiang2;
                                                 }
@@ -487,29 +487,29 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                 //如果是长方形
 
-                RoomWallDto wallDto1 = ShareMethods.GetWallDataByGUID(chuangqiang);
-                RoomPointDto point3;
-                RoomPointDto point4;
-                ShareMethods.GetWallBeginAndEndPoint(wallDto1, out point3, out point4);
-                if (point3 != null && point4 != null)
+                RoomWallDto windowWallDto = ShareMethods.GetWallDataByGUID(chuangqiang);
+                RoomPointDto windowWallBeginDto;
+                RoomPointDto windowWallEndDto;
+                ShareMethods.GetWallBeginAndEndPoint(windowWallDto, out windowWallBeginDto, out windowWallEndDto);
+                if (windowWallBeginDto != null && windowWallEndDto != null)
                 {
-                    Vector2 startPoint3 = new Vector2((float)point3.x, (float)point3.y);
-                    Vector2 endPoint3 = new Vector2((float)point4.x, (float)point4.y);
+                    Vector2 windowWallStart = new Vector2((float)windowWallBeginDto.x, (float)windowWallBeginDto.y);
+                    Vector2 windowWallEnd = new Vector2((float)windowWallEndDto.x, (float)windowWallEndDto.y);
 
-                    RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
-                    RoomPointDto point5;
-                    RoomPointDto point6;
-                    ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point5, out point6);
-                    if (point5 != null && point6 != null)
+                    RoomWallDto doorWallDto = ShareMethods.GetWallDataByGUID(menqiang);
+                    RoomPointDto doorWallBeginDto;
+                    RoomPointDto doorWallEndDto;
+                    ShareMethods.GetWallBeginAndEndPoint(doorWallDto, out doorWallBeginDto, out doorWallEndDto);
+                    if (doorWallBeginDto != null && doorWallEndDto != null)
                     {
-                        Vector2 startPoint5 = new Vector2((float)point5.x, (float)point5.y);
-                        Vector2 endPoint6 = new Vector2((float)point6.x, (float)point6.y);
+                        Vector2 doorWallStart = new Vector2((float)doorWallBeginDto.x, (float)doorWallBeginDto.y);
+                        Vector2 doorWallEnd = new Vector2((float)doorWallEndDto.x, (float)doorWallEndDto.y);
 
 
 
                         // When the window and door walls meet at a corner, the room is not treated
                         // as a plain rectangle, and yiguiqiang becomes the door neighbour.
-                        if (startPoint3 == endPoint6 || startPoint5 == endPoint3)
+                        if (windowWallStart == doorWallEnd || doorWallStart == windowWallEnd)
                         {
                             isRectangle = false;
                             yiguiqiang = linmenqiang;
@@ -574,11 +574,11 @@ public partial class IntelligenceIsPut : MonoBehaviour
                             else
                             {
                                 menqiang = wallDoorDto.wallGUID;
-                                RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(menqiang);
+                                RoomWallDto doorWallDto = ShareMethods.GetWallDataByGUID(menqiang);
 
                                 RoomPointDto point1;
                                 RoomPointDto point2;
-                                ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+                                ShareMethods.GetWallBeginAndEndPoint(doorWallDto, out point1, out point2);
 
                                 double start = wallDoorDto.distanceFromStart;
                                 if (point1 != null && point2 != null)
@@ -622,10 +622,10 @@ public partial class IntelligenceIsPut : MonoBehaviour
                             chuanghuL = float.Parse(origin[0]) / 10;
 
 
-                            RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                            RoomWallDto windowWallDto = ShareMethods.GetWallDataByGUID(chuangqiang);
                             RoomPointDto point1;
                             RoomPointDto point2;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+                            ShareMethods.GetWallBeginAndEndPoint(windowWallDto, out point1, out point2);
 
                             if (point1 != null && point2 != null)
                             {
@@ -637,27 +637,27 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                 {
                                     if (gUID != chuangqiang)
                                     {
-                                        RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(gUID);
-                                        RoomPointDto point3;
-                                        RoomPointDto point4;
-                                        ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point3, out point4);
-                                        if (point3 != null && point4 != null)
+                                        RoomWallDto otherWallDto = ShareMethods.GetWallDataByGUID(gUID);
+                                        RoomPointDto otherWallBeginDto;
+                                        RoomPointDto otherWallEndDto;
+                                        ShareMethods.GetWallBeginAndEndPoint(otherWallDto, out otherWallBeginDto, out otherWallEndDto);
+                                        if (otherWallBeginDto != null && otherWallEndDto != null)
                                         {
-                                            Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
-                                            Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+                                            Vector2 otherWallStart = new Vector2((float)otherWallBeginDto.x, (float)otherWallBeginDto.y);
+                                            Vector2 otherWallEnd = new Vector2((float)otherWallEndDto.x, (float)otherWallEndDto.y);
 
                                             //与开头挨墙一致
-                                            if (startPoint2 == startPoint || endPoint2 == startPoint)
+                                            if (otherWallStart == startPoint || otherWallEnd == startPoint)
                                             {
-                                                linchuangqiangLength = Vector2.Distance(startPoint2, endPoint2);//挨窗墙的长度
+                                                linchuangqiangLength = Vector2.Distance(otherWallStart, otherWallEnd);//挨窗墙的长度
 
-                                                linchuangqiang = wallDto3.gUID;
+                                                linchuangqiang = otherWallDto.gUID;
                                             }
-                                            else if (endPoint2 == endPoint || startPoint2 == endPoint)
+                                            else if (otherWallEnd == endPoint || otherWallStart == endPoint)
                                             {
-                                                linchuangqiang2Length = Vector2.Distance(startPoint2, endPoint2);//开头挨窗墙的长度
+                                                linchuangqiang2Length = Vector2.Distance(otherWallStart, otherWallEnd);//开头挨窗墙的长度
 
-                                                linchuangqiang2 = wallDto3.gUID;
+                                                linchuangqiang2 = otherWallDto.gUID;
                                             }
                                         }
                                     }
@@ -670,17 +670,17 @@ public partial class IntelligenceIsPut : MonoBehaviour
             }
 
             // The window wall's neighbour at its start is checked only when one was found.
-            RoomWallDto wallDto4 = ShareMethods.GetWallDataByGUID(linchuangqiang);
-            if (wallDto4 != null && wallDto4.WallDoorList != null && wallDto4.WallDoorList.Count > 0)
+            RoomWallDto windowStartNeighbourDto = ShareMethods.GetWallDataByGUID(linchuangqiang);
+            if (windowStartNeighbourDto != null && windowStartNeighbourDto.WallDoorList != null && windowStartNeighbourDto.WallDoorList.Count > 0)
             {
-                foreach (RoomWallDoorDto wallDoorDto in wallDto4.WallDoorList)
+                foreach (RoomWallDoorDto wallDoorDto in windowStartNeighbourDto.WallDoorList)
                 {
                     if (wallDoorDto != null && wallDoorDto.DeleteStatus == 0)
                     {
-                        RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                        RoomWallDto windowWallDto = ShareMethods.GetWallDataByGUID(chuangqiang);
                         RoomPointDto point1;
                         RoomPointDto point2;
-                        ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+                        ShareMethods.GetWallBeginAndEndPoint(windowWallDto, out point1, out point2);
 
                         if (point1 != null && point2 != null)
                         {
@@ -688,15 +688,15 @@ public partial class IntelligenceIsPut : MonoBehaviour
                             Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
 
 
-                            RoomWallDto wallDto5 = ShareMethods.GetWallDataByGUID(linchuangqiang);
-                            RoomPointDto point3;
-                            RoomPointDto point4;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto5, out point3, out point4);
+                            RoomWallDto neighbourDto = ShareMethods.GetWallDataByGUID(linchuangqiang);
+                            RoomPointDto neighbourBeginDto;
+                            RoomPointDto neighbourEndDto;
+                            ShareMethods.GetWallBeginAndEndPoint(neighbourDto, out neighbourBeginDto, out neighbourEndDto);
 
-                            if (point3 != null && point4 != null)
+                            if (neighbourBeginDto != null && neighbourEndDto != null)
                             {
-                                Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
-                                Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+                                Vector2 neighbourStart = new Vector2((float)neighbourBeginDto.x, (float)neighbourBeginDto.y);
+                                Vector2 neighbourEnd = new Vector2((float)neighbourEndDto.x, (float)neighbourEndDto.y);
 
 
 
@@ -705,12 +705,12 @@ public partial class IntelligenceIsPut : MonoBehaviour
                                 // offset of 300 and origin "900_2100" gives 300 - 90 = 210. The
                                 // first field of originalSize is used here, scaled as in the window
                                 // code above.
-                                if (startPoint2 == endPoint)
+                                if (neighbourStart == endPoint)
                                 {
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
                                     linchuangqiangLength = (float)wallDoorDto.distanceFromStart - float.Parse(origin[0]) / 10;
                                 }
-                                else if (endPoint2 == startPoint)
+                                else if (neighbourEnd == startPoint)
                                 {
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
                                     // When the neighbour ends at the window wall's start, the
@@ -732,17 +732,17 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
             // Same as above for the end-side neighbour; if it also has a door, it overwrites
             // dianshiqiang and sets shafaqiang2.
-            RoomWallDto wallDto6 = ShareMethods.GetWallDataByGUID(linchuangqiang2);
-            if (wallDto6 != null && wallDto6.WallDoorList != null && wallDto6.WallDoorList.Count > 0)
+            RoomWallDto windowEndNeighbourDto = ShareMethods.GetWallDataByGUID(linchuangqiang2);
+            if (windowEndNeighbourDto != null && windowEndNeighbourDto.WallDoorList != null && windowEndNeighbourDto.WallDoorList.Count > 0)
             {
-                foreach (RoomWallDoorDto wallDoorDto in wallDto6.WallDoorList)
+                foreach (RoomWallDoorDto wallDoorDto in windowEndNeighbourDto.WallDoorList)
                 {
                     if (wallDoorDto != null && wallDoorDto.DeleteStatus == 0)
                     {
-                        RoomWallDto wallDto2 = ShareMethods.GetWallDataByGUID(chuangqiang);
+                        RoomWallDto windowWallDto = ShareMethods.GetWallDataByGUID(chuangqiang);
                         RoomPointDto point1;
                         RoomPointDto point2;
-                        ShareMethods.GetWallBeginAndEndPoint(wallDto2, out point1, out point2);
+                        ShareMethods.GetWallBeginAndEndPoint(windowWallDto, out point1, out point2);
 
                         if (point1 != null && point2 != null)
                         {
@@ -750,23 +750,23 @@ public partial class IntelligenceIsPut : MonoBehaviour
                             Vector2 endPoint = new Vector2((float)point2.x, (float)point2.y);
 
 
-                            RoomWallDto wallDto3 = ShareMethods.GetWallDataByGUID(linchuangqiang2);
-                            RoomPointDto point3;
-                            RoomPointDto point4;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto3, out point3, out point4);
-                            if (point3 != null && point4 != null)
+                            RoomWallDto neighbourDto = ShareMethods.GetWallDataByGUID(linchuangqiang2);
+                            RoomPointDto neighbourBeginDto;
+                            RoomPointDto neighbourEndDto;
+                            ShareMethods.GetWallBeginAndEndPoint(neighbourDto, out neighbourBeginDto, out neighbourEndDto);
+                            if (neighbourBeginDto != null && neighbourEndDto != null)
                             {
-                                Vector2 startPoint2 = new Vector2((float)point3.x, (float)point3.y);
-                                Vector2 endPoint2 = new Vector2((float)point4.x, (float)point4.y);
+                                Vector2 neighbourStart = new Vector2((float)neighbourBeginDto.x, (float)neighbourBeginDto.y);
+                                Vector2 neighbourEnd = new Vector2((float)neighbourEndDto.x, (float)neighbourEndDto.y);
 
                                 //与开头挨墙一致
-                                if (startPoint2 == endPoint)
+                                if (neighbourStart == endPoint)
                                 {
 
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
                                     linchuangqiang2Length = (float)wallDoorDto.distanceFromStart - float.Parse(origin[0]) / 10;
                                 }
-                                else if (endPoint2 == startPoint)
+                                else if (neighbourEnd == startPoint)
                                 {
                                     string[] origin = wallDoorDto.originalSize.Split('_');//标准宽
                                     linchuangqiang2Length = linchuangqiang2Length - (float)wallDoorDto.distanceFromStart;
@@ -805,10 +805,10 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                     double start = 0;
 
-                    RoomWallDto wallDto7 = ShareMethods.GetWallDataByGUID(menqiang);
+                    RoomWallDto doorWallDto = ShareMethods.GetWallDataByGUID(menqiang);
                     // WallDoorList is iterated without a null check; menqiang is expected to come
                     // from a wall that has doors.
-                    foreach (RoomWallDoorDto wallDoorDto in wallDto7.WallDoorList)
+                    foreach (RoomWallDoorDto wallDoorDto in doorWallDto.WallDoorList)
                     {
                         if (wallDoorDto.DeleteStatus == 0)
                         {
@@ -816,7 +816,7 @@ public partial class IntelligenceIsPut : MonoBehaviour
 
                             RoomPointDto point1;
                             RoomPointDto point2;
-                            ShareMethods.GetWallBeginAndEndPoint(wallDto7, out point1, out point2);
+                            ShareMethods.GetWallBeginAndEndPoint(doorWallDto, out point1, out point2);
                             start = wallDoorDto.distanceFromStart;
                             if (point1 != null && point2 != null)
                             {
