@@ -500,8 +500,8 @@ public partial class IntelligenceIsPut : MonoBehaviour {
 
     /// <summary>
     /// Places the wardrobe and sets the layout flags for the bed. It checks the wardrobe wall
-    /// length against wardrobe and bed length, and the headboard wall length d2 against yiguiW +
-    /// chuangL plus 60 or 120.
+    /// length against wardrobe and bed length, and the headboard wall length headboardWallLength
+    /// against yiguiW + chuangL plus 60 or 120.
     /// </summary>
     private void createYiGuiByProducts(Products pros, RoomDto cRoom)
     {
@@ -539,14 +539,14 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                     float d = Vector2.Distance(v1, v2);
                     float fsetOfLineStartingPoint = 0;
 
-                    RoomWallDto roomWallDto2 = ShareMethods.GetWallDataByGUID(chuangtouqiang);
-                    RoomPointDto p12 = null; RoomPointDto p22 = null;
-                    ShareMethods.GetWallBeginAndEndPoint(roomWallDto2, out p12, out p22);
-                    if (p12 != null && p22 != null)
+                    RoomWallDto headboardWallDto = ShareMethods.GetWallDataByGUID(chuangtouqiang);
+                    RoomPointDto headboardWallBeginDto = null; RoomPointDto headboardWallEndDto = null;
+                    ShareMethods.GetWallBeginAndEndPoint(headboardWallDto, out headboardWallBeginDto, out headboardWallEndDto);
+                    if (headboardWallBeginDto != null && headboardWallEndDto != null)
                     {
-                        Vector2 v11 = new Vector2((float)p12.x, (float)p12.y);
-                        Vector2 v22 = new Vector2((float)p22.x, (float)p22.y);
-                        float d2 = Vector2.Distance(v11, v22);
+                        Vector2 headboardWallStart = new Vector2((float)headboardWallBeginDto.x, (float)headboardWallBeginDto.y);
+                        Vector2 headboardWallEnd = new Vector2((float)headboardWallEndDto.x, (float)headboardWallEndDto.y);
+                        float headboardWallLength = Vector2.Distance(headboardWallStart, headboardWallEnd);
                         if (d<yiguiL) {
                             NocreateYigui = true;
                         }
@@ -554,23 +554,24 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                         {
                             NocreateChuang = true;
                         }
-                        // Example: yiguiW 60 and chuangL 200 give a threshold of 260. If d2 > 380,
-                        // two bedside tables fit; between 320 and 380, one fits; between 260 and
-                        // 320, none fit. A d2 exactly on a boundary matches no branch.
-                        if (d2> yiguiW + chuangL + 120)
+                        // Example: yiguiW 60 and chuangL 200 give a threshold of 260. If
+                        // headboardWallLength > 380, two bedside tables fit; between 320 and 380,
+                        // one fits; between 260 and 320, none fit. A headboardWallLength exactly on
+                        // a boundary matches no branch.
+                        if (headboardWallLength> yiguiW + chuangL + 120)
                         {
                             createChuangTouGui2 = true;
                         }
-                        else if (d2 > yiguiW + chuangL + 60 && d2 < yiguiW + chuangL + 120)
+                        else if (headboardWallLength > yiguiW + chuangL + 60 && headboardWallLength < yiguiW + chuangL + 120)
                         {
                             createChuangTouGui = true;
                         }
-                        else if (d2 > yiguiW + chuangL && d2 < yiguiW + chuangL + 60)
+                        else if (headboardWallLength > yiguiW + chuangL && headboardWallLength < yiguiW + chuangL + 60)
                         {
                             NocreateChuangTouGui = true;
                             NocreateYigui = false;
                         }
-                        else if (d2 > chuangL && d2 < yiguiW + chuangL) {
+                        else if (headboardWallLength > chuangL && headboardWallLength < yiguiW + chuangL) {
                             NocreateChuangTouGui = true;
                             return;
                         }
@@ -580,43 +581,43 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                             // its length from the far end. Example: d 400 and Length 1200 give 400
                             // − 60 = 340. With no shared corner the offset stays 0, which puts the
                             // centre on a wall endpoint.
-                            if (v1 == v22)
+                            if (v1 == headboardWallEnd)
                             {
                                 fsetOfLineStartingPoint = d - ((float)prom.Length) / 10 / 2;
                             }
-                            if (v2 == v11)
+                            if (v2 == headboardWallStart)
                             {
                                 fsetOfLineStartingPoint = d - ((float)prom.Length) / 10 / 2;
                             }
-                            RoomWallDto roomWallDto3 = ShareMethods.GetWallDataByGUID(chuangqiang);
-                            RoomPointDto p13 = null; RoomPointDto p23 = null;
-                            ShareMethods.GetWallBeginAndEndPoint(roomWallDto3, out p13, out p23);
-                            if (p13 != null && p23 != null)
+                            RoomWallDto windowWallDto = ShareMethods.GetWallDataByGUID(chuangqiang);
+                            RoomPointDto windowWallBeginDto = null; RoomPointDto windowWallEndDto = null;
+                            ShareMethods.GetWallBeginAndEndPoint(windowWallDto, out windowWallBeginDto, out windowWallEndDto);
+                            if (windowWallBeginDto != null && windowWallEndDto != null)
                             {
-                                Vector2 v13 = new Vector2((float)p13.x, (float)p13.y);
-                                Vector2 v23 = new Vector2((float)p23.x, (float)p23.y);
-                                if (v13 == v22 || v11 == v23)
+                                Vector2 windowWallStart = new Vector2((float)windowWallBeginDto.x, (float)windowWallBeginDto.y);
+                                Vector2 windowWallEnd = new Vector2((float)windowWallEndDto.x, (float)windowWallEndDto.y);
+                                if (windowWallStart == headboardWallEnd || headboardWallStart == windowWallEnd)
                                 {
                                     isTersect = true;
                                 }
                             }
                             // With more than 4 walls, the wardrobe wall's corners decide which end
-                            // to measure from. A match of v14 with v22 is checked after v24, so it
-                            // overrides it.
+                            // to measure from. A match of wardrobeWallStart with headboardWallEnd is
+                            // checked after the wardrobeWallEnd match, so it overrides it.
                             if (cRoom.WallGUIDList.Count > 4)
                             {
-                                RoomWallDto roomWallDto4 = ShareMethods.GetWallDataByGUID(yiguiqiang);
-                                RoomPointDto p14 = null; RoomPointDto p24 = null;
-                                ShareMethods.GetWallBeginAndEndPoint(roomWallDto4, out p14, out p24);
-                                if (p14 != null && p24 != null)
+                                RoomWallDto wardrobeWallDto = ShareMethods.GetWallDataByGUID(yiguiqiang);
+                                RoomPointDto wardrobeWallBeginDto = null; RoomPointDto wardrobeWallEndDto = null;
+                                ShareMethods.GetWallBeginAndEndPoint(wardrobeWallDto, out wardrobeWallBeginDto, out wardrobeWallEndDto);
+                                if (wardrobeWallBeginDto != null && wardrobeWallEndDto != null)
                                 {
-                                    Vector2 v14 = new Vector2((float)p14.x, (float)p14.y);
-                                    Vector2 v24 = new Vector2((float)p24.x, (float)p24.y);
-                                    if (v24 == v11)
+                                    Vector2 wardrobeWallStart = new Vector2((float)wardrobeWallBeginDto.x, (float)wardrobeWallBeginDto.y);
+                                    Vector2 wardrobeWallEnd = new Vector2((float)wardrobeWallEndDto.x, (float)wardrobeWallEndDto.y);
+                                    if (wardrobeWallEnd == headboardWallStart)
                                     {
                                         isTersect = true;
                                     }
-                                    if (v14 == v22)
+                                    if (wardrobeWallStart == headboardWallEnd)
                                     {
                                         isTersect = false;
                                     }
@@ -765,20 +766,20 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                         else
                         {
 
-                            RoomWallDto roomWallDto3 = ShareMethods.GetWallDataByGUID(chuangqiang);
-                            RoomPointDto p13 = null; RoomPointDto p23 = null;
-                            ShareMethods.GetWallBeginAndEndPoint(roomWallDto3, out p13, out p23);
-                            if (p13 != null && p23 != null)
+                            RoomWallDto windowWallDto = ShareMethods.GetWallDataByGUID(chuangqiang);
+                            RoomPointDto windowWallBeginDto = null; RoomPointDto windowWallEndDto = null;
+                            ShareMethods.GetWallBeginAndEndPoint(windowWallDto, out windowWallBeginDto, out windowWallEndDto);
+                            if (windowWallBeginDto != null && windowWallEndDto != null)
                             {
-                                Vector2 v13 = new Vector2((float)p13.x, (float)p13.y);
-                                Vector2 v23 = new Vector2((float)p23.x, (float)p23.y);
+                                Vector2 windowWallStart = new Vector2((float)windowWallBeginDto.x, (float)windowWallBeginDto.y);
+                                Vector2 windowWallEnd = new Vector2((float)windowWallEndDto.x, (float)windowWallEndDto.y);
                                 float _d = Vector2.Distance(v1, v2);
                                 _d = _d - yiguiW;
-                                if (v13 == v2)
+                                if (windowWallStart == v2)
                                 {
                                     newCenter = Vector2.MoveTowards(v1, v2, chuangfsetOfLineStartingPoint+ yiguiW);
                                 }
-                                else if (v23 == v1)
+                                else if (windowWallEnd == v1)
                                 {
                                     newCenter = Vector2.MoveTowards(v2, v1, chuangfsetOfLineStartingPoint + yiguiW);
                                 }
