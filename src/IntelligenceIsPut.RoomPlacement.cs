@@ -693,19 +693,19 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                             _createChuang = _newPosition;
                             if (ShareMethods.is3D)
                             {
-                                GameObject parntTran2 = GameObject.Find("" + cRoom.gUID + "_3DFloor");
-                                Vector3 vv = Vector3.zero;
+                                GameObject _3DFloorObj = GameObject.Find("" + cRoom.gUID + "_3DFloor");
+                                Vector3 offsetPoint = Vector3.zero;
                                 // In 3D, the point is moved off the wall by the wardrobe depth
                                 // (yiguiW * 10, back in model units) and scaled by exceptNum into
                                 // floor X/Z.
-                                RetumPos(_pos1, yiguiW * 10, yiguiqiang, out vv);
-                                Vector3 _d = new Vector3(vv.x / ShareMethods.exceptNum, 0.0f, vv.y / ShareMethods.exceptNum);
-                                DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, parntTran2, _d);
+                                RetumPos(_pos1, yiguiW * 10, yiguiqiang, out offsetPoint);
+                                Vector3 _3DFloorPos = new Vector3(offsetPoint.x / ShareMethods.exceptNum, 0.0f, offsetPoint.y / ShareMethods.exceptNum);
+                                DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos);
                             }
                             else
                             {
-                                GameObject parntTran2 = GameObject.Find("" + cRoom.gUID + "_myFloor");
-                                DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, parntTran2, _newPosition);
+                                GameObject _2DFloorObj = GameObject.Find("" + cRoom.gUID + "_myFloor");
+                                DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, _newPosition);
                             }
                            
                             if (!createProductIDs.Contains(pros.ID))
@@ -844,20 +844,20 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                         _createChuang = _newPosition;
                         if (ShareMethods.is3D)
                         {
-                            GameObject parntTran2 = GameObject.Find("" + cRoom.gUID + "_3DFloor");
-                            Vector3 vv = Vector3.zero;
+                            GameObject _3DFloorObj = GameObject.Find("" + cRoom.gUID + "_3DFloor");
+                            Vector3 offsetPoint = Vector3.zero;
 
-                            GameObject _chuangtougui = new GameObject();
+                            GameObject helper = new GameObject();
                             RoomWallDto _roomWallData = ShareMethods.GetWallDataByGUID(chuangtouqiang);
-                            GameObject _chuangtougui_WallObj = ShareMethods.GetWallGObj(_roomWallData);
-                            GameObject _chuangtougui_SpriteB = _chuangtougui_WallObj.transform.Find("Sprite_B").gameObject;
-                            _chuangtougui.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                            _chuangtougui.transform.localPosition = _pos1;
-                            _chuangtougui.transform.parent = _chuangtougui_SpriteB.transform;
+                            GameObject headboardWallObj = ShareMethods.GetWallGObj(_roomWallData);
+                            GameObject wallSpriteB = headboardWallObj.transform.Find("Sprite_B").gameObject;
+                            helper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                            helper.transform.localPosition = _pos1;
+                            helper.transform.parent = wallSpriteB.transform;
                             // In 3D, the point is moved across the headboard wall's Sprite_B by
                             // the headboard-wall width plus 5. If the result falls outside the
                             // room polygon, the move is made to the other side instead.
-                            _chuangtougui.transform.localPosition = new Vector2(_chuangtougui.transform.localPosition.x, _chuangtougui.transform.localPosition.y - chuangtouzaoxingqiangW-5);
+                            helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - chuangtouzaoxingqiangW-5);
 
                             Vector3 _tt = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(build.transform.position);
                             _pos1 = _tt;
@@ -867,31 +867,31 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                             // already-destroyed object.
                             if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList,_tt))
                             {
-                                GameObject _chuangtougui2 = new GameObject();
-                                GameObject _chuangtougui_SpriteB2 = _chuangtougui_WallObj.transform.Find("Sprite_B").gameObject;
-                                _chuangtougui2.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                                _chuangtougui2.transform.localPosition = _pos1;
-                                _chuangtougui2.transform.parent = _chuangtougui_SpriteB2.transform;
-                                _chuangtougui2.transform.localPosition = new Vector2(_chuangtougui2.transform.localPosition.x, _chuangtougui2.transform.localPosition.y + chuangtouzaoxingqiangW+5);
+                                GameObject otherSideHelper = new GameObject();
+                                GameObject otherSideWallSpriteB = headboardWallObj.transform.Find("Sprite_B").gameObject;
+                                otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
+                                otherSideHelper.transform.localPosition = _pos1;
+                                otherSideHelper.transform.parent = otherSideWallSpriteB.transform;
+                                otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + chuangtouzaoxingqiangW+5);
 
-                                Vector3 _tt2 = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(_chuangtougui2.transform.position);
-                                _pos1 = _tt2;
-                                Destroy(_chuangtougui2);
+                                Vector3 otherSidePos = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(otherSideHelper.transform.position);
+                                _pos1 = otherSidePos;
+                                Destroy(otherSideHelper);
 
                             }
 
                             // chuangW * 10 returns the bed depth to model units so it can be moved
                             // off the wall. _createChuang then keeps the local point, not the
                             // world position set above.
-                            RetumPos(_pos1, chuangW * 10, chuangtouqiang, out vv);
-                            Vector3 _d = new Vector3(vv.x / ShareMethods.exceptNum, 0.0f, vv.y / ShareMethods.exceptNum);
+                            RetumPos(_pos1, chuangW * 10, chuangtouqiang, out offsetPoint);
+                            Vector3 _3DFloorPos = new Vector3(offsetPoint.x / ShareMethods.exceptNum, 0.0f, offsetPoint.y / ShareMethods.exceptNum);
                             _createChuang = _pos1;
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, parntTran2, _d);
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, true, _3DFloorObj, _3DFloorPos);
                         }
                         else
                         {
-                            GameObject parntTran2 = GameObject.Find("" + cRoom.gUID + "_myFloor");
-                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, parntTran2, _newPosition);
+                            GameObject _2DFloorObj = GameObject.Find("" + cRoom.gUID + "_myFloor");
+                            DownloadAndCreateAssect.downloadAndCreateAssect.CreateDragProduct(pros, false, _2DFloorObj, _newPosition);
                         }
                         
                         if (!createProductIDs.Contains(pros.ID))
