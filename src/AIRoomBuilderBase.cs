@@ -1662,8 +1662,7 @@ public abstract class AIRoomBuilderBase
                 List<Attachment.DoubleFaceAttachment> df = w.GetDoubleFaceAttachments();
                 foreach (Attachment.DoubleFaceAttachment d in df)
                 {
-                    // Unlike version 1, every door on the first door wall is visited. A second
-                    // door on the same wall makes the Add on MenQiang throw.
+                    // As in version 1, only the first door on the first door wall counts.
                     if (d.Type == Attachment.AttachmentType.Door)
                     {
                         typeDic.Add(DefaultWallType.MenQiang, w.GUID);
@@ -1701,6 +1700,7 @@ public abstract class AIRoomBuilderBase
                             typeDic.Add(DefaultWallType.LinMenQiang_LiMenJin, last.GUID);
                             linMenQiang_LiMenJin = last;
                         }
+                        break;
                     }
                 }
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using GaiaDrawingEnginee;
 using UnityEngine;
 using Xunit;
 
@@ -127,6 +128,36 @@ public class FurnishingTests
         var rows = p[940042].GroupBy(c => Math.Sign(c.y)).ToList();
         Assert.Equal(2, rows.Count);
         Assert.All(rows, r => { Assert.Equal(r.Count(), rows[0].Count()); Assert.Equal(table.x, r.Average(c => c.x), 1); });
+    }
+
+    // A bedroom's layout dropped on the 6 x 4 m room whose wall from x 0 to 300 of the bottom carries two doors (an arc cut
+    // into its middle, a door on each piece beside it, then the arc deleted, which joins the pieces): the bed is placed, its
+    // head against the left wall (the wardrobe has no room beside it there).
+    [Fact]
+    public void RoomWithTwoDoorsOnOneWallIsFurnished()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 0");
+        foreach (var p in new[] { new Vector3(-300, -200), new Vector3(-100, -200), new Vector3(0, -200), new Vector3(300, -200),
+            new Vector3(300, 200), new Vector3(100, 200), new Vector3(0, 200), new Vector3(-300, 200) })
+            FreeDrawRoom.current.weldeFenPoint(p);
+        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
+        GaiaRoom gaiaRoom = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms[0];
+        Transform plan = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform;
+        Func<float, float, GameObject> wallAt = (x, y) => AccurateDrawShareMathods.current.get2DWallGObjByName(gaiaRoom.GetWalls().First(w =>
+            Math.Abs(w.StartingPoint.ToVector2().y - y) < 1 && Math.Abs(w.EndingPoint.ToVector2().y - y) < 1 &&
+            Math.Min(w.StartingPoint.ToVector2().x, w.EndingPoint.ToVector2().x) < x && x < Math.Max(w.StartingPoint.ToVector2().x, w.EndingPoint.ToVector2().x)).GUID);
+        AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 10, Name = "弧形墙", Length = 100, Width = 24, Height = 280 }, plan.TransformPoint(new Vector3(150, -200)), wallAt(150, -200));
+        foreach (float x in new[] { 50f, 250f })
+            AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 4, Name = "门", Length = 90, Width = 24, Height = 210 }, plan.TransformPoint(new Vector3(x, -200)), wallAt(x, -200));
+        AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 6, Name = "洞", Length = 90, Width = 24, Height = 150 }, plan.TransformPoint(new Vector3(50, 200)), wallAt(50, 200));
+        Shell.Do(() => AccurateDrawShareMathods.current.DeleteArcWall(gaiaRoom.GetWalls().Single(w => w.isArcWall)));
+        Assert.Equal(2, gaiaRoom.GetWalls().Single(w => w.GetDoubleFaceAttachments().Count > 1).GetDoubleFaceAttachments().Count(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Door));
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        string guid = LayoutAndQuoteTests.AiRoom(100);
+        Assert.Equal("2", Shell.Answer(LayoutAndQuoteTests.Drop(guid, 0, 0), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Assert.NotNull(Shell.Answer(Shell.Send("CUserInterface fnAiRoomIsContinue 1"), "_UserReturnAiRoomComplete"));
+        Assert.Equal(new[] { "910001@-200_0" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID + "@" + p.coordinate));
     }
 
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
