@@ -1744,6 +1744,7 @@ public abstract class AIRoomBuilderBase
                             typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangYuan, next.GetNextWall().GUID);
                             typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangJin, last.GUID);
                         }
+                        break;
                     }
                 }
             }

@@ -160,6 +160,28 @@ public class FurnishingTests
         Assert.Equal(new[] { "910001@-200_0" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID + "@" + p.coordinate));
     }
 
+    // The README's measured room whose far wall carries two windows: an arc wall let go in its middle, a window on each piece
+    // beside it, then the arc chosen (after a tap on a window) and deleted, which joins the pieces again. The bedroom's layout
+    // from the menu places its bed and wardrobe.
+    [Fact]
+    public void MeasuredRoomWithTwoWindowsOnOneWallIsFurnished()
+    {
+        string window = "{\"Name\":\"窗\",\"Length\":900,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}";
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess", "tap 928.5 265", "tap 735 265",
+            "tap 735 715", "tap 1185 715", "tap 1185 265", "CUserInterface fnMarkDragBegin {\"Name\":\"弧形墙\",\"Length\":2000,\"Width\":240,\"Height\":2800,\"MarkType\":10}",
+            "CUserInterface fnMarkDragUpDate 960_715", "CUserInterface fnMarkDragEnd 960_715", "CUserInterface fnOpenUnityFinger 1",
+            "CUserInterface fnMarkDragBegin " + window, "CUserInterface fnMarkDragUpDate 810_715", "CUserInterface fnMarkDragEnd 810_715", "CUserInterface fnOpenUnityFinger 1",
+            "CUserInterface fnMarkDragBegin " + window, "CUserInterface fnMarkDragUpDate 1110_715", "CUserInterface fnMarkDragEnd 1110_715", "CUserInterface fnOpenUnityFinger 1",
+            "tap 810 715", "tap 960 773", "CUserInterface fnDeleteFloorOrWallMark");
+        Assert.Equal(2, Shell.Engine.Result.CurrentRoom.GetWalls().Max(w => w.GetDoubleFaceAttachments().Count));
+        Shell.Send("CUserInterface fnEnterDeco 1", "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/0");
+        Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 960 490"), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Shell.Send("click PCCanvas/ContinueAIRoomPanel/continueBtn");
+        Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom);
+        Assert.Equal(new[] { "1001", "1002" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
+    }
+
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
     // shows each one's id and name, and a click on the second chooses it for the shell and closes the list.
     [Fact]
