@@ -733,7 +733,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
             GaiaWall menQian = AccurateDrawShareMathods.current.GetGaiaWallByWallGUID(menQiang.gUID);
             RoomWallDto lastWall = ShareMethods.GetWallDataByGUID(menQian.GetLastWall().GUID);
             RoomWallDto nextWall = ShareMethods.GetWallDataByGUID(menQian.GetNextWall().GUID);
-            if (nextWall.gUID == linchuangqiangjinDto.gUID || nextWall.gUID == linchuangqiangjinDto.gUID)
+            if (nextWall.gUID == linchuangqiangjinDto.gUID || nextWall.gUID == linchuangqiangyuanDto.gUID)
             {
                 ShareMethods.shareMethods.AddLogStrMessage("Builder Livingroom GetShaFaQiangGuid type 2 a");
                 if (nextWall.WallLength() < lastWall.WallLength())

@@ -182,6 +182,32 @@ public class FurnishingTests
         Assert.Equal(new[] { "1001", "1002" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
     }
 
+    // A room measured from the entrance door's left end (corner taps), a 1.2 m window let go at x_y on its top wall, the living
+    // room's layout from the menu dropped at the pixel at: where its sofa stands (x, y).
+    static Vector3 SofaOfMeasuredLivingRoom(string[] corners, string window, string at)
+    {
+        Shell.NewPlan();
+        Shell.Send(new[] { "CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess", "tap 928.5 265" }
+            .Concat(corners.Select(c => "tap " + c)).Concat(new[] { "CUserInterface fnMarkDragBegin {\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}",
+            "CUserInterface fnMarkDragUpDate " + window, "CUserInterface fnMarkDragEnd " + window, "CUserInterface fnEnterDeco 1",
+            "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/1" }).ToArray());
+        Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 " + at), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Shell.Send("click PCCanvas/ContinueAIRoomPanel/continueBtn");
+        Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom);
+        string[] c = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "1005").coordinate.Split('_');
+        return new Vector3(float.Parse(c[0], CultureInfo.InvariantCulture), float.Parse(c[1], CultureInfo.InvariantCulture));
+    }
+
+    // The room x -42 to 587, y -300 to -33 (the entrance door at its bottom left corner, x -42 to 42; the wall after the door's
+    // is the left one, the window wall's far neighbour, the top wall measured in three, the window on its middle piece): the
+    // sofa goes on the longer of the two walls beside the door, the bottom one, backed against it.
+    [Fact]
+    public void LivingRoomSofaTakesTheLongerWallBesideTheDoorWhenTheNextIsTheFarWindowNeighbour()
+    {
+        Vector3 sofa = SofaOfMeasuredLivingRoom(new[] { "928.5 465", "1100 465", "1250 465", "1400 465", "1400 265" }, "1175_465", "1100 365");
+        At(sofa, 314, -255);
+    }
+
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
     // shows each one's id and name, and a click on the second chooses it for the shell and closes the list.
     [Fact]
