@@ -745,7 +745,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
                     shafaquigGUID = nextWall.gUID;
                 }
             }
-            else if (lastWall.gUID == linchuangqiangyuanDto.gUID || lastWall.gUID == linchuangqiangyuanDto.gUID)
+            else if (lastWall.gUID == linchuangqiangyuanDto.gUID || lastWall.gUID == linchuangqiangjinDto.gUID)
             {
                 ShareMethods.shareMethods.AddLogStrMessage("Builder Livingroom GetShaFaQiangGuid type 2 b");
                 if (nextWall.WallLength() < lastWall.WallLength())

@@ -208,6 +208,16 @@ public class FurnishingTests
         At(sofa, 314, -255);
     }
 
+    // The room x -480 to 42, y -300 to -33 (the entrance door at its bottom right corner; the wall before the door's is the
+    // right one, the window wall's near neighbour): the sofa goes on the shorter of the two walls beside the door, the right
+    // one, backed against it.
+    [Fact]
+    public void LivingRoomSofaTakesTheShorterWallBesideTheDoorWhenTheLastIsTheNearWindowNeighbour()
+    {
+        Vector3 sofa = SofaOfMeasuredLivingRoom(new[] { "600 265", "600 465", "750 465", "870 465", "991.5 465" }, "810_465", "800 365");
+        At(sofa, -3, -167);
+    }
+
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
     // shows each one's id and name, and a click on the second chooses it for the shell and closes the list.
     [Fact]
