@@ -859,18 +859,17 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                             // room polygon, the move is made to the other side instead.
                             helper.transform.localPosition = new Vector2(helper.transform.localPosition.x, helper.transform.localPosition.y - chuangtouzaoxingqiangW-5);
 
-                            Vector3 _tt = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(build.transform.position);
+                            Vector3 _tt = DrawRoomScript.drawRoomScript.houseParent.transform.InverseTransformPoint(helper.transform.position);
                             _pos1 = _tt;
-                            Destroy(build);
-                            // The polygon test uses the point already moved by build's transform.
-                            // build is destroyed here, and the later Destroy(build) runs on the
-                            // already-destroyed object.
+                            Destroy(helper);
+                            // The polygon test uses the point moved off the headboard wall; the
+                            // other side is measured from the unmoved bed point.
                             if (ShareMethods.TriangleInPolygonOuter(weldeFenRoomDto.WallGUIDList,_tt))
                             {
                                 GameObject otherSideHelper = new GameObject();
                                 GameObject otherSideWallSpriteB = headboardWallObj.transform.Find("Sprite_B").gameObject;
                                 otherSideHelper.transform.parent = DrawRoomScript.drawRoomScript.houseParent.transform;
-                                otherSideHelper.transform.localPosition = _pos1;
+                                otherSideHelper.transform.localPosition = _createChuangPoint;
                                 otherSideHelper.transform.parent = otherSideWallSpriteB.transform;
                                 otherSideHelper.transform.localPosition = new Vector2(otherSideHelper.transform.localPosition.x, otherSideHelper.transform.localPosition.y + chuangtouzaoxingqiangW+5);
 

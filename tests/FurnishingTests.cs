@@ -218,6 +218,27 @@ public class FurnishingTests
         At(sofa, -3, -167);
     }
 
+    // The automatic layout that the shell asks of the 3D house (House3D loadProduct) for a bedroom of a bed (category 床) and a
+    // wardrobe (衣柜), in the README's measured room seen in 3D: the bed stands with its head against the left wall (x -300),
+    // 5 off it for the headboard, its centre half its depth, 100, further in.
+    [Fact]
+    public void AutomaticBedroomLayoutIn3DKeepsTheBedOffTheHeadboardWall()
+    {
+        PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        string guid = LayoutAndQuoteTests.AiRoom(100, null, (99101, 99001, "1800_2000_500", "Bed"), (99102, 99002, "1200_600_2200", "Wardrobe"));
+        PCDatabase.pcDatabase.insertProductCategoryByResponseDatas(new List<ProductCategoryABCs> { new ProductCategoryABCs { ID = 99001, Value = "床" }, new ProductCategoryABCs { ID = 99002, Value = "衣柜" } });
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new[] { (99101, 99001, 1800, 2000, 500), (99102, 99002, 1200, 600, 2200) }.Select(p => new ServiceResponseProductData
+        {
+            ID = p.Item1, CategoryID = p.Item2, Name = "P" + p.Item1, ImageURL = "", SmallImageURL = "", Length = p.Item3, Width = p.Item4, Height = p.Item5,
+            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = p.Item1 + 100, Length = p.Item3, Width = p.Item4, Height = p.Item5,
+                ProductLength = p.Item3, ProductWidth = p.Item4, ProductHeight = p.Item5 } }
+        }).ToList(), false);
+        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + guid);
+        string[] bed = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "99101").coordinate.Split('_');
+        At(new Vector3(float.Parse(bed[0], CultureInfo.InvariantCulture), float.Parse(bed[1], CultureInfo.InvariantCulture)), -195, -30);
+    }
+
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
     // shows each one's id and name, and a click on the second chooses it for the shell and closes the list.
     [Fact]
