@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using GaiaDrawingEnginee;
 using UnityEngine;
 using Xunit;
 
@@ -127,6 +128,115 @@ public class FurnishingTests
         var rows = p[940042].GroupBy(c => Math.Sign(c.y)).ToList();
         Assert.Equal(2, rows.Count);
         Assert.All(rows, r => { Assert.Equal(r.Count(), rows[0].Count()); Assert.Equal(table.x, r.Average(c => c.x), 1); });
+    }
+
+    // A bedroom's layout dropped on the 6 x 4 m room whose wall from x 0 to 300 of the bottom carries two doors (an arc cut
+    // into its middle, a door on each piece beside it, then the arc deleted, which joins the pieces): the bed is placed, its
+    // head against the left wall (the wardrobe has no room beside it there).
+    [Fact]
+    public void RoomWithTwoDoorsOnOneWallIsFurnished()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 0");
+        foreach (var p in new[] { new Vector3(-300, -200), new Vector3(-100, -200), new Vector3(0, -200), new Vector3(300, -200),
+            new Vector3(300, 200), new Vector3(100, 200), new Vector3(0, 200), new Vector3(-300, 200) })
+            FreeDrawRoom.current.weldeFenPoint(p);
+        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
+        GaiaRoom gaiaRoom = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms[0];
+        Transform plan = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform;
+        Func<float, float, GameObject> wallAt = (x, y) => AccurateDrawShareMathods.current.get2DWallGObjByName(gaiaRoom.GetWalls().First(w =>
+            Math.Abs(w.StartingPoint.ToVector2().y - y) < 1 && Math.Abs(w.EndingPoint.ToVector2().y - y) < 1 &&
+            Math.Min(w.StartingPoint.ToVector2().x, w.EndingPoint.ToVector2().x) < x && x < Math.Max(w.StartingPoint.ToVector2().x, w.EndingPoint.ToVector2().x)).GUID);
+        AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 10, Name = "弧形墙", Length = 100, Width = 24, Height = 280 }, plan.TransformPoint(new Vector3(150, -200)), wallAt(150, -200));
+        foreach (float x in new[] { 50f, 250f })
+            AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 4, Name = "门", Length = 90, Width = 24, Height = 210 }, plan.TransformPoint(new Vector3(x, -200)), wallAt(x, -200));
+        AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 6, Name = "洞", Length = 90, Width = 24, Height = 150 }, plan.TransformPoint(new Vector3(50, 200)), wallAt(50, 200));
+        Shell.Do(() => AccurateDrawShareMathods.current.DeleteArcWall(gaiaRoom.GetWalls().Single(w => w.isArcWall)));
+        Assert.Equal(2, gaiaRoom.GetWalls().Single(w => w.GetDoubleFaceAttachments().Count > 1).GetDoubleFaceAttachments().Count(a => a.Type == GaiaDrawingEnginee.Attachment.AttachmentType.Door));
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        string guid = LayoutAndQuoteTests.AiRoom(100);
+        Assert.Equal("2", Shell.Answer(LayoutAndQuoteTests.Drop(guid, 0, 0), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Assert.NotNull(Shell.Answer(Shell.Send("CUserInterface fnAiRoomIsContinue 1"), "_UserReturnAiRoomComplete"));
+        Assert.Equal(new[] { "910001@-200_0" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID + "@" + p.coordinate));
+    }
+
+    // The README's measured room whose far wall carries two windows: an arc wall let go in its middle, a window on each piece
+    // beside it, then the arc chosen (after a tap on a window) and deleted, which joins the pieces again. The bedroom's layout
+    // from the menu places its bed and wardrobe.
+    [Fact]
+    public void MeasuredRoomWithTwoWindowsOnOneWallIsFurnished()
+    {
+        string window = "{\"Name\":\"窗\",\"Length\":900,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}";
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess", "tap 928.5 265", "tap 735 265",
+            "tap 735 715", "tap 1185 715", "tap 1185 265", "CUserInterface fnMarkDragBegin {\"Name\":\"弧形墙\",\"Length\":2000,\"Width\":240,\"Height\":2800,\"MarkType\":10}",
+            "CUserInterface fnMarkDragUpDate 960_715", "CUserInterface fnMarkDragEnd 960_715", "CUserInterface fnOpenUnityFinger 1",
+            "CUserInterface fnMarkDragBegin " + window, "CUserInterface fnMarkDragUpDate 810_715", "CUserInterface fnMarkDragEnd 810_715", "CUserInterface fnOpenUnityFinger 1",
+            "CUserInterface fnMarkDragBegin " + window, "CUserInterface fnMarkDragUpDate 1110_715", "CUserInterface fnMarkDragEnd 1110_715", "CUserInterface fnOpenUnityFinger 1",
+            "tap 810 715", "tap 960 773", "CUserInterface fnDeleteFloorOrWallMark");
+        Assert.Equal(2, Shell.Engine.Result.CurrentRoom.GetWalls().Max(w => w.GetDoubleFaceAttachments().Count));
+        Shell.Send("CUserInterface fnEnterDeco 1", "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/0");
+        Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 960 490"), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Shell.Send("click PCCanvas/ContinueAIRoomPanel/continueBtn");
+        Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom);
+        Assert.Equal(new[] { "1001", "1002" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
+    }
+
+    // A room measured from the entrance door's left end (corner taps), a 1.2 m window let go at x_y on its top wall, the living
+    // room's layout from the menu dropped at the pixel at: where its sofa stands (x, y).
+    static Vector3 SofaOfMeasuredLivingRoom(string[] corners, string window, string at)
+    {
+        Shell.NewPlan();
+        Shell.Send(new[] { "CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess", "tap 928.5 265" }
+            .Concat(corners.Select(c => "tap " + c)).Concat(new[] { "CUserInterface fnMarkDragBegin {\"Name\":\"窗\",\"Length\":1200,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}",
+            "CUserInterface fnMarkDragUpDate " + window, "CUserInterface fnMarkDragEnd " + window, "CUserInterface fnEnterDeco 1",
+            "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/1" }).ToArray());
+        Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 " + at), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Shell.Send("click PCCanvas/ContinueAIRoomPanel/continueBtn");
+        Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom);
+        string[] c = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "1005").coordinate.Split('_');
+        return new Vector3(float.Parse(c[0], CultureInfo.InvariantCulture), float.Parse(c[1], CultureInfo.InvariantCulture));
+    }
+
+    // The room x -42 to 587, y -300 to -33 (the entrance door at its bottom left corner, x -42 to 42; the wall after the door's
+    // is the left one, the window wall's far neighbour, the top wall measured in three, the window on its middle piece): the
+    // sofa goes on the longer of the two walls beside the door, the bottom one, backed against it.
+    [Fact]
+    public void LivingRoomSofaTakesTheLongerWallBesideTheDoorWhenTheNextIsTheFarWindowNeighbour()
+    {
+        Vector3 sofa = SofaOfMeasuredLivingRoom(new[] { "928.5 465", "1100 465", "1250 465", "1400 465", "1400 265" }, "1175_465", "1100 365");
+        At(sofa, 314, -255);
+    }
+
+    // The room x -480 to 42, y -300 to -33 (the entrance door at its bottom right corner; the wall before the door's is the
+    // right one, the window wall's near neighbour): the sofa goes on the shorter of the two walls beside the door, the right
+    // one, backed against it.
+    [Fact]
+    public void LivingRoomSofaTakesTheShorterWallBesideTheDoorWhenTheLastIsTheNearWindowNeighbour()
+    {
+        Vector3 sofa = SofaOfMeasuredLivingRoom(new[] { "600 265", "600 465", "750 465", "870 465", "991.5 465" }, "810_465", "800 365");
+        At(sofa, -3, -167);
+    }
+
+    // The automatic layout that the shell asks of the 3D house (House3D loadProduct) for a bedroom of a bed (category 床) and a
+    // wardrobe (衣柜), in the README's measured room seen in 3D: the bed stands with its head against the left wall (x -300),
+    // 5 off it for the headboard, its centre half its depth, 100, further in.
+    [Fact]
+    public void AutomaticBedroomLayoutIn3DKeepsTheBedOffTheHeadboardWall()
+    {
+        PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        string guid = LayoutAndQuoteTests.AiRoom(100, null, (99101, 99001, "1800_2000_500", "Bed"), (99102, 99002, "1200_600_2200", "Wardrobe"));
+        PCDatabase.pcDatabase.insertProductCategoryByResponseDatas(new List<ProductCategoryABCs> { new ProductCategoryABCs { ID = 99001, Value = "床" }, new ProductCategoryABCs { ID = 99002, Value = "衣柜" } });
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new[] { (99101, 99001, 1800, 2000, 500), (99102, 99002, 1200, 600, 2200) }.Select(p => new ServiceResponseProductData
+        {
+            ID = p.Item1, CategoryID = p.Item2, Name = "P" + p.Item1, ImageURL = "", SmallImageURL = "", Length = p.Item3, Width = p.Item4, Height = p.Item5,
+            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = p.Item1 + 100, Length = p.Item3, Width = p.Item4, Height = p.Item5,
+                ProductLength = p.Item3, ProductWidth = p.Item4, ProductHeight = p.Item5 } }
+        }).ToList(), false);
+        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + guid);
+        string[] bed = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "99101").coordinate.Split('_');
+        At(new Vector3(float.Parse(bed[0], CultureInfo.InvariantCulture), float.Parse(bed[1], CultureInfo.InvariantCulture)), -195, -30);
     }
 
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
