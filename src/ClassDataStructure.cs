@@ -222,14 +222,13 @@ public class YaoXianDto {//墙面腰线数据
     public MyTextureDto WallTex = new MyTextureDto();
     public YaoXianDto() { }
     /// <summary>
-    /// YaoXianTex and WallTex are replaced with copies on this instance before MemberwiseClone, so
-    /// the original and the clone end up sharing the same new texture objects rather than each
-    /// holding its own.
+    /// The clone gets its own copies of YaoXianTex and WallTex; the original keeps its own.
     /// </summary>
     public YaoXianDto Clone() {
-        YaoXianTex = YaoXianTex.Clone();
-        WallTex = WallTex.Clone();
-        return (YaoXianDto)MemberwiseClone();
+        YaoXianDto copy = (YaoXianDto)MemberwiseClone();
+        copy.YaoXianTex = YaoXianTex.Clone();
+        copy.WallTex = WallTex.Clone();
+        return copy;
     }
 }
 
@@ -301,13 +300,14 @@ public class BoDaXianDto {
         // Both textures may be null because the default constructor does not create them, hence
         // the checks. The BoDaXianWalls and BoDaXianPoints lists are not cloned, so the copy
         // shares them with the original.
+        BoDaXianDto copy = (BoDaXianDto)MemberwiseClone();
         if (BoDaXianTex != null) {
-            BoDaXianTex = BoDaXianTex.Clone();
+            copy.BoDaXianTex = BoDaXianTex.Clone();
         }
         if (FloorTex != null) {
-            FloorTex = FloorTex.Clone();
+            copy.FloorTex = FloorTex.Clone();
         }
-        return (BoDaXianDto)MemberwiseClone();
+        return copy;
     }
 }
 public class BoDaXianWallDto {
@@ -486,10 +486,11 @@ public class RoomWallUserCustomImage { //墙面自定义图数据类
     /// <returns></returns>
     public RoomWallUserCustomImage Clone() {
         // MyTex has no default value, so it can be null; the null check keeps Clone from throwing.
+        RoomWallUserCustomImage copy = (RoomWallUserCustomImage)MemberwiseClone();
         if (MyTex != null) {
-            MyTex = MyTex.Clone();
+            copy.MyTex = MyTex.Clone();
         }
-        return (RoomWallUserCustomImage)MemberwiseClone();
+        return copy;
     }
 }
 
@@ -520,10 +521,11 @@ public class HouseUsedCustomImage { //墙面自定义图数据类
     /// </summary>
     /// <returns></returns>
     public HouseUsedCustomImage Clone() {
+        HouseUsedCustomImage copy = (HouseUsedCustomImage)MemberwiseClone();
         if (MyTex != null) {
-            MyTex = MyTex.Clone();
+            copy.MyTex = MyTex.Clone();
         }
-        return (HouseUsedCustomImage)MemberwiseClone();
+        return copy;
     }
 }
 
