@@ -121,43 +121,46 @@ public class RoomWallDto {//房间墙体数据
     /// 深拷贝墙实例
     /// </summary>
     public RoomWallDto Clone() {
+        // The copy gets lists of its own, so adding or removing an item on either side does not
+        // show on the other.
+        RoomWallDto copy = (RoomWallDto)MemberwiseClone();
+        copy.WallDoorList = new List<RoomWallDoorDto>(WallDoorList);
+        copy.WallWindowList = new List<RoomWallWindowDto>(WallWindowList);
+        copy.WallHoleList = new List<RoomWallHoleDto>(WallHoleList);
+        copy.WallCustomImageList = new List<RoomWallUserCustomImage>(WallCustomImageList);
+        copy.YaoXianList = new List<YaoXianDto>(YaoXianList);
         //以下遍历构件集合逐个Clone复制，而不是以集合为单位
         for (int i = 0; i < WallDoorList.Count; i++) {
             if (WallDoorList[i] == null) {
                 continue;
             }
-            WallDoorList[i] = WallDoorList[i].Clone();
+            copy.WallDoorList[i] = WallDoorList[i].Clone();
         }
         for (int i = 0; i < WallWindowList.Count; i++) {
             if (WallWindowList[i] == null) {
                 continue;
             }
-            WallWindowList[i] = WallWindowList[i].Clone();
+            copy.WallWindowList[i] = WallWindowList[i].Clone();
         }
         for (int i = 0; i < WallHoleList.Count; i++) {
             if (WallHoleList[i] == null) {
                 continue;
             }
-            WallHoleList[i] = WallHoleList[i].Clone();
+            copy.WallHoleList[i] = WallHoleList[i].Clone();
         }
         for (int i = 0; i < WallCustomImageList.Count; i++) {
             // Unlike the door, window and hole loops, this loop and the YaoXian loop below have no
-            // null check, so a null entry throws a NullReferenceException partway through, leaving
-            // earlier entries already replaced with copies.
-            WallCustomImageList[i] = WallCustomImageList[i].Clone();
+            // null check, so a null entry throws a NullReferenceException partway through.
+            copy.WallCustomImageList[i] = WallCustomImageList[i].Clone();
         }
         for (int i = 0; i < YaoXianList.Count; i++) {
-            YaoXianList[i] = YaoXianList[i].Clone();
+            copy.YaoXianList[i] = YaoXianList[i].Clone();
         }
         // WallMeshATex and WallMeshBTex are dereferenced without a null check, so Clone throws if
         // either has been set to null after construction.
-        WallMeshATex = WallMeshATex.Clone();//墙纸A的贴图信息
-        WallMeshBTex = WallMeshBTex.Clone();//墙纸B的贴图信息
-        // The per-item clones above write back into this instance's own lists and textures, and
-        // MemberwiseClone then copies those list references, so the original and the copy share
-        // the same List objects holding the new items; adding or removing an item on either side
-        // shows up on both.
-        return (RoomWallDto)MemberwiseClone();
+        copy.WallMeshATex = WallMeshATex.Clone();//墙纸A的贴图信息
+        copy.WallMeshBTex = WallMeshBTex.Clone();//墙纸B的贴图信息
+        return copy;
     }
     /// <summary>
     /// 这个墙的长度值

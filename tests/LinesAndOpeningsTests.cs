@@ -114,6 +114,24 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.All(new[] { 0, 1, 3 }, i => Assert.Empty(Wall(i).YaoXianList));
     }
 
+    // The skirting of a waist line's wall set higher (the wall kept for its undo): the width and height set on the
+    // waist line afterwards are the plan's.
+    [Fact]
+    public void WaistLineSetAfterItsWallsSkirtingChangedIsThePlans()
+    {
+        Shell.RoomIn3D();
+        Store(930001, 7339, "踢脚线");
+        Store(930021, 7392, "腰线");
+        Shell.Drop(930001, Shell.FaceA(Wall(2)));
+        Shell.Drop(930021, Shell.FaceA(Wall(2)));
+        YaoXianDto line = Assert.Single(Wall(2).YaoXianList);
+        Shell.Touch("doubletap", GlobalObject.tijiaoxianParent.transform.Find(Wall(2).gUID + "_a_TiJiaoXian").position);
+        Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian 125");
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.GUID);
+        Shell.Send("CUserInterface fnSetYaoXianType 200_1500_0");
+        Assert.Equal(new[] { 200.0, 1500.0 }, Wall(2).YaoXianList.Select(y => new[] { (double)y.Width, (double)y.MarginFloor }).Single());
+    }
+
     // The border line product let go on the floor: the shell is asked how to lay it, and its panel opens.
     static ClickCreateBoDaXianPanel DropBorderLine(float x = 0.5f, float z = 0.5f)
     {
