@@ -560,7 +560,7 @@ public partial class DrawRoomScript : MonoBehaviour
             // 收集自定义图片
             List<HouseUsedCustomImage> deleteCustoms = new List<HouseUsedCustomImage>();
             // Unlike the other filters, this one changes the live plan: custom images with State 1
-            // are removed from currentProgramData itself.
+            // are removed from currentProgramData itself, and from the copy.
             foreach (HouseUsedCustomImage custom in ShareMethods.currentProgramData.HouseUsedCustomImage)
             {
                 if (custom.State == 1)
@@ -574,6 +574,7 @@ public partial class DrawRoomScript : MonoBehaviour
             {
                 ShareMethods.currentProgramData.HouseUsedCustomImage.Remove(custom);
             }
+            returnProgramData.HouseUsedCustomImage.RemoveAll(custom => custom.State == 1);
             ShareMethods.shareMethods.AddLogStrMessage("SaveProgramDataToJson 12 删除墙");
             // 删除墙
             foreach (RoomWallDto wall in deleteWalls)

@@ -17,44 +17,50 @@ public class HouseLayoutSolutionDto
 
 
     /// <summary>
-    /// The element clones are written back into this instance's own lists first. MemberwiseClone
-    /// then copies the list references, so the original and the copy share the same List objects,
-    /// now holding the new elements. A null list among those looped over throws before any copy is
-    /// made.
+    /// The copy gets lists of its own holding the element clones; the original keeps its lists and
+    /// elements. A null list among those looped over throws.
     /// </summary>
     public HouseLayoutSolutionDto Clone()
     {
+        HouseLayoutSolutionDto copy = (HouseLayoutSolutionDto)base.MemberwiseClone();
+        copy.PointList = new List<RoomPointDto>(PointList);
+        copy.WallList = new List<RoomWallDto>(WallList);
+        copy.RoomProductDtoList = new List<RoomProductDto>(RoomProductDtoList);
+        copy.RoomList = new List<RoomDto>(RoomList);
+        copy.HouseUsedCustomImage = new List<HouseUsedCustomImage>(HouseUsedCustomImage);
+        copy.groupProductList = new List<HouseGroupProduct>(groupProductList);
+        copy.proAroundList = new List<HouseProAround>(proAroundList);
         for (int i = 0; i < PointList.Count; i++)
         {
-            PointList[i] = PointList[i].Clone();
+            copy.PointList[i] = PointList[i].Clone();
         }
         for (int i = 0; i < WallList.Count; i++)
         {
-            WallList[i] = WallList[i].Clone();
+            copy.WallList[i] = WallList[i].Clone();
         }
         for (int i = 0; i < RoomProductDtoList.Count; i++)
         {
-            RoomProductDtoList[i] = RoomProductDtoList[i].Clone();
+            copy.RoomProductDtoList[i] = RoomProductDtoList[i].Clone();
         }
         for (int i = 0; i < RoomList.Count; i++)
         {
-            RoomList[i] = RoomList[i].Clone();
+            copy.RoomList[i] = RoomList[i].Clone();
         }
         for (int i = 0; i < HouseUsedCustomImage.Count; i++)
         {
-            HouseUsedCustomImage[i] = HouseUsedCustomImage[i].Clone();
+            copy.HouseUsedCustomImage[i] = HouseUsedCustomImage[i].Clone();
         }
         for (int i = 0; i < groupProductList.Count; i++)
         {
-            groupProductList[i] = groupProductList[i].Clone();
+            copy.groupProductList[i] = groupProductList[i].Clone();
         }
         for (int i = 0; i < proAroundList.Count; i++)
         {
-            proAroundList[i] = proAroundList[i].Clone();
+            copy.proAroundList[i] = proAroundList[i].Clone();
         }
         // solutionTextures, ProductsList, roomProSubTexs, BiaoChiDtoList, the dictionaries and the
         // nested DTO fields are copied by reference only.
-        return (HouseLayoutSolutionDto)base.MemberwiseClone();
+        return copy;
     }
 
     /// <summary>

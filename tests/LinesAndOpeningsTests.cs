@@ -132,6 +132,17 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new[] { 200.0, 1500.0 }, Wall(2).YaoXianList.Select(y => new[] { (double)y.Width, (double)y.MarginFloor }).Single());
     }
 
+    // The plan saved: the width and height set on the waist line afterwards are the plan's.
+    [Fact]
+    public void WaistLineSetAfterASaveIsThePlans()
+    {
+        YaoXianDto line = DropWaistLine();
+        Shell.Send(Shell.Save);
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.GUID);
+        Shell.Send("CUserInterface fnSetYaoXianType 200_1500_0");
+        Assert.Equal(new[] { 200.0, 1500.0 }, Wall(2).YaoXianList.Select(y => new[] { (double)y.Width, (double)y.MarginFloor }).Single());
+    }
+
     // The border line product let go on the floor: the shell is asked how to lay it, and its panel opens.
     static ClickCreateBoDaXianPanel DropBorderLine(float x = 0.5f, float z = 0.5f)
     {
