@@ -843,24 +843,27 @@ public class RoomDto
     {
     }
     /// <summary>
-    /// The texture and list copies are assigned to this instance before MemberwiseClone. The
-    /// original and the copy therefore end up sharing the same CeilingTex, FloorTex and list
-    /// objects. CeilingPartitionList, Groups and the GUID lists are not cloned at all. A null
-    /// CeilingTex or FloorTex throws.
+    /// The copy gets its own CeilingTex, FloorTex, product GUID list, and border line and light
+    /// lists holding their clones; the original keeps its own. CeilingPartitionList, Groups and the
+    /// point and wall GUID lists are shared. A null CeilingTex or FloorTex throws.
     /// </summary>
     public RoomDto Clone()
     {
-        CeilingTex = CeilingTex.Clone();
-        FloorTex = FloorTex.Clone();
+        RoomDto copy = (RoomDto)base.MemberwiseClone();
+        copy.CeilingTex = CeilingTex.Clone();
+        copy.FloorTex = FloorTex.Clone();
+        copy.RoomProductDtoGUIDList = new List<string>(RoomProductDtoGUIDList);
+        copy.BoDaXianList = new List<BoDaXianDto>(BoDaXianList);
+        copy.addLightList = new List<LightDto>(addLightList);
         for (int i = 0; i < BoDaXianList.Count; i++)
         {
-            BoDaXianList[i] = BoDaXianList[i].Clone();
+            copy.BoDaXianList[i] = BoDaXianList[i].Clone();
         }
         for (int i = 0; i < addLightList.Count; i++)
         {
-            addLightList[i] = addLightList[i].Clone();
+            copy.addLightList[i] = addLightList[i].Clone();
         }
-        return (RoomDto)base.MemberwiseClone();
+        return copy;
     }
 
     /// <summary>

@@ -191,6 +191,21 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(strip, DrawWallSizeInfo.current.currentObj);
     }
 
+    // The plan saved, a border line deleted afterwards (its strip double-tapped) is left out of the next save.
+    [Fact]
+    public void BorderLineDeletedAfterASaveIsLeftOutOfTheNextSave()
+    {
+        Shell.RoomIn3D();
+        DropBorderLine();
+        Shell.Send("CUserInterface AutoCreateBoDaXian 100_0");
+        BoDaXianDto border = Assert.Single(Shell.LiveRoom().BoDaXianList);
+        Assert.Contains(border.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+        GameObject strip = GlobalObject.boDaXianParent.GetComponentsInChildren<FurnitureInfo3D>().First(f => f.CompareTag("boDaXian")).gameObject;
+        Shell.Touch("doubletap", strip.GetComponent<Renderer>().bounds.center);
+        Shell.Send("CUserInterface fnModifyProduce3D {\"methodType\":\"deleteBoDaXian\",\"paramsAry\":{}}");
+        Assert.DoesNotContain(border.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+    }
+
     // Round a measured room whose outline closes in the middle of its east side, the line laid automatically
     // leaves that point out: four corners.
     [Fact]
