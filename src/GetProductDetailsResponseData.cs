@@ -814,13 +814,13 @@ public class ServiceResponseProductImageData
     /// <summary>
     /// ID
     /// </summary>
-    public int IDID { get; set; }
+    public int ID { get; set; }
 
 
     /// <summary>
     /// ProductDraftID
     /// </summary>
-    public int IDProductDraftID { get; set; }
+    public int ProductDraftID { get; set; }
 
 
     /// <summary>
@@ -838,5 +838,5 @@ public class ServiceResponseProductImageData
     /// <summary>
     /// 是否属性主图
     /// </summary>
-    public bool IDisMainPhoto { get; set; }
+    public bool isMainPhoto { get; set; }
 }
