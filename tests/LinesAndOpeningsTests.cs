@@ -114,6 +114,35 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.All(new[] { 0, 1, 3 }, i => Assert.Empty(Wall(i).YaoXianList));
     }
 
+    // The skirting of a waist line's wall set higher (the wall kept for its undo): the width and height set on the
+    // waist line afterwards are the plan's.
+    [Fact]
+    public void WaistLineSetAfterItsWallsSkirtingChangedIsThePlans()
+    {
+        Shell.RoomIn3D();
+        Store(930001, 7339, "踢脚线");
+        Store(930021, 7392, "腰线");
+        Shell.Drop(930001, Shell.FaceA(Wall(2)));
+        Shell.Drop(930021, Shell.FaceA(Wall(2)));
+        YaoXianDto line = Assert.Single(Wall(2).YaoXianList);
+        Shell.Touch("doubletap", GlobalObject.tijiaoxianParent.transform.Find(Wall(2).gUID + "_a_TiJiaoXian").position);
+        Shell.Send("CUserInterface fnChangeTiJiaoXianAndDingXian 125");
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.GUID);
+        Shell.Send("CUserInterface fnSetYaoXianType 200_1500_0");
+        Assert.Equal(new[] { 200.0, 1500.0 }, Wall(2).YaoXianList.Select(y => new[] { (double)y.Width, (double)y.MarginFloor }).Single());
+    }
+
+    // The plan saved: the width and height set on the waist line afterwards are the plan's.
+    [Fact]
+    public void WaistLineSetAfterASaveIsThePlans()
+    {
+        YaoXianDto line = DropWaistLine();
+        Shell.Send(Shell.Save);
+        CHouse3D.cHouse3D.currentChooseProduct = GameObject.Find(line.GUID);
+        Shell.Send("CUserInterface fnSetYaoXianType 200_1500_0");
+        Assert.Equal(new[] { 200.0, 1500.0 }, Wall(2).YaoXianList.Select(y => new[] { (double)y.Width, (double)y.MarginFloor }).Single());
+    }
+
     // The border line product let go on the floor: the shell is asked how to lay it, and its panel opens.
     static ClickCreateBoDaXianPanel DropBorderLine(float x = 0.5f, float z = 0.5f)
     {
@@ -160,6 +189,21 @@ public class LinesAndOpeningsTests : IDisposable
         GameObject strip = GlobalObject.boDaXianParent.GetComponentsInChildren<FurnitureInfo3D>().First(f => f.CompareTag("boDaXian")).gameObject;
         Shell.Touch("tap", strip.GetComponent<Renderer>().bounds.center);
         Assert.Equal(strip, DrawWallSizeInfo.current.currentObj);
+    }
+
+    // The plan saved, a border line deleted afterwards (its strip double-tapped) is left out of the next save.
+    [Fact]
+    public void BorderLineDeletedAfterASaveIsLeftOutOfTheNextSave()
+    {
+        Shell.RoomIn3D();
+        DropBorderLine();
+        Shell.Send("CUserInterface AutoCreateBoDaXian 100_0");
+        BoDaXianDto border = Assert.Single(Shell.LiveRoom().BoDaXianList);
+        Assert.Contains(border.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+        GameObject strip = GlobalObject.boDaXianParent.GetComponentsInChildren<FurnitureInfo3D>().First(f => f.CompareTag("boDaXian")).gameObject;
+        Shell.Touch("doubletap", strip.GetComponent<Renderer>().bounds.center);
+        Shell.Send("CUserInterface fnModifyProduce3D {\"methodType\":\"deleteBoDaXian\",\"paramsAry\":{}}");
+        Assert.DoesNotContain(border.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
     }
 
     // Round a measured room whose outline closes in the middle of its east side, the line laid automatically
