@@ -384,9 +384,9 @@ public class FurnitureMarginLine : MonoBehaviour
 
                     if (groupNode3D != null)
                     {
-                        // The 3D node takes the 2D x and z divided by exceptNum and keeps its own
-                        // y.
-                        groupNode3D.transform.localPosition = new Vector3(endP.x / ShareMethods.exceptNum, groupNode3D.transform.localPosition.y, endP.z / ShareMethods.exceptNum);
+                        // The 3D node takes the 2D x and y divided by exceptNum as its x and z and
+                        // keeps its own y.
+                        groupNode3D.transform.localPosition = new Vector3(endP.x / ShareMethods.exceptNum, groupNode3D.transform.localPosition.y, endP.y / ShareMethods.exceptNum);
                     }
                     if (DrawLineTo2D.current.currentDrawLine2DProductObj == null)
                     {

@@ -112,6 +112,27 @@ public class ScreenPlanTests
         Assert.DoesNotContain(Shell.Send("tap 900 400"), l => l.StartsWith("Exception"));
     }
 
+    // Two tables grouped (group mode on, both in its rectangle, the group made), one chosen and the group's top margin line
+    // clicked: the distance typed moves the group in 2D, and its node in the 3D house follows it there.
+    [Fact]
+    public void MarginLineOfAGroupedProductMovesTheGroupIn2DAnd3D()
+    {
+        NewPlan2D();
+        HouseTests.TableDropped();
+        HouseTests.Drop2D(-150, -200, "950002");
+        Shell.WaitWhile(() => DownloadAndCreateAssect.downloadAndCreateAssect._2DLoadingBoxDic.Count > 0);
+        // The stand-in has no second finger: the rectangle that the two fingers of group mode span is given directly.
+        Shell.Send("CUserInterface fnCommonFromIOS EndDrawRoom", "CSencesController fnOpenOrCloseAddGroup 0");
+        Shell.Do(() => DrawRoomScript.drawRoomScript.getAddGroupRectProducts(GlobalObject.camera2D.ScreenToWorldPoint(new Vector3(700, 250)), GlobalObject.camera2D.ScreenToWorldPoint(new Vector3(1200, 700))));
+        Shell.Send("CSencesController fnAddGroupOK x", "tap 900 400", "tap 1060 540", "tap 935 650");
+        HouseGroupProduct group = ShareMethods.currentProgramData.groupProductList.Single(g => g.DeleteStatus == 0);
+        CaculatePanel pad = CaculatePanel.Instance;
+        Assert.Equal("1700", pad.selectTxt.text);
+        Shell.Do(() => { foreach (Button b in new[] { pad.delBtn, pad.delBtn, pad.delBtn, pad.delBtn, pad.fiveBtn, pad.zeroBtn, pad.zeroBtn, pad.sureBtn }) b.onClick.Invoke(); });
+        Transform node2D = ShareMethods.shareMethods.getGroupNodeObjIn2D(group.GUID).transform, node3D = ShareMethods.shareMethods.getGroupNodeObjIn3D(group.GUID).transform;
+        Assert.Equal(new Vector2(node2D.localPosition.x, node2D.localPosition.y) / ShareMethods.exceptNum, new Vector2(node3D.localPosition.x, node3D.localPosition.z));
+    }
+
     // Two products measured with the rulers (a tap on each): the rulers go between their nearest corners; a click on one
     // opens the distance panel with its length.
     [Fact]
