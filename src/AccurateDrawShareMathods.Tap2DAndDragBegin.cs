@@ -640,10 +640,10 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
                 ShareMethods.shareMethods.AddLogStrMessage("curDragBeginDoubleFaceAttachment 33 aa");
 
                 // On the face wall the bounds run from EndingPoint (min) to StartingPoint (max),
-                // the reverse of the back wall below. When the previous wall is collinear, the min
+                // the reverse of the back wall below. When the next wall is collinear, the min
                 // end is taken from the next wall's EndingPoint, so the range stretches across the
                 // joined segment.
-                if(_curWall != null && _curWall.lastWallIsInLine()){// 头部共线
+                if(_curWall != null && _curWall.nextWallIsInLine()){// 尾部共线
 
                     if(_nextWall != null && _nextWall.EndingPoint != null){
                     
@@ -657,9 +657,9 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 
                 ShareMethods.shareMethods.AddLogStrMessage("curDragBeginDoubleFaceAttachment 33 bb");
 
-                // When the next wall is collinear, the max end is taken from the last wall's
+                // When the last wall is collinear, the max end is taken from the last wall's
                 // StartingPoint. If both walls are collinear, the range covers three walls.
-                if(_curWall != null && _curWall.nextWallIsInLine()){// 尾部共线
+                if(_curWall != null && _curWall.lastWallIsInLine()){// 头部共线
                     if(_lastWall != null && _lastWall.StartingPoint != null){
 
                        dragDoubleFaceMaxV3 = _lastWall.StartingPoint.ToVector3();

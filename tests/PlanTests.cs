@@ -288,6 +288,22 @@ public class PlanTests
             all.Single(a => a.Type == AttachmentType.Window).OffsetOfFaceWallLineStartingPoint });
     }
 
+    // The README's measured room, its far wall measured in two (a corner tapped at 885 715): a window on the right part,
+    // dragged along the wall past the joint, goes on to the left part, in line with it, and lands under the pointer.
+    [Fact]
+    public void WindowDraggedPastTheJointOfAWallMeasuredInTwoGoesOnToItsOtherPart()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCreateAccurateDrawRoom 0", Shell.Save, "CUserInterface fnSaveProgramDataSuccess",
+            "tap 928.5 265", "tap 735 265", "tap 735 715", "tap 885 715", "tap 1185 715", "tap 1185 265",
+            "CUserInterface fnMarkDragBegin {\"Name\":\"平开窗\",\"Length\":900,\"Width\":240,\"Height\":1500,\"Margin\":900,\"MarkType\":5}",
+            "CUserInterface fnMarkDragUpDate 1035_715", "CUserInterface fnMarkDragEnd 1035_715", "CUserInterface fnOpenUnityFinger 1");
+        Assert.DoesNotContain(Shell.Send("tap 1035 715", "drag 1035 715 800 715", "tap 960 490"), l => l.StartsWith("Exception"));
+        var window = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == AttachmentType.Window);
+        GaiaWall wall = Shell.Engine.Result.DataContext.GetWall(window.AttachedWallFaceGUID);
+        Assert.Equal(new object[] { -300f, -100f, 86 }, new object[] { Mathf.Round(wall.StartingPoint.X), Mathf.Round(wall.EndingPoint.X), window.OffsetOfFaceWallLineStartingPoint });
+    }
+
     // A wall mark moved by its line keeps its height; a distance past its wall is refused with a tip, the mark and the
     // lengths on its lines staying as they were.
     [Fact]
