@@ -227,7 +227,7 @@ public partial class AccurateDrawShareMathods : MonoBehaviour {
 		int wallWidth = 0;
 		wallWidth = wall.GetComponent<UITexture>().GetComponent<UIWidget> ().width;
 		/// 当前墙长小于默认突出出墙线值时。需要计算并修改
-		if (markData.MarkType == 5 || markData.MarkType == 7 || markData.MarkType == 8) {
+		if ((markData.MarkType == 5 || markData.MarkType == 7 || markData.MarkType == 8) && markData.Length > wallWidth) {
 			if (wallWidth < 15) {
 				return;
 			} else if (wallWidth >= 95 && wallWidth < 200) {

@@ -281,6 +281,17 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(new Vector3(-300, 0, -250), wall.StartingPoint.ToVector3());
     }
 
+    // A window shorter than a short wall (the measured room's west wall, 100 long) keeps its length and opens where it
+    // was let go, not stretched over the wall and centred.
+    [Fact]
+    public void WindowShorterThanAShortWallKeepsItsLengthWhereLetGo()
+    {
+        MeasuredRoom();
+        DropMark("{\"Name\":\"窗\",\"Length\":600,\"Width\":200,\"Height\":1500,\"Margin\":900,\"MarkType\":5}", -300, -280);
+        var window = Shell.Engine.Result.DataContext.GetDoubleFaceAttachments().Single(a => a.Type == AttachmentType.Window);
+        Assert.Equal(new object[] { 60, 70.0 }, new object[] { window.Specification.Length, (double)window.OffsetOfFaceWallLineStartingPoint });
+    }
+
     // A pillar dropped on the measured room's bare floor, double tapped: its 3D view shows that floor with its texture laid flat.
     [Fact]
     public void PillarDoubleTappedShowsTheBareFloorTiled()
