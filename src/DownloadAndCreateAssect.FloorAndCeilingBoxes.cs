@@ -230,11 +230,11 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
         {
             CSencesController.Instance.fnSetModelLoadStatus(proDto.ID, SourcesLoadStatus.DownloadComplete);
         }
-        // Every pending key waiting on the same product ID is settled by this one texture, so
-        // several zones sharing a product are filled by a single download.
+        // Only this zone's own pending key is settled here. Other zones or rooms waiting on the
+        // same product are settled by their own callbacks.
         foreach (string key in waitingLoadCopy.Keys)
         {
-            if (waitingLoadCopy[key] == proDto.ID)
+            if (key == cBoDto.GUID && waitingLoadCopy[key] == proDto.ID)
             {
                 waitingLoadDic.Destroy(key);
 

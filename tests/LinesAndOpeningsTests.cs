@@ -150,6 +150,33 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.Equal(2, Shell.LiveRoom().BoDaXianList.Count);
     }
 
+    // Two border lines drawn by hand side by side, the floor inside each tiled with the menu's floor tile: the plan saved
+    // and opened again loads the tile once for both, and both show it.
+    [Fact]
+    public void FloorsInsideBorderLinesTiledAlikeBothShowTheTileWhenOpened()
+    {
+        Shell.RoomIn3D();
+        foreach (float x in new[] { -2f, 0.5f })
+        {
+            DropBorderLine().handBtn.onClick.Invoke();
+            foreach (var corner in new[] { new Vector3(x, 0, -1), new Vector3(x + 1.5f, 0, -1), new Vector3(x + 1.5f, 0, 1), new Vector3(x, 0, 1), new Vector3(x + 0.2f, 0, -0.8f) })
+            {
+                Shell.Touch("tap", corner);
+                UIBaseManger.GetWindow<ClickBoDaXianPointPanel>().closeBtn.onClick.Invoke();
+            }
+            Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(new Vector3(x + 0.75f, 0, 0));
+            Shell.Send("click PCCanvas/MenuListManger/previousParent/1", "drag PCCanvas/MenuListManger/productParent/1 " + at.x + " " + at.y);
+        }
+        Assert.Equal(new[] { "1004", "1004" }, Shell.LiveRoom().BoDaXianList.Select(b => b.FloorTex.ProductID));
+        var saved = LitJson.JsonMapper.ToObject<HouseLayoutSolutionDto>(Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnLoadProgectList " + LitJson.JsonMapper.ToJson(new PlayU3DData { houseLayoutSolutionID = 7, houseLayoutSolutionData = LitJson.JsonMapper.ToJson(saved), ProviderVersion = 1 }));
+        Shell.WaitWhile(() => DownloadAndCreateAssect.downloadAndCreateAssect.waitingLoadDic.Count > 0);
+        var floors = GlobalObject.BoDaXianParent_2D.GetComponentsInChildren<FurnitureInfo3D>().Where(f => f.CompareTag("boDaXianFenQu")).ToList();
+        Assert.Equal(2, floors.Count);
+        Assert.All(floors, f => Assert.NotNull(f.GetComponent<Renderer>().material.mainTexture));
+    }
+
     // A border line's strip, its box fitted to its mesh, is chosen by a tap on it.
     [Fact]
     public void BorderLineStripIsChosenByATapOnIt()
