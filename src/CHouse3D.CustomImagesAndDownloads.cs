@@ -148,7 +148,7 @@ public partial class CHouse3D : MonoBehaviour
                     }
                     else if (image.WallMeshName.Contains("B"))
                     {
-                        wallDto.WallMeshATex.TexSize = ((int)image.Width).ToString() + "_" + ((int)image.Height).ToString();
+                        wallDto.WallMeshBTex.TexSize = ((int)image.Width).ToString() + "_" + ((int)image.Height).ToString();
                     }
                     //重置宽高
                     ShareMethods.AccordingLengWidthRefreshMesh(parentObj, image.Width, image.Height, height / ShareMethods.exceptNum / ShareMethods.furnitureScale);

@@ -221,6 +221,24 @@ public class DecorationTests : IDisposable
         Assert.Equal(2, wall.YaoXianList.Count);
     }
 
+    // A custom image laid tiled (not centred) on side B of a wall drawn in the plan: its size is side B's texture size,
+    // side A's is left as it was.
+    [Fact]
+    public void CustomImageTiledOnSideBSizesSideB()
+    {
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnCommonFromIOS DrawRoom", "drag 760 290 1160 690", "CUserInterface fnGo3D");
+        RoomWallDto wall = ShareMethods.GetWallDataByGUID(Shell.LiveRoom().WallGUIDList[0]);
+        var image = new HouseUsedCustomImage { gUID = Guid.NewGuid().ToString(), BelongCategory = "wall", WallGUID = wall.gUID, WallMeshName = "WallMesh_B", coordinate = "0_0_0" };
+        ShareMethods.currentProgramData.HouseUsedCustomImage.Add(image);
+        string sideA = wall.WallMeshATex.TexSize;
+        GameObject chosen = new GameObject(image.gUID);   // the image as laid, its texture for the side
+        chosen.AddComponent<MeshRenderer>();
+        Shell.Do(() => CHouse3D.cHouse3D.ModificationCustomImageData(new Params { isPingPu = 1, width = 600, height = 400 }, chosen));
+        Assert.Equal("600_400", wall.WallMeshBTex.TexSize);
+        Assert.Equal(sideA, wall.WallMeshATex.TexSize);
+    }
+
     // A floor product (its category marked 地板) let go on the room's floor in 3D: the room takes it, and once its
     // texture is in, nothing of it is left loading.
     [Fact]
