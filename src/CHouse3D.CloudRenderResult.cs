@@ -23,13 +23,13 @@ public partial class CHouse3D : MonoBehaviour {
 		if(infoArr.Length == 3 ){
 			cSolutionID = infoArr [2];
 		}
-		// Stored even when hiding, because the "0" branch rebuilds the cache path from the URL and
-		// solution ID saved by the earlier "1" call.
-		curPanoramSolutionID = cSolutionID;
 
 		if(cIsCloud == "1") {
 			ShareMethods.shareMethods.AddDiagnosisLogStrMessage ("checkCloudPanorama 1");
+			// Kept for the "0" branch, which rebuilds the cache path from the URL and solution ID
+			// saved by this call.
 			curPanoramaURL = cURL;
+			curPanoramSolutionID = cSolutionID;
 			DownloadManage.downloadManage.downloadPanoramaAsset(cURL, checkCloudPanoramaCallBack, quanJingQiuObj, cSolutionID);
 			// Locks 2D/3D switching while the panorama is requested or shown. The "0" branch
 			// releases it.
