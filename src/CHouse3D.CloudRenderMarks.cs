@@ -110,7 +110,7 @@ public partial class CHouse3D : MonoBehaviour
         {
             parentObj = findObj.transform.parent.gameObject;
             // The object is detached so that localPosition below is read in world space. Its
-            // parent is restored only after the product is added, and only if a child was found.
+            // parent is restored once the product is added or the mark skipped.
             findObj.transform.parent = null;
         }
 
@@ -127,7 +127,7 @@ public partial class CHouse3D : MonoBehaviour
         cloudProduct.Height = spe.Height;
 
         // A product is added only when the scene object exists and has a child. Otherwise the mark
-        // is skipped silently, though the parent detached above is not reattached on this path.
+        // is skipped silently.
         if (findObj != null && findObj.transform.childCount > 0 && findObj.transform.GetChild(0) != null)
         {
             ShareMethods.shareMethods.AddDiagnosisLogStrMessage("addFloorMarkOrWallMarkToCloudRenderData 5");
@@ -177,11 +177,11 @@ public partial class CHouse3D : MonoBehaviour
             cloudProduct.u3dIsStandardModel = false;
             cloudProduct.TextureID = 0;
             cloudRender.Products.Add(cloudProduct);
+        }
 
-            if (parentObj != null)
-            {
-                findObj.transform.parent = parentObj.transform;
-            }
+        if (parentObj != null)
+        {
+            findObj.transform.parent = parentObj.transform;
         }
 
         ShareMethods.shareMethods.AddDiagnosisLogStrMessage("addFloorMarkOrWallMarkToCloudRenderData end");
