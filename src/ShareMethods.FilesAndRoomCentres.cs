@@ -152,7 +152,7 @@ public partial class ShareMethods : MonoBehaviour {
 		if (!Directory.Exists(pathDir))
 			Directory.CreateDirectory(pathDir);
    		//write文件
-		FileStream file = new FileStream(path, FileMode.OpenOrCreate);
+		FileStream file = new FileStream(path, FileMode.Create);
 		// length must not exceed info.Length, or Write throws.
 		file.Write(info, 0, length);
 		//清空缓冲流，关闭文件流

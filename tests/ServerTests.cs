@@ -282,6 +282,17 @@ public class ServerTests
         });
     }
 
+    // A downloaded file kept on this device and written again with a shorter download (as the download manager does when
+    // the local copy's length differs from the server's) holds the new bytes alone, none of the older, longer file.
+    [Fact]
+    public void DownloadWrittenAgainShorterKeepsNothingOfTheLongerFile()
+    {
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Furnitures", "rewritten.png");
+        ShareMethods.CreateAssetsFile(file, new byte[] { 1, 2, 3, 4, 5, 6 }, 6);
+        ShareMethods.CreateAssetsFile(file, new byte[] { 7, 8 }, 2);
+        Assert.Equal(new byte[] { 7, 8 }, System.IO.File.ReadAllBytes(file));
+    }
+
     // The bed of the catalogue dropped in the plan shows in its box of the bed's size: its top view, the picture the
     // server serves (its model bundle, not read, matters in 3D only); nothing is left loading.
     [Fact]
