@@ -28,10 +28,10 @@ public class CloudPanoramaPanel : UIBase
 
         shareBtn.onClick.AddListener(() => 
         {
-            // The loading panel opens even when no image URL is set, and then nothing closes it.
-            ZFTools.OpenLoadingPanel("正在生成二维码，请稍后...");
+            // The loading panel opens only when a request is sent; its answer closes it.
             if (data != null && !string.IsNullOrEmpty(data.ImageURL))
             {
+                ZFTools.OpenLoadingPanel("正在生成二维码，请稍后...");
                 PCController.pcController.personRenderHousePanorama(data, (n, response) =>
                 {
                     ZFTools.CloseLoadingPanel();

@@ -262,6 +262,24 @@ public class ScenePanelsTests
         Assert.Equal(row.GetComponent<PictureLibraryNode>().imagePath, read.Text);
     }
 
+    // The cloud panorama's share pressed before the panel was given its picture, or given an empty address, asks
+    // nothing of the server and leaves no loading panel open over the design.
+    [Fact]
+    public void CloudPanoramaSharedWithoutItsPictureLeavesNoLoadingOpen()
+    {
+        Shell.RoomIn3D();
+        var panel = new GameObject("CloudPanoramaPanel").AddComponent<CloudPanoramaPanel>();
+        panel.closeBtn = new GameObject("closeBtn").AddComponent<Button>();
+        panel.shareBtn = new GameObject("shareBtn").AddComponent<Button>();
+        panel.Init();
+        Shell.Do(() => panel.shareBtn.onClick.Invoke());
+        Assert.False(LoadingPanel.loadingPanel.transform.GetChild(0).gameObject.activeSelf);
+        panel.InitializeUrl(string.Empty, Shell.LiveRoom().gUID, ShareMethods.currentProgramData.gUID, "image");
+        Shell.Do(() => panel.shareBtn.onClick.Invoke());
+        Assert.False(LoadingPanel.loadingPanel.transform.GetChild(0).gameObject.activeSelf);
+        GameObject.Destroy(panel.gameObject);
+    }
+
     // The quotation of two products: their total and its 30% / 70% split; its PDF, where the user picks a folder,
     // holds them (no folder picked: nothing is written).
     [Fact]
