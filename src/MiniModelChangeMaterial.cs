@@ -320,10 +320,9 @@ public class MiniModelChangeMaterial
 
                         if (changeMainTexs.ContainsKey(diffuseImage))
                         {
-                            // A repeat request for the same URL replaces the waiting list, so only
-                            // the newest set of materials gets the texture.
-                            changeMainTexs.Remove(diffuseImage);
-                            changeMainTexs.Add(diffuseImage, changeMatList);
+                            // A repeat request for the same URL adds its materials to the waiting
+                            // list, so every material waiting for that texture gets it.
+                            changeMainTexs[diffuseImage].AddRange(changeMatList);
                         }
                         else
                         {
@@ -350,8 +349,7 @@ public class MiniModelChangeMaterial
                     {
                         if (changeMainTexs.ContainsKey(diffuseImage))
                         {
-                            changeMainTexs.Remove(diffuseImage);
-                            changeMainTexs.Add(diffuseImage, changeMatList);
+                            changeMainTexs[diffuseImage].AddRange(changeMatList);
                         }
                         else
                         {

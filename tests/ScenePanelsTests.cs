@@ -215,6 +215,30 @@ public class ScenePanelsTests
         Assert.False(panel.gameObject.activeSelf);
     }
 
+    // A model's saved material changes put on it again, as when its model has loaded, where two parts took the same
+    // material picture: both parts show the picture, not only the last one.
+    [Fact]
+    public void ModelPartsSavedWithOneMaterialPictureBothShowIt()
+    {
+        Shell.RoomIn3D();
+        Product(930110, "椅子", "chair.png");
+        Shell.Drop(930110, new Vector3(0.5f, 0, 0.5f));
+        RoomProductDto product = ShareMethods.GetProductDataByGUID(Shell.LiveRoom().RoomProductDtoGUIDList.Last());
+        var model = new GameObject(product.gUID + "_3DProduct");
+        var part = new GameObject("part");
+        part.transform.SetParent(new GameObject("model").transform);
+        part.transform.parent.SetParent(model.transform);
+        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" }, new Material(Shader.Find("Standard")) { name = "cloth" } };
+        string picture = Picture("walnut", new Color32(102, 51, 153, 255));
+        Material[] parts = part.GetComponent<Renderer>().materials;
+        product.miniModelChangeMat = parts.Select(m => new RoomProductMiniModelChangeMat { subModelMatName = m.name, DiffuseUrl = picture,
+            deffaultSizeWidth = 700, deffaultSizeHeight = 700, sizeWidth = 700, sizeHeight = 700 }).ToList();
+        Shell.Do(() => new MiniModelChangeMaterial().setMiniModelMatByData(model, product.miniModelChangeMat, product.productID, true));
+        Shell.WaitWhile(() => parts.Any(m => m.mainTexture == null));
+        Assert.Equal(new[] { new Color32(102, 51, 153, 255), new Color32(102, 51, 153, 255) }, parts.Select(m => m.mainTexture == null ? new Color32() : (Color32)((Texture2D)m.mainTexture).GetPixel(0, 0)));
+        GameObject.Destroy(model);
+    }
+
     // The 3D menu's buttons: the render stops at its unpaid answer (the membership offer, its prices refused in the
     // design scene's own tips), the pictures captured fill the library, the design is saved, the quotation opens.
     [Fact]
