@@ -470,6 +470,9 @@ public class MiniModelChangeMaterial
                 }
                 List<RoomProductMiniModelChangeMat> productChangeMats = products.miniModelChangeMat;
                 RoomProductMiniModelChangeMat tempChangeMatData = null;
+                // Data built below from the entry has no diffuse size, so the entry keeps its
+                // default size.
+                bool keepDefaultSize = matdata == null;
                 foreach (RoomProductMiniModelChangeMat productChangeMat in productChangeMats)
                 {
                     if (productChangeMat.subModelMatName == mat.name)
@@ -496,8 +499,11 @@ public class MiniModelChangeMaterial
                     // defSize gets the old default before it is overwritten, so this call still
                     // scales against the previous default.
                     defSize = new Vector2(tempChangeMatData.deffaultSizeWidth, tempChangeMatData.deffaultSizeHeight);
-                    tempChangeMatData.deffaultSizeWidth = width;
-                    tempChangeMatData.deffaultSizeHeight = height;
+                    if (!keepDefaultSize)
+                    {
+                        tempChangeMatData.deffaultSizeWidth = width;
+                        tempChangeMatData.deffaultSizeHeight = height;
+                    }
                 }
                 // A mode other than 0, 1 or 2 leaves size, offset and angle at zero, and zero is
                 // then written back to the entry.

@@ -239,6 +239,32 @@ public class ScenePanelsTests
         GameObject.Destroy(model);
     }
 
+    // A part's saved material moved from the materials panel, no library material clicked since the panel opened: the
+    // part keeps its material's default size, the one its sizes are scaled against.
+    [Fact]
+    public void SavedMaterialMovedInThePanelKeepsItsDefaultSize()
+    {
+        Shell.RoomIn3D();
+        Product(930120, "椅子", "chair.png");
+        Shell.Drop(930120, new Vector3(0.5f, 0, 0.5f));
+        RoomProductDto product = ShareMethods.GetProductDataByGUID(Shell.LiveRoom().RoomProductDtoGUIDList.Last());
+        var model = new GameObject(product.gUID + "_3DProduct");
+        var part = new GameObject("part");
+        part.transform.SetParent(new GameObject("model").transform);
+        part.transform.parent.SetParent(model.transform);
+        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" } };
+        var saved = new RoomProductMiniModelChangeMat { subModelMatName = part.GetComponent<Renderer>().materials[0].name, DiffuseUrl = Picture("oak", new Color(1, 1, 0, 1)),
+            deffaultSizeWidth = 1400, deffaultSizeHeight = 1400, sizeWidth = 1400, sizeHeight = 1400 };
+        product.miniModelChangeMat = new List<RoomProductMiniModelChangeMat> { saved };
+        CHouse3D.cHouse3D.currentChooseProduct = model;
+        Shell.Send("CUserInterface fnEditMiniModelMaterial");
+        MiniModelMaterialPanel panel = HouseUIManger.Instance.MiniMatPanel;
+        Shell.Do(() => panel.upBtn.onClick.Invoke());
+        Assert.Equal(0.5, saved.texOffsetX, 3);
+        Assert.Equal(new[] { 1400, 1400 }, new[] { saved.deffaultSizeWidth, saved.deffaultSizeHeight });
+        Shell.Do(() => { panel.completeBtn.onClick.Invoke(); GameObject.Destroy(model); });
+    }
+
     // The 3D menu's buttons: the render stops at its unpaid answer (the membership offer, its prices refused in the
     // design scene's own tips), the pictures captured fill the library, the design is saved, the quotation opens.
     [Fact]
