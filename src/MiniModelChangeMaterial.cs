@@ -320,10 +320,9 @@ public class MiniModelChangeMaterial
 
                         if (changeMainTexs.ContainsKey(diffuseImage))
                         {
-                            // A repeat request for the same URL replaces the waiting list, so only
-                            // the newest set of materials gets the texture.
-                            changeMainTexs.Remove(diffuseImage);
-                            changeMainTexs.Add(diffuseImage, changeMatList);
+                            // A repeat request for the same URL adds its materials to the waiting
+                            // list, so every material waiting for that texture gets it.
+                            changeMainTexs[diffuseImage].AddRange(changeMatList);
                         }
                         else
                         {
@@ -350,8 +349,7 @@ public class MiniModelChangeMaterial
                     {
                         if (changeMainTexs.ContainsKey(diffuseImage))
                         {
-                            changeMainTexs.Remove(diffuseImage);
-                            changeMainTexs.Add(diffuseImage, changeMatList);
+                            changeMainTexs[diffuseImage].AddRange(changeMatList);
                         }
                         else
                         {
@@ -472,6 +470,9 @@ public class MiniModelChangeMaterial
                 }
                 List<RoomProductMiniModelChangeMat> productChangeMats = products.miniModelChangeMat;
                 RoomProductMiniModelChangeMat tempChangeMatData = null;
+                // Data built below from the entry has no diffuse size, so the entry keeps its
+                // default size.
+                bool keepDefaultSize = matdata == null;
                 foreach (RoomProductMiniModelChangeMat productChangeMat in productChangeMats)
                 {
                     if (productChangeMat.subModelMatName == mat.name)
@@ -498,8 +499,11 @@ public class MiniModelChangeMaterial
                     // defSize gets the old default before it is overwritten, so this call still
                     // scales against the previous default.
                     defSize = new Vector2(tempChangeMatData.deffaultSizeWidth, tempChangeMatData.deffaultSizeHeight);
-                    tempChangeMatData.deffaultSizeWidth = width;
-                    tempChangeMatData.deffaultSizeHeight = height;
+                    if (!keepDefaultSize)
+                    {
+                        tempChangeMatData.deffaultSizeWidth = width;
+                        tempChangeMatData.deffaultSizeHeight = height;
+                    }
                 }
                 // A mode other than 0, 1 or 2 leaves size, offset and angle at zero, and zero is
                 // then written back to the entry.

@@ -215,6 +215,56 @@ public class ScenePanelsTests
         Assert.False(panel.gameObject.activeSelf);
     }
 
+    // A model's saved material changes put on it again, as when its model has loaded, where two parts took the same
+    // material picture: both parts show the picture, not only the last one.
+    [Fact]
+    public void ModelPartsSavedWithOneMaterialPictureBothShowIt()
+    {
+        Shell.RoomIn3D();
+        Product(930110, "椅子", "chair.png");
+        Shell.Drop(930110, new Vector3(0.5f, 0, 0.5f));
+        RoomProductDto product = ShareMethods.GetProductDataByGUID(Shell.LiveRoom().RoomProductDtoGUIDList.Last());
+        var model = new GameObject(product.gUID + "_3DProduct");
+        var part = new GameObject("part");
+        part.transform.SetParent(new GameObject("model").transform);
+        part.transform.parent.SetParent(model.transform);
+        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" }, new Material(Shader.Find("Standard")) { name = "cloth" } };
+        string picture = Picture("walnut", new Color32(102, 51, 153, 255));
+        Material[] parts = part.GetComponent<Renderer>().materials;
+        product.miniModelChangeMat = parts.Select(m => new RoomProductMiniModelChangeMat { subModelMatName = m.name, DiffuseUrl = picture,
+            deffaultSizeWidth = 700, deffaultSizeHeight = 700, sizeWidth = 700, sizeHeight = 700 }).ToList();
+        Shell.Do(() => new MiniModelChangeMaterial().setMiniModelMatByData(model, product.miniModelChangeMat, product.productID, true));
+        Shell.WaitWhile(() => parts.Any(m => m.mainTexture == null));
+        Assert.Equal(new[] { new Color32(102, 51, 153, 255), new Color32(102, 51, 153, 255) }, parts.Select(m => m.mainTexture == null ? new Color32() : (Color32)((Texture2D)m.mainTexture).GetPixel(0, 0)));
+        GameObject.Destroy(model);
+    }
+
+    // A part's saved material moved from the materials panel, no library material clicked since the panel opened: the
+    // part keeps its material's default size, the one its sizes are scaled against.
+    [Fact]
+    public void SavedMaterialMovedInThePanelKeepsItsDefaultSize()
+    {
+        Shell.RoomIn3D();
+        Product(930120, "椅子", "chair.png");
+        Shell.Drop(930120, new Vector3(0.5f, 0, 0.5f));
+        RoomProductDto product = ShareMethods.GetProductDataByGUID(Shell.LiveRoom().RoomProductDtoGUIDList.Last());
+        var model = new GameObject(product.gUID + "_3DProduct");
+        var part = new GameObject("part");
+        part.transform.SetParent(new GameObject("model").transform);
+        part.transform.parent.SetParent(model.transform);
+        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" } };
+        var saved = new RoomProductMiniModelChangeMat { subModelMatName = part.GetComponent<Renderer>().materials[0].name, DiffuseUrl = Picture("oak", new Color(1, 1, 0, 1)),
+            deffaultSizeWidth = 1400, deffaultSizeHeight = 1400, sizeWidth = 1400, sizeHeight = 1400 };
+        product.miniModelChangeMat = new List<RoomProductMiniModelChangeMat> { saved };
+        CHouse3D.cHouse3D.currentChooseProduct = model;
+        Shell.Send("CUserInterface fnEditMiniModelMaterial");
+        MiniModelMaterialPanel panel = HouseUIManger.Instance.MiniMatPanel;
+        Shell.Do(() => panel.upBtn.onClick.Invoke());
+        Assert.Equal(0.5, saved.texOffsetX, 3);
+        Assert.Equal(new[] { 1400, 1400 }, new[] { saved.deffaultSizeWidth, saved.deffaultSizeHeight });
+        Shell.Do(() => { panel.completeBtn.onClick.Invoke(); GameObject.Destroy(model); });
+    }
+
     // The 3D menu's buttons: the render stops at its unpaid answer (the membership offer, its prices refused in the
     // design scene's own tips), the pictures captured fill the library, the design is saved, the quotation opens.
     [Fact]
@@ -260,6 +310,24 @@ public class ScenePanelsTests
         byte[] gray = Enumerable.Range(0, pixels.Length).Select(i => pixels[(code.height - 1 - i / code.width) * code.width + i % code.width].r).ToArray();
         var read = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(gray, code.width, code.height, ZXing.RGBLuminanceSource.BitmapFormat.Gray8));
         Assert.Equal(row.GetComponent<PictureLibraryNode>().imagePath, read.Text);
+    }
+
+    // The cloud panorama's share pressed before the panel was given its picture, or given an empty address, asks
+    // nothing of the server and leaves no loading panel open over the design.
+    [Fact]
+    public void CloudPanoramaSharedWithoutItsPictureLeavesNoLoadingOpen()
+    {
+        Shell.RoomIn3D();
+        var panel = new GameObject("CloudPanoramaPanel").AddComponent<CloudPanoramaPanel>();
+        panel.closeBtn = new GameObject("closeBtn").AddComponent<Button>();
+        panel.shareBtn = new GameObject("shareBtn").AddComponent<Button>();
+        panel.Init();
+        Shell.Do(() => panel.shareBtn.onClick.Invoke());
+        Assert.False(LoadingPanel.loadingPanel.transform.GetChild(0).gameObject.activeSelf);
+        panel.InitializeUrl(string.Empty, Shell.LiveRoom().gUID, ShareMethods.currentProgramData.gUID, "image");
+        Shell.Do(() => panel.shareBtn.onClick.Invoke());
+        Assert.False(LoadingPanel.loadingPanel.transform.GetChild(0).gameObject.activeSelf);
+        GameObject.Destroy(panel.gameObject);
     }
 
     // The quotation of two products: their total and its 30% / 70% split; its PDF, where the user picks a folder,
