@@ -14,7 +14,8 @@ using Xunit;
 /// </summary>
 public class FurnishingTests
 {
-    static RoomDto Room()
+    // The 6 x 4 m room's outline measured in a new plan, its walls split in line, and closed.
+    static void Outline()
     {
         Shell.NewPlan();
         Shell.Send("CUserInterface fnCreateOneRoomByType 0");
@@ -22,6 +23,11 @@ public class FurnishingTests
             new Vector3(300, 200), new Vector3(100, 200), new Vector3(0, 200), new Vector3(-300, 200) })
             FreeDrawRoom.current.weldeFenPoint(p);
         AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
+    }
+
+    static RoomDto Room()
+    {
+        Outline();
         // The door and the opening as the mark dragged from the menu is dropped on its wall.
         var walls = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms[0].GetWalls();
         Transform plan = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform;
@@ -136,12 +142,7 @@ public class FurnishingTests
     [Fact]
     public void RoomWithTwoDoorsOnOneWallIsFurnished()
     {
-        Shell.NewPlan();
-        Shell.Send("CUserInterface fnCreateOneRoomByType 0");
-        foreach (var p in new[] { new Vector3(-300, -200), new Vector3(-100, -200), new Vector3(0, -200), new Vector3(300, -200),
-            new Vector3(300, 200), new Vector3(100, 200), new Vector3(0, 200), new Vector3(-300, 200) })
-            FreeDrawRoom.current.weldeFenPoint(p);
-        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
+        Outline();
         GaiaRoom gaiaRoom = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms[0];
         Transform plan = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform;
         Func<float, float, GameObject> wallAt = (x, y) => AccurateDrawShareMathods.current.get2DWallGObjByName(gaiaRoom.GetWalls().First(w =>

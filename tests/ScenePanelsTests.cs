@@ -215,20 +215,28 @@ public class ScenePanelsTests
         Assert.False(panel.gameObject.activeSelf);
     }
 
+    // A chair of the id dropped in a new room seen in 3D, its model stood in by a model object (model) whose
+    // one part holds materials of the names given: the chair's data.
+    static RoomProductDto ModelOfChairDropped(int id, out GameObject model, out GameObject part, params string[] materials)
+    {
+        Shell.RoomIn3D();
+        Product(id, "椅子", "chair.png");
+        Shell.Drop(id, new Vector3(0.5f, 0, 0.5f));
+        RoomProductDto product = ShareMethods.GetProductDataByGUID(Shell.LiveRoom().RoomProductDtoGUIDList.Last());
+        model = new GameObject(product.gUID + "_3DProduct");
+        part = new GameObject("part");
+        part.transform.SetParent(new GameObject("model").transform);
+        part.transform.parent.SetParent(model.transform);
+        part.AddComponent<MeshRenderer>().sharedMaterials = materials.Select(m => new Material(Shader.Find("Standard")) { name = m }).ToArray();
+        return product;
+    }
+
     // A model's saved material changes put on it again, as when its model has loaded, where two parts took the same
     // material picture: both parts show the picture, not only the last one.
     [Fact]
     public void ModelPartsSavedWithOneMaterialPictureBothShowIt()
     {
-        Shell.RoomIn3D();
-        Product(930110, "椅子", "chair.png");
-        Shell.Drop(930110, new Vector3(0.5f, 0, 0.5f));
-        RoomProductDto product = ShareMethods.GetProductDataByGUID(Shell.LiveRoom().RoomProductDtoGUIDList.Last());
-        var model = new GameObject(product.gUID + "_3DProduct");
-        var part = new GameObject("part");
-        part.transform.SetParent(new GameObject("model").transform);
-        part.transform.parent.SetParent(model.transform);
-        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" }, new Material(Shader.Find("Standard")) { name = "cloth" } };
+        RoomProductDto product = ModelOfChairDropped(930110, out GameObject model, out GameObject part, "wood", "cloth");
         string picture = Picture("walnut", new Color32(102, 51, 153, 255));
         Material[] parts = part.GetComponent<Renderer>().materials;
         product.miniModelChangeMat = parts.Select(m => new RoomProductMiniModelChangeMat { subModelMatName = m.name, DiffuseUrl = picture,
@@ -244,15 +252,7 @@ public class ScenePanelsTests
     [Fact]
     public void SavedMaterialMovedInThePanelKeepsItsDefaultSize()
     {
-        Shell.RoomIn3D();
-        Product(930120, "椅子", "chair.png");
-        Shell.Drop(930120, new Vector3(0.5f, 0, 0.5f));
-        RoomProductDto product = ShareMethods.GetProductDataByGUID(Shell.LiveRoom().RoomProductDtoGUIDList.Last());
-        var model = new GameObject(product.gUID + "_3DProduct");
-        var part = new GameObject("part");
-        part.transform.SetParent(new GameObject("model").transform);
-        part.transform.parent.SetParent(model.transform);
-        part.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")) { name = "wood" } };
+        RoomProductDto product = ModelOfChairDropped(930120, out GameObject model, out GameObject part, "wood");
         var saved = new RoomProductMiniModelChangeMat { subModelMatName = part.GetComponent<Renderer>().materials[0].name, DiffuseUrl = Picture("oak", new Color(1, 1, 0, 1)),
             deffaultSizeWidth = 1400, deffaultSizeHeight = 1400, sizeWidth = 1400, sizeHeight = 1400 };
         product.miniModelChangeMat = new List<RoomProductMiniModelChangeMat> { saved };
