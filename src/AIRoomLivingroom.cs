@@ -396,7 +396,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
                 create_bianzhuo = true;
                 create_bianzhuo2 = true;
             }
-            else if (shafaqiangchang > shafacangdu && shafaqiangchang < shafacangdu + jicouwidth)//放开一个边机
+            else if (shafaqiangchang > shafacangdu && shafaqiangchang <= shafacangdu + jicouwidth * 2)//放开一个边机
             {
                 create_shafa = true;
                 create_bianzhuo = true;

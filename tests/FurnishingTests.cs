@@ -72,6 +72,15 @@ public class FurnishingTests
         Assert.All(p[940004], v => Assert.Equal(255, v.x, 0));
     }
 
+    // A 3 m sofa on the 4 m wall leaves room for one 60 cm side table beside it, not for two: both are placed.
+    [Fact]
+    public void LivingRoomSofaWallWithRoomForOneSideTableGetsTheSofaAndOneTable()
+    {
+        var p = Furnish(101, 940001, 1065, "3000_900_800", 940004, 1070, "600_500_550");
+        At(p[940001].Single(), 255, 0);
+        At(p[940004].Single(), 255, -180);
+    }
+
     [Fact]
     public void RestaurantTableStandsOutFromTheLongestWallWithChairsOnBothSides()
     {
