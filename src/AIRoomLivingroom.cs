@@ -418,7 +418,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
             float wallangel = ShareMethods.GetWallAngle(shefaqiangDto);
             if (isclockwise)
                 wallangel += 180f;
-            Vector2 shafaDian = Vector2.zero;
+            Vector2 shafaDian = shafazhonxin;
             // 开始创建沙发
             ShareMethods.shareMethods.AddLogStrMessage("Builder Livingroom CreateMainPro createShafa");
             if (create_shafa && shafa != null)

@@ -81,6 +81,14 @@ public class FurnishingTests
         At(p[940004].Single(), 255, -180);
     }
 
+    // A layout without a sofa: its coffee table still stands 30 in front of the sofa wall's middle.
+    [Fact]
+    public void LivingRoomCoffeeTableWithoutASofaStandsInFrontOfTheSofaWall()
+    {
+        var p = Furnish(101, 940003, 1070, "1200_600_450");
+        At(p[940003].Single(), 240, 0);
+    }
+
     [Fact]
     public void RestaurantTableStandsOutFromTheLongestWallWithChairsOnBothSides()
     {
