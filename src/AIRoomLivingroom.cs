@@ -527,7 +527,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
 
                 if (diaoshi_bg != null)
                 {
-                    Vector2 _position1 = GetStartPointExtendPointInRoom(shafaDian, shafaQiangEp, dianshiqiangwidth / 10 / 2);
+                    Vector2 _position1 = GetStartPointExtendPointInRoom(dianShiQiangZhongxinV2, dianshiqiangDto.MyEPV2(), dianshiqiangwidth / 10 / 2);
                     CreateZaoXingQiangOrChuangLianDto(_position1, diaoshi_bg, dianshiqiangDto, wallangel + 180);
                 }
 

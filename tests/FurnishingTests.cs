@@ -89,6 +89,15 @@ public class FurnishingTests
         At(p[940003].Single(), 240, 0);
     }
 
+    // The TV feature wall (10 thick) goes on the TV wall across from the sofa, behind the cabinet, not on the sofa's wall.
+    [Fact]
+    public void LivingRoomTvFeatureWallStandsOnTheTvWallBehindTheCabinet()
+    {
+        var p = Furnish(101, 940001, 1065, "2100_900_800", 940002, 1075, "1800_400_500", 940005, 7110, "2400_100_2600");
+        At(p[940005].Single(), -295, 0);
+        At(p[940002].Single(), -270, 0);
+    }
+
     [Fact]
     public void RestaurantTableStandsOutFromTheLongestWallWithChairsOnBothSides()
     {
