@@ -762,7 +762,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
                 ShareMethods.shareMethods.AddLogStrMessage("Builder Livingroom GetShaFaQiangGuid type 2 c");
                 if (linchuangqiangjinDto.WallLength() > linchuangqiangyuanDto.WallLength())
                 {
-                    shafaquigGUID = linchuangqiangyuanDto.gUID;
+                    shafaquigGUID = linchuangqiangjinDto.gUID;
                 }
                 else
                 {

@@ -245,6 +245,16 @@ public class FurnishingTests
         At(sofa, -3, -167);
     }
 
+    // The room x -42 to 587, y -300 to -33 (the entrance door at its bottom left corner; the left wall measured in two, the
+    // window on its upper piece, so the walls at the ends of the window's run are the door's and the top one, neither beside
+    // the door's wall): the sofa goes on the longer of the two, the top one, backed against it next to the window's corner.
+    [Fact]
+    public void LivingRoomSofaTakesTheLongerWindowNeighbourWhenNeitherIsBesideTheDoorWall()
+    {
+        Vector3 sofa = SofaOfMeasuredLivingRoom(new[] { "928.5 330", "928.5 465", "1400 465", "1400 265" }, "928.5_400", "1100 365");
+        At(sofa, 68, -78);
+    }
+
     // The automatic layout that the shell asks of the 3D house (House3D loadProduct) for a bedroom of a bed (category 床) and a
     // wardrobe (衣柜), in the README's measured room seen in 3D: the bed stands with its head against the left wall (x -300),
     // 5 off it for the headboard, its centre half its depth, 100, further in.
