@@ -396,7 +396,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
                 create_bianzhuo = true;
                 create_bianzhuo2 = true;
             }
-            else if (shafaqiangchang > shafacangdu && shafaqiangchang < shafacangdu + jicouwidth)//放开一个边机
+            else if (shafaqiangchang > shafacangdu && shafaqiangchang <= shafacangdu + jicouwidth * 2)//放开一个边机
             {
                 create_shafa = true;
                 create_bianzhuo = true;
@@ -418,7 +418,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
             float wallangel = ShareMethods.GetWallAngle(shefaqiangDto);
             if (isclockwise)
                 wallangel += 180f;
-            Vector2 shafaDian = Vector2.zero;
+            Vector2 shafaDian = shafazhonxin;
             // 开始创建沙发
             ShareMethods.shareMethods.AddLogStrMessage("Builder Livingroom CreateMainPro createShafa");
             if (create_shafa && shafa != null)
@@ -527,7 +527,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
 
                 if (diaoshi_bg != null)
                 {
-                    Vector2 _position1 = GetStartPointExtendPointInRoom(shafaDian, shafaQiangEp, dianshiqiangwidth / 10 / 2);
+                    Vector2 _position1 = GetStartPointExtendPointInRoom(dianShiQiangZhongxinV2, dianshiqiangDto.MyEPV2(), dianshiqiangwidth / 10 / 2);
                     CreateZaoXingQiangOrChuangLianDto(_position1, diaoshi_bg, dianshiqiangDto, wallangel + 180);
                 }
 
@@ -762,7 +762,7 @@ public class AIRoomLivingroom : AIRoomBuilderBase
                 ShareMethods.shareMethods.AddLogStrMessage("Builder Livingroom GetShaFaQiangGuid type 2 c");
                 if (linchuangqiangjinDto.WallLength() > linchuangqiangyuanDto.WallLength())
                 {
-                    shafaquigGUID = linchuangqiangyuanDto.gUID;
+                    shafaquigGUID = linchuangqiangjinDto.gUID;
                 }
                 else
                 {

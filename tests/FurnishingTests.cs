@@ -72,6 +72,32 @@ public class FurnishingTests
         Assert.All(p[940004], v => Assert.Equal(255, v.x, 0));
     }
 
+    // A 3 m sofa on the 4 m wall leaves room for one 60 cm side table beside it, not for two: both are placed.
+    [Fact]
+    public void LivingRoomSofaWallWithRoomForOneSideTableGetsTheSofaAndOneTable()
+    {
+        var p = Furnish(101, 940001, 1065, "3000_900_800", 940004, 1070, "600_500_550");
+        At(p[940001].Single(), 255, 0);
+        At(p[940004].Single(), 255, -180);
+    }
+
+    // A layout without a sofa: its coffee table still stands 30 in front of the sofa wall's middle.
+    [Fact]
+    public void LivingRoomCoffeeTableWithoutASofaStandsInFrontOfTheSofaWall()
+    {
+        var p = Furnish(101, 940003, 1070, "1200_600_450");
+        At(p[940003].Single(), 240, 0);
+    }
+
+    // The TV feature wall (10 thick) goes on the TV wall across from the sofa, behind the cabinet, not on the sofa's wall.
+    [Fact]
+    public void LivingRoomTvFeatureWallStandsOnTheTvWallBehindTheCabinet()
+    {
+        var p = Furnish(101, 940001, 1065, "2100_900_800", 940002, 1075, "1800_400_500", 940005, 7110, "2400_100_2600");
+        At(p[940005].Single(), -295, 0);
+        At(p[940002].Single(), -270, 0);
+    }
+
     [Fact]
     public void RestaurantTableStandsOutFromTheLongestWallWithChairsOnBothSides()
     {
@@ -217,6 +243,16 @@ public class FurnishingTests
     {
         Vector3 sofa = SofaOfMeasuredLivingRoom(new[] { "600 265", "600 465", "750 465", "870 465", "991.5 465" }, "810_465", "800 365");
         At(sofa, -3, -167);
+    }
+
+    // The room x -42 to 587, y -300 to -33 (the entrance door at its bottom left corner; the left wall measured in two, the
+    // window on its upper piece, so the walls at the ends of the window's run are the door's and the top one, neither beside
+    // the door's wall): the sofa goes on the longer of the two, the top one, backed against it next to the window's corner.
+    [Fact]
+    public void LivingRoomSofaTakesTheLongerWindowNeighbourWhenNeitherIsBesideTheDoorWall()
+    {
+        Vector3 sofa = SofaOfMeasuredLivingRoom(new[] { "928.5 330", "928.5 465", "1400 465", "1400 265" }, "928.5_400", "1100 365");
+        At(sofa, 68, -78);
     }
 
     // The automatic layout that the shell asks of the 3D house (House3D loadProduct) for a bedroom of a bed (category 床) and a
