@@ -174,11 +174,13 @@ public class AIRoomManager : MonoBehaviour
                 {
                     GameObject go = hit.transform.gameObject;
                     string tagName = go.tag.ToLower();
-                    // In 3D the tag is compared in lower case, and the first floor hit is kept and
-                    // tinted with the hover color.
+                    // In 3D the tag is compared in lower case, and the first floor hit is kept,
+                    // tinted with the hover color, and its room (the floor is named GUID_3DFloor)
+                    // becomes the chosen room, as in 2D.
                     if (tagName == "floor")
                     {   //如果射到“地板”，保存撞击的地板。
                         dragHitFloor = go;
+                        ShareMethods.currentClickRoomGUID = go.name.Replace("_3DFloor", "");
                         CHouse3D_Drag.setObjectColorWithChild(go, CHouse3D_Drag.overColor);
                         break;
                     }

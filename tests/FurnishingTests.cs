@@ -183,6 +183,24 @@ public class FurnishingTests
         Assert.Equal(new[] { "1001", "1002" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
     }
 
+    // The 6 x 4 m room and a plain 4 x 4 m room drawn beside it, seen together in 3D (the last one built chosen): the
+    // bedroom's layout from the menu dropped on the first room's floor furnishes that room.
+    [Fact]
+    public void LayoutDroppedOnAFloorIn3DFurnishesThatRoom()
+    {
+        RoomDto room = Room();
+        Shell.Send("CUserInterface fnCreateOneRoomByType 0");
+        foreach (var p in new[] { new Vector3(300, -200), new Vector3(700, -200), new Vector3(700, 200), new Vector3(300, 200) })
+            FreeDrawRoom.current.weldeFenPoint(p);
+        AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
+        Shell.Send("CUserInterface fnChangeFrom2DTo3DEnterHome", "click PCCanvas/MenuListManger/previousParent/2", "click PCCanvas/MenuListManger/AIRoomPanel/childParent/0");
+        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(new Vector3(2, 0, 0));
+        Assert.Equal("2", Shell.Answer(Shell.Send("drag PCCanvas/MenuListManger/AIRoomPanel/itemParent/0 " + Mathf.Round(at.x) + " " + Mathf.Round(at.y)), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Shell.Send("click PCCanvas/ContinueAIRoomPanel/continueBtn");
+        Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom);
+        Assert.Contains("1001", LayoutAndQuoteTests.ProductsIn(room).Select(p => p.productID));
+    }
+
     // A room measured from the entrance door's left end (corner taps), a 1.2 m window let go at x_y on its top wall, the living
     // room's layout from the menu dropped at the pixel at: where its sofa stands (x, y).
     static Vector3 SofaOfMeasuredLivingRoom(string[] corners, string window, string at)
