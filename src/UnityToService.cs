@@ -1695,9 +1695,8 @@ public class UnityToService : MonoBehaviour
                 www.SetRequestHeader("Authorization", signature);
                 //发送请求
                 yield return www.Send();
-                // For network and HTTP errors, failCallback is called inside the loop on every
-                // failed attempt. A caller may therefore receive it more than once for a single
-                // request.
+                // For network and HTTP errors, the attempt's error is kept in _error and reported
+                // after the loop, so a caller receives failCallback once for a single request.
                 if (www.isNetworkError || www.isHttpError)
                 {
                     isError = true;
@@ -1710,10 +1709,6 @@ public class UnityToService : MonoBehaviour
                     {
                         _error.ErrorMessage = www.error;
                     }
-                    string jsonError = JsonMapper.ToJson(_error);
-                    // This passes a JSON string shaped like defaultData, so failure handlers can
-                    // parse both this and server failure bodies with the same type.
-                    failCallback(jsonError);
                 }
                 else if (www.responseCode == 200)
                 {
@@ -1747,7 +1742,9 @@ public class UnityToService : MonoBehaviour
             break;
         }
         // This runs only after all three attempts have failed. It reports the last attempt's error
-        // once more and writes the failure to the local log.
+        // once and writes the failure to the local log. It passes a JSON string shaped like
+        // defaultData, so failure handlers can parse both this and server failure bodies with the
+        // same type.
         if (isError)
         {
             failCallback(JsonMapper.ToJson(_error));

@@ -90,6 +90,16 @@ public class ServerTests
         finally { SignOut(); }
     }
 
+    // A call that the server does not serve (the plan picture's scan: 404) fails on each of its three tries; its caller
+    // hears of it once.
+    [Fact]
+    public void RequestFailingEveryTryIsReportedOnce()
+    {
+        int failures = 0;
+        Shell.Do(() => PCController.pcController.personScanHouseLayoutDiagram("plan.jpg", 1, (ok, data) => failures += ok ? 0 : 1));
+        Assert.Equal(1, failures);
+    }
+
     // A job done signed in (in the design scene, if asked), signed out after, whatever happens.
     static void SignedIn(bool design, Action job)
     {
