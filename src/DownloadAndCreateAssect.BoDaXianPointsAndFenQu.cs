@@ -376,9 +376,10 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                 _newCustomImage = customImage.Clone();//复制添加到 
             }
         }
-        // The copy is only made when this is not a whole new program. It gets a fresh GUID and
-        // this area's name as its WallGUID, so it belongs to the area rather than to the room.
-        if (_newCustomImage != null && !isNewAndProgram)
+        // The copy is only made when this is not a whole new program and the area has no live
+        // image yet. It gets a fresh GUID and this area's name as its WallGUID, so it belongs to
+        // the area rather than to the room.
+        if (_newCustomImage != null && !isNewAndProgram && !ShareMethods.currentProgramData.HouseUsedCustomImage.Exists(c => c.State != 1 && c.WallGUID == fenquObj.name))
         {
             _newCustomImage.gUID = Guid.NewGuid().ToString();
             _newCustomImage.WallGUID = fenquObj.name;
@@ -522,7 +523,7 @@ public partial class DownloadAndCreateAssect : MonoBehaviour
                     _newCustomImage = customImage.Clone();//复制添加到 
                 }
             }
-            if (_newCustomImage != null && !isNewAndProgram)
+            if (_newCustomImage != null && !isNewAndProgram && !ShareMethods.currentProgramData.HouseUsedCustomImage.Exists(c => c.State != 1 && c.WallGUID == fenquObj.name))
             {
                 _newCustomImage.gUID = Guid.NewGuid().ToString();
                 _newCustomImage.WallGUID = fenquObj.name;

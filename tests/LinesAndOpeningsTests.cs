@@ -233,6 +233,23 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.DoesNotContain(border.GUID, Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
     }
 
+    // A plan whose floor in 3D holds a picture laid over it: a border line laid there gives the area inside it one copy
+    // of the picture (its 3D area and its 2D area built one after the other).
+    [Fact]
+    public void BorderLineAreaTakesOneCopyOfTheFloorsPicture()
+    {
+        Shell.RoomIn3D();
+        string floor = Shell.LiveRoom().gUID + "_3DFloor";
+        var saved = LitJson.JsonMapper.ToObject<HouseLayoutSolutionDto>(Shell.Answer(Shell.Send(Shell.Save), "_UserHouseSaveToDataBase"));
+        saved.HouseUsedCustomImage.Add(new HouseUsedCustomImage { gUID = "picture", ImageGUID = "1", WallGUID = floor, WallMeshName = floor, BelongCategory = "Floor", Width = 1000, Height = 1000, ShowType = CustomImageType.PingPu, coordinate = "0_0_0" });
+        Shell.NewPlan();
+        Shell.Send("CUserInterface fnLoadProgectList " + LitJson.JsonMapper.ToJson(new PlayU3DData { houseLayoutSolutionID = 7, houseLayoutSolutionData = LitJson.JsonMapper.ToJson(saved), ProviderVersion = 2 }), "CUserInterface fnGo3D");
+        DropBorderLine();
+        Shell.Send("CUserInterface AutoCreateBoDaXian 100_0");
+        BoDaXianDto border = Assert.Single(Shell.LiveRoom().BoDaXianList);
+        Assert.Single(ShareMethods.currentProgramData.HouseUsedCustomImage, c => c.WallGUID == border.GUID);
+    }
+
     // Round a measured room whose outline closes in the middle of its east side, the line laid automatically
     // leaves that point out: four corners.
     [Fact]
