@@ -126,15 +126,15 @@ public partial class IntelligenceIsPut : MonoBehaviour {
     {
         foreach (Products pro in _test)
         {
-            // Only the first model is read, so a dining-table product with an empty ModelList
-            // throws here. Other categories in this loop check Count before reading.
-            if (pro.categoryName == "餐桌")
+            // Only the first model is read; a product with an empty ModelList is skipped, as
+            // getProductsByCategoryNameFromProList skips it for placement.
+            if (pro.categoryName == "餐桌" && pro.ModelList.Count > 0)
             {
                 ProductModels prom = pro.ModelList[0];
                 canzhuoW = ((float)prom.Weight) / 10;
                 canzhuoL = ((float)prom.Length) / 10;
             }
-            if (pro.categoryName == "餐边柜/餐车")
+            if (pro.categoryName == "餐边柜/餐车" && pro.ModelList.Count > 0)
             {
                 ProductModels prom = pro.ModelList[0];
                 canbianguiW = ((float)prom.Weight) / 10;

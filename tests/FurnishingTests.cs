@@ -219,6 +219,22 @@ public class FurnishingTests
         At(sofa, -3, -167);
     }
 
+    // A layout of the room type of products given as (id, category name, size; none: a product without a model), each in
+    // the catalogue under a category of that name (id - 100): its guid, for the automatic layout that the shell asks of the
+    // house (House3D loadProduct).
+    static string AutomaticLayout(int type, params (int id, string category, string size)[] products)
+    {
+        string guid = LayoutAndQuoteTests.AiRoom(type, null, products.Select(p => (p.id, p.id - 100, p.size ?? "0_0_0", "P" + p.id)).ToArray());
+        PCDatabase.pcDatabase.insertProductCategoryByResponseDatas(products.Select(p => new ProductCategoryABCs { ID = p.id - 100, Value = p.category }).ToList());
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(products.Select(p => (p.id, (p.size ?? "0_0_0").Split('_').Select(int.Parse).ToArray(), p.size == null ? 0 : 1)).Select(p => new ServiceResponseProductData
+        {
+            ID = p.Item1, CategoryID = p.Item1 - 100, Name = "P" + p.Item1, ImageURL = "", SmallImageURL = "", Length = p.Item2[0], Width = p.Item2[1], Height = p.Item2[2],
+            Models = new[] { new ServiceResponseProductModelData { ID = p.Item1 + 100, Length = p.Item2[0], Width = p.Item2[1], Height = p.Item2[2],
+                ProductLength = p.Item2[0], ProductWidth = p.Item2[1], ProductHeight = p.Item2[2] } }.Take(p.Item3).ToList()
+        }).ToList(), false);
+        return guid;
+    }
+
     // The automatic layout that the shell asks of the 3D house (House3D loadProduct) for a bedroom of a bed (category 床) and a
     // wardrobe (衣柜), in the README's measured room seen in 3D: the bed stands with its head against the left wall (x -300),
     // 5 off it for the headboard, its centre half its depth, 100, further in.
@@ -227,17 +243,21 @@ public class FurnishingTests
     {
         PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
         Shell.Send("CUserInterface fnEnterDeco 1");
-        string guid = LayoutAndQuoteTests.AiRoom(100, null, (99101, 99001, "1800_2000_500", "Bed"), (99102, 99002, "1200_600_2200", "Wardrobe"));
-        PCDatabase.pcDatabase.insertProductCategoryByResponseDatas(new List<ProductCategoryABCs> { new ProductCategoryABCs { ID = 99001, Value = "床" }, new ProductCategoryABCs { ID = 99002, Value = "衣柜" } });
-        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new[] { (99101, 99001, 1800, 2000, 500), (99102, 99002, 1200, 600, 2200) }.Select(p => new ServiceResponseProductData
-        {
-            ID = p.Item1, CategoryID = p.Item2, Name = "P" + p.Item1, ImageURL = "", SmallImageURL = "", Length = p.Item3, Width = p.Item4, Height = p.Item5,
-            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = p.Item1 + 100, Length = p.Item3, Width = p.Item4, Height = p.Item5,
-                ProductLength = p.Item3, ProductWidth = p.Item4, ProductHeight = p.Item5 } }
-        }).ToList(), false);
-        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + guid);
+        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + AutomaticLayout(100, (99101, "床", "1800_2000_500"), (99102, "衣柜", "1200_600_2200")));
         string[] bed = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "99101").coordinate.Split('_');
         At(new Vector3(float.Parse(bed[0], CultureInfo.InvariantCulture), float.Parse(bed[1], CultureInfo.InvariantCulture)), -195, -30);
+    }
+
+    // A dining room's automatic layout in 3D whose table (餐桌) has no model: the four chairs (餐椅) and the sideboard
+    // (餐边柜/餐车) are placed all the same.
+    [Fact]
+    public void AutomaticDiningLayoutWithATableWithoutAModelPlacesTheChairsAndSideboard()
+    {
+        PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        var output = Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + AutomaticLayout(102, (99111, "餐桌", null), (99112, "餐椅", "450_500_900"), (99113, "餐边柜/餐车", "1200_450_900")));
+        Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
+        Assert.Equal(new[] { "99112", "99112", "99112", "99112", "99113" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
     }
 
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
