@@ -724,7 +724,8 @@ public partial class IntelligenceIsPut : MonoBehaviour {
     }
     /// <summary>
     /// Places the bed centred along the headboard wall. The offset depends on which wardrobe flags
-    /// were set. Later flag blocks overwrite earlier ones, so NocreateYigui takes precedence.
+    /// were set; with none set (no wardrobe) the bed stays at the wall's middle. Later flag blocks
+    /// overwrite earlier ones, so NocreateYigui takes precedence.
     /// </summary>
     private void createChuangByProducts(Products pros, RoomDto cRoom)
     {
@@ -744,7 +745,7 @@ public partial class IntelligenceIsPut : MonoBehaviour {
                     Vector2 v1 = new Vector2((float)p2.x, (float)p2.y);
                     Vector2 v2 = new Vector2((float)p1.x, (float)p1.y);
                     float d = Vector2.Distance(v1, v2);
-                    Vector2 newCenter = new Vector2(0,0);
+                    Vector2 newCenter = Vector2.MoveTowards(v2, v1, d / 2);
                     if (createChuangTouGui2)
                     {
                         // Example: a headboard wall of 400 with yiguiW 60 gives 340, so the centre

@@ -248,6 +248,17 @@ public class FurnishingTests
         At(new Vector3(float.Parse(bed[0], CultureInfo.InvariantCulture), float.Parse(bed[1], CultureInfo.InvariantCulture)), -195, -30);
     }
 
+    // The same with a bed and no wardrobe: the bed stands in the middle of the headboard wall (y 0), off it as above.
+    [Fact]
+    public void AutomaticBedroomLayoutIn3DWithoutAWardrobeCentresTheBedOnTheHeadboardWall()
+    {
+        PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + AutomaticLayout(100, (99101, "床", "1800_2000_500")));
+        string[] bed = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "99101").coordinate.Split('_');
+        At(new Vector3(float.Parse(bed[0], CultureInfo.InvariantCulture), float.Parse(bed[1], CultureInfo.InvariantCulture)), -195, 0);
+    }
+
     // A dining room's automatic layout in 3D whose table (餐桌) has no model: the four chairs (餐椅) and the sideboard
     // (餐边柜/餐车) are placed all the same.
     [Fact]
