@@ -559,10 +559,21 @@ public partial class IntelligenceIsPut : MonoBehaviour
             }
             else
             {
-                // In 2D, skirting goes only on face A of each wall, whichever room that face looks
-                // into.
-                cWall.WallMeshATiJiaoXianID = pros.ID;
-                cWall.WallMeshATiJiaoXianHeight = createtiJiaoXianHeight;
+                // In 2D, skirting goes on the face of each wall that looks into this room, as the
+                // wallpaper does.
+                RoomDto lrRoom = null;
+                RoomDto fbRoom = null;
+                ShareMethods.Get2DWallMeshInRoom(cWall, out lrRoom, out fbRoom);
+                if (lrRoom != null && lrRoom.gUID == cRoom.gUID)
+                {
+                    cWall.WallMeshATiJiaoXianID = pros.ID;
+                    cWall.WallMeshATiJiaoXianHeight = createtiJiaoXianHeight;
+                }
+                if (fbRoom != null && fbRoom.gUID == cRoom.gUID)
+                {
+                    cWall.WallMeshBTiJiaoXianID = pros.ID;
+                    cWall.WallMeshBTiJiaoXianHeight = createtiJiaoXianHeight;
+                }
             }
             if (!createProductIDs.Contains(pros.ID))
             {

@@ -271,6 +271,17 @@ public class FurnishingTests
         Assert.Equal(new[] { "99112", "99112", "99112", "99112", "99113" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
     }
 
+    // A bedroom's automatic layout of a skirting (踢脚线) in the plan, for the 6 x 4 m room chosen by a double tap: each of its
+    // walls takes the skirting on face B, the face that looks into the room, and none on face A.
+    [Fact]
+    public void AutomaticLayoutInThePlanPutsTheSkirtingOnTheWallFacesIntoTheRoom()
+    {
+        RoomDto room = Room();
+        Vector3 middle = LayoutAndQuoteTests.Screen2D(0, 0);
+        Shell.Send(FormattableString.Invariant($"doubletap {middle.x} {middle.y}"), "House3D loadProduct " + AutomaticLayout(100, (99103, "踢脚线", "1000_10_100")));
+        Assert.All(room.WallGUIDList.Select(ShareMethods.GetWallDataByGUID), w => Assert.Equal(new[] { "", "99103" }, new[] { w.WallMeshATiJiaoXianID ?? "", w.WallMeshBTiJiaoXianID }));
+    }
+
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
     // shows each one's id and name, and a click on the second chooses it for the shell and closes the list.
     [Fact]
