@@ -1638,7 +1638,8 @@ public abstract class AIRoomBuilderBase
     /// Classifies the walls of a provider-version-2 room using its wall graph. Neighbours that
     /// continue in line with the door or window wall are stepped over, so the "adjacent" wall is
     /// the one after the straight run. When both sides run in line, the longer run is treated as
-    /// far.
+    /// far; when neither does, as in version 1, the neighbour at the end farther from the door or
+    /// window is.
     /// </summary>
     protected Dictionary<DefaultWallType, string> GetDefWallTypeByHouseProviderVersion2(RoomDto roomDto)
     {
@@ -1700,6 +1701,13 @@ public abstract class AIRoomBuilderBase
                             typeDic.Add(DefaultWallType.LinMenQiang_LiMenJin, last.GUID);
                             linMenQiang_LiMenJin = last;
                         }
+                        else
+                        {
+                            bool nearEnd = (d.AttachedWallFaceGUID == w.GUID ? d.OffsetOfFaceWallLineStartingPoint : d.OffsetOfBackWallLineStartingPoint) > w.GetWallRealDistance() / 2f;
+                            linMenQiang_LiMenJin = nearEnd ? next : last;
+                            typeDic.Add(DefaultWallType.LinMenQiang_LiMenYuan, (nearEnd ? last : next).GUID);
+                            typeDic.Add(DefaultWallType.LinMenQiang_LiMenJin, linMenQiang_LiMenJin.GUID);
+                        }
                         break;
                     }
                 }
@@ -1743,6 +1751,12 @@ public abstract class AIRoomBuilderBase
                             linChuangQiang_LiChuangYuan = next;
                             typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangYuan, next.GetNextWall().GUID);
                             typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangJin, last.GUID);
+                        }
+                        else
+                        {
+                            bool nearEnd = (d.AttachedWallFaceGUID == w.GUID ? d.OffsetOfFaceWallLineStartingPoint : d.OffsetOfBackWallLineStartingPoint) > w.GetWallRealDistance() / 2f;
+                            typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangYuan, (nearEnd ? last : next).GUID);
+                            typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangJin, (nearEnd ? next : last).GUID);
                         }
                         break;
                     }
@@ -1794,6 +1808,12 @@ public abstract class AIRoomBuilderBase
                                 linChuangQiang_LiChuangYuan = next;
                                 typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangYuan, next.GetNextWall().GUID);
                                 typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangJin, last.GUID);
+                            }
+                            else
+                            {
+                                bool nearEnd = (d.AttachedWallFaceGUID == w.GUID ? d.OffsetOfFaceWallLineStartingPoint : d.OffsetOfBackWallLineStartingPoint) > w.GetWallRealDistance() / 2f;
+                                typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangYuan, (nearEnd ? last : next).GUID);
+                                typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangJin, (nearEnd ? next : last).GUID);
                             }
                             break;
                         }

@@ -25,16 +25,19 @@ public class FurnishingTests
         AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
     }
 
-    static RoomDto Room()
+    // The room with the door and the opening in the middle of its walls door and opening (in drawing order from the bottom left
+    // corner: by default the pieces of the bottom and top walls, x -100 to 0 and 100 to 0).
+    static RoomDto Room(int door = 1, int opening = 5)
     {
         Outline();
         // The door and the opening as the mark dragged from the menu is dropped on its wall.
         var walls = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms[0].GetWalls();
         Transform plan = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform;
+        Func<int, Vector3> middle = i => plan.TransformPoint((walls[i].StartingPoint.ToVector2() + walls[i].EndingPoint.ToVector2()) / 2);
         AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 4, Name = "门", Length = 90, Width = 24, Height = 210 },
-            plan.TransformPoint(new Vector3(-50, -200)), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[1].GUID));
+            middle(door), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[door].GUID));
         AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 6, Name = "洞", Length = 90, Width = 24, Height = 150 },
-            plan.TransformPoint(new Vector3(50, 200)), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[5].GUID));
+            middle(opening), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[opening].GUID));
         Shell.Send("CUserInterface fnEnterDeco 1");
         return ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
     }
@@ -159,6 +162,18 @@ public class FurnishingTests
         Assert.Equal("2", Shell.Answer(LayoutAndQuoteTests.Drop(guid, 0, 0), "_UserReturniOSAiRoomHaveDataIsContinue"));
         Assert.NotNull(Shell.Answer(Shell.Send("CUserInterface fnAiRoomIsContinue 1"), "_UserReturnAiRoomComplete"));
         Assert.Equal(new[] { "910001@-200_0" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID + "@" + p.coordinate));
+    }
+
+    // A boss's room layout dropped on the 6 x 4 m room with the door in the middle of the left wall and the opening in the
+    // middle of the right one, walls that meet their neighbours at corners: its four products are placed.
+    [Fact]
+    public void BossRoomWhoseDoorAndOpeningWallsMeetTheirNeighboursAtCornersIsFurnished()
+    {
+        Room(7, 3);
+        string guid = LayoutAndQuoteTests.AiRoom(700, null, (940031, 1156, "700_700_1200", "P940031"), (940032, 9025, "2000_900_760", "P940032"),
+            (940033, 9038, "600_600_900", "P940033"), (940034, 9027, "1000_400_2000", "P940034"));
+        Assert.Equal("2", Shell.Answer(LayoutAndQuoteTests.Drop(guid, 0, 0), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Assert.Contains("\"NoLoad\":[]", Shell.Answer(Shell.Send("CUserInterface fnAiRoomIsContinue 1"), "_UserReturnUnuserdProducts"));
     }
 
     // The README's measured room whose far wall carries two windows: an arc wall let go in its middle, a window on each piece
