@@ -25,16 +25,19 @@ public class FurnishingTests
         AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
     }
 
-    static RoomDto Room()
+    // The room with the door and the opening in the middle of its walls door and opening (in drawing order from the bottom left
+    // corner: by default the pieces of the bottom and top walls, x -100 to 0 and 100 to 0).
+    static RoomDto Room(int door = 1, int opening = 5)
     {
         Outline();
         // The door and the opening as the mark dragged from the menu is dropped on its wall.
         var walls = AccurateDrawCreateGObj.current.drawingEnginee.Result.Rooms[0].GetWalls();
         Transform plan = AccurateDrawCreateGObj.current.accurateDraw2DParent.transform;
+        Func<int, Vector3> middle = i => plan.TransformPoint((walls[i].StartingPoint.ToVector2() + walls[i].EndingPoint.ToVector2()) / 2);
         AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 4, Name = "门", Length = 90, Width = 24, Height = 210 },
-            plan.TransformPoint(new Vector3(-50, -200)), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[1].GUID));
+            middle(door), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[door].GUID));
         AccurateDrawShareMathods.current.addMarkByData(new AddMarkData { MarkType = 6, Name = "洞", Length = 90, Width = 24, Height = 150 },
-            plan.TransformPoint(new Vector3(50, 200)), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[5].GUID));
+            middle(opening), AccurateDrawShareMathods.current.get2DWallGObjByName(walls[opening].GUID));
         Shell.Send("CUserInterface fnEnterDeco 1");
         return ShareMethods.currentProgramData.RoomList.Single(r => r.DeleteStatus == 0);
     }
@@ -187,6 +190,18 @@ public class FurnishingTests
         Assert.Equal(new[] { "910001@-200_0" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID + "@" + p.coordinate));
     }
 
+    // A boss's room layout dropped on the 6 x 4 m room with the door in the middle of the left wall and the opening in the
+    // middle of the right one, walls that meet their neighbours at corners: its four products are placed.
+    [Fact]
+    public void BossRoomWhoseDoorAndOpeningWallsMeetTheirNeighboursAtCornersIsFurnished()
+    {
+        Room(7, 3);
+        string guid = LayoutAndQuoteTests.AiRoom(700, null, (940031, 1156, "700_700_1200", "P940031"), (940032, 9025, "2000_900_760", "P940032"),
+            (940033, 9038, "600_600_900", "P940033"), (940034, 9027, "1000_400_2000", "P940034"));
+        Assert.Equal("2", Shell.Answer(LayoutAndQuoteTests.Drop(guid, 0, 0), "_UserReturniOSAiRoomHaveDataIsContinue"));
+        Assert.Contains("\"NoLoad\":[]", Shell.Answer(Shell.Send("CUserInterface fnAiRoomIsContinue 1"), "_UserReturnUnuserdProducts"));
+    }
+
     // The README's measured room whose far wall carries two windows: an arc wall let go in its middle, a window on each piece
     // beside it, then the arc chosen (after a tap on a window) and deleted, which joins the pieces again. The bedroom's layout
     // from the menu places its bed and wardrobe.
@@ -273,6 +288,22 @@ public class FurnishingTests
         At(sofa, 68, -78);
     }
 
+    // A layout of the room type of products given as (id, category name, size; none: a product without a model), each in
+    // the catalogue under a category of that name (id - 100): its guid, for the automatic layout that the shell asks of the
+    // house (House3D loadProduct).
+    static string AutomaticLayout(int type, params (int id, string category, string size)[] products)
+    {
+        string guid = LayoutAndQuoteTests.AiRoom(type, null, products.Select(p => (p.id, p.id - 100, p.size ?? "0_0_0", "P" + p.id)).ToArray());
+        PCDatabase.pcDatabase.insertProductCategoryByResponseDatas(products.Select(p => new ProductCategoryABCs { ID = p.id - 100, Value = p.category }).ToList());
+        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(products.Select(p => (p.id, (p.size ?? "0_0_0").Split('_').Select(int.Parse).ToArray(), p.size == null ? 0 : 1)).Select(p => new ServiceResponseProductData
+        {
+            ID = p.Item1, CategoryID = p.Item1 - 100, Name = "P" + p.Item1, ImageURL = "", SmallImageURL = "", Length = p.Item2[0], Width = p.Item2[1], Height = p.Item2[2],
+            Models = new[] { new ServiceResponseProductModelData { ID = p.Item1 + 100, Length = p.Item2[0], Width = p.Item2[1], Height = p.Item2[2],
+                ProductLength = p.Item2[0], ProductWidth = p.Item2[1], ProductHeight = p.Item2[2] } }.Take(p.Item3).ToList()
+        }).ToList(), false);
+        return guid;
+    }
+
     // The automatic layout that the shell asks of the 3D house (House3D loadProduct) for a bedroom of a bed (category 床) and a
     // wardrobe (衣柜), in the README's measured room seen in 3D: the bed stands with its head against the left wall (x -300),
     // 5 off it for the headboard, its centre half its depth, 100, further in.
@@ -281,17 +312,43 @@ public class FurnishingTests
     {
         PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
         Shell.Send("CUserInterface fnEnterDeco 1");
-        string guid = LayoutAndQuoteTests.AiRoom(100, null, (99101, 99001, "1800_2000_500", "Bed"), (99102, 99002, "1200_600_2200", "Wardrobe"));
-        PCDatabase.pcDatabase.insertProductCategoryByResponseDatas(new List<ProductCategoryABCs> { new ProductCategoryABCs { ID = 99001, Value = "床" }, new ProductCategoryABCs { ID = 99002, Value = "衣柜" } });
-        PCDatabase.pcDatabase.insertProductByServiceResponseDatas(new[] { (99101, 99001, 1800, 2000, 500), (99102, 99002, 1200, 600, 2200) }.Select(p => new ServiceResponseProductData
-        {
-            ID = p.Item1, CategoryID = p.Item2, Name = "P" + p.Item1, ImageURL = "", SmallImageURL = "", Length = p.Item3, Width = p.Item4, Height = p.Item5,
-            Models = new List<ServiceResponseProductModelData> { new ServiceResponseProductModelData { ID = p.Item1 + 100, Length = p.Item3, Width = p.Item4, Height = p.Item5,
-                ProductLength = p.Item3, ProductWidth = p.Item4, ProductHeight = p.Item5 } }
-        }).ToList(), false);
-        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + guid);
+        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + AutomaticLayout(100, (99101, "床", "1800_2000_500"), (99102, "衣柜", "1200_600_2200")));
         string[] bed = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "99101").coordinate.Split('_');
         At(new Vector3(float.Parse(bed[0], CultureInfo.InvariantCulture), float.Parse(bed[1], CultureInfo.InvariantCulture)), -195, -30);
+    }
+
+    // The same with a bed and no wardrobe: the bed stands in the middle of the headboard wall (y 0), off it as above.
+    [Fact]
+    public void AutomaticBedroomLayoutIn3DWithoutAWardrobeCentresTheBedOnTheHeadboardWall()
+    {
+        PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + AutomaticLayout(100, (99101, "床", "1800_2000_500")));
+        string[] bed = LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Single(p => p.productID == "99101").coordinate.Split('_');
+        At(new Vector3(float.Parse(bed[0], CultureInfo.InvariantCulture), float.Parse(bed[1], CultureInfo.InvariantCulture)), -195, 0);
+    }
+
+    // A dining room's automatic layout in 3D whose table (餐桌) has no model: the four chairs (餐椅) and the sideboard
+    // (餐边柜/餐车) are placed all the same.
+    [Fact]
+    public void AutomaticDiningLayoutWithATableWithoutAModelPlacesTheChairsAndSideboard()
+    {
+        PlanTests.MeasuredRoomWithMarks("{\"Name\":\"洞\",\"Length\":900,\"Width\":240,\"Height\":1500,\"MarkType\":6} 1035_715");
+        Shell.Send("CUserInterface fnEnterDeco 1");
+        var output = Shell.Send("CUserInterface fnGo3D", "House3D loadProduct " + AutomaticLayout(102, (99111, "餐桌", null), (99112, "餐椅", "450_500_900"), (99113, "餐边柜/餐车", "1200_450_900")));
+        Assert.DoesNotContain(output, l => l.StartsWith("Exception"));
+        Assert.Equal(new[] { "99112", "99112", "99112", "99112", "99113" }, LayoutAndQuoteTests.ProductsIn(Shell.LiveRoom()).Select(p => p.productID).OrderBy(i => i));
+    }
+
+    // A bedroom's automatic layout of a skirting (踢脚线) in the plan, for the 6 x 4 m room chosen by a double tap: each of its
+    // walls takes the skirting on face B, the face that looks into the room, and none on face A.
+    [Fact]
+    public void AutomaticLayoutInThePlanPutsTheSkirtingOnTheWallFacesIntoTheRoom()
+    {
+        RoomDto room = Room();
+        Vector3 middle = LayoutAndQuoteTests.Screen2D(0, 0);
+        Shell.Send(FormattableString.Invariant($"doubletap {middle.x} {middle.y}"), "House3D loadProduct " + AutomaticLayout(100, (99103, "踢脚线", "1000_10_100")));
+        Assert.All(room.WallGUIDList.Select(ShareMethods.GetWallDataByGUID), w => Assert.Equal(new[] { "", "99103" }, new[] { w.WallMeshATiJiaoXianID ?? "", w.WallMeshBTiJiaoXianID }));
     }
 
     // Two products let go on one spot of the README's measured room, double-tapped there: the overlapping products' list
