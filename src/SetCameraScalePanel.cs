@@ -43,10 +43,10 @@ public class SetCameraScalePanel : UIBase, IPointerEnterHandler, IPointerExitHan
         currentValue = current;
         minValue = min;
         maxValue = max;
-        // The value is set before the range, so it can be clamped to the previous min and max.
-        slider.value = current;
+        // The range is set before the value, so the value is kept within the new min and max.
         slider.minValue = min;
         slider.maxValue = max;
+        slider.value = current;
     }
 
     public void OnPointerEnter(PointerEventData eventData)
