@@ -135,9 +135,9 @@ public partial class ShareMethods : MonoBehaviour
 
             Material mat = currentObj.GetComponent<Renderer>().material;
             float num = float.Parse(valueArr[1]);
-            // This path passes the angle as a fraction of a full turn (degrees / 360), while
-            // SetNewFloorUVMeshChange passes radians to a different shader property.
-            mat.SetFloat("Rotation Speed", num / 360f);
+            // The angle goes to the shader's "_RotationSpeed" in radians, as in
+            // SetNewFloorUVMeshChange.
+            mat.SetFloat("_RotationSpeed", num / 180f * Mathf.PI);
             // 保存地板旋转
             if (currentObj.CompareTag("Floor"))
             {

@@ -206,6 +206,23 @@ public class LinesAndOpeningsTests : IDisposable
         Assert.All(floors, f => Assert.NotNull(f.GetComponent<Renderer>().material.mainTexture));
     }
 
+    // The floor inside a border line, tiled with the menu's floor tile and chosen, turned 90°: its tile is turned
+    // (the shader's angle, in radians) and the angle kept.
+    [Fact]
+    public void FloorInsideABorderLineTurnedTurnsItsTile()
+    {
+        Shell.RoomIn3D();
+        DropBorderLine();
+        Shell.Send("CUserInterface AutoCreateBoDaXian 100_0");
+        Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(Vector3.zero);
+        Shell.Send("click PCCanvas/MenuListManger/previousParent/1", "drag PCCanvas/MenuListManger/productParent/1 " + at.x + " " + at.y);
+        GameObject floor = GlobalObject.boDaXianParent.GetComponentsInChildren<FurnitureInfo3D>().First(f => f.CompareTag("boDaXianFenQu")).gameObject;
+        CHouse3D.cHouse3D.currentChooseProduct = floor;
+        Shell.Send("CUserInterface CiZhuanGuiGe 2_90");
+        Assert.Equal(Mathf.PI / 2, floor.GetComponent<Renderer>().material.GetFloat("_RotationSpeed"), 4);
+        Assert.Equal(90, Assert.Single(Shell.LiveRoom().BoDaXianList).FloorTex.TexAngle);
+    }
+
     // A border line's strip, its box fitted to its mesh, is chosen by a tap on it.
     [Fact]
     public void BorderLineStripIsChosenByATapOnIt()
