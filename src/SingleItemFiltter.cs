@@ -92,6 +92,7 @@ public class SingleItemFiltter : UIView
         seriesList.Clear ();
         materialList.Clear ();
         priceList.Clear ();
+        priceData.Clear ();
         filtList.Clear ();
         clickTitleName = -1;
 
@@ -200,6 +201,7 @@ public class SingleItemFiltter : UIView
                 if (item.CategoryID == categoryID) {
                     foreach (var priceRange in item.PriceRanges) {
                         priceList.Add (priceRange.Description);
+                        priceData.Add (priceRange);
                         // Adds "全部" once, ahead of the first range; a category with no ranges gets
                         // no price title.
                         if (!priceList.Contains ("全部")) {
@@ -455,6 +457,15 @@ public class SingleItemFiltter : UIView
                 if (go.name.Equals ("全部")) {
                     price = 0;
                     isDescending = true;
+                    from = 0.0f;
+                    to = 9999999.0f;
+                }
+                // A category's range sets the price bounds; an open end keeps the default bound.
+                foreach (var range in priceData) {
+                    if (go.name.Equals (range.Description)) {
+                        from = range.FromPrice ?? 0.0f;
+                        to = range.ToPrice ?? 9999999.0f;
+                    }
                 }
                 break;
             default:
