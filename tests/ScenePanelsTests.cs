@@ -112,16 +112,19 @@ public class ScenePanelsTests
         Assert.Equal(60f, camera.fieldOfView);
     }
 
-    // The whole house seen from above (the bird's eye view) of a room 10 m long: the zoom slider stands at the camera's
-    // distance, past the 2D plan's range that the slider had before.
+    // The design opened on its plan, a room 10 m long seen whole from above (the bird's eye view), then left: the zoom
+    // slider stands at the camera's distance, past the plan's range that the slider had before.
     [Fact]
     public void ZoomSliderOfTheBirdsEyeViewStandsAtTheCamerasDistance()
     {
+        Shell.NewPlan();
+        Shell.Do(() => UnityEngine.SceneManagement.SceneManager.LoadScene("Scene_HouseLayout"));
         Shell.NewRoom();
         DrawRoomScript.drawRoomScript.weldefenGObj = ShareMethods.GetSubGameObjectBySubName(AccurateDrawCreateGObj.current.accurateDraw2DParent, Shell.Engine.Result.CurrentRoom.Walls[0].GUID);
         Shell.Send("CUserInterface fnModify2dWall {\"methodType\":\"sure_WallAndPoint\",\"paramsAry\":{\"length\":10000}}", "CUserInterface fnFreeDrawBirdEyeView");
         Assert.Equal(12f, GlobalObject.camera3D.GetComponent<TBOrbit>().IdealDistance, 3);
         Assert.Equal(12f, UIBaseManger.GetWindow<SetCameraScalePanel>().slider.value, 3);
+        Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
     }
 
     [Fact]
