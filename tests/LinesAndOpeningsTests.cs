@@ -216,6 +216,7 @@ public class LinesAndOpeningsTests : IDisposable
         Shell.Send("CUserInterface AutoCreateBoDaXian 100_0");
         Vector3 at = GlobalObject.camera3D.WorldToScreenPoint(Vector3.zero);
         Shell.Send("click PCCanvas/MenuListManger/previousParent/1", "drag PCCanvas/MenuListManger/productParent/1 " + at.x + " " + at.y);
+        Shell.WaitWhile(() => DownloadAndCreateAssect.downloadAndCreateAssect.waitingLoadDic.Count > 0);
         GameObject floor = GlobalObject.boDaXianParent.GetComponentsInChildren<FurnitureInfo3D>().First(f => f.CompareTag("boDaXianFenQu")).gameObject;
         CHouse3D.cHouse3D.currentChooseProduct = floor;
         Shell.Send("CUserInterface CiZhuanGuiGe 2_90");

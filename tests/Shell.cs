@@ -6,9 +6,12 @@ using GaiaDrawingEnginee;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Xunit.Abstractions;
 
 // The engine stand-in is one process-wide player: the tests share it and run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+// The classes run in the order of their names, the same each run, as what one leaves in the player the next one meets.
+[assembly: TestCollectionOrderer("ByName", "Tests")]
 
 /// <summary>
 /// Drives the program as its shell does: the start (player/) loads the personal centre once, where the user signs
@@ -193,3 +196,9 @@ public static class Shell
 
 // net48 lacks the attribute; the compiler takes this one.
 namespace System.Runtime.CompilerServices { sealed class ModuleInitializerAttribute : Attribute { } }
+
+/// <summary>Orders the test classes by name (xunit would shuffle them each run).</summary>
+public class ByName : ITestCollectionOrderer
+{
+    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) => collections.OrderBy(c => c.DisplayName, StringComparer.Ordinal);
+}
