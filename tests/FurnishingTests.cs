@@ -225,7 +225,8 @@ public class FurnishingTests
     }
 
     // The 6 x 4 m room and a plain 4 x 4 m room drawn beside it, seen together in 3D (the last one built chosen): the
-    // bedroom's layout from the menu dropped on the first room's floor furnishes that room.
+    // bedroom's layout from the menu dropped on the first room's floor furnishes that room; the overview is left as the user
+    // leaves it (its mode would stay on in the next plan, where taps in 3D are ignored).
     [Fact]
     public void LayoutDroppedOnAFloorIn3DFurnishesThatRoom()
     {
@@ -240,6 +241,7 @@ public class FurnishingTests
         Shell.Send("click PCCanvas/ContinueAIRoomPanel/continueBtn");
         Shell.WaitWhile(() => AIRoomManager.current.beginLoadAIRoom);
         Assert.Contains("1001", LayoutAndQuoteTests.ProductsIn(room).Select(p => p.productID));
+        Shell.Send("CUserInterface fnCommonFromIOS Return_3D");
     }
 
     // A room measured from the entrance door's left end (corner taps), a 1.2 m window let go at x_y on its top wall, the living
