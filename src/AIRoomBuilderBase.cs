@@ -1635,6 +1635,15 @@ public abstract class AIRoomBuilderBase
     #endregion
     #region 新版本3D引擎
     /// <summary>
+    /// Whether the middle of the door, window or opening d lies past the middle of wall w, measured
+    /// from w's start on the side of d that lies on w, so w's next wall is the near neighbour.
+    /// </summary>
+    static bool PastMiddleOf(Attachment.DoubleFaceAttachment d, GaiaWall w)
+    {
+        return (d.AttachedWallFaceGUID == w.GUID ? d.OffsetOfFaceWallLineStartingPoint : d.OffsetOfBackWallLineStartingPoint) > w.GetWallRealDistance() / 2f;
+    }
+
+    /// <summary>
     /// Classifies the walls of a provider-version-2 room using its wall graph. Neighbours that
     /// continue in line with the door or window wall are stepped over, so the "adjacent" wall is
     /// the one after the straight run. When both sides run in line, the longer run is treated as
@@ -1703,7 +1712,7 @@ public abstract class AIRoomBuilderBase
                         }
                         else
                         {
-                            bool nearEnd = (d.AttachedWallFaceGUID == w.GUID ? d.OffsetOfFaceWallLineStartingPoint : d.OffsetOfBackWallLineStartingPoint) > w.GetWallRealDistance() / 2f;
+                            bool nearEnd = PastMiddleOf(d, w);
                             linMenQiang_LiMenJin = nearEnd ? next : last;
                             typeDic.Add(DefaultWallType.LinMenQiang_LiMenYuan, (nearEnd ? last : next).GUID);
                             typeDic.Add(DefaultWallType.LinMenQiang_LiMenJin, linMenQiang_LiMenJin.GUID);
@@ -1754,7 +1763,7 @@ public abstract class AIRoomBuilderBase
                         }
                         else
                         {
-                            bool nearEnd = (d.AttachedWallFaceGUID == w.GUID ? d.OffsetOfFaceWallLineStartingPoint : d.OffsetOfBackWallLineStartingPoint) > w.GetWallRealDistance() / 2f;
+                            bool nearEnd = PastMiddleOf(d, w);
                             typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangYuan, (nearEnd ? last : next).GUID);
                             typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangJin, (nearEnd ? next : last).GUID);
                         }
@@ -1811,7 +1820,7 @@ public abstract class AIRoomBuilderBase
                             }
                             else
                             {
-                                bool nearEnd = (d.AttachedWallFaceGUID == w.GUID ? d.OffsetOfFaceWallLineStartingPoint : d.OffsetOfBackWallLineStartingPoint) > w.GetWallRealDistance() / 2f;
+                                bool nearEnd = PastMiddleOf(d, w);
                                 typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangYuan, (nearEnd ? last : next).GUID);
                                 typeDic.Add(DefaultWallType.LinChuangQiang_LiChuangJin, (nearEnd ? next : last).GUID);
                             }

@@ -25,7 +25,7 @@ public class FurnishingTests
         AccurateDrawShareMathods.current.biHeRoom(AccurateDrawCreateGObj.current.biHeBtn, true);
     }
 
-    // The room with the door and the opening in the middle of its walls door and opening (in drawing order from the bottom left
+    // The room with the door and the opening in the middle of its walls numbered door and opening (in drawing order from the bottom left
     // corner: by default the pieces of the bottom and top walls, x -100 to 0 and 100 to 0).
     static RoomDto Room(int door = 1, int opening = 5)
     {
